@@ -1,0 +1,130 @@
+using System.Collections.Generic;
+using System;
+using UnityEngine;
+using A;
+
+/// <summary>
+/// Base for all stages. The handlers added to OnUpdate are also kept in a list so Init can remove
+/// every one.
+/// </summary>
+public abstract class Stage : MonoBehaviour {
+
+  public sealed class UpdateEventArgs : EventArgs {
+    private XP xpDeltaTime;
+
+    public UpdateEventArgs(XP deltaTime) {
+      this.DeltaTime = deltaTime;
+    }
+
+    public XP DeltaTime {
+      get { return xpDeltaTime; }
+      private set { xpDeltaTime = value; }
+    }
+  }
+
+  private System.EventHandler onUpdate;
+  private readonly List<System.EventHandler> updateEvents = new List<System.EventHandler>();
+
+  /// <summary>
+  /// Each add is stored in the list as well, so removing it with -= keeps the delegate and the list
+  /// in step.
+  /// </summary>
+  public event System.EventHandler OnUpdate {
+    add {
+      onUpdate += value;
+      updateEvents.Add(value);
+    }
+    remove {
+      onUpdate -= value;
+      updateEvents.Remove(value);
+    }
+  }
+
+  /// <summary>
+  /// Half the screen size, set only by InitResolution. These stay at default until that runs.
+  /// </summary>
+  public static XP FixX {
+    get { return Stage.mxpFixX; }
+    private set { Stage.mxpFixX = value; }
+  }
+
+  public static XP FixY {
+    get { return Stage.mxpFixY; }
+    private set { Stage.mxpFixY = value; }
+  }
+
+  public static XP FixNoStretch {
+    get { return Stage.mxpFixNoStretch; }
+    private set { Stage.mxpFixNoStretch = value; }
+  }
+
+  private static XP mxpFixX;
+  private static XP mxpFixY;
+  private static XP mxpFixNoStretch;
+
+  public static int ScreenWidth {
+    get { return Stage.miScreenWidth; }
+    private set { Stage.miScreenWidth = value; }
+  }
+
+  public static int ScreenHeight {
+    get { return Stage.miScreenHeight; }
+    private set { Stage.miScreenHeight = value; }
+  }
+
+  private static int miScreenWidth;
+  private static int miScreenHeight;
+
+  public Game Game { get; set; }
+
+  protected DataContainer GetWorldData() {
+    return Game.World;
+  }
+
+  protected SharedState GetSharedState() {
+    return Game.SharedState;
+  }
+
+  protected FQ GetWrappers() {
+    return Game.Wrappers;
+  }
+
+  /// <summary>
+  /// Must run before any stage reads ScreenWidth, ScreenHeight or the Fix values. On 1024x768 FixX
+  /// = 512 and FixY = 384.
+  /// </summary>
+  public static void InitResolution() {
+    ScreenWidth = Screen.width;
+    ScreenHeight = Screen.height;
+    FixX = (XP)(ScreenWidth / 2.0f);
+    FixY = (XP)(ScreenHeight / 2.0f);
+    FixNoStretch = CQ.D(FixX, FixY);
+  }
+
+  /// <summary>
+  /// Overrides must call this first: it drops handlers left from an earlier Init before new ones
+  /// are added.
+  /// </summary>
+  public virtual void Init(DataContainer data) {
+    ClearUpdateEvents();
+  }
+
+  private void ClearUpdateEvents() {
+    // Each -= removes updateEvents[0] through the event's remove accessor, so the loop ends when
+    // the list is empty.
+    while (updateEvents.Count > 0) {
+      System.EventHandler ev = updateEvents[0];
+      OnUpdate -= ev;
+    }
+  }
+
+  public virtual void Update(DataContainer data, XP deltaTime) {
+    onUpdate.Notify(this, new UpdateEventArgs(deltaTime));
+  }
+
+  public virtual void Clear(DataContainer data) {
+  }
+
+  public virtual void Release(DataContainer data) {
+  }
+}

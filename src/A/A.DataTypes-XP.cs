@@ -1,0 +1,154 @@
+using System;
+using UnityEngine;
+
+namespace A {
+  /// <summary>
+  /// Fixed-point number with 8 fractional bits, so 1.0 is raw 256 and the step is 1/256 (about
+  /// 0.0039).
+  /// </summary>
+  public struct XP  {
+
+    public int iValue;
+
+    public static readonly int FixShiftBits;
+    public static readonly int FixShiftNum;
+    public static readonly float FixShiftNumInv;
+    public static readonly double FixShiftNumInvD;
+
+    /// <summary>
+    /// Shifts by 8, so only ints between about -8388608 and 8388607 fit.
+    /// </summary>
+    public XP( int iValue ) { this.iValue = iValue << FixShiftBits; }
+    /// <summary>
+    /// With bFloatConvert true the value is taken as raw: 256 means 1.0.
+    /// </summary>
+    public XP( int iValue, bool bFloatConvert ) { this.iValue = bFloatConvert ? ( iValue ) : ( iValue << FixShiftBits ); }
+    public XP( XP value ) { this.iValue = value.iValue; }
+    /// <summary>
+    /// Rounds to the nearest step: 0.1 becomes raw 26, which reads back as about 0.1016.
+    /// </summary>
+    public XP( float fValue ) { this.iValue = UnityEngine.Mathf.RoundToInt( fValue * Convert.ToSingle( XP.FixShiftNum ) ); }
+    public XP( double dfValue ) { this.iValue = UnityEngine.Mathf.RoundToInt( ( float)dfValue * Convert.ToSingle( XP.FixShiftNum ) ); }
+
+    static XP() {
+      FixShiftBits = 8;
+      FixShiftNum = 1 << FixShiftBits;
+      FixShiftNumInv = Convert.ToSingle(1) / FixShiftNum;
+      FixShiftNumInvD = Convert.ToDouble(1) / FixShiftNum;
+
+      // Raw constants: 30000/256 = 117.1875, so Min and Max are about ±117.19.
+      Reset = new XP( 30000, true );
+      Min = new XP( -30000, true );
+      Max = new XP( 30000, true );
+    }
+
+    /// <summary>
+    /// An arithmetic shift rounds down: -1.5 (raw -384) gives -2.
+    /// </summary>
+    public int ToInt() { return iValue >> FixShiftBits; }
+    public float ToFloat() { return Convert.ToSingle( iValue ) * FixShiftNumInv; }
+    public double ToDouble() { return Convert.ToDouble( iValue ) * FixShiftNumInvD; }
+
+    public override bool Equals( object obj ) { return obj is XP ? ( (XP)obj ).iValue == iValue : false; }
+    public override int GetHashCode() { return iValue.GetHashCode(); }
+    public override string ToString() { return this.ToDouble().ToString( Global.Consts.FloatPointDigitCountPattern ); }
+    public string ToString( string str ) { return this.ToDouble().ToString( str ); }
+
+    public static XP FromString( string str ) {
+      XP xp = new XP( Single.Parse( str ) );
+
+      return xp;
+    }
+
+    public static bool FromString( string str, out XP xp ) {
+      float fValue;
+      bool bRet = float.TryParse( str, out fValue );
+
+      // On a parse failure fValue is 0, so xp is zero and the method returns false.
+      xp = new XP( fValue );
+
+      return bRet;
+    }
+
+
+    public static readonly XP Reset;
+    public static readonly XP Min;
+    public static readonly XP Max;
+
+    public static explicit operator double( XP value ) { return value.ToDouble(); }
+    public static implicit operator XP( double value ) { return new XP( value ); }
+
+    public static explicit operator float( XP value ) { return value.ToFloat(); }
+    public static implicit operator XP( float value ) { return new XP( value ); }
+
+    public static explicit operator int( XP value ) { return value.ToInt(); }
+    public static implicit operator XP( int value ) { return new XP( value ); }
+
+    public static XP operator *( XP op1, XP op2 ) {
+      XP result = op1;
+      // Multiplies in 64 bits, then drops 8 bits: 1.5*2.0 is 384*512 = 196608, and >>8 gives 768,
+      // which is 3.0.
+      long tempresult = (long)op1.iValue * (long)op2.iValue;
+
+      // A result past the int range wraps silently when cast.
+      result.iValue = (int)( tempresult >> FixShiftBits );
+      return result;
+    }
+
+    public static XP operator /( XP Op1, XP Op2 ) {
+      XP result = Op1;
+      // The dividend is shifted first to keep the fraction: 3.0/2.0 is (768<<8)/512 = 384, which
+      // is 1.5. A zero divisor throws DivideByZeroException.
+      long tempresult = (long)Op1.iValue << XP.FixShiftBits;
+      long Top = (long)tempresult/ (long)Op2.iValue;
+      int top32 = (int)Top;
+      result.iValue = top32;
+
+      return result;
+    }
+
+    public static XP operator +( XP op1, XP op2 ) {
+      XP result = op1;
+      // Addition and subtraction have no overflow check.
+      result.iValue += op2.iValue;
+      return result;
+    }
+
+    public static XP operator -( XP op1, XP op2 ) {
+      XP result = op1;
+      result.iValue -= op2.iValue;
+      return result;
+    }
+
+    public static XP operator -( XP op1 ) {
+      XP result = op1;
+      result.iValue = -result.iValue;
+      return result;
+    }
+
+    /// <summary>
+    /// Steps by one whole unit (raw 256), not one raw step.
+    /// </summary>
+    public static XP operator --( XP value ) {
+      value.iValue -= FixShiftNum;
+      return value;
+    }
+
+    public static XP operator +( XP op1 ) { return op1; }
+
+    public static XP operator ++( XP value ) {
+      value.iValue += FixShiftNum;
+      return value;
+    }
+
+    /// <summary>
+    /// Compares raw values, so two floats that round to the same step count as equal.
+    /// </summary>
+    public static Boolean operator ==( XP op1, XP op2 ) { return op1.iValue == op2.iValue; }
+    public static Boolean operator !=( XP op1, XP op2 ) { return op1.iValue != op2.iValue; }
+    public static Boolean operator <=( XP op1, XP op2 ) { return op1.iValue <= op2.iValue; }
+    public static Boolean operator >=( XP op1, XP op2 ) { return op1.iValue >= op2.iValue; }
+    public static Boolean operator <( XP op1, XP op2 ) { return op1.iValue <  op2.iValue; }
+    public static Boolean operator >( XP op1, XP op2 ) { return op1.iValue >  op2.iValue; }
+  }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace A {
+    /// <summary>
+    /// The constructor argument is accepted and discarded. The attribute carries no data.
+    /// </summary>
+    internal class AssemblyInfoAttribute : Attribute {
+        public AssemblyInfoAttribute(string str) {
+        }
+    }
+}

@@ -1,0 +1,87 @@
+using UnityEngine;
+
+namespace A
+{
+    /// <summary>
+    /// 一个平稳态的状态信息：位置、缩放与透明度
+    /// </summary>
+    public sealed class BasicState
+    {
+        protected ZP mPosition = ZP.G;
+        protected XP mScale = K.bi;
+        protected XP mAlpha = K.E;
+
+        public BasicState()
+        {
+        }
+
+        public BasicState(Vector2 position, XP scale, XP alpha)
+        {
+            mPosition = ZP.D(position);
+            mScale = scale;
+            mAlpha = alpha;
+        }
+
+        public ZP Position
+        {
+            get { return mPosition; }
+            set { mPosition = value; }
+        }
+
+        public XP X
+        {
+            get { return mPosition.cmr; }
+            set { mPosition.cmr = value; }
+        }
+
+        public XP Y
+        {
+            get { return mPosition.cms; }
+            set { mPosition.cms = value; }
+        }
+
+        public XP Scale
+        {
+            get { return mScale; }
+            set { mScale = value; }
+        }
+
+        public XP Alpha
+        {
+            get { return mAlpha; }
+            set { mAlpha = value; }
+        }
+
+        public static BasicState Lerp(BasicState from, BasicState to, XP t)
+        {
+            // At either end the stored instance itself is returned, not a copy, so changing the
+            // result changes the stable state.
+            if (XP.C(t, OM.bwp))
+            {
+                return from;
+            }
+            if (XP.C(t, OM.bwq))
+            {
+                return to;
+            }
+
+            // Between the ends a new object is built, so the inputs stay untouched.
+            BasicState result = new BasicState();
+            result.Scale = CQ.F(from.Scale, to.Scale, t);
+            result.Alpha = CQ.F(from.Alpha, to.Alpha, t);
+            result.X = CQ.F(from.X, to.X, t);
+            result.Y = CQ.F(from.Y, to.Y, t);
+            return result;
+        }
+
+        /// <summary>
+        /// The entity fields are written in this order: scale, then alpha, then position.
+        /// </summary>
+        public void ApplyTo(K entity)
+        {
+            entity.G = mScale;
+            entity.C = mAlpha;
+            entity.D = mPosition;
+        }
+    }
+}

@@ -1,0 +1,161 @@
+using System.Collections.Generic;
+
+namespace A {
+    public sealed class DC {
+        private readonly LinkedList<W> warriors = new LinkedList<W>();
+        protected XI scene;
+        protected PB camera;
+        protected H sound;
+        protected SB effects;
+        protected EC markerPool;
+        protected FC labelPool;
+        protected LC hud;
+        protected N physics;
+        protected KC projectiles;
+        protected NC rules;
+        protected JC timers;
+        /// <summary>
+        /// Renderables are keyed by get_E and then get_L, both visited in ascending order, and kept
+        /// in insertion order within one bucket.
+        /// </summary>
+        protected SortedDictionary<int, SortedDictionary<int, LinkedList<K>>> renderables;
+
+        public DC() {
+            renderables = new SortedDictionary<int, SortedDictionary<int, LinkedList<K>>>();
+        }
+
+        public XI Scene {
+            get { return this.scene; }
+            set { this.scene = value; }
+        }
+
+        public LinkedList<W> Warriors {
+            get { return this.warriors; }
+        }
+
+        /// <summary>
+        /// A renderable added twice appears twice. RenderingNode then points only at the later
+        /// entry.
+        /// </summary>
+        public void AddRenderable(K renderable) {
+            SortedDictionary<int, LinkedList<K>> sortedDictionary;
+            if (this.renderables.ContainsKey(renderable.get_E()))
+                sortedDictionary = this.renderables[renderable.get_E()];
+            else {
+                sortedDictionary = new SortedDictionary<int, LinkedList<K>>();
+                this.renderables.Add(renderable.get_E(), sortedDictionary);
+            }
+            LinkedList<K> linkedList;
+            if (sortedDictionary.ContainsKey(renderable.get_L()))
+                linkedList = sortedDictionary[renderable.get_L()];
+            else {
+                linkedList = new LinkedList<K>();
+                sortedDictionary.Add(renderable.get_L(), linkedList);
+            }
+            // The stored node lets removal run without searching the list.
+            renderable.RenderingNode = linkedList.AddLast(renderable);
+        }
+
+        /// <summary>
+        /// get_E and get_L must return the same values as when the renderable was added. Otherwise
+        /// the dictionary lookups throw KeyNotFoundException. A renderable that was never added
+        /// throws the same way.
+        /// </summary>
+        public void RemoveRenderable(K renderable) {
+            SortedDictionary<int, LinkedList<K>> sortedDictionary = this.renderables[renderable.get_E()];
+            LinkedList<K> linkedList = sortedDictionary[renderable.get_L()];
+            linkedList.Remove(renderable.RenderingNode);
+            // Empty buckets are pruned, so iteration never visits empty layers.
+            if (linkedList.Count == 0) {
+                sortedDictionary.Remove(renderable.get_L());
+                if (sortedDictionary.Count == 0)
+                    this.renderables.Remove(renderable.get_E());
+            }
+            renderable.RenderingNode = null;
+        }
+
+        /// <summary>
+        /// The collection must not change while this is being enumerated. Adding or removing a
+        /// renderable during the loop makes SortedDictionary or LinkedList throw.
+        /// </summary>
+        public IEnumerable<K> GetRenderables() {
+            foreach (KeyValuePair<int, SortedDictionary<int, LinkedList<K>>> layer in this.renderables) {
+                foreach (LinkedList<K> list in layer.Value.Values) {
+                    foreach (K renderable in list) {
+                        yield return renderable;
+                    }
+                }
+            }
+        }
+
+        public PB Camera {
+            get { return this.camera; }
+            set { this.camera = value; }
+        }
+
+        public H Sound {
+            get { return this.sound; }
+            set { this.sound = value; }
+        }
+
+        public SB Effects {
+            get { return this.effects; }
+            set { this.effects = value; }
+        }
+
+        public EC MarkerPool {
+            get { return this.markerPool; }
+            set { this.markerPool = value; }
+        }
+
+        public FC LabelPool {
+            get { return this.labelPool; }
+            set { this.labelPool = value; }
+        }
+
+        public LC Hud {
+            get { return this.hud; }
+            set { this.hud = value; }
+        }
+
+        public N Physics {
+            get { return this.physics; }
+            set { this.physics = value; }
+        }
+
+        public KC Projectiles {
+            get { return this.projectiles; }
+            set { this.projectiles = value; }
+        }
+
+        public NC Rules {
+            get { return this.rules; }
+            set { this.rules = value; }
+        }
+
+        public JC Timers {
+            get { return this.timers; }
+            set { this.timers = value; }
+        }
+
+        /// <summary>
+        /// Returns null (default T) when the list is empty or every candidate is skipped. On equal
+        /// distances the earlier candidate is kept, because the comparison is strict.
+        /// </summary>
+        public T FindNearest<T>(ZP position, LinkedList<T> candidates) where T : W {
+            XP nearestDistance = XP.cmm;
+            T nearest = default(T);
+            foreach (T candidate in candidates) {
+                // Candidates whose get_M equals zero are ignored.
+                if (!XP.E(candidate.get_M(), XP.D(0.0f))) {
+                    XP distance = ZP.K(ZP.D(((L)candidate).get_L()), position).H();
+                    if (XP.G(distance, nearestDistance)) {
+                        nearestDistance = distance;
+                        nearest = candidate;
+                    }
+                }
+            }
+            return nearest;
+        }
+    }
+}

@@ -1,0 +1,200 @@
+namespace A
+{
+    /// <summary>
+    /// Resource counter label that flashes while at its limit and zooms when the count rises.
+    /// </summary>
+    public sealed class LI
+    {
+        public LI(Battle battle, int depth)
+        {
+            this.count = VQ.C(29984);
+            this.flashTimer = new OM(OM.bwp);
+            this.zoomTimer = new OM(OM.bwq);
+            this.maxZoom = Global.Consts.UI.CountText.MaxZoom.Default;
+            this.baseScale = XP.D(VQ.cte(29988));
+            this.maxValue = VQ.C(29992);
+            this.label = battle.Game.World.get_C().C();
+            this.label.set_L(battle.CommonElements.FontResources);
+            this.label.set_F(((int)battle.Game.SharedState.Side != VQ.C(29996)) ? Global.Consts.UI.FontColour.DefaultChaos : Global.Consts.UI.FontColour.DefaultOrder);
+            this.label.set_E(depth);
+            this.G(XP.D(A.VQ.cte(30000)));
+        }
+
+        public WB Label
+        {
+            get
+            {
+                return this.label;
+            }
+        }
+
+        public XP MaxZoom
+        {
+            get
+            {
+                return this.maxZoom;
+            }
+            set
+            {
+                this.maxZoom = value;
+            }
+        }
+
+        public XP BaseScale
+        {
+            get
+            {
+                return this.baseScale;
+            }
+            set
+            {
+                this.baseScale = value;
+                // Reapplies the scale at once, so a new base shows without waiting for G.
+                this.UpdateZoom(XP.D(A.VQ.cte(29948)));
+            }
+        }
+
+        public bool ZoomOnIncrease
+        {
+            get
+            {
+                return this.zoomOnIncrease;
+            }
+            set
+            {
+                this.zoomOnIncrease = value;
+            }
+        }
+
+        public int MaxValue
+        {
+            get
+            {
+                return this.maxValue;
+            }
+            set
+            {
+                this.maxValue = value;
+            }
+        }
+
+        public int Count
+        {
+            get
+            {
+                return this.count;
+            }
+            set
+            {
+                // Text is rebuilt only on change. Zoom restarts only on an increase, and only with
+                // ZoomOnIncrease.
+                bool flag = this.count != value;
+                if (flag)
+                {
+                    bool flag2 = value > this.count && this.zoomOnIncrease;
+                    if (flag2)
+                    {
+                        this.F();
+                    }
+                    this.count = value;
+                    this.label.set_L(value.ToString());
+                    this.E();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Replaces the count with fixed text unless the label already starts with the checked
+        /// character. D() reverses this.
+        /// </summary>
+        public void C()
+        {
+            bool flag = this.label.get_L().Length == 0 || this.label.get_L()[A.VQ.C(29952)] != A.VQ.C(29956);
+            if (flag)
+            {
+                this.label.set_L(A.UQ.C(3719));
+                this.E();
+            }
+        }
+
+        public void D()
+        {
+            // Restores the numeric text only when the label starts with that same character.
+            bool flag = this.label.get_L().Length > A.VQ.C(29960) && this.label.get_L()[A.VQ.C(29964)] == A.VQ.C(29968);
+            if (flag)
+            {
+                this.label.set_L(this.Count.ToString());
+                this.E();
+            }
+        }
+
+        public void E()
+        {
+            this.label.Q();
+        }
+
+        public void F()
+        {
+            this.zoomTimer.set_C(OM.bwp);
+        }
+
+        public ZP Position
+        {
+            set
+            {
+                this.label.set_D(value);
+            }
+        }
+
+        private void UpdateFlash(XP elapsed)
+        {
+            // Flashes only while count equals maxValue exactly; a count above the limit shows full
+            // alpha.
+            bool flag = this.maxValue == this.count;
+            if (flag)
+            {
+                this.flashTimer.dal(elapsed, Global.Consts.Battle.Resources.MaxLimit.FlashDuration);
+                // Alpha cycles with the timer between FlashMinAlpha and the upper bound.
+                XP x = CQ.G(XP.C(this.flashTimer.get_C(), CQ.cnb));
+                this.label.set_C(CQ.F(Global.Consts.Battle.Resources.MaxLimit.FlashMinAlpha, XP.D((float)A.VQ.cte(29972)), x));
+            }
+            else
+            {
+                this.label.set_C(XP.D((float)A.VQ.cte(29976)));
+            }
+        }
+
+        private void UpdateZoom(XP elapsed)
+        {
+            this.zoomTimer.E(elapsed, Global.Consts.UI.CountText.ZoomAnimationDuration);
+            // Final scale is baseScale times the zoom curve, which rises toward maxZoom as the
+            // timer runs.
+            this.label.set_G(XP.C(this.baseScale, CQ.F(XP.D((float)A.VQ.cte(29980)), this.maxZoom, CQ.G(XP.C(this.zoomTimer.get_C(), CQ.cnb)))));
+        }
+
+        /// <summary>
+        /// Call once per frame to advance both flash and zoom.
+        /// </summary>
+        public void G(XP elapsed)
+        {
+            this.UpdateFlash(elapsed);
+            this.UpdateZoom(elapsed);
+        }
+
+        private int count;
+
+        private WB label;
+
+        private OM flashTimer;
+
+        private OM zoomTimer;
+
+        private XP maxZoom;
+
+        private XP baseScale;
+
+        private bool zoomOnIncrease;
+
+        private int maxValue;
+    }
+}

@@ -1,0 +1,192 @@
+using System;
+using A;
+using UnityEngine;
+
+namespace A
+{
+    public sealed partial class LevelObjModel : Model
+    {
+        protected ELevelObj levelObj;
+        protected JC.GC data;
+        protected bool marked;
+        protected XP amount;
+        protected bool collidable;
+        private EState state;
+        protected EShaderMode shaderMode;
+        protected XP collapse;
+        protected XP damage;
+
+        public LevelObjModel()
+        {
+            levelObj = (ELevelObj)VQ.C(1952);
+            data = new JC.GC();
+            amount = (XP)VQ.cte(1956);
+            collidable = VQ.C(1960) != 0;
+            collapse = (XP)VQ.cte(1964);
+            damage = (XP)VQ.cte(1968);
+        }
+
+        public ELevelObj LevelObj
+        {
+            get { return levelObj; }
+            set { levelObj = value; }
+        }
+
+        public IL Soul
+        {
+            get { return dt; }
+            set { dt = value; }
+        }
+
+        public JC.GC Data
+        {
+            get { return data; }
+            set { data = value; }
+        }
+
+        public bool Marked
+        {
+            get { return marked; }
+            set { marked = value; }
+        }
+
+        public XP Amount
+        {
+            get { return amount; }
+            set { amount = value; }
+        }
+
+        public bool Collidable
+        {
+            get { return collidable; }
+            set { collidable = value; }
+        }
+
+        public EState State
+        {
+            get { return state; }
+            set
+            {
+                if (state != value)
+                {
+                    state = value;
+                    UpdateLook();
+                }
+            }
+        }
+
+        public XP Collapse
+        {
+            get { return collapse; }
+            set
+            {
+                if (collapse != value)
+                {
+                    collapse = value;
+                    UpdateLook();
+                }
+            }
+        }
+
+        public XP Damage
+        {
+            get { return damage; }
+            set
+            {
+                if (damage != value)
+                {
+                    damage = value;
+                    UpdateLook();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Collapse takes priority over state; the damage tint is used only for states outside the
+        /// first three cases.
+        /// </summary>
+        protected void UpdateLook()
+        {
+            EShaderMode mode;
+            Color colour;
+
+            if (Collapse > (XP)VQ.cte(1920))
+            {
+                mode = (EShaderMode)VQ.C(1924);
+                colour = Color.Lerp(Color.white, Global.Consts.Battle.LevelObjs.Colour.Collapsed, Collapse.dfh());
+            }
+            else
+            {
+                // Subtracts the enum base so that the first three cases line up with the state
+                // values.
+                switch ((int)state - VQ.C(1928))
+                {
+                    case 0:
+                        mode = (EShaderMode)VQ.C(1932);
+                        colour = Global.Consts.Battle.Powerups.Colour.ForceNoEffect;
+                        break;
+
+                    case 1:
+                        mode = (EShaderMode)VQ.C(1936);
+                        colour = QI.C;
+                        break;
+
+                    case 2:
+                        mode = (EShaderMode)VQ.C(1940);
+                        colour = QI.D;
+                        break;
+
+                    default:
+                        mode = (EShaderMode)VQ.C(1944);
+                        colour = Color.Lerp(Color.white, Global.Consts.Battle.LevelObjs.Colour.Damage, Damage.dfh());
+                        break;
+                }
+            }
+
+            SetShaderMode(mode);
+            Tint = colour;
+        }
+
+        /// <summary>
+        /// Leaves early if the mode is unchanged, so Shader.Find and the material lookup run only
+        /// when the mode really changes.
+        /// </summary>
+        protected void SetShaderMode(EShaderMode mode)
+        {
+            if (shaderMode == mode)
+            {
+                return;
+            }
+
+            MeshRenderer meshRenderer = K.GetComponentInChildren<MeshRenderer>();
+
+            switch (mode)
+            {
+                case EShaderMode.Normal:
+                    meshRenderer.material.shader = Shader.Find(UQ.C(6656));
+                    break;
+
+                case EShaderMode.Tinted:
+                    // On Unity Metro and WP8 the Tinted mode uses the same shader as Normal.
+                    meshRenderer.material.shader = Shader.Find(!Platform.IsUnityMetro && !Platform.IsUnityWP8 ? UQ.C(6671) : UQ.C(6656));
+                    break;
+            }
+
+            shaderMode = mode;
+        }
+
+        public enum EState : int
+        {
+            Normal = 0,
+            ForceNoEffect = 1,
+            PowerupA = 2,
+            PowerupB = 3,
+        }
+
+        protected enum EShaderMode : int
+        {
+            Normal = 0,
+            Tinted = 1,
+        }
+    }
+}

@@ -1,0 +1,204 @@
+using UnityEngine;
+
+namespace A {
+    public sealed class FlyingText {
+        protected Battle m_battle;
+        protected DC m_display;
+        protected System.Collections.Generic.List<object> m_finished;
+        protected AQ m_start, m_end;
+        protected WB m_text;
+        protected TB m_icon;
+        protected int m_layer;
+        protected OM m_progress = new OM();
+        protected XP m_textScale = XP.D(VQ.cte(1112));
+
+        public FlyingText() {}
+        
+        public Battle Battle { get { return m_battle; } set { m_battle=value; } }
+        public DC Display { get { return m_display; } set { m_display=value; } }
+        public System.Collections.Generic.List<object> FinishedList { get { return m_finished; } set { m_finished=value; } }
+        public int Layer { get { return m_layer; } set { m_layer=value; } }
+        
+        public void ShowText( AQ position, string text ) {
+            m_progress.C = OM.bwp;
+            m_start=position;
+            m_end=AQ.U( position, new AQ( XP.D(VQ.C(1012)), XP.D(VQ.C(1016)), Global.Consts.UI.FlyingResourcesText.FlyHeight ) );
+            m_textScale = XP.D( VQ.cte(1020) );
+            m_text=m_display.C.C();
+            m_text.L = m_battle.CommonElements.FontSmall;
+            m_text.L = text;
+            m_text.Q();
+            m_text.E = m_layer;
+            m_text.F = ( m_battle.Game.SharedState.Side != Faction.EOrder ? Global.Consts.UI.FontColour.LevelUpChaos : Global.Consts.UI.FontColour.LevelUpOrder );
+            m_icon=null;
+            UpdatePosition();
+        }
+
+        public void ShowAmount( AQ position, int amount ) {
+            m_progress.C = OM.bwp;
+            m_start=position;
+            m_end=AQ.U( position, new AQ( XP.D(VQ.C(1028)), XP.D(VQ.C(1032)), Global.Consts.UI.FlyingResourcesText.FlyHeight ) );
+            string s=amount.ToString();
+            // Zero is shown without any side-specific prefix.
+            if( amount!=0 ) {
+                if( m_battle.Game.SharedState.Side == Faction.EOrder ) s=UQ.C(3719)+s; else s=UQ.C(3722)+s;
+            }
+            m_textScale = XP.D( VQ.cte(1040) );
+            m_text = m_display.C.C();
+            m_text.L=m_battle.CommonElements.FontResources;
+            m_text.L=s;
+            m_text.Q();
+            m_text.G = XP.D(VQ.cte(1044));
+            m_text.E=m_layer;
+            m_text.F=Global.Consts.UI.FontColour.RageRes;
+            m_icon=null;
+            UpdatePosition();
+        }
+        
+        public void ShowResource( AQ position, EBattleResource resource, int amount ) {
+            // Reuses ShowAmount for the set-up, then overrides its colour, scale and string.
+            // UpdatePosition runs again at the end so the layout accounts for the icon.
+            ShowAmount(position,amount);
+            m_text.F = ( m_battle.Game.SharedState.Side != Faction.EOrder ? Global.Consts.UI.FontColour.DefaultChaos : Global.Consts.UI.FontColour.DefaultOrder );
+            m_text.G = XP.D(VQ.cte(1052));
+            // Unlike ShowAmount, the prefix here depends only on the amount, not on the player's
+            // side.
+            m_text.L = ( amount<=VQ.C(1056) ? string.Empty : UQ.C(3722) ) + amount.ToString();
+
+            m_icon = m_display.C.C();
+            m_icon.L = m_battle.m_texAllResources[(int)resource];
+            m_icon.N();
+            m_icon.E = m_layer;
+            m_icon.G = XP.D(VQ.cte(1060));
+
+            // Faith and Rage replace the side-based colour; any other resource keeps it.
+            switch( resource ) {
+            case EBattleResource.EBR_Faith:
+                m_text.F = Global.Consts.UI.FontColour.FaithResForOrder;
+                break;
+            case EBattleResource.EBR_Rage:
+                m_text.F = Global.Consts.UI.FontColour.RageRes;
+                break;
+            }
+
+            UpdatePosition();
+        }
+        
+        public void Release() {
+            // Guarded so that a second Release, or one before any Show call, does nothing. The
+            // icon is only returned while the text is still held.
+            if( m_text != null ) {
+                m_display.C.C( m_text );
+                m_text=null;
+                if( m_icon != null ) {
+                    m_display.C.C( m_icon );
+                    m_icon=null;
+                }
+                m_progress.C = OM.bwq;
+            }
+        }
+        
+        protected void UpdatePosition() {
+            XP t=CQ.F( m_progress.C, XP.C(m_progress.C,m_progress.C), XP.D(VQ.cte(1068)) );
+            AQ worldPos=AQ.C( m_start, m_end, t );
+            System.Nullable<AQ> screenPos=m_display.C.L(worldPos);
+            // When the world point has no screen projection, the positions stay as they were and
+            // only C is set on the text and icon.
+            if( screenPos.HasValue ) {
+                UnityEngine.Vector3 pos=AQ.D(screenPos.Value);
+                // With an icon, text and icon are offset to either side of the projected x, using
+                // each element's H times G, so both must already have their final scale.
+                if( m_icon != null ) {
+                    m_text.D = new ZP( XP.E( XP.D(pos.x), XP.D( XP.C( m_icon.H, m_icon.G ), XP.D(VQ.C(1072)) ) ), XP.D(pos.y) );
+                    m_icon.D=new ZP( XP.F( XP.F( XP.D(pos.x), XP.D( XP.C( m_text.H, m_text.G ), XP.D(VQ.C(1076)) ) ), XP.D( XP.C( m_icon.H, m_icon.G ), XP.D(VQ.C(1080)) ) ), XP.D(pos.y) );
+                }else{
+                    m_text.D=ZP.D(pos);
+                }
+            }else{
+                m_text.C = XP.D(VQ.cte(1084));
+                if( m_icon != null ) {
+                    m_icon.C = XP.D(VQ.cte(1088));
+                }
+            }
+        }
+
+        public void Tick( XP deltaTime, XP fade ) {
+            // Once the animation has completed, further ticks do nothing, so the item is added to
+            // the finished list only once, on the tick where it completes.
+            if( m_progress.D() ) return;
+            m_progress.E(deltaTime,Global.Consts.UI.FlyingResourcesText.AnimationDuration);
+
+            // Alpha stays at a fixed value until progress passes FadeOutPercentage and is then
+            // derived from the remaining progress; the manager's global fade multiplies either
+            // case.
+            XP alpha=XP.C( !XP.G(m_progress.D, Global.Consts.UI.FlyingResourcesText.FadeOutPercentage)?XP.D(VQ.cte(1092)):XP.D(m_progress.D, Global.Consts.UI.FlyingResourcesText.FadeOutPercentage), fade );
+            XP scale=XP.D(VQ.cte(1096));
+            // The scale bounce only runs after ScaleBouncePercentage, and a fresh OM re-times that
+            // remaining span on its own.
+            if( XP.G( m_progress.C, Global.Consts.UI.FlyingResourcesText.ScaleBouncePercentage ) ) {
+                OM bounce=new OM(XP.D( m_progress.C, Global.Consts.UI.FlyingResourcesText.ScaleBouncePercentage ) );
+                scale=XP.E( bounce.C, XP.C( bounce.D, CQ.G( XP.C( XP.C( XP.F( XP.D(VQ.C(1100)), XP.C( bounce.D, bounce.D ) ), CQ.cnb ), XP.D(VQ.cte(1104)) ) ) ) );
+            }
+
+            m_text.C = alpha;
+            // Scale is squared before it is applied, on top of the per-mode base scale chosen in
+            // ShowText or ShowAmount.
+            m_text.G = XP.C( XP.C( scale, scale ), m_textScale );
+            if( m_icon != null) {
+                m_icon.C = alpha;
+                m_icon.G = XP.C( XP.C( scale, scale ), XP.D(VQ.cte(1108)) );
+            }
+            UpdatePosition();
+            // Only queued here, because the manager is still enumerating its active list; the
+            // actual despawn happens at the start of the next manager tick.
+            if( m_progress.D() ) m_finished.Add(this);
+        }
+    }
+
+    public sealed class FlyingTextManager {
+        protected Battle m_battle;
+        protected CB m_pool;
+        protected System.Collections.Generic.List<object> m_active, m_finished;
+        
+        public FlyingTextManager( Battle battle, int capacity, int layer ) {
+            m_battle=battle;
+            m_active=new System.Collections.Generic.List<object>(capacity);
+            m_finished=new System.Collections.Generic.List<object>(capacity);
+            // The pool receives the same m_finished list that RemoveFinished drains, so each
+            // item's FinishedList is expected to point at it.
+            m_pool=new CB( battle, battle.Game.World, m_finished, capacity, layer );
+        }
+        
+        protected void RemoveFinished() {
+            foreach( FlyingText text in m_finished ) {
+                Despawn(text);
+            }
+            m_finished.Clear();
+        }
+        
+        public FlyingText Spawn() {
+            FlyingText text=m_pool.F();
+            m_active.Add(text);
+            return text;
+        }
+        
+        public void Despawn( FlyingText text ) {
+            m_active.Remove(text);
+            m_pool.G(text);
+        }
+        
+        public void Reset() {
+            m_pool.ctl();
+        }
+
+        public void Tick( XP deltaTime ) {
+            // Finished items are despawned before the loop, never inside it, because Despawn
+            // removes from m_active and changing the list during the foreach would throw.
+            RemoveFinished();
+            XP fade=m_battle.Game.World.C.N;
+            foreach( FlyingText text in m_active ) {
+                text.Tick(deltaTime,fade);
+            }
+        }
+    }
+}

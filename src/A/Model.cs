@@ -1,0 +1,211 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace A
+{
+    public class Model : L
+    {
+        private Material material;
+        protected Color tint;
+        protected LinkedListNode<UK.TK> listNode;
+        protected LinkedListNode<Model> batchNode;
+        protected bool inPool;
+        protected XP x;
+        protected ESide side;
+        protected XP offset;
+        protected XP scale;
+        protected XP y;
+        protected XP uv;
+        protected FL owner;
+        protected LinkedListNode<Model> copy;
+        protected int batch;
+        protected OK<Model>.MK renderer;
+        private int uniqueId;
+
+        /// <summary>
+        /// Each Model takes the next number from a static counter shared by all instances; the
+        /// counter can be reset through NextId.
+        /// </summary>
+        public Model()
+        {
+            tint = Color.white;
+            inPool = VQ.C(1976) != 0;
+            x = (XP)VQ.cte(1980);
+            offset = (XP)VQ.cte(1984);
+            scale = (XP)VQ.cte(1988);
+            y = (XP)VQ.cte(1992);
+            uv = (XP)VQ.cte(1996);
+
+            var id = nextId++;
+
+            UniqueID = id;
+        }
+
+        private static int nextId = VQ.C(2004);
+
+        public static int NextId
+        {
+            get { return nextId; }
+            set { nextId = value; }
+        }
+
+        public int UniqueID
+        {
+            get { return uniqueId; }
+            private set { uniqueId = value; }
+        }
+
+        /// <summary>
+        /// Assigning the object looks up its material again, so Tint always acts on the current
+        /// model.
+        /// </summary>
+        public override GameObject K
+        {
+            get { return base.K; }
+            set {
+                base.K = value;
+                FindMaterial();
+            }
+        }
+
+        /// <summary>
+        /// A MeshRenderer on the root takes priority over a SkinnedMeshRenderer found in the
+        /// children.
+        /// </summary>
+        public void FindMaterial()
+        {
+            if (K == null) {
+                return;
+            }
+
+            var smr = K.GetComponentInChildren<SkinnedMeshRenderer>();
+            if (smr != null)
+            {
+                material = smr.material;
+            }
+
+            // This reads the renderer's material property, which gives the object its own material
+            // instance, so tinting one model does not change the others.
+            var mr = K.GetComponent<MeshRenderer>();
+            if (mr != null)
+            {
+                material = mr.material;
+            }
+        }
+
+        public Color Tint {
+            get { return tint; }
+            set {
+                // Only real changes reach the material; Tint throws if no material was found.
+                if (Global.Helper.ColoursAreDifferent(tint, value)) {
+                    tint = value;
+                    material.color = value;
+                    material.SetColor(UQ.C(6712), value);
+                }
+            }
+        }
+
+        public LinkedListNode<UK.TK> ListNode
+        {
+            get { return listNode; }
+            set { listNode = value; }
+        }
+
+        #region Node
+        public LinkedListNode<Model> Node
+        {
+            get { return batchNode; }
+            set { batchNode = value; }
+        }
+
+        /// <summary>
+        /// If we're in a batch list
+        /// </summary>
+        public bool Batched
+        {
+            get { return batchNode != null; }
+        }
+        #endregion node
+
+        #region Pool
+        public bool InPool
+        {
+            get { return inPool; }
+            set { inPool = value; }
+        }
+        #endregion pool
+
+        public XP X
+        {
+            get { return x; }
+            set { x = value; }
+        }
+
+        public ESide Side
+        {
+            get { return side; }
+            set
+            {
+                side = value;
+            }
+        }
+
+        public XP Offset
+        {
+            get { return offset; }
+            set
+            {
+                offset = value;
+            }
+        }
+
+        public XP Scale
+        {
+            get { return scale; }
+            set
+            {
+                scale = value;
+            }
+        }
+
+        public XP Y
+        {
+            get { return y; }
+            set { y = value; }
+        }
+
+        public XP UV
+        {
+            get { return uv; }
+            set { uv = value; }
+        }
+
+        #region Copy
+        public FL Owner
+        {
+            get { return owner; }
+            set { owner = value; }
+        }
+
+        public LinkedListNode<Model> Copy
+        {
+            get { return copy; }
+            set { copy = value; }
+        }
+        #endregion copy
+
+        #region Batch
+        public int Batch
+        {
+            get { return batch; }
+            set { batch = value; }
+        }
+
+        public OK<Model>.MK Renderer
+        {
+            get { return renderer; }
+            set { renderer = value; }
+        }
+        #endregion batch
+    }
+}

@@ -1,0 +1,14 @@
+namespace A
+{
+	public sealed class OQ
+	{
+		public OQ()
+		{
+		}
+
+		public static bool C()
+		{
+			return ( VQ.C(72038) ) != 0;
+		}
+	}
+}

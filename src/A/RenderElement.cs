@@ -1,0 +1,305 @@
+namespace A {
+	/**
+	 * Renders element
+	 */
+	public abstract class RenderElement : RendererChild {
+		//Variables
+		public static readonly XP DefaultScale = XP.D(VQ.cte(992));
+		public static readonly XP DefaultRotation = XP.D(VQ.cte(996));
+		public static readonly XP DefaultFactor = XP.D(VQ.cte(1000));
+		private int layer;
+		private ZP position;
+		private XP width;
+		private XP scaledHalfWidth;
+		private XP height;
+		private XP scaledHalfHeight;
+		private int order;
+		private XP scale = DefaultScale;
+		private XP rotation = DefaultRotation;
+		protected UnityEngine.Color colour = new UnityEngine.Color(VQ.cte(976), VQ.cte(980), VQ.cte(984), VQ.cte(988));
+		private bool initialised;
+		protected bool visible;
+		protected XP halfScreenWidth;
+		protected XP halfScreenHeight;
+		private JB screenArea;
+		private System.Collections.Generic.LinkedListNode<RenderElement> renderingNode;
+
+		//Functions
+		public int Layer {
+			get {
+				return layer;
+			}
+			protected set {
+				if (layer != value) {
+					// Removing from the renderer before the change and adding back after keeps it
+					// sorted by the new layer.
+					if (IsVisible) {
+						base.Renderer.D(this);
+					}
+					layer = value;
+					if (IsVisible) {
+						base.Renderer.C(this);
+					}
+				}
+			}
+		}
+
+		public virtual ZP Position {
+			get {
+				return position;
+			}
+			set {
+				if (position.cmr != value.cmr || position.cms != value.cms) {
+					position = value;
+					// Visibility is checked again only when the position really changes.
+					this.UpdateVisibility();
+				}
+			}
+		}
+
+		public virtual XP Width {
+			get {
+				return this.width;
+			}
+			set {
+				if (this.width != value) {
+					this.width = value;
+					// Half width times scale is cached for the off-screen test; Scale updates both
+					// cached halves.
+					scaledHalfWidth = XP.C(XP.C(this.width, XP.D(VQ.cte(744))), this.scale);
+					this.UpdateVisibility();
+				}
+			}
+		}
+
+		public virtual XP Height {
+			get {
+				return this.height;
+			}
+			set {
+				if (this.height != value) {
+					this.height = value;
+					scaledHalfHeight = XP.C(XP.C(this.height, XP.D(VQ.cte(748))), this.scale);
+					this.UpdateVisibility();
+				}
+			}
+		}
+
+		public virtual int Order {
+			get {
+				return order;
+			}
+			set {
+				if (order != value) {
+					if (IsVisible) {
+						base.Renderer.D(this);
+					}
+					order = value;
+					if (IsVisible) {
+						base.Renderer.C(this);
+					}
+				}
+			}
+		}
+
+		public virtual XP Scale {
+			get {
+				return this.scale;
+			}
+			set {
+				if (this.scale != value) {
+					this.scale = value;
+					scaledHalfWidth = XP.C(XP.C(this.width, XP.D(VQ.cte(752))), this.scale);
+					scaledHalfHeight = XP.C(XP.C(this.height, XP.D(VQ.cte(756))), this.scale);
+					this.UpdateVisibility();
+				}
+			}
+		}
+
+		public virtual XP Rotation {
+			get {
+				return rotation;
+			}
+			set {
+				rotation = value;
+			}
+		}
+
+		public virtual UnityEngine.Color Colour {
+			get {
+				return colour;
+			}
+			set {
+				if (Global.Helper.ColoursAreDifferent(colour, value)) {
+					colour = value;
+					this.UpdateVisibility();
+				}
+			}
+		}
+
+		public virtual XP Alpha {
+			get {
+				return XP.D(colour.a);
+			}
+			set {
+				if (XP.D(colour.a) != value) {
+					colour.a = value.dfh();
+					this.UpdateVisibility();
+				}
+			}
+		}
+
+		public bool IsInitialised {
+			get {
+				return initialised;
+			}
+		}
+
+		public bool IsVisible {
+			get {
+				return visible;
+			}
+			protected set {
+				if (visible != value) {
+					visible = value;
+					// Joining or leaving the renderer happens only when visibility flips, so an
+					// element is never added twice.
+					if (visible) {
+						base.Renderer.C(this);
+					} else {
+						base.Renderer.D(this);
+					}
+				}
+			}
+		}
+
+		public void Initialise(XP a, XP b) {
+			// A second call is ignored; size, colour, scale and rotation are only reset once.
+			if (initialised) {
+				return;
+			}
+			halfScreenWidth = XP.C(a, XP.D(VQ.cte(760)));
+			halfScreenHeight = XP.C(b, XP.D(VQ.cte(764)));
+			rotation = XP.D(VQ.C(768));
+			colour = new UnityEngine.Color(VQ.cte(772), VQ.cte(776), VQ.cte(780), VQ.cte(784));
+			this.scale = XP.D(VQ.C(788));
+			initialised = VQ.C(792) != 0;
+			this.UpdateVisibility();
+		}
+
+		public void Deinitialise() {
+			if (!initialised) {
+				return;
+			}
+			initialised = VQ.C(796) != 0;
+			IsVisible = VQ.C(800) != 0;
+		}
+
+		protected void UpdateVisibility() {
+			// Elements below the alpha threshold are dropped from rendering, whatever their
+			// position.
+			if (Alpha < XP.D(VQ.cte(804))) {
+				IsVisible = VQ.C(808) != 0;
+				return;
+			}
+			if (Rotation != XP.D(VQ.cte(812))) {
+				// A rotated element uses a wider bound, since its corners can reach beyond the
+				// unrotated box.
+				XP e = CQ.C(scaledHalfWidth, halfScreenHeight);
+				XP i = XP.C(e, XP.D(VQ.cte(824)));
+				if (CQ.I(XP.F(halfScreenWidth, position.cmr)) > XP.E(halfScreenWidth, i)) {
+					IsVisible = VQ.C(828) != 0;
+					return;
+				}
+				if (CQ.I(XP.F(halfScreenHeight, position.cms)) > XP.E(halfScreenHeight, i)) {
+					IsVisible = VQ.C(832) != 0;
+					return;
+				}
+			} else {
+				if (CQ.I(XP.F(halfScreenWidth, position.cmr)) > XP.E(halfScreenWidth, scaledHalfWidth)) {
+					IsVisible = VQ.C(816) != 0;
+					return;
+				}
+				if (CQ.I(XP.F(halfScreenHeight, position.cms)) > XP.E(halfScreenHeight, scaledHalfHeight)) {
+					IsVisible = VQ.C(820) != 0;
+					return;
+				}
+			}
+			IsVisible = VQ.C(836) != 0;
+		}
+
+		public void ResetScale() {
+			Scale = DefaultScale;
+		}
+
+		public void ResetRotation() {
+			Rotation = DefaultRotation;
+		}
+
+		public void SetBounds(XP a, XP b, XP g, XP r) {
+			Width = XP.E(XP.F(g, a), XP.D(VQ.C(852)));
+			Height = XP.E(XP.F(r, b), XP.D(VQ.C(856)));
+			// Position is the centre, so the origin is shifted by a share of the width and height
+			// just set.
+			Position = new ZP(XP.E(a, XP.D(this.width, XP.D(VQ.cte(860)))), XP.E(b, XP.D(this.height, XP.D(VQ.cte(864)))));
+			ResetScale();
+			ResetRotation();
+		}
+
+		public void FillScreen() {
+			this.SetBounds(XP.D(VQ.C(868)), XP.D(VQ.C(872)), XP.D(Stage.ScreenWidth - VQ.C(876)), XP.D(Stage.ScreenHeight - VQ.C(880)));
+		}
+
+		public void FitScreen() {
+			XP a = XP.D(VQ.cte(884));
+			XP b = XP.D(XP.D(Stage.ScreenWidth), XP.D(Stage.ScreenHeight));
+			XP g = XP.D(VQ.C(888));
+			XP r = XP.D(VQ.C(892));
+			XP t = XP.D(Stage.ScreenWidth - VQ.C(896));
+			XP w = XP.D(Stage.ScreenHeight - VQ.C(900));
+			// Narrower screens shrink the width; otherwise the height is adjusted about its centre
+			// to keep the aspect ratio.
+			if (b < a) {
+				t = XP.C(t, XP.D(a, b));
+			} else {
+				XP x = XP.D(XP.C(XP.F(b, a), XP.D(VQ.cte(904))), a);
+				r = XP.F(r, x);
+				w = XP.E(w, x);
+			}
+			this.SetBounds(g, r, t, w);
+		}
+
+		public UnityEngine.Matrix4x4 GetMatrix() {
+			UnityEngine.Quaternion a;
+			a = default(UnityEngine.Quaternion);
+			a.eulerAngles = new UnityEngine.Vector3(VQ.cte(956), VQ.cte(960), -rotation.dfh() * VQ.cte(964));
+			// Screen y is flipped so positions count from the top.
+			UnityEngine.Vector3 b = new UnityEngine.Vector3(position.cmr.dfh(), Stage.ScreenHeight - position.cms.dfh(), VQ.cte(968));
+			UnityEngine.Vector3 g = new UnityEngine.Vector3(this.scale.dfh(), this.scale.dfh(), VQ.cte(972));
+			UnityEngine.Matrix4x4 r = UnityEngine.Matrix4x4.TRS(b, a, g);
+			return r;
+		}
+
+		public JB ScreenArea {
+			get {
+				return screenArea;
+			}
+			set {
+				screenArea = value;
+			}
+		}
+
+		public System.Collections.Generic.LinkedListNode<RenderElement> RenderingNode {
+			get {
+				return renderingNode;
+			}
+			set {
+				renderingNode = value;
+			}
+		}
+
+		protected RenderElement() {
+			ScreenArea = null;
+		}
+	}
+}

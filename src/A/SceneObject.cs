@@ -1,0 +1,93 @@
+namespace A {
+	//Class
+	public abstract class SceneObject : RendererChild {
+		//Variables
+		protected UnityEngine.GameObject gameObject;
+		protected UnityEngine.Transform transform;
+		protected AQ position = AQ.get_K();
+		protected XP rotation;
+
+		//Functions
+		public SceneObject() {
+			gameObject = new UnityEngine.GameObject();
+			gameObject.name = StringPool.Get(3664);
+		}
+
+		public virtual UnityEngine.GameObject GameObject {
+			get {
+				return gameObject;
+			}
+			set {
+				// The previous object is destroyed first, so a replaced one does not stay behind
+				// in the scene.
+				if (gameObject) {
+					UnityEngine.Object.Destroy(gameObject);
+				}
+				gameObject = value;
+				// The cached transform follows the object; with null, Position, Scale and Rotation
+				// will throw.
+				transform = (gameObject == null ? null : gameObject.transform);
+			}
+		}
+
+		public AQ Position {
+			get {
+				return position;
+			}
+			set {
+				position = value;
+				// Unity's y and z take the second and third coordinates in swapped order, matching
+				// the particle positions.
+				transform.localPosition = new UnityEngine.Vector3(value.cmu.dfh(), value.cmw.dfh(), value.cmv.dfh());
+			}
+		}
+
+		public XP Scale {
+			get {
+				UnityEngine.Vector3 a = transform.localScale;
+				return XP.D((a.x + transform.localScale.y + transform.localScale.z) / VQ.cte(1004));
+			}
+			set {
+				float b = value.dfh();
+				transform.localScale = new UnityEngine.Vector3(b, b, b);
+			}
+		}
+
+		public XP Depth {
+			get {
+				return XP.D(transform.localScale.z);
+			}
+			set {
+				transform.localScale = new UnityEngine.Vector3(transform.localScale.x, transform.localScale.y, value.dfh());
+			}
+		}
+
+		public XP FlatScale {
+			get {
+				UnityEngine.Vector3 a = transform.localScale;
+				return XP.D((a.x + transform.localScale.y) / VQ.cte(1008));
+			}
+			set {
+				float b = value.dfh();
+				transform.localScale = new UnityEngine.Vector3(b, b, transform.localScale.z);
+			}
+		}
+
+		public XP Rotation {
+			get {
+				return rotation;
+			}
+			set {
+				// Only the yaw is replaced; the other two angles are kept from the current
+				// rotation.
+				if (rotation != value) {
+					UnityEngine.Quaternion b = transform.localRotation;
+					UnityEngine.Vector3 g = b.eulerAngles;
+					b.eulerAngles = new UnityEngine.Vector3(g.x, value.dfh(), g.z);
+					transform.localRotation = b;
+					rotation = value;
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,1073 @@
+using Global;
+using UnityEngine;
+
+namespace A
+	{
+	#region STexture
+
+	/// <summary>
+	/// A sprite whose render key follows its texture, and whose size can be reset from the
+	/// texture's pixel size.
+	/// </summary>
+	public sealed class STexture : K
+		{
+		private FastTexture m_texture;
+
+		#region Accessors
+
+		public FastTexture Texture
+			{
+			get
+				{
+				return m_texture;
+				}
+			set
+				{
+				// Reference comparison skips the key update when the same texture object is
+				// assigned again.
+				if ((object)m_texture != (object)value)
+					{
+					m_texture = value;
+					L = m_texture == null ? VQ.C(2780) : m_texture.MainTextureUniqueID;
+					}
+				}
+			}
+
+		#endregion
+		#region Public
+
+		public void ResetSize ()
+			{
+			H = XP.D (m_texture.Width);
+			I = XP.D (m_texture.Height);
+			}
+
+		public void ResetSizeStretched ()
+			{
+			H = XP.C (XP.D (m_texture.Width), Stage.FixX);
+			I = XP.C (XP.D (m_texture.Height), Stage.FixY);
+			}
+
+		/// <summary>
+		/// Uses a single factor for both axes so the texture keeps its aspect ratio on a screen
+		/// stretched unevenly.
+		/// </summary>
+		public void ResetSizeUniform ()
+			{
+			XP fix = CQ.D (Stage.FixX, Stage.FixY);
+			H = XP.C (XP.D (m_texture.Width), fix);
+			I = XP.C (XP.D (m_texture.Height), fix);
+			}
+	
+		#endregion
+		}
+
+	#endregion
+	#region SDualText
+
+	/// <summary>
+	/// A sprite background paired with a text drawn over it, where position, scale and depth are
+	/// forwarded to both parts so they move together.
+	/// </summary>
+	public sealed class SDualText : K
+		{
+		#region Variables
+
+		private readonly DC m_tutorialState;
+		private STexture m_sprite;
+		private SMultiLineText m_text;
+		private FastTexture[] m_textures;
+		private ZP m_position;
+		private XP m_spriteToDualTextualRatio;
+		private ZP m_deltaFontPosition;
+		private XP m_textWidth;
+		private XP m_textHeight;
+
+		#endregion
+		#region Creation/destruction
+
+		public SDualText (
+			DC a_tutorialState,
+			FastTexture[] a_textTextures,
+			TO a_textFont)
+			{
+			m_spriteToDualTextualRatio = XP.D (VQ.C(2836));
+			m_deltaFontPosition = ZP.G;
+			m_tutorialState = a_tutorialState;
+			m_textures = a_textTextures;
+			m_text = a_tutorialState.C.C ();
+			m_text.Font = a_textFont;
+			m_text.G = m_spriteToDualTextualRatio;
+			m_sprite = a_tutorialState.C.C ();
+			m_sprite.Texture = a_textTextures [VQ.C(2840)];
+			m_sprite.G = XP.D (VQ.C(2844));
+			}
+		
+		#endregion
+		#region Accessors
+
+		public override XP C
+			{
+			get
+				{
+				return m_sprite.C;
+				}
+			set
+				{
+				m_sprite.C = value;
+				m_text.C = value;
+				}
+			}
+
+		public override ZP D
+			{
+			get
+				{
+				return m_sprite.D;
+				}
+			set
+				{
+				m_sprite.D = value;
+				// Text offset is scaled by the current scale, so DeltaFontPosition is expressed at
+				// unit scale.
+				m_text.D = ZP.L (value, ZP.J (m_deltaFontPosition, G));
+				}
+			}
+
+		public override int E
+			{
+			get
+				{
+				return m_sprite.E;
+				}
+			set
+				{
+				m_sprite.E = value;
+				// Text is drawn one layer above the sprite.
+				m_text.E = value + VQ.C(2784);
+				}
+			}
+
+		public override Color F
+			{
+			get
+				{
+				return m_text.F;
+				}
+			set
+				{
+				m_text.F = value;
+				}
+			}
+		public override XP G
+			{
+			get
+				{
+				return m_sprite.G;
+				}
+			set
+				{
+				m_sprite.G = value;
+				m_text.G = XP.C (value, m_spriteToDualTextualRatio);
+				// Reapplies the position so the scaled font offset follows the new scale.
+				D = m_sprite.D;
+				}
+			}
+
+		public XP SpriteToDualTextualRatio
+			{
+			get
+				{
+				return m_spriteToDualTextualRatio;
+				}
+			set
+				{
+				if (XP.D (m_spriteToDualTextualRatio, value))
+					{
+					m_spriteToDualTextualRatio = value;
+					G = m_sprite.G;
+					Text = m_text.Text;
+					}
+				}
+			}
+
+		public ZP DeltaFontPosition
+			{
+			get
+				{
+				return m_deltaFontPosition;
+				}
+			set
+				{
+				m_deltaFontPosition = value;
+				D = m_sprite.D;
+				}
+			}
+
+		public override XP H
+			{
+			get
+				{
+				return m_sprite.H;
+				}
+			set
+				{
+				m_sprite.H = value;
+				// Keeps the text at the same fraction of the sprite width as measured when the
+				// text was last set.
+				m_text.H = XP.C (XP.D (m_textWidth, XP.D (m_sprite.Texture.Width)), value);
+				}
+			}
+		public override XP I
+			{
+			get
+				{
+				return m_sprite.I;
+				}
+			set
+				{
+				m_sprite.I = value;
+				m_text.I = XP.C (XP.D (m_textHeight, XP.D (m_sprite.Texture.Height)), value);
+				}
+			}
+
+		public string Text
+			{
+			get
+				{
+				return m_text.Text;
+				}
+			set
+				{
+				m_text.Text = value;
+
+				// The ratio of current size to fitted size is taken before refitting, so an
+				// existing zoom is kept for the new text, and the first fit starts from a fixed
+				// value.
+				XP oldWidth = !XP.H (m_textWidth, XP.D (VQ.C(2788))) ?
+					XP.D (VQ.C(2792)) : XP.D (m_text.H, m_textWidth);
+				XP oldHeight = !XP.H (m_textHeight, XP.D (VQ.C(2796))) ?
+					XP.D (VQ.C(2800)) : XP.D (m_text.I, m_textHeight);
+				m_text.FitToTextNoStretch ();
+				m_textWidth = m_text.H;
+				m_textHeight = m_text.I;
+				m_text.H = XP.C (m_text.H, oldWidth);
+				m_text.I = XP.C (m_text.I, oldHeight);
+
+				XP spriteToDualTextualRatio = XP.D (XP.C (XP.C (m_textWidth, m_spriteToDualTextualRatio), XP.D (VQ.cte(2804))),
+					Stage.FixNoStretch);
+				// Walks the textures from last to first and takes the first one wide enough for
+				// the text, with index zero as the fallback when none fits.
+				for (int i = m_textures.Length - VQ.C(2808); i >= VQ.C(2816); i -= VQ.C(2812))
+					{
+					FastTexture fastTexture = m_textures [i];
+					if (i == 0 || XP.H (XP.D (fastTexture.Width), spriteToDualTextualRatio))
+						{
+						m_sprite.Texture = fastTexture;
+						m_sprite.ResetSizeUniform ();
+						m_sprite.H = XP.C (m_sprite.H, oldWidth);
+						m_sprite.I = XP.C (m_sprite.I, oldHeight);
+						break;
+						}
+					}
+				}
+			}
+
+		public FastTexture Texture
+			{
+			get
+				{
+				return m_textures [VQ.C(2820)];
+				}
+			set
+				{
+				m_textures [VQ.C(2824)] = value;
+				m_sprite.Texture = value;
+				}
+			}
+
+		public void SetTextures (FastTexture[] a_textures)
+			{
+			m_textures = a_textures;
+			// Reassigning the text reruns the texture choice against the new set.
+			Text = m_text.Text;
+			}
+
+		/// <summary>
+		/// Returns both parts to the pool, after which this object must not be used.
+		/// </summary>
+		public void Release ()
+			{
+			m_tutorialState.C.C (m_text);
+			m_tutorialState.C.C (m_sprite);
+			m_text = null;
+			m_sprite = null;
+			}
+
+		#endregion
+		}
+	#endregion
+	#region STutorialState
+
+	/// <summary>
+	/// One tutorial message: narrator portrait, sized text box, flashing continue prompt, fade-in
+	/// timers and click handling that hides the message.
+	/// </summary>
+	public sealed class STutorialState
+		{
+		#region Variables
+
+		protected bool m_fingerVisible;
+		protected bool m_lastClickAttempt;
+		protected bool m_continueWasVisible;
+		protected bool m_active;
+		protected bool m_clickToContinue;
+		protected bool m_enabled;
+		protected bool m_narratorReady;
+		protected bool m_narratorShown;
+		protected bool m_processed;
+		protected bool m_handled;
+		protected bool m_finished;
+		protected Battle m_battle;
+		protected TutorialElements m_elements;
+		protected DC m_tutorialState;
+		protected UG m_field;
+		protected string m_text;
+		protected int m_lineCount;
+		protected TO m_textFont;
+		protected STexture m_narratorSprite;
+		protected STexture m_textBox;
+		protected R m_textRenderer;
+		protected SMultiLineText m_continueText;
+		protected ZP m_textBoxPosition;
+		protected ZP m_narratorPosition;
+		protected ZP m_position;
+		protected ESide m_side;
+		protected YP m_disabledClickArea;
+		protected XP m_textBoxTint;
+		protected bool m_isShowing;
+		protected bool m_animateNarrator;
+		protected OM m_narratorTime;
+		protected OM m_textBoxTime;
+		protected OM m_flashTime;
+		protected OM m_tutorialTime;
+		protected OM m_waitTime;
+		protected OM m_ignoreClicksTime;
+		protected XP m_textDelay;
+		protected XP m_flashSpeed;
+		protected bool m_restartIgnoreClicks;
+		protected ETutorialNarrator m_narrator;
+		protected AudioClip m_audioClip;
+		protected int m_zOrder;
+
+		#endregion
+		#region Creation/destruction
+
+		public STutorialState (
+			DC a_tutorialState,
+			Battle a_battle,
+			UG a_field,
+			AudioClip a_audioClip,
+			ESide a_side,
+			int a_zOrder)
+			{
+			m_clickToContinue = VQ.C(3108) != 0;
+			m_position = ZP.G;
+			m_disabledClickArea = default(YP);
+			m_animateNarrator = VQ.C(3112) != 0;
+			m_narratorTime = new OM ();
+			m_textBoxTime = new OM ();
+			m_flashTime = new OM ();
+			m_tutorialTime = new OM (OM.bwq);
+			m_waitTime = new OM (OM.bwq);
+			m_ignoreClicksTime = new OM ();
+			m_textDelay = XP.D (VQ.cte(3116));
+			m_flashSpeed = XP.D (VQ.cte(3120));
+			m_narrator = (ETutorialNarrator)VQ.C(3124);
+			m_tutorialState = a_tutorialState;
+			m_battle = a_battle;
+			m_elements = m_battle.TutorialElements;
+			m_field = a_field;
+			m_side = a_side;
+			m_textFont = m_battle.CommonElements.FontSmall;
+			m_zOrder = a_zOrder;
+			m_audioClip = a_audioClip;
+
+			m_continueText = a_tutorialState.C.C ();
+			m_continueText.Font = m_textFont;
+			m_continueText.Text = m_battle.Game.SharedState.Texts.C (UQ.C(6821));
+			m_continueText.E = m_zOrder + VQ.C(3128);
+			// The continue prompt sits above the bottom cinematic strip, centred horizontally.
+			XP height = XP.D (XP.C (XP.D (Stage.ScreenHeight), Consts.Tutorial.CinematicStrips.StripToScreenHeightRatio),
+				XP.D (VQ.C(3132)));
+			m_continueText.D =
+				new ZP (
+					XP.D (Stage.ScreenWidth / VQ.cte(3136)),
+					XP.F (XP.D (Stage.ScreenHeight), height));
+			m_continueText.FitToTextNoStretch ();
+			m_continueText.C = XP.D (VQ.cte(3140));
+			}
+
+		#endregion
+		#region Accessors
+
+		public bool Active
+			{
+			get
+				{
+				return m_active;
+				}
+			set
+				{
+				m_active = value;
+				}
+			}
+
+		public bool ClickToContinue
+			{
+			get
+				{
+				return m_clickToContinue;
+				}
+			set
+				{
+				m_clickToContinue = value;
+				}
+			}
+
+		public bool Enabled
+			{
+			get
+				{
+				return m_enabled;
+				}
+			set
+				{
+				m_enabled = value;
+				}
+			}
+
+		public bool NarratorReady
+			{
+			get
+				{
+				return m_narratorReady;
+				}
+			set
+				{
+				m_narratorReady = value;
+				}
+			}
+
+		public bool NarratorShown
+			{
+			get
+				{
+				return m_narratorShown;
+				}
+			set
+				{
+				m_narratorShown = value;
+				}
+			}
+
+		public bool Processed
+			{
+			get
+				{
+				return m_processed;
+				}
+			set
+				{
+				m_processed = value;
+				}
+			}
+
+		public bool Handled
+			{
+			get
+				{
+				return m_handled;
+				}
+			set
+				{
+				m_handled = value;
+				}
+			}
+
+		public bool Finished
+			{
+			get
+				{
+				return m_finished;
+				}
+			set
+				{
+				m_finished = value;
+				}
+			}
+
+		public bool FingerVisible
+			{
+			get
+				{
+				return m_fingerVisible;
+				}
+			set
+				{
+				m_fingerVisible = value;
+				}
+			}
+
+		public string Text
+			{
+			get
+				{
+				return m_text;
+				}
+			set
+				{
+				m_text = value;
+				}
+			}
+
+		public TO TextFont
+			{
+			get
+				{
+				return m_textFont;
+				}
+			set
+				{
+				m_textFont = value;
+				}
+			}
+
+		public ZP Position
+			{
+			get
+				{
+				return m_position;
+				}
+			set
+				{
+				m_position = value;
+				}
+			}
+
+		public ESide Side
+			{
+			get
+				{
+				return m_side;
+				}
+			set
+				{
+				m_side = value;
+				}
+			}
+
+		public bool IsShowing
+			{
+			get
+				{
+				return m_isShowing;
+				}
+			set
+				{
+				m_isShowing = value;
+				}
+			}
+
+		public bool AnimateNarrator
+			{
+			get
+				{
+				return m_animateNarrator;
+				}
+			set
+				{
+				m_animateNarrator = value;
+				}
+			}
+
+		public OM TutorialTime
+			{
+			get
+				{
+				return m_tutorialTime;
+				}
+			set
+				{
+				m_tutorialTime = value;
+				}
+			}
+
+		public OM WaitTime
+			{
+			get
+				{
+				return m_waitTime;
+				}
+			}
+
+		public ETutorialNarrator Narrator
+			{
+			get
+				{
+				return m_narrator;
+				}
+			set
+				{
+				m_narrator = value;
+				}
+			}
+
+		public void SetNarratorLayout (ETutorialNarrator a_narrator)
+			{
+			switch (a_narrator)
+				{
+				case ETutorialNarrator.OrderRecklessCommander:
+					m_narratorPosition = ZP.D (Consts.Tutorial.Position.Left);
+					m_textBoxTint = XP.D (VQ.cte(2848));
+					break;
+				case ETutorialNarrator.OrderExperiencedCommander:
+					m_narratorPosition = ZP.D (Consts.Tutorial.Position.Center);
+					m_textBoxTint = XP.D (VQ.cte(2852));
+					break;
+				case ETutorialNarrator.OrderSoldier:
+					m_narratorPosition = ZP.D (Consts.Tutorial.Position.Right);
+					m_textBoxTint = XP.D (VQ.cte(2856));
+					break;
+				case ETutorialNarrator.ChaosGoblin:
+					m_narratorPosition = ZP.D (Consts.Tutorial.Position.RightCenter);
+					m_textBoxTint = XP.D (VQ.cte(2860));
+					break;
+				case ETutorialNarrator.ChaosCommander:
+					m_narratorPosition = ZP.D (Consts.Tutorial.Position.Right);
+					m_textBoxTint = XP.D (VQ.cte(2864));
+					break;
+				case ETutorialNarrator.OrderGirlScared:
+				case ETutorialNarrator.OrderGirlNormal:
+					m_narratorPosition = ZP.D (Consts.Tutorial.Position.LeftCenter);
+					m_textBoxTint = XP.D (VQ.cte(2868));
+					break;
+				}
+			}
+
+		#endregion
+		#region Public
+
+		/// <summary>
+		/// Timers restart on every call, but layout and sprite creation happen only when nothing is
+		/// already showing, so a repeat call while showing keeps the old text.
+		/// </summary>
+		public void Show (string a_text)
+			{
+			m_tutorialTime.C = OM.bwp;
+			m_battle.J (XP.D (VQ.C(2872)));
+
+			if (m_battle.Tutorial != null)
+				{
+				m_battle.Tutorial.C.D = VQ.C(2876) != 0;
+				m_battle.Tutorial.C = VQ.C(2880) != 0;
+				}
+
+			if (m_animateNarrator)
+				{
+				m_narratorTime.C = OM.bwp;
+				}
+			m_textBoxTime.C = OM.bwp;
+			if (m_restartIgnoreClicks)
+				{
+				m_ignoreClicksTime.C = OM.bwp;
+				m_restartIgnoreClicks = VQ.C(2884) != 0;
+				}
+			// The reading delay grows with text length, for example base plus length times the
+			// multiplier.
+			m_textDelay = XP.E (Consts.Tutorial.TextDelayBase,
+				XP.C (XP.D (a_text.Length), Consts.Tutorial.TextDelayMult));
+
+			if (!m_isShowing)
+				{
+				m_battle.Game.SoundPlayer.PlayOneShot (m_audioClip);
+				m_isShowing = VQ.C(2888) != 0;
+				m_text = a_text;
+				SetNarratorLayout (m_narrator);
+
+				// A non-zero Position overrides the narrator's default layout position.
+				if (ZP.C (m_position, ZP.G))
+					{
+					m_narratorPosition = m_position;
+					}
+				m_narratorPosition = ZP.J (m_narratorPosition, Stage.FixNoStretch);
+				m_textBoxPosition = ZP.L (m_narratorPosition,
+					new ZP (
+						XP.C (XP.D (VQ.C(2892)), Stage.FixNoStretch),
+						XP.C (XP.D (VQ.C(2896)), Stage.FixNoStretch)));
+				if (m_textRenderer == null)
+					{
+					m_textRenderer = new R (m_tutorialState, m_textFont,
+						XP.C (Consts.Tutorial.TextBox.Scale.Min, Consts.Tutorial.TextBox.Scale.Ratio),
+						m_zOrder + VQ.C(2900), (EHorizontalAlignment)VQ.C(2904));
+					}
+				m_lineCount = m_textRenderer.H (m_text, m_textFont,
+					XP.C (XP.D (m_elements.m_texTextBoxes [VQ.C(2908)].Width), Stage.FixNoStretch));
+
+				if (m_narratorSprite == null)
+					{
+					m_narratorSprite = m_tutorialState.C.C ();
+					}
+				m_narratorSprite.Texture = m_elements.m_texNarrators [(int)m_narrator];
+				m_narratorSprite.ResetSizeUniform ();
+				m_narratorSprite.E = m_zOrder;
+				m_narratorSprite.G = Consts.Tutorial.Narrator.Scale.LinearMin;
+				m_narratorSprite.D = m_narratorPosition;
+				ZP deltaVector = new ZP (XP.D (VQ.C(2912)), XP.C (XP.D (m_lineCount * VQ.C(2916)), Stage.FixNoStretch));
+				m_textBoxPosition = ZP.L (m_textBoxPosition, deltaVector);
+
+				// With empty text no text box is created, so the code after this block that scales
+				// m_textBox needs a text box left over from an earlier call.
+				if (m_text != string.Empty)
+					{
+					if (m_textBox == null)
+						{
+						m_textBox = m_tutorialState.C.C ();
+						}
+
+					// Picks a box texture by line count, with every count past the listed cases
+					// using the last texture, which is then stretched further below.
+					switch (m_lineCount - VQ.C(2920))
+						{
+						case 0:
+							m_textBox.Texture = m_elements.m_texTextBoxes [VQ.C(2924)];
+							break;
+						case 1:
+							m_textBox.Texture = m_elements.m_texTextBoxes [VQ.C(2928)];
+							break;
+						case 2:
+							m_textBox.Texture = m_elements.m_texTextBoxes [VQ.C(2932)];
+							break;
+						default:
+							m_textBox.Texture = m_elements.m_texTextBoxes [VQ.C(2936)];
+							break;
+						}
+					m_textBox.ResetSizeUniform ();
+					if (m_lineCount > VQ.C(2940))
+						{
+						m_textBox.I = XP.E (m_textBox.I,
+							XP.C (XP.D (VQ.C(2944) * (m_lineCount - VQ.C(2948))), Stage.FixNoStretch));
+						}
+
+					m_textBox.E = m_zOrder + VQ.C(2952);
+					m_textBox.G = Consts.Tutorial.TextBox.Scale.Min;
+					m_textBox.D = m_textBoxPosition;
+					m_textBox.J = m_textBoxTint;
+					ZP textBoxSize = new ZP (m_textBox.H, m_textBox.I);
+					ZP textOffset = new ZP (
+						XP.D (VQ.C(2956)),
+						XP.C (XP.D (VQ.C(2960)), Stage.FixNoStretch));
+					ZP textPosition = ZP.L (m_textBoxPosition, textOffset);
+					m_textRenderer.I (textPosition, textBoxSize, m_text);
+					m_textRenderer.I (m_textBoxTint);
+					m_narratorSprite.C = XP.D (VQ.cte(2964));
+					m_textBox.C = XP.D (VQ.cte(2968));
+					m_textRenderer.K (XP.D (VQ.cte(2972)));
+					m_disabledClickArea = new YP (
+						YP.C (XP.D (VQ.C(2976)), XP.D (VQ.C(2980)), XP.D (Stage.ScreenWidth), XP.D (Stage.ScreenHeight)));
+					}
+
+				m_narratorSprite.G = XP.C (NarratorScale (m_narratorTime.C), Consts.Tutorial.Narrator.Scale.Final);
+				m_textBox.G = XP.C (NarratorScale (m_textBoxTime.C), Consts.Tutorial.TextBox.Scale.Final);
+				m_textRenderer.H = XP.C (m_textBox.G, Consts.Tutorial.TextBox.Scale.Ratio);
+				}
+			}
+
+		public void StartFlash (XP a_flashSpeed)
+			{
+			m_flashSpeed = a_flashSpeed;
+			m_waitTime.C = XP.D (VQ.cte(2984));
+			}
+
+		public void ResetWait ()
+			{
+			m_flashSpeed = Consts.Tutorial.DefaultWait;
+			m_waitTime.C = XP.D (VQ.cte(2988));
+			}
+		
+		#endregion
+		#region Update
+
+		/// <summary>
+		/// Linear growth plus a sine bump on the cubed progress, giving a small overshoot that
+		/// settles back at full progress.
+		/// </summary>
+		protected XP NarratorScale (XP a_progress)
+			{
+			XP linearPhase = CQ.F (Consts.Tutorial.Narrator.Scale.LinearMin,
+				Consts.Tutorial.Narrator.Scale.LinearMax, a_progress);
+			XP pulsePhase = XP.C (CQ.G (XP.C (XP.C (XP.C (a_progress, a_progress), a_progress), CQ.cnb)),
+				Consts.Tutorial.Narrator.Scale.SinMult);
+			return XP.E (linearPhase, pulsePhase);
+			}
+
+		/// <summary>
+		/// Clicks are ignored until the ignore timer completes; a press made during that time sets
+		/// the ignore period to restart on the next Show.
+		/// </summary>
+		public void Update (XP a_delta, ML a_inputManager)
+			{
+			if (m_ignoreClicksTime.D ())
+				{
+				// Only clicks that land outside any field element advance the tutorial.
+				if (m_active && m_field.C (a_inputManager.PosX, a_inputManager.PosY) == null)
+					{
+					a_inputManager.DisabledClickArea = m_disabledClickArea;
+
+					// Acts on the rising edge, so holding the button down advances the message
+					// only once.
+					if (a_inputManager.ClickAttempt && m_lastClickAttempt != a_inputManager.ClickAttempt)
+						{
+						m_battle.StoryManager.H ();
+						if (m_battle.Tutorial != null && XP.D (m_battle.Tutorial.C.C, OM.bwp))
+							{
+							m_battle.Tutorial.C.C = OM.bwq;
+							}
+						Hide ();
+						}
+					m_lastClickAttempt = a_inputManager.ClickAttempt;
+					}
+				else if (a_inputManager.IsDown)
+					{
+					m_restartIgnoreClicks = VQ.C(2992) != 0;
+					}
+				#region Update_Text_Animation
+
+				if (m_textBoxTime.D () && m_tutorialTime.D () && m_isShowing && m_clickToContinue)
+					{
+					UpdateContinueFlash (a_delta);
+					}
+				#endregion
+				}
+			else
+				{
+				m_ignoreClicksTime.E (a_delta, Consts.Tutorial.IgnoreClicksDuration);
+				}
+
+			#region Infinite_Animations
+
+			// After the reading delay, a flash speed at or below the threshold completes the wait
+			// at once; before the delay, the narrator and then the text box fade in.
+			if (m_tutorialTime.D ())
+				{
+				if (XP.E (m_flashSpeed, XP.D (VQ.C(2996))))
+					{
+					m_waitTime.C = OM.bwq;
+					}
+				else
+					{
+					m_waitTime.E (a_delta, m_flashSpeed);
+					}
+				}
+			else
+				{
+				m_tutorialTime.E (a_delta, m_textDelay);
+				m_narratorSprite.G = XP.C (NarratorScale (m_narratorTime.C), Consts.Tutorial.Narrator.Scale.Final);
+
+				m_narratorTime.E (a_delta, Consts.Tutorial.Narrator.FadeInDuration);
+				// The text box starts growing only once the narrator reaches the given phase.
+				if (XP.F (m_narratorTime.C, Consts.Tutorial.TextBox.StartPhase))
+					{
+					m_textBox.G = XP.C (NarratorScale (m_textBoxTime.C), Consts.Tutorial.TextBox.Scale.Final);
+					m_textRenderer.H = XP.C (m_textBox.G, Consts.Tutorial.TextBox.Scale.Ratio);
+
+					m_textBoxTime.E (a_delta, Consts.Tutorial.TextBox.FadeInDuration);
+					}
+				if (XP.F (m_narratorTime.C, Consts.Tutorial.Arrow.StartPhase)
+					&& m_battle.Tutorial != null)
+					{
+					m_battle.Tutorial.C = VQ.C(3000) != 0;
+					}
+				}
+			#endregion
+			}
+
+		public void Hide ()
+			{
+			// Messages without click to continue ignore Hide and need ForceHide.
+			if (m_isShowing && m_clickToContinue)
+				{
+				m_isShowing = VQ.C(3004) != 0;
+
+				if (m_animateNarrator)
+					{
+					m_narratorSprite.C = XP.D (VQ.cte(3008));
+					}
+				m_textBox.C = XP.D (VQ.cte(3012));
+				m_textRenderer.K (XP.D (VQ.cte(3016)));
+				m_continueText.C = XP.D (VQ.cte(3020));
+				m_tutorialTime.C = OM.bwq;
+				}
+			}
+
+		public void ForceHide ()
+			{
+			m_isShowing = VQ.C(3024) != 0;
+			m_narratorSprite.C = XP.D (VQ.cte(3028));
+			m_textBox.C = XP.D (VQ.cte(3032));
+			m_textRenderer.K (XP.D (VQ.cte(3036)));
+			m_continueText.C = XP.D (VQ.cte(3040));
+			m_tutorialTime.C = OM.bwq;
+			}
+
+		public void Suspend ()
+			{
+			if (m_isShowing)
+				{
+				m_narratorSprite.C = XP.D (VQ.cte(3044));
+				m_textBox.C = XP.D (VQ.cte(3048));
+				m_textRenderer.K (XP.D (VQ.cte(3052)));
+
+				// Remembers whether the prompt was visible so Resume can restore it.
+				m_continueWasVisible = (!XP.C (m_continueText.C, XP.D (VQ.cte(3056))) ? VQ.C(3064) : VQ.C(3060)) != 0;
+				}
+			m_continueText.C = XP.D (VQ.cte(3068));
+			}
+
+		public void Resume ()
+			{
+			if (m_isShowing)
+				{
+				m_narratorSprite.C = XP.D (VQ.cte(3072));
+				m_textBox.C = XP.D (VQ.cte(3076));
+				m_textRenderer.K (XP.D (VQ.cte(3080)));
+				m_continueText.C = XP.D (!m_continueWasVisible ? VQ.cte(3088) : VQ.cte(3084));
+				}
+			}
+
+		public void SkipTimers ()
+			{
+			if (m_clickToContinue)
+				{
+				m_tutorialTime.C = XP.D (VQ.cte(3092));
+				m_waitTime.C = XP.D (VQ.cte(3096));
+				}
+			}
+		#endregion
+		#region Internal
+
+		protected void UpdateContinueFlash (XP a_delta)
+			{
+			if (m_clickToContinue)
+				{
+				// The flash loops over its duration and moves between the minimum alpha and full
+				// alpha.
+				m_flashTime.dal (a_delta, Consts.Tutorial.ContinueFlashDuration);
+				XP cosinePhase = CQ.G (XP.C (m_flashTime.C, CQ.cnb));
+				m_continueText.C = CQ.F (Consts.Tutorial.ContinueFlashMinAlpha,
+					XP.D (VQ.cte(3100)), cosinePhase);
+				}
+			else
+				{
+				m_continueText.C = XP.D (VQ.C(3104));
+				}
+			}
+		#endregion
+		}
+	#endregion
+	#region SMultiLineText
+
+	/// <summary>
+	/// Text sprite whose render key follows the font texture, and whose size comes from font
+	/// metrics or from the measured text.
+	/// </summary>
+	public sealed class SMultiLineText : MB
+		{
+		/// <summary>
+		/// Static, so every instance shares this one value.
+		/// </summary>
+		private static string s_text;
+		private TO m_font;
+		private string m_text = string.Empty;
+
+		#region Accessors
+
+		public string Text
+			{
+			get
+				{
+				return m_text;
+				}
+			set
+				{
+				m_text = value;
+				}
+			}
+
+		public TO Font
+			{
+			get
+				{
+				return m_font;
+				}
+			set
+				{
+				m_font = value;
+				L = m_font == null || m_font.Texture == null ? VQ.C(3144) : m_font.Texture.MainTextureUniqueID;
+				}
+			}
+
+		#endregion
+		#region Public
+
+		public void ResetSize ()
+			{
+			XP horizontalScale;
+			XP verticalScale;
+			m_font.C (out horizontalScale, out verticalScale);
+			H = horizontalScale;
+			I = verticalScale;
+			}
+
+		public void ResetSizeStretched ()
+			{
+			this.ResetSize ();
+			H = XP.C (H, Stage.FixX);
+			I = XP.C (I, Stage.FixY);
+			}
+
+		public void ResetSizeNoStretch ()
+			{
+			this.ResetSize ();
+			H = XP.C (H, Stage.FixNoStretch);
+			I = XP.C (I, Stage.FixNoStretch);
+			}
+
+		public void FitToText ()
+			{
+			XP width;
+			XP height;
+			m_font.C (out width, out height, Text);
+			H = width;
+			I = height;
+			}
+
+		public void FitToTextStretched ()
+			{
+			FitToText ();
+			H = XP.C (H, Stage.FixX);
+			I = XP.C (I, Stage.FixY);
+			}
+
+		public void FitToTextNoStretch ()
+			{
+			FitToText ();
+			H = XP.C (H, Stage.FixNoStretch);
+			I = XP.C (I, Stage.FixNoStretch);
+			}
+		
+		#endregion
+		}
+
+	#endregion
+	}

@@ -1,0 +1,636 @@
+using System;
+using Global;
+using UnityEngine;
+
+namespace A
+{
+	/// <summary>
+	/// Currency bar for gold, diamonds and stars, with pulsing plus-buttons and animated content
+	/// sprites. Per-frame work runs through Update.
+	/// </summary>
+	public sealed class ME
+	{
+		protected Game game;
+		protected OM spareTimer;
+		protected OM goldPlusTimer;
+		protected OM diamondPlusTimer;
+		protected bool buttonsActive;
+		protected OM confirmTimer;
+		protected TB spriteFrame;
+		protected IE upgradesScaler;
+		protected TB spriteGoldIcon;
+		protected TB spriteDiamondIcon;
+		protected TB spriteStarIcon;
+		private TB spriteStarPlus;
+		private TB spriteDiamondPlus;
+		private TB spriteGoldPlus;
+		protected bool upgradesEnabled;
+		protected ZD selectedButton;
+		protected bool contentPending;
+		protected SharedPanelsElements panelsElements;
+		protected OM starContentTimer;
+		protected OM goldContentTimer;
+		protected OM upgradesContentTimer;
+		protected OM diamondContentTimer;
+		protected TB starContentSprite;
+		protected TB upgradesContentSprite;
+		protected TB goldContentSprite;
+		protected TB diamondContentSprite;
+		private UG relatedButtons;
+		private LE currencyGold;
+		private LE currencyDiamonds;
+		private LE currencyStars;
+		private TB spriteGoldBar;
+		private TB spriteDiamondBar;
+		private TB spriteStarBar;
+		private ZD btnUpgrades;
+		private ZD btnGoldPlus;
+		private ZD btnDiamondPlus;
+		public UG RelatedButtons
+		{
+			get
+			{
+				return relatedButtons;
+			}
+			protected set
+			{
+				relatedButtons = value;
+			}
+		}
+		public bool ButtonsVisible
+		{
+			get
+			{
+				return RelatedButtons.D;
+			}
+			set
+			{
+				RelatedButtons.D = value;
+			}
+		}
+		public bool ButtonsActive
+		{
+			get
+			{
+				return buttonsActive;
+			}
+			set
+			{
+				buttonsActive = value;
+			}
+		}
+		public LE CurrencyGold
+		{
+			get
+			{
+				return currencyGold;
+			}
+			protected set
+			{
+				currencyGold = value;
+			}
+		}
+		public LE CurrencyDiamonds
+		{
+			get
+			{
+				return currencyDiamonds;
+			}
+			protected set
+			{
+				currencyDiamonds = value;
+			}
+		}
+		public LE CurrencyStars
+		{
+			get
+			{
+				return currencyStars;
+			}
+			protected set
+			{
+				currencyStars = value;
+			}
+		}
+		public TB SpriteGoldBar
+		{
+			get
+			{
+				return spriteGoldBar;
+			}
+			protected set
+			{
+				spriteGoldBar = value;
+			}
+		}
+		public TB SpriteDiamondBar
+		{
+			get
+			{
+				return spriteDiamondBar;
+			}
+			protected set
+			{
+				spriteDiamondBar = value;
+			}
+		}
+		public TB SpriteStarBar
+		{
+			get
+			{
+				return spriteStarBar;
+			}
+			protected set
+			{
+				spriteStarBar = value;
+			}
+		}
+		public bool UpgradesEnabled
+		{
+			get
+			{
+				return upgradesEnabled;
+			}
+			set
+			{
+				upgradesEnabled = value;
+			}
+		}
+		public ZD BtnUpgrades
+		{
+			get
+			{
+				return btnUpgrades;
+			}
+			protected set
+			{
+				btnUpgrades = value;
+			}
+		}
+		public ZD SelectedButton
+		{
+			get
+			{
+				return selectedButton;
+			}
+			set
+			{
+				selectedButton = value;
+			}
+		}
+		public ZD BtnGoldPlus
+		{
+			get
+			{
+				return btnGoldPlus;
+			}
+			protected set
+			{
+				btnGoldPlus = value;
+			}
+		}
+		public ZD BtnDiamondPlus
+		{
+			get
+			{
+				return btnDiamondPlus;
+			}
+			protected set
+			{
+				btnDiamondPlus = value;
+			}
+		}
+		protected void OnRelatedButtonsClick(object sender, EventArgs e)
+		{
+			RelatedButtons.C();
+		}
+		protected void UpdatePlusButtons()
+		{
+			bool isOrderSide = (int)game.SharedState.Side == VQ.C(11484);
+			// The plus-buttons shift vertically only on the non-Order side while content is
+			// pending. This is why ConsumeContent has to re-run this method after clearing the
+			// flag.
+			XP shiftY = XP.C(XP.D(isOrderSide || !contentPending ? VQ.C(11492) : VQ.C(11488)), Stage.FixNoStretch);
+			spriteGoldPlus.D = ZP.L(SpriteGoldBar.D, new ZP(XP.C(XP.D(VQ.C(11496)), Stage.FixX), shiftY));
+			BtnGoldPlus.C(spriteGoldPlus.D);
+			BtnGoldPlus.D();
+			// The tap area is centred on the bar and sized from the bar's width and height times
+			// the sensitivity multipliers, not from the plus sprite.
+			BtnGoldPlus.Entity.ScreenArea = new LB(SpriteGoldBar.D, XP.C(SpriteGoldBar.H, Consts.Campaign.CurrencyBox.SensitivityAreaWidthMult), XP.C(SpriteGoldBar.I, Consts.Campaign.CurrencyBox.SensitivityAreaHeightMult));
+			spriteDiamondPlus.D = ZP.L(SpriteDiamondBar.D, new ZP(XP.C(XP.D(VQ.C(11500)), Stage.FixX), shiftY));
+			BtnDiamondPlus.C(spriteDiamondPlus.D);
+			BtnDiamondPlus.D();
+			BtnDiamondPlus.Entity.ScreenArea = new LB(SpriteDiamondBar.D, XP.C(SpriteDiamondBar.H, Consts.Campaign.CurrencyBox.SensitivityAreaWidthMult), XP.C(SpriteDiamondBar.I, Consts.Campaign.CurrencyBox.SensitivityAreaHeightMult));
+		}
+		protected void UpdateCurrencies(XP deltaTime)
+		{
+			CurrencyGold.Update(deltaTime, game.SharedState.PlayerGold.dfr());
+			CurrencyDiamonds.Update(deltaTime, game.SharedState.PlayerDiamonds.dfr());
+			CurrencyStars.Update(deltaTime, game.SharedState.PlayerStars.dfr());
+		}
+		protected void AnimatePlusButton(ZD button, XP deltaTime, OM timer, XP duration, XP maxScale)
+		{
+			timer.dal(deltaTime, duration);
+			// The timer keeps advancing while the buttons are hidden or inactive, so the pulse
+			// resumes mid-cycle rather than from the start.
+			if (RelatedButtons.D && ButtonsActive)
+			{
+				XP wave = CQ.E(CQ.G(XP.C(timer.C, CQ.cnb)), XP.D(VQ.C(11504)));
+				button.C((ZD.EStableState)VQ.C(11508)).E = CQ.F(XP.D(VQ.C(11512)), maxScale, wave);
+			}
+		}
+		protected void UpdateConfirmTimer(XP deltaTime)
+		{
+			confirmTimer.dal(deltaTime, XP.D(VQ.cte(11516)));
+		}
+		public void ConsumeContent()
+		{
+			if (!contentPending)
+			{
+				return;
+			}
+			// Change the flag before UpdatePlusButtons below, because the button offset is read
+			// from it.
+			contentPending = VQ.C(11520) != 0;
+			spriteGoldPlus.L = panelsElements.m_texCurrencyBarPics[VQ.C(11524)];
+			spriteGoldPlus.M();
+			spriteDiamondPlus.L = panelsElements.m_texCurrencyBarPics[VQ.C(11528)];
+			spriteDiamondPlus.M();
+			UpdatePlusButtons();
+		}
+		protected void AnimateContent(ref OM timer, TB sprite, XP deltaTime)
+		{
+			// The random value is applied only on the frames where the timer reports true, not
+			// every frame.
+			if (timer.daj(deltaTime))
+			{
+				sprite.J = XP.D(UnityEngine.Random.Range(VQ.cte(11532), VQ.cte(11536)));
+			}
+			sprite.C = timer.D;
+			sprite.G = XP.E(XP.D(VQ.C(11540)), timer.C);
+		}
+		public void UpdateContent(XP deltaTime)
+		{
+			if (contentPending)
+			{
+				AnimateContent(ref goldContentTimer, goldContentSprite, deltaTime);
+				AnimateContent(ref diamondContentTimer, diamondContentSprite, deltaTime);
+				AnimateContent(ref starContentTimer, starContentSprite, deltaTime);
+				AnimateContent(ref upgradesContentTimer, upgradesContentSprite, deltaTime);
+			}
+			else
+			{
+				starContentSprite.C = XP.D(VQ.cte(11544));
+				upgradesContentSprite.C = XP.D(VQ.cte(11548));
+				goldContentSprite.C = XP.D(VQ.cte(11552));
+				diamondContentSprite.C = XP.D(VQ.cte(11556));
+			}
+		}
+		public void Update(XP deltaTime)
+		{
+			UpdateCurrencies(deltaTime);
+			UpdateContent(deltaTime);
+			AnimatePlusButton(BtnGoldPlus, deltaTime, goldPlusTimer, XP.D(VQ.cte(11560)), Consts.Campaign.CurrencyBox.Buttons.MaxScale.Default);
+			AnimatePlusButton(BtnDiamondPlus, deltaTime, diamondPlusTimer, XP.D(VQ.cte(11564)), Consts.Campaign.CurrencyBox.Buttons.MaxScale.Default);
+			// The scale is read between the two scaler calls. It therefore reflects the previous
+			// target settled by deltaTime, and the second call only retargets it to the button's
+			// current position and size.
+			upgradesScaler.C(deltaTime, ZP.D(Vector2.zero), XP.D(VQ.cte(11568)));
+			BtnUpgrades.C((ZD.EStableState)VQ.C(11572)).E = CQ.F(XP.D(VQ.cte(11576)), Consts.Campaign.CurrencyBox.Buttons.MaxScale.Upgrades, upgradesScaler.CurrentScale);
+			upgradesScaler.C(XP.D(VQ.cte(11580)), BtnUpgrades.Entity.D, XP.D(XP.C(BtnUpgrades.Entity.H, BtnUpgrades.Entity.G), XP.D(VQ.C(11584))));
+		}
+		/// <summary>
+		/// Counter label that eases from the previous target to the new one instead of jumping.
+		/// </summary>
+		public sealed class LE
+		{
+			protected string suffix;
+			protected int fromValue;
+			protected int toValue;
+			protected OM changeTimer;
+			protected ZP anchor;
+			protected WB label;
+			public LE(DC world, TO font, int depth, ZP anchor, int value, Color colour, string suffix)
+			{
+				label = world.C.C();
+				label.L = font;
+				label.E = depth + VQ.C(11944);
+				label.F = colour;
+				label.G = XP.D(VQ.cte(11948));
+				// From and to start equal, so the first Update shows the starting value with
+				// nothing to animate.
+				fromValue = value;
+				toValue = value;
+				changeTimer = new OM(OM.bwq);
+				this.suffix = suffix;
+				this.anchor = anchor;
+				Update(XP.D(VQ.cte(11952)), value);
+			}
+			public WB Label
+			{
+				get
+				{
+					return label;
+				}
+				set
+				{
+					label = value;
+				}
+			}
+			public int GetDisplayedValue()
+			{
+				// The easing exponent depends on direction, so rises and drops follow different
+				// curves. Mathf.Lerp clamps progress to 0..1, so the value never overshoots either
+				// end.
+				float progress = VQ.cte(11920) - Mathf.Pow(changeTimer.D.dfh(), toValue <= fromValue ? VQ.cte(11928) : VQ.cte(11924));
+				int displayed = Mathf.RoundToInt(Mathf.Lerp((float)fromValue, (float)toValue, progress));
+				return displayed;
+			}
+			public bool IsSettled()
+			{
+				return (changeTimer.D() ? 1 : 0) == VQ.C(11932);
+			}
+			protected void SetTarget(XP deltaTime, int value)
+			{
+				if (value != toValue)
+				{
+					// A new animation starts from the old target, not from the value currently
+					// shown. A change arriving mid-animation makes the label jump to the old
+					// target first.
+					fromValue = toValue;
+					toValue = value;
+					changeTimer.C = OM.bwp;
+				}
+				// An unchanged value counts as "down" here, so it keeps using the down duration.
+				XP duration = toValue <= fromValue ? Consts.Campaign.CurrencyBox.ValueChangeDownAnimationDuration : Consts.Campaign.CurrencyBox.ValueChangeUpAnimationDuration;
+				changeTimer.E(deltaTime, duration);
+			}
+			public void Update(XP deltaTime, int value)
+			{
+				SetTarget(deltaTime, value);
+				// The suffix is passed through the number separator together with the digits.
+				label.L = Helper.GetSeparatedNumbers(string.Concat(GetDisplayedValue().ToString(), suffix));
+				label.Q();
+				// X moves left by a fraction of the scaled label width from the anchor, so longer
+				// numbers grow leftward.
+				label.D = new ZP(XP.F(anchor.cmr, XP.C(XP.D(label.H, XP.D(VQ.C(11936))), label.G)), XP.E(anchor.cms, XP.D(VQ.C(11940))));
+			}
+		}
+	}
+	/// <summary>
+	/// Two text labels side by side around a shared centre, coloured by the player's side.
+	/// </summary>
+	public sealed class NE
+	{
+		private readonly WB leftLabel;
+		private readonly WB rightLabel;
+		private readonly LB area;
+		private readonly XP margin;
+		private readonly XP leftMaxWidth;
+		private readonly XP rightMaxWidth;
+		public NE(Game game, CommonElements elements, ZP center, XP width, XP height, XP leftRatio, int depth)
+		{
+			leftLabel = game.World.C.C();
+			leftLabel.L = elements.FontSmall;
+			leftLabel.E = depth;
+			leftLabel.F = (((int)game.SharedState.Side != VQ.C(11964)) ? Consts.UI.FontColour.ChaosMenuInfoTextColour : Consts.UI.FontColour.OrderMoney);
+			rightLabel = game.World.C.C();
+			rightLabel.L = elements.FontSmall;
+			rightLabel.E = depth;
+			rightLabel.F = (((int)game.SharedState.Side != VQ.C(11968)) ? Consts.UI.FontColour.ChaosMenuInfoTextColour : Consts.UI.FontColour.OrderMoney);
+			area = new LB(center, width, height);
+			margin = XP.D(width, XP.D(VQ.C(11972)));
+			leftMaxWidth = XP.C(width, leftRatio);
+			// The right column gets whatever width the left ratio leaves. For example, a width of
+			// 200 and a ratio of 0.3 give 60 and 140.
+			rightMaxWidth = XP.F(width, leftMaxWidth);
+		}
+		public XP Alpha
+		{
+			get
+			{
+				// Only the left label is read, because the setter always keeps both labels equal.
+				return leftLabel.C;
+			}
+			set
+			{
+				leftLabel.C = value;
+				rightLabel.C = value;
+			}
+		}
+		public void SetTexts(ZP center, string leftText, string rightText)
+		{
+			// Contains tests this area, so hit-testing follows the centre passed to the last
+			// SetTexts call.
+			area.CenterPos = center;
+			leftLabel.L = leftText;
+			leftLabel.Q();
+			leftLabel.H = CQ.D(leftLabel.H, leftMaxWidth);
+			rightLabel.L = rightText;
+			rightLabel.Q();
+			rightLabel.H = CQ.D(rightLabel.H, rightMaxWidth);
+			// Both labels use the left label's height for their vertical offset, so a taller right
+			// text is not accounted for.
+			XP offsetY = XP.F(leftLabel.I, area.Height);
+			// The labels sit on opposite sides of the centre, each pushed out by the same margin.
+			leftLabel.D = ZP.L(center, new ZP(XP.F(XP.F(XP.D(leftLabel.H, XP.D(VQ.C(11956)))), margin), offsetY));
+			rightLabel.D = ZP.L(center, new ZP(XP.E(XP.D(XP.D(rightLabel.H, XP.D(VQ.C(11960)))), margin), offsetY));
+		}
+		public bool Contains(ZP point)
+		{
+			return area.C(XP.C(point.cmr), XP.C(point.cms));
+		}
+	}
+	/// <summary>
+	/// Unit health bar tinted by the unit's side.
+	/// </summary>
+	public sealed class OE : EK
+	{
+		public OE(DF owner)
+			: base(owner)
+		{
+			H = Consts.UI.HealthBar.FrontAlpha;
+			G = Consts.UI.HealthBar.BackAlpha;
+		}
+		public override void C(XP deltaTime, AQ camera, XP alpha)
+		{
+			if (!base.E())
+			{
+				return;
+			}
+			// The colour is refreshed before every draw and update, so the bar follows a side
+			// change without being rebuilt.
+			UpdateColour();
+			base.C(deltaTime, camera, alpha);
+		}
+		public override void D(XP deltaTime)
+		{
+			if (!base.E())
+			{
+				return;
+			}
+			XP health = XP.D(CQ.E(bjr.D.M));
+			XP maxHealth = XP.D(CQ.E(bjr.D.N));
+			// When the max-health check fails, a fixed fill is used instead of dividing, which
+			// covers a maximum of zero.
+			I = ((!XP.H(maxHealth, XP.D(VQ.cte(11976)))) ? XP.D(VQ.cte(11980)) : CQ.dft(XP.D(health, maxHealth)));
+			UpdateColour();
+			base.D(deltaTime);
+			if (XP.F(I, XP.D(VQ.cte(11984))))
+			{
+				bju.C = XP.D(VQ.cte(11988));
+				bjt.C = XP.D(VQ.cte(11992));
+			}
+		}
+		private void UpdateColour()
+		{
+			E = (((int)bjr.D.L != VQ.C(11996)) ? Consts.UI.HealthBar.ChaosHealthColour : Consts.UI.HealthBar.OrderHealthColour);
+		}
+	}
+	/// <summary>
+	/// Hint box that plays a sound on show and animates in and out on one timer.
+	/// </summary>
+	public sealed class PE
+	{
+		private readonly Stage stage;
+		private readonly AudioClip showSound;
+		private readonly OM showTimer;
+		private TB spriteBackground;
+		private R message;
+		private bool visible;
+		public TB SpriteBackground
+		{
+			get
+			{
+				return spriteBackground;
+			}
+			private set
+			{
+				spriteBackground = value;
+			}
+		}
+		public R Message
+		{
+			get
+			{
+				return message;
+			}
+			private set
+			{
+				message = value;
+			}
+		}
+		public bool Visible
+		{
+			get
+			{
+				return visible;
+			}
+			set
+			{
+				visible = value;
+			}
+		}
+		public PE(Stage stage, FastTexture backgroundTexture, AudioClip showSound, TO font, int depth)
+		{
+			showTimer = new OM();
+			Visible = VQ.C(12048) != 0;
+			this.stage = stage;
+			this.showSound = showSound;
+			SpriteBackground = stage.Game.World.C.C();
+			SpriteBackground.L = backgroundTexture;
+			SpriteBackground.E = depth + VQ.C(12052);
+			SpriteBackground.C = XP.D(VQ.cte(12056));
+			ZP padding = new ZP(XP.C(XP.D(VQ.C(12060)), Stage.FixX), XP.C(XP.D(VQ.C(12064)), Stage.FixY));
+			Message = new R(stage.Game.World, font, XP.D(VQ.cte(12068)), depth + VQ.C(12072), (EHorizontalAlignment)VQ.C(12076));
+			Message.I(ZP.D(Vector2.zero), padding, string.Empty);
+			Message.H(((int)stage.Game.SharedState.Side != VQ.C(12080)) ? Consts.UI.FontColour.ChaosMenuInfoTextColour : Consts.UI.FontColour.OrderMenuInfoTextColour);
+			Message.J = XP.D(VQ.cte(12084));
+			Message.K(XP.D(VQ.cte(12088)));
+		}
+		public void SetPosition(ZP position)
+		{
+			SpriteBackground.D = position;
+			Message.I = position;
+		}
+		public void Show(ZP position, string text)
+		{
+			// The sound plays on every call, including when the box is already visible.
+			stage.Game.SoundPlayer.PlayOneShot(showSound);
+			Message.H(text);
+			SetPosition(position);
+			// Sizing must follow setting the text, because the width is measured from the message.
+			UpdateBackgroundSize();
+			Visible = VQ.C(12000) != 0;
+		}
+		protected XP MeasureMessageWidth()
+		{
+			// The width is measured at a fixed value of H, so the result does not depend on the
+			// current animation scale.
+			Message.H = XP.D(VQ.C(12004));
+			Message.H = Message.H;
+			XP width = Message.M();
+			width = XP.E(width, XP.C(XP.D(VQ.C(12008)), Stage.FixNoStretch));
+			return width;
+		}
+		protected void UpdateBackgroundSize()
+		{
+			SpriteBackground.H = MeasureMessageWidth();
+			// The height is linear in Message.H with side-specific coefficients. It is read after
+			// MeasureMessageWidth has reset H.
+			SpriteBackground.I = (((int)stage.Game.SharedState.Side != VQ.C(12012)) ? XP.C(XP.D(VQ.C(12024) + VQ.C(12028) * Message.H), Stage.FixNoStretch) : XP.C(XP.D(VQ.C(12016) + VQ.C(12020) * Message.H), Stage.FixNoStretch));
+		}
+		public void Hide()
+		{
+			// This only clears the flag. The fade-out happens in Update as the timer runs back.
+			Visible = VQ.C(12032) != 0;
+		}
+		protected void UpdateAnimation()
+		{
+			XP progress = showTimer.C;
+			if (XP.H(progress, XP.D(VQ.cte(12036))))
+			{
+				XP alpha = AlphaCurve(progress);
+				SpriteBackground.C = alpha;
+				Message.K(alpha);
+				XP scale = XP.C(ScaleCurve(progress), Consts.UI.Helper.Scale.BoxFinal);
+				SpriteBackground.G = scale;
+				Message.H = scale;
+			}
+			else
+			{
+				SpriteBackground.C = XP.D(VQ.cte(12040));
+				Message.K(XP.D(VQ.cte(12044)));
+			}
+		}
+		protected XP ScaleCurve(XP progress)
+		{
+			XP linear = CQ.F(Consts.UI.Helper.Scale.LinearMin, Consts.UI.Helper.Scale.LinearMax, progress);
+			// The sine term takes progress squared, so the wobble is weak early and strongest near
+			// the end of the timer.
+			XP wave = XP.C(CQ.G(XP.C(XP.C(progress, progress), CQ.cnb)), Consts.UI.Helper.Scale.SinMult);
+			return XP.E(linear, wave);
+		}
+		protected XP AlphaCurve(XP progress)
+		{
+			XP linear = CQ.F(Consts.UI.Helper.Alpha.LinearMin, Consts.UI.Helper.Alpha.LinearMax, progress);
+			// Squaring the linear alpha makes the fade slower at low values. For example, 0.5
+			// gives an alpha of 0.25.
+			return XP.C(linear, linear);
+		}
+		public void Update(XP deltaTime)
+		{
+			if (Visible)
+			{
+				// The timer runs forward while visible and backward while hidden, so hiding plays
+				// the show animation in reverse.
+				showTimer.E(deltaTime, Consts.UI.Helper.AnimationDuration);
+			}
+			else
+			{
+				showTimer.dam(deltaTime, Consts.UI.Helper.AnimationDuration);
+			}
+			UpdateAnimation();
+		}
+	}
+}

@@ -1,0 +1,488 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using A;
+
+/// <summary>
+/// Shared player and session state, held on a MonoBehaviour. Fields hold progress, currency,
+/// offers, rewards and regional scores for both sides, Order and Chaos.
+/// </summary>
+public class SharedState : MonoBehaviour
+{
+    public ESide NextSide;
+
+    public ELastGame LastGame;
+
+    public EGameType GameType;
+
+    public EMultiplayerGameType MultiplayerGameType;
+
+    public int MapNumber;
+
+    public XP Difficulty = XP.D(VQ.C(61090));
+
+    public XP TotalSecondsPlayed = XP.D(VQ.cte(61094));
+
+    public int TotalFramesRendered;
+
+    public XP TotalSecondsMainMenu = XP.D(VQ.cte(61098));
+
+    public XP TotalSecondsStory = XP.D(VQ.cte(61102));
+
+    public int BuildingsLost;
+
+    public float DamageDoneByPlayerWarriors;
+
+    public float DamageDoneByPlayerBuildings;
+
+    public int ResourcesSpent;
+
+    public string NextStageName;
+
+    public string ReturnStageName;
+
+    public int BattlesWithoutLosingUnits;
+
+    public List<int> CompletedMissionsList = new List<int>();
+
+    public BQ RewardGold = new BQ();
+
+    public BQ RewardDiamonds = new BQ();
+
+    public Dictionary<EMarketplaceItem, int> SelectedSpellsWithCostsInGold = new Dictionary<EMarketplaceItem, int>();
+
+    public int OrderUpgradesItemIndex;
+
+    public int ChaosUpgradesItemIndex;
+
+    public DateTime TimeOnPause;
+
+    public bool CheckForRewards = VQ.C(61106) != 0;
+
+    public bool CheckForUpdates = VQ.C(61110) != 0;
+
+    /// <summary>
+    /// Both usage arrays are sized once at construction and are indexed by item.
+    /// </summary>
+    public int[] LastBattleMarketItemUses = new int[VQ.C(61114)];
+
+    public UM Texts;
+
+    public XP SecondsBeforeSplashScreen = XP.D(VQ.C(61118));
+
+    public LinkedList<string> UnsentServerMessagesList = new LinkedList<string>();
+
+    public List<JH> UnsentOpenGraphMessages = new List<JH>();
+
+    public FJ NetworkItemManager;
+
+    public bool UsePrivatePassword;
+
+    public EAchievmentGroup CurrentOrderAchievementsGroup;
+
+    public EAchievmentGroup CurrentChaosAchievementsGroup = (EAchievmentGroup)VQ.C(61122);
+
+    public bool OneTimeOfferPurchaseInProgress;
+
+    public string EvvorixCookie = string.Empty;
+
+    public string TempPlayerName = string.Empty;
+
+    public bool CompletedTutorial;
+
+    public int CohortEventNum;
+
+    public int WonOrderMaps = VQ.C(61126);
+
+    public int WonChaosMaps;
+
+    public bool CompletedLastOrderBattle;
+
+    public bool CompletedLastChaosBattle;
+
+    public EDifficulty LastDifficulty;
+
+    public BQ PlayerGold = new BQ(VQ.C(61130));
+
+    public BQ PlayerStars = new BQ(VQ.C(61134));
+
+    public BQ PlayerDiamonds = new BQ(VQ.C(61138));
+
+    public List<PJ> OrderMissionLists = new List<PJ>();
+
+    public List<PJ> ChaosMissionLists = new List<PJ>();
+
+    public EBattleStartType BattleStartType = (EBattleStartType)VQ.C(61142);
+
+    public int GoldSpentOnPowerups;
+
+    public ESide Side;
+
+    public FJ ItemManager;
+
+    public bool FacebookLoginRewarded;
+
+    public bool TwitterLoginRewarded;
+
+    public bool LastFacebookBoxChecked = VQ.C(61146) != 0;
+
+    public bool LastTwitterBoxChecked = VQ.C(61150) != 0;
+
+    public long LastVersionCheckTime;
+
+    /// <summary>
+    /// One flag per campaign map for each side and each network. Each array is sized from the
+    /// campaign map count when the object is created.
+    /// </summary>
+    public bool[] OrderFacebookRewardedMapsArray = new bool[Global.Consts.Campaign.BattleMap.Count];
+
+    public bool[] ChaosFacebookRewardedMapsArray = new bool[Global.Consts.Campaign.BattleMap.Count];
+
+    public bool[] OrderTwitterRewardedMapsArray = new bool[Global.Consts.Campaign.BattleMap.Count];
+
+    public bool[] ChaosTwitterRewardedMapsArray = new bool[Global.Consts.Campaign.BattleMap.Count];
+
+    /// <summary>
+    /// Dates are kept as long values from DateTime.ToBinary, so they stay in plain numeric fields.
+    /// The DateTime properties below convert them with FromBinary.
+    /// </summary>
+    public long BinaryDailyRewardStartLocalTime;
+
+    public long BinaryDailyRewardStartServerTime;
+
+    public bool PlayedSeriouslySinceLastBonus;
+
+    public int DailyRewardDaysCompleted;
+
+    public string OneTimeOfferLastPrice;
+
+    public long RawOneTimeOfferStartLocalTime;
+
+    public ESide OneTimeOfferStartSide;
+
+    public bool OneTimeOfferEnded;
+
+    public long LastAskedToRateTime;
+
+    public bool DontAskToRateAgain;
+
+    public string SpecialOfferAppUrl = string.Empty;
+
+    public int SpecialOfferShowCount;
+
+    public int NextSendMessageID = VQ.C(61154);
+
+    public int ServerReceivedMessagesCount;
+
+    public string UnsentServerMessages = string.Empty;
+
+    public string FacebookID = string.Empty;
+
+    public string FacebookEmail = string.Empty;
+
+    public string PlayerID = string.Empty;
+
+    public string PlayerName = string.Empty;
+
+    public bool NotificationsEnabled = VQ.C(61158) != 0;
+
+    public XP MasterMusicVolume = Global.Consts.Audio.Volume.DefaultMasterMusic;
+
+    public XP MasterSoundVolume = Global.Consts.Audio.Volume.DefaultMasterSound;
+
+    public int[] TotalMarketplaceItemUses = new int[VQ.C(61162)];
+
+    public long LastSpecialOfferTime;
+
+    public string PendingPurchaseNotifications = string.Empty;
+
+    public string ReceivedGifts = string.Empty;
+
+    public string LastPrices = string.Empty;
+
+    public long TrippleOfferValidUntil;
+
+    public bool ShowShareWithFriends = VQ.C(61166) != 0;
+
+    public bool ShowSelectDifficulty = VQ.C(61170) != 0;
+
+    public bool ShowClickOnShopFirstTime = VQ.C(61174) != 0;
+
+    public bool ShowClickOnShopOffer;
+
+    public KK ShopOffers = new KK();
+
+    public string PrivatePassword = string.Empty;
+
+    public int TotalAutomatchVictories;
+
+    public int TotalAutomatchDefeats;
+
+    public int TotalPrivateVictories;
+
+    public int TotalPrivateDefeats;
+
+    public bool PurchasedAnything;
+
+    public string PendingPurchaseItem = string.Empty;
+
+    public OH Achievements;
+
+    public bool RewardForPreviousAchievements = VQ.C(61178) != 0;
+
+    public XP AverageFramesPerSecond = XP.D(VQ.C(61182));
+
+    public XP AverageFPSWeight = XP.D(VQ.C(61186));
+
+    public XP LastKnownDeviceLocationLatitude;
+
+    public XP LastKnownDeviceLocationLongitude;
+
+    public string LastKnownDeviceLocationCountry;
+
+    public string LastKnownDeviceLocationCity;
+
+    public string OrderLastKnownCountriesWithScores;
+
+    public string OrderLastKnownCountryCitiesWithScores;
+
+    public string OrderPlayerContributionCountriesWithScores;
+
+    public string OrderPlayerContributionCountryCitiesWithScores;
+
+    public long OrderLastRefreshTimeForAllCountries;
+
+    public string OrderLastRefreshTimesByCountries;
+
+    public string ChaosLastKnownCountriesWithScores;
+
+    public string ChaosLastKnownCountryCitiesWithScores;
+
+    public string ChaosPlayerContributionCountriesWithScores;
+
+    public string ChaosPlayerContributionCountryCitiesWithScores;
+
+    public long ChaosLastRefreshTimeForAllCountries;
+
+    public string ChaosLastRefreshTimesByCountries;
+
+    /// <summary>
+    /// The default raw value of zero converts to DateTime.MinValue, which means the offer has not
+    /// started.
+    /// </summary>
+    public DateTime OneTimeOfferStartLocalTime
+    {
+        get
+        {
+            return DateTime.FromBinary(RawOneTimeOfferStartLocalTime);
+        }
+        set
+        {
+            RawOneTimeOfferStartLocalTime = value.ToBinary();
+        }
+    }
+
+    /// <summary>
+    /// True only when the offer has started and OneTimeOfferEnded is false.
+    /// </summary>
+    public bool OneTimeOfferInProgress
+    {
+        get
+        {
+            return ((OneTimeOfferStarted) && (OneTimeOfferEnded == false ? 1 : 0) != 0);
+        }
+    }
+
+    public bool OneTimeOfferStarted
+    {
+        get
+        {
+            return OneTimeOfferStartLocalTime != DateTime.MinValue;
+        }
+    }
+
+    /// <summary>
+    /// Uses local time. The result becomes negative once the offer duration has passed, and the
+    /// property does not clamp it.
+    /// </summary>
+    public TimeSpan OneTimeOfferRemainingTime
+    {
+        get
+        {
+            DateTime dateTime = OneTimeOfferStartLocalTime;
+            // The start time plus OfferDuration in seconds. For example, a start at 10:00 with a
+            // duration of 3600 gives an end time of 11:00.
+            DateTime startTime = dateTime.AddSeconds((Global.Consts.OneTimeOffers.OfferDuration.dfh()));
+            TimeSpan remainingTime = startTime - DateTime.Now;
+            return remainingTime;
+        }
+    }
+
+    /// <summary>
+    /// The coordinates are packed into a new XL on each read, and a write splits them back into the
+    /// two fields.
+    /// </summary>
+    public XL LastKnownDeviceCoordinates
+    {
+        get
+        {
+            return new XL(LastKnownDeviceLocationLatitude, LastKnownDeviceLocationLongitude);
+        }
+        set
+        {
+            LastKnownDeviceLocationLatitude = value.C;
+            LastKnownDeviceLocationLongitude = value.D;
+        }
+    }
+
+    public UL LastKnownDeviceLocation
+    {
+        get
+        {
+            return UL.C(LastKnownDeviceLocationCountry, LastKnownDeviceLocationCity);
+        }
+        set
+        {
+            LastKnownDeviceLocationCountry = value.C;
+            LastKnownDeviceLocationCity = value.D;
+        }
+    }
+
+    /// <summary>
+    /// Order reads and writes the Order fields. Every other side value, not only Chaos, uses the
+    /// Chaos fields.
+    /// </summary>
+    public string CurrentSideLastKnownCountriesWithScores
+    {
+        get
+        {
+            return Side == ESide.Order ? OrderLastKnownCountriesWithScores : ChaosLastKnownCountriesWithScores;
+        }
+        set
+        {
+            if (Side == ESide.Order)
+            {
+                OrderLastKnownCountriesWithScores = value;
+                return;
+            }
+            ChaosLastKnownCountriesWithScores = value;
+        }
+    }
+
+    public string CurrentSideLastKnownCountryCitiesWithScores
+    {
+        get
+        {
+            return Side == ESide.Order ? OrderLastKnownCountryCitiesWithScores : ChaosLastKnownCountryCitiesWithScores;
+        }
+        set
+        {
+            if (Side == ESide.Order)
+            {
+                OrderLastKnownCountryCitiesWithScores = value;
+                return;
+            }
+            ChaosLastKnownCountryCitiesWithScores = value;
+        }
+    }
+
+    public string CurrentSidePlayerContributionCountriesWithScores
+    {
+        get
+        {
+            return Side == ESide.Order ? OrderPlayerContributionCountriesWithScores : ChaosPlayerContributionCountriesWithScores;
+        }
+        set
+        {
+            if (Side == ESide.Order)
+            {
+                OrderPlayerContributionCountriesWithScores = value;
+                return;
+            }
+            ChaosPlayerContributionCountriesWithScores = value;
+        }
+    }
+
+    public string CurrentSidePlayerContributionCountryCitiesWithScores
+    {
+        get
+        {
+            return Side == ESide.Order ? OrderPlayerContributionCountryCitiesWithScores : ChaosPlayerContributionCountryCitiesWithScores;
+        }
+        set
+        {
+            if (Side == ESide.Order)
+            {
+                OrderPlayerContributionCountryCitiesWithScores = value;
+                return;
+            }
+            ChaosPlayerContributionCountryCitiesWithScores = value;
+        }
+    }
+
+    /// <summary>
+    /// The same side rule applies to the refresh time.
+    /// </summary>
+    public long CurrentSideLastRefreshTimeForAllCountries
+    {
+        get
+        {
+            return Side == ESide.Order ? OrderLastRefreshTimeForAllCountries : ChaosLastRefreshTimeForAllCountries;
+        }
+        set
+        {
+            if (Side == ESide.Order)
+            {
+                OrderLastRefreshTimeForAllCountries = value;
+                return;
+            }
+            ChaosLastRefreshTimeForAllCountries = value;
+        }
+    }
+
+    public string CurrentSideLastRefreshTimesByCountries
+    {
+        get
+        {
+            return Side == ESide.Order ? OrderLastRefreshTimesByCountries : ChaosLastRefreshTimesByCountries;
+        }
+        set
+        {
+            if (Side == ESide.Order)
+            {
+                OrderLastRefreshTimesByCountries = value;
+                return;
+            }
+            ChaosLastRefreshTimesByCountries = value;
+        }
+    }
+
+    public DateTime DailyRewardStartLocalTime
+    {
+        get
+        {
+            return DateTime.FromBinary(BinaryDailyRewardStartLocalTime);
+        }
+        set
+        {
+            BinaryDailyRewardStartLocalTime = value.ToBinary();
+        }
+    }
+
+    /// <summary>
+    /// The server time is stored separately from the local time, so the two can be compared to tell
+    /// whether the device clock has been changed.
+    /// </summary>
+    public DateTime DailyRewardStartServerTime
+    {
+        get
+        {
+            return DateTime.FromBinary(BinaryDailyRewardStartServerTime);
+        }
+        set
+        {
+            BinaryDailyRewardStartServerTime = value.ToBinary();
+        }
+    }
+}
