@@ -9,10 +9,10 @@ using A;
 /// </summary>
 public abstract class Stage : MonoBehaviour {
 
-  public sealed class UpdateEventArgs : EventArgs {
+  public sealed class SP : EventArgs {
     private XP xpDeltaTime;
 
-    public UpdateEventArgs(XP deltaTime) {
+    public SP(XP deltaTime) {
       this.DeltaTime = deltaTime;
     }
 
@@ -38,6 +38,16 @@ public abstract class Stage : MonoBehaviour {
       onUpdate -= value;
       updateEvents.Remove(value);
     }
+  }
+
+  [System.Runtime.CompilerServices.SpecialName]
+  public void add_G(System.EventHandler value) {
+    OnUpdate += value;
+  }
+
+  public event System.EventHandler OnTransitionRequest {
+    add { OnUpdate += value; }
+    remove { OnUpdate -= value; }
   }
 
   /// <summary>
@@ -102,6 +112,13 @@ public abstract class Stage : MonoBehaviour {
   }
 
   /// <summary>
+  /// Game.Start calls InitResolution by this name.
+  /// </summary>
+  public static void ResetStaticData() {
+    InitResolution();
+  }
+
+  /// <summary>
   /// Overrides must call this first: it drops handlers left from an earlier Init before new ones
   /// are added.
   /// </summary>
@@ -119,10 +136,13 @@ public abstract class Stage : MonoBehaviour {
   }
 
   public virtual void Update(DataContainer data, XP deltaTime) {
-    onUpdate.Notify(this, new UpdateEventArgs(deltaTime));
+    onUpdate.Notify(this, new SP(deltaTime));
   }
 
   public virtual void Clear(DataContainer data) {
+  }
+
+  public virtual void Draw(DataContainer data) {
   }
 
   public virtual void Release(DataContainer data) {

@@ -175,7 +175,7 @@ public partial class Battle : Stage
     public Material m_matAlphaBlend;
     protected A.SI m_fade;
     protected A.FI m_gameResourcesShown;
-    protected A.RD m_battleGUI;
+    protected RD m_battleGUI;
     protected A.OM m_endGameAnimTimer;
     protected AudioClip m_endGameFanfare;
     protected FastTexture m_endGameTexture;
@@ -493,7 +493,7 @@ public partial class Battle : Stage
         set { m_fade = value; }
     }
 
-    public A.RD BattleGUI
+    public RD BattleGUI
     {
         get { return m_battleGUI; }
     }
@@ -1105,11 +1105,11 @@ public partial class Battle : Stage
     /// <summary>
     /// The GUI gets the world before the base stage does.
     /// </summary>
-    public override void D(A.DC world)
+    public override void Init(A.DC world)
     {
         m_battleGUI.D(world);
         this.Game.SharedState.Achievements.C();
-        base.D(world);
+        base.Init(world);
     }
 
     protected void UpdateMainBuildingLevelDisplay()
@@ -2557,7 +2557,7 @@ public partial class Battle : Stage
             if (this.Multiplayer)
             {
                 this.NetworkManager.C(this.Game.SharedState.Side.ToString() + A.UQ.C(7642));
-                this.Game.ActionServer.set_D(A.VQ.C(66154) != 0);
+                this.Game.ActionServer.D = A.VQ.C(66154) != 0;
             }
 
             m_gameState = (EGameState)A.VQ.C(66158);
@@ -3175,9 +3175,9 @@ public partial class Battle : Stage
     /// Per-frame update. It handles network sync, debug speed keys, fixed-step simulation,
     /// animation, GUI and achievements.
     /// </summary>
-    public override void E(A.DC world, A.XP deltaTime)
+    public override void Update(A.DC world, A.XP deltaTime)
     {
-        base.E(world, deltaTime);
+        base.Update(world, deltaTime);
         if (m_multiplayer)
         {
             m_networkManager.C(deltaTime);
@@ -3223,7 +3223,7 @@ public partial class Battle : Stage
                                 this.Game.ActionServer.set_E(A.VQ.C(66486) != 0);
                                 if (A.CN.get_C())
                                 {
-                                    this.Game.ActionServer.D();
+                                    this.Game.ActionServer.Restart();
                                     m_lastReconnectTime = DateTime.Now;
                                 }
                             }
@@ -4447,7 +4447,7 @@ public partial class Battle : Stage
         }
     }
 
-    public override void F(A.DC world)
+    public override void Draw(A.DC world)
     {
         if (world.get_C() != null)
         {

@@ -281,7 +281,7 @@ public partial class BattleIntro
 				narrator.Offset = (FixedVector2)Global.Consts.Tutorial.Position.Left;
 				narrator.Pose = (ETutorialNarrator)Values.Int(27760);
 				narrator.Say(texts.Get(StringTable.Get(30095)));
-				battle.Overlay.Show((ScreenOverlay.Opacity)Values.Int(27764));
+				battle.Overlay.Show((ScreenOverlay.AK)Values.Int(27764));
 				battle.PauseGame();
 				narrator.Show();
 				step += Values.Int(27768);
@@ -289,14 +289,14 @@ public partial class BattleIntro
 			case FirstIntroStep.Lesson:
 				narrator.Skippable = Values.Int(27772) != 0;
 				narrator.Say(texts.Get(StringTable.Get(30126)));
-				battle.Overlay.Show((ScreenOverlay.Opacity)Values.Int(27776));
+				battle.Overlay.Show((ScreenOverlay.AK)Values.Int(27776));
 				narrator.Show();
 				step += Values.Int(27780);
 				break;
 			case FirstIntroStep.Objective:
 				narrator.Skippable = Values.Int(27784) != 0;
 				narrator.Say(texts.Get(StringTable.Get(30151)));
-				battle.Overlay.Show((ScreenOverlay.Opacity)Values.Int(27788));
+				battle.Overlay.Show((ScreenOverlay.AK)Values.Int(27788));
 				narrator.Show();
 				step += Values.Int(27792);
 				break;
@@ -333,7 +333,7 @@ public partial class BattleIntro
 			case FirstIntroStep.ShowHelp:
 				battle.PauseGame();
 				helpPopup.Show(new FixedVector2((Fixed)Values.Int(27852) * Stage.FixNoStretch, (Fixed)(Stage.ScreenHeight / Values.Int(27856))), texts.Get(StringTable.Get(30184)));
-				battle.Overlay.Show((ScreenOverlay.Opacity)Values.Int(27860));
+				battle.Overlay.Show((ScreenOverlay.AK)Values.Int(27860));
 				narrator.Visible = Values.Int(27864) != 0;
 				narrator.Enabled = Values.Int(27868) != 0;
 				narrator.Skippable = Values.Int(27872) != 0;
@@ -364,14 +364,14 @@ public partial class BattleIntro
 				narrator.Skippable = Values.Int(27920) != 0;
 				narrator.Visible = Values.Int(27924) != 0;
 				narrator.Say(texts.Get(StringTable.Get(30217)));
-				battle.Overlay.Show((ScreenOverlay.Opacity)Values.Int(27928));
+				battle.Overlay.Show((ScreenOverlay.AK)Values.Int(27928));
 				narrator.Show();
 				step += Values.Int(27932);
 				break;
 			case FirstIntroStep.Farewell:
 				narrator.Skippable = Values.Int(27936) != 0;
 				narrator.Say(texts.Get(StringTable.Get(30260)));
-				battle.Overlay.Show((ScreenOverlay.Opacity)Values.Int(27940));
+				battle.Overlay.Show((ScreenOverlay.AK)Values.Int(27940));
 				narrator.Show();
 				step += Values.Int(27944);
 				break;
@@ -425,7 +425,7 @@ public partial class BattleIntro
 				narrator.Skippable = Values.Int(28020) != 0;
 				narrator.Pose = (ETutorialNarrator)Values.Int(28024);
 				narrator.Say(texts.Get(StringTable.Get(30297)));
-				battle.Overlay.Show((ScreenOverlay.Opacity)Values.Int(28028));
+				battle.Overlay.Show((ScreenOverlay.AK)Values.Int(28028));
 				battle.PauseGame();
 				narrator.Show();
 				step += Values.Int(28032);
@@ -434,7 +434,7 @@ public partial class BattleIntro
 				narrator.Skippable = Values.Int(28036) != 0;
 				narrator.Pose = (ETutorialNarrator)Values.Int(28040);
 				narrator.Say(texts.Get(StringTable.Get(30308)));
-				battle.Overlay.Show((ScreenOverlay.Opacity)Values.Int(28044));
+				battle.Overlay.Show((ScreenOverlay.AK)Values.Int(28044));
 				battle.PauseGame();
 				narrator.Show();
 				step += Values.Int(28048);
@@ -444,7 +444,7 @@ public partial class BattleIntro
 				narrator.Offset = (FixedVector2)Global.Consts.Tutorial.Position.Left;
 				narrator.Pose = (ETutorialNarrator)Values.Int(28056);
 				narrator.Say(texts.Get(StringTable.Get(30335)));
-				battle.Overlay.Show((ScreenOverlay.Opacity)Values.Int(28060));
+				battle.Overlay.Show((ScreenOverlay.AK)Values.Int(28060));
 				battle.PauseGame();
 				narrator.Show();
 				step += Values.Int(28064);
@@ -466,7 +466,7 @@ public partial class BattleIntro
 			case ThirdIntroStep.ShowHelp:
 				battle.PauseGame();
 				helpPopup.Show(new FixedVector2((Fixed)Values.Int(28096) * Stage.FixNoStretch, (Fixed)(Stage.ScreenHeight / Values.Int(28100))), texts.Get(StringTable.Get(30358)));
-				battle.Overlay.Show((ScreenOverlay.Opacity)Values.Int(28104));
+				battle.Overlay.Show((ScreenOverlay.AK)Values.Int(28104));
 				narrator.Skippable = Values.Int(28108) != 0;
 				input.Enabled = Values.Int(28112) != 0;
 				input.TapEnabled = Values.Int(28116) != 0;
@@ -479,7 +479,7 @@ public partial class BattleIntro
 			case ThirdIntroStep.WaitForPopup:
 				if (!((TutorialMarketplacePanel)battle.BattleGUI.Panel).PopupTween.IsAtStart)
 				{
-					battle.Overlay.Show((ScreenOverlay.Opacity)Values.Int(28132));
+					battle.Overlay.Show((ScreenOverlay.AK)Values.Int(28132));
 					battle.Overlay.BlocksInput = Values.Int(28136) != 0;
 					helpPopup.Hide();
 					step += Values.Int(28140);
@@ -507,7 +507,7 @@ public partial class BattleIntro
 				if (!((TutorialMarketplacePanel)battle.BattleGUI.Panel).PopupTween.IsAtEnd)
 				{
 					arrows[Values.Int(28180)].Alpha = (Fixed)Values.Float(28184);
-					battle.Overlay.Show((ScreenOverlay.Opacity)Values.Int(28188));
+					battle.Overlay.Show((ScreenOverlay.AK)Values.Int(28188));
 					battle.BattleGUI.MenuVisible = Values.Int(28192) != 0;
 					ShowGui();
 				}
@@ -519,7 +519,7 @@ public partial class BattleIntro
 						narrator.Skippable = Values.Int(28200) != 0;
 						narrator.Pose = (ETutorialNarrator)Values.Int(28204);
 						narrator.Say(texts.Get(StringTable.Get(30381)));
-						battle.Overlay.Show((ScreenOverlay.Opacity)Values.Int(28208));
+						battle.Overlay.Show((ScreenOverlay.AK)Values.Int(28208));
 						battle.Overlay.BlocksInput = Values.Int(28212) != 0;
 						battle.PauseGame();
 						input.Enabled = Values.Int(28216) != 0;
@@ -585,7 +585,7 @@ public partial class BattleIntro
 				narrator.Skippable = Values.Int(28316) != 0;
 				narrator.Pose = (ETutorialNarrator)Values.Int(28320);
 				narrator.Say(texts.Get(StringTable.Get(30400)));
-				battle.Overlay.Show((ScreenOverlay.Opacity)Values.Int(28324));
+				battle.Overlay.Show((ScreenOverlay.AK)Values.Int(28324));
 				battle.PauseGame();
 				narrator.Show();
 				step += Values.Int(28328);
@@ -594,7 +594,7 @@ public partial class BattleIntro
 				narrator.Skippable = Values.Int(28332) != 0;
 				narrator.Pose = (ETutorialNarrator)Values.Int(28336);
 				narrator.Say(texts.Get(StringTable.Get(30433)));
-				battle.Overlay.Show((ScreenOverlay.Opacity)Values.Int(28340));
+				battle.Overlay.Show((ScreenOverlay.AK)Values.Int(28340));
 				narrator.Show();
 				step += Values.Int(28344);
 				break;
@@ -603,7 +603,7 @@ public partial class BattleIntro
 				narrator.Offset = (FixedVector2)Global.Consts.Tutorial.Position.Left;
 				narrator.Pose = (ETutorialNarrator)Values.Int(28352);
 				narrator.Say(texts.Get(StringTable.Get(30466)));
-				battle.Overlay.Show((ScreenOverlay.Opacity)Values.Int(28356));
+				battle.Overlay.Show((ScreenOverlay.AK)Values.Int(28356));
 				narrator.Show();
 				step += Values.Int(28360);
 				break;
@@ -639,7 +639,7 @@ public partial class BattleIntro
 			case SecondIntroStep.ShowHelp:
 				battle.PauseGame();
 				helpPopup.Show(new FixedVector2((Fixed)Values.Int(28436) * Stage.FixNoStretch, (Fixed)Values.Int(28440) * Stage.FixNoStretch), texts.Get(StringTable.Get(30499)));
-				battle.Overlay.Show((ScreenOverlay.Opacity)Values.Int(28444));
+				battle.Overlay.Show((ScreenOverlay.AK)Values.Int(28444));
 				narrator.Visible = Values.Int(28448) != 0;
 				narrator.Enabled = Values.Int(28452) != 0;
 				narrator.Skippable = Values.Int(28456) != 0;
@@ -675,7 +675,7 @@ public partial class BattleIntro
 				narrator.Skippable = Values.Int(28528) != 0;
 				narrator.Visible = Values.Int(28532) != 0;
 				narrator.Say(texts.Get(StringTable.Get(30526)));
-				battle.Overlay.Show((ScreenOverlay.Opacity)Values.Int(28536));
+				battle.Overlay.Show((ScreenOverlay.AK)Values.Int(28536));
 				narrator.Show();
 				step += Values.Int(28540);
 				break;
@@ -686,7 +686,7 @@ public partial class BattleIntro
 				narrator.Skippable = Values.Int(28548) != 0;
 				narrator.Visible = Values.Int(28552) != 0;
 				narrator.Say(texts.Get(StringTable.Get(30555)));
-				battle.Overlay.Show((ScreenOverlay.Opacity)Values.Int(28556));
+				battle.Overlay.Show((ScreenOverlay.AK)Values.Int(28556));
 				narrator.Show();
 				step += Values.Int(28560);
 				break;
@@ -886,7 +886,7 @@ public partial class BattleIntro
 		hand.Alpha = (Fixed)Values.Int(28772);
 		arrows[Values.Int(28776)].Alpha = (Fixed)Values.Int(28780);
 		narrator.Pause();
-		battle.Overlay.Show((ScreenOverlay.Opacity)Values.Int(28784));
+		battle.Overlay.Show((ScreenOverlay.AK)Values.Int(28784));
 		battle.PauseGame();
 		helpPopup.Visible = Values.Int(28788) != 0;
 		narrator.Skippable = Values.Int(28792) != 0;
@@ -940,13 +940,13 @@ public partial class BattleIntro
 		public bool ArrowVisible;
 		public bool NarratorTalking;
 		public bool Reserved;
-		public ScreenOverlay.Opacity OverlayLevel;
+		public ScreenOverlay.AK OverlayLevel;
 		public bool OverlayShown;
 		public bool WasPaused;
 		public bool StylusEnabled;
 		public bool PopupVisible;
 
-		public SavedState(bool handVisible, bool arrowVisible, bool narratorTalking, bool popupVisible, bool reserved, bool overlayShown, ScreenOverlay.Opacity overlayLevel, bool wasPaused, bool stylusEnabled)
+		public SavedState(bool handVisible, bool arrowVisible, bool narratorTalking, bool popupVisible, bool reserved, bool overlayShown, ScreenOverlay.AK overlayLevel, bool wasPaused, bool stylusEnabled)
 		{
 			ArrowVisible = arrowVisible;
 			HandVisible = handVisible;

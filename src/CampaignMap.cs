@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 using A;
-using Global;
+using static Global;
 
 public partial class CampaignMap : Stage
 {
@@ -318,9 +318,9 @@ public partial class CampaignMap : Stage
 
    #region Public methods
 
-   public override void C(DC dc)
+   public override void Init(DC dc)
    {
-      base.C(dc);
+      base.Init(dc);
 
       this.H();
       // On very wide screens the title font is used for system text as well.
@@ -675,7 +675,7 @@ public partial class CampaignMap : Stage
       }
 
       this.Game.DeviceLocationRefresher.add_C(RefreshLocation_Action);
-      this.Game.DeviceLocationRefresher.C(XP.D(60));
+      this.Game.DeviceLocationRefresher.Refresh(XP.D(60));
    }
 
    private void RefreshLocation_Action(UL a,
@@ -715,12 +715,12 @@ public partial class CampaignMap : Stage
       Play(Game.SharedState.Side);
    }
 
-   public override void D(DC dc)
+   public override void Clear(DC dc)
    {
       TwitterManager.loginSucceededEvent -= twitterLoginSucceeded;
       TwitterManager.loginFailedEvent -= twitterLoginFailed;
 
-      base.D(dc);
+      base.Clear(dc);
    }
 
    protected string PackColors(string strColor)
@@ -1580,11 +1580,11 @@ public partial class CampaignMap : Stage
       Play(Game.SharedState.Side);
    }
 
-   public override void E(DC dc,
+   public override void Update(DC dc,
                           XP delta)
    {
       _battleMap.E(delta);
-      base.E(dc, delta);
+      base.Update(dc, delta);
 
       RetrieveCurrentServerTimeIfNeeded(delta);
 

@@ -29,9 +29,9 @@ public class ChooseSide : Stage
     {
     }
 
-    public override void OnInit(Painter painter)
+    public override void Init(Painter painter)
     {
-        base.OnInit(painter);
+        base.Init(painter);
 
         // Shared elements are looked up per side, so the font used below comes from the current
         // side's set.

@@ -99,9 +99,9 @@ public class EndCampaignScreen : Stage
         this.m_texBattleTowersLogo.Init(Global.Consts.Asset.generalMasterLogoPng);
     }
 
-	public override void OnInit (Painter painter)
+	public override void Init (Painter painter)
 	{
-		base.OnInit (painter);
+		base.Init (painter);
 		this.InitAssets ();
 		this.m_WorldTexts = new string[] {
 				StageInfo.Texts.Get("EndCampaignScreen.FirstText"),
@@ -280,9 +280,9 @@ public class EndCampaignScreen : Stage
         }
     }
 
-    public override void OnUpdate(Painter painter, V2 deltaTime)
+    public override void Update(Painter painter, V2 deltaTime)
     {
-        base.OnUpdate(painter, deltaTime);
+        base.Update(painter, deltaTime);
 
         if (this.m_Loading != null)
         {

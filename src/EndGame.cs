@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Prime31;
+using Sprite = A.TB;
 
 public partial class EndGame : Stage
 {
@@ -84,9 +85,9 @@ public partial class EndGame : Stage
 		FastTexture.Prepare(m_texVirality, 1f);
 	}
 
-	public override void Initialize(SpriteScene scene)
+	public override void Init(SpriteScene scene)
 	{
-		base.Initialize(scene);
+		base.Init(scene);
 		FixedPoint MinutesPlayed = GameData.TotalSecondsPlayed / (FixedPoint)60f;
 		// Shop offer strength ramps with play time: zero for the first 5 minutes, then it rises by
 		// 2 per minute up to a cap of 20, and is normalised to 0..1. At 8 minutes this gives
@@ -347,7 +348,7 @@ public partial class EndGame : Stage
 		Panel.SetAppearDelay((FixedPoint)0.3f);
 	}
 
-	public override void Uninitialize(SpriteScene scene)
+	public override void Clear(SpriteScene scene)
 	{
 		// Mirrors the subscription condition in Initialize so only handlers that were added get
 		// removed.
@@ -362,7 +363,7 @@ public partial class EndGame : Stage
 		// Achievement progress changed during this screen is written before the stage is torn
 		// down.
 		GameData.Achievements.SaveAllAchievementsProgressToDB();
-		base.Uninitialize(scene);
+		base.Clear(scene);
 	}
 
 	private void PublishOpenGraphStats()
@@ -418,7 +419,7 @@ public partial class EndGame : Stage
 		if (Distance.X < HalfWidth && Distance.Y < HalfHeight)
 		{
 			PosVector HelpPos = Bar.Position + new PosVector((FixedPoint)0, (FixedPoint)(-40) * Stage.FixNoStretch);
-			Helper.Show(new ContextHelp.Entry(GameData.Texts, GameData.Side, HelperType), HelpPos, true);
+			Helper.Show(new ContextHelp.P(GameData.Texts, GameData.Side, HelperType), HelpPos, true);
 			// Cancels the press in progress and locks the boxes so the long hold that opened the
 			// help does not also click the bar.
 			SharedPanels.CurrencyBoxes.RelatedButtons.Cancel();
@@ -495,7 +496,7 @@ public partial class EndGame : Stage
 				// The button's FloatValue holds the index into Powerups.
 				PowerupButton Powerup = panel.Powerups[(int)button.FloatValue];
 				PosVector HelpPos = button.Entity.Position + new PosVector((FixedPoint)0, (FixedPoint)60 * Stage.FixY);
-				Helper.Show(new ContextHelp.Entry(GameData.Texts, GameData.Side, Powerup.EMarketItem), HelpPos, true);
+				Helper.Show(new ContextHelp.P(GameData.Texts, GameData.Side, Powerup.EMarketItem), HelpPos, true);
 				panel.PowerupButtons.Cancel();
 				panel.PowerupButtons.Locked = true;
 			}

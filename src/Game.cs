@@ -1017,7 +1017,7 @@ public class Game : MonoBehaviour
 
     private string GetPreviousTransactionMessage()
     {
-        string subType = (SharedState.MultiplayerGameType == EGameType.PartyMode)
+        string subType = (SharedState.MultiplayerGameType == EMultiplayerGameType.PartyMode)
                             ? "Party"
                             : EventProperties.EventTypePlaySingle;
 		// The scene name is built from the event name, the side, the version and the subtype, with
@@ -1025,4 +1025,48 @@ public class Game : MonoBehaviour
 		string previousTransaction = EventProperties.EventName_EnterReadWrite + SharedState.Side + EventProperties.EventVersionSingle + subType;
         return previousTransaction;
     }
+
+    ////////////////////
+    // CALLERS' NAMES //
+    ////////////////////
+    // Stages, panels and the cameras call the members above by other names (shared/MAP.md,
+    // section 3).
+
+    public void H() { SaveSharedState(); }
+
+    public void SaveState() { SaveSharedState(); }
+
+    public void Save() { SaveSharedState(); }
+
+    public void BackupSharedState() { SaveSharedState(); }
+
+    public void PrepareSceneChange() { SaveSharedState(); }
+
+    public void C(string name) { LoadScene(name); }
+
+    public void ChangeLevel(string name) { LoadScene(name); }
+
+    public void LoadLevel(string name) { LoadScene(name); }
+
+    public void ChangeStage(string name) { LoadScene(name); }
+
+    public void LoadSceneImmediately(string name) { LoadScene(name); }
+
+    public void C(AudioClip sound) { PlayAudiSound(sound); }
+
+    public void ReturnToMultiplayer(AudioClip sound) { PlayAudiSound(sound); }
+
+    public PurchaseResult dag() { return GetPurchaseResult(); }
+
+    public PurchaseResult PopPendingReward() { return GetPurchaseResult(); }
+
+    static public void N() { InitPlatformClient(); }
+
+    /// <summary>After the gameplay camera renders (GameplayCam): the stage's layers.</summary>
+    public void CB() { DrawLayers(); }
+
+    /// <summary>After the GUI camera renders (GUICam): the GUI.</summary>
+    public void DB() { DrawGUI(); }
+
+    public void Initialize() { InitWorldContainer(); }
 }

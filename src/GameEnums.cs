@@ -6,6 +6,8 @@ public enum EABTestingGroup : int
 {
 	A = 0,
 	B = 1,
+	ControlGroup = 0,
+	TestGroup = 1,
 }
 
 /// <summary>
@@ -72,6 +74,50 @@ public enum EBattleResource : int
 	OrderFood = 2,
 	Faith = 3,
 	MAX = 4,
+	Meat = 0,
+	EBR_Rage = 1,
+	EBR_Faith = 3,
+	OrderFaith = 3,
+	/// <summary>
+	/// TJ names the resource of each of the 34 battle items with its own letter (F for
+	/// Building_Castle up to ZM for Spell_Invisibility, in board order). They follow the resource
+	/// BattleRules.GetItemCost gives the item, with ChiefPaladin and SuperMutant taken with
+	/// their warrior group and spells paying Faith (Order) or Rage (Chaos).
+	/// </summary>
+	F = 3,
+	G = 3,
+	H = 3,
+	I = 3,
+	J = 3,
+	K = 0,
+	L = 0,
+	M = 0,
+	N = 0,
+	O = 3,
+	P = 3,
+	Q = 3,
+	R = 3,
+	S = 3,
+	T = 3,
+	U = 3,
+	V = 3,
+	W = 0,
+	X = 0,
+	Y = 0,
+	Z = 0,
+	ZA = 0,
+	ZB = 3,
+	ZC = 3,
+	ZD = 3,
+	ZE = 3,
+	ZF = 0,
+	ZG = 0,
+	ZH = 0,
+	ZI = 0,
+	ZJ = 1,
+	ZK = 1,
+	ZL = 1,
+	ZM = 1,
 }
 
 public enum EBattleStartType : int
@@ -80,6 +126,8 @@ public enum EBattleStartType : int
 	Normal = 0,
 	Better = 1,
 	Best = 2,
+	None = -1,
+	Start = 0,
 }
 
 public enum EBattleType : int
@@ -191,6 +239,9 @@ public enum EChaosAchievementType : int
 	NeedMoreBrains = 47,
 	Hedgehog = 48,
 	Anihilator = 49,
+	FacebookShare = 50,
+	TwitterShare = 51,
+	Type_Count = 52,
 }
 
 public enum EChaosGameplayGUIPics : int
@@ -228,6 +279,14 @@ public enum EChaosLevelObjModels : int
 	/// Unknown comes last here with value 15, unlike the -1 used in the other enums.
 	/// </summary>
 	Unknown = 15,
+	COUNT = 15,
+	ChaosLevelObj1 = 0,
+	ChaosLevelObj2 = 1,
+	ChaosLevelObj3 = 2,
+	ChaosLevelObj4 = 3,
+	ChaosLevelObj5 = 4,
+	ChaosLevelObj6 = 5,
+	ChaosLevelObj7 = 6,
 }
 
 public enum EChaosPowerup : int
@@ -241,6 +300,7 @@ public enum EChaosPowerup : int
 	Reanimate = 2,
 	Invisibility = 3,
 	PatchUp = 4,
+	Repair = 4,
 	Fear = 5,
 	Overwork = 6,
 	Spikes = 7,
@@ -251,6 +311,11 @@ public enum ECurrency : int
 {
 	Gold = 0,
 	Diamonds = 1,
+	Diamond = 1,
+	Coins = 0,
+	Hard = 1,
+	ChaosCoins = 2,
+	KazeCoins = 3,
 }
 
 public enum ECurrencyBarPic : int
@@ -264,4 +329,493 @@ public enum ECurrencyBarPic : int
 	Btn3x = 6,
 	Btn3xSparkle = 7,
 	BtnGradient = 8,
+}
+
+public enum ECurrencyPic : int
+{
+	Gold = 0,
+	Premium = 1,
+}
+
+/// <summary>
+/// A is the first phase, where the previous-phase step wraps. Evening and Night step into each
+/// other in both directions, so they are the first and the last phase.
+/// </summary>
+public enum EDayTime : int
+{
+	Evening = 0,
+	A = 0,
+	Night = 1,
+}
+
+/// <summary>
+/// Cycling stops at Max and wraps to Clisthenis, the first value. Unfair and Impossible share
+/// case labels, so they must differ.
+/// </summary>
+public enum EDifficulty : int
+{
+	Easy = 0,
+	Clisthenis = 0,
+	Hard = 1,
+	Unfair = 2,
+	Impossible = 3,
+	Obvious = 3,
+	Max = 4,
+}
+
+public enum EEnchantment : int
+{
+	None = -1,
+	Armour = 0,
+	Repair = 1,
+	Explosives = 2,
+	DoubleEffort = 3,
+	PatchUp = 4,
+	Fear = 5,
+	Slow = 5,
+	Overwork = 6,
+	Spikes = 7,
+}
+
+public enum EGameLocale : int
+{
+	English = 0,
+	ChineseSimplified = 1,
+}
+
+public enum EGameState : int
+{
+}
+
+public enum EGameType : int
+{
+	Campaign = 0,
+	Multiplayer = 1,
+	Defense = 2,
+	Empty = 3,
+}
+
+public enum EHelper : int
+{
+	Gold = 0,
+	TooltipGold = 0,
+	Diamonds = 1,
+	TooltipDiamond = 1,
+	Stars = 2,
+	TooltipScore = 2,
+}
+
+public enum EHorizontalAlignment : int
+{
+	Left = 0,
+	Center = 1,
+	CENTRE = 1,
+	Right = 2,
+	Justified = 3,
+	I = 4,
+}
+
+public enum ELastGame : int
+{
+	Victory = 0,
+}
+
+/// <summary>
+/// The ten buildings come first in marketplace order: FK.cyq maps them by offset (0 and 3, 4, 5
+/// and 8, 9 share projectiles), and JC treats kind 0 (Castle) like the nest. Letter members
+/// without a known readable name keep their own values.
+/// </summary>
+public enum ELevelObj : int
+{
+	None = -1,
+	Castle = 0,
+	OrderCastle = 0,
+	OrderLevelObj = 0,
+	O = 0,
+	Cottage = 1,
+	Temple = 2,
+	GuardTower = 3,
+	CannonTower = 4,
+	MainCamp = 5,
+	ChaosCastle = 5,
+	ChaosRightLevelObj = 5,
+	P = 5,
+	Slaughterhouse = 6,
+	Butchery = 6,
+	SlavesCage = 7,
+	Trap = 7,
+	ScoutTower = 8,
+	PoisonTower = 9,
+	BuildingPlace = 10,
+	Nest = 11,
+	Mound = 12,
+	Portal = 13,
+	Prop = 14,
+	Warrior = 15,
+	ChaosLeftLevelObj = 16,
+	OrderLevelObj2 = 17,
+	OrderLevelObj3 = 18,
+	A = 19,
+	B = 20,
+	C = 21,
+	D = 22,
+	E = 23,
+	F = 24,
+	G = 25,
+	H = 26,
+	I = 27,
+	J = 28,
+	K = 29,
+	M = 30,
+	N = 31,
+	Q = 32,
+}
+
+public enum ELevelObjState : int
+{
+	Built = 0,
+	A = 0,
+	B = 1,
+	C = 2,
+	Post = 3,
+	Tower = 4,
+	Confused = 5,
+	Incomplete = 6,
+}
+
+public enum ELevelObjType : int
+{
+	None = 0,
+	BuildingPlace = 1,
+	OrderStrategic = 2,
+	OrderTactical = 3,
+	ChaosStrategic = 4,
+	ChaosTactical = 5,
+	Nest = 6,
+	Generated = 7,
+}
+
+/// <summary>
+/// The 34 battle items follow the board-texture order of TJ (texture pair 2*value, 2*value+1):
+/// Order buildings, warriors, enchantments, spells, then the same for Chaos. Values are indexes
+/// of the per-item use counters. None, Null and Z mark no item.
+/// </summary>
+public enum EMarketplaceItem : int
+{
+	None = -1,
+	Null = -1,
+	Z = -1,
+	Building_Castle = 0,
+	Building_Cottage = 1,
+	Building_Temple = 2,
+	Building_GuardTower = 3,
+	Building_CannonTower = 4,
+	Warrior_Mercenary = 5,
+	Warrior_Knight = 6,
+	Warrior_Paladin = 7,
+	Warrior_ChiefPaladin = 8,
+	Enchantment_Armour = 9,
+	Enchantment_Repair = 10,
+	Enchantment_Explosives = 11,
+	Enchantment_DoubleEffort = 12,
+	Spell_Heal = 13,
+	Spell_Sprint = 14,
+	Spell_Might = 15,
+	Spell_Duplicate = 16,
+	Building_MainCamp = 17,
+	Building_Trap = 18,
+	Building_Butchery = 19,
+	Building_ScoutTower = 20,
+	Building_PoisonTower = 21,
+	Warrior_Goblin = 22,
+	Warrior_Orc = 23,
+	Warrior_Mutant = 24,
+	Warrior_SuperMutant = 25,
+	Enchantment_PatchUp = 26,
+	Enchantment_Fear = 27,
+	Enchantment_Overwork = 28,
+	Enchantment_Spikes = 29,
+	Spell_Berserker = 30,
+	Spell_StoneSkin = 31,
+	Spell_Reanimate = 32,
+	Spell_Invisibility = 33,
+	OrderArcher = 34,
+	OrderHook = 35,
+	OrderScorpion = 36,
+	OrderRaider = 37,
+	OrderFireEasy = 38,
+	OrderFireMedium = 39,
+	OrderFireHard = 40,
+	OrderWall = 41,
+	ChaosAlchemist = 42,
+	ChaosProtectorPins = 43,
+	ChaosElectro = 44,
+	ChaosPsycho = 45,
+	ChaosFountainEasy = 46,
+	ChaosFountainMedium = 47,
+	ChaosFountainHard = 48,
+	ChaosBrick = 49,
+	ResOne = 50,
+	ResTwo = 51,
+	Basilisk = 52,
+	BarricadeI = 53,
+	BarricadeII = 54,
+	Wall = 55,
+	Tribunal = 56,
+	Tank = 57,
+	HolyCross = 58,
+	UnitEarth = 59,
+	UnitSun = 60,
+	UnitWind = 61,
+	HolyTree = 62,
+	CryoPillar = 63,
+	HolyRune = 64,
+	LightningGod = 65,
+	Tower = 66,
+	Trap = 67,
+	TrapUnlock = 68,
+	TrapSabotage = 69,
+	UnitSlow = 70,
+	UnitArcher = 71,
+	Execute = 72,
+	UnitFast = 73,
+	UnitSuicide = 74,
+	UnitTank = 75,
+	Bomb = 76,
+	Statue = 77,
+	UnitMage = 78,
+	ExecutesGrid = 79,
+	CyanCube = 80,
+	Girya = 81,
+	Random = 82,
+}
+
+public enum EMarketplaceItemCategory : int
+{
+	Buildings = 0,
+	Warriors = 1,
+	Spells = 2,
+	BuildingsAndWarriors = 3,
+	OrderXConsumables = 4,
+	OrderATrapUpgrade = 5,
+	OrderXEgg = 6,
+}
+
+/// <summary>
+/// TJ names the four battle types C (buildings), D (warriors), E (enchantments) and F (spells).
+/// Tower and Wall share a case list with Warrior and Spell, so they must differ from both.
+/// </summary>
+public enum EMarketplaceItemType : int
+{
+	Building = 0,
+	C = 0,
+	Tower = 0,
+	Warrior = 1,
+	D = 1,
+	Character = 1,
+	Enchantment = 2,
+	E = 2,
+	Spell = 3,
+	F = 3,
+	Wall = 4,
+	Upgrade = 5,
+	PassiveActive = 6,
+	ResourceSkill = 7,
+}
+
+public enum EMarketplaceSelect : int
+{
+	Close = 0,
+	Open = 1,
+	InMarket = 2,
+}
+
+public enum EMissionsPanelPic : int
+{
+}
+
+/// <summary>
+/// Casual is the public automatch game, counted and labelled as Online.
+/// </summary>
+public enum EMultiplayerGameType : int
+{
+	Local = 0,
+	Online = 1,
+	Casual = 1,
+	Private = 2,
+	Global = 3,
+	PartyMode = 4,
+}
+
+/// <summary>
+/// Type_Count is the number of achievements and is skipped when they are listed.
+/// </summary>
+public enum EOrderAchievementType : int
+{
+	MultiKill = 0,
+	PortalSpawn = 1,
+	MultiPortalSpawn = 2,
+	FacebookShare = 3,
+	TwitterShare = 4,
+	Type_Count = 5,
+}
+
+public enum EOrderGameplayGUIPics : int
+{
+}
+
+/// <summary>
+/// COUNT marks "no model chosen".
+/// </summary>
+public enum EOrderLevelObjModels : int
+{
+	OrderLevelObj1 = 0,
+	OrderLevelObj2 = 1,
+	OrderLevelObj3 = 2,
+	OrderLevelObj4 = 3,
+	OrderLevelObj5 = 4,
+	OrderLevelObj6 = 5,
+	OrderLevelObj7 = 6,
+	COUNT = 7,
+}
+
+public enum EOrderPowerup : int
+{
+	Heal = 0,
+	Sprint = 1,
+	Might = 2,
+	Duplicate = 3,
+	Berserker = 4,
+	StoneSkin = 5,
+	Reanimate = 6,
+	Invisibility = 7,
+}
+
+public enum EPauseMenuState : int
+{
+	Hidden = 0,
+	Shown = 1,
+}
+
+public enum EProjectile : int
+{
+}
+
+public enum EShader : int
+{
+}
+
+public enum EShopOfferCurrency : int
+{
+}
+
+/// <summary>
+/// 0 is no side: a spawner side of 0 is unset, and E marks no pending NextSide. The other names
+/// of Order and Chaos come from files that call the sides otherwise; the readable name is
+/// declared first so ToString gives it. COUNT sizes per-side tables.
+/// </summary>
+public enum ESide : int
+{
+	None = 0,
+	E = 0,
+	Null = 0,
+	Order = 1,
+	EOrder = 1,
+	C = 1,
+	Left = 1,
+	Up = 1,
+	Bad = 1,
+	Light = 1,
+	Male = 1,
+	Chaos = 2,
+	D = 2,
+	Right = 2,
+	Down = 2,
+	Good = 2,
+	Neutral = 3,
+	Sides = 3,
+	OrderExclusive = 4,
+	ChaosExclusive = 5,
+	GodExclusive = 6,
+	A = 7,
+	B = 8,
+	COUNT = 9,
+}
+
+public enum ESpell : int
+{
+	Heal = 0,
+	Sprint = 1,
+	Might = 2,
+	Duplicate = 3,
+	Berserker = 4,
+	StoneSkin = 5,
+	Reanimate = 6,
+	Invisibility = 7,
+}
+
+/// <summary>
+/// Stat types are also parsed from their names, so the names are data.
+/// </summary>
+public enum EStatType : int
+{
+	HP = 0,
+	DamageMin = 1,
+	DamageMax = 2,
+	Range = 3,
+	Speed = 4,
+	ProductionTime = 5,
+	ResourceProd = 6,
+	StrategicProd = 7,
+}
+
+public enum EStrategicOption : int
+{
+	ConstructBuilding = 0,
+	UpgradeBuilding = 1,
+	RecruitWarrior = 2,
+}
+
+public enum ETutorialNarrator : int
+{
+	OrderRecklessCommander = 0,
+	OrderExperiencedCommander = 1,
+	OrderSoldier = 2,
+	ChaosGoblin = 3,
+	ChaosCommander = 4,
+	OrderGirlScared = 5,
+	OrderGirlNormal = 6,
+}
+
+/// <summary>
+/// 0 is no warrior. The eight warriors run from Mercenary (1) to 8; COUNT is one past them.
+/// </summary>
+public enum EWarrior : int
+{
+	NoWarrior = 0,
+	A = 0,
+	Warrior = 0,
+	Mercenary = 1,
+	Knight = 2,
+	Paladin = 3,
+	ChiefPaladin = 4,
+	Goblin = 5,
+	Orc = 6,
+	Mutant = 7,
+	SuperMutant = 8,
+	COUNT = 9,
+}
+
+public enum EWarriorState : int
+{
+	Home = 0,
+	Moving = 1,
+	Attacking = 2,
+	Dying = 3,
+	Dead = 4,
+	Released = 5,
+}
+
+public enum EWarriorTexture : int
+{
 }

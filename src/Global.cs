@@ -83,6 +83,51 @@ public static class Global
 		/// A flag read from the constant table at each access, not cached.
 		/// </summary>
 		public static bool IsBattleTowers1 { get { return VQ.C(54188) != 0; } }
+
+		// Offsets into the store's currency packs (UIManager). Their values are not in this
+		// source.
+		public static readonly int PurchaseDefinesFR;
+		public static readonly int PurchaseDefinesHC;
+		public static readonly int PurchaseDefinesHT;
+		public static readonly int PurchaseDefinesWC;
+	}
+
+	// The members below, down to Consts, are used by the start's stages (OSLogo, SplashScreen)
+	// and absent from this source: their names and types come from the callers, their values are
+	// not in the source and stay at the defaults.
+
+	/// <summary>
+	/// Names of the stage objects the logo stage moves on to.
+	/// </summary>
+	public static class StageNames
+	{
+		public static readonly string IntroStage;
+		public static readonly string PreviewStage;
+		public static readonly string StartupStage;
+		public static readonly string FontTuner;
+	}
+
+	/// <summary>
+	/// Resource paths of the splash and loading textures (FastTexture.Init).
+	/// </summary>
+	public static class Addresses
+	{
+		public static readonly string TexOSLogo;
+		public static readonly string TexSplashScreen;
+		public static readonly string TexSplashScreenGILogo;
+		public static readonly string TexSplashScreenOSLogo;
+		public static readonly string TexBattleTowersLogo;
+		public static readonly string TexLoading;
+	}
+
+	/// <summary>
+	/// Drawing depths of the splash screens' elements.
+	/// </summary>
+	public static class Depths
+	{
+		public static readonly int Background;
+		public static readonly int Default;
+		public static readonly int Fader;
 	}
 
 	/// <summary>
@@ -997,6 +1042,119 @@ public static class Global
 		public static int CheckForRewardsAndUpdatesCooldown = VQ.C(55036);
 		public static int SpecialOfferMessageCooldown = VQ.C(55040);
 
+		// Used by Game (local notifications, the delayed exit) and XP.ToString, absent from this
+		// source: values not in the source, left at the defaults.
+		public static readonly int LocalNotificationsInterval;
+		public static readonly int LocalNotificationsIntervalBetween2AndAll;
+		public static readonly int LocalNotificationsOrderItemRemaining;
+		public static readonly int LocalNotificationsChaosItemRemaining;
+		public static readonly int LocalNotificationsMinimumItemsRemaining;
+		public static readonly int LocalnotificationsMinimumIntervalTime;
+		public static readonly float CheckForRewardsAndUpdates;
+		public static readonly string FloatPointDigitCountPattern;
+
+		// Used by ChooseSide and EndCampaignScreen, absent from this source: names and types from
+		// the callers, values not in the source.
+
+		public static class Shared
+		{
+			/// <summary>Name of the shared CommonElements object.</summary>
+			public static readonly string CommonElements;
+		}
+
+		/// <summary>Text keys of the two sides' names.</summary>
+		public static class Iphegans
+		{
+			public static readonly string Order;
+			public static readonly string Chaos;
+		}
+
+		/// <summary>Resource paths of EndCampaignScreen's textures.</summary>
+		public static class Asset
+		{
+			public static readonly string backgrounds4Png;
+			public static readonly string backgrounds5Png;
+			public static readonly string generalFallbackStemForLoadingscreenroundPng;
+			public static readonly string generalMasterLogoPng;
+			public static readonly string upbuttonWhitePng;
+		}
+
+		public static class Stage
+		{
+			public static class ChooseSide
+			{
+				public static readonly string StagePrefix;
+				public static readonly string ChoosYourSideBoxText;
+				public static readonly float BackgroundTextureScale;
+				public static readonly float ChooseYourSideBoxTextureScale;
+				public static readonly float OrderTextureScale;
+				public static readonly float ChaosTextureScale;
+				public static readonly float PinOrderTextureScale;
+				public static readonly float PinChaosTextureScale;
+				public static readonly float BackgroundDivisor;
+				public static readonly float BoxTopOffset;
+				public static readonly float ChooseYouSideBoxWidth;
+				public static readonly float ChooseYouSideBoxHeight;
+				public static readonly float OrderBoxWidth;
+				public static readonly float ChaosBoxWidth;
+				public static readonly float OrderTextBoxOffsetX;
+				public static readonly float ChaosTextBoxOffsetX;
+				public static readonly float InkTextBoxOffsetY;
+				public static readonly float ChaosInkTextBoxOffsetY;
+				public static readonly float PinIconWidth;
+				public static readonly float PinIconHeight;
+				public static readonly float PinOrderOffsetX;
+				public static readonly float PinOrderOffsetY;
+				public static readonly float PinChaosOffsetX;
+				public static readonly float PinChaosOffsetY;
+				public static readonly int TextBGBackgroundZIndex;
+				public static readonly int ChoosYourSideBoxZIndex;
+				public static readonly int OrderInkBoxZIndex;
+				public static readonly int ChaosInkBoxZIndex;
+				public static readonly int PinOrderElementsZIndex;
+				public static readonly int PinChaosElementsZIndex;
+			}
+
+			public static class EndCampaignScreen
+			{
+				public static readonly string TextReturnToTitle;
+				public static readonly float TextOffsetY1;
+				public static readonly float TextOffsetY2;
+				public static readonly float TextOffsetY3;
+				public static readonly float TextOffsetY4;
+				public static readonly float FadeAlpha;
+				public static readonly float MinTextWidth;
+				public static readonly float TextScale;
+				public static readonly float DefaultTextOffsetX;
+				public static readonly float ScreenWidthFactor;
+				public static readonly float TextLineDelay;
+				public static readonly float TextScreenDivisor;
+				public static readonly float ShadowColourR;
+				public static readonly float ShadowColourG;
+				public static readonly float ShadowColourB;
+				public static readonly float ShadowColourA;
+				public static readonly float ShadowOffsetX;
+				public static readonly float ShadowOffsetY;
+				public static readonly float DoneButtonTextScale;
+				public static readonly float DoneButtonScreenDivisor;
+				public static readonly float DoneButtonOffsetY;
+				public static readonly float DonButtonOffserty;
+				public static readonly float DoneButtonPressedSize;
+				public static readonly float LoadingTextWidth;
+				public static readonly float BattleTowersLogoOffsetY;
+				public static readonly int LoadingFadeMillis;
+				public static readonly int BackgroundZIndex;
+				public static readonly int FadeZIndex;
+				public static readonly int WorldTextLayer;
+				public static readonly int ShadowTextLayer;
+				public static readonly int LastRegularTextIndex;
+				public static readonly int DoneButtonEmptyTextureIndex;
+				public static readonly int ButtonbackToMainMenuZindex;
+				public static readonly int LoadingTextZIndex;
+				public static readonly int BattleTowersLogoZIndex;
+			}
+		}
+
 		public static XP SplashScreenDelay = XP.D(VQ.cte(55044));
 
 		public static XP DefaultBrightnessBoost = XP.D(VQ.cte(55048));
@@ -1038,6 +1196,10 @@ public static class Global
 			public static float LockCancelDuration = VQ.cte(55156);
 			public static float UDPResendMultiplierForSmallMessages = VQ.cte(55160);
 			public static float UDPResendMultiplierForFragmentedMessages = VQ.cte(55164);
+
+			// Used by AActionServer, absent from this source: values not in the source.
+			public static readonly int UDPWrapperSize;
+			public static readonly int UDPDefaultConnectionNumber;
 		}
 
 		public static class DailyRewards
@@ -1989,6 +2151,12 @@ public static class Global
 
 			public static class Warriors
 			{
+				/// <summary>
+				/// Used by XI to size its warrior counts, absent from this source: contents not in
+				/// the source.
+				/// </summary>
+				public static readonly System.Collections.Generic.Dictionary<EWarrior, int> MaximumCounts;
+
 				public static XP HealDelay = XP.D(VQ.cte(57418));
 				public static XP SpawnDelay = XP.D(VQ.cte(57422));
 				public static XP GettingColderAfterDeathDuration = XP.D(VQ.cte(57426));

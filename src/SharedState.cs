@@ -340,7 +340,7 @@ public class SharedState : MonoBehaviour
     {
         get
         {
-            return UL.C(LastKnownDeviceLocationCountry, LastKnownDeviceLocationCity);
+            return UL.Create(LastKnownDeviceLocationCountry, LastKnownDeviceLocationCity);
         }
         set
         {
@@ -484,5 +484,107 @@ public class SharedState : MonoBehaviour
         {
             BinaryDailyRewardStartServerTime = value.ToBinary();
         }
+    }
+
+    // Members the callers use that this source lost. Their names and signatures come from the
+    // callers (Game, CampaignMap, EndGame, GuiController, SplashScreen); what they stored or
+    // showed is not in the source, so they keep nothing and change nothing.
+
+    /// <summary>
+    /// Prefix of the campaign map's stage name (Game: NextStageName = STAGE_CAMPAIGNMAP + Side).
+    /// Its value is not in this source.
+    /// </summary>
+    public static readonly string STAGE_CAMPAIGNMAP;
+
+    /// <summary>
+    /// Event letter of a pending purchase notification for an achievement reward
+    /// (Game.AddPendingPurchaseNotification). Its value is not in this source.
+    /// </summary>
+    public static readonly char PREVIOUS_EVENT_ACHIEVEMENT;
+
+    /// <summary>
+    /// Called after currency was added to the player (social login bonuses, rewards); the flag
+    /// is true for some diamond amounts (EndGame).
+    /// </summary>
+    public void RecordCurrencyEarned(int amount, bool flag)
+    {
+    }
+
+    /// <summary>
+    /// CampaignMap's name for RecordCurrencyEarned (same call after the social login bonuses).
+    /// </summary>
+    public void OB(int amount, bool flag)
+    {
+        RecordCurrencyEarned(amount, flag);
+    }
+
+    /// <summary>
+    /// Called after gold was given back to the player (GuiController).
+    /// </summary>
+    public void AddRewardToQueue(int amount, bool flag)
+    {
+    }
+
+    /// <summary>
+    /// Called after gold or diamonds were taken from the player (GuiController).
+    /// </summary>
+    public void AddSpendingToQueue(int amount, bool flag)
+    {
+    }
+
+    /// <summary>
+    /// GuiController hides the start-bonus offer with false when a battle start is requested.
+    /// </summary>
+    public void SetStartBonusOfferVisible(bool visible)
+    {
+    }
+
+    /// <summary>
+    /// CampaignMap calls it with false on entering the map and before a battle starts.
+    /// </summary>
+    public void VB(bool flag)
+    {
+    }
+
+    /// <summary>
+    /// CampaignMap calls it with a stage name on entering the map.
+    /// </summary>
+    public void T(string name)
+    {
+    }
+
+    /// <summary>
+    /// CampaignMap calls it after the Facebook login check.
+    /// </summary>
+    public void HB()
+    {
+    }
+
+    /// <summary>
+    /// CampaignMap calls it after a Twitter login succeeded.
+    /// </summary>
+    public void IB()
+    {
+    }
+
+    /// <summary>
+    /// CampaignMap calls it with the message of a failed Twitter login.
+    /// </summary>
+    public void QB(string message)
+    {
+    }
+
+    /// <summary>
+    /// SplashScreen calls it with the lifetime map wins (Order plus Chaos).
+    /// </summary>
+    public void CheckLifetimeMapsAchievement(int totalWins)
+    {
+    }
+
+    /// <summary>
+    /// SplashScreen calls it with the lifetime map wins (Order plus Chaos).
+    /// </summary>
+    public void CheckLifetimeMapsUnlock(int totalWins)
+    {
     }
 }

@@ -42,7 +42,7 @@ public class Shop : BG
     private GJ mUpgradeDataForSelected;
     private readonly YP[] mStatsSelectors;
     private bool mNeutralisedAvailable;
-    private ZK.YK mSelectedItemStat;
+    private ZK.Stat mSelectedItemStat;
     private int mLastMarketItemIndex;
     private int mActionCost;
     private ZP[] mHigherResSize;

@@ -324,7 +324,7 @@ public partial class Tutorial
             story.Enabled = Const.Int(46924) != 0;
             story.Narrator = (ETutorialNarrator)Const.Int(46928);
             story.AddMessage(texts.GetText(Strings.Get(33930)));
-            battle.Overlay.Show((BattleOverlay.Area)Const.Int(46932));
+            battle.Overlay.Show((BattleOverlay.AK)Const.Int(46932));
             battle.Pause();
             story.Play();
             battle.Game.PlaySound(Const.Int(46936), Strings.Get(33985));
@@ -361,7 +361,7 @@ public partial class Tutorial
             story.Narrator = (ETutorialNarrator)Const.Int(47000);
             story.AddMessage(texts.GetText(Strings.Get(34045)));
             story.NarratorSide = (ESide)Const.Int(47004);
-            battle.Overlay.Show((BattleOverlay.Area)Const.Int(47008));
+            battle.Overlay.Show((BattleOverlay.AK)Const.Int(47008));
             story.Play();
             step += Const.Int(47012);
             break;
@@ -402,7 +402,7 @@ public partial class Tutorial
               battle.Game.PlaySound(Const.Int(47124), Strings.Get(34120));
               step += Const.Int(47128);
             } else {
-              battle.Overlay.Show((BattleOverlay.Area)Const.Int(47132));
+              battle.Overlay.Show((BattleOverlay.AK)Const.Int(47132));
             }
             break;
           case TutorialStep.FocusCastle:
@@ -430,7 +430,7 @@ public partial class Tutorial
             story.Enabled = Const.Int(47196) != 0;
             story.Narrator = (ETutorialNarrator)Const.Int(47200);
             story.AddMessage(texts.GetText(Strings.Get(34143)));
-            battle.Overlay.Show((BattleOverlay.Area)Const.Int(47204));
+            battle.Overlay.Show((BattleOverlay.AK)Const.Int(47204));
             story.Play();
             world.Objects.Get((ELevelObj)Const.Int(47208)).First.Value.Visible = Const.Int(47212) != 0;
             step += Const.Int(47216);
@@ -450,7 +450,7 @@ public partial class Tutorial
               helpElements.Visible = Const.Int(47268) != 0;
               unit = world.Objects.Get((ELevelObj)Const.Int(47272)).First.Value;
               battle.SelectingThisBuildingPos = unit.Position;
-              battle.Overlay.Show((BattleOverlay.Area)Const.Int(47276));
+              battle.Overlay.Show((BattleOverlay.AK)Const.Int(47276));
               battle.Game.PlaySound(Const.Int(47280), Strings.Get(34207));
               step += Const.Int(47284);
             }
@@ -489,14 +489,14 @@ public partial class Tutorial
             story.NarratorSide = (ESide)Const.Int(47360);
             story.Narrator = (ETutorialNarrator)Const.Int(47364);
             story.AddMessage(texts.GetText(Strings.Get(34267)));
-            battle.Overlay.Show((BattleOverlay.Area)Const.Int(47368));
+            battle.Overlay.Show((BattleOverlay.AK)Const.Int(47368));
             story.Play();
             step += Const.Int(47372);
             break;
           case TutorialStep.Narration2:
             story.Narrator = (ETutorialNarrator)Const.Int(47376);
             story.AddMessage(texts.GetText(Strings.Get(34282)));
-            battle.Overlay.Show((BattleOverlay.Area)Const.Int(47380));
+            battle.Overlay.Show((BattleOverlay.AK)Const.Int(47380));
             story.Play();
             step += Const.Int(47384);
             break;
@@ -516,28 +516,28 @@ public partial class Tutorial
             story.NarratorSide = (ESide)Const.Int(47416);
             story.Narrator = (ETutorialNarrator)Const.Int(47420);
             story.AddMessage(texts.GetText(Strings.Get(34317)));
-            battle.Overlay.Show((BattleOverlay.Area)Const.Int(47424));
+            battle.Overlay.Show((BattleOverlay.AK)Const.Int(47424));
             story.Play();
             step += Const.Int(47428);
             break;
           case TutorialStep.Narration4:
             story.Narrator = (ETutorialNarrator)Const.Int(47432);
             story.AddMessage(texts.GetText(Strings.Get(34348)));
-            battle.Overlay.Show((BattleOverlay.Area)Const.Int(47436));
+            battle.Overlay.Show((BattleOverlay.AK)Const.Int(47436));
             story.Play();
             step += Const.Int(47440);
             break;
           case TutorialStep.Narration5:
             story.Narrator = (ETutorialNarrator)Const.Int(47444);
             story.AddMessage(texts.GetText(Strings.Get(34391)));
-            battle.Overlay.Show((BattleOverlay.Area)Const.Int(47448));
+            battle.Overlay.Show((BattleOverlay.AK)Const.Int(47448));
             story.Play();
             step += Const.Int(47452);
             break;
           case TutorialStep.Narration6:
             story.Narrator = (ETutorialNarrator)Const.Int(47456);
             story.AddMessage(texts.GetText(Strings.Get(34418)));
-            battle.Overlay.Show((BattleOverlay.Area)Const.Int(47460));
+            battle.Overlay.Show((BattleOverlay.AK)Const.Int(47460));
             story.Play();
             step += Const.Int(47464);
             break;
@@ -559,7 +559,7 @@ public partial class Tutorial
             battle.StoryManager.OrderHint = Const.Int(47528) != 0;
             message.CntxtHelpMsg(new FixedVector2((Fixed)Const.Int(47532) * Stage.FixNoStretch, (Fixed)(Stage.ScreenHeight / Const.Int(47536))),
                                  texts.GetText(Strings.Get(34455)));
-            battle.Overlay.Show((BattleOverlay.Area)Const.Int(47540));
+            battle.Overlay.Show((BattleOverlay.AK)Const.Int(47540));
             battle.Game.PlaySound(Const.Int(47544), Strings.Get(34504));
             step += Const.Int(47548);
             break;
@@ -596,14 +596,14 @@ public partial class Tutorial
             story.Enabled = Const.Int(47632) != 0;
             story.Narrator = (ETutorialNarrator)Const.Int(47636);
             story.AddMessage(texts.GetText(Strings.Get(34548)));
-            battle.Overlay.Show((BattleOverlay.Area)Const.Int(47640));
+            battle.Overlay.Show((BattleOverlay.AK)Const.Int(47640));
             story.Play();
             step += Const.Int(47644);
             break;
           case TutorialStep.Narration8:
             story.Narrator = (ETutorialNarrator)Const.Int(47648);
             story.AddMessage(texts.GetText(Strings.Get(34577)));
-            battle.Overlay.Show((BattleOverlay.Area)Const.Int(47652));
+            battle.Overlay.Show((BattleOverlay.AK)Const.Int(47652));
             story.Play();
             step += Const.Int(47656);
             break;
@@ -647,7 +647,7 @@ public partial class Tutorial
           case TutorialStep.ShowBuildHint:
             text = texts.GetText(Strings.Get(34596)).Replace(Strings.Get(6630), Strings.Get(34639));
             message.CntxtHelpMsg(new FixedVector2((Fixed)Const.Int(47716) * Stage.FixNoStretch, (Fixed)(Stage.ScreenHeight / Const.Int(47720))), text);
-            battle.Overlay.Show((BattleOverlay.Area)Const.Int(47724));
+            battle.Overlay.Show((BattleOverlay.AK)Const.Int(47724));
             battle.Pause();
             story.AutoAdvance = Const.Int(47728) != 0;
             story.BuildHint = Const.Int(47732) != 0;
@@ -695,7 +695,7 @@ public partial class Tutorial
               stylus.Enabled = Const.Int(47796) != 0;
               text = texts.GetText(Strings.Get(34596)).Replace(Strings.Get(6630), Strings.Get(34663));
               message.CntxtHelpMsg(new FixedVector2((Fixed)Const.Int(47800) * Stage.FixNoStretch, (Fixed)(Stage.ScreenHeight / Const.Int(47804))), text);
-              battle.Overlay.Show((BattleOverlay.Area)Const.Int(47808));
+              battle.Overlay.Show((BattleOverlay.AK)Const.Int(47808));
               story.AutoAdvance = Const.Int(47812) != 0;
               story.BuildHint = Const.Int(47816) != 0;
               story.Enabled = Const.Int(47820) != 0;
@@ -741,7 +741,7 @@ public partial class Tutorial
               story.Enabled = Const.Int(47884) != 0;
               text = texts.GetText(Strings.Get(34666)).Replace(Strings.Get(6630), Strings.Get(34683));
               message.CntxtHelpMsg(new FixedVector2((Fixed)Const.Int(47888) * Stage.FixNoStretch, (Fixed)(Stage.ScreenHeight / Const.Int(47892))), text);
-              battle.Overlay.Show((BattleOverlay.Area)Const.Int(47896));
+              battle.Overlay.Show((BattleOverlay.AK)Const.Int(47896));
               story.AutoAdvance = Const.Int(47900) != 0;
               story.BuildHint = Const.Int(47904) != 0;
               input.WarriorsEnabled = Const.Int(47908) != 0;
@@ -827,7 +827,7 @@ public partial class Tutorial
             SetWarriorsDistance((EWarrior)Const.Int(48148), (Fixed)Const.Int(48152));
             story.Narrator = (ETutorialNarrator)Const.Int(48156);
             story.AddMessage(texts.GetText(Strings.Get(34709)));
-            battle.Overlay.Show((BattleOverlay.Area)Const.Int(48160));
+            battle.Overlay.Show((BattleOverlay.AK)Const.Int(48160));
             story.Play();
             input.WarriorsEnabled = Const.Int(48164) != 0;
             step += Const.Int(48168);
@@ -865,7 +865,7 @@ public partial class Tutorial
               story.AutoAdvance = Const.Int(48284) != 0;
               input.WarriorsEnabled = Const.Int(48288) != 0;
               helpElements.Visible = Const.Int(48292) != 0;
-              battle.Overlay.Show((BattleOverlay.Area)Const.Int(48296));
+              battle.Overlay.Show((BattleOverlay.AK)Const.Int(48296));
             }
             break;
           case TutorialStep.FocusTarget:
@@ -928,7 +928,7 @@ public partial class Tutorial
             // value.
             cameraTarget = new FixedVector3(cameraTarget.x, cameraTarget.y, (Fixed)Const.Int(48460));
             battle.CameraSoul.SetPosition(cameraTarget);
-            battle.Overlay.Show((BattleOverlay.Area)Const.Int(48464));
+            battle.Overlay.Show((BattleOverlay.AK)Const.Int(48464));
             break;
           case TutorialStep.Narration9:
             message.Hide();
@@ -936,14 +936,14 @@ public partial class Tutorial
             battle.Pause();
             story.Narrator = (ETutorialNarrator)Const.Int(48472);
             story.AddMessage(texts.GetText(Strings.Get(34832)));
-            battle.Overlay.Show((BattleOverlay.Area)Const.Int(48476));
+            battle.Overlay.Show((BattleOverlay.AK)Const.Int(48476));
             story.Play();
             step += Const.Int(48480);
             break;
           case TutorialStep.Narration10:
             story.Narrator = (ETutorialNarrator)Const.Int(48484);
             story.AddMessage(texts.GetText(Strings.Get(34859)));
-            battle.Overlay.Show((BattleOverlay.Area)Const.Int(48488));
+            battle.Overlay.Show((BattleOverlay.AK)Const.Int(48488));
             story.Play();
             step += Const.Int(48492);
             break;
@@ -981,7 +981,7 @@ public partial class Tutorial
             battle.Pause();
             text = texts.GetText(Strings.Get(34898)).Replace(Strings.Get(6630), Strings.Get(34683));
             message.CntxtHelpMsg(new FixedVector2((Fixed)Const.Int(48564) * Stage.FixNoStretch, (Fixed)(Stage.ScreenHeight / Const.Int(48568))), text);
-            battle.Overlay.Show((BattleOverlay.Area)Const.Int(48572));
+            battle.Overlay.Show((BattleOverlay.AK)Const.Int(48572));
             story.AutoAdvance = Const.Int(48576) != 0;
             story.MergeHint = Const.Int(48580) != 0;
             story.Enabled = Const.Int(48584) != 0;
@@ -1018,14 +1018,14 @@ public partial class Tutorial
             OnMarketplaceItemReleased((EMarketplaceItem)Const.Int(48656));
             story.Narrator = (ETutorialNarrator)Const.Int(48660);
             story.AddMessage(texts.GetText(Strings.Get(35010)));
-            battle.Overlay.Show((BattleOverlay.Area)Const.Int(48664));
+            battle.Overlay.Show((BattleOverlay.AK)Const.Int(48664));
             story.Play();
             step += Const.Int(48668);
             break;
           case TutorialStep.Narration12:
             story.Narrator = (ETutorialNarrator)Const.Int(48672);
             story.AddMessage(texts.GetText(Strings.Get(35049)));
-            battle.Overlay.Show((BattleOverlay.Area)Const.Int(48676));
+            battle.Overlay.Show((BattleOverlay.AK)Const.Int(48676));
             story.Play();
             step += Const.Int(48680);
             break;
@@ -1064,7 +1064,7 @@ public partial class Tutorial
               battle.Game.PlaySound(Const.Int(48800), Strings.Get(35134));
               step += Const.Int(48804);
             } else {
-              battle.Overlay.Show((BattleOverlay.Area)Const.Int(48808));
+              battle.Overlay.Show((BattleOverlay.AK)Const.Int(48808));
             }
             break;
           case TutorialStep.FocusCastle3:
@@ -1089,7 +1089,7 @@ public partial class Tutorial
             battle.Pause();
             story.Narrator = (ETutorialNarrator)Const.Int(48868);
             story.AddMessage(texts.GetText(Strings.Get(35157)));
-            battle.Overlay.Show((BattleOverlay.Area)Const.Int(48872));
+            battle.Overlay.Show((BattleOverlay.AK)Const.Int(48872));
             story.Play();
             step += Const.Int(48876);
             break;
@@ -1107,7 +1107,7 @@ public partial class Tutorial
               helpElements.Visible = Const.Int(48924) != 0;
               battle.TargetingEnabled = Const.Int(48928) != 0;
               input.WarriorsEnabled = Const.Int(48932) != 0;
-              battle.Overlay.Show((BattleOverlay.Area)Const.Int(48936));
+              battle.Overlay.Show((BattleOverlay.AK)Const.Int(48936));
               battle.Game.PlaySound(Const.Int(48940), Strings.Get(35229));
               step += Const.Int(48944);
             }
@@ -1355,7 +1355,7 @@ public partial class Tutorial
     arrows[Const.Int(49276)].Alpha = (Fixed)Const.Int(49280);
     story.Pause();
     helpElements.Alpha = (Fixed)Const.Int(49284);
-    battle.Overlay.Show((BattleOverlay.Area)Const.Int(49288));
+    battle.Overlay.Show((BattleOverlay.AK)Const.Int(49288));
     battle.Pause();
     message.Visible = Const.Int(49292) != 0;
     story.Enabled = Const.Int(49296) != 0;
@@ -1442,7 +1442,7 @@ public partial class Tutorial
     public bool ArrowVisible;
     public bool StoryPlaying;
     public bool HelpVisible;
-    public BattleOverlay.Area OverlayArea;
+    public BattleOverlay.AK OverlayArea;
     public bool OverlayShown;
     public bool GamePaused;
     public bool StylusEnabled;
@@ -1450,7 +1450,7 @@ public partial class Tutorial
     public bool StoryEnabled;
 
     public PausedState(bool handVisible, bool arrowVisible, bool storyPlaying, bool messageVisible, bool helpVisible,
-                       bool overlayShown, BattleOverlay.Area overlayArea, bool gamePaused, bool stylusEnabled, bool storyEnabled) {
+                       bool overlayShown, BattleOverlay.AK overlayArea, bool gamePaused, bool stylusEnabled, bool storyEnabled) {
       ArrowVisible = arrowVisible;
       HandVisible = handVisible;
       StoryPlaying = storyPlaying;

@@ -150,5 +150,40 @@ namespace A {
     public static Boolean operator >=( XP op1, XP op2 ) { return op1.iValue >= op2.iValue; }
     public static Boolean operator <( XP op1, XP op2 ) { return op1.iValue <  op2.iValue; }
     public static Boolean operator >( XP op1, XP op2 ) { return op1.iValue >  op2.iValue; }
+
+    // The letter names callers use for the members above (see shared/MAP.md section 1). The
+    // arithmetic forms C/D/E/F(XP, XP) share their names with the comparisons ==, !=, <=, >=,
+    // which C# cannot hold in one type by return type alone; callers that compare use the
+    // readable IsEqual, IsNotEqual, IsLessOrEqual and IsGreaterOrEqual below instead.
+    public int cmg { get { return iValue; } set { iValue = value; } }
+    public static int cmh { get { return FixShiftBits; } }
+    public static int cmi { get { return FixShiftNum; } }
+    public static XP cml { get { return Reset; } }
+    public static XP cmm { get { return Max; } }
+    public static XP cmn { get { return Min; } }
+
+    public float dfh() { return ToFloat(); }
+    public double dfi() { return ToDouble(); }
+    public static XP dfj( string str ) { return FromString( str ); }
+    public string C( string str ) { return ToString( str ); }
+
+    public static XP D( double value ) { return value; }
+    public static XP D( float value ) { return value; }
+    public static XP D( int value ) { return value; }
+    public static int C( XP value ) { return (int)value; }
+
+    public static XP C( XP op1, XP op2 ) { return op1 * op2; }
+    public static XP D( XP op1, XP op2 ) { return op1 / op2; }
+    public static XP E( XP op1, XP op2 ) { return op1 + op2; }
+    public static XP F( XP op1, XP op2 ) { return op1 - op2; }
+    public static XP D( XP op1 ) { return -op1; }
+    public static XP F( XP op1 ) { return +op1; }
+
+    public static bool IsEqual( XP op1, XP op2 ) { return op1 == op2; }
+    public static bool IsNotEqual( XP op1, XP op2 ) { return op1 != op2; }
+    public static bool IsLessOrEqual( XP op1, XP op2 ) { return op1 <= op2; }
+    public static bool IsGreaterOrEqual( XP op1, XP op2 ) { return op1 >= op2; }
+    public static bool G( XP op1, XP op2 ) { return op1 < op2; }
+    public static bool H( XP op1, XP op2 ) { return op1 > op2; }
   }
 }

@@ -98,6 +98,18 @@ namespace A {
       }
     }
 
+    // Game calls the members above by these names (it calls the class StageManager).
 
+    public void LoadStage(Stage stage) {
+      ChangeStage(stage);
+    }
+
+    public void UpdateStages() {
+      Update();
+    }
+
+    public void UnloadAllObjects() {
+      End();
+    }
   }
 }

@@ -14,13 +14,13 @@ namespace A {
     protected Game game;
     protected bool isIOSVersion;
 
-    public abstract bool CanBuyCurrency();
+    public virtual bool CanBuyCurrency() { return C(); }
 
-    protected abstract bool CanSendCurrency();
+    protected virtual bool CanSendCurrency() { return C(); }
 
-    protected abstract void SendPurchase(string productID, string orderString);
+    protected virtual void SendPurchase(string productID, string orderString) { F(productID, orderString); }
 
-    protected abstract string[] CurrencyPacks();
+    protected virtual string[] CurrencyPacks() { return E(); }
 
     protected string iosErrorText = string.Empty;
     protected readonly Dictionary<string, string> productsCaptions = new Dictionary<string, string>();
@@ -30,6 +30,81 @@ namespace A {
     }
 
     private static readonly Log log = Log.Instance;
+
+    // The store classes (GooglePlayIAP, NQ) and their callers use the names below (the class is
+    // UP to them and InAppPurchases to Game). The store classes override C, E and F, while
+    // StandardUIManager overrides the readable members above.
+
+    /// <summary>
+    /// Whether the store can buy: its products are known. A store that does not say can buy once
+    /// J() has found a connection.
+    /// </summary>
+    public virtual bool C() {
+      return cma;
+    }
+
+    /// <summary>The store's product ids, in pack order.</summary>
+    protected virtual string[] E() {
+      return new string[0];
+    }
+
+    /// <summary>Starts the store purchase of a product; the order string travels as its payload.</summary>
+    protected virtual void F(string productId, string orderString) {
+    }
+
+    protected Game clz {
+      get { return game; }
+      set { game = value; }
+    }
+
+    /// <summary>Set by J(): whether a network connection is available for the store.</summary>
+    protected bool cma;
+
+    /// <summary>The store's status text, shown when currency cannot be sent.</summary>
+    protected string cmb {
+      get { return iosErrorText; }
+      set { iosErrorText = value; }
+    }
+
+    /// <summary>Prices (captions) by product id, as the store reports them.</summary>
+    protected Dictionary<string, string> cmc {
+      get { return productsCaptions; }
+    }
+
+    protected void J() {
+      cma = LO.C(game);
+    }
+
+    protected void G() {
+      Purchased();
+    }
+
+    protected void I() {
+      CompletedPurchase();
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    protected FQ get_G() {
+      return Wrappers;
+    }
+
+    public void G(ECurrency currency, bool isPremiumPack, int packIndex, XP realMoney, int oldCurrencyValue, int currencyValue) {
+      SendCoinValues(currency, isPremiumPack, packIndex, realMoney, oldCurrencyValue, currencyValue);
+    }
+
+    public void G(XP realMoney, int currencyValue) {
+      SendCoinBonus(realMoney, currencyValue);
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    public void add_G(EventHandler value) {
+      OnPurchaseChange += value;
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    public void add_H(EventHandler value) {
+      OnStateGap += value;
+    }
 
     protected FQ Wrappers {
       get { return Game.Wrappers; }
@@ -135,6 +210,10 @@ namespace A {
     private static StandardUIManager instance;
 
     private StandardUIManager(Game game) : base(game) { }
+
+    public static StandardUIManager G(Game game) {
+      return GetUIManager(game);
+    }
 
     public static StandardUIManager GetUIManager(Game game) {
       if (instance == null)

@@ -4,7 +4,7 @@ namespace A
     /// Plain holder of one warrior's values; every field starts from a constant, and HealHP starts
     /// from the shared battle setting.
     /// </summary>
-    public sealed class WarriorEntry
+    public sealed class AL
     {
         protected EWarrior warriorType = (EWarrior)VQ.C(49508);
         protected int countA;

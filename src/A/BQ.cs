@@ -73,5 +73,13 @@ namespace A
 		{
 			D (dfr () - amount);
 		}
+
+		/// <summary>
+		/// Game's name for dfr.
+		/// </summary>
+		public int GetValue ()
+		{
+			return dfr ();
+		}
 	}
 }

@@ -7,7 +7,7 @@ namespace A
     /// </summary>
     public sealed class BasicState
     {
-        protected ZP mPosition = ZP.G;
+        protected ZP mPosition = ZP.Zero;
         protected XP mScale = K.bi;
         protected XP mAlpha = K.E;
 
@@ -56,11 +56,11 @@ namespace A
         {
             // At either end the stored instance itself is returned, not a copy, so changing the
             // result changes the stable state.
-            if (XP.C(t, OM.bwp))
+            if (XP.IsEqual(t, OM.bwp))
             {
                 return from;
             }
-            if (XP.C(t, OM.bwq))
+            if (XP.IsEqual(t, OM.bwq))
             {
                 return to;
             }
@@ -79,9 +79,9 @@ namespace A
         /// </summary>
         public void ApplyTo(K entity)
         {
-            entity.G = mScale;
-            entity.C = mAlpha;
-            entity.D = mPosition;
+            entity.Scale = mScale;
+            entity.Alpha = mAlpha;
+            entity.Position = mPosition;
         }
     }
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace A
 {
-	public sealed class BattleRules
+	public sealed class FJ
 	{
 		/// <summary>
 		/// These are static, so they are shared by all rule sets, including parent and child.
@@ -18,7 +18,7 @@ namespace A
 		/// including, Warrior_Goblin. Buildings and warriors get ZK, enchantments and spells get
 		/// PK, and other item types get no entry.
 		/// </summary>
-		public BattleRules(UM communicator)
+		public FJ(UM communicator)
 		{
 			for(int i = (int)EMarketplaceItem.Building_ScoutTower; i < (int)EMarketplaceItem.Warrior_Goblin; i++)
 			{
@@ -131,7 +131,7 @@ namespace A
 
 			if (StrategicMarketplace != null)
 			{
-				ZK.YK Energy = StrategicMarketplace.E(stat);
+				ZK.Stat Energy = StrategicMarketplace.E(stat);
 
 				int upgradeIndex = StrategicMarketplace.Upgrades.C(stat);
 

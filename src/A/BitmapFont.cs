@@ -9,7 +9,7 @@ namespace A
 	/// Reads a text font description into a glyph table indexed by character code, and measures
 	/// strings from each glyph's advance and the line height.
 	/// </summary>
-	public sealed class BitmapFont
+	public sealed class TO
 	{
 		private static readonly HM Log;
 
@@ -61,7 +61,7 @@ namespace A
 			}
 		}
 
-		static BitmapFont()
+		static TO()
 		{
 			HM log;
 			if (Platform.IsUnityEditor)

@@ -70,6 +70,24 @@ namespace A
 		public bool IsConvex { get => _isConvex; set => _isConvex = value; }
 
 		public bool IsVertical  { get => _isVertical; set => this._isVertical = value; }
+
+		//-------------------------------------------------------------------
+		public override bool Contains(int x, int y)
+		{
+			// The class keeps no centre: the circle sits on the origin, moved by Offset along the
+			// vertical axis when IsVertical, else along the horizontal one.
+			XP dx = x;
+			XP dy = y;
+			if (IsVertical)
+			{
+				dy = dy - Offset;
+			}
+			else
+			{
+				dx = dx - Offset;
+			}
+			return dx * dx + dy * dy <= SquareRadius;
+		}
 	}
 
 	/// <summary>
@@ -129,6 +147,18 @@ namespace A
 			CenterPos = centerPos;
 			Width = width;
 			Height = height;
+		}
+
+		//-------------------------------------------------------------------
+		public override bool Contains(int x, int y)
+		{
+			// Inside (edges included) when the point is no farther from the center than half the
+			// width and half the height.
+			XP dx = (XP)x - CenterPos.cmr;
+			XP dy = (XP)y - CenterPos.cms;
+			if (dx < 0) dx = -dx;
+			if (dy < 0) dy = -dy;
+			return dx + dx <= Width && dy + dy <= Height;
 		}
 	}
 } // namespace A

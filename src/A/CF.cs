@@ -1,6 +1,3 @@
-using Combat;
-using Core.Data.Common;
-using Core.Public.Main;
 using System;
 using UnityEngine;
 namespace A

@@ -38,5 +38,17 @@ namespace A
 		{
 			if (action != null) action(arg1, arg2);
 		}
+
+		// Readable callers (Stage, UIManager) raise events by the name Notify.
+
+		public static void Notify(this EventHandler handler, object sender)
+		{
+			C(handler, sender);
+		}
+
+		public static void Notify(this EventHandler handler, object sender, EventArgs args)
+		{
+			C(handler, sender, args);
+		}
 	}
 }

@@ -520,6 +520,13 @@ namespace A
     
     public fx CurrentScale { get; private set; }
 
+    /// <summary>
+    /// The name the currency bar (ME) calls Update by.
+    /// </summary>
+    public void C(fx a_deltaTimeSinceLevelLoad, ZP a_position, fx a_resolutionScale) {
+      Update(a_deltaTimeSinceLevelLoad, a_position, a_resolutionScale);
+    }
+
     public void Update(fx a_deltaTimeSinceLevelLoad, ZP a_position, fx a_resolutionScale) {
       m_animationInterpolator.dal(a_deltaTimeSinceLevelLoad, m_totalAnimationTime);
       // The shine's progress is the animation progress rescaled from TotalAnimationTime to

@@ -186,13 +186,13 @@ namespace A
 		}
 	}
 
-	public sealed partial class ScreenFader
+	public sealed partial class SI
 	{
 		protected MB overlay;
 
 		private MusicSource musicSource;
 
-		private ScreenFader.FadeDirection direction;
+		private ScreenFader.RI direction;
 
 		private ESide side;
 
@@ -222,11 +222,11 @@ namespace A
 			}
 		}
 
-		public ScreenFader ()
+		public SI ()
 		{
 		}
 
-		public ScreenFader ( MB o )
+		public SI ( MB o )
 		{
 			this.fadeTime = XP.D(VQ.cte(30720));
 			this.musicFadeTime = XP.D(VQ.cte(30724));
@@ -236,7 +236,7 @@ namespace A
 			this.overlay = o;
 		}
 
-		public ScreenFader ( MB o , MusicSource ms )
+		public SI ( MB o , MusicSource ms )
 		{
 			this.fadeTime = XP.D(VQ.cte(30732));
 			this.musicFadeTime = XP.D(VQ.cte(30736));
@@ -317,19 +317,19 @@ namespace A
 			this.imageOnFadeIn = onFadeIn;
 		}
 
-		public void Start ( ESide side , ScreenFader.FadeDirection dir )
+		public void Start ( ESide side , ScreenFader.RI dir )
 		{
 			XP fadeOutTime = (int)dir != VQ.C(30600) ? Global.Consts.Fade.FadeOutTime.Default : Global.Consts.Fade.FadeInTime.Default;
 			XP musicFadeOutTime = (int)dir != VQ.C(30604) ? Global.Consts.Fade.MusicFadeOutTime.Default : Global.Consts.Fade.MusicFadeInTime.Default;
 			Start(side,dir,fadeOutTime,musicFadeOutTime);
 		}
 
-		public void Start ( ESide side , ScreenFader.FadeDirection dir , XP time )
+		public void Start ( ESide side , ScreenFader.RI dir , XP time )
 		{
 			Start(side, dir, time, time);
 		}
 
-		public void Start ( ESide side , ScreenFader.FadeDirection dir , XP time, XP musicFadeOutTime )
+		public void Start ( ESide side , ScreenFader.RI dir , XP time, XP musicFadeOutTime )
 		{
 			// A zero side is replaced by a fixed side, so the overlay colour and IsActive always
 			// see a set value.
@@ -449,19 +449,22 @@ namespace A
 			}
 		}
 
-		public enum FadeDirection
+		public enum RI
 		{
 			FadeIn,
 			FadeOut,
-			FadeToLevel
+			FadeToLevel,
+			// The callers' names.
+			C = FadeIn,
+			D = FadeOut
 		}
 	}
 
-	public sealed class SoundPool
+	public sealed class TI
 	{
 		protected UnityEngine.AudioSource[] sources;
 		protected XP volume = XP.D(VQ.cte(30768));
-		public SoundPool ( GameObject go , int count )
+		public TI ( GameObject go , int count )
 		{
 			this.sources = new UnityEngine.AudioSource[count];
 			for ( int i = VQ.C(30772); i < count; i += VQ.C(30776) ) {
@@ -500,7 +503,7 @@ namespace A
 		}
 	}
 
-	public sealed class BattleMusic
+	public sealed class VI
 	{
 		protected AudioSource fadingSource;
 		protected AudioSource activeSource;
@@ -517,7 +520,7 @@ namespace A
 		protected bool paused;
 		protected bool nextClipPending = VQ.C(30836) != 0;
 
-		public BattleMusic ( Battle battle , GameObject go , AudioSource as_T , AudioClip ac_Night , AudioClip ac_Sunrise , AudioClip ac_Day , AudioClip ac_Sunset , AudioClip ac_Intro )
+		public VI ( Battle battle , GameObject go , AudioSource as_T , AudioClip ac_Night , AudioClip ac_Sunrise , AudioClip ac_Day , AudioClip ac_Sunset , AudioClip ac_Intro )
 		{
 			this.battle = battle;
 			this.nightClip = ac_Night;

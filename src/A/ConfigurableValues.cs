@@ -8,20 +8,16 @@ namespace A
         private XP firstValue;
         private XP secondValue;
 
-        protected override XP C
+        [System.Runtime.CompilerServices.SpecialName]
+        protected override XP get_C()
         {
-            get
-            {
                 return XP.D(VQ.C(49572));
-            }
         }
 
-        protected override XP D
+        [System.Runtime.CompilerServices.SpecialName]
+        protected override XP get_D()
         {
-            get
-            {
                 return XP.D(VQ.C(49576));
-            }
         }
 
         /// <summary>
@@ -47,6 +43,14 @@ namespace A
         {
             this.firstValue = first;
             this.secondValue = second;
+        }
+
+        /// <summary>
+        /// The callers' name for SetValues.
+        /// </summary>
+        public void G(XP first, XP second)
+        {
+            SetValues(first, second);
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Core.Data.Common;
 
 namespace A
 {

@@ -19,5 +19,31 @@ namespace A
 		public ECurrency bcn;
 
 		public string bco;
+
+		// Game and EndGame (which call the class PurchaseResult and PendingReward) use these names.
+
+		public DJ.EReason Reason
+		{
+			get { return C; }
+			set { C = value; }
+		}
+
+		public int BuckCount
+		{
+			get { return bcm; }
+			set { bcm = value; }
+		}
+
+		public ECurrency TypeOfBuck
+		{
+			get { return bcn; }
+			set { bcn = value; }
+		}
+
+		public string SpecialOfferExtraMessage
+		{
+			get { return bco; }
+			set { bco = value; }
+		}
 	}
 }

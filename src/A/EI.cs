@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using Global;
+using static Global;
 namespace A
 {
     public sealed class EI : Marketplace

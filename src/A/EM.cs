@@ -59,6 +59,22 @@ namespace A
 		}
 
 
+		/// <summary>
+		/// Game calls czz under this name at start.
+		/// </summary>
+		public void LoadStyles()
+		{
+			czz();
+		}
+
+		/// <summary>
+		/// Game calls C(DC) under this name to draw the world container.
+		/// </summary>
+		public void RenderMain(DC scene)
+		{
+			C(scene);
+		}
+
 		protected void Flush()
 		{
 			// An empty queue returns early, so the flush before the first bind never touches an

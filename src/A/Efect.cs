@@ -25,6 +25,14 @@ namespace A
         }
 
         /// <summary>
+        /// Every effect handed out is initialised for the screen size the pool was made with.
+        /// </summary>
+        public override void Prepare(MB obj)
+        {
+            ((K)obj).Initialise(screenWidth, screenHeight);
+        }
+
+        /// <summary>
         /// M() runs on return, so objects handed out by Get are already reset.
         /// </summary>
         public override void Reset(MB obj)
@@ -53,6 +61,14 @@ namespace A
             ret.World = world;
 
             return ret;
+        }
+
+        /// <summary>
+        /// Every sprite handed out is initialised for the screen size the pool was made with.
+        /// </summary>
+        public override void Prepare(TB obj)
+        {
+            ((K)obj).Initialise(screenWidth, screenHeight);
         }
 
         /// <summary>

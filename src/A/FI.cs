@@ -2,7 +2,7 @@
 
 using System;
 using System.Collections.Generic;
-using Global;
+using static Global;
 
 #endregion
 

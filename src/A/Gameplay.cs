@@ -178,7 +178,7 @@ namespace A
 		}
 	}
 
-	public sealed class UIButton
+	public sealed class UG
 	{
 		protected XP m_initializationAnimTime;
 		protected XP m_goingDownAnimTime;
@@ -195,7 +195,7 @@ namespace A
 		protected UnityEngine.AudioClip m_clickSound;
 		private readonly UnityEngine.AudioSource m_soundPlayer;
 
-		public UIButton(ML p_stylus, UnityEngine.AudioSource p_soundPlayer)
+		public UG(ML p_stylus, UnityEngine.AudioSource p_soundPlayer)
 		{
 			m_initializationAnimTime = Global.Consts.UI.Button.InitializationAnimTime.Default;
 			m_goingDownAnimTime = Global.Consts.UI.Button.GoingDownAnimTime.Default;

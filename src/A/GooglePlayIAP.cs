@@ -1,4 +1,3 @@
-using P31RestKit;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,6 +10,10 @@ namespace A {
         /// attached only once. A later call only rebinds the game object that the handlers and the
         /// setup coroutine use.
         /// </summary>
+        public static GooglePlayIAP G(Game game) {
+            return GetInstance(game);
+        }
+
         public static GooglePlayIAP GetInstance(Game game) {
             if (_instance == null) {
                 _instance = new GooglePlayIAP(game);

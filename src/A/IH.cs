@@ -18,7 +18,7 @@ namespace A
 
 		public readonly ZK ata;
 
-		public IH(EMarketplaceItem item, ZK.YK stat, int amount, bool alternative, ZK character)
+		public IH(EMarketplaceItem item, ZK.Stat stat, int amount, bool alternative, ZK character)
 		{
 			C = item;
 			asx = stat.Type;

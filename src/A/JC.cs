@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System;
 using UnityEngine;
-using SyreZo;
 using System.Linq;
 
 namespace A

@@ -547,6 +547,55 @@ namespace A
         }
 
         /// <summary>
+        /// Takes a hit that comes from position. This method is lost from the source; it is
+        /// written from its callers and from the helpers it left unused in this class. Callers set
+        /// WasHurt and ChaseTarget themselves and count a kill when health has reached zero, so
+        /// here the damage is scaled by the time of day (TakeDamageTimeMult) and by the
+        /// damage-received multipliers of the active spells (picked as L picks the dealt ones),
+        /// taken from health (never below zero), and pushes the unit away from position
+        /// (PushImpulse). At zero health the unit starts dying: DeathType2Chance picks the death
+        /// animation (brs) that the Dying state plays, and the side's death sound is played.
+        /// </summary>
+        public override void D(AQ position, XP damage)
+        {
+            if (bsg == EWarriorState.Dying || bsg == EWarriorState.Dead || bsg == EWarriorState.Released) {
+                return;
+            }
+            XP timeLeft = Battle.deg(WarriorModel.L, WarriorModel.L);
+            XP taken = damage * TakeDamageTimeMult(timeLeft);
+            if (Spells.C(ESpell.Might) > 0) {
+                taken = taken * Global.Consts.Battle.Spells.Effect.MightDamageReceivedMult;
+            } else if (Spells.C(ESpell.Berserker) > 0) {
+                taken = taken * Global.Consts.Battle.Spells.Effect.BerserkerDamageReceivedMult;
+            }
+            if (Spells.C(ESpell.StoneSkin) > 0) {
+                taken = taken * Global.Consts.Battle.Spells.Effect.StoneSkinDamageReceivedMult;
+            }
+            XP health = CQ.C(0, WarriorModel.Health - taken);
+            WarriorModel.Health = health;
+            bool killed = health <= 0;
+
+            // A hit from the unit's own position (poison, duplicate decay) has no direction and
+            // pushes nothing.
+            ZP away = ZP.K(ZP.D(WarriorModel.Position), ZP.D(position));
+            away.dfl();
+            PushForce = ZP.L(PushForce, ZP.J(away, PushImpulse(killed, taken)));
+
+            if (killed) {
+                bsg = EWarriorState.Dying;
+                bqz.Value = OM.bwp;
+                bra.Value = OM.bwp;
+                Target = null;
+                brs = Global.NetRandom.GetValue("LL.D death type") < Global.Consts.Battle.Warriors.DeathType2Chance ? 2 : 1;
+                bool isOrder = WarriorModel.Side == ESide.Order;
+                UnityEngine.AudioClip deathSound = isOrder
+                    ? (brs == 2 ? Battle.m_sndOrderDeath2 : Battle.m_sndOrderDeath1)
+                    : (brs == 2 ? Battle.m_sndChaosDeath2 : Battle.m_sndChaosDeath1);
+                Game.SoundPlayer.PlayOneShot(deathSound);
+            }
+        }
+
+        /// <summary>
         /// Chooses rare or normal attack, then scales every attack phase by brg. brg multiplies the
         /// health factor, the time factor and the attack speed multiplier, so a higher brg makes
         /// the swing, both hit moments and the cycle shorter.

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace A
 {
-    public sealed partial class LevelObjModel : Model
+    public sealed partial class V : Model
     {
         protected ELevelObj levelObj;
         protected JC.GC data;
@@ -16,7 +16,7 @@ namespace A
         protected XP collapse;
         protected XP damage;
 
-        public LevelObjModel()
+        public V()
         {
             levelObj = (ELevelObj)VQ.C(1952);
             data = new JC.GC();
@@ -128,12 +128,12 @@ namespace A
 
                     case 1:
                         mode = (EShaderMode)VQ.C(1936);
-                        colour = QI.C;
+                        colour = QI.PotentialTargetColour;
                         break;
 
                     case 2:
                         mode = (EShaderMode)VQ.C(1940);
-                        colour = QI.D;
+                        colour = QI.ActualTargetColour;
                         break;
 
                     default:

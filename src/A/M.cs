@@ -1,7 +1,7 @@
 using UnityEngine;
 
 namespace A {
-    public sealed class FlyingText {
+    public sealed class M {
         protected Battle m_battle;
         protected DC m_display;
         protected System.Collections.Generic.List<object> m_finished;
@@ -12,7 +12,7 @@ namespace A {
         protected OM m_progress = new OM();
         protected XP m_textScale = XP.D(VQ.cte(1112));
 
-        public FlyingText() {}
+        public M() {}
         
         public Battle Battle { get { return m_battle; } set { m_battle=value; } }
         public DC Display { get { return m_display; } set { m_display=value; } }
@@ -155,12 +155,12 @@ namespace A {
         }
     }
 
-    public sealed class FlyingTextManager {
+    public sealed class N {
         protected Battle m_battle;
         protected CB m_pool;
         protected System.Collections.Generic.List<object> m_active, m_finished;
         
-        public FlyingTextManager( Battle battle, int capacity, int layer ) {
+        public N( Battle battle, int capacity, int layer ) {
             m_battle=battle;
             m_active=new System.Collections.Generic.List<object>(capacity);
             m_finished=new System.Collections.Generic.List<object>(capacity);

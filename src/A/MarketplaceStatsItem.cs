@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace A
 {
-    public sealed class MarketplaceStatsItem : EJ
+    public sealed class ZK : EJ
     {
         /// <summary>
         /// One entry per stat, in the order added in the constructor; C and D both depend on that
@@ -12,7 +12,7 @@ namespace A
         private readonly List<MarketplaceStatsItem.Stat> stats;
         private GJ upgrades;
 
-        public MarketplaceStatsItem(UM owner, EMarketplaceItem item) : base(item)
+        public ZK(UM owner, EMarketplaceItem item) : base(item)
         {
             stats = new List<MarketplaceStatsItem.Stat>();
 

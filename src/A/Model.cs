@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace A
 {
-    public class Model : L
+    public class W : L
     {
         private Material material;
         protected Color tint;
@@ -26,7 +26,7 @@ namespace A
         /// Each Model takes the next number from a static counter shared by all instances; the
         /// counter can be reset through NextId.
         /// </summary>
-        public Model()
+        public W()
         {
             tint = Color.white;
             inPool = VQ.C(1976) != 0;

@@ -19,7 +19,7 @@ namespace A
             this.buttons = new UG(this.ahp.Stylus, this.ahp.SoundPlayer);
             this.buttons.C += this.OnButtonsEvent;
             // Buttons subscribe to the stage event. Nothing here removes that subscription.
-            stage.G += this.buttons.C;
+            stage.add_G(this.buttons.C);
             int i = A.VQ.C(30060);
             while (i < Global.Consts.DailyRewards.DayCount)
             {

@@ -191,6 +191,51 @@ namespace A
         {
             return new ZP(dao(from.cmr, to.cmr), dao(from.cms, to.cms));
         }
+
+        // Readable callers name this class Timer, ShowHide, Tween and Animator (see shared/MAP.md).
+        // bwp is the start value and bwq the end value; the members below forward to the letter
+        // members above.
+        public static XP Min { get { return bwp; } }
+        public static XP Max { get { return bwq; } }
+        public static XP Start { get { return bwp; } }
+        public static XP MinProgress { get { return bwp; } }
+        public static XP Default { get { return bwp; } }
+        public static XP Repeating { get { return bwq; } }
+
+        public XP State { get { return Value; } set { Value = value; } }
+        public XP Progress { get { return Value; } set { Value = value; } }
+        public XP Mode { get { return Value; } set { Value = value; } }
+        public XP Remaining { get { return InvertedValue; } }
+
+        public bool IsAtStart { get { return dai(); } }
+        public bool IsAtEnd { get { return D(); } }
+        public bool IsShown() { return D(); }
+        public bool IsHidden() { return dai(); }
+        public bool IsFinished() { return D(); }
+
+        /// <summary>
+        /// Moves toward the end by amount / duration, stopping at the end.
+        /// </summary>
+        public void Forward(XP amount, XP duration) { E(amount, duration); }
+        public void Advance(XP amount, XP duration) { E(amount, duration); }
+        public void Show(XP amount, XP duration) { E(amount, duration); }
+
+        /// <summary>
+        /// Moves toward the start by amount / duration, stopping at the start.
+        /// </summary>
+        public void Backward(XP amount, XP duration) { dam(amount, duration); }
+        public void Hide(XP amount, XP duration) { dam(amount, duration); }
+
+        /// <summary>
+        /// Moves forward by amount / duration and wraps past the end.
+        /// </summary>
+        public void Loop(XP amount, XP duration) { C(amount, duration); }
+
+        /// <summary>
+        /// Forward with the show duration while show is true, backward with the hide duration
+        /// otherwise.
+        /// </summary>
+        public void Update(bool show, XP amount, XP showDuration, XP hideDuration) { C(show, amount, showDuration, hideDuration); }
     }
 
 }

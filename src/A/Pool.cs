@@ -85,6 +85,24 @@ namespace A
                 Add(Create());
             }
         }
+
+        /// <summary>
+        /// The callers' names: F = Get, G = Return, ctl = Fill.
+        /// </summary>
+        public T F()
+        {
+            return Get();
+        }
+
+        public void G(T obj)
+        {
+            Return(obj);
+        }
+
+        public void ctl()
+        {
+            Fill();
+        }
     }
 
     /// <summary>
@@ -109,6 +127,14 @@ namespace A
             ret.World = world;
 
             return ret;
+        }
+
+        /// <summary>
+        /// Every box handed out is initialised for the screen size the pool was made with.
+        /// </summary>
+        public override void Prepare(WB obj)
+        {
+            ((K)obj).Initialise(screenWidth, screenHeight);
         }
 
         /// <summary>

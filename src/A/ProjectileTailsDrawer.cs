@@ -7,7 +7,7 @@ namespace A
 	/// <summary>
 	/// Visual part of projectiles.
 	/// </summary>
-	public sealed class ProjectileTailsDrawer
+	public sealed class HB
 	{
 		//-------------------------------------------------------------------
 		// Types.
@@ -41,7 +41,7 @@ namespace A
 		/// Ctor.
 		/// </summary>
 		/// <param name="textures">Textures indexed by type.</param>
-		public ProjectileTailsDrawer(Texture2D[] textures)
+		public HB(Texture2D[] textures)
 		{
 			foreach (EProjectile type in Enum.GetValues(typeof(EProjectile)))
 			{
@@ -185,6 +185,14 @@ namespace A
 				meshInfo.Material.SetPass(VQ.C(2356));
 				Graphics.DrawMeshNow(meshInfo.Mesh, Vector3.zero, Quaternion.identity);
 			}
+		}
+
+		/// <summary>
+		/// The callers' name for Draw.
+		/// </summary>
+		public void C(HK state, AQ sideDir, XP maxBrightness)
+		{
+			Draw(state, sideDir, maxBrightness);
 		}
 	} // class ProjectileTailsDrawer
 } // namespace A

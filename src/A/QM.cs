@@ -54,8 +54,39 @@ namespace A
             return string.Empty;
         }
 
-        public static class PM
+        /// <summary>
+        /// Picks the platform services. Readable callers reach it as PlatformFactory.Instance and
+        /// use the Get* names.
+        /// </summary>
+        public sealed class PM
         {
+            public static readonly PM Instance = new PM();
+
+            public FQ GetJnGWrapperClientBridge()
+            {
+                return C();
+            }
+
+            public GH GetOpenGraph()
+            {
+                return daq();
+            }
+
+            public GQ GetTwitterWrapper()
+            {
+                return dar();
+            }
+
+            public UP GetInAppPurchases(Game game)
+            {
+                return C(game);
+            }
+
+            public IFacebookBinding GetFacebookBinding()
+            {
+                return das();
+            }
+
             public static FQ C()
             {
                 // The editor always gets HQ, even when the build target is Android or iPhone.

@@ -301,5 +301,119 @@ namespace A {
 		protected RenderElement() {
 			ScreenArea = null;
 		}
+
+		// The callers' names (see shared/MAP.md): C = Alpha, D = Position, E = Order, F = Colour,
+		// G = Scale, H/I = Width/Height, J = Rotation, L = Layer, Q = SetBounds, R = FillScreen,
+		// S = FitScreen, M() = Deinitialise, L() = GetMatrix, bi = DefaultScale.
+		public static XP bi {
+			get {
+				return DefaultScale;
+			}
+		}
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public XP get_C() {
+			return Alpha;
+		}
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public void set_C(XP value) {
+			Alpha = value;
+		}
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public ZP get_D() {
+			return Position;
+		}
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public void set_D(ZP value) {
+			Position = value;
+		}
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public int get_E() {
+			return Order;
+		}
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public void set_E(int value) {
+			Order = value;
+		}
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public UnityEngine.Color get_F() {
+			return Colour;
+		}
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public void set_F(UnityEngine.Color value) {
+			Colour = value;
+		}
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public XP get_G() {
+			return Scale;
+		}
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public void set_G(XP value) {
+			Scale = value;
+		}
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public XP get_H() {
+			return Width;
+		}
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public void set_H(XP value) {
+			Width = value;
+		}
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public XP get_I() {
+			return Height;
+		}
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public void set_I(XP value) {
+			Height = value;
+		}
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public XP get_J() {
+			return Rotation;
+		}
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public void set_J(XP value) {
+			Rotation = value;
+		}
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public int get_L() {
+			return Layer;
+		}
+
+		public void Q(XP a, XP b, XP g, XP r) {
+			SetBounds(a, b, g, r);
+		}
+
+		public void R() {
+			FillScreen();
+		}
+
+		public void S() {
+			FitScreen();
+		}
+
+		public void M() {
+			Deinitialise();
+		}
+
+		public UnityEngine.Matrix4x4 L() {
+			return GetMatrix();
+		}
 	}
 }

@@ -16,5 +16,22 @@ namespace A {
 				} else throw new System.Exception(StringPool.Get(3530));
 			}
 		}
+
+		/// <summary>
+		/// The pools' name for Renderer.
+		/// </summary>
+		public DC World {
+			get {
+				return Renderer;
+			}
+			set {
+				Renderer = value;
+			}
+		}
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public void set_L(DC value) {
+			Renderer = value;
+		}
 	}
 }

@@ -272,7 +272,7 @@ namespace A
 			locationDenied = (VQ.C(14912) == (int)error);
 			Log.D(UQ.C(9874) + error + UQ.C(9993) + reason + UQ.C(7540));
 			// A retry is always scheduled, so lookups keep repeating while they fail.
-			ahp.DeviceLocationRefresher.C(Global.Consts.Multiplayer.GlobalGame.DelayBeforeLocationRefreshRetry);
+			ahp.DeviceLocationRefresher.Refresh(Global.Consts.Multiplayer.GlobalGame.DelayBeforeLocationRefreshRetry);
 		}
 		private void ShowCountdownMessage(string key, XP seconds)
 		{

@@ -1,6 +1,6 @@
 namespace A {
 	//Class
-	public abstract class SceneObject : RendererChild {
+	public abstract class L : RendererChild {
 		//Variables
 		protected UnityEngine.GameObject gameObject;
 		protected UnityEngine.Transform transform;
@@ -8,12 +8,12 @@ namespace A {
 		protected XP rotation;
 
 		//Functions
-		public SceneObject() {
+		public L() {
 			gameObject = new UnityEngine.GameObject();
 			gameObject.name = StringPool.Get(3664);
 		}
 
-		public virtual UnityEngine.GameObject GameObject {
+		public virtual UnityEngine.GameObject K {
 			get {
 				return gameObject;
 			}

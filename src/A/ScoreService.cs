@@ -1,4 +1,4 @@
-using Global;
+using static Global;
 using System;
 using System.Collections.Generic;
 
@@ -82,9 +82,9 @@ namespace A
 			ScoresBase.Log.C(UQ.C(267250));
 			// Replies for a side other than the current one are ignored, which keeps another
 			// side's data out of this side's store.
-			if (e.get_C() == this.state.Side)
+			if (e.Side == this.state.Side)
 			{
-				this.store.SetCountries(e.get_C(), e.get_C());
+				this.store.SetCountries(e.Names, e.Scores);
 				this.lastRefreshForAllCountries = DateTime.Now;
 				this.Save();
 				this.RaiseAllCountriesUpdated();
@@ -107,12 +107,12 @@ namespace A
 		private void OnCountryReceived(object sender, HO e)
 		{
 			ScoresBase.Log.C(UQ.C(267420));
-			if (e.get_C() == this.state.Side)
+			if (e.Side == this.state.Side)
 			{
-				this.store.SetCities(e.get_C(), e.get_C(), e.get_C());
-				this.lastRefreshByCountry[e.get_C()] = DateTime.Now;
+				this.store.SetCities(e.Country, e.Names, e.Scores);
+				this.lastRefreshByCountry[e.Country] = DateTime.Now;
 				this.Save();
-				this.RaiseCountryUpdated(e.get_C());
+				this.RaiseCountryUpdated(e.Country);
 			}
 		}
 

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-using Global;
+using static Global;
 using UnityEngine;
 
 namespace A
@@ -149,7 +149,7 @@ namespace A
 	/// Keeps one Glow per champion and turns them into two particles each (core and halo) that
 	/// replace the whole particle system contents every update.
 	/// </summary>
-	public sealed class GlowManager
+	public sealed class SB
 		{
 		protected Battle m_battle;
 		protected ParticleSystem m_particleSystem;
@@ -163,7 +163,7 @@ namespace A
 		/// Throws if the particle container object is not found in the scene, because its result is
 		/// used without a null check.
 		/// </summary>
-		public GlowManager (Battle a_battle)
+		public SB (Battle a_battle)
 			{
 			m_battle = a_battle;
 			GameObject particleContainer = GameObject.Find (UQ.C (6784));

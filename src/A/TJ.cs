@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using A;
-using Global;
+using static Global;
 
 namespace A
 {

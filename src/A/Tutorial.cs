@@ -1,4 +1,4 @@
-using Global;
+using static Global;
 using UnityEngine;
 
 namespace A
@@ -9,7 +9,7 @@ namespace A
 	/// A sprite whose render key follows its texture, and whose size can be reset from the
 	/// texture's pixel size.
 	/// </summary>
-	public sealed class STexture : K
+	public sealed class TB : K
 		{
 		private FastTexture m_texture;
 
@@ -28,7 +28,7 @@ namespace A
 				if ((object)m_texture != (object)value)
 					{
 					m_texture = value;
-					L = m_texture == null ? VQ.C(2780) : m_texture.MainTextureUniqueID;
+					Layer = m_texture == null ? VQ.C(2780) : m_texture.MainTextureUniqueID;
 					}
 				}
 			}
@@ -38,14 +38,14 @@ namespace A
 
 		public void ResetSize ()
 			{
-			H = XP.D (m_texture.Width);
-			I = XP.D (m_texture.Height);
+			Width = XP.D (m_texture.Width);
+			Height = XP.D (m_texture.Height);
 			}
 
 		public void ResetSizeStretched ()
 			{
-			H = XP.C (XP.D (m_texture.Width), Stage.FixX);
-			I = XP.C (XP.D (m_texture.Height), Stage.FixY);
+			Width = XP.C (XP.D (m_texture.Width), Stage.FixX);
+			Height = XP.C (XP.D (m_texture.Height), Stage.FixY);
 			}
 
 		/// <summary>
@@ -55,8 +55,8 @@ namespace A
 		public void ResetSizeUniform ()
 			{
 			XP fix = CQ.D (Stage.FixX, Stage.FixY);
-			H = XP.C (XP.D (m_texture.Width), fix);
-			I = XP.C (XP.D (m_texture.Height), fix);
+			Width = XP.C (XP.D (m_texture.Width), fix);
+			Height = XP.C (XP.D (m_texture.Height), fix);
 			}
 	
 		#endregion
@@ -97,80 +97,80 @@ namespace A
 			m_textures = a_textTextures;
 			m_text = a_tutorialState.C.C ();
 			m_text.Font = a_textFont;
-			m_text.G = m_spriteToDualTextualRatio;
+			m_text.Scale = m_spriteToDualTextualRatio;
 			m_sprite = a_tutorialState.C.C ();
 			m_sprite.Texture = a_textTextures [VQ.C(2840)];
-			m_sprite.G = XP.D (VQ.C(2844));
+			m_sprite.Scale = XP.D (VQ.C(2844));
 			}
 		
 		#endregion
 		#region Accessors
 
-		public override XP C
+		public override XP Alpha
 			{
 			get
 				{
-				return m_sprite.C;
+				return m_sprite.Alpha;
 				}
 			set
 				{
-				m_sprite.C = value;
-				m_text.C = value;
+				m_sprite.Alpha = value;
+				m_text.Alpha = value;
 				}
 			}
 
-		public override ZP D
+		public override ZP Position
 			{
 			get
 				{
-				return m_sprite.D;
+				return m_sprite.Position;
 				}
 			set
 				{
-				m_sprite.D = value;
+				m_sprite.Position = value;
 				// Text offset is scaled by the current scale, so DeltaFontPosition is expressed at
 				// unit scale.
-				m_text.D = ZP.L (value, ZP.J (m_deltaFontPosition, G));
+				m_text.Position = ZP.L (value, ZP.J (m_deltaFontPosition, Scale));
 				}
 			}
 
-		public override int E
+		public override int Order
 			{
 			get
 				{
-				return m_sprite.E;
+				return m_sprite.Order;
 				}
 			set
 				{
-				m_sprite.E = value;
+				m_sprite.Order = value;
 				// Text is drawn one layer above the sprite.
-				m_text.E = value + VQ.C(2784);
+				m_text.Order = value + VQ.C(2784);
 				}
 			}
 
-		public override Color F
+		public override Color Colour
 			{
 			get
 				{
-				return m_text.F;
+				return m_text.Colour;
 				}
 			set
 				{
-				m_text.F = value;
+				m_text.Colour = value;
 				}
 			}
-		public override XP G
+		public override XP Scale
 			{
 			get
 				{
-				return m_sprite.G;
+				return m_sprite.Scale;
 				}
 			set
 				{
-				m_sprite.G = value;
-				m_text.G = XP.C (value, m_spriteToDualTextualRatio);
+				m_sprite.Scale = value;
+				m_text.Scale = XP.C (value, m_spriteToDualTextualRatio);
 				// Reapplies the position so the scaled font offset follows the new scale.
-				D = m_sprite.D;
+				Position = m_sprite.Position;
 				}
 			}
 
@@ -185,7 +185,7 @@ namespace A
 				if (XP.D (m_spriteToDualTextualRatio, value))
 					{
 					m_spriteToDualTextualRatio = value;
-					G = m_sprite.G;
+					Scale = m_sprite.Scale;
 					Text = m_text.Text;
 					}
 				}
@@ -200,34 +200,34 @@ namespace A
 			set
 				{
 				m_deltaFontPosition = value;
-				D = m_sprite.D;
+				Position = m_sprite.Position;
 				}
 			}
 
-		public override XP H
+		public override XP Width
 			{
 			get
 				{
-				return m_sprite.H;
+				return m_sprite.Width;
 				}
 			set
 				{
-				m_sprite.H = value;
+				m_sprite.Width = value;
 				// Keeps the text at the same fraction of the sprite width as measured when the
 				// text was last set.
-				m_text.H = XP.C (XP.D (m_textWidth, XP.D (m_sprite.Texture.Width)), value);
+				m_text.Width = XP.C (XP.D (m_textWidth, XP.D (m_sprite.Texture.Width)), value);
 				}
 			}
-		public override XP I
+		public override XP Height
 			{
 			get
 				{
-				return m_sprite.I;
+				return m_sprite.Height;
 				}
 			set
 				{
-				m_sprite.I = value;
-				m_text.I = XP.C (XP.D (m_textHeight, XP.D (m_sprite.Texture.Height)), value);
+				m_sprite.Height = value;
+				m_text.Height = XP.C (XP.D (m_textHeight, XP.D (m_sprite.Texture.Height)), value);
 				}
 			}
 
@@ -245,14 +245,14 @@ namespace A
 				// existing zoom is kept for the new text, and the first fit starts from a fixed
 				// value.
 				XP oldWidth = !XP.H (m_textWidth, XP.D (VQ.C(2788))) ?
-					XP.D (VQ.C(2792)) : XP.D (m_text.H, m_textWidth);
+					XP.D (VQ.C(2792)) : XP.D (m_text.Width, m_textWidth);
 				XP oldHeight = !XP.H (m_textHeight, XP.D (VQ.C(2796))) ?
-					XP.D (VQ.C(2800)) : XP.D (m_text.I, m_textHeight);
+					XP.D (VQ.C(2800)) : XP.D (m_text.Height, m_textHeight);
 				m_text.FitToTextNoStretch ();
-				m_textWidth = m_text.H;
-				m_textHeight = m_text.I;
-				m_text.H = XP.C (m_text.H, oldWidth);
-				m_text.I = XP.C (m_text.I, oldHeight);
+				m_textWidth = m_text.Width;
+				m_textHeight = m_text.Height;
+				m_text.Width = XP.C (m_text.Width, oldWidth);
+				m_text.Height = XP.C (m_text.Height, oldHeight);
 
 				XP spriteToDualTextualRatio = XP.D (XP.C (XP.C (m_textWidth, m_spriteToDualTextualRatio), XP.D (VQ.cte(2804))),
 					Stage.FixNoStretch);
@@ -265,8 +265,8 @@ namespace A
 						{
 						m_sprite.Texture = fastTexture;
 						m_sprite.ResetSizeUniform ();
-						m_sprite.H = XP.C (m_sprite.H, oldWidth);
-						m_sprite.I = XP.C (m_sprite.I, oldHeight);
+						m_sprite.Width = XP.C (m_sprite.Width, oldWidth);
+						m_sprite.Height = XP.C (m_sprite.Height, oldHeight);
 						break;
 						}
 					}
@@ -981,7 +981,7 @@ namespace A
 	/// Text sprite whose render key follows the font texture, and whose size comes from font
 	/// metrics or from the measured text.
 	/// </summary>
-	public sealed class SMultiLineText : MB
+	public sealed class WB : MB
 		{
 		/// <summary>
 		/// Static, so every instance shares this one value.
@@ -1013,7 +1013,7 @@ namespace A
 			set
 				{
 				m_font = value;
-				L = m_font == null || m_font.Texture == null ? VQ.C(3144) : m_font.Texture.MainTextureUniqueID;
+				Layer = m_font == null || m_font.Texture == null ? VQ.C(3144) : m_font.Texture.MainTextureUniqueID;
 				}
 			}
 
@@ -1025,22 +1025,22 @@ namespace A
 			XP horizontalScale;
 			XP verticalScale;
 			m_font.C (out horizontalScale, out verticalScale);
-			H = horizontalScale;
-			I = verticalScale;
+			Width = horizontalScale;
+			Height = verticalScale;
 			}
 
 		public void ResetSizeStretched ()
 			{
 			this.ResetSize ();
-			H = XP.C (H, Stage.FixX);
-			I = XP.C (I, Stage.FixY);
+			Width = XP.C (Width, Stage.FixX);
+			Height = XP.C (Height, Stage.FixY);
 			}
 
 		public void ResetSizeNoStretch ()
 			{
 			this.ResetSize ();
-			H = XP.C (H, Stage.FixNoStretch);
-			I = XP.C (I, Stage.FixNoStretch);
+			Width = XP.C (Width, Stage.FixNoStretch);
+			Height = XP.C (Height, Stage.FixNoStretch);
 			}
 
 		public void FitToText ()
@@ -1048,22 +1048,22 @@ namespace A
 			XP width;
 			XP height;
 			m_font.C (out width, out height, Text);
-			H = width;
-			I = height;
+			Width = width;
+			Height = height;
 			}
 
 		public void FitToTextStretched ()
 			{
 			FitToText ();
-			H = XP.C (H, Stage.FixX);
-			I = XP.C (I, Stage.FixY);
+			Width = XP.C (Width, Stage.FixX);
+			Height = XP.C (Height, Stage.FixY);
 			}
 
 		public void FitToTextNoStretch ()
 			{
 			FitToText ();
-			H = XP.C (H, Stage.FixNoStretch);
-			I = XP.C (I, Stage.FixNoStretch);
+			Width = XP.C (Width, Stage.FixNoStretch);
+			Height = XP.C (Height, Stage.FixNoStretch);
 			}
 		
 		#endregion

@@ -486,7 +486,7 @@ namespace A
         /// <summary>
         /// Clears the previous choice first, so a skipped turn leaves item Z and no target.
         /// </summary>
-        protected override void C()
+        protected override void Act()
         {
             this.lm = EMarketplaceItem.Z;
             this.ls = null;

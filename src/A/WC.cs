@@ -27,7 +27,7 @@ namespace A
         /// Rules are tried in order, and the first applicable rule that sets an item other than Z
         /// wins.
         /// </summary>
-        protected override void C()
+        protected override void Act()
         {
             foreach (FD rule in this.rules)
             {

@@ -1,10 +1,8 @@
 using System;
-using P31RestKit;
 using UnityEngine;
 using System.Threading;
 using System.Diagnostics;
 using System.Xml.Serialization;
-using SimpleJSON;
 using Dbg = UnityEngine.Debug;
 using Object = UnityEngine.Object;
 using ThreadPriority = System.Threading.ThreadPriority;

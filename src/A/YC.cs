@@ -44,7 +44,7 @@ namespace A
             this.totalWeight = XP.E(this.totalWeight, weight);
         }
 
-        protected override void C()
+        protected override void Act()
         {
             XP pick = XP.D(Random.Range(0f, this.totalWeight.dfh()));
             foreach (WeightedItem item in this.items)

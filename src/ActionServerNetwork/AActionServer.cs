@@ -1,10 +1,9 @@
-using Global;
+using static Global;
 using UnityEngine;
 using System.Collections.Generic;
 using System.Net.Sockets;
 using System.Net;
 using System.Linq;
-using I2.Loc;
 
 namespace ActionServerNetwork
 {
@@ -12,8 +11,8 @@ namespace ActionServerNetwork
 	{
 		private readonly string[] m_vecRawMessages;
 		private readonly int[] m_vecRawMessageControlBytes;
-		private readonly Global.ESide m_eSide;
-		public ActionServerReceiveDataEventArgs(string[] vecRawMessages, int[] vecRawMessageControlBytes, Global.ESide eSide)
+		private readonly ESide m_eSide;
+		public ActionServerReceiveDataEventArgs(string[] vecRawMessages, int[] vecRawMessageControlBytes, ESide eSide)
 		{
 			this.m_vecRawMessages = vecRawMessages;
 			this.m_vecRawMessageControlBytes = vecRawMessageControlBytes;
@@ -22,28 +21,28 @@ namespace ActionServerNetwork
 
 		public string[] vecRawMessages { get { return this.m_vecRawMessages; } }
 		public int[] vecRawMessageControlBytes { get { return this.m_vecRawMessageControlBytes; } }
-		public Global.ESide eSide { get { return this.m_eSide; } }
+		public ESide eSide { get { return this.m_eSide; } }
 	}
 	public sealed class ActionServerUDPTimeOutEventArgs : System.EventArgs
 	{
 		private readonly string m_rawMessage;
-		private readonly Global.ESide m_eSide;
-		public ActionServerUDPTimeOutEventArgs(string rawMessage, Global.ESide eSide)
+		private readonly ESide m_eSide;
+		public ActionServerUDPTimeOutEventArgs(string rawMessage, ESide eSide)
 		{
 			this.m_rawMessage = rawMessage;
 			this.m_eSide = eSide;
 		}
 
 		public string rawMessage { get { return this.m_rawMessage; } }
-		public Global.ESide eSide { get { return this.m_eSide; } }
+		public ESide eSide { get { return this.m_eSide; } }
     }
 	public sealed class ActionServerErrorEventArgs : System.EventArgs
 	{
 		private readonly string m_rawMessage;
 		private readonly string[] m_vecRawMessages;
 		private readonly int[] m_vecRawMessageControlBytes;
-		private readonly Global.ESide m_eSide;
-		public ActionServerErrorEventArgs(string rawMessage, string[] vecRawMessages, int[] vecRawMessageControlBytes, Global.ESide eSide)
+		private readonly ESide m_eSide;
+		public ActionServerErrorEventArgs(string rawMessage, string[] vecRawMessages, int[] vecRawMessageControlBytes, ESide eSide)
 		{
 			this.m_rawMessage = rawMessage;
 			this.m_vecRawMessages = vecRawMessages;
@@ -54,14 +53,14 @@ namespace ActionServerNetwork
 		public string rawMessage { get { return this.m_rawMessage; } }
 		public string[] vecRawMessages { get { return this.m_vecRawMessages; } }
 		public int[] vecRawMessageControlBytes { get { return this.m_vecRawMessageControlBytes; } }
-		public Global.ESide eSide { get { return this.m_eSide; } }
+		public ESide eSide { get { return this.m_eSide; } }
 	}
 	public sealed class ActionServerCannotSendDataEventArgs : System.EventArgs
 	{
 		private readonly string m_strExceptionMessage;
 		private readonly string m_rawMessage;
-		private readonly Global.ESide m_eSide;
-		public ActionServerCannotSendDataEventArgs(string strExceptionMessage, string rawMessage, Global.ESide eSide)
+		private readonly ESide m_eSide;
+		public ActionServerCannotSendDataEventArgs(string strExceptionMessage, string rawMessage, ESide eSide)
 		{
 			this.m_strExceptionMessage = strExceptionMessage;
 			this.m_rawMessage = rawMessage;
@@ -70,7 +69,7 @@ namespace ActionServerNetwork
 
 		public string strExceptionMessage { get { return this.m_strExceptionMessage; } }
 		public string rawMessage { get { return this.m_rawMessage; } }
-		public Global.ESide eSide { get { return this.m_eSide; } }
+		public ESide eSide { get { return this.m_eSide; } }
 	}
     /* has to be final */ public sealed class ActionServerUDPMessage
     {

@@ -1,5 +1,5 @@
 using FontColour = Global.Consts.UI.FontColour;
-using P31.Local.Client.Menu.Common;
+using Sprite = A.TB;
 
 namespace P31.Local.Client.Menu.Panels {
     /// <summary>

@@ -1,0 +1,11 @@
+namespace A {
+	/// <summary>
+	/// Plain coloured quad: a render element with no texture, drawn in its colour and alpha over
+	/// its bounds (screen fades, overlays, bar fills, cinematic strips). Pools create it with the
+	/// no-argument constructor and set the world afterwards. SMultiLineText derives from it.
+	/// </summary>
+	public class MB : K {
+		public MB() {
+		}
+	}
+}

@@ -1,0 +1,119 @@
+using System;
+using System.Reflection;
+using A;
+using UnityEngine;
+
+/// <summary>
+/// Keeps the game's SharedState across runs in PlayerPrefs: Update loads it, Save writes it. Each
+/// public field of a plain kind (number, flag, text, enumeration, date, fixed-point XP) is kept
+/// under "SharedState." and its name; fields of other kinds (lists, currencies, tables) are not
+/// kept. A field with no saved value keeps the value it has.
+/// </summary>
+public class SharedStateManager
+{
+    private const string KeyPrefix = "SharedState.";
+
+    private readonly Game game;
+
+    public SharedStateManager(Game game)
+    {
+        this.game = game;
+    }
+
+    /// <summary>
+    /// Loads the saved values into the game's current SharedState.
+    /// </summary>
+    public void Update()
+    {
+        SharedState state = game.SharedState;
+        foreach (FieldInfo field in typeof(SharedState).GetFields(BindingFlags.Public | BindingFlags.Instance))
+        {
+            string key = KeyPrefix + field.Name;
+            if (!PlayerPrefs.HasKey(key))
+            {
+                continue;
+            }
+            Type type = field.FieldType;
+            if (type == typeof(int))
+            {
+                field.SetValue(state, PlayerPrefs.GetInt(key));
+            }
+            else if (type == typeof(bool))
+            {
+                field.SetValue(state, PlayerPrefs.GetInt(key) != 0);
+            }
+            else if (type == typeof(float))
+            {
+                field.SetValue(state, PlayerPrefs.GetFloat(key));
+            }
+            else if (type == typeof(string))
+            {
+                field.SetValue(state, PlayerPrefs.GetString(key));
+            }
+            else if (type.IsEnum)
+            {
+                field.SetValue(state, Enum.ToObject(type, PlayerPrefs.GetInt(key)));
+            }
+            else if (type == typeof(long))
+            {
+                field.SetValue(state, long.Parse(PlayerPrefs.GetString(key)));
+            }
+            else if (type == typeof(DateTime))
+            {
+                field.SetValue(state, DateTime.FromBinary(long.Parse(PlayerPrefs.GetString(key))));
+            }
+            else if (type == typeof(XP))
+            {
+                field.SetValue(state, new XP(PlayerPrefs.GetInt(key), true));
+            }
+        }
+    }
+
+    /// <summary>
+    /// Writes the game's current SharedState and saves PlayerPrefs.
+    /// </summary>
+    public void Save()
+    {
+        SharedState state = game.SharedState;
+        foreach (FieldInfo field in typeof(SharedState).GetFields(BindingFlags.Public | BindingFlags.Instance))
+        {
+            string key = KeyPrefix + field.Name;
+            Type type = field.FieldType;
+            object value = field.GetValue(state);
+            if (type == typeof(int))
+            {
+                PlayerPrefs.SetInt(key, (int)value);
+            }
+            else if (type == typeof(bool))
+            {
+                PlayerPrefs.SetInt(key, (bool)value ? 1 : 0);
+            }
+            else if (type == typeof(float))
+            {
+                PlayerPrefs.SetFloat(key, (float)value);
+            }
+            else if (type == typeof(string))
+            {
+                // A null text is kept as empty.
+                PlayerPrefs.SetString(key, (string)value ?? string.Empty);
+            }
+            else if (type.IsEnum)
+            {
+                PlayerPrefs.SetInt(key, Convert.ToInt32(value));
+            }
+            else if (type == typeof(long))
+            {
+                PlayerPrefs.SetString(key, ((long)value).ToString());
+            }
+            else if (type == typeof(DateTime))
+            {
+                PlayerPrefs.SetString(key, ((DateTime)value).ToBinary().ToString());
+            }
+            else if (type == typeof(XP))
+            {
+                PlayerPrefs.SetInt(key, ((XP)value).iValue);
+            }
+        }
+        PlayerPrefs.Save();
+    }
+}

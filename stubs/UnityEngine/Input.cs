@@ -1,0 +1,75 @@
+// Stand-in for the Unity engine's input (Input, Touch, TouchPhase, KeyCode): no device behind it.
+// Nothing is pressed or touched unless a player program or a test sets it.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum TouchPhase
+    {
+        Began = 0,
+        Moved = 1,
+        Stationary = 2,
+        Ended = 3,
+        Canceled = 4,
+    }
+
+    public struct Touch
+    {
+        public int fingerId { get; set; }
+        public Vector2 position { get; set; }
+        public TouchPhase phase { get; set; }
+    }
+
+    /// <summary>Key codes with the engine's numbers (code casts numbers to KeyCode).</summary>
+    public enum KeyCode
+    {
+        None = 0,
+        Space = 32,
+        UpArrow = 273,
+        DownArrow = 274,
+        RightArrow = 275,
+        LeftArrow = 276,
+        F9 = 290,
+        F12 = 293,
+    }
+
+    public static class Input
+    {
+        private static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
+        private static readonly HashSet<KeyCode> pressedThisFrame = new HashSet<KeyCode>();
+        private static readonly HashSet<int> buttonsPressedThisFrame = new HashSet<int>();
+        private static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+
+        /// <summary>The touches of this frame (none unless set).</summary>
+        public static Touch[] touches { get; set; } = new Touch[0];
+
+        /// <summary>Mouse position in pixels from the bottom left.</summary>
+        public static Vector3 mousePosition { get; set; }
+
+        public static bool GetKey(KeyCode key) => held.Contains(key);
+
+        public static bool GetKeyDown(KeyCode key) => pressedThisFrame.Contains(key);
+
+        public static bool GetMouseButtonDown(int button) => buttonsPressedThisFrame.Contains(button);
+
+        public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0f;
+
+        /// <summary>Presses (down = true) or releases a key; a press counts as "down" until NextFrame.</summary>
+        public static void SetKey(KeyCode key, bool down)
+        {
+            if (down) { if (held.Add(key)) pressedThisFrame.Add(key); }
+            else held.Remove(key);
+        }
+
+        public static void PressMouseButton(int button) { buttonsPressedThisFrame.Add(button); }
+
+        public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
+
+        /// <summary>Ends the frame: presses stop counting as new.</summary>
+        public static void NextFrame()
+        {
+            pressedThisFrame.Clear();
+            buttonsPressedThisFrame.Clear();
+        }
+    }
+}
