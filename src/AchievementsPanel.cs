@@ -46,8 +46,8 @@ public class AchievementsPanel : BG
     private void UpdateHeaderText(EAchievmentGroup group)
     {
         int groupIndex = Achievement.C(group);
-        string titleKey = string.Concat(((BG)this).get_F().Side, UQ.C(9182), groupIndex + VQ.C(14112));
-        set_F(((BG)this).get_F().Texts.C(titleKey));
+        string titleKey = string.Concat(((BG)this).SharedState.Side, UQ.C(9182), groupIndex + VQ.C(14112));
+        set_F(((BG)this).SharedState.Texts.C(titleKey));
     }
     /// <summary>
     /// Buttons are filled in row by row from the group's list. If the list runs out before the grid
@@ -60,7 +60,7 @@ public class AchievementsPanel : BG
         SelectedGroup = group;
         UpdateHeaderText(group);
         int achievementIndex = VQ.C(14116);
-        System.Collections.Generic.List<Achievement> achievements = ((BG)this).get_F().Achievements.C(group);
+        System.Collections.Generic.List<Achievement> achievements = ((BG)this).SharedState.Achievements.C(group);
         XP panelWidth = SpritePanelBackground.get_H();
         XP panelHeight = SpritePanelBackground.get_I();
         XP marginLeft = XP.D(VQ.cte(14120));

@@ -118,7 +118,7 @@ public class AutoSpawn
                     // The delay is cut by at most its own remaining value, so it stops at zero and
                     // gives exactly one first spawn; later spawns come from the frequency timer.
                     spawner.Delay = XP.F(spawner.Delay, CQ.D(spawner.Delay, step));
-                    if (XP.C(spawner.Delay, XP.D(0.0)))
+                    if (XP.IsEqual(spawner.Delay, XP.D(0.0)))
                     {
                         spawn = true;
                     }
@@ -141,7 +141,7 @@ public class AutoSpawn
             V home = battle.Game.World.C.ctt(homeType);
             // A missing home, or one with M at or below zero, ends the whole tick with break, not
             // continue, so no later spawner spawns this frame either.
-            if (home == null || XP.E(home.M, XP.D(0.0)))
+            if (home == null || XP.IsLessOrEqual(home.M, XP.D(0.0)))
             {
                 break;
             }

@@ -612,7 +612,7 @@ public partial class Battle : Stage
                         if (A.XP.H(((A.W)warrior).get_M(), A.XP.D(A.VQ.cte(64338))) && !warrior.get_P())
                         {
                             A.AQ offset = A.AQ.T(((A.L)warrior).get_L(), position);
-                            if (A.XP.E(offset.H(), reachSquared))
+                            if (A.XP.IsLessOrEqual(offset.H(), reachSquared))
                             {
                                 warrior.get_L().E(spell);
                                 applied = A.VQ.C(64342) != 0;
@@ -645,7 +645,7 @@ public partial class Battle : Stage
                         if (A.XP.H(((A.W)warrior).get_M(), A.XP.D(A.VQ.cte(64346))) && !warrior.get_P())
                         {
                             A.AQ offset = A.AQ.T(((A.L)warrior).get_L(), position);
-                            if (A.XP.E(offset.H(), reachSquared))
+                            if (A.XP.IsLessOrEqual(offset.H(), reachSquared))
                             {
                                 affected.AddLast(warrior);
                             }
@@ -712,7 +712,7 @@ public partial class Battle : Stage
                         A.XP reachSquared = A.XP.C(reach, reach);
                         if (dead.get_L().czq())
                         {
-                            if (A.XP.E(A.AQ.T(((A.L)dead).get_L(), position).H(), reachSquared))
+                            if (A.XP.IsLessOrEqual(A.AQ.T(((A.L)dead).get_L(), position).H(), reachSquared))
                             {
                                 corpses.AddLast(dead);
                             }
@@ -821,7 +821,7 @@ public partial class Battle : Stage
                     A.AQ offset = A.AQ.T(((A.L)building).get_L(), position);
                     // Unlike the spells, this compares plain distance with radius plus building
                     // radius.
-                    if (A.XP.E(offset.G(), A.XP.E(radius, ((A.W)building).get_L())))
+                    if (A.XP.IsLessOrEqual(offset.G(), A.XP.E(radius, ((A.W)building).get_L())))
                     {
                         applied = A.VQ.C(64454) != 0;
                         if (side == this.Game.SharedState.Side)
@@ -850,7 +850,7 @@ public partial class Battle : Stage
                 while (warriorEnum.MoveNext())
                 {
                     A.BC warrior = warriorEnum.Current;
-                    if (A.XP.E(A.AQ.T(((A.L)warrior).get_L(), position).G(), A.XP.E(radius, ((A.W)warrior).get_L())))
+                    if (A.XP.IsLessOrEqual(A.AQ.T(((A.L)warrior).get_L(), position).G(), A.XP.E(radius, ((A.W)warrior).get_L())))
                     {
                         if ((int)warrior.get_L().get_E() == A.VQ.C(64478) || (int)warrior.get_L().get_E() == A.VQ.C(64482))
                         {
@@ -867,7 +867,7 @@ public partial class Battle : Stage
                                 ? A.ZP.D(new Vector2(A.VQ.cte(64498), A.VQ.cte(64502)))
                                 : A.ZP.D(A.AQ.T(((A.L)warrior).get_L(), position)).get_C();
                             A.ZP destination = A.ZP.L(A.ZP.D(((A.L)warrior).get_L()), A.ZP.J(direction, fleeDistance));
-                            warrior.get_L().H(new A.LD(destination, closeDistance));
+                            warrior.get_L().H(new LD(destination, closeDistance));
                         }
                     }
                     else
@@ -1392,18 +1392,18 @@ public partial class Battle : Stage
                         A.XP minDifficulty = A.CQ.D(firstDifficulty, secondDifficulty);
                         A.XP maxDifficulty = A.CQ.C(firstDifficulty, secondDifficulty);
                         A.XP currentDifficulty = this.Game.SharedState.Difficulty;
-                        if (A.XP.E(currentDifficulty, minDifficulty))
+                        if (A.XP.IsLessOrEqual(currentDifficulty, minDifficulty))
                         {
                             // Below the lower bound the factor snaps to whichever end matches the
                             // ordering of the two difficulties. The next branch does the same for
                             // the upper bound.
                             lerpFactor = A.XP.D(!A.XP.G(firstDifficulty, secondDifficulty) ? A.VQ.cte(65370) : A.VQ.cte(65366));
                         }
-                        else if (A.XP.F(currentDifficulty, maxDifficulty))
+                        else if (A.XP.IsGreaterOrEqual(currentDifficulty, maxDifficulty))
                         {
                             lerpFactor = A.XP.D(!A.XP.G(firstDifficulty, secondDifficulty) ? A.VQ.cte(65378) : A.VQ.cte(65374));
                         }
-                        else if (A.XP.D(firstDifficulty, secondDifficulty))
+                        else if (A.XP.IsNotEqual(firstDifficulty, secondDifficulty))
                         {
                             // Linear factor: (current − first) / (second − first). For example,
                             // first 0.2, second 0.8 and current 0.5 give 0.5.
@@ -1490,7 +1490,7 @@ public partial class Battle : Stage
                             A.XP secondRadius = A.FJ.D(second.get_L(), ((A.W)second).get_L(), ((A.W)second).get_L());
                             A.XP minDistance = A.XP.E(firstRadius, secondRadius);
                             A.XP distance = A.AQ.T(((A.L)first).get_L(), ((A.L)second).get_L()).G();
-                            if (A.XP.E(distance, minDistance))
+                            if (A.XP.IsLessOrEqual(distance, minDistance))
                             {
                             }
                         }
@@ -1647,7 +1647,7 @@ public partial class Battle : Stage
         {
             if (!G())
             {
-                if (canAfford && A.XP.F(roll, Global.Consts.SuperOfferPanel.MinChanceToShow) && (int)this.Game.SharedState.GameType != A.VQ.C(65606))
+                if (canAfford && A.XP.IsGreaterOrEqual(roll, Global.Consts.SuperOfferPanel.MinChanceToShow) && (int)this.Game.SharedState.GameType != A.VQ.C(65606))
                 {
                     m_battleGUI.set_C(PickSuperOfferItem());
                     return ((int)m_battleGUI.get_C() == A.VQ.C(65610) ? 1 : 0) == A.VQ.C(65614);
@@ -2959,13 +2959,13 @@ public partial class Battle : Stage
                 m_endGameSprite.set_C(A.CQ.D(A.XP.D(A.VQ.cte(66326)), A.XP.D(elapsed, Global.Consts.UI.EndGameTexture.FadeInTime)));
                 A.OM zoomIn = new A.OM(
                     A.CQ.D(A.OM.bwq, A.XP.D(elapsed, Global.Consts.UI.EndGameTexture.ZoomInTime)));
-                A.OM bumpPhase = new A.OM(!A.XP.E(zoomIn.get_C(), Global.Consts.UI.EndGameTexture.ScaleBumpPhaseAt)
+                A.OM bumpPhase = new A.OM(!A.XP.IsLessOrEqual(zoomIn.get_C(), Global.Consts.UI.EndGameTexture.ScaleBumpPhaseAt)
                     ? A.XP.D(A.XP.F(A.XP.D(A.VQ.cte(66330)), zoomIn.get_C()), A.XP.F(A.XP.D(A.VQ.cte(66334)), Global.Consts.UI.EndGameTexture.ScaleBumpPhaseAt))
                     : A.XP.D(zoomIn.get_C(), Global.Consts.UI.EndGameTexture.ScaleBumpPhaseAt));
                 // The bump follows a sine over the phase, so the scale overshoots and settles
                 // back.
                 A.XP bump = A.XP.C(Global.Consts.UI.EndGameTexture.ScaleBumpStrength, A.CQ.G(A.XP.C(A.XP.C(bumpPhase.get_C(), A.CQ.cnb), A.XP.D(A.VQ.cte(66338)))));
-                A.OM finalZoom = new A.OM(!A.XP.E(elapsed, Global.Consts.UI.EndGameTexture.ZoomInTime)
+                A.OM finalZoom = new A.OM(!A.XP.IsLessOrEqual(elapsed, Global.Consts.UI.EndGameTexture.ZoomInTime)
                     ? A.XP.D(A.XP.F(elapsed, Global.Consts.UI.EndGameTexture.ZoomInTime),
                         A.XP.F(Global.Consts.UI.EndGameTexture.TotalDuration, Global.Consts.UI.EndGameTexture.ZoomInTime))
                     : A.XP.D(A.VQ.cte(66342)));
@@ -3017,7 +3017,7 @@ public partial class Battle : Stage
     /// </summary>
     public void J(A.XP timeMult)
     {
-        if (A.XP.D(m_debugTimeMult, timeMult))
+        if (A.XP.IsNotEqual(m_debugTimeMult, timeMult))
         {
             m_debugTimeMult = timeMult;
             if (!this.dea())
@@ -3106,7 +3106,7 @@ public partial class Battle : Stage
             return;
         }
 
-        if (A.XP.D(m_lastDayTimeChecked, A.XP.D(this.BattleTime.get_C())))
+        if (A.XP.IsNotEqual(m_lastDayTimeChecked, A.XP.D(this.BattleTime.get_C())))
         {
             m_lastDayTimeChecked = A.XP.D(this.BattleTime.get_C());
             if (m_spawnToggledThisDayTime)
@@ -3153,7 +3153,7 @@ public partial class Battle : Stage
                 }
             }
 
-            if (A.XP.F(m_timeSinceSpawnToggle, A.XP.C(A.XP.D(A.VQ.C(66454) * Global.Consts.Battle.Time.DayTimesPerDay),
+            if (A.XP.IsGreaterOrEqual(m_timeSinceSpawnToggle, A.XP.C(A.XP.D(A.VQ.C(66454) * Global.Consts.Battle.Time.DayTimesPerDay),
                 Global.Consts.Battle.Time.DayTimeDuration)))
             {
                 Achievement achievement = this.Game.SharedState.Achievements.C((EChaosAchievementType)A.VQ.C(66458));
@@ -3161,7 +3161,7 @@ public partial class Battle : Stage
             }
         }
 
-        if (A.XP.F(this.BattleStatistics.ays, A.XP.D(A.VQ.C(66466))))
+        if (A.XP.IsGreaterOrEqual(this.BattleStatistics.ays, A.XP.D(A.VQ.C(66466))))
         {
             this.BattleStatistics.ayt = A.VQ.C(66470) != 0;
         }
@@ -3339,7 +3339,7 @@ public partial class Battle : Stage
                         A.XP speedMult = A.XP.D(A.VQ.cte(66626));
                         // When less time is buffered than the reserve, the step shrinks
                         // quadratically towards the minimum speed so clients do not stall.
-                        if (A.XP.E(bufferedTime, A.XP.D(m_reservedMovieTime)))
+                        if (A.XP.IsLessOrEqual(bufferedTime, A.XP.D(m_reservedMovieTime)))
                         {
                             A.XP slowdown = !(m_reservedMovieTime <= A.VQ.cte(66630))
                                 ? A.XP.F(A.XP.D(A.VQ.C(66638)), A.XP.D(bufferedTime, A.XP.D(m_reservedMovieTime)))
@@ -3348,7 +3348,7 @@ public partial class Battle : Stage
                             speedMult = A.CQ.F(A.XP.D(A.VQ.cte(66642)),
                                 Global.Consts.ActionServer.MinPhysicsSpeedTimeMult, slowdown);
                         }
-                        else if (A.XP.F(bufferedTime,
+                        else if (A.XP.IsGreaterOrEqual(bufferedTime,
                                      A.XP.D(Global.Consts.ActionServer.MaxPhysicsSpeedAtTime)))
                         {
                             speedMult = Global.Consts.ActionServer.MaxPhysicsSpeedTimeMult;
@@ -3451,7 +3451,7 @@ public partial class Battle : Stage
                         A.XP bufferedTime = m_networkManager.C();
                         // The reserve adapts: it grows when the buffer runs low and shrinks slowly
                         // otherwise, clamped between a constant and the limit.
-                        bool lowReserve = A.XP.E(bufferedTime, A.XP.C(A.XP.D(m_reservedMovieTime), Global.Consts.ActionServer.LowMovieReserveTimeMult));
+                        bool lowReserve = A.XP.IsLessOrEqual(bufferedTime, A.XP.C(A.XP.D(m_reservedMovieTime), Global.Consts.ActionServer.LowMovieReserveTimeMult));
                         if (lowReserve)
                         {
                             m_reservedMovieTime += deltaTime.dfh() * Global.Consts.ActionServer.IncreaseReservedMovieTimeMult;
@@ -3871,7 +3871,7 @@ public partial class Battle : Stage
                         Global.Consts.Battle.Enchantments.Effect.ExplosivesRadiusMult));
             }
 
-            if (A.XP.C(range, A.XP.D(A.VQ.cte(66886))) && m_towerRangeMarker != null)
+            if (A.XP.IsEqual(range, A.XP.D(A.VQ.cte(66886))) && m_towerRangeMarker != null)
             {
                 this.Game.World.get_C().C(m_towerRangeMarker);
                 m_towerRangeMarker = null;
@@ -4128,7 +4128,7 @@ public partial class Battle : Stage
             return A.VQ.C(67078) != 0;
         }
 
-        if (A.XP.C(((A.W)building).get_M(), A.XP.D(A.VQ.cte(67082))) || A.XP.C(((A.W)building).get_N(), A.XP.D(A.VQ.cte(67086))))
+        if (A.XP.IsEqual(((A.W)building).get_M(), A.XP.D(A.VQ.cte(67082))) || A.XP.IsEqual(((A.W)building).get_N(), A.XP.D(A.VQ.cte(67086))))
         {
             return A.VQ.C(67090) != 0;
         }
@@ -4441,7 +4441,7 @@ public partial class Battle : Stage
     {
         A.XP secondsPlayed = !m_multiplayer ? m_battleTime.D() : m_networkManager.D();
         this.Game.SharedState.TotalSecondsPlayed = secondsPlayed;
-        if (A.XP.F(secondsPlayed, Global.Consts.Battle.SignificantBattleDuration))
+        if (A.XP.IsGreaterOrEqual(secondsPlayed, Global.Consts.Battle.SignificantBattleDuration))
         {
             this.Game.SharedState.PlayedSeriouslySinceLastBonus = A.VQ.C(67882) != 0;
         }

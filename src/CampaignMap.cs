@@ -1039,7 +1039,7 @@ public partial class CampaignMap : Stage
       if (this.Game.Stylus.IsDown)
       {
          // The first frame of a press hides any open tooltip and records where the press began.
-         if (XP.C(_stylusHoldTime, XP.D(0f)))
+         if (XP.IsEqual(_stylusHoldTime, XP.D(0f)))
          {
             if (Helper.get_C())
             {
@@ -1078,7 +1078,7 @@ public partial class CampaignMap : Stage
       {
          // On release after a hold of any length, the score bar tooltip is checked at the release
          // point.
-         if (XP.D(_stylusHoldTime, XP.D(0)))
+         if (XP.IsNotEqual(_stylusHoldTime, XP.D(0)))
          {
             HintStatsCheck(_sharedPanels.CurrencyBoxes.SpriteStarBar, EHelper.TooltipScore);
          }
@@ -1727,4 +1727,52 @@ public partial class CampaignMap : Stage
          SharedPanels.I();
       }
    }
+
+   #region Members the map's own code calls that this source lost
+
+   /// <summary>
+   /// The shared game state, under the short name the map's methods use.
+   /// </summary>
+   private SharedState G
+   {
+      get
+      {
+         return this.Game.SharedState;
+      }
+   }
+
+   /// <summary>
+   /// Whether the next day's reward is due: a day (24 hours) has passed since the last collected
+   /// reward and a battle was played since. The server span counts when both server times are
+   /// known (it is TimeSpan.MinValue otherwise), the local span otherwise.
+   /// </summary>
+   private bool H(TimeSpan timeSinceStart,
+                  TimeSpan timeCheckServer,
+                  bool playedSince)
+   {
+      TimeSpan span = timeCheckServer != TimeSpan.MinValue ? timeCheckServer : timeSinceStart;
+      return playedSince && span.TotalHours >= 24.0;
+   }
+
+   /// <summary>
+   /// Checked every frame (probable): the back key acts as the shared close button, Q closes the
+   /// open panel, or asks to quit when none is open.
+   /// </summary>
+   private void L()
+   {
+      if (Input.GetKeyDown(KeyCode.Escape))
+      {
+         Q();
+      }
+   }
+
+   /// <summary>
+   /// Game calls it from OnGUI: a pending purchase or gift reward is shown in the reward message.
+   /// </summary>
+   public void RetrieveAndProcessNotifications()
+   {
+      ShowLastDayInfo();
+   }
+
+   #endregion
 }//end of class CampaignMap

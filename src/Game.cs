@@ -1054,6 +1054,9 @@ public class Game : MonoBehaviour
 
     public void C(AudioClip sound) { PlayAudiSound(sound); }
 
+    /// <summary>The stores (GooglePlayIAP, NQ) grant a purchase: event letter and amount.</summary>
+    public void C(char previousEvent, int currencyAmount) { AddPendingPurchaseNotification(previousEvent, currencyAmount); }
+
     public void ReturnToMultiplayer(AudioClip sound) { PlayAudiSound(sound); }
 
     public PurchaseResult dag() { return GetPurchaseResult(); }

@@ -10,6 +10,21 @@ global using V2 = A.XP;
 global using FixedVector2 = A.ZP;
 global using ScreenPoint = A.ZP;
 global using FixedVector3 = A.AQ;
+global using PosVector = A.ZP;
+global using Vec2 = A.ZP;
+global using FixedMath = A.CQ;
+global using FixMath = A.CQ;
+global using MathEx = A.CQ;
+
+// hidden tables (read only; their data is not part of this source)
+global using VQ = A.ConstantTable;
+global using Values = A.ConstantTable;
+global using Const = A.ConstantTable;
+global using ConstantTable = A.ConstantTable;
+global using UQ = A.StringPool;
+global using StringTable = A.StringPool;
+global using Strings = A.StringPool;
+global using TQ = A.ResourceStream;
 
 // pools
 global using AB = A.Efect;
@@ -97,6 +112,7 @@ global using BattleMarketplace = A.EI;
 global using MarketplacePanel = A.EI;
 global using MarketplaceItem = A.TJ;
 global using MarketplaceEntry = A.TJ;
+global using MarketplaceItems = A.UJ;
 global using RD = Fenbenix.BattleTowers.GameplayGUI;
 global using BattleResources = A.FI;
 
@@ -152,6 +168,7 @@ global using ConfirmationDialog = A.YE;
 global using FirstBuyDialog = A.YF;
 global using IE = A.ShopButtonShining;
 global using PowerupsPanelForMultiplayer = P31.Local.Client.Menu.Panels.BattlegroundsPanel;
+global using YG = A.MarketplaceCategoryButtonManager;
 
 // the program
 global using StageManager = A.StageSystem;

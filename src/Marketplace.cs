@@ -829,4 +829,42 @@ public class Marketplace
 			this.pendingActions.RemoveFirst();
 		}
 	}
+	// Caller names (accessor style of A/OD.cs): the letters the shop, the input and the items use.
+	public static ESide C(EMarketplaceItem K) { return GetItemSide(K); }
+	public static EMarketplaceItemType cxs(EMarketplaceItem K) { return GetItemType(K); }
+	public static EMarketplaceItem C(ELevelObj K) { return ItemFromLevelObj(K); }
+	public static EMarketplaceItem C(EEnchantment K) { return ItemFromEnchantment(K); }
+	public static EMarketplaceItem C(ESpell K) { return ItemFromSpell(K); }
+	public static EMarketplaceItem C(EWarrior K) { return ItemFromWarrior(K); }
+	public static ESpell D(EMarketplaceItem K) { return ItemToSpell(K); }
+	public static EEnchantment cxw(EMarketplaceItem K) { return ItemToEnchantment(K); }
+	public static EWarrior cxx(EMarketplaceItem K) { return ItemToWarrior(K); }
+	public static ELevelObj cxy(EMarketplaceItem K) { return ItemToLevelObj(K); }
+	public static EOrderPowerup cxt(EMarketplaceItem K) { return ItemToOrderPowerup(K); }
+	public static EChaosPowerup cxu(EMarketplaceItem K) { return ItemToChaosPowerup(K); }
+	[System.Runtime.CompilerServices.SpecialName] public List<EMarketplaceItem> get_C() { return this.OrderedItems; }
+	public float cxp() { return this.GetCurrentDisplayPositionDelta(); }
+	public void C(A.KI K) { this.EnqueueAction(K); }
+	public void C(A.TJ K) { this.RemoveItem(K); }
+	public void C(int K, int L) { this.DragTo(K, L); }
+	public void D(int K, int L) { this.SetDragPosition(K, L); }
+	public void E(float K) { this.Scroll(K); }
+	public A.TJ F() { return this.GetDraggedItem(); }
+	public void cxq() { this.ReleaseDraggedItem(); }
+	protected void C(A.XP K) { this.Update(K); }
+	// The panel (A/EI.cs) calls the fields above by its own names.
+	protected Game _game { get { return this.game; } set { this.game = value; } }
+	protected MarketplaceElements _marketEntities { get { return this.elements; } set { this.elements = value; } }
+	protected FastTexture _texPanel { get { return this.texture; } set { this.texture = value; } }
+	protected A.FI _resources { get { return this.layout; } set { this.layout = value; } }
+	protected List<A.TJ> _marketplaceItems { get { return this.items; } set { this.items = value; } }
+	protected List<EMarketplaceItem> _itemsOrder { get { return this.orderedItems; } set { this.orderedItems = value; } }
+	protected List<EMarketplaceItem> _blockedItems { get { return this.extraItems; } set { this.extraItems = value; } }
+	protected A.TB marketBackground { get { return this.tab; } set { this.tab = value; } }
+	protected A.OM _reductionScroll { get { return this.offset; } set { this.offset = value; } }
+	protected float _vertPosSkilll { get { return this.length; } set { this.length = value; } }
+	protected bool _showSkillsToggle { get { return this.isOpen; } set { this.isOpen = value; } }
+	protected A.XP _animDelayMS { get { return this.origin; } set { this.origin = value; } }
+	protected A.TJ _marketplaceDrag { get { return this.draggedItem; } set { this.draggedItem = value; } }
+	protected A.ZP _dragStartPos { get { return this.dragOrigin; } set { this.dragOrigin = value; } }
 }

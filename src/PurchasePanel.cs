@@ -521,7 +521,7 @@ public class PurchasePanel : BG
     options = new List<GG>();
     // Stored store prices are matched to options by position. An option with no entry falls back
     // to a USD price built from the constant table.
-    string[] lastPrices = base.get_F().LastPrices.Split(new string[] { UQ.C(6653) }, StringSplitOptions.None);
+    string[] lastPrices = base.SharedState.LastPrices.Split(new string[] { UQ.C(6653) }, StringSplitOptions.None);
     bool tripled = VQ.C(18716) != 0;
 
 
@@ -555,7 +555,7 @@ public class PurchasePanel : BG
         string priceText = lastPrices.Length <= i
           ? UQ.C(12574) + usdPrice.C(UQ.C(12577))
           : lastPrices[i];
-        GG option = new GG(this, base.get_F().Side, base.get_F(), common, shared, ECurrency.Gold, i, amountText, bonusText, amount, priceText, usdPrice, hkdPrice, specialOffer, depth);
+        GG option = new GG(this, base.SharedState.Side, base.get_F(), common, shared, ECurrency.Gold, i, amountText, bonusText, amount, priceText, usdPrice, hkdPrice, specialOffer, depth);
         options.Add(option);
         RelatedButtons.C(option.BtnBuy);
       }
@@ -585,7 +585,7 @@ public class PurchasePanel : BG
         string priceText = lastPrices.Length <= i
           ? UQ.C(12574) + usdPrice.C(UQ.C(12577))
           : lastPrices[i];
-        GG option = new GG(this, base.get_F().Side, base.get_F(), common, shared, ECurrency.Diamond, i, amountText, bonusText, amount, priceText, usdPrice, hkdPrice, specialOffer, depth);
+        GG option = new GG(this, base.SharedState.Side, base.get_F(), common, shared, ECurrency.Diamond, i, amountText, bonusText, amount, priceText, usdPrice, hkdPrice, specialOffer, depth);
         options.Add(option);
         RelatedButtons.C(option.BtnBuy);
       }
@@ -594,13 +594,13 @@ public class PurchasePanel : BG
     // these fields stay null.
     if (specialOffer)
     {
-      timerBox = base.get_F().get_C().C();
+      timerBox = base.World.get_C().C();
       timerBox.set_L(shared.m_texSpecialOfferTimerBox);
       timerBox.M();
       timerBox.set_H(XP.C(timerBox.get_H(), XP.D(VQ.cte(18760))));
       timerBox.set_I(XP.C(timerBox.get_I(), XP.D(VQ.cte(18764))));
       timerBox.set_E(depth + VQ.C(18768));
-      timerLabel = base.get_F().get_C().C();
+      timerLabel = base.World.get_C().C();
       timerLabel.set_L(mainFont);
       timerLabel.set_F(stage.Game.SharedState.Side != ESide.Order
         ? Global.Consts.UI.FontColour.ChaosPanelTitleTextColour
@@ -610,7 +610,7 @@ public class PurchasePanel : BG
       timerLabel.set_E(depth + VQ.C(18776));
       timerLabel.set_G(XP.D(VQ.cte(18780)));
       timer = new YB(timerLabel, YB.XB.ie);
-      offerLabel = base.get_F().get_C().C();
+      offerLabel = base.World.get_C().C();
       offerLabel.set_L(common.FontSmall);
       offerLabel.set_F(Global.Consts.UI.FontColour.LimitedTimeOffer);
       offerLabel.set_L(stage.Game.SharedState.Texts.C(UQ.C(12586)) + UQ.C(12611));
@@ -618,11 +618,11 @@ public class PurchasePanel : BG
       offerLabel.set_E(depth + VQ.C(18784));
       offerLabel.set_G(XP.D(VQ.cte(18788)));
     }
-    headerPicture = base.get_F().get_C().C();
+    headerPicture = base.World.get_C().C();
     headerPicture.set_L(shared.m_texPurchasePanelPics[VQ.C(18792)]);
     headerPicture.N();
     headerPicture.set_E(depth + VQ.C(18796));
-    currencyPicture = base.get_F().get_C().C();
+    currencyPicture = base.World.get_C().C();
     currencyPicture.set_L(shared.m_texPurchasePanelPics[VQ.C(18800)]);
     currencyPicture.N();
     currencyPicture.set_E(depth + VQ.C(18804));

@@ -132,20 +132,20 @@ public class Shop : BG
             mSelectedMarketItem = value;
             // SelectedItemData becomes null if the item manager's entry is not a ZK. Most methods
             // here dereference it.
-            SelectedItemData = get_F().ItemManager.C(mSelectedMarketItem) as ZK;
+            SelectedItemData = SharedState.ItemManager.C(mSelectedMarketItem) as ZK;
 
             if (ShopNavigation != null)
             {
                 int index = ShopInput.C(mSelectedMarketItem);
                 ShopNavigation.set_C(index);
 
-                if ((int)get_F().Side == VQ.C(19620))
+                if ((int)SharedState.Side == VQ.C(19620))
                 {
-                    get_F().OrderUpgradesItemIndex = index;
+                    SharedState.OrderUpgradesItemIndex = index;
                 }
                 else
                 {
-                    get_F().ChaosUpgradesItemIndex = index;
+                    SharedState.ChaosUpgradesItemIndex = index;
                 }
             }
 
@@ -333,24 +333,24 @@ public class Shop : BG
         chaosContainerBackground.set_D(ZP.L(SpritePanelBackground.get_D(), new ZP(XP.D(SpritePanelBackground.get_H(), XP.D(VQ.C(20556))), XP.D(VQ.C(20560)))));
         ahq.C(chaosContainerBackground, SpritePanelBackground);
 
-        ShopInput = new JK(this, stage.Game, stage.Game.Stylus, UJ.F(get_F().Side));
+        ShopInput = new JK(this, stage.Game, stage.Game.Stylus, UJ.F(SharedState.Side));
         ShopNavigation = new YG(stage.Game.World, mShopTextures, z + VQ.C(20564));
 
-        SpecialOfferBackground = get_F().get_C().C();
+        SpecialOfferBackground = World.get_C().C();
         SpecialOfferBackground.set_L(mSPE.m_texSpecialOfferTimerBox);
         SpecialOfferBackground.M();
         SpecialOfferBackground.set_I(XP.C(SpecialOfferBackground.get_I(), XP.D(VQ.cte(20568))));
         SpecialOfferBackground.set_H(XP.E(SpecialOfferBackground.get_H(), XP.C(XP.D(VQ.C(20572)), Stage.FixX)));
         SpecialOfferBackground.set_E(z + VQ.C(20576));
 
-        SpecialOfferTime = get_F().get_C().C();
+        SpecialOfferTime = World.get_C().C();
         SpecialOfferTime.set_L(mCE.m_texCurrency[VQ.C(20580)]);
         SpecialOfferTime.M();
         SpecialOfferTime.set_H(XP.E(SpecialOfferTime.get_H(), XP.C(XP.D(VQ.C(20584)), Stage.FixX)));
         SpecialOfferTime.set_E(z + VQ.C(20588));
         SpecialOfferTime.set_G(XP.D(VQ.cte(20592)));
 
-        SpecialOfferMainText = get_F().get_C().C();
+        SpecialOfferMainText = World.get_C().C();
         SpecialOfferMainText.set_L(mCE.FontMain);
         SpecialOfferMainText.set_F((int)stage.Game.SharedState.Side != VQ.C(20596) ? Global.Consts.UI.FontColour.ChaosPanelTitleTextColour : Global.Consts.UI.FontColour.OrderPanelTitleTextColour);
         SpecialOfferMainText.set_L(string.Empty);
@@ -358,7 +358,7 @@ public class Shop : BG
         SpecialOfferMainText.set_E(z + VQ.C(20600));
         SpecialOfferMainText.set_G(XP.D(VQ.cte(20604)));
 
-        SpecialOfferTimeText = get_F().get_C().C();
+        SpecialOfferTimeText = World.get_C().C();
         SpecialOfferTimeText.set_L(mCE.FontMain);
         SpecialOfferTimeText.set_F((int)stage.Game.SharedState.Side != VQ.C(20608) ? Global.Consts.UI.FontColour.ChaosPanelTitleTextColour : Global.Consts.UI.FontColour.OrderPanelTitleTextColour);
         SpecialOfferTimeText.set_L(string.Empty);
@@ -368,7 +368,7 @@ public class Shop : BG
 
         SpecialOfferTimeUpdater = new YB(SpecialOfferTimeText, YB.XB.ie);
 
-        mGoldOldPriceText = get_F().get_C().C();
+        mGoldOldPriceText = World.get_C().C();
         mGoldOldPriceText.set_L(mCE.FontSmall);
         mGoldOldPriceText.set_F(Global.Consts.UI.FontColour.OrderMenuInfoTextColour);
         mGoldOldPriceText.set_L(string.Empty);
@@ -376,18 +376,18 @@ public class Shop : BG
         mGoldOldPriceText.set_E(z + VQ.C(20620));
         mGoldOldPriceText.set_G(XP.D(VQ.cte(20624)));
 
-        mGoldOldPriceIcon = get_F().get_C().C();
+        mGoldOldPriceIcon = World.get_C().C();
         mGoldOldPriceIcon.set_L(mCE.m_texCurrency[VQ.C(20628)]);
         mGoldOldPriceIcon.M();
         mGoldOldPriceIcon.set_E(z + VQ.C(20632));
         mGoldOldPriceIcon.set_G(XP.D(VQ.cte(20636)));
 
-        mGoldOldPriceBase = get_F().get_C().C();
+        mGoldOldPriceBase = World.get_C().C();
         mGoldOldPriceBase.set_L(mSPE.m_texPurchasePanelPics[VQ.C(20640)]);
         mGoldOldPriceBase.M();
         mGoldOldPriceBase.set_E(z + VQ.C(20644));
 
-        mDiamondsOldPriceText = get_F().get_C().C();
+        mDiamondsOldPriceText = World.get_C().C();
         mDiamondsOldPriceText.set_L(mCE.FontSmall);
         mDiamondsOldPriceText.set_F(Global.Consts.UI.FontColour.OrderMenuInfoTextColour);
         mDiamondsOldPriceText.set_L(string.Empty);
@@ -395,13 +395,13 @@ public class Shop : BG
         mDiamondsOldPriceText.set_E(z + VQ.C(20648));
         mDiamondsOldPriceText.set_G(XP.D(VQ.cte(20652)));
 
-        mDiamondsOldPriceIcon = get_F().get_C().C();
+        mDiamondsOldPriceIcon = World.get_C().C();
         mDiamondsOldPriceIcon.set_L(mCE.m_texCurrency[VQ.C(20656)]);
         mDiamondsOldPriceIcon.M();
         mDiamondsOldPriceIcon.set_E(z + VQ.C(20660));
         mDiamondsOldPriceIcon.set_G(XP.D(VQ.cte(20664)));
 
-        mDiamondsOldPriceBase = get_F().get_C().C();
+        mDiamondsOldPriceBase = World.get_C().C();
         mDiamondsOldPriceBase.set_L(mSPE.m_texPurchasePanelPics[VQ.C(20668)]);
         mDiamondsOldPriceBase.M();
         mDiamondsOldPriceBase.set_E(z + VQ.C(20672));
@@ -419,7 +419,7 @@ public class Shop : BG
     protected override void E()
     {
         Refresh();
-        if (get_F())
+        if (Visible)
         {
             mMarketSuccess = new List<EMarketplaceItem>();
             mLevelSuccess = new List<IH>();
@@ -474,7 +474,7 @@ public class Shop : BG
 
             // Only the player's current gold balance is compared with the cost. Star requirements
             // are enforced by the gold button's enabled state, not here.
-            if (get_F().PlayerGold.dfr() >= mActionCost)
+            if (SharedState.PlayerGold.dfr() >= mActionCost)
             {
                 if (mNeutralisedAvailable)
                 {
@@ -536,7 +536,7 @@ public class Shop : BG
             mDiamonds.set_C(VQ.C(20736) != 0);
         }
 
-        if (get_F().PlayerDiamonds.dfr() >= mActionCost)
+        if (SharedState.PlayerDiamonds.dfr() >= mActionCost)
         {
             if (mNeutralisedAvailable)
             {
@@ -601,7 +601,7 @@ public class Shop : BG
             mUpgradeBox.set_D(ZP.L(SpritePanelBackground.get_D(), new ZP(XP.E(XP.D(XP.D(SpritePanelBackground.get_H()), XP.D(VQ.C(20924))), XP.C(XP.D(VQ.C(20928)), Stage.FixNoStretch)), XP.F(XP.F(XP.D(SpritePanelBackground.get_I(), XP.D(VQ.C(20932))), XP.D(XP.C(mUpgradeBox.get_I(), mUpgradeBox.get_G()), XP.D(VQ.C(20936)))), XP.C(XP.D(VQ.C(20940)), Stage.FixNoStretch)))));
         }
 
-        mStarsRequiredText.set_D(ZP.L(mGold.get_C(), (int)get_F().Side != VQ.C(20944) ? new ZP(XP.C(XP.D(VQ.C(20956)), Stage.FixNoStretch), XP.C(XP.D(VQ.C(20960)), Stage.FixNoStretch)) : new ZP(XP.C(XP.D(VQ.C(20948)), Stage.FixNoStretch), XP.C(XP.D(VQ.C(20952)), Stage.FixNoStretch))));
+        mStarsRequiredText.set_D(ZP.L(mGold.get_C(), (int)SharedState.Side != VQ.C(20944) ? new ZP(XP.C(XP.D(VQ.C(20956)), Stage.FixNoStretch), XP.C(XP.D(VQ.C(20960)), Stage.FixNoStretch)) : new ZP(XP.C(XP.D(VQ.C(20948)), Stage.FixNoStretch), XP.C(XP.D(VQ.C(20952)), Stage.FixNoStretch))));
         mStarsRequiredIcon.set_D(ZP.L(mGold.get_C(), new ZP(XP.C(XP.D(VQ.C(20964)), Stage.FixNoStretch), XP.C(XP.D(VQ.C(20968)), Stage.FixNoStretch))));
         mUpgradePic.set_D(ZP.L(SpritePanelBackground.get_D(), new ZP(XP.D(XP.D(SpritePanelBackground.get_H()), XP.D(VQ.C(20972))), XP.D(VQ.C(20976)))));
 
@@ -737,13 +737,13 @@ public class Shop : BG
 
     private void SpendGold(int amount)
     {
-        get_F().PlayerGold.F(amount);
+        SharedState.PlayerGold.F(amount);
         get_F().PB(amount, VQ.C(21164) != 0);
     }
 
     private void SpendDiamonds(int amount)
     {
-        get_F().PlayerDiamonds.F(amount);
+        SharedState.PlayerDiamonds.F(amount);
         get_F().PB(amount, VQ.C(21168) != 0);
     }
 
@@ -796,9 +796,9 @@ public class Shop : BG
 
             if (SelectedItemData.Available)
             {
-                int playerStars = get_F().PlayerStars.dfr();
-                int playerGold = get_F().PlayerGold.dfr();
-                int playerDiamonds = get_F().PlayerDiamonds.dfr();
+                int playerStars = SharedState.PlayerStars.dfr();
+                int playerGold = SharedState.PlayerGold.dfr();
+                int playerDiamonds = SharedState.PlayerDiamonds.dfr();
                 // Frames up to the current level show as owned. Later levels are priced in
                 // sequence against a running copy of the player's gold and diamonds. Each frame
                 // therefore shows whether that level is still affordable after paying for the
@@ -849,7 +849,7 @@ public class Shop : BG
                     mUpgradeIconPicsFrames[i, j].set_C(XP.D(VQ.cte(21272)));
                 }
 
-                if (get_F())
+                if (Visible)
                 {
                     mSelectionBox.set_C(XP.D(VQ.cte(21284)));
                 }
@@ -952,7 +952,7 @@ public class Shop : BG
 
             mGold.set_C(gold);
             mDiamonds.set_C(diamonds);
-            mUpgradeName.set_L(get_F().Texts.C(UQ.C(13275)));
+            mUpgradeName.set_L(SharedState.Texts.C(UQ.C(13275)));
             mUpgradeName.Q();
             EnableCurrencyButtons();
         }
@@ -1045,7 +1045,7 @@ public class Shop : BG
         // TimeValidUntil has passed is dropped at once, and its banner is hidden.
         if (mPreviousMarketItem != mSelectedMarketItem)
         {
-            mShopOffer = get_F().ShopOffers.cyr(mSelectedMarketItem);
+            mShopOffer = SharedState.ShopOffers.cyr(mSelectedMarketItem);
             if (mShopOffer != null && mShopOffer.TimeValidUntil > DateTime.Now)
             {
                 SpecialOfferBackground.set_C(XP.D(VQ.C(21536)));
@@ -1089,7 +1089,7 @@ public class Shop : BG
     /// </summary>
     private void UpdateStarsRequirement(int levelForStars)
     {
-        if (get_F().PlayerStars.dfr() >= levelForStars)
+        if (SharedState.PlayerStars.dfr() >= levelForStars)
         {
             HideStarsRequired();
             mGold.set_D(VQ.C(21592) != 0);
@@ -1235,7 +1235,7 @@ public class Shop : BG
             mLastMarketItemIndex = lastScreenIndex;
             Refresh();
             UpdatePurchaseState();
-            SelectedMarketItem = mUpgradeDataForSelected.bcw;
+            SelectedMarketItem = mUpgradeDataForSelected.Item;
 
             mUpgradeDesc.H(GetDescription());
         }
@@ -1287,14 +1287,14 @@ public class Shop : BG
             SpecialOfferMainText.set_C(XP.D(VQ.C(21784)));
 
             XP defaultTextPosition = XP.C(XP.D(VQ.cte(21788)), Stage.FixX);
-            XP currencyWidth = !XP.C(SpecialOfferTime.get_C(), XP.D(VQ.C(21792))) ? XP.C(SpecialOfferTime.get_H(), SpecialOfferTime.get_G()) : XP.D(VQ.C(21796));
+            XP currencyWidth = !XP.IsEqual(SpecialOfferTime.get_C(), XP.D(VQ.C(21792))) ? XP.C(SpecialOfferTime.get_H(), SpecialOfferTime.get_G()) : XP.D(VQ.C(21796));
 
             XP mainTextWidth = XP.C(SpecialOfferMainText.get_H(), SpecialOfferMainText.get_G());
             XP timeTextWidth = XP.C(SpecialOfferTimeText.get_H(), SpecialOfferTimeText.get_G());
 
             // Without a currency icon the banner holds only the two texts. Otherwise the icon sits
             // between them with equal margins.
-            if (XP.C(currencyWidth, XP.D(VQ.C(21800))))
+            if (XP.IsEqual(currencyWidth, XP.D(VQ.C(21800))))
             {
                 SpecialOfferBackground.set_H(XP.E(XP.E(XP.E(XP.E(XP.C(defaultTextPosition, XP.D(VQ.C(21804))), mainTextWidth), defaultTextPosition), timeTextWidth), XP.C(defaultTextPosition, XP.D(VQ.C(21808)))));
 
@@ -1338,7 +1338,7 @@ public class Shop : BG
             base.set_F((BG.AG)VQ.C(21912));
             CustomPanelPos = ZP.L(mParentPanel.get_F(), mCustomGuiPos);
         }
-        else if (get_F())
+        else if (Visible)
         {
             ShopInput.C(elapsed);
         }
@@ -1353,5 +1353,70 @@ public class Shop : BG
         UpdateSelection();
         UpdateView();
         ahq.D();
+    }
+
+    // The names the shop's callers use (JK, GuiController, EndGame, SuperchargedOfferPanel, VF).
+
+    private Game mLevel
+    {
+        get { return ahp; }
+    }
+
+    public EMarketplaceItem CurrentItem
+    {
+        get { return SelectedMarketItem; }
+        set { SelectedMarketItem = value; }
+    }
+
+    /// <summary>
+    /// Whether the point lies on the item's picture; a tap there shows the item instead of a stat.
+    /// </summary>
+    public bool IsOnItemPicture(ZP position)
+    {
+        ZP centre = mUpgradePic.Position;
+        XP halfWidth = mUpgradePic.Width * mUpgradePic.Scale * 0.5d;
+        XP halfHeight = mUpgradePic.Height * mUpgradePic.Scale * 0.5d;
+        return position.cmr >= centre.cmr - halfWidth && position.cmr <= centre.cmr + halfWidth
+            && position.cms >= centre.cms - halfHeight && position.cms <= centre.cms + halfHeight;
+    }
+
+    public void RefreshAll()
+    {
+        Refresh();
+    }
+
+    public void UpdateItems(BG localParent, ZP customGuiPos)
+    {
+        AttachToParent(localParent, customGuiPos);
+    }
+
+    public void M()
+    {
+        Refresh();
+    }
+
+    public void F()
+    {
+        PlayInvalidSound();
+    }
+
+    public bool F(ZP position)
+    {
+        return IsOnItemPicture(position);
+    }
+
+    public static FastTexture F(FastTexture[] pictures, EMarketplaceItem item, bool locked)
+    {
+        return GetItemPicture(pictures, item, locked);
+    }
+
+    public int cvj(ZP position)
+    {
+        return GetStatIndexAt(position);
+    }
+
+    public ZP cvi()
+    {
+        return GetVisiblePanelPos();
     }
 }

@@ -37,6 +37,9 @@ namespace A {
 			string g = System.Text.Encoding.Unicode.GetString(data, a, b);
 			return (g);
 		}
+
+		// The name callers use for Get: UQ.C in the letter files.
+		internal static string C(int a) { return Get(a); }
 	}
 
 	internal sealed class ResourceStream {
@@ -58,5 +61,8 @@ namespace A {
 			}
 			return (t);
 		}
+
+		// The name callers use for Read: TQ.C.
+		internal static byte[] C(long a, System.IO.Stream b) { return Read(a, b); }
 	}
 }

@@ -185,5 +185,15 @@ namespace A {
     public static bool IsGreaterOrEqual( XP op1, XP op2 ) { return op1 >= op2; }
     public static bool G( XP op1, XP op2 ) { return op1 < op2; }
     public static bool H( XP op1, XP op2 ) { return op1 > op2; }
+
+    // The readable names other callers (Fixed, V2 ...) use.
+    public static XP FromFloat( float value ) { return value; }
+    public static XP FromDouble( double value ) { return value; }
+    public static XP Fix( XP op1, XP op2 ) { return op1 * op2; }
+    public static XP Add( XP op1, XP op2 ) { return op1 + op2; }
+    public static XP Sub( XP op1, XP op2 ) { return op1 - op2; }
+    public static bool Greater( XP op1, XP op2 ) { return op1 > op2; }
+    public static bool GreaterOrEqual( XP op1, XP op2 ) { return op1 >= op2; }
+    public float GetValue() { return ToFloat(); }
   }
 }

@@ -43,7 +43,7 @@ namespace A
             XP amount = XP.D(0.0);
             // Needs a positive amount of M resource for this side; otherwise nothing is upgraded.
             this.battle.G(ELevelObj.M, this.side, ref amount);
-            if (!XP.C(amount, XP.D(0.0)))
+            if (!XP.IsEqual(amount, XP.D(0.0)))
             {
                 return;
             }
@@ -62,7 +62,7 @@ namespace A
 
                 XP threshold = XP.D(1000.0);
                 XP progress = XP.D(building.M, building.N);
-                if (building.L == this.preferredType || XP.E(progress, threshold))
+                if (building.L == this.preferredType || XP.IsLessOrEqual(progress, threshold))
                 {
                     Candidate candidate = new Candidate
                     {
@@ -82,7 +82,7 @@ namespace A
                 foreach (Candidate candidate in list)
                 {
                     total = XP.F(total, candidate.Weight);
-                    if (XP.E(total, XP.D(0.0)))
+                    if (XP.IsLessOrEqual(total, XP.D(0.0)))
                     {
                         this.battle.Q(candidate.Target);
                         break;

@@ -33,7 +33,7 @@ namespace A
             XP input = source.get_C();
             foreach (Point point in points)
             {
-                if (XP.F(point.Threshold, input))
+                if (XP.IsGreaterOrEqual(point.Threshold, input))
                 {
                     // Span is measured from the previous threshold to this point's threshold. Two
                     // equal thresholds give a zero span.
@@ -41,7 +41,7 @@ namespace A
                     XP offset = XP.F(input, previousThreshold);
                     XP ratio = XP.D(offset, span);
                     XP curve = point.Curve;
-                    if (XP.F(curve, XP.D(VQ.C(53192))))
+                    if (XP.IsGreaterOrEqual(curve, XP.D(VQ.C(53192))))
                     {
                         ratio = XP.F(XP.D(VQ.C(53196)), ratio);
                         ratio = XP.F(XP.D(VQ.C(53200)), CQ.E(ratio, XP.E(XP.D(VQ.C(53204)), curve)));

@@ -414,5 +414,23 @@ namespace A
 		{
 			return new Vector3 (vector.cmu.dfh (), vector.cmv.dfh (), vector.cmw.dfh ());
 		}
+
+		// Members the callers use that this part of AQ lacks. C and D on two AQs compare: Equals
+		// above calls D for equality, and callers test C for "is not".
+		public static bool C (AQ lhs, AQ rhs)
+		{
+			return !D (lhs, rhs);
+		}
+
+		public static bool D (AQ lhs, AQ rhs)
+		{
+			return XP.IsEqual (lhs.cmu, rhs.cmu) && XP.IsEqual (lhs.cmv, rhs.cmv) && XP.IsEqual (lhs.cmw, rhs.cmw);
+		}
+
+		// The readable name (FixedVector3) callers use.
+		public static AQ Lerp (AQ from, AQ to, XP t)
+		{
+			return C (from, to, t);
+		}
 	}
 }

@@ -37,6 +37,7 @@ namespace A {
         protected bool isTransparent;
         protected bool isBerserk;
         protected bool isFlagged;
+        private LL ih;
 
         public EWarrior WarriorType {
             get { return this.warriorType; }
@@ -54,7 +55,7 @@ namespace A {
         }
 
         public void SetMaterial(Material material) {
-            SkinnedMeshRenderer skinnedMeshRenderer = this.get_K().GetComponentInChildren<SkinnedMeshRenderer>();
+            SkinnedMeshRenderer skinnedMeshRenderer = this.K.GetComponentInChildren<SkinnedMeshRenderer>();
             skinnedMeshRenderer.material = material;
             base.L();
         }
@@ -75,7 +76,7 @@ namespace A {
         }
 
         public Texture GetTexture() {
-            SkinnedMeshRenderer skinnedMeshRenderer = this.get_K().GetComponentInChildren<SkinnedMeshRenderer>();
+            SkinnedMeshRenderer skinnedMeshRenderer = this.K.GetComponentInChildren<SkinnedMeshRenderer>();
             return skinnedMeshRenderer.material.mainTexture;
         }
 
@@ -136,7 +137,7 @@ namespace A {
             set {
                 // XP.D(a, b) acts as the change test here. Only a changed amount triggers a
                 // redraw.
-                if (XP.D(this.blackOutAmount, value)) {
+                if (XP.IsNotEqual(this.blackOutAmount, value)) {
                     this.blackOutAmount = value;
                     this.UpdateAppearance();
                 }
@@ -146,7 +147,7 @@ namespace A {
         public XP PoisonBlend {
             get { return this.poisonBlend; }
             set {
-                if (XP.D(this.poisonBlend, value)) {
+                if (XP.IsNotEqual(this.poisonBlend, value)) {
                     this.poisonBlend = value;
                     this.UpdateAppearance();
                 }
@@ -156,7 +157,7 @@ namespace A {
         public XP PoisonAmount {
             get { return this.poisonAmount; }
             set {
-                if (XP.D(this.poisonAmount, value)) {
+                if (XP.IsNotEqual(this.poisonAmount, value)) {
                     this.poisonAmount = value;
                     this.UpdateAppearance();
                 }
@@ -284,7 +285,7 @@ namespace A {
             // Texture assignment runs only on a change. Reading Renderer.material gives this
             // renderer its own material instance.
             if (texture2D != this.currentTexture) {
-                SkinnedMeshRenderer skinnedMeshRenderer = this.get_K().GetComponentInChildren<SkinnedMeshRenderer>();
+                SkinnedMeshRenderer skinnedMeshRenderer = this.K.GetComponentInChildren<SkinnedMeshRenderer>();
                 skinnedMeshRenderer.material.mainTexture = texture2D;
                 this.currentTexture = texture2D;
             }
@@ -295,7 +296,7 @@ namespace A {
             // appearance update.
             if (this.shaderMode == mode)
                 return;
-            SkinnedMeshRenderer skinnedMeshRenderer = this.get_K().GetComponentInChildren<SkinnedMeshRenderer>();
+            SkinnedMeshRenderer skinnedMeshRenderer = this.K.GetComponentInChildren<SkinnedMeshRenderer>();
             switch (mode) {
                 case BC.ShaderMode.Outlined:
                     skinnedMeshRenderer.material.shader = Shader.Find("Custom/Warrior/Outlined Diffuse");

@@ -2167,7 +2167,7 @@ namespace A
 			// found.
 			for (int i = (int)EWarrior.Mercenary; i < 9; i++)
 			{
-				if (XP.E(MaxWarriorRadius, GetWarriorRadius((EWarrior)i)))
+				if (XP.IsLessOrEqual(MaxWarriorRadius, GetWarriorRadius((EWarrior)i)))
 				{
 					MaxWarriorRadius = GetWarriorRadius((EWarrior)i);
 				}

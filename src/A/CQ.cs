@@ -122,5 +122,21 @@ namespace A
 			// XP.G first and then XP.H.
 			return XP.D (!XP.G (value, XP.D (VQ.C (71538))) ? (!XP.H (value, XP.D (VQ.C (71546))) ? VQ.C (71554) : VQ.C (71550)) : VQ.C (71542));
 		}
+
+		// The readable names (FixedMath, FixMath, MathEx) callers use for the members above.
+		public static XP Pi { get { return cnb; } }
+		public static XP PI { get { return cnb; } }
+		public static XP Max (XP lhs, XP rhs) { return C (lhs, rhs); }
+		public static XP Min (XP lhs, XP rhs) { return D (lhs, rhs); }
+		public static XP Abs (XP value) { return I (value); }
+		public static XP Sin (XP value) { return G (value); }
+		public static XP Cos (XP value) { return H (value); }
+		public static XP Pow (XP value, XP power) { return E (value, power); }
+		public static XP Lerp (XP from, XP to, XP t) { return F (from, to, t); }
+		public static XP Clamp (XP value, XP min, XP max) { return E (value, min, max); }
+		public static XP Saturate (XP value) { return dft (value); }
+		public static int Floor (XP value) { return dfs (value); }
+		public static int RoundToInt (XP value) { return E (value); }
+		public static int ToInt (XP value) { return value.ToInt (); }
 	}
 }

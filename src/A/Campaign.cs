@@ -162,14 +162,14 @@ namespace A
       m_infoText.I(ZP.L(get_F(), a_minOffset), new ZP(textWidth, textHeight), a_message);
       m_infoText.H(Global.Consts.UI.FontColour.OrderMenuInfoTextColour);
       m_infoText.set_J(fx.D(VQ.cte(11220)));
-      mf_button1 = get_F().get_C().C();
+      mf_button1 = World.get_C().C();
       mf_button1.set_L(a_btnTexture);
       mf_button1.N();
       mf_button1.set_E(a_guiSortingOrder + VQ.C(11224));
       mf_button1.set_C(fx.D(VQ.cte(11228)));
       BtnChoice1 = AE.C((K) mf_button1);
       RelatedButtons.C(BtnChoice1);
-      mf_button1Label = get_F().get_C().C();
+      mf_button1Label = World.get_C().C();
       mf_button1Label.set_L(a_commonElements.FontMain);
       mf_button1Label.set_E(a_guiSortingOrder + VQ.C(11232));
       mf_button1Label.set_G(fx.D(VQ.cte(11236)));
@@ -178,14 +178,14 @@ namespace A
       mf_button1Label.Q();
       mf_button1Label.set_D(ZP.L(BtnChoice1.Entity.get_D(), new ZP(fx.D(VQ.C(11244)), fx.C(fx.D(VQ.C(11248)), Stage.FixNoStretch))));
       mf_button1Label.set_C(fx.D(VQ.C(11252)));
-      mf_button2 = get_F().get_C().C();
+      mf_button2 = World.get_C().C();
       mf_button2.set_L(a_btnTexture);
       mf_button2.N();
       mf_button2.set_E(a_guiSortingOrder + VQ.C(11256));
       mf_button2.set_C(fx.D(VQ.cte(11260)));
       BtnChoice2 = AE.C((K) mf_button2);
       RelatedButtons.C(BtnChoice2);
-      mf_button2Label = get_F().get_C().C();
+      mf_button2Label = World.get_C().C();
       mf_button2Label.set_L(a_commonElements.FontMain);
       mf_button2Label.set_E(a_guiSortingOrder + VQ.C(11264));
       mf_button2Label.set_G(fx.D(VQ.cte(11268)));
@@ -341,9 +341,9 @@ namespace A
     /// </summary>
     protected void ApplyTimeMult() {
       if (m_isFastFwdPressed) {
-        if (XP.C(m_battle.DebugTimeMult, XP.D(VQ.C(11292))))
+        if (XP.IsEqual(m_battle.DebugTimeMult, XP.D(VQ.C(11292))))
           m_battle.J(Global.Consts.Tutorial.FastFwdTimeMult);
-      } else if (XP.D(m_battle.DebugTimeMult, XP.D(VQ.C(11296))))
+      } else if (XP.IsNotEqual(m_battle.DebugTimeMult, XP.D(VQ.C(11296))))
         m_battle.J(XP.D(VQ.C(11300)));
     }
     
@@ -353,7 +353,7 @@ namespace A
     /// previously recorded tap.
     /// </summary>
     public void Update(fx a_deltaTimeSinceLevelLoad) {
-      if (XP.C(m_battle.DebugTimeMult, XP.D(VQ.C(11304))))
+      if (XP.IsEqual(m_battle.DebugTimeMult, XP.D(VQ.C(11304))))
       {
         if ((m_battle.Game.Stylus.IsDown && !m_battle.Tutorial.get_C().get_L()))
         {
@@ -467,7 +467,7 @@ namespace A
         set {
           // The fill width is recomputed only when the check on the old and new value passes. The
           // value is passed through CQ.dft before it is stored.
-          if (fx.D(m_progress, value))
+          if (fx.IsNotEqual(m_progress, value))
           {
             m_progress = CQ.dft(value);
             mf_progressBarFull.set_H(fx.F(mf_fullWidth, fx.D(mf_fullWidth, fx.D(fx.D(VQ.C(11384)), m_progress))));

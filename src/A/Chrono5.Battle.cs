@@ -62,7 +62,7 @@ namespace A
 				if ( tower != null ) {
 					this.towerMarker = this.battle.Game.World.C.C(this.battle.m_prfbSpellRange);
 					this.towerMarker.L = Global.Consts.Battle.OtherObjects.DropTargetMarker.ValidColour;
-					((L)this.towerMarker).L = new AQ(((L)tower).L.cmu,((L)tower).L.cmv,Global.Consts.Battle.OtherObjects.DropTargetMarker.PosZ);
+					((L)this.towerMarker).Position = new AQ(((L)tower).Position.cmu,((L)tower).Position.cmv,Global.Consts.Battle.OtherObjects.DropTargetMarker.PosZ);
 					this.towerMarker.G = radius;
 					this.towerMarkerRadius = radius;
 				}
@@ -174,7 +174,7 @@ namespace A
 					Color colour = isValid ? Global.Consts.Battle.OtherObjects.DropTargetMarker.ValidColour : Global.Consts.Battle.OtherObjects.DropTargetMarker.InvalidColour;
 					// The marker colour fades in from black, following the fade value.
 					this.dropTargetMarker.L = Global.Math.Lerp(Color.black,colour,fade);
-					((L)this.dropTargetMarker).L = new AQ(position.cmu,position.cmv,Global.Consts.Battle.OtherObjects.DropTargetMarker.PosZ);
+					((L)this.dropTargetMarker).Position = new AQ(position.cmu,position.cmv,Global.Consts.Battle.OtherObjects.DropTargetMarker.PosZ);
 					this.dropTargetMarker.G = radius;
 				}
 			}
@@ -421,7 +421,7 @@ namespace A
 				// Until it runs out, only the longer of the two fades advances, so both end
 				// together.
 				this.overlapTimer = XP.F(this.overlapTimer, time);
-				if ( XP.E(this.overlapTimer, XP.D(VQ.C(30692))) ) {
+				if ( XP.IsLessOrEqual(this.overlapTimer, XP.D(VQ.C(30692))) ) {
 					this.overlapTimer = XP.D(VQ.C(30696));
 					if ( this.musicSource != null ) {
 						this.musicProgress.E(time, this.musicFadeTime);
@@ -703,7 +703,7 @@ namespace A
 			d.C = t.C;
 			d.C.C = t.C.C;
 			XP d2 = XP.C(XP.F(XP.D(VQ.cte(30824)),d.C.C),Global.Consts.Battle.Time.DayTimeDuration);
-			if ( XP.E(d2, Global.Consts.Audio.GameplayMusicOverlapDuration) ) {
+			if ( XP.IsLessOrEqual(d2, Global.Consts.Audio.GameplayMusicOverlapDuration) ) {
 				// The next clip starts only once per overlap window. nextClipPending is set again
 				// only after the window has passed, in the else branch below.
 				if ( this.nextClipPending == true ) {

@@ -15,7 +15,7 @@ namespace A
             XP distance = offset.G();
             // The radius is widened by the map's sensitive area so taps near the edge still count.
             XP limit = XP.E(this.Radius, Global.Consts.UI.Map.CircleSensitiveAreaAdd);
-            bool isHit = XP.E(distance, limit);
+            bool isHit = XP.IsLessOrEqual(distance, limit);
             return isHit;
         }
     }

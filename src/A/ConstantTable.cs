@@ -35,6 +35,14 @@ internal sealed class ConstantTable {
     internal static double ReadDouble(int offset) {
         return BitConverter.ToDouble(_data, offset);
     }
+
+    // The names callers use for the reads above: VQ.C, VQ.cte and VQ.ctf in the letter files,
+    // ConstantTable/Values/Const.Int and .Float in the readable ones.
+    internal static int C(int offset) { return ReadInt32(offset); }
+    internal static float cte(int offset) { return ReadSingle(offset); }
+    internal static double ctf(int offset) { return ReadDouble(offset); }
+    internal static int Int(int offset) { return ReadInt32(offset); }
+    internal static float Float(int offset) { return ReadSingle(offset); }
     /// <summary>
     /// The length prefix takes 1, 2 or 4 bytes, chosen by the top bits of its first byte. For
     /// example, 0x05 gives 5, and 0x81 0x02 gives (0x01 &lt;&lt; 8) | 0x02 = 258.

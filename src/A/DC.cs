@@ -147,7 +147,7 @@ namespace A {
             T nearest = default(T);
             foreach (T candidate in candidates) {
                 // Candidates whose get_M equals zero are ignored.
-                if (!XP.E(candidate.get_M(), XP.D(0.0f))) {
+                if (!XP.IsLessOrEqual(candidate.get_M(), XP.D(0.0f))) {
                     XP distance = ZP.K(ZP.D(((L)candidate).get_L()), position).H();
                     if (XP.G(distance, nearestDistance)) {
                         nearestDistance = distance;

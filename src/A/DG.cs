@@ -36,7 +36,7 @@ namespace A
             // Each side has its own item list. The loop below reads it by slot index, so each list
             // must hold at least Global.Consts.Campaign.MaxPowerups entries, or the read throws
             // IndexOutOfRangeException.
-            if ((int)((BG)this).get_F().Side == VQ.C(17712))
+            if ((int)((BG)this).SharedState.Side == VQ.C(17712))
             {
                 array = new EMarketplaceItem[VQ.C(17716)];
                 array[VQ.C(17720)] = (EMarketplaceItem)VQ.C(17724);
@@ -64,7 +64,7 @@ namespace A
             for (int i = VQ.C(17852); i < Global.Consts.Campaign.MaxPowerups; i += VQ.C(17868))
             {
                 EMarketplaceItem eMarketplaceItem = array2[i];
-                PK powerup = (PK)(object)((BG)this).get_F().ItemManager.C(eMarketplaceItem);
+                PK powerup = (PK)(object)((BG)this).SharedState.ItemManager.C(eMarketplaceItem);
                 int f = powerup.get_F();
                 int num = (int)powerup.get_E();
                 int num2 = powerup.get_G();
@@ -72,7 +72,7 @@ namespace A
                 // available.
                 int num3 = num2;
                 // An item that is already available gets fixed values instead of its own.
-                if (((BG)this).get_F().ItemManager.C(eMarketplaceItem).Available)
+                if (((BG)this).SharedState.ItemManager.C(eMarketplaceItem).Available)
                 {
                     num2 = VQ.C(17856);
                     num3 = VQ.C(17860);
@@ -157,7 +157,7 @@ namespace A
         [System.Runtime.CompilerServices.SpecialName]
         protected bool get_F()
         {
-            return ((int)((BG)this).get_F().Side != VQ.C(17612) || ((BG)this).get_F().MapNumber != VQ.C(17616) ? VQ.C(17628) : (((int)((BG)this).get_F().GameType == VQ.C(17620) ? 1 : 0) == VQ.C(17624) ? 1 : 0)) != 0;
+            return ((int)((BG)this).SharedState.Side != VQ.C(17612) || ((BG)this).SharedState.MapNumber != VQ.C(17616) ? VQ.C(17628) : (((int)((BG)this).SharedState.GameType == VQ.C(17620) ? 1 : 0) == VQ.C(17624) ? 1 : 0)) != 0;
         }
         public void F()
         {
@@ -222,7 +222,7 @@ namespace A
                 if (this.Powerups[i].StarsRequired == 0)
                 {
                     bool flag = this.F(this.Powerups[i].EMarketItem);
-                    PK sPowerup = (PK)(object)((BG)this).get_F().ItemManager.C(this.Powerups[i].EMarketItem);
+                    PK sPowerup = (PK)(object)((BG)this).SharedState.ItemManager.C(this.Powerups[i].EMarketItem);
                     // Items matched by F(EMarketplaceItem) get fixed values instead of the item's
                     // own.
                     int num = flag ? VQ.C(17668) : sPowerup.get_F();
@@ -257,7 +257,7 @@ namespace A
         {
             foreach (DK current in this.Powerups)
             {
-                if (((BG)this).get_F().ItemManager.C(current.EMarketItem).Available)
+                if (((BG)this).SharedState.ItemManager.C(current.EMarketItem).Available)
                 {
                     current.F();
                 }

@@ -1178,7 +1178,7 @@ namespace A
             // The loop ends when the timer runs short, the text runs out, or NextRow passes the
             // last row.
             while (this.HasLettersLeft() &&
-                   XP.F(this.spawnTimer, Global.Consts.Story.Letters.SpawnDelay.Default))
+                   XP.IsGreaterOrEqual(this.spawnTimer, Global.Consts.Story.Letters.SpawnDelay.Default))
             {
                 string letter = this.text[this.index].ToString();
                 // Wait between letters.

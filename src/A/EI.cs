@@ -213,7 +213,7 @@ namespace A
                 _game.SharedState.Side == ESide.Order),
                 XP.C(Global.Consts.Battle.Marketplace.PanelScrollAddY, Stage.FixY));
 
-            if (XP.E(tabsRollRadius, XP.D(b)))
+            if (XP.IsLessOrEqual(tabsRollRadius, XP.D(b)))
             {
                 return EMarketplaceSelect.Open;
             }
@@ -308,27 +308,27 @@ namespace A
             XP threshold9 = XP.D(2.07f);
             XP threshold10 = XP.D(2.3f);
             XP threshold11 = XP.D(2.53f);
-            if (XP.F(_reductionScroll.get_C(), threshold7))
+            if (XP.IsGreaterOrEqual(_reductionScroll.get_C(), threshold7))
             {
                 return XP.C(C(_reductionScroll.get_C(), threshold6, threshold7, threshold0, threshold1), chaosScale);
             }
 
-            if (XP.F(_reductionScroll.get_C(), threshold8))
+            if (XP.IsGreaterOrEqual(_reductionScroll.get_C(), threshold8))
             {
                 return XP.C(D(_reductionScroll.get_C(), threshold7, threshold8, threshold1, threshold2), chaosScale);
             }
 
-            if (XP.F(_reductionScroll.get_C(), threshold9))
+            if (XP.IsGreaterOrEqual(_reductionScroll.get_C(), threshold9))
             {
                 return XP.C(C(_reductionScroll.get_C(), threshold8, threshold9, threshold2, threshold3), chaosScale);
             }
 
-            if (XP.F(_reductionScroll.get_C(), threshold10))
+            if (XP.IsGreaterOrEqual(_reductionScroll.get_C(), threshold10))
             {
                 return XP.C(D(_reductionScroll.get_C(), threshold9, threshold10, threshold3, threshold4), chaosScale);
             }
 
-            if (XP.F(_reductionScroll.get_C(), threshold11))
+            if (XP.IsGreaterOrEqual(_reductionScroll.get_C(), threshold11))
             {
                 return XP.C(C(_reductionScroll.get_C(), threshold10, threshold11, threshold4, threshold5), chaosScale);
             }

@@ -61,7 +61,7 @@ namespace A
 			ExperienceBar.D(deltaTime);
 			// Under these health or experience values the experience bar takes a fixed setting and
 			// the alphas are left as they are; otherwise normal alphas are restored.
-			if (XP.F(HealthBar.get_I(), XP.D(VQ.cte(23692))) || XP.C(ExperienceBar.get_I(), XP.D(VQ.cte(23696))))
+			if (XP.IsGreaterOrEqual(HealthBar.get_I(), XP.D(VQ.cte(23692))) || XP.IsEqual(ExperienceBar.get_I(), XP.D(VQ.cte(23696))))
 			{
 				ExperienceBar.set_E(XP.D(VQ.cte(23700)));
 				return;

@@ -35,7 +35,7 @@ namespace A
             ProjectileModel = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(prefabs[(int)this.Type]);
             TargetModel = target;
             AQ targetPosition = this.C(target);
-            AQ start = ((L)tower).L;
+            AQ start = ((L)tower).Position;
             AQ direction = AQ.T(targetPosition, start);
             // The launch point is pushed out from the tower toward the target by the tower's
             // radius times TowerFireRadiusMult, and raised by tower height times
@@ -146,7 +146,7 @@ namespace A
         /// </summary>
         protected AQ C(W target)
         {
-            AQ position = ((L)target).L;
+            AQ position = ((L)target).Position;
             position.cmw = position.cmw + (target.I / (XP)VQ.C(45456));
             return position;
         }

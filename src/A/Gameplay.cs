@@ -555,7 +555,7 @@ namespace A
 							// The hold counts once elapsed progress times the going-down duration
 							// passes the hold-to-select time, so a long going-down animation does
 							// not delay selection.
-							if (XP.F(XP.C(mouseEntered.get_C().get_C(), m_goingDownAnimTime), m_holdDownToSelectTime))
+							if (XP.IsGreaterOrEqual(XP.C(mouseEntered.get_C().get_C(), m_goingDownAnimTime), m_holdDownToSelectTime))
 							{
 								m_buttonDown = mouseEntered;
 								if (mouseEntered.get_C().D())
@@ -1029,6 +1029,80 @@ namespace A
 			}
 		}
 
+		// The shop's names for the strip (Shop.ShopNavigation, JK, GuiController).
+
+		private int m_touchedIndex = -1;
+
+		/// <summary>
+		/// The dot last hit by C(ZP); -1 before any hit.
+		/// </summary>
+		public int TouchedIndex
+		{
+			get
+			{
+				return this.m_touchedIndex;
+			}
+		}
+
+		public EMarketplaceItemCategory CurrentCategory
+		{
+			get
+			{
+				return Category;
+			}
+
+			set
+			{
+				Category = value;
+			}
+		}
+
+		/// <summary>
+		/// Whether the point lies on a dot of the strip; the dot hit becomes TouchedIndex.
+		/// </summary>
+		public bool HitTest(ZP point)
+		{
+			for (int i = 0; i < m_displayList.Count; i++)
+			{
+				if (m_displayList[i].Contains(point))
+				{
+					m_touchedIndex = i;
+					return true;
+				}
+			}
+			return false;
+		}
+
+		public int D
+		{
+			get
+			{
+				return TouchedIndex;
+			}
+		}
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public void set_C(int index)
+		{
+			ActiveIndex = index;
+		}
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public void set_C(ZP position)
+		{
+			Position = position;
+		}
+
+		public void C()
+		{
+			DestroyAllDotImages();
+		}
+
+		public bool C(ZP point)
+		{
+			return HitTest(point);
+		}
+
 		private sealed class DotImage
 		{
 			private readonly DC m_layer;
@@ -1078,6 +1152,18 @@ namespace A
 			public void Destroy()
 			{
 				this.m_layer.get_C().C(this.m_sprPos);
+			}
+
+			/// <summary>
+			/// Whether the point lies within the dot's sprite.
+			/// </summary>
+			public bool Contains(ZP point)
+			{
+				ZP centre = this.m_sprPos.Position;
+				XP halfWidth = this.m_sprPos.Width * 0.5d;
+				XP halfHeight = this.m_sprPos.Height * 0.5d;
+				return point.cmr >= centre.cmr - halfWidth && point.cmr <= centre.cmr + halfWidth
+					&& point.cms >= centre.cms - halfHeight && point.cms <= centre.cms + halfHeight;
 			}
 		}
 	}

@@ -31,6 +31,12 @@ namespace A
             }
         }
 
+        [System.Runtime.CompilerServices.SpecialName]
+        public Dictionary<EProjectile, List<FK>> get_C()
+        {
+            return Projectiles;
+        }
+
         /// <summary>
         /// Advances one projectile and resolves its impact when it lands. The return value tells
         /// RemoveAll whether to drop the projectile.
@@ -116,7 +122,7 @@ namespace A
             impactPoint = new AQ(landing.cmu, projectile.Balistics.E.cmv, (XP)VQ.C(45572));
             if (projectile.TargetModel != null)
             {
-                AQ offset = AQ.T(((L)projectile.TargetModel).L, impactPoint);
+                AQ offset = AQ.T(((L)projectile.TargetModel).Position, impactPoint);
                 XP sqrDistance = (XP)offset.H();
                 BC targetWarrior = projectile.TargetModel as BC;
                 if (targetWarrior != null)
@@ -141,7 +147,7 @@ namespace A
             XP nearestDistance = XP.cmm;
             foreach (BC warrior in battle.Game.World.C.C(enemySide))
             {
-                AQ warriorOffset = AQ.T(((L)warrior).L, impactPoint);
+                AQ warriorOffset = AQ.T(((L)warrior).Position, impactPoint);
                 XP warriorDistance = (XP)warriorOffset.H();
                 if (warriorDistance < nearestDistance)
                 {
@@ -156,7 +162,7 @@ namespace A
             }
             foreach (V building in battle.Game.World.C.C(enemySide))
             {
-                XP buildingDistance = AQ.T(((L)building).L, impactPoint).H();
+                XP buildingDistance = AQ.T(((L)building).Position, impactPoint).H();
                 if (this.C(building, buildingDistance))
                 {
                     this.C(building, projectile);

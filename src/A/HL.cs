@@ -83,7 +83,7 @@ namespace A
             // When the ray hits nothing, flyStart keeps its previous value.
             if (hit.HasValue)
                 flyStart = AQ.C(hit.Value);
-            flyEnd = target.get_L();
+            flyEnd = target.Position;
             moveTime = time;
             moveTimer.set_C(OM.bwp);
             isFlying = true;
@@ -102,14 +102,14 @@ namespace A
                 moveTime = time;
                 // moveTarget holds an offset from the ground point now under the reference screen
                 // spot, not an absolute position.
-                moveTarget = E(target.get_L());
+                moveTarget = E(target.Position);
                 moveTimer.set_C(OM.bwp);
             }
         }
 
         public void E(L target)
         {
-            var pos = E(target.get_L());
+            var pos = E(target.Position);
             camera.N(pos);
             // The pivot moves with the camera so later rotations stay centered on the same ground
             // spot.
@@ -428,7 +428,7 @@ namespace A
         {
             // This measures the eye-to-target distance and aims for the preset distance whose CQ.I
             // result is smaller. Ties go to ZoomDistance1 with the zoom-in time.
-            var dist = AQ.T(((L)camera).get_L(), camera.get_M()).C().magnitude;
+            var dist = AQ.T(((L)camera).Position, camera.get_M()).C().magnitude;
             XP hysteresis = CQ.I(dist - Global.Consts.Battle.Camera.ZoomDistance1);
             XP hysteresis2 = CQ.I(dist - Global.Consts.Battle.Camera.ZoomDistance2);
             var targetDistance = hysteresis <= hysteresis2
@@ -511,7 +511,7 @@ namespace A
 
             var basis =
                 AQ.T(camera.get_M(),
-                        ((L)camera).get_L()); //Ground plane surface controllers
+                        ((L)camera).Position); //Ground plane surface controllers
 
             if (!lookMode)
             {
@@ -546,7 +546,7 @@ namespace A
             {
                 move.dfo();
                 move = AQ.J(move, controllerParam * deltaTime);
-                ((L)camera).set_L(AQ.U(((L)camera).get_L(), move)); //Move camera
+                ((L)camera).Position = AQ.U(((L)camera).Position, move); //Move camera
                 camera.set_M(AQ.U(camera.get_M(), move));
             }
             //Reaction to mouse movements
@@ -554,9 +554,9 @@ namespace A
                 lookMode && (mouseOffsetX != 0 || mouseOffsetY != 0))
             {
                 XP rotationSpeed = 0.1f;
-                var lookDir = AQ.T(camera.get_M(), ((L)camera).get_L());
+                var lookDir = AQ.T(camera.get_M(), ((L)camera).Position);
                 var targetArm = AQ.T(camera.get_M(), pivot);
-                var eyeArm = AQ.T(((L)camera).get_L(), pivot);
+                var eyeArm = AQ.T(((L)camera).Position, pivot);
                 XP horizontal = 0f;
                 XP vertical = 0f;
                 if (rotateLeft)
@@ -601,16 +601,16 @@ namespace A
                         AQ.C(rotMatrix.MultiplyVector(targetArm.C()));
                     eyeArm =
                         AQ.C(rotMatrix.MultiplyVector(eyeArm.C()));
-                    ((L)camera).set_L(AQ.U(pivot, eyeArm));
+                    ((L)camera).Position = AQ.U(pivot, eyeArm);
                     camera.set_M(AQ.U(pivot, targetArm));
                 }
                 else if (this.lookMode)
                 {
-                    camera.set_M(AQ.U(((L)camera).get_L(), lookDir));
+                    camera.set_M(AQ.U(((L)camera).Position, lookDir));
                 }
                 else
                 {
-                    ((L)camera).set_L(AQ.T(camera.get_M(), lookDir));
+                    ((L)camera).Position = AQ.T(camera.get_M(), lookDir);
                 }
 
                 // Cleared so that a scripted step is applied only once.
@@ -626,7 +626,7 @@ namespace A
                 if (mousePos != null)
                 {
                     var mCoord = AQ.C(mousePos.Value);
-                    var pB = AQ.T(((L)camera).get_L(), camera.get_M()).G();
+                    var pB = AQ.T(((L)camera).Position, camera.get_M()).G();
                     // mC places the eye-to-target distance between DistanceToLookAtMin and
                     // DistanceToLookAtMax. Each border is then blended between the low-zoom and
                     // high-zoom rectangles by that value.

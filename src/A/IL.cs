@@ -304,7 +304,7 @@ namespace A
             {
                 M flyingTexts = this.Game.World.C.ctj();
 
-                AQ position = AQ.U(((L)this.LevelObj).L, new AQ(XP.D(VQ.C(50072)), this.LevelObj.I, XP.D(VQ.C(50076))));
+                AQ position = AQ.U(((L)this.LevelObj).Position, new AQ(XP.D(VQ.C(50072)), this.LevelObj.I, XP.D(VQ.C(50076))));
                 string text = string.Empty;
 
                 if(this.LevelObj.Soul.Level == VQ.C(50080))
@@ -492,7 +492,7 @@ namespace A
 
             // An object already at or below the health floor ignores further hits, so destruction
             // and its rewards only happen once.
-            if(XP.C(health, XP.D(VQ.cte(50128))))
+            if(XP.IsEqual(health, XP.D(VQ.cte(50128))))
             {
                 return;
             }
@@ -555,7 +555,7 @@ namespace A
             var isOrder = (int)((W)this.LevelObj).L == VQ.C(50164);
 
             //  Building destruction
-            if(XP.C(health, XP.D(VQ.cte(50168))))
+            if(XP.IsEqual(health, XP.D(VQ.cte(50168))))
             {
                 //  isEnemy
                 if(((W)this.LevelObj).L != this.Game.SharedState.Side)
@@ -581,7 +581,7 @@ namespace A
                     if(FI.C((EBattleResource)VQ.C(50188), this.Game.SharedState.Side))
                     {
                         M flyingTexts = this.Game.World.C.ctj();
-                        AQ textPosition = ((L)this.LevelObj).L;
+                        AQ textPosition = ((L)this.LevelObj).Position;
 
                         flyingTexts.C(textPosition, (EBattleResource)VQ.C(50192), recycled);
                     }
@@ -596,7 +596,7 @@ namespace A
                     if(FI.C((EBattleResource)VQ.C(50200), this.Game.SharedState.Side))
                     {
                         M flyingTexts = this.Game.World.C.ctj();
-                        AQ textPosition = ((L)this.LevelObj).L;
+                        AQ textPosition = ((L)this.LevelObj).Position;
 
                         flyingTexts.C(textPosition, (EBattleResource)VQ.C(50204), salvaged);
                     }
@@ -635,11 +635,11 @@ namespace A
                 // Volume scales linearly between the two damage thresholds and is clamped at
                 // either end; for example halfway between the thresholds gives the average of the
                 // two volumes.
-                if(XP.E(damage, Global.Consts.Audio.Volume.BuildingDamageForEffectsMin))
+                if(XP.IsLessOrEqual(damage, Global.Consts.Audio.Volume.BuildingDamageForEffectsMin))
                 {
                     volume = Global.Consts.Audio.Volume.BuildingDamageEffectsMin;
                 }
-                else if(XP.F(damage, Global.Consts.Audio.Volume.BuildingDamageForEffectsMax))
+                else if(XP.IsGreaterOrEqual(damage, Global.Consts.Audio.Volume.BuildingDamageForEffectsMax))
                 {
                     volume = Global.Consts.Audio.Volume.BuildingDamageEffectsMax;
                 }
@@ -703,7 +703,7 @@ namespace A
             // When maximum health is not above the floor, the health ratio would divide by that
             // value, so a fixed factor is used instead; otherwise the slowdown is interpolated by
             // current health over maximum health.
-            XP damageSlowDown = !XP.C(((W)this.LevelObj).N, XP.D(VQ.cte(50248))) ? CQ.F(Global.Consts.Battle.LevelObjs.Production.DamageSlowDownMax, XP.D(VQ.cte(50256)), XP.D(((W)this.LevelObj).M, ((W)this.LevelObj).N)) : XP.D(VQ.cte(50252));
+            XP damageSlowDown = !XP.IsEqual(((W)this.LevelObj).N, XP.D(VQ.cte(50248))) ? CQ.F(Global.Consts.Battle.LevelObjs.Production.DamageSlowDownMax, XP.D(VQ.cte(50256)), XP.D(((W)this.LevelObj).M, ((W)this.LevelObj).N)) : XP.D(VQ.cte(50252));
             XP enchantmentMult = XP.D(VQ.cte(50260));
 
             EEnchantment current = this.LevelObj.Soul.Enchantment;
@@ -761,10 +761,10 @@ namespace A
 
             foreach(var candidate in candidates)
             {
-                AQ offset = AQ.T(((L)candidate).L, ((L)this.LevelObj).L);
+                AQ offset = AQ.T(((L)candidate).Position, ((L)this.LevelObj).Position);
 
                 // Compares squared distances so no square root is needed per candidate.
-                if(XP.E(offset.H(), XP.C(range, range)) && candidate.L != side)
+                if(XP.IsLessOrEqual(offset.H(), XP.C(range, range)) && candidate.L != side)
                 {
                     seen += VQ.C(50308);
 
@@ -794,9 +794,9 @@ namespace A
             {
                 if(warrior != null)
                 {
-                    AQ offset = AQ.T(((L)warrior).L, ((L)this.LevelObj).L);
+                    AQ offset = AQ.T(((L)warrior).Position, ((L)this.LevelObj).Position);
                     XP distance = offset.G();
-                    if(XP.H(distance, range) || XP.E(((W)warrior).M, XP.D(VQ.cte(50320))))
+                    if(XP.H(distance, range) || XP.IsLessOrEqual(((W)warrior).M, XP.D(VQ.cte(50320))))
                     {
                         warrior = null;
                     }
@@ -804,7 +804,7 @@ namespace A
 
                 if(warrior == null)
                 {
-                    warrior = God.C.C.C(new ZP(((L)this.LevelObj).L.cmu, ((L)this.LevelObj).L.cmv), range, enemySide);
+                    warrior = God.C.C.C(new ZP(((L)this.LevelObj).Position.cmu, ((L)this.LevelObj).Position.cmv), range, enemySide);
                 }
             }
 
@@ -812,12 +812,12 @@ namespace A
             // if it lies out of range.
             if(warrior == null && building == null)
             {
-                ZP cell = ZP.D(((L)this.LevelObj).L);
+                ZP cell = ZP.D(((L)this.LevelObj).Position);
                 building = God.C.C.D(cell, enemySide);
 
                 if(building != null)
                 {
-                    if(XP.H(AQ.T(((L)building).L, ((L)this.LevelObj).L).G(), range))
+                    if(XP.H(AQ.T(((L)building).Position, ((L)this.LevelObj).Position).G(), range))
                     {
                         building = null;
                     }
@@ -942,7 +942,7 @@ namespace A
             {
                 M flyingTexts = this.Battle.Game.World.C.ctj();
 
-                AQ position = AQ.U(((L)this.LevelObj).L, new AQ(XP.D(VQ.C(50408)), XP.D(VQ.C(50412)), XP.C(this.LevelObj.I, Global.Consts.UI.FlyingResourcesText.InitialLevelObjHeightMult)));
+                AQ position = AQ.U(((L)this.LevelObj).Position, new AQ(XP.D(VQ.C(50408)), XP.D(VQ.C(50412)), XP.C(this.LevelObj.I, Global.Consts.UI.FlyingResourcesText.InitialLevelObjHeightMult)));
 
                 flyingTexts.C(position, resource, received);
             }
@@ -1156,7 +1156,7 @@ namespace A
                         if(FI.C((EBattleResource)VQ.C(50536), this.Game.SharedState.Side))
                         {
                             M flyingTexts = this.Game.World.C.ctj();
-                            AQ position = ((L)this.LevelObj).L;
+                            AQ position = ((L)this.LevelObj).Position;
                             flyingTexts.C(position, (EBattleResource)VQ.C(50540), souls);
                         }
                     }
@@ -1173,7 +1173,7 @@ namespace A
 
                 this.Battle.del(prisoner.C);
 
-                this.Game.World.C.C(((L)this.LevelObj).L, prisoner, (LL)null);
+                this.Game.World.C.C(((L)this.LevelObj).Position, prisoner, (LL)null);
             }
         }
 
@@ -1263,7 +1263,7 @@ namespace A
 
                     // On the first spawn tick health starts at the spawn fraction of maximum
                     // health.
-                    if(XP.C(healthBefore, XP.D(VQ.cte(50596))))
+                    if(XP.IsEqual(healthBefore, XP.D(VQ.cte(50596))))
                     {
                         ((W)this.LevelObj).M = XP.C(maxHealth, Global.Consts.Battle.LevelObjs.SpawnHealthMult);
                     }
@@ -1287,7 +1287,7 @@ namespace A
                     if(!this.spawnCompleted)
                     {
                         XP spawned = XP.C(this.SpawnDuration, this.spawnTimer.D);
-                        if(XP.E(spawned, Global.Consts.Battle.LevelObjs.Spawning.RaiseToTime))
+                        if(XP.IsLessOrEqual(spawned, Global.Consts.Battle.LevelObjs.Spawning.RaiseToTime))
                         {
                             ESide side = this.Model.L;
                             UnityEngine.AudioClip clip = (int)side != VQ.C(50608) ? this.Battle.m_sndChaosBuildingComplete : this.Battle.m_sndOrderBuildingComplete;
@@ -1328,7 +1328,7 @@ namespace A
                     }
                     else
                     {
-                        ((L)this.LevelObj).L = CQ.F(XP.D(VQ.cte(50616)), Global.Consts.Battle.LevelObjs.CollapsedScaleUp, XP.F(XP.D(VQ.cte(50620)), this.spawnTimer.C));
+                        ((L)this.LevelObj).Depth = CQ.F(XP.D(VQ.cte(50616)), Global.Consts.Battle.LevelObjs.CollapsedScaleUp, XP.F(XP.D(VQ.cte(50620)), this.spawnTimer.C));
                         ((L)this.LevelObj).M = CQ.F(XP.D(VQ.cte(50624)), Global.Consts.Battle.LevelObjs.CollapsedScaleSides, XP.F(XP.D(VQ.cte(50628)), this.spawnTimer.C));
                     }
                 }
@@ -1359,7 +1359,7 @@ namespace A
                 XP collapseTime = XP.C(this.spawnDuration, Global.Consts.Battle.LevelObjs.CollapseMult);
                 XP passed = XP.C(this.spawnTimer.D, collapseTime);
 
-                XP offset = !XP.F(passed, collapseTime) ? XP.D(passed, collapseTime) : XP.D(VQ.cte(50652));
+                XP offset = !XP.IsGreaterOrEqual(passed, collapseTime) ? XP.D(passed, collapseTime) : XP.D(VQ.cte(50652));
 
                 this.LevelObj.M = offset;
             }
@@ -1408,7 +1408,7 @@ namespace A
 
         private XP GetReloadTime()
         {
-            XP damageSlowDown = !XP.C(((W)this.LevelObj).N, XP.D(VQ.cte(50712))) ? CQ.F(Global.Consts.Battle.LevelObjs.Weapons.DamageSlowDownReloadMax, XP.D(VQ.cte(50720)), XP.D(((W)this.LevelObj).M, ((W)this.LevelObj).N)) : XP.D(VQ.cte(50716));
+            XP damageSlowDown = !XP.IsEqual(((W)this.LevelObj).N, XP.D(VQ.cte(50712))) ? CQ.F(Global.Consts.Battle.LevelObjs.Weapons.DamageSlowDownReloadMax, XP.D(VQ.cte(50720)), XP.D(((W)this.LevelObj).M, ((W)this.LevelObj).N)) : XP.D(VQ.cte(50716));
 
             XP time = XP.C(this.reloadTime, damageSlowDown);
 
@@ -1569,12 +1569,12 @@ namespace A
                 // When this tick's overwork damage would reach the remaining health, the normal
                 // damage path runs so destruction and its rewards take place; otherwise health is
                 // lowered directly.
-                if(XP.F(damage, health))
+                if(XP.IsGreaterOrEqual(damage, health))
                 {
                     var achievement = this.Battle.Game.SharedState.Achievements.C((EChaosAchievementType)VQ.C(50844));
                     achievement.D = achievement.D + VQ.C(50848);
 
-                    this.D(((L)this.LevelObj).L, damage);
+                    this.D(((L)this.LevelObj).Position, damage);
                 }
                 else
                 {
@@ -1608,7 +1608,7 @@ namespace A
             // Health and damage scaling is skipped for unowned or placeholder objects.
             if(side != ESide.None && type != ELevelObj.None)
             {
-                if(XP.C(maxHealth, minHealth))
+                if(XP.IsEqual(maxHealth, minHealth))
                 {
                     UnityEngine.Debug.LogError(UQ.C(35828));
                 }
@@ -1620,7 +1620,7 @@ namespace A
             // An empty building place sits at a fixed height and scale and has no spawn animation.
             if(type == ELevelObj.None)
             {
-                ((L)levelObj).L = new AQ(((L)levelObj).L.cmu, ((L)levelObj).L.cmv, Global.Consts.Battle.OtherObjects.BuildingPlace.PosZ);
+                ((L)levelObj).Position = new AQ(((L)levelObj).Position.cmu, ((L)levelObj).Position.cmv, Global.Consts.Battle.OtherObjects.BuildingPlace.PosZ);
                 levelObj.G = Global.Consts.Battle.OtherObjects.BuildingPlace.Scale;
             }
             else
@@ -1636,7 +1636,7 @@ namespace A
                 {
                     OM raise = new OM(XP.F(XP.D(VQ.cte(50872)), XP.D(XP.F(passed, Global.Consts.Battle.LevelObjs.Spawning.RaiseToTime), XP.F(duration, Global.Consts.Battle.LevelObjs.Spawning.RaiseToTime))));
                     height = raise.dao(XP.C(XP.C(levelObj.I, Global.Consts.Battle.LevelObjs.Spawning.RaiseScaleUpMult), XP.D(VQ.cte(50876))), XP.D(VQ.cte(50880)));
-                    ((L)levelObj).L = Global.Consts.Battle.LevelObjs.Spawning.RaiseScaleUpMult;
+                    ((L)levelObj).Depth = Global.Consts.Battle.LevelObjs.Spawning.RaiseScaleUpMult;
                     ((L)levelObj).M = Global.Consts.Battle.LevelObjs.Spawning.RaiseScaleSidesMult;
                 }
                 else if(XP.H(passed, Global.Consts.Battle.LevelObjs.Spawning.JumpToTime))
@@ -1645,7 +1645,7 @@ namespace A
 
                     height = XP.C(Global.Consts.Battle.LevelObjs.Spawning.JumpHeight, CQ.G(XP.C(jump.C, CQ.cnb)));
 
-                    ((L)levelObj).L = jump.dao(Global.Consts.Battle.LevelObjs.Spawning.RaiseScaleUpMult, XP.D(VQ.cte(50888)));
+                    ((L)levelObj).Depth = jump.dao(Global.Consts.Battle.LevelObjs.Spawning.RaiseScaleUpMult, XP.D(VQ.cte(50888)));
                     ((L)levelObj).M = jump.dao(Global.Consts.Battle.LevelObjs.Spawning.RaiseScaleSidesMult, XP.D(VQ.cte(50892)));
                 }
                 else
@@ -1654,7 +1654,7 @@ namespace A
                     OM bounceWave = new OM(XP.F(XP.F(XP.D(VQ.cte(50900)), XP.C(XP.C(bounce.D, bounce.D), XP.D(VQ.cte(50904)))), XP.C(bounce.D, XP.D(VQ.cte(50908)))));
                     OM bounceFade = new OM(XP.E(XP.C(XP.C(bounce.D, bounce.D), XP.D(VQ.cte(50912))), XP.C(XP.C(XP.C(bounce.D, bounce.D), bounce.D), XP.D(VQ.cte(50916)))));
 
-                    ((L)levelObj).L = XP.E(XP.D(VQ.cte(50920)), XP.C(XP.C(Global.Consts.Battle.LevelObjs.Spawning.BounceMax, CQ.G(XP.C(CQ.cnb, XP.E(XP.D(VQ.C(50924)), XP.C(bounceWave.C, XP.D(VQ.C(50928))))))), bounceFade.C));
+                    ((L)levelObj).Depth = XP.E(XP.D(VQ.cte(50920)), XP.C(XP.C(Global.Consts.Battle.LevelObjs.Spawning.BounceMax, CQ.G(XP.C(CQ.cnb, XP.E(XP.D(VQ.C(50924)), XP.C(bounceWave.C, XP.D(VQ.C(50928))))))), bounceFade.C));
                     ((L)levelObj).M = XP.D(VQ.cte(50932));
                 }
 
@@ -1662,10 +1662,10 @@ namespace A
                 // larger in every phase.
                 XP levelScale = CQ.E(Global.Consts.Battle.LevelObjs.LevelUp.ScaleMult, XP.D(soul.Level - VQ.C(50936)));
 
-                ((L)levelObj).L = XP.C(((L)levelObj).L, levelScale);
+                ((L)levelObj).Depth = XP.C(((L)levelObj).Depth, levelScale);
                 ((L)levelObj).M = XP.C(((L)levelObj).M, levelScale);
 
-                ((L)levelObj).L = new AQ(((L)levelObj).L.cmu, ((L)levelObj).L.cmv, height);
+                ((L)levelObj).Position = new AQ(((L)levelObj).Position.cmu, ((L)levelObj).Position.cmv, height);
             }
         }
     }

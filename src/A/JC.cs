@@ -121,9 +121,9 @@ namespace A
     public V C(GameObject prefab)
     {
       V obj = new V();
-      obj.set_K((GameObject)UnityEngine.Object.Instantiate(prefab));
+      obj.K = (GameObject)UnityEngine.Object.Instantiate(prefab);
       // Copies the prefab's local scale onto the new instance.
-      obj.get_K().transform.localScale = prefab.transform.localScale;
+      obj.K.transform.localScale = prefab.transform.localScale;
       LevelObjData component = prefab.GetComponent<LevelObjData>();
       obj.set_L(component.m_levelObj);
       ((W)obj).set_L(component.m_side);
@@ -141,7 +141,7 @@ namespace A
         obj.set_L(new GL(obj));
       }
       ((W)obj).set_M(VQ.C(3336) != 0);
-      LevelObjData component2 = obj.get_K().GetComponent<LevelObjData>();
+      LevelObjData component2 = obj.K.GetComponent<LevelObjData>();
       LevelObjData.C(component, component2);
       obj.Soul = new IL(battle.Game, battle, obj, battle.God);
       Prepare(obj);
@@ -182,7 +182,7 @@ namespace A
 
     protected void Prepare(V item)
     {
-      item.get_K().SetActiveRecursively(VQ.C(3340) != 0);
+      item.K.SetActiveRecursively(VQ.C(3340) != 0);
       item.set_G(XP.D(VQ.cte(3344)));
       ((W)item).set_L(Color.white);
       ((W)item).set_M(VQ.C(3348));
@@ -196,7 +196,7 @@ namespace A
     public void F(V item)
     {
       item.Soul = null;
-      item.get_K().SetActiveRecursively(VQ.C(3352) != 0);
+      item.K.SetActiveRecursively(VQ.C(3352) != 0);
       Unregister(item);
     }
 
@@ -269,13 +269,13 @@ namespace A
       {
         Spread spread = new Spread();
         spreads.Add(item, spread);
-        spread.ToAnchor = AQ.T(((L)anchor).get_L(), ((L)item).get_L()).H();
+        spread.ToAnchor = AQ.T(((L)anchor).Position, ((L)item).Position).H();
         lower.ToAnchor = CQ.D(spread.ToAnchor, lower.ToAnchor);
         upper.ToAnchor = CQ.C(spread.ToAnchor, upper.ToAnchor);
         // The inner loop includes the item itself, which only adds a zero distance.
         foreach (V mate in group)
         {
-          AQ offset = AQ.T(((L)item).get_L(), ((L)mate).get_L());
+          AQ offset = AQ.T(((L)item).Position, ((L)mate).Position);
           XP distance = offset.H();
           spread.ToGroup = XP.E(spread.ToGroup, distance);
         }
@@ -283,7 +283,7 @@ namespace A
         upper.ToGroup = CQ.C(spread.ToGroup, upper.ToGroup);
         foreach (V other in others)
         {
-          XP distance = AQ.T(((L)item).get_L(), ((L)other).get_L()).H();
+          XP distance = AQ.T(((L)item).Position, ((L)other).Position).H();
           spread.ToOthers = XP.E(spread.ToOthers, distance);
         }
         lower.ToOthers = CQ.D(spread.ToOthers, lower.ToOthers);
@@ -353,7 +353,7 @@ namespace A
       foreach (V item in list)
       {
         total = XP.F(total, (isNest ? item.get_L() : XP.F(XP.D(VQ.cte(3472)), item.get_L())));
-        if (XP.E(total, XP.D(VQ.cte(3476))))
+        if (XP.IsLessOrEqual(total, XP.D(VQ.cte(3476))))
         {
           return item;
         }
@@ -372,7 +372,7 @@ namespace A
           {
             nearest = item;
           }
-          else if (Global.Math.IsPos1CloserToTargetPos(ZP.D(((L)item).get_L()), ZP.D(((L)nearest).get_L()), target))
+          else if (Global.Math.IsPos1CloserToTargetPos(ZP.D(((L)item).Position), ZP.D(((L)nearest).Position), target))
           {
             nearest = item;
           }
@@ -390,7 +390,7 @@ namespace A
         {
           nearest = item;
         }
-        else if (Global.Math.IsPos1CloserToTargetPos(ZP.D(((L)item).get_L()), ZP.D(((L)nearest).get_L()), target))
+        else if (Global.Math.IsPos1CloserToTargetPos(ZP.D(((L)item).Position), ZP.D(((L)nearest).Position), target))
         {
           nearest = item;
         }
@@ -410,7 +410,7 @@ namespace A
       {
         foreach (V item in C(side))
         {
-          if (!AQ.C(((L)item).get_L(), position))
+          if (!AQ.C(((L)item).Position, position))
           {
             continue;
           }
@@ -423,7 +423,7 @@ namespace A
           // holds the closer one.
           if (second == null)
           {
-            if (Global.Math.IsPos1CloserToTargetPos(((L)nearest).get_L(), ((L)item).get_L(), position))
+            if (Global.Math.IsPos1CloserToTargetPos(((L)nearest).Position, ((L)item).Position, position))
             {
               second = item;
             }
@@ -433,7 +433,7 @@ namespace A
               nearest = item;
             }
           }
-          else if (Global.Math.IsPos1CloserToTargetPos(((L)item).get_L(), ((L)nearest).get_L(), position))
+          else if (Global.Math.IsPos1CloserToTargetPos(((L)item).Position, ((L)nearest).Position, position))
           {
             second = nearest;
             nearest = item;
@@ -441,17 +441,17 @@ namespace A
         }
         if (nearest != null && second != null)
         {
-          return AQ.K(AQ.U(AQ.U(position, ((L)nearest).get_L()), ((L)second).get_L()), XP.D(VQ.C(3484)));
+          return AQ.K(AQ.U(AQ.U(position, ((L)nearest).Position), ((L)second).Position), XP.D(VQ.C(3484)));
         }
       }
       if (nearest != null)
       {
         int divisor = VQ.C(3488);
-        position = AQ.U(position, ((L)nearest).get_L());
+        position = AQ.U(position, ((L)nearest).Position);
         if (second != null)
         {
           divisor = VQ.C(3492);
-          position = AQ.U(position, ((L)second).get_L());
+          position = AQ.U(position, ((L)second).Position);
         }
         position = AQ.K(position, XP.D(divisor));
       }
@@ -487,7 +487,7 @@ namespace A
       LinkedList<V> linkedList = C(side);
       foreach (V item in linkedList)
       {
-        if (XP.D(((W)item).get_M(), XP.D(VQ.C(3536))) && item.Soul.get_E() != ESoulEstate.Incomplete)
+        if (XP.IsNotEqual(((W)item).get_M(), XP.D(VQ.C(3536))) && item.Soul.get_E() != ESoulEstate.Incomplete)
         {
           return VQ.C(3544) != 0;
         }

@@ -83,40 +83,40 @@ namespace A
 			// The bands are checked in ascending order, so each else-if covers the span since the
 			// previous limit. Interpolating bands compute progress from 0 to 1 over their own
 			// span, and bands that hold a key point use that colour unchanged.
-			if (XP.E(time, XP.D(VQ.cte(39544))))
+			if (XP.IsLessOrEqual(time, XP.D(VQ.cte(39544))))
 			{
 				XP	progress	= XP.D(time, XP.D(VQ.cte(39548)));
 				dirLight.color			= UnityEngine.Color.Lerp(dirLightStart, dirLight1, progress.dfh());
 				playerLight.color				= UnityEngine.Color.Lerp(playerLightStart, playerLight1, progress.dfh());
 				UnityEngine.RenderSettings.ambientLight = UnityEngine.Color.Lerp(ambientLightStart, ambientLight1, progress.dfh());
 			}
-			else if (XP.E(time, XP.D(VQ.cte(39552))))
+			else if (XP.IsLessOrEqual(time, XP.D(VQ.cte(39552))))
 			{
 				dirLight.color			= dirLight1;
 				playerLight.color				= playerLight1;
 				UnityEngine.RenderSettings.ambientLight = ambientLight1;
 			}
-			else if (XP.E(time, XP.D(VQ.cte(39556))))
+			else if (XP.IsLessOrEqual(time, XP.D(VQ.cte(39556))))
 			{
 				XP	progress	= XP.D(XP.F(time, XP.D(VQ.cte(39560))), XP.D(VQ.cte(39564)));
 				dirLight.color			= UnityEngine.Color.Lerp(dirLight1, dirLight2, progress.dfh());
 				playerLight.color				= UnityEngine.Color.Lerp(playerLight1, playerLight2, progress.dfh());
 				UnityEngine.RenderSettings.ambientLight = UnityEngine.Color.Lerp(ambientLight1, ambientLight2, progress.dfh());
 			}
-			else if (XP.E(time, XP.D(VQ.cte(39568))))
+			else if (XP.IsLessOrEqual(time, XP.D(VQ.cte(39568))))
 			{
 				dirLight.color			= dirLight2;
 				playerLight.color				= playerLight2;
 				UnityEngine.RenderSettings.ambientLight = ambientLight2;
 			}
-			else if (XP.E(time, XP.D(VQ.cte(39572))))
+			else if (XP.IsLessOrEqual(time, XP.D(VQ.cte(39572))))
 			{
 				XP	progress	= XP.D(XP.F(time, XP.D(VQ.cte(39576))), XP.D(VQ.cte(39580)));
 				dirLight.color			= UnityEngine.Color.Lerp(dirLight2, dirLight3, progress.dfh());
 				playerLight.color				= UnityEngine.Color.Lerp(playerLight2, playerLight3, progress.dfh());
 				UnityEngine.RenderSettings.ambientLight = UnityEngine.Color.Lerp(ambientLight2, ambientLight3, progress.dfh());
 			}
-			else if (XP.E(time, XP.D(VQ.cte(39584))))
+			else if (XP.IsLessOrEqual(time, XP.D(VQ.cte(39584))))
 			{
 				dirLight.color			= dirLight3;
 				playerLight.color				= playerLight3;
@@ -133,7 +133,7 @@ namespace A
 			}
 			// The brightness boost is used as the blend weight toward a fixed bright colour, where
 			// 0 means no change.
-			if (XP.D(Global.Consts.DefaultBrightnessBoost, XP.D(VQ.cte(39596))))
+			if (XP.IsNotEqual(Global.Consts.DefaultBrightnessBoost, XP.D(VQ.cte(39596))))
 			{
 				UnityEngine.Color	maxLightColour				= new UnityEngine.Color(VQ.cte(39600), VQ.cte(39604), VQ.cte(39608));
 				UnityEngine.Color	maxAmbientColour				= new UnityEngine.Color(VQ.cte(39612), VQ.cte(39616), VQ.cte(39620));
@@ -141,11 +141,11 @@ namespace A
 				playerLight					.color			= UnityEngine.Color.Lerp(playerLight						.color, maxLightColour, Global.Consts.DefaultBrightnessBoost.dfh());	
 				UnityEngine.RenderSettings.ambientLight	= UnityEngine.Color.Lerp(UnityEngine.RenderSettings.ambientLight, maxAmbientColour, Global.Consts.DefaultBrightnessBoost.dfh());
 			}
-			if (XP.D(get_D(), XP.D(VQ.cte(39624))))
+			if (XP.IsNotEqual(get_D(), XP.D(VQ.cte(39624))))
 				UnityEngine.RenderSettings.ambientLight	= UnityEngine.Color.Lerp(UnityEngine.Color.black, UnityEngine.RenderSettings.ambientLight, get_D().dfh());
-			if (XP.D(get_E(), XP.D(VQ.cte(39628))))
+			if (XP.IsNotEqual(get_E(), XP.D(VQ.cte(39628))))
 				dirLight.color			= UnityEngine.Color.Lerp(UnityEngine.Color.black, dirLight.color, get_E().dfh());
-			if (XP.D(get_F(), XP.D(VQ.cte(39632))))
+			if (XP.IsNotEqual(get_F(), XP.D(VQ.cte(39632))))
 				playerLight.color				= UnityEngine.Color.Lerp(UnityEngine.Color.black, playerLight.color, get_F().dfh());
 
 			XP	angleX;

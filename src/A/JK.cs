@@ -103,7 +103,7 @@ namespace A
 
         private void MarkOfferShown()
         {
-            game.SharedState.ShopOffers.C(shop.F);
+            game.SharedState.ShopOffers.C(shop.SelectedMarketItem);
         }
 
         public void C(XP deltaTime)
@@ -140,7 +140,7 @@ namespace A
                     {
                         // The drag is anchored to the panel's position when the finger first
                         // leaves the activation radius, so the panel does not jump.
-                        dragStartX = ((BG)shop).F.cmr;
+                        dragStartX = shop.Position.cmr;
                         state = (DragState)VQ.C(45608);
                     }
                 }
@@ -155,11 +155,11 @@ namespace A
                     // steps one panel per frame toward it. The short duration is used when the
                     // target is close.
                     shop.ShopNavigation.C(ZP.D(position));
-                    int itemIndex = C(shop.F);
-                    if (itemIndex != shop.ShopNavigation.D && ((BG)shop).F.D())
+                    int itemIndex = C(shop.SelectedMarketItem);
+                    if (itemIndex != shop.ShopNavigation.D && shop.Visibility.D())
                     {
                         bool isNear = (Math.Abs(itemIndex - shop.ShopNavigation.D) < VQ.C(45620) ? 1 : 0) == VQ.C(45624);
-                        shop.G = !isNear ?
+                        shop.ShowDuration = !isNear ?
                             Global.Consts.Campaign.Panel.ShowDurationNormal : Global.Consts.Campaign.Panel.ShowDurationFast;
                         if (itemIndex < shop.ShopNavigation.D)
                         {
@@ -221,22 +221,22 @@ namespace A
                     }
                     else
                     {
-                        ((BG)shop).F = (BG.AG)VQ.C(45660);
+                        shop.set_F((BG.AG)VQ.C(45660));
                         this.shop.CustomPanelPos = shop.VisiblePanelPos;
                     }
                     this.shop.VisiblePanelPos = this.shop.cvi();
-                    ((BG)shop).F.C = OM.bwp;
+                    shop.Visibility.Value = OM.bwp;
                     this.state = (DragState)VQ.C(45664);
                 }
                 else if ((int)this.state == VQ.C(45668))
                 {
-                    int itemIndex = this.C(this.shop.F);
+                    int itemIndex = this.C(this.shop.SelectedMarketItem);
                     if (itemIndex != this.shop.ShopNavigation.D)
                     {
-                        if (((BG)shop).F.D())
+                        if (shop.Visibility.D())
                         {
                             bool isNear = (Math.Abs(itemIndex - shop.ShopNavigation.D) < VQ.C(45672) ? 1 : 0) == VQ.C(45676);
-                            this.shop.G = !isNear ?
+                            this.shop.ShowDuration = !isNear ?
                                 Global.Consts.Campaign.Panel.ShowDurationNormal : Global.Consts.Campaign.Panel.ShowDurationFast;
                             if (itemIndex < shop.ShopNavigation.D)
                             {
@@ -247,20 +247,20 @@ namespace A
                                 ShowPrevious();
                             }
                         }
-                        if (C(shop.F) == shop.ShopNavigation.D)
+                        if (C(shop.SelectedMarketItem) == shop.ShopNavigation.D)
                         {
                             state = (DragState)VQ.C(45680);
-                            shop.G = Global.Consts.Campaign.Panel.ShowDurationNormal;
+                            shop.ShowDuration = Global.Consts.Campaign.Panel.ShowDurationNormal;
                         }
                     }
                     else
                     {
-                        ((BG)shop).F = (BG.AG)VQ.C(45684);
-                        shop.CustomPanelPos = ((BG)shop).F;
+                        shop.set_F((BG.AG)VQ.C(45684));
+                        shop.CustomPanelPos = shop.Position;
                         shop.VisiblePanelPos = shop.cvi();
-                        ((BG)shop).F.C = OM.bwp;
+                        shop.Visibility.Value = OM.bwp;
                         state = (DragState)VQ.C(45688);
-                        shop.G = Global.Consts.Campaign.Panel.ShowDurationNormal;
+                        shop.ShowDuration = Global.Consts.Campaign.Panel.ShowDurationNormal;
                     }
                 }
                 else
@@ -277,15 +277,15 @@ namespace A
         /// </summary>
         private void ShowPrevious()
         {
-            RightShop.F = shop.F;
+            RightShop.SelectedMarketItem = shop.SelectedMarketItem;
             RightShop.SelectedStatNum = shop.SelectedStatNum;
-            shop.F = LeftShop.F;
+            shop.SelectedMarketItem = LeftShop.SelectedMarketItem;
             shop.SelectedStatNum = LeftShop.SelectedStatNum;
-            LeftShop.F = C(LeftShop.F, VQ.C(45696));
+            LeftShop.SelectedMarketItem = C(LeftShop.SelectedMarketItem, VQ.C(45696));
             LeftShop.SelectedStatNum = VQ.C(45700);
-            ((BG)shop).F = (BG.AG)VQ.C(45704);
-            shop.CustomPanelPos = ((BG)LeftShop).F;
-            ((BG)shop).F.C = OM.bwp;
+            shop.set_F((BG.AG)VQ.C(45704));
+            shop.CustomPanelPos = LeftShop.Position;
+            shop.Visibility.Value = OM.bwp;
             shop.M();
             LeftShop.M();
             RightShop.M();
@@ -297,15 +297,15 @@ namespace A
         /// </summary>
         private void ShowNext()
         {
-            LeftShop.F = shop.F;
+            LeftShop.SelectedMarketItem = shop.SelectedMarketItem;
             LeftShop.SelectedStatNum = shop.SelectedStatNum;
-            shop.F = RightShop.F;
+            shop.SelectedMarketItem = RightShop.SelectedMarketItem;
             shop.SelectedStatNum = RightShop.SelectedStatNum;
-            RightShop.F = this.C(RightShop.F, VQ.C(45708));
+            RightShop.SelectedMarketItem = this.C(RightShop.SelectedMarketItem, VQ.C(45708));
             RightShop.SelectedStatNum = VQ.C(45712);
-            ((BG)shop).F = (BG.AG)VQ.C(45716);
-            shop.CustomPanelPos = ((BG)RightShop).F;
-            ((BG)shop).F.C = OM.bwp;
+            shop.set_F((BG.AG)VQ.C(45716));
+            shop.CustomPanelPos = RightShop.Position;
+            shop.Visibility.Value = OM.bwp;
             shop.M();
             LeftShop.M();
             RightShop.M();

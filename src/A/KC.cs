@@ -33,7 +33,7 @@ namespace A
     {
       // Returned items are matched to their pool by the name of their game object, so a renamed
       // instance will not be found.
-      int hashCode = item.get_K().name.GetHashCode();
+      int hashCode = item.K.name.GetHashCode();
       pools[hashCode].G(item);
     }
 

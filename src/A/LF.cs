@@ -25,7 +25,7 @@ namespace A
         {
             versionHeader = new UB(get_F(), headerTexture, elements.FontMain);
             // Header text is a localized label, a separator, then Global.Consts.Version.
-            versionHeader.set_L(get_F().Texts.C(UQ.C(8037)) + UQ.C(3527) + Global.Consts.Version);
+            versionHeader.set_L(SharedState.Texts.C(UQ.C(8037)) + UQ.C(3527) + Global.Consts.Version);
             UB header = versionHeader;
             // The header width is scaled from the texture size before the text scale and position
             // are set.
@@ -35,10 +35,10 @@ namespace A
             versionHeader.set_E(depth + VQ.C(13956));
             versionHeader.set_F((Int32)stage.Game.SharedState.Side != VQ.C(13960) ? Global.Consts.UI.FontColour.ChaosPanelTitleTextColour : Global.Consts.UI.FontColour.OrderPanelTitleTextColour);
             infoText = new R(get_F(), elements.FontSmall, XP.D(VQ.cte(13964)), depth + VQ.C(13968), EHorizontalAlignment.Left);
-            infoText.I(ZP.L(get_F(), new ZP(XP.D(VQ.C(13976)), XP.C(XP.D(VQ.C(13980)), Stage.FixNoStretch))), new ZP(XP.C(XP.D(VQ.C(13984)), Stage.FixNoStretch), XP.C(XP.D(VQ.C(13988)), Stage.FixNoStretch)), get_F().Texts.C(UQ.C(9057)));
+            infoText.I(ZP.L(get_F(), new ZP(XP.D(VQ.C(13976)), XP.C(XP.D(VQ.C(13980)), Stage.FixNoStretch))), new ZP(XP.C(XP.D(VQ.C(13984)), Stage.FixNoStretch), XP.C(XP.D(VQ.C(13988)), Stage.FixNoStretch)), SharedState.Texts.C(UQ.C(9057)));
             // Info text and footer use one colour per side; the Order side shows them in the
             // OrderMoney colour.
-            infoText.H((Int32)get_F().Side != VQ.C(13992) ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMoney);
+            infoText.H((Int32)SharedState.Side != VQ.C(13992) ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMoney);
             infoText.set_J(XP.D(VQ.cte(13996)));
             footerText = stage.Game.World.get_C().C();
             footerText.set_L(elements.FontSmall);
@@ -48,19 +48,19 @@ namespace A
             footerText.set_F((Int32)stage.Game.SharedState.Side != VQ.C(14004) ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMoney);
             footerText.set_G(XP.D(VQ.cte(14008)));
             UB website = new UB(get_F(), elements.m_texBtnEmpty[VQ.C(14012)], elements.FontSmall);
-            website.set_L(get_F().Texts.C(UQ.C(9125)));
+            website.set_L(SharedState.Texts.C(UQ.C(9125)));
             website.set_L(XP.D(VQ.cte(14016)));
             website.set_L(new ZP(XP.D(VQ.C(14020)), XP.C(XP.D(VQ.C(14024)), Stage.FixY)));
             website.set_E(depth + VQ.C(14028));
             website.set_C(XP.D(VQ.cte(14032)));
             UB support = new UB(get_F(), elements.m_texBtnEmpty[VQ.C(14036)], elements.FontSmall);
-            support.set_L(get_F().Texts.C(UQ.C(9140)));
+            support.set_L(SharedState.Texts.C(UQ.C(9140)));
             support.set_L(XP.D(VQ.cte(14040)));
             support.set_L(new ZP(XP.D(VQ.C(14044)), XP.C(XP.D(VQ.C(14048)), Stage.FixY)));
             support.set_E(depth + VQ.C(14052));
             support.set_C(XP.D(VQ.cte(14056)));
             UB privacyPolicy = new UB(get_F(), elements.m_texBtnEmpty[VQ.C(14060)], elements.FontSmall);
-            privacyPolicy.set_L(get_F().Texts.C(UQ.C(9155)));
+            privacyPolicy.set_L(SharedState.Texts.C(UQ.C(9155)));
             privacyPolicy.set_L(XP.D(VQ.cte(14064)));
             privacyPolicy.set_L(new ZP(XP.D(VQ.C(14068)), XP.C(XP.D(VQ.C(14072)), Stage.FixY)));
             privacyPolicy.set_E(depth + VQ.C(14076));

@@ -22,7 +22,7 @@ namespace A
 				sorting_order_base
 			)
 		{
-			Order = base.get_F().get_C().C();
+			Order = base.World.get_C().C();
 			Order.set_L( common_elements.FontSmall );
 			Order.set_L( UQ.C(13358)/*text*/ );
 			Order.Q();
@@ -30,25 +30,25 @@ namespace A
 			Order.set_G( XP.D(VQ.cte(22460)) );
 			// Light-side items use the chaos text colour and every other side uses the order
 			// colour; the three headers share this rule.
-			Order.set_F( base.get_F().Side == EMarketplaceItemSide.Light ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : 
+			Order.set_F( base.SharedState.Side == EMarketplaceItemSide.Light ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : 
 				Global.Consts.UI.FontColour.OrderMoney );
 
-			Special = base.get_F().get_C().C();
+			Special = base.World.get_C().C();
 			Special.set_L( common_elements.FontSmall );
 			Special.set_L( UQ.C(13371)/*text*/ );
 			Special.Q();
 			Special.set_E( sorting_order_base + VQ.C(22468) );
 			Special.set_G( XP.D(VQ.cte(22472)) );
-			Special.set_F( base.get_F().Side == EMarketplaceItemSide.Light ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : 
+			Special.set_F( base.SharedState.Side == EMarketplaceItemSide.Light ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : 
 				Global.Consts.UI.FontColour.OrderMoney );
 
-			Modes = base.get_F().get_C().C();
+			Modes = base.World.get_C().C();
 			Modes.set_L( common_elements.FontSmall );
 			Modes.set_L( UQ.C(13388)/*text*/ );
 			Modes.Q();
 			Modes.set_E( sorting_order_base + VQ.C(22480) );
 			Modes.set_G( XP.D(VQ.cte(22484)) );
-			Modes.set_F( base.get_F().Side == EMarketplaceItemSide.Light ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : 
+			Modes.set_F( base.SharedState.Side == EMarketplaceItemSide.Light ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : 
 				Global.Consts.UI.FontColour.OrderMoney );
 
 			m_cards = new List< ItemCard >();
@@ -81,7 +81,7 @@ namespace A
 		private void AddCards( FastTexture tex_bg, int sorting_order_base, XP position_y, EMarketplaceItemCategory category )
 		{
 			// get spec data
-			EMarketplaceItem[] spec_data = UJ.C( category, base.get_F().Side );
+			EMarketplaceItem[] spec_data = UJ.C( category, base.SharedState.Side );
 			// An empty category adds no cards; row_width then goes negative, but nothing uses it.
 			int num_entries = spec_data.Length;
 			XP x_dist = XP.C(XP.D(VQ.C(22404)), Stage.FixNoStretch);

@@ -298,7 +298,7 @@ namespace A
 				loadingLogo		.set_C(logoPulse.get_C());
 				break;
 			case 2:
-				if (((BG) BattleGUI.get_C()).get_F().dai())
+				if (((BG) BattleGUI.get_C()).Visibility.dai())
 					E	(this, null);
 				break;
 			case 3:

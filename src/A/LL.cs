@@ -5,6 +5,66 @@ namespace A
 {
     public sealed class LL : JL
     {
+        // The field declarations are lost from the source; their types follow from the uses
+        // below and from the properties that expose them.
+        private LD bqp;
+        private LD bqq;
+        private XP bqr;
+        private XP bqs;
+        private XP bqt;
+        private Queue<LD> bqu;
+        private Queue<LD> bqv;
+        private W bqw;
+        private bool bqx;
+        private FH bqy;
+        private OM bqz;
+        private OM bra;
+        private OM brb;
+        private OM brc;
+        private ZP brd;
+        private OM bre;
+        private XP brf;
+        private XP brg;
+        private XP brh;
+        private XP bri;
+        private XP brj;
+        private XP brk;
+        private XP brl;
+        private XP brm;
+        private XP brn;
+        private int bro;
+        private EAttackType brp;
+        private int brq;
+        private bool brr;
+        private int brs;
+        private bool brt;
+        private XP bru;
+        private OM brv;
+        private XP brw;
+        private int brx;
+        private bool bry;
+        private AQ brz;
+        private OM bsa;
+        private int bsb;
+        private V bsc;
+        private BC bsd;
+        private OM bse;
+        private bool bsf;
+        private EWarriorState bsg;
+        private bool bsh;
+        private bool bsi;
+        private AQ bsj;
+        private AQ bsk;
+        private XP bsl;
+        private XP bsm;
+        private XP bsn;
+        private XP bso;
+        private OM bsp;
+        private OM bsq;
+        private Color bsr;
+        private V bss;
+        private RK bst;
+
         public LL(Game game, Battle battle, BC model, XI god)
         {
             bqr = XP.D(VQ.cte(52596));
@@ -358,7 +418,7 @@ namespace A
             XP sqrDistance = away.H();
             // When the position is exactly on the center the push direction is undefined, so the
             // unit is moved straight along one axis by minDistance.
-            if (XP.C(sqrDistance, XP.D(VQ.cte(51128)))) {
+            if (XP.IsEqual(sqrDistance, XP.D(VQ.cte(51128)))) {
                 position = new ZP(center.cmr, XP.E(center.cms, minDistance));
                 return VQ.C(51132) != 0;
             }
@@ -399,7 +459,7 @@ namespace A
             ZP fromDestination = ZP.K(destination, obstacleCenter);
             // When the blocked position is already closer to the destination than the obstacle
             // center is, the blocked position is kept as it is.
-            if (XP.F(fromDestination.H(), ZP.K(destination, desired).H())) {
+            if (XP.IsGreaterOrEqual(fromDestination.H(), ZP.K(destination, desired).H())) {
                 position = desired;
                 return;
             }
@@ -475,7 +535,7 @@ namespace A
         private void TurnTowards(ZP direction, XP speed)
         {
             // A zero direction has no heading, so the unit does not turn.
-            if (XP.D(direction.cmr, XP.D(VQ.C(51224))) || XP.D(direction.cms, XP.D(VQ.C(51228)))) {
+            if (XP.IsNotEqual(direction.cmr, XP.D(VQ.C(51224))) || XP.IsNotEqual(direction.cms, XP.D(VQ.C(51228)))) {
                 XP heading = XP.C(XP.E(Global.Math.CalcHeading(direction), XP.D(VQ.cte(51232))), XP.D(VQ.cte(51236)));
                 XP turn = XP.F(heading, WarriorModel.J);
                 if (XP.G(turn, XP.D(VQ.cte(51240)))) {
@@ -510,8 +570,8 @@ namespace A
                 // When the current waypoint was the lost home, a new goal is picked. bqp is read
                 // without a null check.
                 ZP waypoint = bqp.C;
-                if (XP.C(waypoint.cmr, building.L.cmu)) {
-                    if (XP.C(bqp.C.cms, building.L.cmv)) {
+                if (XP.IsEqual(waypoint.cmr, building.L.cmu)) {
+                    if (XP.IsEqual(bqp.C.cms, building.L.cmv)) {
                         V();
                     }
                 }
@@ -604,12 +664,12 @@ namespace A
         {
             bro = VQ.C(51268);
             // The spell checked here forces a rare attack and skips the random roll.
-            if (XP.H(Spells.C((ESpell)VQ.C(51272)), XP.D(VQ.C(51276))) || XP.E(Global.NetRandom.GetValue(UQ.C(35921)), Global.Consts.Battle.Warriors.Weapons.RareHitProbability)) {
+            if (XP.H(Spells.C((ESpell)VQ.C(51272)), XP.D(VQ.C(51276))) || XP.IsLessOrEqual(Global.NetRandom.GetValue(UQ.C(35921)), Global.Consts.Battle.Warriors.Weapons.RareHitProbability)) {
                 brt = VQ.C(51280) != 0;
                 brp = (EAttackType)VQ.C(51284);
             } else {
                 brt = VQ.C(51288) != 0;
-                brp = XP.E(Global.NetRandom.GetValue(UQ.C(35994)), Global.Consts.Battle.Warriors.AttackType2Chance) ? (EAttackType)VQ.C(51292) : (EAttackType)VQ.C(51296);
+                brp = XP.IsLessOrEqual(Global.NetRandom.GetValue(UQ.C(35994)), Global.Consts.Battle.Warriors.AttackType2Chance) ? (EAttackType)VQ.C(51292) : (EAttackType)VQ.C(51296);
             }
             // Worse health gives the Worst multiplier and full health gives the Best one, in
             // linear steps in between.
@@ -670,7 +730,7 @@ namespace A
             }
             XP health = XP.D(WarriorModel.M, WarriorModel.N);
             XP threshold = Battle.dek(WarriorModel.L);
-            return XP.E(health, threshold);
+            return XP.IsLessOrEqual(health, threshold);
         }
 
         /// <summary>
@@ -729,8 +789,8 @@ namespace A
                     CurrentWaypoint.C = XP.E(Target.L, XP.C(WarriorModel.L, Global.Consts.Battle.Warriors.CloseToTargetDistanceMult));
                 } else if (HomeBuilding != null) {
                     ZP waypoint = CurrentWaypoint.C;
-                    if (XP.C(waypoint.cmr, HomeBuilding.L.cmu)) {
-                        if (XP.C(CurrentWaypoint.C.cms, HomeBuilding.L.cmv)) {
+                    if (XP.IsEqual(waypoint.cmr, HomeBuilding.L.cmu)) {
+                        if (XP.IsEqual(CurrentWaypoint.C.cms, HomeBuilding.L.cmv)) {
                             CurrentWaypoint.C = XP.E(HomeBuilding.L, XP.C(WarriorModel.L, Global.Consts.Battle.Warriors.CloseToTargetDistanceMult));
                         }
                     }
@@ -894,7 +954,7 @@ namespace A
         /// </summary>
         private void AddExperience(int amount)
         {
-            if (Homeless && XP.C(Spells.C((ESpell)VQ.C(51724)), XP.D(VQ.C(51728))) || Level == Global.Consts.Battle.Warriors.LevelCap) {
+            if (Homeless && XP.IsEqual(Spells.C((ESpell)VQ.C(51724)), XP.D(VQ.C(51728))) || Level == Global.Consts.Battle.Warriors.LevelCap) {
                 return;
             }
 
@@ -947,7 +1007,7 @@ namespace A
                         victim.L.D(WarriorModel.L, damage);
                         victim.L.ChaseTarget = WarriorModel;
                         victim.L.WasHurt = VQ.C(51784) != 0;
-                        if (XP.E(victim.M, XP.D(VQ.cte(51788)))) {
+                        if (XP.IsLessOrEqual(victim.M, XP.D(VQ.cte(51788)))) {
                             brx += VQ.C(51792);
                         }
                         total = XP.E(total, damage);
@@ -986,7 +1046,7 @@ namespace A
             XP remaining = deltaTime;
             // Several logic steps may run in one frame when deltaTime is long. Each step uses up
             // untilStep of the frame time and the rest is carried over.
-            while (XP.E(untilStep, remaining)) {
+            while (XP.IsLessOrEqual(untilStep, remaining)) {
                 bsp.C = OM.bwp;
                 bsj = bsk;
                 bsl = bsm;
@@ -1085,13 +1145,13 @@ namespace A
                 case EWarriorState.Moving:
                     // The leg is done, so the next waypoint is taken and stuck detection starts
                     // over.
-                    if (XP.F(bqr, XP.D(VQ.cte(51832)))) {
+                    if (XP.IsGreaterOrEqual(bqr, XP.D(VQ.cte(51832)))) {
                         NextWaypoint();
                         bsa.C = OM.bwp;
                         brz = WarriorModel.L;
                         bsc = null;
                     } else {
-                        if (XP.E(bqs, XP.D(VQ.C(51836)))) {
+                        if (XP.IsLessOrEqual(bqs, XP.D(VQ.C(51836)))) {
                             bqr = XP.D(VQ.cte(51840));
                             break;
                         }
@@ -1184,7 +1244,7 @@ namespace A
                         // bqr is the fraction of the leg done: one minus remaining over the leg
                         // length.
                         bqr = XP.H(bqs, XP.D(VQ.C(51904))) ? XP.F(XP.D(VQ.cte(51908)), XP.D(remainingDistance, bqs)) : XP.D(VQ.cte(51912));
-                        if (XP.E(remainingDistance, Global.Consts.Battle.Warriors.Souls.CloseToTargetDist)) {
+                        if (XP.IsLessOrEqual(remainingDistance, Global.Consts.Battle.Warriors.Souls.CloseToTargetDist)) {
                             RequestUpdateDelay(Global.Consts.Battle.Warriors.Souls.UpdateDelay.Attack);
                         }
                         ZP goalDirection = ZP.K(goal, ZP.D(WarriorModel.L));
@@ -1212,10 +1272,10 @@ namespace A
                         StartAttack();
                     }
                     bre.E(deltaTime, brl);
-                    if (bro == 0 && XP.F(bre.C, brm)) {
+                    if (bro == 0 && XP.IsGreaterOrEqual(bre.C, brm)) {
                         Hit();
                     }
-                    if (bro == VQ.C(51944) && XP.F(bre.C, brn)) {
+                    if (bro == VQ.C(51944) && XP.IsGreaterOrEqual(bre.C, brn)) {
                         Hit();
                     }
                     // At the end of a cycle the unit decides whether to retreat, chase, pick a new
@@ -1229,13 +1289,13 @@ namespace A
                             ResetStuckCheck();
                         } else if (ChaseTarget != null) {
                             MoveToWarrior(ChaseTarget);
-                        } else if (bqw == null || (XP.C(Spells.C((ESpell)VQ.C(51948)), XP.D(VQ.C(51952))) && Battle.TargetingManager.cyy(FJ.C(WarriorModel.L)) && !bqw.L)) {
+                        } else if (bqw == null || (XP.IsEqual(Spells.C((ESpell)VQ.C(51948)), XP.D(VQ.C(51952))) && Battle.TargetingManager.cyy(FJ.C(WarriorModel.L)) && !bqw.L)) {
                             V();
                         } else if (targetBuilding != null) {
                             XP escapeChance = (int)targetBuilding.E != VQ.C(51956) ? Battle.ItemManager.K(WarriorModel.L) : XP.D(VQ.C(51960));
                             // Each cycle against a building has a chance to give up, and the unit
                             // always gives up when that building is the one marked as blocked.
-                            if (XP.E(Global.NetRandom.GetValue(UQ.C(36186)), escapeChance) || targetBuilding.E == bsc) {
+                            if (XP.IsLessOrEqual(Global.NetRandom.GetValue(UQ.C(36186)), escapeChance) || targetBuilding.E == bsc) {
                                 V();
                             } else {
                                 bre.C = OM.bwp;
@@ -1328,7 +1388,7 @@ namespace A
             // health. The dose then decays, and speed is recomputed once it wears off.
             if (XP.H(bru, XP.D(VQ.C(52024))) && bsg != (EWarriorState)VQ.C(52028) && bsg != (EWarriorState)VQ.C(52032)) {
                 brw = XP.E(brw, deltaTime);
-                if (XP.F(brw, Global.Consts.Battle.Warriors.ApplyPoisonDamageDelay)) {
+                if (XP.IsGreaterOrEqual(brw, Global.Consts.Battle.Warriors.ApplyPoisonDamageDelay)) {
                     XP poisonDamage = XP.C(bru, WarriorModel.N);
                     if (WarriorModel.L != Battle.Game.SharedState.Side) {
                         Battle.Game.SharedState.DamageDoneByPlayerBuildings += poisonDamage.dfh();
@@ -1337,7 +1397,7 @@ namespace A
                     bsf = VQ.C(52036) != 0;
                     brw = XP.F(brw, Global.Consts.Battle.Warriors.ApplyPoisonDamageDelay);
                     bru = XP.F(bru, CQ.D(Global.Consts.Battle.Warriors.PoisonDamageLost, bru));
-                    if (XP.C(bru, XP.D(VQ.cte(52040)))) {
+                    if (XP.IsEqual(bru, XP.D(VQ.cte(52040)))) {
                         czp();
                         God.C(WarriorModel);
                     }
@@ -1372,7 +1432,7 @@ namespace A
                 XP reflected = XP.C(dealt, Game.SharedState.ItemManager.C((EEnchantment)VQ.C(52076), Global.Consts.Battle.Enchantments.Effect.SpikesDamageToWarriorsMult));
                 bsf = VQ.C(52080) != 0;
                 D(bqw.L, reflected);
-                if (XP.E(WarriorModel.M, XP.D(VQ.C(52084)))) {
+                if (XP.IsLessOrEqual(WarriorModel.M, XP.D(VQ.C(52084)))) {
                     Achievement spikesKills = Battle.Game.SharedState.Achievements.C((EChaosAchievementType)VQ.C(52088));
                     spikesKills.D = spikesKills.D + VQ.C(52092);
                 }
@@ -1435,7 +1495,7 @@ namespace A
             }
             victim.D(WarriorModel.L, damage);
             victim.ChaseTarget = WarriorModel;
-            if (XP.E(victim.WarriorModel.M, XP.D(VQ.C(52160)))) {
+            if (XP.IsLessOrEqual(victim.WarriorModel.M, XP.D(VQ.C(52160)))) {
                 brx += VQ.C(52164);
             }
             if ((int)WarriorModel.L == VQ.C(52168) || (int)WarriorModel.L == VQ.C(52172)) {
@@ -1462,7 +1522,7 @@ namespace A
                     break;
                 case 2:
                 case 3:
-                    if (XP.E(WarriorModel.M, XP.D(VQ.cte(52184)))) {
+                    if (XP.IsLessOrEqual(WarriorModel.M, XP.D(VQ.cte(52184)))) {
                         WarriorModel.M = WarriorModel.C;
                     }
                     break;
@@ -1678,7 +1738,7 @@ namespace A
 
         public bool czq()
         {
-            return (!XP.E(WarriorModel.M, XP.D(VQ.cte(52328))) || WarriorModel.L || bsh) ? VQ.C(52340) != 0 : (bsg == (EWarriorState)VQ.C(52332) ? 1 : 0) == VQ.C(52336);
+            return (!XP.IsLessOrEqual(WarriorModel.M, XP.D(VQ.cte(52328))) || WarriorModel.L || bsh) ? VQ.C(52340) != 0 : (bsg == (EWarriorState)VQ.C(52332) ? 1 : 0) == VQ.C(52336);
         }
 
         /// <summary>

@@ -15,6 +15,7 @@ namespace A
         protected EShaderMode shaderMode;
         protected XP collapse;
         protected XP damage;
+        private IL dt;
 
         public V()
         {

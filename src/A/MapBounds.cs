@@ -28,7 +28,7 @@ namespace A
             get
             {
                 // Requires owner to also be an L, or the cast throws InvalidCastException.
-                return ZP.D(((L)this.owner).L);
+                return ZP.D(((L)this.owner).Position);
             }
         }
 

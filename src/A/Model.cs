@@ -93,6 +93,14 @@ namespace A
             }
         }
 
+        /// <summary>
+        /// The callers' name for FindMaterial (BC calls it after swapping the material).
+        /// </summary>
+        public void L()
+        {
+            FindMaterial();
+        }
+
         public Color Tint {
             get { return tint; }
             set {
@@ -193,6 +201,82 @@ namespace A
             set { copy = value; }
         }
         #endregion copy
+
+        // Health, maximum health, radius and height are used by every caller but their
+        // declarations are lost from the source (shared/MAP.md); these hold them.
+        protected XP health;
+        protected XP maxHealth;
+        protected XP radius;
+        protected XP height;
+
+        public XP Health
+        {
+            get { return health; }
+            set { health = value; }
+        }
+
+        public XP MaxHealth
+        {
+            get { return maxHealth; }
+            set { maxHealth = value; }
+        }
+
+        public XP Radius
+        {
+            get { return radius; }
+            set { radius = value; }
+        }
+
+        public XP Height
+        {
+            get { return height; }
+            set { height = value; }
+        }
+
+        // The callers' names: M = Health, N = MaxHealth, I = Height; get_L() = Side, set_L with a
+        // side, a radius or a colour = Side, Radius, Tint. Callers that read these letters as
+        // another type are pointed at the readable member.
+        public new XP M
+        {
+            get { return Health; }
+            set { Health = value; }
+        }
+
+        public XP N
+        {
+            get { return MaxHealth; }
+            set { MaxHealth = value; }
+        }
+
+        public XP I
+        {
+            get { return Height; }
+            set { Height = value; }
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public ESide get_L()
+        {
+            return Side;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_L(ESide value)
+        {
+            Side = value;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_L(XP value)
+        {
+            Radius = value;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_L(Color value)
+        {
+            Tint = value;
+        }
 
         #region Batch
         public int Batch

@@ -137,7 +137,7 @@ namespace A
       BC bC = new BC();
       ((J)bC).set_L(world);
       GameObject original = GetPrefab(warrior);
-      bC.set_K((GameObject)UnityEngine.Object.Instantiate(original));
+      bC.K = (GameObject)UnityEngine.Object.Instantiate(original);
       bC.set_L(warrior);
       ((W)bC).set_L(FJ.cxf(warrior));
       bC.set_L(new GL(bC));
@@ -158,7 +158,7 @@ namespace A
     {
       item.set_L((LL)null);
       Unregister(item);
-      item.set_K(null);
+      item.K = null;
     }
 
     public BC C(ZP target, ESide side)
@@ -187,8 +187,8 @@ namespace A
         XP health = ((W)item).get_M();
         if (XP.H(health, XP.D(VQ.cte(3652))) && item.get_M())
         {
-          XP distanceSquared = ZP.K(ZP.D(((L)item).get_L()), target).H();
-          if (!XP.E(distanceSquared, rangeSquared))
+          XP distanceSquared = ZP.K(ZP.D(((L)item).Position), target).H();
+          if (!XP.IsLessOrEqual(distanceSquared, rangeSquared))
           {
             continue;
           }
@@ -214,12 +214,12 @@ namespace A
           // because the two sides move in opposite directions along the same axis.
           if (side == ESide.Down)
           {
-            AQ position = ((L)item).get_L();
+            AQ position = ((L)item).Position;
             crossed = XP.H(position.cmu, XP.D(VQ.cte(3672)));
           }
           else
           {
-            crossed = XP.G(((L)item).get_L().cmu, XP.D(VQ.cte(3676)));
+            crossed = XP.G(((L)item).Position.cmu, XP.D(VQ.cte(3676)));
           }
           if (crossed)
           {

@@ -29,35 +29,35 @@ namespace A
                 // from CampaignMap.I(i).
                 if (i < daysCompleted)
                 {
-                    item = new NI.MI(base.get_F(), base.get_F().Texts, this.panelElements.m_texDayMarkers[A.VQ.C(30068)], elements.FontSmall, depth, i, A.VQ.C(30072), A.VQ.C(30076) != 0);
+                    item = new NI.MI(base.get_F(), base.SharedState.Texts, this.panelElements.m_texDayMarkers[A.VQ.C(30068)], elements.FontSmall, depth, i, A.VQ.C(30072), A.VQ.C(30076) != 0);
                 }
                 else
                 {
-                    item = new NI.MI(base.get_F(), base.get_F().Texts, this.panelElements.m_texDayMarkers[i], elements.FontSmall, depth, i, CampaignMap.I(i), A.VQ.C(30064) != 0);
+                    item = new NI.MI(base.get_F(), base.SharedState.Texts, this.panelElements.m_texDayMarkers[i], elements.FontSmall, depth, i, CampaignMap.I(i), A.VQ.C(30064) != 0);
                 }
                 this.dayMarkers.Add(item);
                 i += A.VQ.C(30080);
             }
-            this.rewardGirl = base.get_F().get_C().C();
+            this.rewardGirl = base.World.get_C().C();
             this.rewardGirl.set_L(this.panelElements.m_texRewardGirl);
             this.rewardGirl.N();
             this.rewardGirl.set_E(depth + A.VQ.C(30084));
-            this.rewardGirlOffsetX = (((int)base.get_F().Side != A.VQ.C(30088)) ? XP.C(XP.D((float)A.VQ.C(30096)), Stage.FixNoStretch) : XP.C(XP.D((float)A.VQ.C(30092)), Stage.FixNoStretch));
-            this.currencyIcon = base.get_F().get_C().C();
+            this.rewardGirlOffsetX = (((int)base.SharedState.Side != A.VQ.C(30088)) ? XP.C(XP.D((float)A.VQ.C(30096)), Stage.FixNoStretch) : XP.C(XP.D((float)A.VQ.C(30092)), Stage.FixNoStretch));
+            this.currencyIcon = base.World.get_C().C();
             // Icon choice uses <= DiamondsDayNum on daysCompleted. The day labels use < on the day
             // index.
             this.currencyIcon.set_L(elements.m_texCurrency[(daysCompleted <= Global.Consts.DailyRewards.DiamondsDayNum) ? A.VQ.C(30104) : A.VQ.C(30100)]);
             this.currencyIcon.N();
             this.currencyIcon.set_E(depth + A.VQ.C(30108));
             this.currencyIcon.set_G(XP.D(A.VQ.cte(30112)));
-            this.rewardCaption = base.get_F().get_C().C();
+            this.rewardCaption = base.World.get_C().C();
             this.rewardCaption.set_L(elements.FontSmall);
             this.rewardCaption.set_L(stage.Game.SharedState.Texts.C(UQ.C(30720)));
             this.rewardCaption.Q();
             this.rewardCaption.set_E(depth + A.VQ.C(30116));
             this.rewardCaption.set_G(XP.D(A.VQ.cte(30120)));
             this.rewardCaption.set_F(Global.Consts.UI.FontColour.OrderMoney);
-            this.rewardAmount = base.get_F().get_C().C();
+            this.rewardAmount = base.World.get_C().C();
             this.rewardAmount.set_L(elements.FontSmall);
             this.rewardAmount.set_L(CampaignMap.I(daysCompleted - A.VQ.C(30124)).ToString());
             this.rewardAmount.Q();
@@ -68,8 +68,8 @@ namespace A
             FastTexture texBtnGreat = elements.m_texBtnGreat;
             FastTexture[] array = new FastTexture[A.VQ.C(30136)];
             array[A.VQ.C(30140)] = elements.m_texBtnEmpty[A.VQ.C(30144)];
-            I button = new I(renderer, texBtnGreat, array, elements.FontMain, base.get_F().Side);
-            button.set_L(base.get_F().Texts.C(UQ.C(8494)));
+            I button = new I(renderer, texBtnGreat, array, elements.FontMain, base.SharedState.Side);
+            button.set_L(base.SharedState.Texts.C(UQ.C(8494)));
             button.set_L(XP.D(A.VQ.cte(30148)));
             button.set_E(depth + A.VQ.C(30152));
             this.BtnGreat = AE.C(button);

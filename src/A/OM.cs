@@ -62,12 +62,12 @@ namespace A
         /// </summary>
         public bool dai()
         {
-            return XP.C(state, XP.C(bwp, bwr));
+            return XP.IsEqual(state, XP.C(bwp, bwr));
         }
 
         public bool D()
         {
-            return XP.C(state, XP.C(bwq, bwr));
+            return XP.IsEqual(state, XP.C(bwq, bwr));
         }
 
         public XP C(XP amount)
@@ -84,7 +84,7 @@ namespace A
         {
             // When offset meets this test, the state is set straight to bwq and a constant is
             // returned, without computing any overflow.
-            if (XP.E(offset, XP.cml))
+            if (XP.IsLessOrEqual(offset, XP.cml))
             {
                 state = XP.C(bwq, bwr);
                 return XP.cmm;

@@ -216,7 +216,7 @@ namespace A
                             XP right2 = XP.E(((W)v2).L, Global.Consts.Battle.LevelObjs.LevelUp.IconDropDistance);
                             // Squared lengths are compared, avoiding a square root; only taps
                             // within the drop distance of the object count.
-                            if (XP.E(right, XP.C(right2, right2)))
+                            if (XP.IsLessOrEqual(right, XP.C(right2, right2)))
                             {
                                 GameObject prfbLevelUpIcon = this.m_battle.G(eLevelObj2);
                                 bool flag = this.m_battle.G(prfbLevelUpIcon, v2);

@@ -139,6 +139,50 @@ namespace A
             }
         }
 
+        // The callers' names: D = StartPosition, E = TargetPosition, F = Position, G = Rotation;
+        // C() = IsFinished, C(fraction) = GetPosition, C(target) = SetTarget, czb = Update. The
+        // callers' XP readings of the same letters (get_C/D/E/F = ElapsedTime, Duration,
+        // TotalDuration, Speed) are pointed at the readable members.
+        public AQ D
+        {
+            get { return StartPosition; }
+        }
+
+        public AQ E
+        {
+            get { return TargetPosition; }
+        }
+
+        public AQ F
+        {
+            get { return Position; }
+        }
+
+        public AQ G
+        {
+            get { return Rotation; }
+        }
+
+        public bool C()
+        {
+            return IsFinished();
+        }
+
+        public AQ C(XP fraction)
+        {
+            return GetPosition(fraction);
+        }
+
+        public void C(AQ target)
+        {
+            SetTarget(target);
+        }
+
+        public void czb(XP deltaTime)
+        {
+            Update(deltaTime);
+        }
+
         /// <summary>
         /// Time here is the fraction of duration; the first part moves along direction and the
         /// second adds the height from verticalSpeed, time and projectile gravity.
@@ -151,7 +195,7 @@ namespace A
 
         public bool IsFinished()
         {
-            return XP.F(this.elapsedTime, this.totalDuration);
+            return XP.IsGreaterOrEqual(this.elapsedTime, this.totalDuration);
         }
 
         /// <summary>

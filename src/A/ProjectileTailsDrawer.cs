@@ -98,11 +98,11 @@ namespace A
 				int triIdx = VQ.C(2200);
 				foreach (FK info in listInfos)
 				{
-					AQ projTailDir = AQ.L(info.Balistics.get_C(), AQ.T(info.Balistics.get_F(), sideDir)).get_G();
+					AQ projTailDir = AQ.L(info.Balistics.Direction, AQ.T(info.Balistics.Position, sideDir)).get_G();
 					// The second and third components are swapped here, as they are for each path
 					// point below, so the tail lies in the same axis order as the vertices.
 					projTailDir = new AQ(projTailDir.cmu, projTailDir.cmw, projTailDir.cmv);
-					XP timeNormalized = info.Balistics.get_C() / info.Balistics.get_D();
+					XP timeNormalized = info.Balistics.ElapsedTime / info.Balistics.Duration;
 					for (int j = VQ.C(2204); j < Global.Consts.Battle.Particles.ProjectilesTail.PathPositions; j += VQ.C(2292))
 					{
 						XP t = timeNormalized;
@@ -111,11 +111,11 @@ namespace A
 						// and get_D() turns that distance into normalized time.
 						if (j == 0)
 						{
-							t = t - Global.Consts.Battle.Particles.ProjectilesTail.TailStartDist / info.Balistics.get_F() / info.Balistics.get_D();
+							t = t - Global.Consts.Battle.Particles.ProjectilesTail.TailStartDist / info.Balistics.Speed / info.Balistics.Duration;
 						}
 						else
 						{
-							t = t - (Global.Consts.Battle.Particles.ProjectilesTail.TailSecondDist + Global.Consts.Battle.Particles.ProjectilesTail.TailNextQuadsLen * (XP)(j - VQ.C(2208))) / info.Balistics.get_F() / info.Balistics.get_D();
+							t = t - (Global.Consts.Battle.Particles.ProjectilesTail.TailSecondDist + Global.Consts.Battle.Particles.ProjectilesTail.TailNextQuadsLen * (XP)(j - VQ.C(2208))) / info.Balistics.Speed / info.Balistics.Duration;
 						}
 						t = CQ.dft(t);
 						AQ pDelta = info.Balistics.C(t);
@@ -137,7 +137,7 @@ namespace A
 						// dAlphas has a fixed length, so PathPositions must not be larger than
 						// that length, or this index fails.
 						XP dAlpha = dAlphas[j];
-						XP ageAlpha = (XP)VQ.cte(2272) - (CQ.C(info.Balistics.get_C(), info.Balistics.get_D()) - info.Balistics.get_D()) / (info.Balistics.get_E() - info.Balistics.get_D());
+						XP ageAlpha = (XP)VQ.cte(2272) - (CQ.C(info.Balistics.ElapsedTime, info.Balistics.Duration) - info.Balistics.Duration) / (info.Balistics.TotalDuration - info.Balistics.Duration);
 						Color col = new Color(Global.Consts.Battle.Particles.ProjectilesTail.MaxAlpha.dfh(), Global.Consts.Battle.Particles.ProjectilesTail.MaxAlpha.dfh(), Global.Consts.Battle.Particles.ProjectilesTail.MaxAlpha.dfh(), (dAlpha * ageAlpha).dfh());
 						col *= brightness.dfh();
 						colors[pointIdx] = col;
@@ -145,7 +145,7 @@ namespace A
 
 						// The U coordinate follows the distance along the path, so the texture
 						// stays fixed to the path instead of stretching with the tail.
-						float uvX = (t * info.Balistics.get_D() * info.Balistics.get_F()).dfh();
+						float uvX = (t * info.Balistics.Duration * info.Balistics.Speed).dfh();
 						uvs[pointIdx] = new Vector2(uvX, VQ.cte(2276));
 						uvs[mirrorIdx] = new Vector2(uvX, VQ.cte(2280));
 

@@ -73,7 +73,7 @@ namespace A
                     int targetIndex = A.Achievement.C(this.panel.SelectedGroup);
                     // Each pass steps one group and waits until the panel's animation check
                     // passes, so a far navigator target is reached over several frames.
-                    if (targetIndex != this.panel.Navigation.get_D() && ((BG)this.panel).get_F().D())
+                    if (targetIndex != this.panel.Navigation.get_D() && ((BG)this.panel).Visibility.D())
                     {
                         // The duration depends on how far the selected group's index is from the
                         // navigator's index.
@@ -117,7 +117,7 @@ namespace A
                     this.panel.CustomPanelPos = this.panel.VisiblePanelPos;
                 }
                 this.panel.VisiblePanelPos = this.panel.F();
-                ((BG)this.panel).get_F().set_C(OM.bwp);
+                ((BG)this.panel).Visibility.set_C(OM.bwp);
                 this.state = (DragState)VQ.C(26012);
             }
             else if ((int)this.state == VQ.C(26016))
@@ -125,7 +125,7 @@ namespace A
                 int targetIndex2 = A.Achievement.C(this.panel.SelectedGroup);
                 if (targetIndex2 != this.panel.Navigation.get_D())
                 {
-                    if (((BG)this.panel).get_F().D())
+                    if (((BG)this.panel).Visibility.D())
                     {
                         bool useFastDuration2 = (Math.Abs((int)(targetIndex2 - this.panel.Navigation.get_D())) < VQ.C(26020) ? 1 : 0) == VQ.C(26024);
                         this.panel.set_G(!useFastDuration2 ? Global.Consts.Campaign.Panel.ShowDurationNormal : Global.Consts.Campaign.Panel.ShowDurationFast);
@@ -151,7 +151,7 @@ namespace A
                     this.panel.set_F((BG.AG)VQ.C(26032));
                     this.panel.CustomPanelPos = ((BG)this.panel).get_F();
                     this.panel.VisiblePanelPos = this.panel.F();
-                    ((BG)this.panel).get_F().set_C(OM.bwp);
+                    ((BG)this.panel).Visibility.set_C(OM.bwp);
                     this.state = (DragState)VQ.C(26036);
                     this.panel.set_G(Global.Consts.Campaign.Panel.ShowDurationNormal);
                 }
@@ -191,7 +191,7 @@ namespace A
             this.SelectGroup(A.Achievement.D(this.panel.SelectedGroup));
             this.panel.set_F((BG.AG)VQ.C(26048));
             this.panel.CustomPanelPos = ((BG)this.previousPanel).get_F();
-            ((BG)this.panel).get_F().set_C(OM.bwp);
+            ((BG)this.panel).Visibility.set_C(OM.bwp);
         }
 
         private void ShowNext()
@@ -199,7 +199,7 @@ namespace A
             this.SelectGroup(A.Achievement.cvq(this.panel.SelectedGroup));
             this.panel.set_F((BG.AG)VQ.C(26052));
             this.panel.CustomPanelPos = ((BG)this.nextPanel).get_F();
-            ((BG)this.panel).get_F().set_C(OM.bwp);
+            ((BG)this.panel).Visibility.set_C(OM.bwp);
         }
 
         private enum DragState

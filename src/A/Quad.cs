@@ -16,7 +16,7 @@ namespace A
         protected TO font;
         protected List<XP> lineOffsets;
         protected XP lineHeight;
-        protected ZP offset = ZP.G;
+        protected ZP offset = ZP.get_G();
 
         public Quad(DC world, TO font)
         {

@@ -50,7 +50,7 @@ namespace A
 			}
 
 			XP value = blo.Battle.ItemManager.E(spellType);
-			if (XP.C(value, XP.D(VQ.C(46312))))
+			if (XP.IsEqual(value, XP.D(VQ.C(46312))))
 			{
 				value = XP.D(count);
 			}

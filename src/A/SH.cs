@@ -62,7 +62,7 @@ namespace A
             }
             XP defaultStep = Global.Consts.Battle.Physics.FixedUpdateStep.Default;
             this.elapsed = XP.E(this.elapsed, a);
-            while (XP.F(this.elapsed, defaultStep))
+            while (XP.IsGreaterOrEqual(this.elapsed, defaultStep))
             {
                 this.G(this.ScrollPos, ZP.J(this.velocity, defaultStep));
                 // The damping strength depends on the mode.

@@ -254,7 +254,7 @@ namespace A
 
 			// Warriors must pass the get_M value test, an alive flag and a type test. Any
 			// building-position selection excludes all warriors.
-			if (XP.E(((W)target).get_M(), XP.D(VQ.cte(46480))))
+			if (XP.IsLessOrEqual(((W)target).get_M(), XP.D(VQ.cte(46480))))
 			{
 				return VQ.C(46484) != 0;
 			}

@@ -30,6 +30,27 @@ namespace A {
 			}
 		}
 
+		// The callers' names (see shared/MAP.md): K = GameObject, M = FlatScale, G = Scale.
+		// L = Position cannot be declared here (a member may not carry its class's name): the
+		// callers' ((L)x).L is pointed at Position (and at Depth where an XP is given).
+		public XP M {
+			get {
+				return FlatScale;
+			}
+			set {
+				FlatScale = value;
+			}
+		}
+
+		public XP G {
+			get {
+				return Scale;
+			}
+			set {
+				Scale = value;
+			}
+		}
+
 		public AQ Position {
 			get {
 				return position;

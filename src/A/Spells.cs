@@ -124,7 +124,7 @@ namespace A
 			XP corePulse = CQ.G (XP.C (pulse, CQ.cnb));
 			// The halo uses the pulse shifted by half a cycle and wrapped back into range, so it
 			// peaks out of step with the core.
-			XP haloPhase = !XP.F (m_pulse.C, XP.D (VQ.cte (2684))) ?
+			XP haloPhase = !XP.IsGreaterOrEqual (m_pulse.C, XP.D (VQ.cte (2684))) ?
 				XP.E (m_pulse.C, XP.D (VQ.cte (2692))) : XP.F (m_pulse.C, XP.D (VQ.cte (2688)));
 			XP haloPulse = CQ.G (XP.C (haloPhase, CQ.cnb));
 			XP finalAlpha = XP.C (CQ.dft (XP.E (alpha, XP.C (sine, Consts.Battle.Spells.Glow.CoreAlphaSineIntensity))),
@@ -278,7 +278,7 @@ namespace A
 				SetParticle (
 					ref particles [index],
 					isOrder,
-					((L)champion).L,
+					((L)champion).Position,
 					glow.CoreAlpha,
 					glow.CoreSize,
 					glow.CoreRotation);
@@ -287,7 +287,7 @@ namespace A
 				SetParticle (
 					ref particles [index],
 					isOrder,
-					((L)champion).L,
+					((L)champion).Position,
 					glow.HaloAlpha,
 					glow.HaloSize,
 					glow.HaloRotation);

@@ -25,7 +25,7 @@ namespace A
             XP distance = XP.D(AQ.L(AQ.T(center, start), AQ.T(center, end)).G(), length);
             // Widened by the map's sphere sensitive area before comparison.
             XP limit = XP.E(this.Radius, Global.Consts.UI.Map.SphereSensitiveAreaAdd);
-            bool isHit = XP.E(distance, limit);
+            bool isHit = XP.IsLessOrEqual(distance, limit);
             return isHit;
         }
     }

@@ -61,19 +61,19 @@ namespace A
 			m_marketplace = marketplace;
 			m_resourceSpender = resourceSpender;
 			m_itemManager = m_game.SharedState.ItemManager;
-			m_sprite = m_battleResourcePool.C.C();
-			m_sprite.E = drawLayer;
-			m_dragSprite = m_battleResourcePool.C.C();
-			m_dragSprite.E = drawLayer + VQ.C(43548);
-			m_dragSprite.C = XP.D(VQ.cte(43552));
-			m_lockSprite = m_battleResourcePool.C.C();
-			m_lockSprite.L = m_marketElements.m_texMarketplaceItemLocked;
-			m_lockSprite.E = drawLayer + VQ.C(43556);
-			m_lockSprite.C = XP.D(VQ.cte(43560));
-			m_priceLabel = m_battleResourcePool.C.C();
-			m_priceLabel.L = m_battle.CommonElements.FontResources;
-			m_priceLabel.E = drawLayer + VQ.C(43564);
-			m_priceLabel.C = XP.D(VQ.cte(43568));
+			m_sprite = m_battleResourcePool.LabelPool.Acquire();
+			m_sprite.Order = drawLayer;
+			m_dragSprite = m_battleResourcePool.LabelPool.Acquire();
+			m_dragSprite.Order = drawLayer + VQ.C(43548);
+			m_dragSprite.Alpha = XP.D(VQ.cte(43552));
+			m_lockSprite = m_battleResourcePool.LabelPool.Acquire();
+			m_lockSprite.Texture = m_marketElements.m_texMarketplaceItemLocked;
+			m_lockSprite.Order = drawLayer + VQ.C(43556);
+			m_lockSprite.Alpha = XP.D(VQ.cte(43560));
+			m_priceLabel = m_battleResourcePool.Hud.C();
+			m_priceLabel.Font = m_battle.CommonElements.FontResources;
+			m_priceLabel.Order = drawLayer + VQ.C(43564);
+			m_priceLabel.Alpha = XP.D(VQ.cte(43568));
 			m_placement = placement;
 			m_dragItems = dragItems;
 			// An item is locked exactly when it appears in dragItems. This must be known before
@@ -102,7 +102,7 @@ namespace A
 		public Boolean Locked { get { return m_locked; } set { m_locked = value; } }
 		public Boolean ShowSwapPrices { get { return m_showSwapPrices; } set { m_showSwapPrices = value; } }
 		public Boolean CastAvailable { get { return m_castAvailable; } }
-		public ZP Position { get { return m_sprite.D; } set { m_sprite.D = value; } }
+		public ZP Position { get { return m_sprite.Position; } set { m_sprite.Position = value; } }
 		
 		/// <summary>
 		/// Distance between the item sprite and its drag sprite, divided by FixX. The result is in
@@ -110,9 +110,9 @@ namespace A
 		/// </summary>
 		public Single GetDragDistance()
 		{
-			ZP pos = m_sprite.D;
+			ZP pos = m_sprite.Position;
 			XP spos = pos.cmr;
-			ZP endPos = m_dragSprite.D;
+			ZP endPos = m_dragSprite.Position;
 			XP diff = XP.F(spos, endPos.cmr);
 			return diff.dfh() / Stage.FixX.dfh();
 		}
@@ -124,20 +124,20 @@ namespace A
 		/// </summary>
 		public void Purchase(ZP pos)
 		{
-			m_alphaCounter.C = OM.bwp;
+			m_alphaCounter.Value = OM.bwp;
 			// When m_reasonableResourceProvided is false the fade is skipped and the item goes
 			// straight to Respawning.
 			m_state = m_reasonableResourceProvided ? EState.Purchased : EState.Respawning;
 			m_game.SharedState.ResourcesSpent = m_game.SharedState.ResourcesSpent + m_targetCost;
 			m_resourceSpender.cwe(m_itemResource, m_targetCost);
-			TB newMarket = m_battleResourcePool.C.C();
-			newMarket.L = m_sprite.L;
+			TB newMarket = m_battleResourcePool.LabelPool.Acquire();
+			newMarket.Texture = m_sprite.Texture;
 			newMarket.N();
-			newMarket.E = m_sprite.E;
-			newMarket.D = m_sprite.D;
+			newMarket.Order = m_sprite.Order;
+			newMarket.Position = m_sprite.Position;
 			// The copy takes the sprite's picture, layer and position, so it starts exactly where
 			// the item is drawn. Ownership passes to the marketplace.
-			KI newMarketItemPurchase = new KI(newMarket, m_sprite.D, pos);
+			KI newMarketItemPurchase = new KI(newMarket, m_sprite.Position, pos);
 			m_marketplace.C(newMarketItemPurchase);
 		}
 		/// <summary>
@@ -148,27 +148,27 @@ namespace A
 		{
 			Boolean result = false;
 			XP diff = XP.D(m_resourceSpender.C(m_itemResource));
-			result = XP.F(diff, XP.D(m_targetCost));
+			result = XP.IsGreaterOrEqual(diff, XP.D(m_targetCost));
 			return result;
 		}
 		public Int32 GetAvailableResource() { return m_resourceSpender.C(m_itemResource); }
 		protected void ResetItem()
 		{
 			m_state = EState.Idle;
-			m_alphaCounter.C = OM.bwp;
-			m_sprite.C = XP.D(VQ.cte(42292));
+			m_alphaCounter.Value = OM.bwp;
+			m_sprite.Alpha = XP.D(VQ.cte(42292));
 			if(m_battle != null)
 			{
 				m_showSwapPrices = VQ.C(42296) != 0;
 				if(m_locked)
 				{
-					m_dragSprite.C = XP.D(VQ.cte(42300));
-					m_priceLabel.C = GetPriceAlpha();
+					m_dragSprite.Alpha = XP.D(VQ.cte(42300));
+					m_priceLabel.Alpha = GetPriceAlpha();
 				}
 				else
 				{
-					m_dragSprite.C = XP.D(VQ.cte(42304));
-					m_priceLabel.C = XP.D(VQ.cte(42308));					
+					m_dragSprite.Alpha = XP.D(VQ.cte(42304));
+					m_priceLabel.Alpha = XP.D(VQ.cte(42308));					
 				}
 			}
 		}
@@ -186,9 +186,9 @@ namespace A
 		public void UpdatePrice()
 		{
 			this.UpdateTargetCost();
-			m_priceLabel.L = m_targetCost.ToString();
+			m_priceLabel.Text = m_targetCost.ToString();
 			m_priceLabel.Q();
-			m_priceLabel.G = XP.D(VQ.cte(42312));
+			m_priceLabel.Scale = XP.D(VQ.cte(42312));
 		}
 		/// <summary>
 		/// Setup order: ResetItem sets alphas first. SetItemTextures then fixes type and name. The
@@ -205,20 +205,20 @@ namespace A
 			// at the pool's old spot.
 			if(!m_locked)
 			{
-				m_lockSprite.C = XP.D(VQ.cte(42316));
-				m_lockSprite.D = Position;
+				m_lockSprite.Alpha = XP.D(VQ.cte(42316));
+				m_lockSprite.Position = Position;
 			}
 			if(m_battle != null)
 			{
 				if(m_locked)
 				{
-					m_dragSprite.C = XP.D(VQ.cte(42320));
-					m_priceLabel.C = GetPriceAlpha();
+					m_dragSprite.Alpha = XP.D(VQ.cte(42320));
+					m_priceLabel.Alpha = GetPriceAlpha();
 				}
 				else
 				{
-					m_dragSprite.C = XP.D(VQ.cte(42324));
-					m_priceLabel.C = XP.D(VQ.cte(42328));
+					m_dragSprite.Alpha = XP.D(VQ.cte(42324));
+					m_priceLabel.Alpha = XP.D(VQ.cte(42328));
 				}
 				m_dragSprite.N();
 				UpdatePrice();
@@ -771,7 +771,7 @@ namespace A
 			Single fullDifference = Consts.UI.Marketplace.ItemPosToX - Consts.UI.Marketplace.ItemPosFromX;
 			Single movetime = diff / fullDifference;
 			m_placement += movetime;
-			Single marketMaxPlacement = m_marketplace.C + m_marketplace.cxp();
+			Single marketMaxPlacement = m_marketplace.Length + m_marketplace.cxp();
 			// Wrapping happens only outside [0, marketMaxPlacement]. A value exactly at the
 			// maximum is kept. Mathf.Repeat maps negatives upward, so Repeat(-0.1, 3) gives 2.9
 			// and Repeat(3.2, 3) gives 0.2. The strip therefore loops in both directions.
@@ -835,7 +835,7 @@ namespace A
 		}
 		protected ZP GetPriceLabelPosition(XP yPos)
 		{
-			ZP priceInUI = ZP.G;
+			ZP priceInUI = ZP.get_G();
 			priceInUI = ZP.J((m_battle.Game.SharedState.Side == ESide.C) ? new ZP(XP.D(12.65f),XP.D(-3.25f)) : new ZP(XP.D(12.65f),XP.D(-3.25f)), Stage.FixNoStretch);
 			return ZP.L(GetDragSpritePosition(yPos), priceInUI);
 		}
@@ -845,7 +845,7 @@ namespace A
 		/// </summary>
 		public XP GetPriceAlpha()
 		{		
-			if((!((Marketplace)m_battle.BattleGUI.C).C) || ((Marketplace)m_battle.BattleGUI.C).C && m_showSwapPrices) return XP.D(VQ.cte(43372)); 
+			if((!((Marketplace)m_battle.BattleGUI.BattleMarketplace).IsOpen) || ((Marketplace)m_battle.BattleGUI.BattleMarketplace).IsOpen && m_showSwapPrices) return XP.D(VQ.cte(43372)); 
 			return XP.D(((m_battle.Game.SharedState.Side != ESide.C) ? Consts.UI.FontColour.CantAffordChaos : Consts.UI.FontColour.CantAffordOrder).a);
 		}
 		public static Int32 GetItemCount(EMarketplaceItem name)
@@ -877,9 +877,9 @@ namespace A
 			if((objType != ELevelObj.D) && (objType != ELevelObj.E))
 			{
 				ESide item = Marketplace.C(m_itemName);
-				foreach(V sl in m_game.World.C.C(ELevelObj.J))
+				foreach(V sl in m_game.World.Timers.C(ELevelObj.J))
 				{
-					if(((W)sl).L == item)
+					if(((W)sl).Side == item)
 					{
 						m_castAvailable = false;
 						return;
@@ -892,7 +892,7 @@ namespace A
 			{
 				inputMinLevel = Global.Consts.Battle.LevelObjs.LevelUp.LevelCap;
 			}
-			foreach(V sl in m_game.World.C.C(objType))
+			foreach(V sl in m_game.World.Timers.C(objType))
 			{
 				if(sl.Soul.Level < inputMinLevel) 
 				{
@@ -908,13 +908,13 @@ namespace A
 		/// </summary>
 		public void Release()
 		{
-			m_battleResourcePool.C.C(m_sprite);
+			m_battleResourcePool.LabelPool.Release(m_sprite);
 			m_sprite = null;
-			m_battleResourcePool.C.C(m_dragSprite);
+			m_battleResourcePool.LabelPool.Release(m_dragSprite);
 			m_dragSprite = null;
-			m_battleResourcePool.C.C(m_lockSprite);
+			m_battleResourcePool.LabelPool.Release(m_lockSprite);
 			m_lockSprite = null;
-			m_battleResourcePool.C.C(m_priceLabel);
+			m_battleResourcePool.Hud.C(m_priceLabel);
 			m_priceLabel = null;
 		}
 		/// <summary>
@@ -934,7 +934,7 @@ namespace A
 					m_alphaCounter.E(t, Consts.UI.Marketplace.ItemFadeOutTime);
 					// The counter value is squared, so the fade eases: at half time the alpha is
 					// 0.25, not 0.5.
-					XP finalAlpha = XP.C(m_alphaCounter.D, m_alphaCounter.D);
+					XP finalAlpha = XP.C(m_alphaCounter.InvertedValue, m_alphaCounter.InvertedValue);
 					UpdateVisuals(pXPosPCorrection, finalAlpha, finalAlpha);
 					if(m_alphaCounter.D())
 					{
@@ -948,7 +948,7 @@ namespace A
 					m_alphaCounter.E(t, Consts.UI.Marketplace.ItemRespawnTime);
 					// Squares the counter for an eased fade-in. The price and drag sprites get a
 					// separate fixed alpha meanwhile.
-					XP iAlpha = XP.C(m_alphaCounter.C, m_alphaCounter.C);
+					XP iAlpha = XP.C(m_alphaCounter.Value, m_alphaCounter.Value);
 					UpdateVisuals(pXPosPCorrection, iAlpha, XP.D(VQ.C(43516)));
 					cye();
 					if(m_alphaCounter.D()) m_state = EState.Respawning; 
@@ -963,28 +963,28 @@ namespace A
 		protected void UpdateVisuals(XP pXPosPCorrection, XP pAlpha, XP pShowAlpha)
 		{
 			// A grabbed item uses a fixed alpha whatever the fade is doing.
-			m_sprite.C = !GotItem ? pAlpha : Consts.UI.Marketplace.GrabbedItemAlpha;
+			m_sprite.Alpha = !GotItem ? pAlpha : Consts.UI.Marketplace.GrabbedItemAlpha;
 			// only update sprites y position if it is not dragging
-			if(m_marketplace.C != this) m_sprite.D = GetSpritePosition(pXPosPCorrection);
+			if(m_marketplace.DraggedItem != this) m_sprite.Position = GetSpritePosition(pXPosPCorrection);
 			// The drag sprite and price label follow the strip even while the main sprite is held
 			// by the marketplace.
-			m_dragSprite.D = GetDragSpritePosition(pXPosPCorrection);
-			m_priceLabel.D = GetPriceLabelPosition(pXPosPCorrection);
+			m_dragSprite.Position = GetDragSpritePosition(pXPosPCorrection);
+			m_priceLabel.Position = GetPriceLabelPosition(pXPosPCorrection);
 			if(m_locked)
 			{
-				m_dragSprite.C = pShowAlpha;
-				m_priceLabel.C = pShowAlpha;
+				m_dragSprite.Alpha = pShowAlpha;
+				m_priceLabel.Alpha = pShowAlpha;
 			}
 			else
 			{
-				m_dragSprite.C = XP.D(VQ.cte(43524));
-				m_priceLabel.C = XP.D(VQ.cte(43528));
+				m_dragSprite.Alpha = XP.D(VQ.cte(43524));
+				m_priceLabel.Alpha = XP.D(VQ.cte(43528));
 			}
 			// The lock sprite tracks the item only when unlocked. A locked item's lock sprite
 			// stays where it was last placed.
 			if(!m_locked)
 			{
-				m_lockSprite.D = m_sprite.D;
+				m_lockSprite.Position = m_sprite.Position;
 			}
 		}
 		/// <summary>
@@ -994,8 +994,77 @@ namespace A
 		public void Reset()
 		{
 			m_reasonableResourceProvided = VQ.C(43532) != 0;
-			m_alphaCounter.C = OM.bwp;
+			m_alphaCounter.Value = OM.bwp;
 			m_state = EState.Idle;
+		}
+	}
+	// ################################
+	// Marketplace item: the callers' names (accessor style of A/OD.cs) and the members of the
+	// lost part of this partial class.
+	// ##############################
+	public sealed partial class	TJ
+	{
+		[System.Runtime.CompilerServices.SpecialName] public EMarketplaceItem get_C() { return ItemName; }
+		[System.Runtime.CompilerServices.SpecialName] public void set_C(ZP v) { Position = v; }
+		[System.Runtime.CompilerServices.SpecialName] public void set_C(Boolean v) { GotItem = v; }
+		public EMarketplaceItem Item { get { return ItemName; } }
+		public EMarketplaceItem Type { get { return ItemName; } }
+		/// <summary>
+		/// Held by the player (the tutorial marks the item it asks for); drawn with the grabbed alpha.
+		/// </summary>
+		public Boolean Active { get { return GotItem; } set { GotItem = value; } }
+		/// <summary>
+		/// An item is usable when it is not locked; the intro and the unlock panel switch it.
+		/// </summary>
+		public Boolean IsEnabled { get { return !m_locked; } set { m_locked = !value; } }
+		public Boolean Unlocked { get { return !m_locked; } set { m_locked = !value; } }
+		public void C(Int32 inputMinLevel) { CheckCastability(inputMinLevel); }
+		public static XP C(XP pCorrectionX, XP pCorrectionY, Boolean isChaos) { return CalculateScreenY(pCorrectionX, pCorrectionY, isChaos); }
+		public void D(Single diff) { Move(diff); }
+		public void D(ZP pos) { Purchase(pos); }
+		public Boolean G() { return CanAfford(); }
+		public void I() { Release(); }
+		public void J(XP t, XP pXPosPCorrection) { Update(t, pXPosPCorrection); }
+		public void cyb() { Refresh(); }
+		public void cyd() { UpdatePrice(); }
+		public Single cyf() { return GetScreenX(); }
+		/// <summary>
+		/// The item was taken out of the marketplace order: it stops updating.
+		/// </summary>
+		public void K()
+		{
+			m_state = EState.Inactive;
+		}
+		/// <summary>
+		/// Hit test: is the screen point (x, y) on the item's picture, laid out for the strip
+		/// correction yPos?
+		/// </summary>
+		public Boolean D(XP yPos, Int32 x, Int32 y)
+		{
+			ZP centre = GetSpritePosition(yPos);
+			Single halfWidth = m_sprite.Width.dfh() / 2.0f;
+			Single halfHeight = m_sprite.Height.dfh() / 2.0f;
+			return Mathf.Abs(x - centre.cmr.dfh()) <= halfWidth && Mathf.Abs(y - centre.cms.dfh()) <= halfHeight;
+		}
+		/// <summary>
+		/// Price colour: the side's default colour when the item can be paid for, the side's
+		/// can't-afford colour otherwise (GetPriceAlpha reads the alpha of the latter).
+		/// </summary>
+		protected void cye()
+		{
+			Boolean isOrder = m_game.SharedState.Side == ESide.C;
+			Color colour;
+			if(CanAfford())
+			{
+				colour = isOrder ? Consts.UI.FontColour.DefaultOrder : Consts.UI.FontColour.DefaultChaos;
+			}
+			else
+			{
+				colour = isOrder ? Consts.UI.FontColour.CantAffordOrder : Consts.UI.FontColour.CantAffordChaos;
+			}
+			// The label's alpha is set by the fade (UpdateVisuals); only the tint changes here.
+			colour.a = m_priceLabel.Colour.a;
+			m_priceLabel.Colour = colour;
 		}
 	}
 }

@@ -92,7 +92,7 @@ namespace A
 			TO a_textFont)
 			{
 			m_spriteToDualTextualRatio = XP.D (VQ.C(2836));
-			m_deltaFontPosition = ZP.G;
+			m_deltaFontPosition = ZP.get_G();
 			m_tutorialState = a_tutorialState;
 			m_textures = a_textTextures;
 			m_text = a_tutorialState.C.C ();
@@ -182,7 +182,7 @@ namespace A
 				}
 			set
 				{
-				if (XP.D (m_spriteToDualTextualRatio, value))
+				if (XP.IsNotEqual (m_spriteToDualTextualRatio, value))
 					{
 					m_spriteToDualTextualRatio = value;
 					Scale = m_sprite.Scale;
@@ -372,7 +372,7 @@ namespace A
 			int a_zOrder)
 			{
 			m_clickToContinue = VQ.C(3108) != 0;
-			m_position = ZP.G;
+			m_position = ZP.get_G();
 			m_disabledClickArea = default(YP);
 			m_animateNarrator = VQ.C(3112) != 0;
 			m_narratorTime = new OM ();
@@ -696,7 +696,7 @@ namespace A
 				SetNarratorLayout (m_narrator);
 
 				// A non-zero Position overrides the narrator's default layout position.
-				if (ZP.C (m_position, ZP.G))
+				if (ZP.C (m_position, ZP.get_G()))
 					{
 					m_narratorPosition = m_position;
 					}
@@ -829,7 +829,7 @@ namespace A
 					if (a_inputManager.ClickAttempt && m_lastClickAttempt != a_inputManager.ClickAttempt)
 						{
 						m_battle.StoryManager.H ();
-						if (m_battle.Tutorial != null && XP.D (m_battle.Tutorial.C.C, OM.bwp))
+						if (m_battle.Tutorial != null && XP.IsNotEqual (m_battle.Tutorial.C.C, OM.bwp))
 							{
 							m_battle.Tutorial.C.C = OM.bwq;
 							}
@@ -860,7 +860,7 @@ namespace A
 			// at once; before the delay, the narrator and then the text box fade in.
 			if (m_tutorialTime.D ())
 				{
-				if (XP.E (m_flashSpeed, XP.D (VQ.C(2996))))
+				if (XP.IsLessOrEqual (m_flashSpeed, XP.D (VQ.C(2996))))
 					{
 					m_waitTime.C = OM.bwq;
 					}
@@ -876,14 +876,14 @@ namespace A
 
 				m_narratorTime.E (a_delta, Consts.Tutorial.Narrator.FadeInDuration);
 				// The text box starts growing only once the narrator reaches the given phase.
-				if (XP.F (m_narratorTime.C, Consts.Tutorial.TextBox.StartPhase))
+				if (XP.IsGreaterOrEqual (m_narratorTime.C, Consts.Tutorial.TextBox.StartPhase))
 					{
 					m_textBox.G = XP.C (NarratorScale (m_textBoxTime.C), Consts.Tutorial.TextBox.Scale.Final);
 					m_textRenderer.H = XP.C (m_textBox.G, Consts.Tutorial.TextBox.Scale.Ratio);
 
 					m_textBoxTime.E (a_delta, Consts.Tutorial.TextBox.FadeInDuration);
 					}
-				if (XP.F (m_narratorTime.C, Consts.Tutorial.Arrow.StartPhase)
+				if (XP.IsGreaterOrEqual (m_narratorTime.C, Consts.Tutorial.Arrow.StartPhase)
 					&& m_battle.Tutorial != null)
 					{
 					m_battle.Tutorial.C = VQ.C(3000) != 0;
@@ -929,7 +929,7 @@ namespace A
 				m_textRenderer.K (XP.D (VQ.cte(3052)));
 
 				// Remembers whether the prompt was visible so Resume can restore it.
-				m_continueWasVisible = (!XP.C (m_continueText.C, XP.D (VQ.cte(3056))) ? VQ.C(3064) : VQ.C(3060)) != 0;
+				m_continueWasVisible = (!XP.IsEqual (m_continueText.C, XP.D (VQ.cte(3056))) ? VQ.C(3064) : VQ.C(3060)) != 0;
 				}
 			m_continueText.C = XP.D (VQ.cte(3068));
 			}

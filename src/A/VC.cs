@@ -473,7 +473,7 @@ namespace A
                     pick = XP.F(pick, target.la);
                     // With no targets, Target stays null but the option still counts with weight
                     // 100.
-                    if (XP.E(pick, XP.D(0.0)))
+                    if (XP.IsLessOrEqual(pick, XP.D(0.0)))
                     {
                         break;
                     }
@@ -491,7 +491,7 @@ namespace A
             this.lm = EMarketplaceItem.Z;
             this.ls = null;
             this.Evaluate();
-            if (XP.E(XP.D(Random.Range(0f, XP.E(this.totalWeight, Global.Consts.Battle.AI.Improver.IndecisivenessValue).dfh())), Global.Consts.Battle.AI.Improver.IndecisivenessValue))
+            if (XP.IsLessOrEqual(XP.D(Random.Range(0f, XP.E(this.totalWeight, Global.Consts.Battle.AI.Improver.IndecisivenessValue).dfh())), Global.Consts.Battle.AI.Improver.IndecisivenessValue))
             {
                 return;
             }
@@ -503,7 +503,7 @@ namespace A
                 this.lm = Marketplace.C(option.Enchantment);
                 this.ls = option.Target;
                 pick = XP.F(pick, option.Weight);
-                if (XP.E(pick, XP.D(0.0)))
+                if (XP.IsLessOrEqual(pick, XP.D(0.0)))
                 {
                     break;
                 }

@@ -14,7 +14,7 @@ namespace A
 			this._panelSorting = m_PanelSorting;
 
 			// The text colour is chosen from the Side reported by get_F().
-			var _fontColor = (int)this.get_F().Side != VQ.C(15892) ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMenuInfoTextColour;
+			var _fontColor = (int)this.SharedState.Side != VQ.C(15892) ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMenuInfoTextColour;
 
 			_amountDisplay1 = new PurchaseAmountDisplay(this.get_F(), _texts, m_SharedPanelsElements.m_texBattleResourcesPics[VQ.C(15896)], m_CommonElements.FontSmall, _fontColor, PurchaseAmount1, m_PanelSorting + VQ.C(15900));
 			_amountDisplay2 = new PurchaseAmountDisplay(this.get_F(), _texts, m_SharedPanelsElements.m_texBattleResourcesPics[VQ.C(15904)], m_CommonElements.FontSmall, _fontColor, PurchaseAmount2, m_PanelSorting + VQ.C(15908));
@@ -334,7 +334,7 @@ namespace A
 				// The explicit cast throws InvalidCastException if the item manager returns
 				// something that is not a PK, so this branch relies on the unlock type check
 				// above.
-				var _spell = (PK)this.get_F().ItemManager.C(item.get_C());
+				var _spell = (PK)this.SharedState.ItemManager.C(item.get_C());
 
 				this.AlreadyUnlocked = _spell.Available;
 				// A spell that is already available is offered at the fixed enable price instead
@@ -358,7 +358,7 @@ namespace A
 			// Currency1, Currency2 and AlreadyUnlocked must all be set before this call, because
 			// UpdateButtons picks textures, colours and button states from them.
 			this.UpdateButtons();
-			var _temp2 = new Q.P(this.get_F().Texts, this.get_F().Side, item.get_C());
+			var _temp2 = new Q.P(this.SharedState.Texts, this.SharedState.Side, item.get_C());
 
 			this._descriptionText.H(_temp2.get_C());
 			this._currencyIcon1.set_C(XP.D(VQ.cte(15408)));
@@ -398,7 +398,7 @@ namespace A
 
 			this._priceText1.set_L(this.Price1.ToString());
 			this._priceText1.Q();
-			this._priceText2.set_L(!this.TutorialMode ? this.Price2.ToString() : this.get_F().Texts.C(UQ.C(10552)));
+			this._priceText2.set_L(!this.TutorialMode ? this.Price2.ToString() : this.SharedState.Texts.C(UQ.C(10552)));
 			this._priceText2.Q();
 
 			// Runs last, after both price texts have been set and Q() has run, because the layout

@@ -329,7 +329,7 @@ namespace A
             // Damping runs in fixed steps, and leftover time carries to the next frame. This keeps
             // decay independent of frame rate. For example, with a 0.02 s step and 0.05 s elapsed,
             // two steps run and 0.01 s is kept.
-            while (XP.F(this.inertiaAccumulator, step))
+            while (XP.IsGreaterOrEqual(this.inertiaAccumulator, step))
             {
                 // The factor depends on the current magnitude, so damping is not a constant ratio
                 // per step.
@@ -395,7 +395,7 @@ namespace A
                         if (XP.H(((W)unit).get_M(), XP.D(VQ.cte(27156))) && !unit.get_P())
                         {
                             AQ offset = AQ.T(((L)unit).get_L(), target);
-                            if (XP.E(offset.H(), reachSquared))
+                            if (XP.IsLessOrEqual(offset.H(), reachSquared))
                             {
                                 found = VQ.C(27160) != 0;
                                 // This break leaves only the foreach. The switch's own break
@@ -413,7 +413,7 @@ namespace A
                         if (XP.H(((W)unit).get_M(), XP.D(VQ.cte(27164))) && !unit.get_P())
                         {
                             AQ offset = AQ.T(((L)unit).get_L(), target);
-                            if (XP.E(offset.H(), reachSquared))
+                            if (XP.IsLessOrEqual(offset.H(), reachSquared))
                             {
                                 found = VQ.C(27168) != 0;
                                 break;
@@ -428,7 +428,7 @@ namespace A
                     {
                         XP reach = XP.E(radius, ((W)unit).get_L());
                         XP reachSquared = XP.C(reach, reach);
-                        if (unit.get_L().czq() && XP.E(AQ.T(((L)unit).get_L(), target).H(), reachSquared))
+                        if (unit.get_L().czq() && XP.IsLessOrEqual(AQ.T(((L)unit).get_L(), target).H(), reachSquared))
                         {
                             found = VQ.C(27172) != 0;
                             break;
@@ -486,7 +486,7 @@ namespace A
                 // Compared as a plain length, not squared. A building qualifies only if its Soul
                 // accepts the enchantment. For example, radius 2 and a building value of 1.5 give
                 // reach 3.5.
-                if (soul.E(enchantment) && XP.E(AQ.T(((L)building).get_L(), target).G(), XP.E(radius, ((W)building).get_L())))
+                if (soul.E(enchantment) && XP.IsLessOrEqual(AQ.T(((L)building).get_L(), target).G(), XP.E(radius, ((W)building).get_L())))
                 {
                     found = VQ.C(27240) != 0;
                     break;
@@ -755,7 +755,7 @@ namespace A
                 // kept unchanged and the list does not move.
                 XP step = XP.D(XP.D(VQ.cte(27520)), Global.Consts.Battle.Marketplace.AutoScrollUpdateFrequency);
                 this.scrollAccumulator = XP.E(this.scrollAccumulator, a);
-                while (XP.F(this.scrollAccumulator, step))
+                while (XP.IsGreaterOrEqual(this.scrollAccumulator, step))
                 {
                     float velocity = this.scrollVelocity * VQ.cte(27524) / (VQ.cte(27528) + Mathf.Abs(this.scrollVelocity) / VQ.cte(27532));
                     this.scrollVelocity = velocity;

@@ -33,7 +33,7 @@ namespace A
             {
                 if (rule.C())
                 {
-                    rule.C(ref this.lm, ref this.ls);
+                    rule.C(ref this.m_improve, ref this.m_target);
                     if (this.lm != EMarketplaceItem.Z)
                     {
                         break;

@@ -75,14 +75,14 @@ namespace A
         {
             // The side is read once, so the text colours chosen below stay fixed for this panel's
             // lifetime.
-            ESide side = base.get_F().Side;
+            ESide side = base.SharedState.Side;
             this.buttonGroup = new UG(ahp.Stylus, ahp.SoundPlayer);
             this.buttonGroup.add_C(new EventHandler(this.OnButtonGroupEvent));
             stage.add_G(new EventHandler(this.buttonGroup.C));
             FastTexture[] facebookTextures = new FastTexture[VQ.C(16388)];
             facebookTextures[VQ.C(16392)] = loginElements.m_texLoginFacebook;
             UB facebookButton = new UB(base.get_F(), facebookTextures, common.FontMain);
-            facebookButton.set_L(base.get_F().Texts.C(UQ.C(7911)));
+            facebookButton.set_L(base.SharedState.Texts.C(UQ.C(7911)));
             facebookButton.set_L(XP.D(VQ.cte(16396)));
             facebookButton.set_L(new ZP(XP.C(XP.D(VQ.C(16400)), Stage.FixNoStretch), XP.D(VQ.C(16404))));
             facebookButton.set_E(depth + VQ.C(16408));
@@ -93,7 +93,7 @@ namespace A
             FastTexture[] twitterTextures = new FastTexture[VQ.C(16412)];
             twitterTextures[VQ.C(16416)] = loginElements.m_texLoginTwitter;
             UB twitterButton = new UB(base.get_F(), twitterTextures, common.FontMain);
-            twitterButton.set_L(base.get_F().Texts.C(UQ.C(7911)));
+            twitterButton.set_L(base.SharedState.Texts.C(UQ.C(7911)));
             twitterButton.set_L(XP.D(VQ.cte(16420)));
             twitterButton.set_L(new ZP(XP.C(XP.D(VQ.C(16424)), Stage.FixNoStretch), XP.D(VQ.C(16428))));
             twitterButton.set_E(depth + VQ.C(16432));
@@ -102,7 +102,7 @@ namespace A
             FastTexture[] facebookConnectedTextures = new FastTexture[VQ.C(16436)];
             facebookConnectedTextures[VQ.C(16440)] = loginElements.m_texConnectedFacebook;
             this.facebookConnectedLabel = new UB(base.get_F(), facebookConnectedTextures, common.FontSmall);
-            this.facebookConnectedLabel.set_L(base.get_F().Texts.C(UQ.C(10784)));
+            this.facebookConnectedLabel.set_L(base.SharedState.Texts.C(UQ.C(10784)));
             this.facebookConnectedLabel.set_L(XP.D(VQ.cte(16444)));
             this.facebookConnectedLabel.set_L(new ZP(XP.C(XP.D(VQ.C(16448)), Stage.FixNoStretch), XP.C(XP.D(VQ.C(16452)), Stage.FixNoStretch)));
             this.facebookConnectedLabel.set_F(Global.Consts.UI.FontColour.FacebookColour);
@@ -111,39 +111,39 @@ namespace A
             FastTexture[] twitterConnectedTextures = new FastTexture[VQ.C(16464)];
             twitterConnectedTextures[VQ.C(16468)] = loginElements.m_texConnectedTwitter;
             this.twitterConnectedLabel = new UB(base.get_F(), twitterConnectedTextures, common.FontSmall);
-            this.twitterConnectedLabel.set_L(base.get_F().Texts.C(UQ.C(10784)));
+            this.twitterConnectedLabel.set_L(base.SharedState.Texts.C(UQ.C(10784)));
             this.twitterConnectedLabel.set_L(XP.D(VQ.cte(16472)));
             this.twitterConnectedLabel.set_L(new ZP(XP.C(XP.D(VQ.C(16476)), Stage.FixNoStretch), XP.C(XP.D(VQ.C(16480)), Stage.FixNoStretch)));
             this.twitterConnectedLabel.set_F(Global.Consts.UI.FontColour.TwitterColour);
             this.twitterConnectedLabel.set_E(depth + VQ.C(16484));
             this.twitterConnectedLabel.set_C(XP.D(VQ.C(16488)));
-            this.picIcon = base.get_F().get_C().C();
+            this.picIcon = base.World.get_C().C();
             this.picIcon.set_L(loginElements.m_texPic);
             this.picIcon.N();
             this.picIcon.set_E(depth + VQ.C(16492));
-            this.picText = base.get_F().get_C().C();
+            this.picText = base.World.get_C().C();
             this.picText.set_L(common.FontSmall);
             this.picText.set_L(stage.Game.SharedState.Texts.C(UQ.C(10803)));
             this.picText.Q();
             this.picText.set_E(depth + VQ.C(16496));
             this.picText.set_G(XP.D(VQ.cte(16500)));
             this.picText.set_F(((int)side != VQ.C(16504)) ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMoney);
-            this.diamondIcon = base.get_F().get_C().C();
+            this.diamondIcon = base.World.get_C().C();
             this.diamondIcon.set_L(loginElements.m_texDiamond);
             this.diamondIcon.N();
             this.diamondIcon.set_E(depth + VQ.C(16508));
-            this.diamondText = base.get_F().get_C().C();
+            this.diamondText = base.World.get_C().C();
             this.diamondText.set_L(common.FontSmall);
             this.diamondText.set_L(stage.Game.SharedState.Texts.C(UQ.C(10820)));
             this.diamondText.Q();
             this.diamondText.set_E(depth + VQ.C(16512));
             this.diamondText.set_G(XP.D(VQ.cte(16516)));
             this.diamondText.set_F(((int)side != VQ.C(16520)) ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMoney);
-            this.shieldIcon = base.get_F().get_C().C();
+            this.shieldIcon = base.World.get_C().C();
             this.shieldIcon.set_L(loginElements.m_texShield);
             this.shieldIcon.N();
             this.shieldIcon.set_E(depth + VQ.C(16524));
-            this.shieldText = base.get_F().get_C().C();
+            this.shieldText = base.World.get_C().C();
             this.shieldText.set_L(common.FontSmall);
             this.shieldText.set_L(stage.Game.SharedState.Texts.C(UQ.C(10835)));
             this.shieldText.Q();
@@ -161,18 +161,18 @@ namespace A
                 this.SpritePanelBackground.set_H(XP.E(XP.C(this.shieldText.get_H(), this.shieldText.get_G()), XP.C(XP.D(VQ.C(16544)), Stage.FixX)));
                 this.iconOffsetX = XP.D(XP.F(this.iconOffsetX, this.SpritePanelBackground.get_H()), XP.D(VQ.C(16548)));
             }
-            this.smileIcon = base.get_F().get_C().C();
+            this.smileIcon = base.World.get_C().C();
             this.smileIcon.set_L(loginElements.m_texSmile);
             this.smileIcon.N();
             this.smileIcon.set_E(depth + VQ.C(16552));
-            this.smileText = base.get_F().get_C().C();
+            this.smileText = base.World.get_C().C();
             this.smileText.set_L(common.FontSmall);
             this.smileText.set_L(stage.Game.SharedState.Texts.C(UQ.C(10868)));
             this.smileText.Q();
             this.smileText.set_E(depth + VQ.C(16556));
             this.smileText.set_G(XP.D(VQ.cte(16560)));
             this.smileText.set_F(((int)side != VQ.C(16564)) ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMoney);
-            this.footerText = base.get_F().get_C().C();
+            this.footerText = base.World.get_C().C();
             this.footerText.set_L(common.FontSmall);
             this.footerText.set_L(stage.Game.SharedState.Texts.C(UQ.C(10909)));
             this.footerText.Q();
@@ -297,7 +297,7 @@ namespace A
         /// </summary>
         public void F()
         {
-            bool showFacebookRewards = (this.ConnectedToFacebook ? VQ.C(16172) : ((base.get_F().FacebookLoginRewarded ? 1 : 0) == VQ.C(16168) ? 1 : 0)) != 0, showTwitterRewards = (this.ConnectedToTwitter ? VQ.C(16180) : ((base.get_F().TwitterLoginRewarded ? 1 : 0) == VQ.C(16176) ? 1 : 0)) != 0;
+            bool showFacebookRewards = (this.ConnectedToFacebook ? VQ.C(16172) : ((base.SharedState.FacebookLoginRewarded ? 1 : 0) == VQ.C(16168) ? 1 : 0)) != 0, showTwitterRewards = (this.ConnectedToTwitter ? VQ.C(16180) : ((base.SharedState.TwitterLoginRewarded ? 1 : 0) == VQ.C(16176) ? 1 : 0)) != 0;
             // The button, its connected label and its enabled state are all driven by the same
             // flag, so the button and the "connected" badge swap with each other.
             this.BtnConnectFacebook.E(XP.D(this.ConnectedToFacebook ? VQ.C(16184) : VQ.C(16188)));
@@ -356,7 +356,7 @@ namespace A
             }
             // Once the timer meets LoginPanelCloseTime, the close button is triggered and the flag
             // and timer are reset, so the panel closes once per run.
-            if (XP.F(this.closeTimer, Global.Consts.SocialBonuses.LoginPanelCloseTime))
+            if (XP.IsGreaterOrEqual(this.closeTimer, Global.Consts.SocialBonuses.LoginPanelCloseTime))
             {
                 this.BtnClose.C();
                 this.closeTimerRunning = VQ.C(16364) != 0;

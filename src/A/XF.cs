@@ -93,9 +93,9 @@ namespace A
         protected ZD F(EMissionsPanelPic a, string b)
         {
             FastTexture picture = this.afy[(int)a];
-            I button = new I(base.get_F(), picture, this.buttonTextures, this.buttonFont, base.get_F().Side);
+            I button = new I(base.get_F(), picture, this.buttonTextures, this.buttonFont, base.SharedState.Side);
             button.set_E(this.SpritePanelBackground.get_E() + VQ.C(16668));
-            button.set_L(base.get_F().Texts.C(b));
+            button.set_L(base.SharedState.Texts.C(b));
             button.set_L(XP.D(VQ.cte(16672)));
             ZD result = AE.C(button);
             this.RelatedButtons.C(result);
@@ -107,8 +107,8 @@ namespace A
         /// </summary>
         public string F()
         {
-            UM texts = base.get_F().Texts;
-            return ((int)base.get_F().Side != VQ.C(16676)) ? this.GetDefaultSideTitle(texts) : this.GetOtherSideTitle(texts);
+            UM texts = base.SharedState.Texts;
+            return ((int)base.SharedState.Side != VQ.C(16676)) ? this.GetDefaultSideTitle(texts) : this.GetOtherSideTitle(texts);
         }
 
         /// <summary>
@@ -117,7 +117,7 @@ namespace A
         /// </summary>
         private string GetDefaultSideTitle(UM texts)
         {
-            switch (base.get_F().MapNumber)
+            switch (base.SharedState.MapNumber)
             {
                 case 0:
                     return texts.C(UQ.C(10940));
@@ -166,7 +166,7 @@ namespace A
 
         private string GetOtherSideTitle(UM texts)
         {
-            switch (base.get_F().MapNumber)
+            switch (base.SharedState.MapNumber)
             {
                 case 0:
                     return texts.C(UQ.C(11504));

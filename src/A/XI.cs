@@ -237,7 +237,7 @@ namespace A
 			{
 				ELevelObj type = data.m_levelObj;
 				levelObj = world.C.C(prefab);
-				((L)levelObj).L = position;
+				((L)levelObj).Position = position;
 				levelObj.J = rotation;
 				IL soul = levelObj.Soul;
 				soul.E();
@@ -285,10 +285,10 @@ namespace A
 			{
 				AQ position;
 				V replacement;
-				AQ oldPosition = ((L)levelObj).L;
+				AQ oldPosition = ((L)levelObj).Position;
 				// The replacement keeps the old X and Y but always takes the shared building Z,
 				// whatever Z the destroyed one had.
-				position = new AQ(oldPosition.cmu, ((L)levelObj).L.cmv, Global.Consts.Battle.LevelObjs.PosZ);
+				position = new AQ(oldPosition.cmu, ((L)levelObj).Position.cmv, Global.Consts.Battle.LevelObjs.PosZ);
 				// A replacement always starts at level 2.
 				replacement = CreateLevelObj(replacementPrefab, 2, position, levelObj.J);
 				if (replacement != null)
@@ -310,7 +310,7 @@ namespace A
 			// The model is updated here before any position is set, so the copied transform is
 			// that of the fresh instance, not of the old building.
 			UpdateLevelObjModel(levelObj);
-			((L)levelObj).L = ((L)oldLevelObj).L;
+			((L)levelObj).Position = ((L)oldLevelObj).Position;
 			levelObj.J = oldLevelObj.J;
 			levelObj.G = XP.D(270f);
 			((W)levelObj).L = Color.white;
@@ -327,7 +327,7 @@ namespace A
 		{
 			V levelObj = world.C.C(prefab);
 			UpdateLevelObjModel(levelObj);
-			((L)levelObj).L = AQ.C(position);
+			((L)levelObj).Position = AQ.C(position);
 			levelObj.J = XP.D(-1f);
 			// A neutral building is turned to face the Chaos castle when one exists; otherwise it
 			// keeps the default set just above.
@@ -336,7 +336,7 @@ namespace A
 				V castle = world.C.ctt(ELevelObj.ChaosCastle);
 				if (castle != null)
 				{
-					levelObj.J = Global.Math.FindRotationAroundZ(AQ.C(position), ((L)castle).L);
+					levelObj.J = Global.Math.FindRotationAroundZ(AQ.C(position), ((L)castle).Position);
 				}
 			}
 			levelObj.G = XP.D(-1f);
@@ -761,7 +761,7 @@ namespace A
 			warrior.I = itemManager.G(item.C);
 			warrior.L = item.C;
 			UpdateWarriorAnimationSpeeds(warrior);
-			((L)warrior).L = position;
+			((L)warrior).Position = position;
 			LL logic = warrior.L;
 			logic.F = item.C;
 			logic.ExperienceNow = item.C;
@@ -802,11 +802,11 @@ namespace A
 			V castle = game.World.C.ctt(castleType);
 			// Spawning waits while the faction's castle is missing, has M at or below zero, or is
 			// not Built. The item has already been dequeued, so it is lost in that case.
-			if (castle == null || XP.E(((W)castle).M, XP.D(0)) || castle.Soul.E != ELevelObjState.Built)
+			if (castle == null || XP.IsLessOrEqual(((W)castle).M, XP.D(0)) || castle.Soul.E != ELevelObjState.Built)
 			{
 				return;
 			}
-			W waypoint = battle.G(((L)levelObj).L, side, (V)null, item.C == null);
+			W waypoint = battle.G(((L)levelObj).Position, side, (V)null, item.C == null);
 			XP angle;
 			XP sideAngle;
 			AQ spawnPosition;
@@ -819,8 +819,8 @@ namespace A
 				angle = XP.C(XP.C(Global.NetRandom.GetValue("SpawningAngleChoice"),
 					CQ.cnb), XP.D(360f));
 				sideAngle = XP.E(((W)levelObj).L, FJ.L(item.C));
-				spawnPosition = AQ.U(((L)levelObj).L, AQ.J(new AQ(CQ.G(angle), CQ.H(angle), XP.D(0)), sideAngle));
-				warrior = CreateWarrior(item, spawnPosition, ((L)levelObj).L);
+				spawnPosition = AQ.U(((L)levelObj).Position, AQ.J(new AQ(CQ.G(angle), CQ.H(angle), XP.D(0)), sideAngle));
+				warrior = CreateWarrior(item, spawnPosition, ((L)levelObj).Position);
 				if (item.C)
 				{
 					warrior.P = true;
@@ -883,12 +883,12 @@ namespace A
 					}
 					AQ direction = new AQ(CQ.G(spawnAngle), CQ.H(spawnAngle), XP.D(0));
 					XP offsetAngle = XP.E(((W)levelObj).L, FJ.L(item.C));
-					AQ position = AQ.U(((L)levelObj).L, AQ.J(direction, offsetAngle));
-					BC spawned = CreateWarrior(item, position, ((L)waypoint).L);
+					AQ position = AQ.U(((L)levelObj).Position, AQ.J(direction, offsetAngle));
+					BC spawned = CreateWarrior(item, position, ((L)waypoint).Position);
 					LL spawnedLogic = spawned.L;
 					((W)spawned).M = CQ.D(XP.E(((W)spawned).M, XP.C(((W)spawned).N, Global.Consts.Battle.
 						Warriors.HealOnSpawn)), ((W)spawned).N);
-					if (XP.C(((W)spawned).M, ((W)spawned).N))
+					if (XP.IsEqual(((W)spawned).M, ((W)spawned).N))
 					{
 						spawnedLogic.G = true;
 					}
@@ -897,7 +897,7 @@ namespace A
 					spawnedLogic.P();
 					// If the building fell while this warrior spawned, it is detached and removed
 					// from the active count.
-					if (XP.E(((W)levelObj).M, XP.D(0)) || levelObj.Soul.E != ELevelObjState.Built)
+					if (XP.IsLessOrEqual(((W)levelObj).M, XP.D(0)) || levelObj.Soul.E != ELevelObjState.Built)
 					{
 						spawnedLogic.E = true;
 						if (spawnedLogic.F != null)
@@ -934,7 +934,7 @@ namespace A
 			BC warrior = null;
 			if (waypoint != null)
 			{
-				warrior = CreateWarrior(item, position, ((L)waypoint).L);
+				warrior = CreateWarrior(item, position, ((L)waypoint).Position);
 				LL logic = warrior.L;
 				logic.F(waypoint);
 				logic.U();

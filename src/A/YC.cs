@@ -51,7 +51,7 @@ namespace A
             {
                 this.lm = item.Item;
                 pick = XP.F(pick, item.Weight);
-                if (XP.E(pick, XP.D(0.0)))
+                if (XP.IsLessOrEqual(pick, XP.D(0.0)))
                 {
                     break;
                 }

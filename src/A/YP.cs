@@ -146,5 +146,11 @@ namespace A
 				YMax.C (format),
 				UQ.C (7540));
 		}
+
+		// Equals above calls D for equality; this part of YP lacks it.
+		public static bool D (YP lhs, YP rhs)
+		{
+			return XP.IsEqual (lhs.cmo, rhs.cmo) && XP.IsEqual (lhs.cmp, rhs.cmp) && XP.IsEqual (lhs.E, rhs.E) && XP.IsEqual (lhs.F, rhs.F);
+		}
 	}
 }

@@ -285,5 +285,64 @@ namespace A
 		{
 			return new ZP (XP.D (vector.x), XP.D (vector.y));
 		}
+
+		// Members the callers use that this part of ZP lacks. C and D on two ZPs compare: Equals
+		// above calls D for equality, and callers test C for "is not".
+		public static bool C (ZP lhs, ZP rhs)
+		{
+			return !D (lhs, rhs);
+		}
+
+		public static bool D (ZP lhs, ZP rhs)
+		{
+			return XP.IsEqual (lhs.cmr, rhs.cmr) && XP.IsEqual (lhs.cms, rhs.cms);
+		}
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public static ZP get_G ()
+		{
+			return Zero;
+		}
+
+		// The readable names (FixedVector2, Vec2, PosVector) callers use.
+		public XP X {
+			get { return cmr; }
+			set { cmr = value; }
+		}
+
+		public XP Y {
+			get { return cms; }
+			set { cms = value; }
+		}
+
+		public static ZP Add (ZP lhs, ZP rhs)
+		{
+			return L (lhs, rhs);
+		}
+
+		public static ZP Lerp (ZP from, ZP to, XP t)
+		{
+			return C (from, to, t);
+		}
+
+		public static ZP operator + (ZP lhs, ZP rhs)
+		{
+			return L (lhs, rhs);
+		}
+
+		public static ZP operator - (ZP lhs, ZP rhs)
+		{
+			return K (lhs, rhs);
+		}
+
+		public static ZP operator * (ZP value, XP scale)
+		{
+			return J (value, scale);
+		}
+
+		public static explicit operator AQ (ZP vector)
+		{
+			return C (vector);
+		}
 	}
 }

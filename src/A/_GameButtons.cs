@@ -476,7 +476,7 @@ namespace A
 			I = ((!XP.H(maxHealth, XP.D(VQ.cte(11976)))) ? XP.D(VQ.cte(11980)) : CQ.dft(XP.D(health, maxHealth)));
 			UpdateColour();
 			base.D(deltaTime);
-			if (XP.F(I, XP.D(VQ.cte(11984))))
+			if (XP.IsGreaterOrEqual(I, XP.D(VQ.cte(11984))))
 			{
 				bju.C = XP.D(VQ.cte(11988));
 				bjt.C = XP.D(VQ.cte(11992));

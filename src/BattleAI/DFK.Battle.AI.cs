@@ -52,7 +52,7 @@ namespace BattleAI
       XP reqDist2 = XP.C(XP.D(VQ.C(5888)), enchRangeModified);
       XP minToEffectUnitThatDoesTowerDamage =
         XP.F(enchRange, Global.Consts.Battle.AI.Improver.ReduceEnchantRange);
-      AQ bestPosition = ((L)sourceUnit).L;
+      AQ bestPosition = ((L)sourceUnit).Position;
       int maxPointsToHit = VQ.C(5892);
       // Units are filtered once so each probed angle only scans nearby candidates.
       List<V>
@@ -62,7 +62,7 @@ namespace BattleAI
       {
         if (unit.Soul.E(enchId))
         {
-          if (XP.E(AQ.T(((L)sourceUnit).L, ((L)unit).L).H(),
+          if (XP.IsLessOrEqual(AQ.T(((L)sourceUnit).Position, ((L)unit).Position).H(),
             reqDist2)) // only consider units within reqDist2.
           {
             unitList.Add(unit);
@@ -77,7 +77,7 @@ namespace BattleAI
       while (XP.G(throwAngle, XP.D(VQ.cte(5900))))
       {
         XP rad = XP.C(throwAngle, CQ.cnd);
-        AQ target = AQ.U(((L)sourceUnit).L,
+        AQ target = AQ.U(((L)sourceUnit).Position,
           new AQ(XP.C(CQ.G(rad), minToEffectUnitThatDoesTowerDamage),
             XP.C(CQ.H(rad), minToEffectUnitThatDoesTowerDamage), XP.D(VQ.cte(5896))));
         int pointsToHit = this.ComputeTargetPoints(unitList, enchRangeModified, target, enchId);
@@ -106,7 +106,7 @@ namespace BattleAI
       int points = VQ.C(5904);
       foreach (V enemyUnit in unitList)
       {
-        if (XP.G(AQ.T(((L)enemyUnit).L, target).H(), AreaRangeRadiusSq))
+        if (XP.G(AQ.T(((L)enemyUnit).Position, target).H(), AreaRangeRadiusSq))
         {
           points += VQ.C(5908);
         }
@@ -229,6 +229,31 @@ namespace BattleAI
       m_battle = battle;
       m_initialDelay = delay;
       m_delay = actionCooldown;
+    }
+
+    // The callers' names (A.VC, A.WC, A.YC): D = Setup, lr = m_battle, lm = m_improve,
+    // ls = m_target.
+    public void D(Battle battle, XP delay, XP actionCooldown)
+    {
+      Setup(battle, delay, actionCooldown);
+    }
+
+    protected Battle lr
+    {
+      get => m_battle;
+      set => m_battle = value;
+    }
+
+    protected EMarketplaceItem lm
+    {
+      get => m_improve;
+      set => m_improve = value;
+    }
+
+    protected V ls
+    {
+      get => m_target;
+      set => m_target = value;
     }
 
     /// <summary>
@@ -402,6 +427,17 @@ namespace BattleAI
     /// Leaves itemToBuy unset when no side is known; otherwise resets it to the empty item and a
     /// null unit before picking.
     /// </summary>
+    // The callers' names (A.WC): C() = CanDoImprove, C(ref, ref) = AccordingToPlan.
+    public bool C()
+    {
+      return CanDoImprove();
+    }
+
+    public void C(ref EMarketplaceItem itemToBuy, ref V unit)
+    {
+      AccordingToPlan(ref itemToBuy, ref unit);
+    }
+
     public void AccordingToPlan(ref EMarketplaceItem itemToBuy, ref V unit)
     {
       if (m_side == 0)
@@ -421,7 +457,7 @@ namespace BattleAI
         candidate = planItem;
         itemToBuy = planItem.m_option;
         val = XP.F(val, planItem.m_complex);
-        if (XP.E(val, XP.D(VQ.cte(6096))))
+        if (XP.IsLessOrEqual(val, XP.D(VQ.cte(6096))))
         {
           break;
         }
@@ -639,12 +675,12 @@ namespace BattleAI
           bool highlow = false;
           if ((int)side == VQ.C(6256))
           {
-            AQ unitPos = ((L)unit).L;
+            AQ unitPos = ((L)unit).Position;
             highlow = XP.H(unitPos.cmu, XP.D(VQ.cte(6260)));
           }
           else
           {
-            highlow = XP.G(((L)unit).L.cmu, XP.D(VQ.cte(6264)));
+            highlow = XP.G(((L)unit).Position.cmu, XP.D(VQ.cte(6264)));
           }
 
           if (highlow)
@@ -704,7 +740,7 @@ namespace BattleAI
         // Home HP as a ratio of current to maximum; with no home found, the result is the
         // fallback.
         XP HP = XP.D(((W)unit).M, ((W)unit).N);
-        return XP.E(HP, Global.Consts.Battle.AI.Tactician.HomeLowOnHP);
+        return XP.IsLessOrEqual(HP, Global.Consts.Battle.AI.Tactician.HomeLowOnHP);
       }
 
       return VQ.C(6320) != 0;

@@ -12,7 +12,7 @@ namespace UnityEngine
     {
         private static readonly List<GameObject> live = new List<GameObject>();
         private readonly List<Component> components = new List<Component>();
-        private bool active = true;
+        private bool isActive = true;
 
         /// <summary>Every object created and not yet destroyed, in creation order.</summary>
         public static IReadOnlyList<GameObject> Live => live;
@@ -33,14 +33,25 @@ namespace UnityEngine
 
         public Transform transform => (Transform)components[0];
 
-        public bool activeSelf => active;
+        public GameObject gameObject => this;
 
-        public void SetActive(bool value) { active = value; }
+        public bool activeSelf => isActive;
+
+        public void SetActive(bool value) { isActive = value; }
+
+        /// <summary>The engine's older name for activeSelf/SetActive.</summary>
+        public bool active { get => isActive; set => isActive = value; }
+
+        /// <summary>The engine's older SetActive for an object and its children (it has none here).</summary>
+        public void SetActiveRecursively(bool state) { isActive = state; }
+
+        /// <summary>The object's Animation component (null if it has none).</summary>
+        public Animation animation => GetComponent<Animation>();
 
         public static GameObject Find(string name)
         {
             foreach (GameObject go in live)
-                if (go.active && go.name == name) return go;
+                if (go.isActive && go.name == name) return go;
             return null;
         }
 
@@ -48,7 +59,7 @@ namespace UnityEngine
         {
             List<GameObject> found = new List<GameObject>();
             foreach (GameObject go in live)
-                if (go.active && go.tag == tag) found.Add(go);
+                if (go.isActive && go.tag == tag) found.Add(go);
             return found.ToArray();
         }
 
@@ -70,6 +81,14 @@ namespace UnityEngine
             foreach (Component c in components)
                 if (c is T t && !c.IsDestroyed) return t;
             return default(T);
+        }
+
+        /// <summary>The first component whose class has that name.</summary>
+        public Component GetComponent(string type)
+        {
+            foreach (Component c in components)
+                if (c.GetType().Name == type && !c.IsDestroyed) return c;
+            return null;
         }
 
         public T[] GetComponents<T>()
@@ -104,7 +123,7 @@ namespace UnityEngine
         {
             GameObject copy = new GameObject(name);
             copy.tag = tag;
-            copy.active = active;
+            copy.isActive = isActive;
             Transform t = copy.transform;
             t.CopyFrom(transform);
             foreach (Component c in components)

@@ -24,6 +24,7 @@ namespace UnityEngine
     public enum KeyCode
     {
         None = 0,
+        Escape = 27,
         Space = 32,
         UpArrow = 273,
         DownArrow = 274,
@@ -33,8 +34,47 @@ namespace UnityEngine
         F12 = 293,
     }
 
+    public enum LocationServiceStatus
+    {
+        Stopped = 0,
+        Initializing = 1,
+        Running = 2,
+        Failed = 3,
+    }
+
+    public struct LocationInfo
+    {
+        public float latitude { get; set; }
+        public float longitude { get; set; }
+    }
+
+    /// <summary>The device's location service: off unless a test or player turns it on and
+    /// gives it a fix (isEnabledByUser, Fix).</summary>
+    public class LocationService
+    {
+        public bool isEnabledByUser { get; set; }
+
+        public LocationServiceStatus status { get; private set; } = LocationServiceStatus.Stopped;
+
+        public LocationInfo lastData { get; private set; }
+
+        /// <summary>The fix Start reports; with none, Start leaves the service Initializing.</summary>
+        public LocationInfo? Fix { get; set; }
+
+        public void Start()
+        {
+            if (!isEnabledByUser) { status = LocationServiceStatus.Failed; return; }
+            if (Fix.HasValue) { lastData = Fix.Value; status = LocationServiceStatus.Running; }
+            else status = LocationServiceStatus.Initializing;
+        }
+
+        public void Stop() { status = LocationServiceStatus.Stopped; }
+    }
+
     public static class Input
     {
+        public static LocationService location { get; } = new LocationService();
+
         private static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> pressedThisFrame = new HashSet<KeyCode>();
         private static readonly HashSet<int> buttonsPressedThisFrame = new HashSet<int>();

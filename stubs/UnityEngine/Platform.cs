@@ -6,11 +6,22 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
+    /// <summary>Platforms with the engine's numbers (code compares them as numbers too).</summary>
     public enum RuntimePlatform
     {
+        OSXEditor = 0,
         OSXPlayer = 1,
         WindowsPlayer = 2,
+        OSXWebPlayer = 3,
+        WindowsWebPlayer = 5,
+        WindowsEditor = 7,
+        IPhonePlayer = 8,
+        Android = 11,
         LinuxPlayer = 13,
+        MetroPlayerX86 = 18,
+        MetroPlayerX64 = 19,
+        MetroPlayerARM = 20,
+        WP8Player = 21,
     }
 
     public enum SystemLanguage

@@ -15,8 +15,14 @@ namespace UnityEngine
 
     public class Texture : Object
     {
+        private static int lastId;
+        private readonly int nativeId = System.Threading.Interlocked.Increment(ref lastId);
+
         public virtual int width { get; protected set; }
         public virtual int height { get; protected set; }
+
+        /// <summary>A number unique to this texture (the engine's graphics-card handle).</summary>
+        public int GetNativeTextureID() => nativeId;
     }
 
     /// <summary>A texture kept as an array of pixels, row by row from the bottom.</summary>
@@ -54,6 +60,17 @@ namespace UnityEngine
             x = Mathf.Clamp(x, 0, width - 1);
             y = Mathf.Clamp(y, 0, height - 1);
             return pixels[y * width + x];
+        }
+
+        /// <summary>The colour at (u, v) in [0, 1], mixed from the four nearest pixels.</summary>
+        public Color GetPixelBilinear(float u, float v)
+        {
+            float fx = u * width - 0.5f, fy = v * height - 0.5f;
+            int x0 = Mathf.FloorToInt(fx), y0 = Mathf.FloorToInt(fy);
+            float tx = fx - x0, ty = fy - y0;
+            Color bottom = Color.Lerp(GetPixel(x0, y0), GetPixel(x0 + 1, y0), tx);
+            Color top = Color.Lerp(GetPixel(x0, y0 + 1), GetPixel(x0 + 1, y0 + 1), tx);
+            return Color.Lerp(bottom, top, ty);
         }
 
         public void SetPixel(int x, int y, Color color)
@@ -176,6 +193,9 @@ namespace UnityEngine
         public Texture mainTexture;
         public Color color = Color.white;
 
+        private readonly Dictionary<string, Color> namedColors = new Dictionary<string, Color>();
+        private readonly Dictionary<string, Texture> namedTextures = new Dictionary<string, Texture>();
+
         public Material(Shader shader)
         {
             this.shader = shader;
@@ -190,12 +210,50 @@ namespace UnityEngine
             name = source.name;
         }
 
+        /// <summary>Sets a named colour of the shader ("_Color" is the main colour).</summary>
+        public void SetColor(string propertyName, Color value)
+        {
+            namedColors[propertyName] = value;
+            if (propertyName == "_Color") color = value;
+        }
+
+        /// <summary>Sets a named texture of the shader ("_MainTex" is the main texture).</summary>
+        public void SetTexture(string propertyName, Texture value)
+        {
+            namedTextures[propertyName] = value;
+            if (propertyName == "_MainTex") mainTexture = value;
+        }
+
         /// <summary>Selects the pass for GL drawing; always succeeds.</summary>
         public bool SetPass(int pass) => true;
     }
 
+    public struct Bounds
+    {
+        public Vector3 center;
+        public Vector3 size;
+
+        public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
+    }
+
     public class Mesh : Object
     {
+        /// <summary>The box around the vertices.</summary>
+        public Bounds bounds
+        {
+            get
+            {
+                if (vertices.Length == 0) return new Bounds(Vector3.zero, Vector3.zero);
+                Vector3 min = vertices[0], max = vertices[0];
+                foreach (Vector3 v in vertices)
+                {
+                    min = new Vector3(Mathf.Min(min.x, v.x), Mathf.Min(min.y, v.y), Mathf.Min(min.z, v.z));
+                    max = new Vector3(Mathf.Max(max.x, v.x), Mathf.Max(max.y, v.y), Mathf.Max(max.z, v.z));
+                }
+                return new Bounds((min + max) / 2f, max - min);
+            }
+        }
+
         public Vector3[] vertices = new Vector3[0];
         public Vector2[] uv = new Vector2[0];
         public int[] triangles = new int[0];
@@ -261,12 +319,18 @@ namespace UnityEngine
 
     public class MeshRenderer : Renderer { }
 
+    public class MeshFilter : Component
+    {
+        public Mesh mesh = new Mesh();
+    }
+
     public class SkinnedMeshRenderer : Renderer { }
 
     public class Light : Behaviour
     {
         public Color color = Color.white;
         public float intensity = 1f;
+        public float shadowStrength = 1f;
     }
 
     public class ParticleSystem : Component
@@ -392,6 +456,49 @@ namespace UnityEngine
     }
 
     public class Font : Object { }
+
+    /// <summary>One clip's playback settings in an Animation.</summary>
+    public class AnimationState
+    {
+        public string name;
+        public float speed = 1f;
+        public float normalizedSpeed = 1f;
+    }
+
+    /// <summary>Plays named clips on a model; the stand-in only remembers which clip is playing.</summary>
+    public class Animation : Behaviour
+    {
+        private readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+
+        /// <summary>The clip last played or faded to (null if none).</summary>
+        public string CurrentClip { get; private set; }
+
+        /// <summary>The settings of the named clip (made on first use).</summary>
+        public AnimationState this[string name]
+        {
+            get
+            {
+                if (!states.TryGetValue(name, out AnimationState st))
+                {
+                    st = new AnimationState { name = name };
+                    states[name] = st;
+                }
+                return st;
+            }
+        }
+
+        public bool Play(string animation)
+        {
+            CurrentClip = animation;
+            return true;
+        }
+
+        public void CrossFade(string animation) { CurrentClip = animation; }
+
+        public void Rewind() { }
+
+        public void Sample() { }
+    }
 
     /// <summary>Editor drawing aids: only the colour is kept.</summary>
     public static class Gizmos

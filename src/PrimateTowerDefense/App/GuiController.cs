@@ -1,9 +1,10 @@
 using System;
 
-using PrimateTowerDefense.GUI;
 using PrimateTowerDefense.Platform;
 
 using UnityEngine;
+
+using Object = System.Object;
 
 namespace PrimateTowerDefense.App
 {

@@ -50,7 +50,7 @@ namespace PrimateTowerDefense.Platform
             }
         }
 
-        public static bool IsUnityWP
+        public static bool IsUnityWP8
         {
             get { return Application.platform == RuntimePlatform.WP8Player; }
         }

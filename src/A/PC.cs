@@ -1,0 +1,24 @@
+using BattleAI;
+
+namespace A
+{
+    /// <summary>
+    /// A waypoint that follows a target (a warrior's or a building's logic, C): the place and the
+    /// arrive distance are those of the target when the waypoint is made. The warriors' logic (LL)
+    /// attacks the model of C when it reaches the waypoint.
+    /// </summary>
+    public sealed class PC : LD
+    {
+        private readonly JL target;
+
+        public PC(JL target, ZP place, XP arriveDistance) : base(place, arriveDistance)
+        {
+            this.target = target;
+        }
+
+        public JL C
+        {
+            get { return target; }
+        }
+    }
+}
