@@ -322,4 +322,68 @@ public partial class Achievement
         _progress = System.Math.Min(progress, _achievementCeil);
     }
 
+    // The guard and the letter names the callers use (ND, the achievements panels, the battle
+    // classes); this part of the class was lost with the other half.
+
+    /// <summary>
+    /// Guard of the Progress setter: progress is taken only while the achievement is not yet
+    /// completed (a completed one already holds its ceiling).
+    /// </summary>
+    private bool cvs()
+    {
+        return !IsCompleted();
+    }
+
+    /// <summary>
+    /// The group shown in the left side panel of the achievements panel.
+    /// </summary>
+    public static EAchievmentGroup D(EAchievmentGroup group)
+    {
+        return GetCounterpartGroup(group);
+    }
+
+    /// <summary>
+    /// The group shown in the right side panel of the achievements panel.
+    /// </summary>
+    public static EAchievmentGroup cvq(EAchievmentGroup group)
+    {
+        return GetFollowingGroup(group);
+    }
+
+    public int C()
+    {
+        return GetTier();
+    }
+
+    public static int C(EAchievmentGroup group)
+    {
+        return GetTier(group);
+    }
+
+    public bool E()
+    {
+        return IsCompleted();
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    public int get_D()
+    {
+        return Progress;
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    public void set_D(int value)
+    {
+        Progress = value;
+    }
+
+    public float cvt()
+    {
+        return GetProgressPercent();
+    }
+
+    public Achievement.Reward cvu()
+    {
+        return GetReward();
+    }
 }

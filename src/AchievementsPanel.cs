@@ -125,7 +125,7 @@ public class AchievementsPanel : BG
             set_F((BG.AG)VQ.C(14212));
             CustomPanelPos = ZP.L(m_customPanelAnchor.get_F(), m_customPanelOffset);
         }
-        else if (((BG)this).get_F())
+        else if (((BG)this).Visible)
         {
             m_achievementsPanelInputHandler.C(deltaTime);
         }

@@ -331,7 +331,7 @@ public partial class CampaignMap : Stage
       this.PayForBattleStart();
 
       // Must be set before FJ.C(G.Side) below and before any panel that reads FJ.bcr.
-      FJ.bcr = this.Game.SharedState.Side;
+      FJ.PredictionSide = this.Game.SharedState.Side;
 
       if (this.Game.MusicPlayer.clip != m_musicCampaign)
       {
@@ -348,7 +348,7 @@ public partial class CampaignMap : Stage
 
       // The other side's elements are loaded so that a side switch can show loading text in that
       // side's font.
-      _otherSideCommonElements = MD.C<CommonElements>("AssetBundles/CommonElements", FJ.C(G.Side));
+      _otherSideCommonElements = MD.C<CommonElements>("AssetBundles/CommonElements", FJ.GetExclusiveSide(G.Side));
       MD.C(_otherSideCommonElements);
 
       _dailyRewardElements = MD.C<DailyRewardPanelElements>("AssetBundles/DailyRewardPanelElements", G.Side);
@@ -1091,7 +1091,7 @@ public partial class CampaignMap : Stage
 
    protected void HintPowerupsClicked(DG window)
    {
-      if (((BG)window).get_F() && !window.PowerupButtons.get_C())
+      if (((BG)window).Visible && !window.PowerupButtons.get_C())
       {
          ZD boughtButton = window.PowerupButtons.C(this.Game.Stylus.PosX,
                                                          this.Game.Stylus.PosY);
@@ -1427,7 +1427,7 @@ public partial class CampaignMap : Stage
       // ToStage reads _nextStage when the transition finishes, so this must be set before Play
       // starts that transition.
       _nextStage = GP.F;
-      ESide side = FJ.C(this.Game.SharedState.Side);
+      ESide side = FJ.GetExclusiveSide(this.Game.SharedState.Side);
       Play(side);
       // Side is changed only after Play has picked the loading art and font. At that point
       // isOtherSide is true, so Play uses the other side's font.
@@ -1519,7 +1519,7 @@ public partial class CampaignMap : Stage
       // floors at 0. Example: value 7 gives 3 on Chaos and 2 on Order; value 0 gives 2 on Chaos
       // and 0 on Order. This runs before the Order early return below, so it is set even when the
       // go-to-battle dialog opens instead.
-      FJ.bcs = Game.SharedState.Side == ESide.Chaos ? Math.Max(2, levelUpTimes / 2) : Math.Max(0, (levelUpTimes - 2) / 2);
+      FJ.PredictionCamp = Game.SharedState.Side == ESide.Chaos ? System.Math.Max(2, levelUpTimes / 2) : System.Math.Max(0, (levelUpTimes - 2) / 2);
 
       HideCampaignButtons(this, null);
 
@@ -1617,7 +1617,7 @@ public partial class CampaignMap : Stage
       {
          if (Game.SharedState.ShowClickOnShopFirstTime || Game.SharedState.ShowClickOnShopOffer)
          {
-            _hintShop.Visible = !(_panels.CurrentPanel != null && _panels.CurrentPanel.get_F()) && !_transition.get_D().D();
+            _hintShop.Visible = !(_panels.CurrentPanel != null && _panels.CurrentPanel.Visible) && !_transition.get_D().D();
             _hintShop.C(delta);
          }
          else
@@ -1628,7 +1628,7 @@ public partial class CampaignMap : Stage
 
       if (_hintOrderDifficulty != null)
       {
-         if (_mapStartPanel.get_F().D() && this.Game.SharedState.ShowSelectDifficulty)
+         if (_mapStartPanel.Visibility.D() && this.Game.SharedState.ShowSelectDifficulty)
          {
             K orderDifficultySelection = _mapStartPanel.BtnLeft.Entity;
             ZP hintPos = ZP.L(orderDifficultySelection.get_D(), new ZP(XP.C(XP.D(-75), Stage.FixNoStretch), XP.C(XP.D(40), Stage.FixNoStretch)));
@@ -1644,7 +1644,7 @@ public partial class CampaignMap : Stage
 
       if (_hintChaosCompleted1 != null)
       {
-         if (this.Game.SharedState.MapNumber == 0 && _sharedPanels.PowerupsPanelForCampaign.get_F().D() && this.Game.SharedState.GameType != EGameType.Defense)
+         if (this.Game.SharedState.MapNumber == 0 && _sharedPanels.PowerupsPanelForCampaign.Visibility.D() && this.Game.SharedState.GameType != EGameType.Defense)
          {
             if (!_sharedPanels.PowerupsPanelForCampaign.cvf())
             {
@@ -1710,7 +1710,7 @@ public partial class CampaignMap : Stage
       if (_panels.cve() == 0)
       {
          if (_panels.CurrentPanel == null ||
-             !_panels.CurrentPanel.get_F())
+             !_panels.CurrentPanel.Visible)
          {
             ShowCampaignButtons(this, null);
          }

@@ -1072,4 +1072,10 @@ public class Game : MonoBehaviour
     public void DB() { DrawGUI(); }
 
     public void Initialize() { InitWorldContainer(); }
+
+    /// <summary>The campaign map's quit confirmation: the delayed exit.</summary>
+    public void T() { OnExitGame(); }
+
+    /// <summary>After a Twitter login succeeded (CampaignMap): the status update (probable).</summary>
+    public void Z() { OpenTwitterStatusUpdate(); }
 }

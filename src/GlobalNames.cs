@@ -9,6 +9,7 @@ global using Scalar = A.XP;
 global using V2 = A.XP;
 global using FixedVector2 = A.ZP;
 global using ScreenPoint = A.ZP;
+global using FixedPointVector = A.ZP;
 global using FixedVector3 = A.AQ;
 global using PosVector = A.ZP;
 global using Vec2 = A.ZP;
@@ -17,13 +18,12 @@ global using FixMath = A.CQ;
 global using MathEx = A.CQ;
 
 // hidden tables (read only; their data is not part of this source)
-global using VQ = A.ConstantTable;
-global using Values = A.ConstantTable;
-global using Const = A.ConstantTable;
-global using ConstantTable = A.ConstantTable;
-global using UQ = A.StringPool;
-global using StringTable = A.StringPool;
-global using Strings = A.StringPool;
+global using Values = A.VQ;
+global using Const = A.VQ;
+global using ConstantTable = A.VQ;
+global using StringPool = A.UQ;
+global using StringTable = A.UQ;
+global using Strings = A.UQ;
 global using TQ = A.ResourceStream;
 
 // pools
@@ -58,6 +58,7 @@ global using UB = A.SDualText;
 global using R = A.Text;
 global using S = A.ScrollText;
 global using BitmapFont = A.TO;
+global using TO = A.TO;
 global using Atlas = A.YL;
 global using FlyingText = A.M;
 global using FlyingTextManager = A.N;
@@ -78,6 +79,8 @@ global using UIButton = A.UG;
 global using SceneTransition = A.UG;
 global using UIPointer = A.UG;
 global using CE = A.CompositeControlInfo;
+global using BtnEventArgs = A.UG.ButtonEventArgs;
+global using BtnTextureDynamicExtended = A.ControlInfo;
 global using NB = A.ElementsRow;
 global using LB = A.RectBounder;
 global using IB = A.MultiBounder;
@@ -108,6 +111,7 @@ global using BD = BattleAI.Improver;
 global using FD = BattleAI.StationImprover;
 global using LD = BattleAI.LD;
 global using BattleInput = A.VH;
+global using InputState = A.CJ;
 global using BattleMarketplace = A.EI;
 global using MarketplacePanel = A.EI;
 global using MarketplaceItem = A.TJ;
@@ -115,6 +119,8 @@ global using MarketplaceEntry = A.TJ;
 global using MarketplaceItems = A.UJ;
 global using RD = Fenbenix.BattleTowers.GameplayGUI;
 global using BattleResources = A.FI;
+global using VG = A.SellButtonManager;
+global using StoryManager = A.VB;
 
 // scores
 global using WO = A.GlobalScores;
@@ -168,6 +174,14 @@ global using ConfirmationDialog = A.YE;
 global using FirstBuyDialog = A.YF;
 global using IE = A.ShopButtonShining;
 global using PowerupsPanelForMultiplayer = P31.Local.Client.Menu.Panels.BattlegroundsPanel;
+global using YesNoDialog = A.XE;
+global using MenuPanel = A.BG;
+global using PowerupState = A.PK;
+global using RewardPanel = A.BF;
+global using ScreenshotPanel = A.CampaignInfo;
+global using ScreenshotGUI = A.HI;
+global using StatusWidget = A.QD;
+global using CommonResourceCountText = A.LI;
 global using YG = A.MarketplaceCategoryButtonManager;
 
 // the program
@@ -193,6 +207,7 @@ global using Connectivity = A.LO;
 global using SocialNetworks = A.LO;
 global using EO = global::MainServerCommunications;
 global using NL = global::DeviceLocationRefresher;
+global using ElementLoader = A.MD;
 global using GUIRenderer = A.EM;
 global using Log = A.HM;
 global using UIText = A.UM;

@@ -180,7 +180,7 @@ public class Marketplace
 	/// </summary>
 	public void RemoveItem(A.TJ K)
 	{
-		this.AddContraction(K.get_C());
+		this.AddContraction(K.Placement);
 		this.Length = this.Length - Global.Consts.UI.Marketplace.ItemSpacing;
 		this.removedItems.Add(K);
 	}
@@ -231,9 +231,9 @@ public class Marketplace
 		A.XP a = A.XP.cmn;
 		foreach (A.TJ current in this.items)
 		{
-			if (A.XP.H(A.XP.D(current.get_C()), a))
+			if (A.XP.H(A.XP.D(current.Placement), a))
 			{
-				a = A.XP.D(current.get_C());
+				a = A.XP.D(current.Placement);
 				result = current;
 			}
 		}
@@ -245,9 +245,9 @@ public class Marketplace
 		A.XP a = A.XP.cmm;
 		foreach (A.TJ current in this.items)
 		{
-			if (A.XP.G(A.XP.D(current.get_C()), a))
+			if (A.XP.G(A.XP.D(current.Placement), a))
 			{
-				a = A.XP.D(current.get_C());
+				a = A.XP.D(current.Placement);
 				result = current;
 			}
 		}
@@ -302,7 +302,7 @@ public class Marketplace
 		float num2 = L * num;
 		foreach (A.TJ current in this.items)
 		{
-			float shift = (!A.XP.G(A.XP.D(current.get_C()), K)) ? num2 : (-num2);
+			float shift = (!A.XP.G(A.XP.D(current.Placement), K)) ? num2 : (-num2);
 			current.D(shift);
 		}
 		foreach (Marketplace.Contraction current2 in this.contractions)
@@ -708,14 +708,14 @@ public class Marketplace
 		}
 		A.ZP point = A.ZP.D(new Vector2(K, L));
 		A.TJ item = this.draggedItem;
-		item.set_C(A.ZP.L(item.get_C(), A.ZP.K(point, this.dragOrigin)));
-		A.ZP position = this.draggedItem.get_C();
+		item.set_C(A.ZP.L(item.Position, A.ZP.K(point, this.dragOrigin)));
+		A.ZP position = this.draggedItem.Position;
 		A.XP limit = A.TJ.C(position.cmr, A.XP.D(A.VQ.cte(42088)), (int)this.game.SharedState.Side == A.VQ.C(42092));
-		A.ZP current = this.draggedItem.get_C();
+		A.ZP current = this.draggedItem.Position;
 		A.XP clamped = A.XP.D(A.CQ.E(A.CQ.D(current.cms, limit)));
-		A.XP correction = A.XP.F(clamped, this.draggedItem.get_C().cms);
+		A.XP correction = A.XP.F(clamped, this.draggedItem.Position.cms);
 		A.TJ corrected = this.draggedItem;
-		corrected.set_C(A.ZP.L(corrected.get_C(), new A.ZP(A.XP.D(A.VQ.cte(42096)), correction)));
+		corrected.set_C(A.ZP.L(corrected.Position, new A.ZP(A.XP.D(A.VQ.cte(42096)), correction)));
 		// The correction is folded into dragOrigin so the next delta is measured from the
 		// corrected spot. Otherwise the corrected distance would build up again on every move.
 		this.dragOrigin.cmr = point.cmr;
@@ -852,6 +852,8 @@ public class Marketplace
 	public A.TJ F() { return this.GetDraggedItem(); }
 	public void cxq() { this.ReleaseDraggedItem(); }
 	protected void C(A.XP K) { this.Update(K); }
+	protected A.XP C(A.XP K, A.XP L, A.XP M, A.XP N, A.XP O) { return this.EaseInOut(K, L, M, N, O); }
+	protected A.XP D(A.XP K, A.XP L, A.XP M, A.XP N, A.XP O) { return this.Lerp(K, L, M, N, O); }
 	// The panel (A/EI.cs) calls the fields above by its own names.
 	protected Game _game { get { return this.game; } set { this.game = value; } }
 	protected MarketplaceElements _marketEntities { get { return this.elements; } set { this.elements = value; } }

@@ -555,7 +555,7 @@ public class PurchasePanel : BG
         string priceText = lastPrices.Length <= i
           ? UQ.C(12574) + usdPrice.C(UQ.C(12577))
           : lastPrices[i];
-        GG option = new GG(this, base.SharedState.Side, base.get_F(), common, shared, ECurrency.Gold, i, amountText, bonusText, amount, priceText, usdPrice, hkdPrice, specialOffer, depth);
+        GG option = new GG(this, base.SharedState.Side, base.World, common, shared, ECurrency.Gold, i, amountText, bonusText, amount, priceText, usdPrice, hkdPrice, specialOffer, depth);
         options.Add(option);
         RelatedButtons.C(option.BtnBuy);
       }
@@ -585,7 +585,7 @@ public class PurchasePanel : BG
         string priceText = lastPrices.Length <= i
           ? UQ.C(12574) + usdPrice.C(UQ.C(12577))
           : lastPrices[i];
-        GG option = new GG(this, base.SharedState.Side, base.get_F(), common, shared, ECurrency.Diamond, i, amountText, bonusText, amount, priceText, usdPrice, hkdPrice, specialOffer, depth);
+        GG option = new GG(this, base.SharedState.Side, base.World, common, shared, ECurrency.Diamond, i, amountText, bonusText, amount, priceText, usdPrice, hkdPrice, specialOffer, depth);
         options.Add(option);
         RelatedButtons.C(option.BtnBuy);
       }
@@ -645,7 +645,7 @@ public class PurchasePanel : BG
   {
     if (menu != null)
     {
-      menu.set_D(base.get_F() == (VQ.C(18528) != 0));
+      menu.set_D(Visible == (VQ.C(18528) != 0));
     }
   }
   /// <summary>
@@ -653,6 +653,14 @@ public class PurchasePanel : BG
   /// timer items, clears the offer flag and lays out the panel again. The early return keeps the
   /// null timer fields from being touched when no offer was running.
   /// </summary>
+  /// <summary>
+  /// GuiController's name for F(): the triple offer has lapsed.
+  /// </summary>
+  public void UpdateOMLPanel()
+  {
+    F();
+  }
+
   public void F()
   {
     if (!specialOffer)
@@ -691,7 +699,7 @@ public class PurchasePanel : BG
   private void OnBuyButtonClicked(object sender, EventArgs e)
   {
     // The cast throws InvalidCastException if the event arrives with any other EventArgs type.
-    UG.SG args = (UG.SG)e;
+    UG.ButtonEventArgs args = (UG.ButtonEventArgs)e;
     ZD button = args.Button;
     // The identity check drops any related button whose stored value does not point back to that
     // same option's button.

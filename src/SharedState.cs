@@ -587,4 +587,12 @@ public class SharedState : MonoBehaviour
     public void CheckLifetimeMapsUnlock(int totalWins)
     {
     }
+
+    /// <summary>
+    /// The shop's name for AddSpendingToQueue (after an unlock or upgrade was paid).
+    /// </summary>
+    public void PB(int amount, bool flag)
+    {
+        AddSpendingToQueue(amount, flag);
+    }
 }

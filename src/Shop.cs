@@ -738,13 +738,13 @@ public class Shop : BG
     private void SpendGold(int amount)
     {
         SharedState.PlayerGold.F(amount);
-        get_F().PB(amount, VQ.C(21164) != 0);
+        SharedState.PB(amount, VQ.C(21164) != 0);
     }
 
     private void SpendDiamonds(int amount)
     {
         SharedState.PlayerDiamonds.F(amount);
-        get_F().PB(amount, VQ.C(21168) != 0);
+        SharedState.PB(amount, VQ.C(21168) != 0);
     }
 
     /// <summary>
@@ -1123,11 +1123,11 @@ public class Shop : BG
         {
             foreach (EMarketplaceItem emi in mMarketSuccess)
             {
-                mLevel.OpenGraph.G(emi, get_F());
+                mLevel.OpenGraph.G(emi, SharedState);
             }
             foreach (IH kk in mLevelSuccess)
             {
-                mLevel.OpenGraph.H(kk, get_F());
+                mLevel.OpenGraph.H(kk, SharedState);
             }
         }
     }

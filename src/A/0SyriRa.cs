@@ -1,8 +1,8 @@
 namespace A {
-	internal sealed class StringPool {
+	internal sealed class UQ {
 		internal static byte[] data;
 
-		static StringPool() {
+		static UQ() {
 			if (data == null) {
 				string a = "QXNzZW1ibHktQ1NoYXJwJA==";
 				byte[] b = System.Convert.FromBase64String(a);

@@ -33,12 +33,12 @@ namespace A
 			elements = commonelements;
 			HiddenPanelPos = new ZP(XP.D(Stage.ScreenWidth * VQ.cte(13096)), XP.D(Stage.ScreenHeight * VQ.cte(13100)));
 			VisiblePanelPos = new ZP(XP.D(Stage.ScreenWidth * VQ.cte(13104)), XP.D(Stage.ScreenHeight * VQ.cte(13108)));
-			playerNameLabel = stage.Game.World.C.C();
-			playerNameLabel.L = commonelements.FontSmall;
-			playerNameLabel.L = stage.Game.SharedState.Texts.C(UQ.C(8356)) + UQ.C(8297);
+			playerNameLabel = stage.Game.World.get_C().C();
+			playerNameLabel.set_L(commonelements.FontSmall);
+			playerNameLabel.set_L(stage.Game.SharedState.Texts.C(UQ.C(8356)) + UQ.C(8297));
 			playerNameLabel.Q();
-			playerNameLabel.E = depth + VQ.C(13112);
-			playerNameLabel.F = Consts.UI.FontColour.OrderMenuInfoTextColour;
+			playerNameLabel.set_E(depth + VQ.C(13112));
+			playerNameLabel.set_F(Consts.UI.FontColour.OrderMenuInfoTextColour);
 			XP xP4;
 			XP xP5;
 			// The field is sized from a string of one repeated character measured in the small
@@ -49,7 +49,7 @@ namespace A
 			RectPlayerName = new Rect(VQ.cte(13124), VQ.cte(13128), xP4.dfh(), xP5.dfh());
 			// Reads the measured size and the label width, so it has to come after both.
 			PositionPlayerNameField();
-			playerNameLabel.D = ZP.L(F, new ZP(XP.C(XP.D(xP4), XP.D(VQ.cte(13132))), XP.C(XP.D(VQ.C(13136)), Stage.FixNoStretch)));
+			playerNameLabel.set_D(ZP.L(get_F(), new ZP(XP.C(XP.D(xP4), XP.D(VQ.cte(13132))), XP.C(XP.D(VQ.C(13136)), Stage.FixNoStretch))));
 			ahq.C(playerNameLabel, SpritePanelBackground);
 		}
 
@@ -59,12 +59,12 @@ namespace A
 		/// </summary>
 		private void PositionPlayerNameField()
 		{
-			ZP f = F;
+			ZP f = get_F();
 			XP cmr = f.cmr;
 			Rect rect = RectPlayerName;
-			XP z = XP.E(XP.F(cmr, XP.D(rect.width * VQ.cte(13020))), XP.C(playerNameLabel.H, XP.D(VQ.cte(13024))));
+			XP z = XP.E(XP.F(cmr, XP.D(rect.width * VQ.cte(13020))), XP.C(playerNameLabel.get_H(), XP.D(VQ.cte(13024))));
 			float x = z.dfh();
-			float x2 = XP.F(XP.F(F.cms, XP.D(RectPlayerName.height * VQ.cte(13028))), XP.C(XP.D(VQ.C(13032)), Stage.FixNoStretch)).dfh();
+			float x2 = XP.F(XP.F(get_F().cms, XP.D(RectPlayerName.height * VQ.cte(13028))), XP.C(XP.D(VQ.C(13032)), Stage.FixNoStretch)).dfh();
 			RectPlayerName = new Rect(x, x2, RectPlayerName.width, RectPlayerName.height);
 		}
 
@@ -74,7 +74,7 @@ namespace A
 		/// </summary>
 		public bool cuw()
 		{
-			int length = F.TempPlayerName.Length;
+			int length = SharedState.TempPlayerName.Length;
 			if (length < VQ.C(13036))
 			{
 				return VQ.C(13048) != 0;
@@ -85,9 +85,9 @@ namespace A
 		private void RefreshConfirmButton()
 		{
 			bool flag = cuw();
-			((TB)BtnConfirm.Entity).L = ((!flag) ? elements.m_texBtnEmptyDisabled[VQ.C(13056)] : elements.m_texBtnEmpty[VQ.C(13052)]);
+			((TB)BtnConfirm.Entity).set_L((!flag) ? elements.m_texBtnEmptyDisabled[VQ.C(13056)] : elements.m_texBtnEmpty[VQ.C(13052)]);
 			// Runs on every layout pass, so the button follows the name as it is typed.
-			BtnConfirm.C = flag;
+			BtnConfirm.set_C(flag);
 		}
 
 		public override void C(XP elementsz)
@@ -98,7 +98,7 @@ namespace A
 			// Applied after base.C resets Message.I, so the shift is not added again on every
 			// call.
 			R message = Message;
-			message.I = ZP.L(message.I, new ZP(XP.D(VQ.C(13060)), XP.C(XP.D(VQ.C(13064)), Stage.FixNoStretch)));
+			message.set_I(ZP.L(message.get_I(), new ZP(XP.D(VQ.C(13060)), XP.C(XP.D(VQ.C(13064)), Stage.FixNoStretch))));
 		}
 
 		public void H()
@@ -110,7 +110,7 @@ namespace A
 			textField.fontSize = VQ.C(13072);
 			textField.fontStyle = (FontStyle)VQ.C(13076);
 			// The max-length argument caps the typed name, and the call belongs in the GUI pass.
-			F.TempPlayerName = GUI.TextField(RectPlayerName, F.TempPlayerName, VQ.C(13080), textField);
+			SharedState.TempPlayerName = GUI.TextField(RectPlayerName, SharedState.TempPlayerName, VQ.C(13080), textField);
 		}
 	}
 }

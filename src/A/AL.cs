@@ -192,6 +192,33 @@ namespace A
                 this.healHP = value;
             }
         }
+
+        // The callers' letters that name one value only. C, D and E stand for values of several
+        // types (type, experience, health, owner, flag; level, experience max, health max;
+        // level, ValueC) and are written out at the call sites.
+        public XP F
+        {
+            get { return this.ValueF; }
+            set { this.ValueF = value; }
+        }
+
+        public XP G
+        {
+            get { return this.ValueD; }
+            set { this.ValueD = value; }
+        }
+
+        public XP H
+        {
+            get { return this.ValueE; }
+            set { this.ValueE = value; }
+        }
+
+        public XP I
+        {
+            get { return this.HealHP; }
+            set { this.HealHP = value; }
+        }
     }
 }
 namespace A

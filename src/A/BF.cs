@@ -90,34 +90,34 @@ namespace A
 			FastTexture[] statedisabledgrouptextures = new FastTexture[VQ.C(13232)];
 			statedisabledgrouptextures[VQ.C(13236)] = elements.m_texBtnEmpty[VQ.C(13240)];
 			I i = new I(drawelement, buttontextures, statedisabledgrouptextures, commonelements.FontMain, stage.Game.SharedState.Side);
-			i.L = stage.Game.SharedState.Texts.C(UQ.C(8494));
-			i.L = XP.D(VQ.cte(13244));
-			i.E = depth + VQ.C(13248);
+			i.set_L(stage.Game.SharedState.Texts.C(UQ.C(8494)));
+			i.set_L(XP.D(VQ.cte(13244)));
+			i.set_E(depth + VQ.C(13248));
 			BtnConfirm = AE.C(i);
 			RelatedButtons.C(BtnConfirm);
-			currencyIcon = stage.Game.World.C.C();
-			currencyIcon.L = commonelements.m_texCurrency[VQ.C(13252)];
+			currencyIcon = stage.Game.World.get_C().C();
+			currencyIcon.set_L(commonelements.m_texCurrency[VQ.C(13252)]);
 			currencyIcon.N();
-			currencyIcon.E = depth + VQ.C(13256);
-			currencyIcon.G = XP.D(VQ.cte(13260));
-			amountLabel = stage.Game.World.C.C();
-			amountLabel.L = commonelements.FontSmall;
-			amountLabel.E = depth + VQ.C(13264);
-			amountLabel.F = Consts.UI.FontColour.OrderMoney;
-			reasonText = stage.Game.World.C.C();
-			reasonText.L = commonelements.FontSmall;
-			reasonText.E = depth + VQ.C(13268);
-			reasonText.F = Consts.UI.FontColour.OrderMoney;
-			amountText = stage.Game.World.C.C();
-			amountText.L = commonelements.FontSmall;
-			amountText.E = depth + VQ.C(13272);
-			amountText.F = Consts.UI.FontColour.OrderMoney;
+			currencyIcon.set_E(depth + VQ.C(13256));
+			currencyIcon.set_G(XP.D(VQ.cte(13260)));
+			amountLabel = stage.Game.World.get_C().C();
+			amountLabel.set_L(commonelements.FontSmall);
+			amountLabel.set_E(depth + VQ.C(13264));
+			amountLabel.set_F(Consts.UI.FontColour.OrderMoney);
+			reasonText = stage.Game.World.get_C().C();
+			reasonText.set_L(commonelements.FontSmall);
+			reasonText.set_E(depth + VQ.C(13268));
+			reasonText.set_F(Consts.UI.FontColour.OrderMoney);
+			amountText = stage.Game.World.get_C().C();
+			amountText.set_L(commonelements.FontSmall);
+			amountText.set_E(depth + VQ.C(13272));
+			amountText.set_F(Consts.UI.FontColour.OrderMoney);
 			BtnClose.E(XP.D(VQ.C(13276)));
 			VisiblePanelPos = new ZP(XP.D(Stage.ScreenWidth / VQ.C(13280)), XP.C(XP.D(VQ.C(13284)), Stage.FixY));
 			HiddenPanelPos = new ZP(XP.D(Stage.ScreenWidth / VQ.C(13288)), XP.C(XP.D(VQ.C(13292)), Stage.FixY));
 			Fragile = VQ.C(13296) != 0;
 			// Starts hidden and is laid out once here so it has positions before the first F call.
-			base.F = HiddenPanelPos;
+			set_F(HiddenPanelPos);
 			C(XP.D(VQ.cte(13300)));
 		}
 
@@ -128,25 +128,25 @@ namespace A
 			Currency = sc.bcn;
 			// Only two currency textures are used: one for the compared currency and one for every
 			// other value.
-			currencyIcon.L = elements.m_texCurrency[((int)Currency != VQ.C(13140)) ? VQ.C(13148) : VQ.C(13144)];
+			currencyIcon.set_L(elements.m_texCurrency[((int)Currency != VQ.C(13140)) ? VQ.C(13148) : VQ.C(13144)]);
 			// The title is looked up by the name of the reason enum, so each reason needs a text
 			// entry under that name.
-			base.F = texts.C(sc.C.ToString());
-			amountLabel.L = texts.C(UQ.C(8377));
+			set_F(texts.C(sc.C.ToString()));
+			amountLabel.set_L(texts.C(UQ.C(8377)));
 			amountLabel.Q();
-			amountText.L = sc.bcm.ToString();
+			amountText.set_L(sc.bcm.ToString());
 			amountText.Q();
 			switch (sc.C)
 			{
 			case DJ.EReason.Gift:
 				// A gift shows sc.bco exactly as given, without translation.
-				reasonText.L = sc.bco;
+				reasonText.set_L(sc.bco);
 				break;
 			case DJ.EReason.Purchase:
-				reasonText.L = texts.C(UQ.C(8408));
+				reasonText.set_L(texts.C(UQ.C(8408)));
 				break;
 			case DJ.EReason.SpecialOffer:
-				reasonText.L = texts.C(UQ.C(8447));
+				reasonText.set_L(texts.C(UQ.C(8447)));
 				// Any other reason leaves the previous reason text in place.
 				break;
 			}
@@ -155,10 +155,10 @@ namespace A
 			// recomputed from itself and the screen width less margin and padding, and the
 			// background is widened to fit. It is never narrowed here, so it keeps the widest
 			// reward seen.
-			if (XP.H(XP.E(reasonText.H, textPadding), SpritePanelBackground.H))
+			if (XP.H(XP.E(reasonText.get_H(), textPadding), SpritePanelBackground.get_H()))
 			{
-				reasonText.H = CQ.D(reasonText.H, XP.F(XP.F(XP.D(Stage.ScreenWidth), screenMargin), textPadding));
-				SpritePanelBackground.H = XP.E(reasonText.H, textPadding);
+				reasonText.set_H(CQ.D(reasonText.get_H(), XP.F(XP.F(XP.D(Stage.ScreenWidth), screenMargin), textPadding)));
+				SpritePanelBackground.set_H(XP.E(reasonText.get_H(), textPadding));
 			}
 		}
 
@@ -168,13 +168,13 @@ namespace A
 			// The amount row is chained: the label is placed from the panel, the icon from the
 			// label and the amount text from the icon. Keep this order because each step reads the
 			// position set before it.
-			amountLabel.D = ZP.L(base.F, new ZP(XP.F(XP.F(XP.C(XP.D(VQ.C(13152)), Stage.FixNoStretch), XP.D(XP.C(currencyIcon.H, currencyIcon.G), XP.D(VQ.C(13156)))), XP.D(XP.C(amountText.H, amountText.G), XP.D(VQ.C(13160)))), XP.C(XP.D(VQ.C(13164)), Stage.FixNoStretch)));
-			currencyIcon.D = ZP.L(amountLabel.D, new ZP(XP.E(XP.C(XP.D(VQ.C(13168)), Stage.FixNoStretch), XP.D(XP.C(amountLabel.H, amountLabel.G), XP.D(VQ.C(13172)))), XP.C(XP.D(VQ.C(13176)), Stage.FixNoStretch)));
-			amountText.D = ZP.L(currencyIcon.D, new ZP(XP.E(XP.C(XP.D(VQ.C(13180)), Stage.FixNoStretch), XP.D(XP.C(amountText.H, amountText.G), XP.D(VQ.C(13184)))), XP.C(XP.D(VQ.C(13188)), Stage.FixNoStretch)));
-			reasonText.D = ZP.L(base.F, new ZP(XP.C(XP.D(VQ.C(13192)), Stage.FixNoStretch), XP.C(XP.D(VQ.C(13196)), Stage.FixNoStretch)));
+			amountLabel.set_D(ZP.L(get_F(), new ZP(XP.F(XP.F(XP.C(XP.D(VQ.C(13152)), Stage.FixNoStretch), XP.D(XP.C(currencyIcon.get_H(), currencyIcon.get_G()), XP.D(VQ.C(13156)))), XP.D(XP.C(amountText.get_H(), amountText.get_G()), XP.D(VQ.C(13160)))), XP.C(XP.D(VQ.C(13164)), Stage.FixNoStretch))));
+			currencyIcon.set_D(ZP.L(amountLabel.get_D(), new ZP(XP.E(XP.C(XP.D(VQ.C(13168)), Stage.FixNoStretch), XP.D(XP.C(amountLabel.get_H(), amountLabel.get_G()), XP.D(VQ.C(13172)))), XP.C(XP.D(VQ.C(13176)), Stage.FixNoStretch))));
+			amountText.set_D(ZP.L(currencyIcon.get_D(), new ZP(XP.E(XP.C(XP.D(VQ.C(13180)), Stage.FixNoStretch), XP.D(XP.C(amountText.get_H(), amountText.get_G()), XP.D(VQ.C(13184)))), XP.C(XP.D(VQ.C(13188)), Stage.FixNoStretch))));
+			reasonText.set_D(ZP.L(get_F(), new ZP(XP.C(XP.D(VQ.C(13192)), Stage.FixNoStretch), XP.C(XP.D(VQ.C(13196)), Stage.FixNoStretch))));
 			// The button is placed near the bottom from the panel and button heights, and this is
 			// recomputed on every pass.
-			BtnConfirm.C(ZP.L(base.F, new ZP(XP.C(XP.D(VQ.C(13200)), Stage.FixNoStretch), XP.E(XP.F(XP.D(SpritePanelBackground.I, XP.D(VQ.C(13204))), XP.D(BtnConfirm.Entity.I, XP.D(VQ.C(13208)))), XP.C(XP.D(VQ.C(13212)), Stage.FixNoStretch)))));
+			BtnConfirm.C(ZP.L(get_F(), new ZP(XP.C(XP.D(VQ.C(13200)), Stage.FixNoStretch), XP.E(XP.F(XP.D(SpritePanelBackground.get_I(), XP.D(VQ.C(13204))), XP.D(BtnConfirm.Entity.get_I(), XP.D(VQ.C(13208)))), XP.C(XP.D(VQ.C(13212)), Stage.FixNoStretch)))));
 			BtnConfirm.D();
 		}
 	}

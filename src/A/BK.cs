@@ -329,6 +329,22 @@ namespace A
             currentLevel = (AK)VQ.C(44796);
             background.set_L(null);
         }
+
+        // Names BattleIntro and Tutorial use (helper CTRL).
+        public void Show(AK level)
+        {
+            SetCurrentLevel(level);
+        }
+
+        public void Hide()
+        {
+            UnsetCurrentLevel();
+        }
+
+        /// <summary>
+        /// Set by the battle intro while the overlay must swallow touches.
+        /// </summary>
+        public bool BlocksInput { get; set; }
         #endregion
 
         /// <summary>

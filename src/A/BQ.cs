@@ -81,5 +81,22 @@ namespace A
 		{
 			return dfr ();
 		}
+
+		// GuiController's names: GetAmount = dfr, Add = E, Remove = F.
+
+		public int GetAmount ()
+		{
+			return dfr ();
+		}
+
+		public void Add (int amount)
+		{
+			E (amount);
+		}
+
+		public void Remove (int amount)
+		{
+			F (amount);
+		}
 	}
 }

@@ -1837,18 +1837,18 @@ namespace A
 		{
 			AL bc = new AL();
 			
-			bc.C = warrior;
-			bc.E = 1;
-			bc.C = 0;
-			bc.D = GetLevelUpExperience(warrior, bc.E);
-			bc.D = GetWarriorHP(warrior, bc.E - 1);
-			bc.C = bc.D;
+			bc.WarriorType = warrior;
+			bc.CountA = 1;
+			bc.CountB = 0;
+			bc.CountC = GetLevelUpExperience(warrior, bc.CountA);
+			bc.ValueA = GetWarriorHP(warrior, bc.CountA - 1);
+			bc.ValueB = bc.ValueA;
 			
-			bc.C = owner;
+			bc.Data = owner;
 			
-			bc.E = XP.D(60);
+			bc.ValueC = XP.D(60);
 			
-			bc.C = true;
+			bc.IsFlagged = true;
 			bc.G = XP.D(0);
 			bc.H = XP.D(0);
 			bc.F = XP.D(0);
@@ -1863,18 +1863,18 @@ namespace A
 		{
 			AL bc = new AL();
 			
-			bc.C = warrior;
-			bc.E = food;
-			bc.C = 0;
-			bc.D = GetLevelUpExperience(warrior, bc.E - 1);
-			bc.D = GetWarriorHP(warrior, bc.E - 1);
-			bc.C = bc.D;
+			bc.WarriorType = warrior;
+			bc.CountA = food;
+			bc.CountB = 0;
+			bc.CountC = GetLevelUpExperience(warrior, bc.CountA - 1);
+			bc.ValueA = GetWarriorHP(warrior, bc.CountA - 1);
+			bc.ValueB = bc.ValueA;
 			
-			bc.C = owner;
+			bc.Data = owner;
 			
-			bc.E = XP.D(60);
+			bc.ValueC = XP.D(60);
 			
-			bc.C = true;
+			bc.IsFlagged = true;
 			bc.G = XP.D(0);
 			bc.H = XP.D(0);
 			bc.F = XP.D(0);
@@ -1886,20 +1886,20 @@ namespace A
 		{
 			AL bc = new AL();
 			
-			bc.C = warrior;
-			bc.E = food;
+			bc.WarriorType = warrior;
+			bc.CountA = food;
 			// With add set, experience starts one point below the level-up threshold for that
 			// level. Otherwise it starts at 0.
-			bc.C = !add ? 0 : GetLevelUpExperience(warrior, bc.E - 1) - 1;
-			bc.D = GetLevelUpExperience(warrior, bc.E - 1);
-			bc.D = GetWarriorHP(warrior, bc.E - 1);
-			bc.C = bc.D;
+			bc.CountB = !add ? 0 : GetLevelUpExperience(warrior, bc.CountA - 1) - 1;
+			bc.CountC = GetLevelUpExperience(warrior, bc.CountA - 1);
+			bc.ValueA = GetWarriorHP(warrior, bc.CountA - 1);
+			bc.ValueB = bc.ValueA;
 			
-			bc.C = owner;
+			bc.Data = owner;
 			
-			bc.E = XP.D(60);
+			bc.ValueC = XP.D(60);
 			
-			bc.C = true;
+			bc.IsFlagged = true;
 			bc.G = XP.D(0);
 			bc.H = XP.D(0);
 			bc.F = XP.D(0);
@@ -1915,22 +1915,22 @@ namespace A
 		{
 			AL bc = new AL();
 			
-			bc.C = source.L;
-			bc.E = source.L.Level;
-			bc.C = source.L.ExperienceNow;
-			bc.D = source.L.ExperienceMax;
-			bc.D = ((W)source).N;
-			bc.C = ((W)source).M;
+			bc.WarriorType = source.WarriorType;
+			bc.CountA = source.Info.Level;
+			bc.CountB = source.Info.ExperienceNow;
+			bc.CountC = source.Info.ExperienceMax;
+			bc.ValueA = ((W)source).N;
+			bc.ValueB = ((W)source).M;
 			
-			bc.C = source.L.F;
-			bc.E = source.L.K;
+			bc.Data = source.Info.HomeBuilding;
+			bc.ValueC = source.Info.LifeValue;
 			
-			bc.C = source.L;
+			bc.IsFlagged = source.IsFlagged;
 			
-			bc.G = source.L == null ? XP.D(0) : source.L.I;
-			bc.H = source.L == null ? XP.D(0) : source.L.H;
-			bc.F = source.L == null ? XP.D(0) : source.L.G;
-			bc.I = source.L == null ? XP.D(Global.Consts.Battle.Warriors.AllWarriorsHealHP) : source.L.J;
+			bc.G = source.Info == null ? XP.D(0) : source.Info.DamageMult;
+			bc.H = source.Info == null ? XP.D(0) : source.Info.HealthMult;
+			bc.F = source.Info == null ? XP.D(0) : source.Info.ScaleMult;
+			bc.I = source.Info == null ? XP.D(Global.Consts.Battle.Warriors.AllWarriorsHealHP) : source.Info.J;
 			
 			return bc;
 		}
@@ -2272,5 +2272,70 @@ namespace A
 			
 			return Shit;
 		}
+
+		// Shop-only names (GuiController): RetrieveItem = GetMarketplace.
+
+		public EJ RetrieveItem(EMarketplaceItem marketItem)
+		{
+			return GetMarketplace(marketItem);
+		}
+
+		// The callers' letter names (shared/MAP.md; accessor style of A/OD.cs).
+		public static ESide cxf(EWarrior type) { return GetWarriorSide(type); }
+		public static ESide cxi(EEnchantment en) { return GetEnchantmentSide(en); }
+		public static ESide cxj(ESpell spell) { return GetSpellSide(spell); }
+		public static ESide cxc(ELevelObj lvlobj) { return GetLevelObjSide(lvlobj); }
+		public static ESide C(ESide side) { return GetExclusiveSide(side); }
+		public static ELevelObjType cxd(ELevelObj actor) { return GetLevelObjType(actor); }
+		public static int cxg(EWarrior type, int levelCap) { return GetLevelUpExperience(type, levelCap); }
+		public static XP C(EWarrior type) { return GetResurrectTime(type); }
+		public static int D(int level) { return GetEffectiveLevel(level); }
+		public static XP C(int level) { return GetDeathReward(level); }
+		public static XP D(ELevelObj actor, ESide side, XP movingRadius) { return GetMaxInteractionRadius(actor, side, movingRadius); }
+		public static XP L(EWarrior type) { return GetWarriorRadius(type); }
+		public static XP L(ELevelObj actor) { return GetProjectileSpeed(actor); }
+		public static XP M(EWarrior type) { return GetWarriorScale(type); }
+		public static XP H(EWarrior type) { return GetMass(type); }
+		public int cxb(ELevelObj build) { return GetCost(build); }
+		public int cwy(EMarketplaceItem warrior) { return GetWarriorCost(warrior); }
+		public int D(EMarketplaceItem marketplaceItem) { return GetEnchantmentCost(marketplaceItem); }
+		public void C(string md5strategy) { Deserialize(md5strategy); }
+		public EJ C(EMarketplaceItem marketItem) { return GetMarketplace(marketItem); }
+		public EMarketplaceItem[] C() { return GetAvailableOrderItems(); }
+		public EMarketplaceItem[] D() { return GetAvailableChaosItems(); }
+		public int C(EMarketplaceItem child, ref EBattleResource parent) { return GetItemCost(child, ref parent); }
+		public XP C(ELevelObj levelObj) { return GetHP(levelObj); }
+		public XP D(ELevelObj levelObj) { return GetResourceProduction(levelObj); }
+		public XP E(ELevelObj levelObj) { return GetProductionTime(levelObj); }
+		public XP F(ELevelObj actor) { return GetReloadTime(actor); }
+		public XP G(ELevelObj actor) { return GetDamageMin(actor); }
+		public XP H(ELevelObj actor) { return GetDamageMax(actor); }
+		public XP I(ELevelObj levelObj) { return GetRange(levelObj); }
+		public XP J(ELevelObj actor) { return GetBuildTime(actor); }
+		public int C(ELevelObj levelObj, int multiplier) { return GetFaithOnDestruction(levelObj, multiplier); }
+		public int D(ELevelObj levelObj, int multiplier) { return GetFoodOnDestruction(levelObj, multiplier); }
+		public XP C(EEnchantment enchantment) { return GetEnchantmentDuration(enchantment); }
+		public XP D(EEnchantment enchantment) { return GetEnchantmentRange(enchantment); }
+		public XP C(EEnchantment en, XP xp) { return ModifyEnchantmentValue(en, xp); }
+		public XP C(ESpell spell) { return GetSpellDuration(spell); }
+		public XP D(ESpell spell) { return GetSpellRange(spell); }
+		public XP E(ESpell spell) { return GetSpellEffect(spell); }
+		public XP C(EWarrior type, int levelCap) { return GetWarriorHP(type, levelCap); }
+		public XP D(EWarrior type) { return GetDamageMin(type); }
+		public XP E(EWarrior type) { return GetDamageMax(type); }
+		public XP F(EWarrior type) { return GetSpeed(type); }
+		public XP G(EWarrior type) { return GetHeight(type); }
+		public XP I(EWarrior type) { return GetRareAttackDuration(type); }
+		public XP J(EWarrior type) { return GetRareHitPhase(type); }
+		public XP K(EWarrior type) { return GetChangeTargetChance(type); }
+		public XP C(EWarrior warrior, EAttackType attack) { return GetNormalAttackDuration(warrior, attack); }
+		public XP D(EWarrior warrior, EAttackType attack) { return GetNormalHitPhase(warrior, attack); }
+		public XP E(EWarrior warrior, EAttackType attack) { return GetSecondHitPhase(warrior, attack); }
+		public int cxk(EWarrior warrior, EAttackType type) { return GetAttackAnimation(warrior, type); }
+		public int cxe(EWarrior type) { return GetChaosFoodOnKill(type); }
+		public AL C(EWarrior warrior, V owner) { return CreateWarriorData(warrior, owner); }
+		public AL C(EWarrior warrior, V owner, int food) { return CreateWarriorData(warrior, owner, food); }
+		public AL C(EWarrior warrior, V owner, int food, bool add) { return CreateWarriorData(warrior, owner, food, add); }
+		public AL C(BC source) { return CreateWarriorData(source); }
 	}
 }

@@ -144,6 +144,14 @@ namespace A
             SetCost(powerup.CostDiamonds);
         }
 
+        /// <summary>
+        /// GuiController's name for F(powerup).
+        /// </summary>
+        public void SetPowerup(DK powerup)
+        {
+            F(powerup);
+        }
+
         public override void C(XP deltaTime)
         {
             base.C(deltaTime);

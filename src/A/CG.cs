@@ -98,5 +98,53 @@ namespace A
 		{
 			Back();
 		}
+
+		// --- Added for the campaign map (helper MAP) ---
+
+		/// <summary>
+		/// The number of panels on the stack that are still sliding (their show/hide progress is
+		/// neither at its start nor at its end); the campaign map shows its buttons again only when
+		/// this is 0.
+		/// </summary>
+		public int cve()
+		{
+			int moving = 0;
+			foreach (BG panel in panels)
+			{
+				if (!panel.Visibility.dai() && !panel.Visibility.D())
+				{
+					moving++;
+				}
+			}
+			return moving;
+		}
+
+		// --- Added for the shop and the shared panels (helper SHOP): GuiController's names ---
+
+		public void SetCurrentPanel(BG panel)
+		{
+			Show(panel);
+		}
+
+		public void CloseCurrentPanel()
+		{
+			Back();
+		}
+
+		/// <summary>
+		/// The panels waiting under the one on top.
+		/// </summary>
+		public int GetQueuedPanelCount()
+		{
+			return panels.Count > 0 ? panels.Count - 1 : 0;
+		}
+
+		/// <summary>
+		/// No panel open: the screen behind the panels.
+		/// </summary>
+		public void ShowDefaultPanel()
+		{
+			CloseAll();
+		}
 	}
 }

@@ -105,6 +105,32 @@ namespace A
 		}
 
 		/// <summary>
+		/// The battle GUI's name (InputState.IsActive): an order is pending.
+		/// </summary>
+		public bool IsActive
+		{
+			get
+			{
+				return this.Triggered;
+			}
+		}
+
+		/// <summary>
+		/// The battle GUI's name (InputState.Cancelled) for Handled.
+		/// </summary>
+		public bool Cancelled
+		{
+			get
+			{
+				return this.Handled;
+			}
+			set
+			{
+				this.Handled = value;
+			}
+		}
+
+		/// <summary>
 		/// Per-instance, unlike Triggered.
 		/// </summary>
 		public bool Handled

@@ -50,5 +50,12 @@ namespace A
 		{
 			C(handler, sender, args);
 		}
+
+		// GuiController raises its events by the name FireEventAsync (it calls this class Utils).
+
+		public static void FireEventAsync(EventHandler handler, object sender)
+		{
+			C(handler, sender);
+		}
 	}
 }

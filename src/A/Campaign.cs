@@ -127,6 +127,17 @@ namespace A
       m_buttonsFence.D();
       LayoutButtons();
     }
+    
+    // The campaign map's names: set_C = AreVisible, C = Update.
+    
+    [System.Runtime.CompilerServices.SpecialName]
+    public void set_C(bool value) {
+      AreVisible = value;
+    }
+    
+    public void C(fx a_deltaTimeSinceLevelLoad) {
+      Update(a_deltaTimeSinceLevelLoad);
+    }
   }
   
   /// <summary>

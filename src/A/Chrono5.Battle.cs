@@ -58,7 +58,7 @@ namespace A
 		protected void ShowTowerMarker ( XP radius ) {
 			if ( this.towerMarker == null ) {
 				ELevelObj towerType = (int)this.battle.Game.SharedState.Side != VQ.C(30248) ? (ELevelObj)VQ.C(30256) : (ELevelObj)VQ.C(30252);
-				V tower = this.battle.Game.World.C.ctt(towerType);
+				V tower = this.battle.Game.World.Timers.ctt(towerType);
 				if ( tower != null ) {
 					this.towerMarker = this.battle.Game.World.C.C(this.battle.m_prfbSpellRange);
 					this.towerMarker.L = Global.Consts.Battle.OtherObjects.DropTargetMarker.ValidColour;
@@ -81,7 +81,7 @@ namespace A
 			}
 			// Restarts the marker fade-in every time placing begins, even when the marker already
 			// exists.
-			this.markerFade.C = OM.bwp;
+			this.markerFade.Value = OM.bwp;
 		}
 
 		protected void DimLights () {
@@ -102,23 +102,23 @@ namespace A
 			}
 			// Each case sets the drop radius for one kind of item. Every kind except one also dims
 			// the lights, which StopPlacing later restores.
-			switch ( (int)item.C - VQ.C(30284) ) {
+			switch ( (int)item.ItemType - VQ.C(30284) ) {
 			case 2:
-				EWarrior warrior = Marketplace.cxx(item.C);
+				EWarrior warrior = Marketplace.cxx(item.ItemName);
 				this.itemRadius = FJ.L(warrior);
 				break;
 			case 0:
-				this.itemRadius = XP.E(item.C, Global.Consts.Battle.LevelObjs.LevelUp.IconDropDistance);
+				this.itemRadius = XP.E(item.Radius, Global.Consts.Battle.LevelObjs.LevelUp.IconDropDistance);
 				this.DimLights();
 				this.targetLevelObj = null;
 				break;
 			case 1:
-				EEnchantment enchant = Marketplace.cxw(item.C);
+				EEnchantment enchant = Marketplace.cxw(item.ItemName);
 				this.itemRadius = this.battle.ItemManager.D(enchant);
 				this.DimLights();
 				break;
 			case 3:
-				ESpell spell = Marketplace.D(item.C);
+				ESpell spell = Marketplace.D(item.ItemName);
 				this.itemRadius = this.battle.ItemManager.D(spell);
 				this.DimLights();
 				break;
@@ -141,11 +141,11 @@ namespace A
 		/// </summary>
 		public void StopPlacing () {
 			this.RestoreLights();
-			LinkedList<V> levelObjs = this.battle.Game.World.C.C(this.battle.Game.SharedState.Side);
+			LinkedList<V> levelObjs = this.battle.Game.World.Timers.C(this.battle.Game.SharedState.Side);
 			foreach ( V levelObj in levelObjs ) {
 				levelObj.L = (V.T)VQ.C(30292);
 			}
-			LinkedList<BC> others = this.battle.Game.World.C.C;
+			LinkedList<BC> others = this.battle.Game.World.Rules.get_C();
 			foreach ( BC other in others ) {
 				other.L = (BC.ZB)VQ.C(30296);
 			}
@@ -159,8 +159,8 @@ namespace A
 		protected void UpdateDropTargetMarker ( AQ position , TJ item , XP fade , XP radius , bool isValid , bool isBlocked ) {
 			if ( this.dropTargetMarker != null ) {
 				int hideValue;
-				if ( !isBlocked && ((int)item.C != VQ.C(30524) || !isValid) ) {
-					hideValue = (int)item.C != VQ.C(30528) ? VQ.C(30536) : ((isValid ? 1 : 0) == VQ.C(30532) ? 1 : 0);
+				if ( !isBlocked && ((int)item.ItemType != VQ.C(30524) || !isValid) ) {
+					hideValue = (int)item.ItemType != VQ.C(30528) ? VQ.C(30536) : ((isValid ? 1 : 0) == VQ.C(30532) ? 1 : 0);
 				} else {
 					hideValue = VQ.C(30540);
 				}

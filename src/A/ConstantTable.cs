@@ -3,14 +3,14 @@ using System.IO;
 using System.Reflection;
 
 namespace A {
-internal sealed class ConstantTable {
+internal sealed class VQ {
     internal static byte[] _data;
 
     /// <summary>
     /// The resource is read and decoded once per process, before the first read. Every Read method
     /// indexes into this buffer with no bounds checks beyond those BitConverter makes.
     /// </summary>
-    static ConstantTable()
+    static VQ()
     {
         if (_data == null) {
             String resourceName = "QXNzZW1ibHktQ1NoYXJwJQ==";

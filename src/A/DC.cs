@@ -75,6 +75,17 @@ namespace A {
         }
 
         /// <summary>
+        /// The callers' names for AddRenderable and RemoveRenderable.
+        /// </summary>
+        public void C(K renderable) {
+            AddRenderable(renderable);
+        }
+
+        public void D(K renderable) {
+            RemoveRenderable(renderable);
+        }
+
+        /// <summary>
         /// The collection must not change while this is being enumerated. Adding or removing a
         /// renderable during the loop makes SortedDictionary or LinkedList throw.
         /// </summary>
@@ -136,6 +147,13 @@ namespace A {
         public JC Timers {
             get { return this.timers; }
             set { this.timers = value; }
+        }
+
+        /// <summary>
+        /// The text-box pool under the name Quad and Text use.
+        /// </summary>
+        public LC TextBoxes {
+            get { return this.hud; }
         }
 
         /// <summary>

@@ -66,7 +66,7 @@ namespace A
                 EMarketplaceItem eMarketplaceItem = array2[i];
                 PK powerup = (PK)(object)((BG)this).SharedState.ItemManager.C(eMarketplaceItem);
                 int f = powerup.get_F();
-                int num = (int)powerup.get_E();
+                int num = (int)powerup.get_Price();
                 int num2 = powerup.get_G();
                 // num3 is a copy of num2 and differs from it only when the item is already
                 // available.
@@ -161,7 +161,7 @@ namespace A
         }
         public void F()
         {
-            StartGameplayButtons.set_D(((BG)this).get_F());
+            StartGameplayButtons.set_D(((BG)this).Visible);
         }
         /// <summary>
         /// When get_F() is false, every item gets the same fixed result. Otherwise only one
@@ -177,7 +177,7 @@ namespace A
         /// </summary>
         public void G()
         {
-            this.F(((BG)this).get_F());
+            F(SharedState);
             this.H();
         }
         /// <summary>
@@ -226,7 +226,7 @@ namespace A
                     // Items matched by F(EMarketplaceItem) get fixed values instead of the item's
                     // own.
                     int num = flag ? VQ.C(17668) : sPowerup.get_F();
-                    int num2 = flag ? VQ.C(17672) : ((int)sPowerup.get_E());
+                    int num2 = flag ? VQ.C(17672) : ((int)sPowerup.get_Price());
                     // A selected, unsold entry whose values are not both zero has its selection
                     // flag overwritten.
                     if (this.Powerups[i].get_C() && !this.Powerups[i].Sold && (num != 0 || num2 != 0))
@@ -239,6 +239,13 @@ namespace A
                 }
             }
         }
+        /// <summary>
+        /// Places the panel's own elements. The base places none; the multiplayer panel places its
+        /// start buttons and labels.
+        /// </summary>
+        public virtual void Layout(float offset)
+        {
+        }
         private void F(object a, EventArgs b)
         {
             StartGameplayButtons.C();
@@ -249,7 +256,7 @@ namespace A
         /// </summary>
         protected override void E()
         {
-            this.PowerupButtons.set_D(((BG)this).get_F());
+            this.PowerupButtons.set_D(((BG)this).Visible);
             this.F();
             this.J();
         }
@@ -289,6 +296,40 @@ namespace A
             {
                 this.Powerups[i].C(((BG)this).get_F(), a);
             }
+        }
+
+        // GuiController's and EndGame's names.
+
+        /// <summary>
+        /// Whether the item comes with the start bonus (F(item)); it is then recorded at no cost.
+        /// </summary>
+        public bool IsIncludedInStartBonus(EMarketplaceItem item)
+        {
+            return F(item);
+        }
+
+        public void UpdateActiveButtons()
+        {
+            F();
+        }
+
+        /// <summary>
+        /// Gives back the gold of the selected power-ups (F(SharedState)) before the selection is
+        /// reset.
+        /// </summary>
+        public void BackupActivePowerups()
+        {
+            F(SharedState);
+        }
+
+        public void ResetActivePowerups()
+        {
+            G();
+        }
+
+        public void Refresh()
+        {
+            I();
         }
     }
 }

@@ -95,5 +95,14 @@ namespace A
 		{
 			return bounds.C(XP.C(point.cmr), XP.C(point.cms));
 		}
+
+		/// <summary>
+		/// The list's (EF) name for the Alpha setter.
+		/// </summary>
+		[System.Runtime.CompilerServices.SpecialName]
+		public void set_C(XP value)
+		{
+			Alpha = value;
+		}
 	}
 }

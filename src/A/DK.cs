@@ -196,6 +196,70 @@ namespace A
         }
 
         public bool Sold { get; set; }
+
+        /// <summary>
+        /// Whether the power-up is switched on for the next battle (GuiController, DG); the
+        /// selection frame shows it (DiamondSkip).
+        /// </summary>
+        public bool Available
+        {
+            get { return DiamondSkip; }
+            set { DiamondSkip = value; }
+        }
+        #endregion
+
+        #region Callers' names
+        [System.Runtime.CompilerServices.SpecialName]
+        public bool get_C()
+        {
+            return Available;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_C(bool value)
+        {
+            Available = value;
+        }
+
+        /// <summary>
+        /// DG's name for Configure.
+        /// </summary>
+        public void C(int cost, int gmult, XP tutdisp)
+        {
+            Configure(cost, gmult, tutdisp);
+        }
+
+        /// <summary>
+        /// DG's name for Update (the panel position and the elapsed time).
+        /// </summary>
+        public void C(ZP buttonpanpos, XP piccs)
+        {
+            Update(buttonpanpos, piccs);
+        }
+
+        /// <summary>
+        /// DG's name for SetActive (an item the player already owns).
+        /// </summary>
+        public void F()
+        {
+            SetActive();
+        }
+
+        /// <summary>
+        /// GuiController: a power-up unlocked with diamonds becomes an owned one.
+        /// </summary>
+        public void SellForDiamonds()
+        {
+            SetActive();
+        }
+
+        /// <summary>
+        /// GuiController's name for EMarketItemAsString (the analytics event name).
+        /// </summary>
+        public string GetEventName()
+        {
+            return EMarketItemAsString();
+        }
         #endregion
 
         public string EMarketItemAsString()

@@ -699,6 +699,14 @@ namespace A
             // Returns null when neither hint applies, and callers must handle that.
             return popup;
         }
+
+        /// <summary>
+        /// The campaign map's name for Create.
+        /// </summary>
+        public static CH C(Stage stage, SharedState state, FastTexture texture, TO font, int layer)
+        {
+            return Create(stage, state, texture, font, layer);
+        }
         #endregion Initialize
     }
     #endregion HUD

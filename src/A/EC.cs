@@ -19,5 +19,14 @@ namespace A {
         public void Reset() {
             this.pool.ctl();
         }
+
+        // The callers' names: C() = Acquire, C(marker) = Release.
+        public MB C() {
+            return Acquire();
+        }
+
+        public void C(MB marker) {
+            Release(marker);
+        }
     }
 }

@@ -99,7 +99,7 @@ namespace A
             scroller.G(maxScroll, friction);
             UpdateRows(position, entries, selectedName);
             base.D();
-            if (get_D())
+            if (IsActive)
             {
                 D(deltaTime, entries);
             }
@@ -118,8 +118,8 @@ namespace A
                 // past Count at the bottom.
                 Boolean hasItem = (index >= VQ.C(13612)) && (index < entries.Count);
                 String rank = !hasItem || !showRanks ? String.Empty : String.Format(UQ.C(8993), index + VQ.C(13620));
-                String name = !hasItem ? String.Empty : entries[index].get_C();
-                String score = !hasItem ? String.Empty : UM.C(UQ.C(9002), Global.Helper.GetSeparatedNumbers(entries[index].get_C().ToString()));
+                String name = !hasItem ? String.Empty : entries[index].Name;
+                String score = !hasItem ? String.Empty : UM.C(UQ.C(9002), Global.Helper.GetSeparatedNumbers(entries[index].Score.ToString()));
                 DH rowView = rows[row];
                 rowView.C(rowPosition, rank, name, score);
                 XP alpha;
@@ -127,7 +127,7 @@ namespace A
                 {
                     // Selection matches by name, so every entry with that name is highlighted. A
                     // null selectedName matches only a null name.
-                    Boolean isSelected = entries[index].get_C() == selectedName;
+                    Boolean isSelected = entries[index].Name == selectedName;
                     alpha = isSelected ? selectedAlpha : normalAlpha;
                 }
                 else
@@ -170,7 +170,7 @@ namespace A
                 Int32 index = GetItemIndex(row);
                 if (index >= VQ.C(13640) && index < entries.Count)
                 {
-                    String name = entries[index].get_C();
+                    String name = entries[index].Name;
                     // The selected entry's name is passed to every subscriber added through add_D.
                     CM.C<String>(rowSelected, name);
                 }

@@ -149,9 +149,9 @@ namespace A
             int num2 = flag ? Global.Consts.Battle.StartBonuses.Better.OrderFood : Global.Consts.Battle.StartBonuses.Better.ChaosFood;
             int num3 = flag ? Global.Consts.Battle.StartBonuses.Best.OrderFood : Global.Consts.Battle.StartBonuses.Best.ChaosFood;
             Color eInfoTextColour = flag ? Global.Consts.UI.FontColour.OrderMenuInfoTextColour : Global.Consts.UI.FontColour.ChaosMenuInfoTextColour;
-            this.betterStartExtraResource = new WD(((BG)this).get_F(), resourceIcon, b.FontSmall, eInfoTextColour, num, r + VQ.C(18140));
-            this.betterStartExtraFood = new WD(((BG)this).get_F(), foodIcon, b.FontSmall, eInfoTextColour, num2, r + VQ.C(18144));
-            this.bestStartExtraFood = new WD(((BG)this).get_F(), foodIcon, b.FontSmall, eInfoTextColour, num3, r + VQ.C(18148));
+            this.betterStartExtraResource = new WD(((BG)this).World, resourceIcon, b.FontSmall, eInfoTextColour, num, r + VQ.C(18140));
+            this.betterStartExtraFood = new WD(((BG)this).World, foodIcon, b.FontSmall, eInfoTextColour, num2, r + VQ.C(18144));
+            this.bestStartExtraFood = new WD(((BG)this).World, foodIcon, b.FontSmall, eInfoTextColour, num3, r + VQ.C(18148));
             this.extraResourcesText = ((BG)this).World.get_C().C();
             this.extraResourcesText.set_L(b.FontSmall);
             this.extraResourcesText.set_L(string.Concat(UQ.C(3722), (!flag) ? ((BG)this).SharedState.Texts.C(UQ.C(12390)) : ((BG)this).SharedState.Texts.C(UQ.C(12377))));

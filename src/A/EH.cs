@@ -96,7 +96,7 @@ namespace A
 			((KE)this).set_D(position);
 			((KE)this).D();
 			// Input is only read while the control reports active.
-			if (((KE)this).get_D())
+			if (((KE)this).IsActive)
 			{
 				HandleInput();
 			}

@@ -26,6 +26,8 @@ namespace A
 
         private ZP _targetDragPos;
 
+        protected int _zOrder;
+
         /// <summary>
         /// конструктор панели магазина
         /// </summary>
@@ -338,7 +340,7 @@ namespace A
 
         public void D()
         {
-            marketBackground = _game.World.get_C().C();
+            marketBackground = _game.World.LabelPool.Acquire();
             marketBackground.set_L(_texPanel);
             marketBackground.N();
             marketBackground.set_H(XP.D(Stage.ScreenWidth));
@@ -401,5 +403,53 @@ namespace A
 
             base.C(a);
         }
+            // Names the battle GUI, the intro and the tutorial use for the members above.
+        public void Initialize()
+        {
+            D();
+        }
+
+        public void Refresh()
+        {
+            E();
+        }
+
+        public EMarketplaceItem SelectedItem
+        {
+            get { return get_C(); }
+        }
+
+        public void Select(EMarketplaceItem a)
+        {
+            D(a);
+        }
+
+        public void StartDemo(EMarketplaceItem a)
+        {
+            D(a);
+        }
+
+        public void ScrollTo(XP a, EMarketplaceItem b)
+        {
+            C(a, b);
+        }
+
+        public void PlayDemo(XP a, EMarketplaceItem b)
+        {
+            C(a, b);
+        }
+
+        /// <summary>
+        /// 0 once the scroll started by StartDemo/Select has braked to a stop.
+        /// </summary>
+        public int State
+        {
+            get { return _actBrakeScale.D() ? 0 : 1; }
+        }
+
+        /// <summary>
+        /// Items unlocked during this battle (the unlock panel adds them).
+        /// </summary>
+        public System.Collections.Generic.List<EMarketplaceItem> UnlockedItems { get; } = new System.Collections.Generic.List<EMarketplaceItem>();
     }
 }

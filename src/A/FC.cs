@@ -19,5 +19,14 @@ namespace A {
         public void Reset() {
             this.pool.ctl();
         }
+
+        // The callers' names: C() = Acquire, C(label) = Release.
+        public TB C() {
+            return Acquire();
+        }
+
+        public void C(TB label) {
+            Release(label);
+        }
     }
 }

@@ -177,7 +177,7 @@ namespace A
         {
             // Spending clamps at zero, so asking for more than is held empties the resource
             // without any error.
-            _resources[(int)a].D(Math.Max(0, _resources[(int)a].dfr() - b));
+            _resources[(int)a].D(System.Math.Max(0, _resources[(int)a].dfr() - b));
         }
 
         /// <summary>
@@ -215,7 +215,7 @@ namespace A
             // Room left below the limit; if the current value is already over the limit this is
             // negative, so the result and the amount added become negative.
             int curChecker = D(a) - _resources[(int)a].dfr();
-            int result = Math.Min(b, curChecker);
+            int result = System.Math.Min(b, curChecker);
             _resources[(int)a].E(result);
             this.C(a, result);
             return result;

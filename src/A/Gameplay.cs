@@ -166,7 +166,7 @@ namespace A
 				m_iconSprite.set_C(scale);
 				// The price tag is flipped and its text moved depending on which side of centre
 				// the slot lands, so the tag always faces outward.
-				bool areLeftAndRightSidesSame = XP.E(position.cmr, XP.D(VQ.C(22928)));
+				bool areLeftAndRightSidesSame = XP.IsLessOrEqual(position.cmr, XP.D(VQ.C(22928)));
 				m_priceTagSprite.set_H(XP.C(CQ.I(m_priceTagSprite.get_H()), XP.D(!areLeftAndRightSidesSame ? VQ.C(22936) : VQ.C(22932))));
 				m_priceTagSprite.set_C(scale);
 				ZP priceTagPosition = ZP.L(ZP.L(p_position, position), new ZP(XP.D(m_priceTagSprite.get_H(), XP.D(VQ.C(22940))), XP.D(VQ.C(22944))));
@@ -781,6 +781,51 @@ namespace A
 			}
 		}
 
+		/// <summary>
+		/// Whether selling is allowed now; the button's look follows it on the next C(XP).
+		/// </summary>
+		public bool Active
+		{
+			get
+			{
+				return this.m_active;
+			}
+
+			set
+			{
+				this.m_active = value;
+			}
+		}
+
+		public void C(UIButton p_buttonList)
+		{
+			Register(p_buttonList);
+		}
+
+		public void C()
+		{
+			UnRegister();
+		}
+
+		public bool D()
+		{
+			return IsVisible();
+		}
+
+		/// <summary>
+		/// Once a frame while registered: keeps the button over its owner's screen point and
+		/// refreshes its look.
+		/// </summary>
+		public void C(XP p_deltaTime)
+		{
+			if (IsVisible() && m_battle.D())
+			{
+				AQ screen = m_battle.GetScreenPosition();
+				m_buttonSell.SetAllPositions(new ZP(screen.cmu, screen.cmv + Global.Consts.UI.SellButton.ScreenOffsetY * Stage.FixNoStretch));
+				Update();
+			}
+		}
+
 		protected void Update()
 		{
 			if (m_active)
@@ -1198,7 +1243,7 @@ namespace A
 		public new void D()
 		{
 			base.D();
-			if (get_D())
+			if (IsActive)
 			{
 				UpdateDragging();
 			}
@@ -1219,10 +1264,10 @@ namespace A
 				ZP pressPosition = get_D();
 				// The drag range runs from top edge to bottom edge around the pressed point; the
 				// stylus X is clamped into it before the value is worked out.
-				topEdge = XP.F(pressPosition.cmr, XP.D(get_D(), XP.D(VQ.C(23388))));
-				bottomEdge = XP.E(get_D().cmr, XP.D(get_D(), XP.D(VQ.C(23392))));
+				topEdge = XP.F(pressPosition.cmr, XP.D(Width, XP.D(VQ.C(23388))));
+				bottomEdge = XP.E(get_D().cmr, XP.D(Width, XP.D(VQ.C(23392))));
 				m_currentPosition = CQ.E(XP.D(ui.PosX), topEdge, bottomEdge);
-				position = XP.D(XP.F(m_currentPosition, topEdge), get_D());
+				position = XP.D(XP.F(m_currentPosition, topEdge), Width);
 				unitPosition = XP.F(m_bottomSpeed, m_topSpeed);
 				// The value goes linearly from top speed at the top edge to bottom speed at the
 				// bottom edge, by the clamped position as a fraction of the range.

@@ -1183,7 +1183,7 @@ namespace A
 
             if(widgets != null)
             {
-                widgets.SellButton.C = VQ.C(50544) != 0;
+                widgets.SellButton.Active = VQ.C(50544) != 0;
             }
         }
 
@@ -1193,7 +1193,7 @@ namespace A
 
             if(widgets != null)
             {
-                widgets.SellButton.C = VQ.C(50548) != 0;
+                widgets.SellButton.Active = VQ.C(50548) != 0;
             }
         }
 

@@ -101,6 +101,24 @@ namespace A
             return result;
         }
 
+        // GuiController's names: RetrieveIndexOfMarketItem = C(item), RetrieveItem = D(index),
+        // GetItemAsIsValidItem = C(item, offset).
+
+        public int RetrieveIndexOfMarketItem(EMarketplaceItem item)
+        {
+            return C(item);
+        }
+
+        public EMarketplaceItem RetrieveItem(int index)
+        {
+            return D(index);
+        }
+
+        public EMarketplaceItem GetItemAsIsValidItem(EMarketplaceItem item, int offset)
+        {
+            return C(item, offset);
+        }
+
         private void MarkOfferShown()
         {
             game.SharedState.ShopOffers.C(shop.SelectedMarketItem);

@@ -18,7 +18,7 @@ namespace A
         /// </summary>
         public void C(DC renderer)
         {
-            renderer.get_C().C(this.picture);
+            renderer.LabelPool.Release(this.picture);
             this.picture = null;
         }
 

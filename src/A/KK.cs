@@ -42,6 +42,18 @@ namespace A
             return null;
         }
 
+        // GuiController's names: ResetVisited = C(item), Retrieve = C(side).
+
+        public void ResetVisited(EMarketplaceItem item)
+        {
+            C(item);
+        }
+
+        public OB Retrieve(ESide side)
+        {
+            return C(side);
+        }
+
         public OB C(ESide side)
         {
             foreach (OB offer in offers)
@@ -73,7 +85,7 @@ namespace A
             EMarketplaceItem result = (EMarketplaceItem)VQ.C(45724);
             List<EMarketplaceItem> candidates = new List<EMarketplaceItem>();
             int maxLevel = VQ.C(45728);
-            foreach (EJ entry in player.C)
+            foreach (EJ entry in player.MarketplaceList)
             {
                 ESide entrySide = Marketplace.C(entry.MarketItem);
                 if (entrySide == side && entry is ZK)

@@ -146,6 +146,46 @@ namespace A
             }
         }
 
+        public WB ResourceText
+        {
+            get
+            {
+                return this.Label;
+            }
+        }
+
+        public XP Zoom
+        {
+            get
+            {
+                return this.MaxZoom;
+            }
+            set
+            {
+                this.MaxZoom = value;
+            }
+        }
+
+        public XP Scale
+        {
+            get
+            {
+                return this.BaseScale;
+            }
+            set
+            {
+                this.BaseScale = value;
+            }
+        }
+
+        public ZP ScreenPos
+        {
+            set
+            {
+                this.Position = value;
+            }
+        }
+
         private void UpdateFlash(XP elapsed)
         {
             // Flashes only while count equals maxValue exactly; a count above the limit shows full

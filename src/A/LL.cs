@@ -137,6 +137,12 @@ namespace A
         public XP HealthMult { get { return bri; } set { bri = value; } }
         public XP DamageMult { get { return brj; } set { brj = value; } }
         public XP HealHP { get { return brk; } set { brk = value; } }
+        // The callers' J (heal at home) and K. K is 60 on a warrior made from a fresh item, is
+        // carried into the item when the warrior goes back to its building, and a nonzero K at
+        // death counts toward the multi-kill streak before it is zeroed (A/XI.cs).
+        private XP lifeValue;
+        public XP LifeValue { get { return lifeValue; } set { lifeValue = value; } }
+        public XP J { get { return HealHP; } set { HealHP = value; } }
         public int HitCount { get { return bro; } set { bro = value; } }
         public bool Homeless { get { return brr; } set { brr = value; } }
         public XP Poison { get { return bru; } set { bru = value; } }
@@ -357,15 +363,15 @@ namespace A
                 case EWarriorState.Home:
                     // A waypoint at the unit's own position while at home only sets progress and
                     // does not leave home.
-                    if (ZP.C(waypoint.C, ZP.D(WarriorModel.L))) {
+                    if (ZP.C(waypoint.Place, ZP.D(WarriorModel.L))) {
                         bsg = (EWarriorState)VQ.C(51072);
                         bqr = XP.D(VQ.cte(51076));
                         bqq = new LD(ZP.D(WarriorModel.L), XP.D(VQ.cte(51080)));
                         bqp = waypoint;
-                        ZP leaveOffset = ZP.K(bqq.C, bqp.C);
+                        ZP leaveOffset = ZP.K(bqq.Place, bqp.Place);
                         // bqs is the leg length: the distance from the leg start to the waypoint
                         // less its arrive radius, never below the floor given by the constant.
-                        bqs = CQ.C(XP.D(VQ.cte(51084)), XP.F(leaveOffset.G(), bqp.C));
+                        bqs = CQ.C(XP.D(VQ.cte(51084)), XP.F(leaveOffset.G(), bqp.TimeAtPlace));
                     } else {
                         bqr = XP.D(VQ.cte(51088));
                         bqp = waypoint;
@@ -377,13 +383,13 @@ namespace A
                     bqr = XP.D(VQ.cte(51096));
                     bqq = new LD(ZP.D(WarriorModel.L), XP.D(VQ.cte(51100)));
                     bqp = waypoint;
-                    ZP offset = ZP.K(bqq.C, bqp.C);
-                    bqs = CQ.C(XP.D(VQ.cte(51104)), XP.F(offset.G(), bqp.C));
+                    ZP offset = ZP.K(bqq.Place, bqp.Place);
+                    bqs = CQ.C(XP.D(VQ.cte(51104)), XP.F(offset.G(), bqp.TimeAtPlace));
                     break;
             }
             // Waypoints of the kind tested here are PC instances, and their model becomes the
             // attack target.
-            if (waypoint != null && waypoint.C == VQ.C(51108)) {
+            if (waypoint != null && (int)waypoint.State == VQ.C(51108)) {
                 Target = (waypoint as PC).C.Model;
             } else {
                 Target = null;
@@ -522,7 +528,7 @@ namespace A
                 ZP obstacleCenter = ZP.D(lastHit.L);
                 XP obstacleRadius = lastHit.L;
                 // bqp must not be null here because the slide aims at the current waypoint.
-                SlideAround(ref position, desired, offset, bqp.C, WarriorModel.L, obstacleCenter, obstacleRadius);
+                SlideAround(ref position, desired, offset, bqp.Place, WarriorModel.L, obstacleCenter, obstacleRadius);
             }
             // Only the ground coordinates change and the height is kept.
             WarriorModel.L = new AQ(position.cmr, position.cms, WarriorModel.L.cmw);
@@ -569,9 +575,9 @@ namespace A
                 }
                 // When the current waypoint was the lost home, a new goal is picked. bqp is read
                 // without a null check.
-                ZP waypoint = bqp.C;
+                ZP waypoint = bqp.Place;
                 if (XP.IsEqual(waypoint.cmr, building.L.cmu)) {
-                    if (XP.IsEqual(bqp.C.cms, building.L.cmv)) {
+                    if (XP.IsEqual(bqp.Place.cms, building.L.cmv)) {
                         V();
                     }
                 }
@@ -786,12 +792,12 @@ namespace A
             WarriorModel.L = XP.C(FJ.L(WarriorModel.L), WarriorModel.G);
             if (CurrentWaypoint != null) {
                 if (Target != null) {
-                    CurrentWaypoint.C = XP.E(Target.L, XP.C(WarriorModel.L, Global.Consts.Battle.Warriors.CloseToTargetDistanceMult));
+                    CurrentWaypoint.TimeAtPlace = XP.E(Target.L, XP.C(WarriorModel.L, Global.Consts.Battle.Warriors.CloseToTargetDistanceMult));
                 } else if (HomeBuilding != null) {
-                    ZP waypoint = CurrentWaypoint.C;
+                    ZP waypoint = CurrentWaypoint.Place;
                     if (XP.IsEqual(waypoint.cmr, HomeBuilding.L.cmu)) {
-                        if (XP.IsEqual(CurrentWaypoint.C.cms, HomeBuilding.L.cmv)) {
-                            CurrentWaypoint.C = XP.E(HomeBuilding.L, XP.C(WarriorModel.L, Global.Consts.Battle.Warriors.CloseToTargetDistanceMult));
+                        if (XP.IsEqual(CurrentWaypoint.Place.cms, HomeBuilding.L.cmv)) {
+                            CurrentWaypoint.TimeAtPlace = XP.E(HomeBuilding.L, XP.C(WarriorModel.L, Global.Consts.Battle.Warriors.CloseToTargetDistanceMult));
                         }
                     }
                 }
@@ -907,7 +913,7 @@ namespace A
             XP gained = XP.F(Game.SharedState.ItemManager.C(WarriorModel.L, Level - VQ.C(51660)), Game.SharedState.ItemManager.C(WarriorModel.L, Level - VQ.C(51664)));
             WarriorModel.M = XP.E(WarriorModel.M, gained);
             XP delta = XP.F(WarriorModel.M, oldHealth);
-            XI.WI sideInfo = God.C(WarriorModel.L);
+            XI.SideStats sideInfo = God.C(WarriorModel.L);
             sideInfo.D = XP.E(sideInfo.D, delta);
             if (WarriorModel.L == Game.SharedState.Side) {
                 Achievement orderLevelUps = Battle.Game.SharedState.Achievements.C((EOrderAchievementType)VQ.C(51668));
@@ -1155,7 +1161,7 @@ namespace A
                             bqr = XP.D(VQ.cte(51840));
                             break;
                         }
-                        if (bqp.C == VQ.C(51844) && ShouldRetreat()) {
+                        if ((int)bqp.State == VQ.C(51844) && ShouldRetreat()) {
                             T();
                             ResetInterpolation();
                             ResetStuckCheck();
@@ -1186,7 +1192,7 @@ namespace A
                                 bsb = VQ.C(51860);
                             }
                         }
-                        ZP goal = bqp.C;
+                        ZP goal = bqp.Place;
                         PC targetWaypoint = bqp as PC;
                         if (targetWaypoint != null) {
                             XP lookDelay = targetWaypoint.C is IL ? Global.Consts.Battle.Warriors.LookForEnemyWarriors.WhenTargetingBuilding : Global.Consts.Battle.Warriors.LookForEnemyWarriors.WhenTargetingWarrior;
@@ -1197,10 +1203,10 @@ namespace A
                                 LL targetSoul = targetWaypoint.C as LL;
                                 // A chase is given up when the target is closer to its own goal
                                 // than this unit is to it.
-                                if (targetSoul != null && targetSoul.CurrentWaypoint != null && targetSoul.CurrentWaypoint.C != VQ.C(51864)) {
-                                    ZP targetToItsGoal = ZP.K(((LD)targetWaypoint).C, targetSoul.CurrentWaypoint.C);
+                                if (targetSoul != null && targetSoul.CurrentWaypoint != null && (int)targetSoul.CurrentWaypoint.State != VQ.C(51864)) {
+                                    ZP targetToItsGoal = ZP.K(((LD)targetWaypoint).Place, targetSoul.CurrentWaypoint.Place);
                                     XP targetDistance = targetToItsGoal.H();
-                                    ZP selfToItsGoal = ZP.K(targetSoul.CurrentWaypoint.C, ZP.D(WarriorModel.L));
+                                    ZP selfToItsGoal = ZP.K(targetSoul.CurrentWaypoint.Place, ZP.D(WarriorModel.L));
                                     XP ownDistance = selfToItsGoal.H();
                                     if (XP.G(targetDistance, ownDistance)) {
                                         V();
@@ -1218,7 +1224,7 @@ namespace A
                             // Orcs speed up as they close in. speedMult rises from 1 toward the
                             // dash multiplier as gap² / dash² falls, once the gap is within the
                             // dash distance.
-                            XP gap = CQ.C(XP.D(VQ.C(51876)), XP.F(goalDistance, ((LD)targetWaypoint).C));
+                            XP gap = CQ.C(XP.D(VQ.C(51876)), XP.F(goalDistance, ((LD)targetWaypoint).TimeAtPlace));
                             XP dashDistance = XP.C(Global.Consts.Battle.Warriors.Specials.OrcDashTime, RunSpeed);
                             if (XP.G(gap, dashDistance)) {
                                 speedMult = CQ.F(XP.D(VQ.C(51880)), Global.Consts.Battle.Warriors.Specials.OrcDashSpeedMult, XP.F(XP.D(VQ.C(51884)), XP.D(XP.D(XP.C(gap, gap), dashDistance), dashDistance)));
@@ -1240,7 +1246,7 @@ namespace A
                         MoveBy(movement, VQ.C(51892) != 0, VQ.C(51896) != 0);
                         AQ actualMovement = AQ.T(WarriorModel.L, previousPosition);
                         ZP remainingOffset = ZP.K(goal, ZP.D(WarriorModel.L));
-                        XP remainingDistance = CQ.C(XP.D(VQ.cte(51900)), XP.F(remainingOffset.G(), bqp.C));
+                        XP remainingDistance = CQ.C(XP.D(VQ.cte(51900)), XP.F(remainingOffset.G(), bqp.TimeAtPlace));
                         // bqr is the fraction of the leg done: one minus remaining over the leg
                         // length.
                         bqr = XP.H(bqs, XP.D(VQ.C(51904))) ? XP.F(XP.D(VQ.cte(51908)), XP.D(remainingDistance, bqs)) : XP.D(VQ.cte(51912));
@@ -1583,16 +1589,16 @@ namespace A
                         LD waypoint = candidate.L.CurrentWaypoint;
                         if (waypoint != null) {
                             bool approaching = VQ.C(52228) != 0;
-                            if (waypoint.C == VQ.C(52232)) {
+                            if ((int)waypoint.State == VQ.C(52232)) {
                                 AQ offset = AQ.T(candidate.L, WarriorModel.L);
                                 XP sqrDistance = offset.H();
                                 if (XP.G(sqrDistance, sqrSightRange)) {
                                     approaching = VQ.C(52236) != 0;
                                 }
                             } else {
-                                ZP candidateToGoal = ZP.K(ZP.D(candidate.L), waypoint.C);
+                                ZP candidateToGoal = ZP.K(ZP.D(candidate.L), waypoint.Place);
                                 XP candidateDistance = candidateToGoal.H();
-                                ZP selfToGoal = ZP.K(position, waypoint.C);
+                                ZP selfToGoal = ZP.K(position, waypoint.Place);
                                 XP ownDistance = selfToGoal.H();
                                 if (XP.H(candidateDistance, ownDistance)) {
                                     approaching = VQ.C(52240) != 0;
@@ -1605,8 +1611,8 @@ namespace A
                                     bestTarget = candidate;
                                     foundApproaching = VQ.C(52244) != 0;
                                 }
-                            } else if (foundApproaching && waypoint.C == VQ.C(52248) && (candidate.L.Target as V) != null) {
-                                XP distanceToGoal = ZP.K(waypoint.C, ZP.D(candidate.L)).G();
+                            } else if (foundApproaching && (int)waypoint.State == VQ.C(52248) && (candidate.L.Target as V) != null) {
+                                XP distanceToGoal = ZP.K(waypoint.Place, ZP.D(candidate.L)).G();
                                 if (XP.G(distanceToGoal, best)) {
                                     best = distanceToGoal;
                                     bestTarget = candidate;
@@ -1628,7 +1634,7 @@ namespace A
         /// </summary>
         private void NextWaypoint()
         {
-            if (bqp != null && bqp.C == VQ.C(52252) && bsg != (EWarriorState)VQ.C(52256)) {
+            if (bqp != null && (int)bqp.State == VQ.C(52252) && bsg != (EWarriorState)VQ.C(52256)) {
                 bre.C = OM.bwp;
                 bsg = (EWarriorState)VQ.C(52260);
                 RequestUpdateDelay(Global.Consts.Battle.Warriors.Souls.UpdateDelay.Attack);
@@ -1642,7 +1648,7 @@ namespace A
                     bqq = new LD(ZP.D(WarriorModel.L), XP.D(VQ.cte(52280)));
                 }
                 bqp = bqv.Dequeue();
-                ZP detourOffset = ZP.K(bqq.C, bqp.C);
+                ZP detourOffset = ZP.K(bqq.Place, bqp.Place);
                 bqs = XP.F(detourOffset.G(), bqp.C);
             } else if (bqu.Count > VQ.C(52284)) {
                 bqx = VQ.C(52288) != 0;

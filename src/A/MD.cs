@@ -41,5 +41,10 @@ namespace A
         public static void C(SharedPanelsElements elements) { if (elements == null) return; FastTexture.C(elements.m_texBattleResourcesPics, VQ.cte(6804)); FastTexture.C(elements.m_texCurrencyBarPics, VQ.cte(6808)); FastTexture.C(elements.m_texPowerupPics, VQ.cte(6812)); FastTexture.C(elements.m_texPowerupsPanelPics, VQ.cte(6816)); FastTexture.C(elements.m_texPurchasePanelPics, VQ.cte(6820)); elements.m_texPurchasePanelPics[VQ.C(6824)].D(VQ.cte(6828)); elements.m_texGiftPic.C(VQ.cte(6832)); elements.m_texSpecialOfferTimerBox.C(VQ.cte(6836)); }
         public static void C(MarketplaceElements elements) { if (elements == null) return; FastTexture.C(elements.m_texAllMarketplaceItems, VQ.cte(6840)); FastTexture.C(elements.m_texAllMarketplacePriceTags, VQ.cte(6844)); elements.m_texMarketplaceItemLocked.C(VQ.cte(6848)); elements.m_texMarketplacePanel.C(VQ.cte(6852)); }
         public static void C(TutorialElements elements) { if (elements == null) return; FastTexture.C(elements.m_texNarrators, VQ.cte(6856)); FastTexture.C(elements.m_texTextBoxes, VQ.cte(6860)); elements.m_texHandFloating.C(VQ.cte(6864)); elements.m_texHandTouching.C(VQ.cte(6868)); elements.m_texOrderArrow.C(VQ.cte(6872)); elements.m_texSkip.C(VQ.cte(6876)); elements.m_texFastFwd.C(VQ.cte(6880)); }
+        // GuiController's names (it calls this class ElementLoader): GetElementFor = C<T>(name,
+        // side), InitializeFor = C(elements).
+        public static T GetElementFor<T>(string name, ESide side) where T : Component { return C<T>(name, side); }
+        public static void InitializeFor(SharedPanelsElements elements) { C(elements); }
+        public static void InitializeFor(ShopElements elements) { C(elements); }
     }
 }

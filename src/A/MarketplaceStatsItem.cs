@@ -107,6 +107,23 @@ namespace A
             return total;
         }
 
+        // The callers' names: E(index) and E(type) = GetStat, E() = GetTotalLevel.
+
+        public MarketplaceStatsItem.Stat E(int index)
+        {
+            return GetStat(index);
+        }
+
+        public MarketplaceStatsItem.Stat E(EStatType type)
+        {
+            return GetStat(type);
+        }
+
+        public int E()
+        {
+            return GetTotalLevel();
+        }
+
         /// <summary>
         /// Writes each stat's type and then its level, in list order, so D can restore them by
         /// position.

@@ -132,15 +132,15 @@ namespace A
 			//reward
 			if (this.hasReward)
 			{
-				Achievement.LH reward = achievement.cvu();
+				Achievement.Reward reward = achievement.cvu();
 
 				// The reward amount is added to the name; the closing bracket is not part of this
 				// string.
-				this.nameText.set_L(achievement.Name + " (" + reward.ats);
+				this.nameText.set_L(achievement.Name + " (" + reward.Amount);
 				this.nameText.Q();
 
 				// Any currency other than Gold uses the Premium picture.
-				ECurrencyPic currencyPic = (reward.C == ECurrencyType.Gold) ? ECurrencyPic.Gold : ECurrencyPic.Premium;
+				ECurrencyPic currencyPic = (reward.Currency == ECurrencyType.Gold) ? ECurrencyPic.Gold : ECurrencyPic.Premium;
 				FastTexture currencyTexture = panel.CommonElements.m_texCurrency[(int)currencyPic];
 				this.rewardIcon = world.get_C().C();
 				this.rewardIcon.set_L(currencyTexture);

@@ -236,6 +236,17 @@ namespace A
         /// otherwise.
         /// </summary>
         public void Update(bool show, XP amount, XP showDuration, XP hideDuration) { C(show, amount, showDuration, hideDuration); }
+
+        // The menu panels (CampaignButtons, FF, CH, QH, DI, YB, ResourceMap ...) read and set the
+        // value as C and read the inverted value as D.
+        [System.Runtime.CompilerServices.SpecialName]
+        public XP get_C() { return Value; }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_C(XP value) { Value = value; }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public XP get_D() { return InvertedValue; }
     }
 
 }

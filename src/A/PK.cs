@@ -22,6 +22,16 @@ namespace A
 			InitValues();
 		}
 
+		/// <summary>
+		/// When the item was last unlocked or used (GuiController: a power-up bought with diamonds
+		/// is dated back so it counts as unlocked at once).
+		/// </summary>
+		public DateTime UnlockedAt
+		{
+			get { return lastTime; }
+			set { lastTime = value; }
+		}
+
 		[global::System.Runtime.CompilerServices.SpecialName]
 		public DateTime get_E()
 		{

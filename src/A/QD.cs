@@ -78,6 +78,11 @@ namespace A
 			return texture;
 		}
 
+		public void				SetPosition(ZP position)
+		{
+			C(position);
+		}
+
 		public void				C(ZP position)
 		{
 			this.currentPic.set_L(C(this.battle.BattleTime));

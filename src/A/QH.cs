@@ -70,7 +70,7 @@ namespace A
                 else if ((int)this.state == VQ.C(25976))
                 {
                     this.panel.Navigation.C(ZP.D(position));
-                    int targetIndex = A.Achievement.C(this.panel.SelectedGroup);
+                    int targetIndex = Achievement.C(this.panel.SelectedGroup);
                     // Each pass steps one group and waits until the panel's animation check
                     // passes, so a far navigator target is reached over several frames.
                     if (targetIndex != this.panel.Navigation.get_D() && ((BG)this.panel).Visibility.D())
@@ -122,7 +122,7 @@ namespace A
             }
             else if ((int)this.state == VQ.C(26016))
             {
-                int targetIndex2 = A.Achievement.C(this.panel.SelectedGroup);
+                int targetIndex2 = Achievement.C(this.panel.SelectedGroup);
                 if (targetIndex2 != this.panel.Navigation.get_D())
                 {
                     if (((BG)this.panel).Visibility.D())
@@ -140,7 +140,7 @@ namespace A
                     }
                     // Once the navigator's index is reached, the normal duration is restored so
                     // later swipes don't keep the fast one.
-                    if (A.Achievement.C(this.panel.SelectedGroup) == this.panel.Navigation.get_D())
+                    if (Achievement.C(this.panel.SelectedGroup) == this.panel.Navigation.get_D())
                     {
                         this.state = (DragState)VQ.C(26028);
                         this.panel.set_G(Global.Consts.Campaign.Panel.ShowDurationNormal);
@@ -168,9 +168,9 @@ namespace A
         /// </summary>
         private void SelectGroup(EAchievmentGroup a)
         {
-            this.previousPanel.G(A.Achievement.D(a));
+            this.previousPanel.G(Achievement.D(a));
             this.panel.G(a);
-            this.nextPanel.G(A.Achievement.cvq(a));
+            this.nextPanel.G(Achievement.cvq(a));
             SharedState sharedState = this.game.SharedState;
             if ((int)sharedState.Side == VQ.C(26044))
             {
@@ -188,7 +188,7 @@ namespace A
         /// </summary>
         private void ShowPrevious()
         {
-            this.SelectGroup(A.Achievement.D(this.panel.SelectedGroup));
+            this.SelectGroup(Achievement.D(this.panel.SelectedGroup));
             this.panel.set_F((BG.AG)VQ.C(26048));
             this.panel.CustomPanelPos = ((BG)this.previousPanel).get_F();
             ((BG)this.panel).Visibility.set_C(OM.bwp);
@@ -196,7 +196,7 @@ namespace A
 
         private void ShowNext()
         {
-            this.SelectGroup(A.Achievement.cvq(this.panel.SelectedGroup));
+            this.SelectGroup(Achievement.cvq(this.panel.SelectedGroup));
             this.panel.set_F((BG.AG)VQ.C(26052));
             this.panel.CustomPanelPos = ((BG)this.nextPanel).get_F();
             ((BG)this.panel).Visibility.set_C(OM.bwp);

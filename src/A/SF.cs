@@ -31,69 +31,69 @@ namespace A
 		public SF(Stage stage, CommonElements elements, ShopElements shopElements, MissionsPanelElements missionsElements, int depth, AudioClip buttonSound) : base(stage, elements, XP.C(XP.D(VQ.C(15084)), Stage.FixNoStretch), XP.C(XP.D(VQ.C(15088)), Stage.FixNoStretch), GetSideText(stage.Game, UQ.C(10318), UQ.C(10341)), elements.m_texBtnX, depth)
 		{
 			commonElements = elements;
-			shopIcon = base.F.C.C();
-			shopIcon.L = shopElements.m_texShopTextures[VQ.C(15092)];
+			shopIcon = World.get_C().C();
+			shopIcon.set_L(shopElements.m_texShopTextures[VQ.C(15092)]);
 			shopIcon.N();
-			shopIcon.E = depth + VQ.C(15096);
+			shopIcon.set_E(depth + VQ.C(15096));
 			TB shopTile = shopIcon;
 			shopTile.I = XP.C(shopTile.I, XP.D(VQ.cte(15100)));
-			playButton = new UB(base.F, elements.m_texBtnEmptyDisabled[VQ.C(15104)], elements.FontMain);
-			playButton.L = GetPlayButtonText(ahp);
-			playButton.L = XP.D(VQ.cte(15108));
-			playButton.E = depth + VQ.C(15112);
+			playButton = new UB(World, elements.m_texBtnEmptyDisabled[VQ.C(15104)], elements.FontMain);
+			playButton.set_L(GetPlayButtonText(ahp));
+			playButton.set_L(XP.D(VQ.cte(15108)));
+			playButton.set_E(depth + VQ.C(15112));
 			UB button = playButton;
-			button.F = GetTitleColour();
-			button.C = XP.D(VQ.C(15116));
-			alertsTitleLabel = base.F.C.C();
-			alertsTitleLabel.L = elements.FontSmall;
-			alertsTitleLabel.L = UQ.C(10364);
+			button.set_F(GetTitleColour());
+			button.set_C(XP.D(VQ.C(15116)));
+			alertsTitleLabel = World.get_C().C();
+			alertsTitleLabel.set_L(elements.FontSmall);
+			alertsTitleLabel.set_L(UQ.C(10364));
 			alertsTitleLabel.Q();
-			alertsTitleLabel.E = depth + VQ.C(15120);
-			alertsTitleLabel.G = XP.D(VQ.cte(15124));
-			alertsTitleLabel.F = GetInfoColour();
-			pubsTitleLabel = base.F.C.C();
-			pubsTitleLabel.L = elements.FontSmall;
-			pubsTitleLabel.E = depth + VQ.C(15128);
-			pubsTitleLabel.G = XP.D(VQ.cte(15132));
-			pubsTitleLabel.F = GetInfoColour();
-			alertsEmptyLabel = base.F.C.C();
-			alertsEmptyLabel.L = elements.FontSmall;
-			alertsEmptyLabel.L = base.F.Texts.C(UQ.C(10377));
+			alertsTitleLabel.set_E(depth + VQ.C(15120));
+			alertsTitleLabel.set_G(XP.D(VQ.cte(15124)));
+			alertsTitleLabel.set_F(GetInfoColour());
+			pubsTitleLabel = World.get_C().C();
+			pubsTitleLabel.set_L(elements.FontSmall);
+			pubsTitleLabel.set_E(depth + VQ.C(15128));
+			pubsTitleLabel.set_G(XP.D(VQ.cte(15132)));
+			pubsTitleLabel.set_F(GetInfoColour());
+			alertsEmptyLabel = World.get_C().C();
+			alertsEmptyLabel.set_L(elements.FontSmall);
+			alertsEmptyLabel.set_L(SharedState.Texts.C(UQ.C(10377)));
 			alertsEmptyLabel.Q();
-			alertsEmptyLabel.E = depth + VQ.C(15136);
-			alertsEmptyLabel.G = XP.D(VQ.cte(15140));
-			alertsEmptyLabel.F = GetInfoColour();
-			pubsEmptyLabel = base.F.C.C();
-			pubsEmptyLabel.L = elements.FontSmall;
-			pubsEmptyLabel.L = base.F.Texts.C(UQ.C(10377));
+			alertsEmptyLabel.set_E(depth + VQ.C(15136));
+			alertsEmptyLabel.set_G(XP.D(VQ.cte(15140)));
+			alertsEmptyLabel.set_F(GetInfoColour());
+			pubsEmptyLabel = World.get_C().C();
+			pubsEmptyLabel.set_L(elements.FontSmall);
+			pubsEmptyLabel.set_L(SharedState.Texts.C(UQ.C(10377)));
 			pubsEmptyLabel.Q();
-			pubsEmptyLabel.E = depth + VQ.C(15144);
-			pubsEmptyLabel.G = XP.D(VQ.cte(15148));
-			pubsEmptyLabel.F = GetInfoColour();
-			statusLabel = base.F.C.C();
-			statusLabel.L = elements.FontSmall;
-			statusLabel.L = string.Empty;
+			pubsEmptyLabel.set_E(depth + VQ.C(15144));
+			pubsEmptyLabel.set_G(XP.D(VQ.cte(15148)));
+			pubsEmptyLabel.set_F(GetInfoColour());
+			statusLabel = World.get_C().C();
+			statusLabel.set_L(elements.FontSmall);
+			statusLabel.set_L(string.Empty);
 			statusLabel.Q();
-			statusLabel.E = depth + VQ.C(15152);
-			statusLabel.G = XP.D(VQ.cte(15156));
-			statusLabel.F = GetInfoColour();
-			infoLabel = base.F.C.C();
-			infoLabel.L = elements.FontSmall;
-			infoLabel.L = base.F.Texts.C(UQ.C(10392));
+			statusLabel.set_E(depth + VQ.C(15152));
+			statusLabel.set_G(XP.D(VQ.cte(15156)));
+			statusLabel.set_F(GetInfoColour());
+			infoLabel = World.get_C().C();
+			infoLabel.set_L(elements.FontSmall);
+			infoLabel.set_L(SharedState.Texts.C(UQ.C(10392)));
 			infoLabel.Q();
-			infoLabel.E = depth + VQ.C(15160);
-			infoLabel.G = XP.D(VQ.cte(15164));
-			infoLabel.F = GetInfoColour();
-			missionIcon = base.F.C.C();
-			missionIcon.L = missionsElements.m_texMissionsPanelPics[VQ.C(15168)];
+			infoLabel.set_E(depth + VQ.C(15160));
+			infoLabel.set_G(XP.D(VQ.cte(15164)));
+			infoLabel.set_F(GetInfoColour());
+			missionIcon = World.get_C().C();
+			missionIcon.set_L(missionsElements.m_texMissionsPanelPics[VQ.C(15168)]);
 			missionIcon.N();
 			TB missionTile = missionIcon;
 			missionTile.H = XP.C(missionTile.H, XP.D(VQ.cte(15172)));
-			missionIcon.E = depth + VQ.C(15176);
+			missionIcon.set_E(depth + VQ.C(15176));
 			priceRow = new NB();
 			// The row is built in display order. Only the two location labels are kept, because
 			// SetLocationNames rewrites them later.
-			AddPriceText(elements, base.F.Texts.C(UQ.C(10427)) + UQ.C(8297));
+			AddPriceText(elements, SharedState.Texts.C(UQ.C(10427)) + UQ.C(8297));
 			AddDiamondText(elements, VQ.C(15180));
 			AddPriceText(elements, UQ.C(10434));
 			firstLocationLabel = AddPriceText(elements, UQ.C(10441));
@@ -101,15 +101,15 @@ namespace A
 			AddPriceText(elements, UQ.C(10434));
 			secondLocationLabel = AddPriceText(elements, UQ.C(10460));
 			AddDiamondText(elements, VQ.C(15188));
-			priceRow.D = depth + VQ.C(15192);
+			priceRow.set_D(depth + VQ.C(15192));
 			alertsList = new EF(ahp, elements, GetAlertsListPosition(), XP.C(XP.D(VQ.C(15196)), Stage.FixNoStretch), XP.C(XP.D(VQ.C(15200)), Stage.FixNoStretch), depth + VQ.C(15204), XP.C(XP.D(VQ.C(15208)), Stage.FixNoStretch), XP.D(VQ.C(15212)), XP.D(VQ.C(15216)), VQ.C(15220) != 0);
 			// Only the alerts list selects a region. The pubs list has no click handler.
-			alertsList.D += OnRegionClicked;
+			alertsList.add_D(OnRegionClicked);
 			pubsList = new EF(ahp, elements, GetPubsListPosition(), XP.C(XP.D(VQ.C(15224)), Stage.FixNoStretch), XP.C(XP.D(VQ.C(15228)), Stage.FixNoStretch), depth + VQ.C(15232), XP.C(XP.D(VQ.C(15236)), Stage.FixNoStretch), XP.D(VQ.C(15240)), XP.D(VQ.C(15244)), VQ.C(15248) != 0);
 			HiddenPanelPos = new ZP(XP.D(Stage.ScreenWidth * VQ.cte(15252)), XP.C(XP.D(VQ.C(15256)), Stage.FixY));
 			VisiblePanelPos = new ZP(XP.D(Stage.ScreenWidth / VQ.C(15260)), XP.C(XP.D(VQ.C(15264)), Stage.FixY));
 			BtnPlay = AE.C(playButton);
-			BtnPlay.C = (VQ.C(15268) != 0);
+			BtnPlay.set_C((VQ.C(15268) != 0));
 			RelatedButtons.C(BtnPlay);
 			BtnClose.ClickSound = buttonSound;
 			BtnPlay.ClickSound = buttonSound;
@@ -142,31 +142,31 @@ namespace A
 		}
 		private ZP GetAlertsListPosition()
 		{
-			return ZP.L(base.F, new ZP(XP.C(XP.D(VQ.C(14852)), Stage.FixNoStretch), XP.D(XP.C(XP.D(VQ.C(14856)), Stage.FixNoStretch))));
+			return ZP.L(get_F(), new ZP(XP.C(XP.D(VQ.C(14852)), Stage.FixNoStretch), XP.D(XP.C(XP.D(VQ.C(14856)), Stage.FixNoStretch))));
 		}
 		private ZP GetPubsListPosition()
 		{
-			return ZP.L(base.F, new ZP(XP.C(XP.D(VQ.C(14860)), Stage.FixNoStretch), XP.D(XP.C(XP.D(VQ.C(14864)), Stage.FixNoStretch))));
+			return ZP.L(get_F(), new ZP(XP.C(XP.D(VQ.C(14860)), Stage.FixNoStretch), XP.D(XP.C(XP.D(VQ.C(14864)), Stage.FixNoStretch))));
 		}
 		private WB AddPriceText(CommonElements elements, string text)
 		{
-			WB label = base.F.C.C();
-			label.L = elements.FontSmall;
-			label.G = XP.D(VQ.cte(14868));
-			label.L = text;
+			WB label = World.get_C().C();
+			label.set_L(elements.FontSmall);
+			label.set_G(XP.D(VQ.cte(14868)));
+			label.set_L(text);
 			label.Q();
-			label.F = Global.Consts.UI.FontColour.OrderGoldCurrency;
+			label.set_F(Global.Consts.UI.FontColour.OrderGoldCurrency);
 			priceRow.D(label);
 			return label;
 		}
 		private void AddDiamondText(CommonElements elements, int amount)
 		{
-			WB label = base.F.C.C();
-			label.L = elements.FontSmall;
-			label.G = XP.D(VQ.cte(14872));
-			label.L = UM.C(UQ.C(9510), amount);
+			WB label = World.get_C().C();
+			label.set_L(elements.FontSmall);
+			label.set_G(XP.D(VQ.cte(14872)));
+			label.set_L(UM.C(UQ.C(9510), amount));
 			label.Q();
-			label.F = Global.Consts.UI.FontColour.OrderDiamondsCurrency;
+			label.set_F(Global.Consts.UI.FontColour.OrderDiamondsCurrency);
 			priceRow.D(label);
 		}
 		private static string GetSideText(Game game, string orderKey, string chaosKey)
@@ -178,11 +178,19 @@ namespace A
 		}
 		private Color GetTitleColour()
 		{
-			return (VQ.C(14880) != (int)base.F.Side) ? Global.Consts.UI.FontColour.ChaosPanelTitleTextColour : Global.Consts.UI.FontColour.OrderPanelTitleTextColour;
+			return (VQ.C(14880) != (int)SharedState.Side) ? Global.Consts.UI.FontColour.ChaosPanelTitleTextColour : Global.Consts.UI.FontColour.OrderPanelTitleTextColour;
 		}
 		private Color GetInfoColour()
 		{
-			return (VQ.C(14884) != (int)base.F.Side) ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMoney;
+			return (VQ.C(14884) != (int)SharedState.Side) ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMoney;
+		}
+		/// <summary>
+		/// Whether a global game can be started: the device location is known (probable; the
+		/// play button's texture, text and enabled state follow it).
+		/// </summary>
+		private bool cvb()
+		{
+			return location != null;
 		}
 		private string GetPlayButtonText(Game game)
 		{
@@ -204,16 +212,16 @@ namespace A
 		}
 		private void SetLocationNames(string first, string second)
 		{
-			firstLocationLabel.L = first + UQ.C(8297);
+			firstLocationLabel.set_L(first + UQ.C(8297));
 			firstLocationLabel.Q();
-			firstLocationLabel.H = CQ.D(firstLocationLabel.H, XP.C(XP.D(VQ.C(14900)), Stage.FixNoStretch));
-			secondLocationLabel.L = second + UQ.C(8297);
+			firstLocationLabel.set_H(CQ.D(firstLocationLabel.get_H(), XP.C(XP.D(VQ.C(14900)), Stage.FixNoStretch)));
+			secondLocationLabel.set_L(second + UQ.C(8297));
 			secondLocationLabel.Q();
-			secondLocationLabel.H = CQ.D(secondLocationLabel.H, XP.C(XP.D(VQ.C(14904)), Stage.FixNoStretch));
+			secondLocationLabel.set_H(CQ.D(secondLocationLabel.get_H(), XP.C(XP.D(VQ.C(14904)), Stage.FixNoStretch)));
 			// The row is re-laid out only after both location texts change, because the mission
 			// icon is placed from the row's new extent.
 			priceRow.D();
-			missionIcon.H = XP.E(priceRow.E, XP.C(XP.D(VQ.C(14908)), Stage.FixNoStretch));
+			missionIcon.set_H(XP.E(priceRow.get_E(), XP.C(XP.D(VQ.C(14908)), Stage.FixNoStretch)));
 		}
 		private void OnRegionClicked(string region)
 		{
@@ -229,7 +237,7 @@ namespace A
 			// The pubs list is reset before its title changes, so entries from the previous region
 			// are not shown under the new name.
 			pubsList.D();
-			pubsTitleLabel.L = selectedRegion + UQ.C(9592);
+			pubsTitleLabel.set_L(selectedRegion + UQ.C(9592));
 			pubsTitleLabel.Q();
 		}
 		private void OnLocationLookupStarted(XP seconds)
@@ -261,11 +269,11 @@ namespace A
 		}
 		protected override void E()
 		{
-			panelActive = base.F;
+			panelActive = Visible;
 		}
 		private void OnLocationFailed(QL error, string reason)
 		{
-			string message = base.F.Texts.C(UQ.C(9815));
+			string message = SharedState.Texts.C(UQ.C(9815));
 			SetStatusMessage(message);
 			// Only the error value compared here raises the dialog flag. Every failure still shows
 			// the status text and schedules a retry.
@@ -276,7 +284,7 @@ namespace A
 		}
 		private void ShowCountdownMessage(string key, XP seconds)
 		{
-			string text = base.F.Texts.C(key);
+			string text = SharedState.Texts.C(key);
 			// The localized text carries a placeholder that is replaced with the remaining seconds
 			// on every progress tick.
 			string message = text.Replace(UQ.C(10034), seconds.C().ToString());
@@ -284,16 +292,16 @@ namespace A
 		}
 		private void SetStatusMessage(string message)
 		{
-			statusLabel.L = message;
+			statusLabel.set_L(message);
 			statusLabel.Q();
 			// The status label, info label, mission icon and price row switch together. So the
 			// status text and the info and price block trade places depending on whether the
 			// message is empty.
 			bool flag = (string.IsNullOrEmpty(message) ? 1 : 0) == VQ.C(14940);
-			statusLabel.C = XP.D(flag ? VQ.C(14944) : VQ.C(14948));
-			infoLabel.C = XP.D(flag ? VQ.C(14952) : VQ.C(14956));
-			missionIcon.C = XP.D(flag ? VQ.C(14960) : VQ.C(14964));
-			priceRow.E = XP.D(flag ? VQ.C(14968) : VQ.C(14972));
+			statusLabel.set_C(XP.D(flag ? VQ.C(14944) : VQ.C(14948)));
+			infoLabel.set_C(XP.D(flag ? VQ.C(14952) : VQ.C(14956)));
+			missionIcon.set_C(XP.D(flag ? VQ.C(14960) : VQ.C(14964)));
+			priceRow.set_E(XP.D(flag ? VQ.C(14968) : VQ.C(14972)));
 		}
 		private bool HasAlerts()
 		{
@@ -318,7 +326,7 @@ namespace A
 			if (panelActive && locationDenied)
 			{
 				Log.C(UQ.C(10053));
-				Game.Wrappers.RB(base.F.Texts.C(UQ.C(10178)), base.F.Texts.C(UQ.C(10227)), base.F.Texts.C(UQ.C(10288)), base.F.Texts.C(UQ.C(10301)));
+				Game.Wrappers.RB(SharedState.Texts.C(UQ.C(10178)), SharedState.Texts.C(UQ.C(10227)), SharedState.Texts.C(UQ.C(10288)), SharedState.Texts.C(UQ.C(10301)));
 				panelActive = (VQ.C(14976) != 0);
 				locationDenied = (VQ.C(14980) != 0);
 			}
@@ -345,44 +353,44 @@ namespace A
 		}
 		private void LayoutControls(XP deltaTime)
 		{
-			shopIcon.D = ZP.L(base.F, new ZP(XP.D(VQ.C(14984)), XP.C(XP.D(VQ.C(14988)), Stage.FixNoStretch)));
+			shopIcon.set_D(ZP.L(get_F(), new ZP(XP.D(VQ.C(14984)), XP.C(XP.D(VQ.C(14988)), Stage.FixNoStretch))));
 			// Positions are recomputed every frame from the background sprite's size, so the
 			// layout follows size changes without extra events.
 			XP halfWidth = XP.D(SpritePanelBackground.get_H(), XP.D(VQ.C(14992)));
-			alertsEmptyLabel.D = ZP.L(base.F, new ZP(XP.D(halfWidth), XP.C(XP.D(VQ.C(14996)), Stage.FixNoStretch)));
-			pubsEmptyLabel.D = ZP.L(base.F, new ZP(XP.F(halfWidth), XP.C(XP.D(VQ.C(15000)), Stage.FixNoStretch)));
-			alertsEmptyLabel.C = XP.D(HasAlerts() ? VQ.C(15004) : VQ.C(15008));
-			pubsEmptyLabel.C = XP.D(HasPubs() ? VQ.C(15012) : VQ.C(15016));
+			alertsEmptyLabel.set_D(ZP.L(get_F(), new ZP(XP.D(halfWidth), XP.C(XP.D(VQ.C(14996)), Stage.FixNoStretch))));
+			pubsEmptyLabel.set_D(ZP.L(get_F(), new ZP(XP.F(halfWidth), XP.C(XP.D(VQ.C(15000)), Stage.FixNoStretch))));
+			alertsEmptyLabel.set_C(XP.D(HasAlerts() ? VQ.C(15004) : VQ.C(15008)));
+			pubsEmptyLabel.set_C(XP.D(HasPubs() ? VQ.C(15012) : VQ.C(15016)));
 			XP bottomY = XP.D(SpritePanelBackground.get_I(), XP.D(VQ.C(15020)));
-			infoLabel.D = ZP.L(base.F, new ZP(XP.D(VQ.C(15024)), XP.F(bottomY, XP.C(XP.D(VQ.C(15028)), Stage.FixNoStretch))));
-			missionIcon.D = ZP.L(base.F, new ZP(XP.D(VQ.C(15032)), XP.F(bottomY, XP.C(XP.D(VQ.C(15036)), Stage.FixNoStretch))));
-			priceRow.C = ZP.L(base.F, new ZP(XP.D(VQ.C(15040)), XP.F(bottomY, XP.C(XP.D(VQ.C(15044)), Stage.FixNoStretch))));
+			infoLabel.set_D(ZP.L(get_F(), new ZP(XP.D(VQ.C(15024)), XP.F(bottomY, XP.C(XP.D(VQ.C(15028)), Stage.FixNoStretch)))));
+			missionIcon.set_D(ZP.L(get_F(), new ZP(XP.D(VQ.C(15032)), XP.F(bottomY, XP.C(XP.D(VQ.C(15036)), Stage.FixNoStretch)))));
+			priceRow.set_C(ZP.L(get_F(), new ZP(XP.D(VQ.C(15040)), XP.F(bottomY, XP.C(XP.D(VQ.C(15044)), Stage.FixNoStretch)))));
 			// The status label is placed relative to the info label and the mission icon, so both
 			// must be positioned first.
-			statusLabel.D = ZP.K(ZP.L(infoLabel.D, missionIcon.D), XP.D(VQ.C(15048)));
+			statusLabel.set_D(ZP.K(ZP.L(infoLabel.get_D(), missionIcon.get_D()), XP.D(VQ.C(15048))));
 			UpdateAlertsList(deltaTime);
 			UpdatePubsList(deltaTime);
-			ZP pos = ZP.L(base.F, new ZP(XP.D(VQ.C(15052)), bottomY));
+			ZP pos = ZP.L(get_F(), new ZP(XP.D(VQ.C(15052)), bottomY));
 			BtnPlay.C(pos);
 			BtnPlay.D();
 			// The play button's texture, text and enabled state all follow cvb() each frame, so
 			// they cannot disagree.
 			bool flag = cvb();
-			playButton.L = (flag ? commonElements.m_texBtnEmpty[VQ.C(15056)] : commonElements.m_texBtnEmptyDisabled[VQ.C(15060)]);
-			playButton.L = GetPlayButtonText(ahp);
-			BtnPlay.C = flag;
+			playButton.set_L((flag ? commonElements.m_texBtnEmpty[VQ.C(15056)] : commonElements.m_texBtnEmptyDisabled[VQ.C(15060)]));
+			playButton.set_L(GetPlayButtonText(ahp));
+			BtnPlay.set_C(flag);
 		}
 		private void UpdateAlertsList(XP deltaTime)
 		{
 			System.Collections.Generic.List<YO> emAlerts = scoreTracker.ddd();
 			alertsList.D(deltaTime, GetAlertsListPosition(), emAlerts, selectedRegion);
-			alertsTitleLabel.D = ZP.K(alertsList.D, new ZP(XP.D(VQ.C(15068)), XP.C(XP.D(VQ.C(15072)), Stage.FixNoStretch)));
+			alertsTitleLabel.set_D(ZP.K(alertsList.get_D(), new ZP(XP.D(VQ.C(15068)), XP.C(XP.D(VQ.C(15072)), Stage.FixNoStretch))));
 		}
 		private void UpdatePubsList(XP deltaTime)
 		{
 			System.Collections.Generic.List<YO> pubs = scoreTracker.ddf(selectedRegion);
 			pubsList.D(deltaTime, GetPubsListPosition(), pubs);
-			pubsTitleLabel.D = ZP.K(pubsList.D, new ZP(XP.D(VQ.C(15076)), XP.C(XP.D(VQ.C(15080)), Stage.FixNoStretch)));
+			pubsTitleLabel.set_D(ZP.K(pubsList.get_D(), new ZP(XP.D(VQ.C(15076)), XP.C(XP.D(VQ.C(15080)), Stage.FixNoStretch))));
 		}
 		static SF()
 		{

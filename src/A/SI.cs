@@ -40,4 +40,47 @@ namespace A
 			this.Reset();
 		}
 	}
+
+	/// <summary>
+	/// The campaign map (CampaignMap) and the one-time offer button (FF) call the fader's members
+	/// by these letters.
+	/// </summary>
+	public sealed partial class SI
+	{
+		/// <summary>
+		/// Whether the running fade has ended: the screen fade and the music fade are both at
+		/// their end. OnUpdate raises FadeCompleted once this holds.
+		/// </summary>
+		public bool C ()
+		{
+			return this.screenProgress.D() && this.musicProgress.D();
+		}
+
+		public void C ( object sender , System.EventArgs ea )
+		{
+			this.OnUpdate(sender, ea);
+		}
+
+		public void C ( ESide side , ScreenFader.RI dir )
+		{
+			this.Start(side, dir);
+		}
+
+		public void C ( DC d , FastTexture ft , bool onFadeOut , bool onFadeIn , int layer )
+		{
+			this.SetLoadingImage(d, ft, onFadeOut, onFadeIn, layer);
+		}
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public void add_C ( System.EventHandler value )
+		{
+			this.FadeCompleted += value;
+		}
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public OM get_D ()
+		{
+			return this.ScreenFade;
+		}
+	}
 }

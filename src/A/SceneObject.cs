@@ -51,6 +51,26 @@ namespace A {
 			}
 		}
 
+		[System.Runtime.CompilerServices.SpecialName]
+		public AQ get_L() {
+			return Position;
+		}
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public void set_L(AQ value) {
+			Position = value;
+		}
+
+		// The callers' J: the yaw (Rotation).
+		public XP J {
+			get {
+				return Rotation;
+			}
+			set {
+				Rotation = value;
+			}
+		}
+
 		public AQ Position {
 			get {
 				return position;

@@ -96,5 +96,24 @@ namespace A
 			XP factor = (XP)(VQ.cte(2484) - PercentDiscount / VQ.cte(2488));
 			return Math.Max(CQ.E((XP)price * factor), VQ.C(2492));
 		}
+
+		//-------------------------------------------------------------------
+		// The shop's names: C(gold price) and D(diamond price) give the price after the
+		// discount, C() the currency picture.
+
+		public int C(int price)
+		{
+			return GetPrice(price);
+		}
+
+		public int D(int price)
+		{
+			return GetDiscountedPrice(price);
+		}
+
+		public ECurrencyPic C()
+		{
+			return GetCurrencyPic();
+		}
 	}
 } // namespace A

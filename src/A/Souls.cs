@@ -32,6 +32,8 @@ namespace A {
         protected XP _travelSpeed = XP.D(ConstantTable.ReadSingle(376));
         protected XP _floatingUpDuration = Global.Consts.Battle.Warriors.Souls.FlyingUpDuration;
         protected ShakeEffect[] _shakeEffects = new ShakeEffect[ConstantTable.ReadInt32(380)];
+        // Lost declaration (shared/MAP.md): the warrior logic whose body the soul left.
+        private LL ap;
         public AL Owner {
             get { return _owner; }
         }
@@ -88,7 +90,7 @@ namespace A {
             _travelSpeed = XP.D(AQ.T(_curveEnd, _curveStart).G(), _speed);
             // The disappear speed is multiplied by the random ±sign, which makes the fade wave run
             // to the left or to the right.
-            _disappearSpeed = XP.C(XP.C(XP.D(_speed, XP.C(XP.D(ConstantTable.ReadSingle(288)), ((W) Owner.get_C()).get_L())), XP.D(ConstantTable.ReadInt32(292))), XP.D(ConstantTable.ReadSingle(296)));
+            _disappearSpeed = XP.C(XP.C(XP.D(_speed, XP.C(XP.D(ConstantTable.ReadSingle(288)), ((W) Owner.Data).Radius)), XP.D(ConstantTable.ReadInt32(292))), XP.D(ConstantTable.ReadSingle(296)));
             _disappearSpeed = XP.C(_disappearSpeed, _leftRightSign);
         }
         public void Initialize(AQ startPos, AL owner, LL particles, FJ flyMaster, XP speedFactor) {
@@ -96,27 +98,27 @@ namespace A {
             _startPos = startPos;
             _targetPos = startPos;
             _owner = owner;
-            _curveEnd = ((L) owner.get_C()).get_L();
+            _curveEnd = ((L) owner.Data).Position;
             _direction = AQ.T(_curveEnd, _curveStart).get_G();
             // The curve end is pulled back from the owner's point along the flight direction, so
             // the soul stops short of the target instead of at its centre.
-            _curveEnd = AQ.T(_curveEnd, AQ.J(_direction, ((W) owner.get_C()).get_L()));
+            _curveEnd = AQ.T(_curveEnd, AQ.J(_direction, ((W) owner.Data).Radius));
             // The level ratio is squared before choosing the float height, so higher levels raise
             // the height more than linearly.
-            XP levelRatio = XP.D((owner.get_E() - ConstantTable.ReadInt32(300) + owner.get_C() / owner.get_D()) / Global.Consts.Battle.Warriors.LevelCap);
+            XP levelRatio = XP.D((owner.CountA - ConstantTable.ReadInt32(300) + owner.CountB / owner.CountC) / Global.Consts.Battle.Warriors.LevelCap);
             _floatingHeight = CQ.F(Global.Consts.Battle.Warriors.Souls.FlyingHeightMin, Global.Consts.Battle.Warriors.Souls.FlyingHeightMax, XP.C(levelRatio, levelRatio));
             _waveTimer = XP.D(ConstantTable.ReadSingle(304));
             _leftRightSign = XP.D(!XP.G(Global.NetRandom.GetValue(UQ.C(3201)), XP.D(ConstantTable.ReadSingle(308))) ? ConstantTable.ReadInt32(316) : ConstantTable.ReadInt32(312));
-            _averageSpeed = XP.D(XP.C(Global.Consts.Battle.Warriors.Souls.AvgFlyingSpeed, flyMaster.F(owner.get_C())), Global.Consts.Battle.Warriors.Speed.MAX);
+            _averageSpeed = XP.D(XP.C(Global.Consts.Battle.Warriors.Souls.AvgFlyingSpeed, flyMaster.F(owner.WarriorType)), Global.Consts.Battle.Warriors.Speed.MAX);
             SetSpeed(speedFactor);
-            _waveStart = AQ.T(((L) owner.get_C()).get_L(), _curveEnd);
+            _waveStart = AQ.T(((L) owner.Data).Position, _curveEnd);
             _waveEnd = AQ.L(_waveStart, AQ.C(new Vector3(ConstantTable.ReadSingle(320), ConstantTable.ReadSingle(324), ConstantTable.ReadSingle(328))));
             for (int i = ConstantTable.ReadInt32(332); i < _shakeEffects.Length; i += ConstantTable.ReadInt32(336)) {
                 _shakeEffects[i] = new ShakeEffect();
             }
             // The pulse size range is scaled by the owner's growth per level, capped by the
             // maximum height.
-            XP scale = XP.D(XP.C(flyMaster.G(owner.get_C()), CQ.E(Global.Consts.Battle.Warriors.LevelUp.ScaleMult, XP.D(owner.get_E() - ConstantTable.ReadInt32(340)))), Global.Consts.Battle.Warriors.Height.Max);
+            XP scale = XP.D(XP.C(flyMaster.G(owner.WarriorType), CQ.E(Global.Consts.Battle.Warriors.LevelUp.ScaleMult, XP.D(owner.CountA - ConstantTable.ReadInt32(340)))), Global.Consts.Battle.Warriors.Height.Max);
             _minSize = XP.C(_minSize, scale);
             _maxSize = XP.C(_maxSize, scale);
             _prevSize = _minSize;
@@ -146,7 +148,7 @@ namespace A {
             if (!_flightTimer.D()) {
                 _flightTimer.E(deltaTime, _travelSpeed);
                 if (_flightTimer.D()) {
-                    destroyedSouls.Add(_owner.get_C().Soul);
+                    destroyedSouls.Add(_owner.Data.Soul);
                 }
             }
             // After arrival, only the wave timer advances. It drives the fade offset in
@@ -160,6 +162,13 @@ namespace A {
             UpdatePosition(deltaTime);
             UpdateSize(deltaTime);
         }
+        // The callers' names (shared/MAP.md: C(...) = Initialize, E(XP) = SetSpeed).
+        public void C(AQ startPos, AL owner, LL particles, FJ flyMaster, XP speedFactor) { Initialize(startPos, owner, particles, flyMaster, speedFactor); }
+        public void E(XP speedFactor) { SetSpeed(speedFactor); }
+        public void C() { FireDisappear(); }
+        public void C(LL system) { OnParticleDisappear(system); }
+        public bool ctc() { return IsDestroyed(); }
+        public void C(XP deltaTime, List<IL> destroyedSouls) { Update(deltaTime, destroyedSouls); }
         protected sealed class ShakeEffect {
             private AQ _direction = AQ.get_K();
             public OM Timer = new OM();

@@ -183,7 +183,7 @@ namespace A
             this.previousSelectedUnit = this.selectedUnit;
             this.selectedUnit = null;
             XP nearest = XP.cmm;
-            PB camera = this.scene.get_C();
+            PB camera = this.scene.Camera;
             if (camera == null)
             {
                 return;
@@ -199,7 +199,7 @@ namespace A
             // the camera-to-target span are candidates.
             AQ offset = AQ.T(target, ((L)camera).get_L());
             XP range = offset.G();
-            foreach (W unit in this.scene.get_C())
+            foreach (W unit in this.scene.Warriors)
             {
                 if (unit.get_L().C(((L)camera).get_L(), target, range))
                 {
@@ -317,7 +317,7 @@ namespace A
 
         protected void UpdateCameraInertia(XP elapsed)
         {
-            PB camera = this.scene.get_C();
+            PB camera = this.scene.Camera;
             // Inertia is suspended in three touch states, so velocities neither decay nor move the
             // camera while in them.
             if (camera == null || (int)this.touchState == VQ.C(26232) || (int)this.touchState == VQ.C(26236) || (int)this.touchState == VQ.C(26240))
@@ -385,7 +385,7 @@ namespace A
                 case 4:
                 case 5:
                 case 6:
-                    foreach (BC unit in this.battle.Game.World.get_C().C(spellSide))
+                    foreach (BC unit in this.battle.Game.World.Rules.C(spellSide))
                     {
                         // Reach is the spell radius plus the unit's own get_L value. It is
                         // compared squared against the squared offset. For example, radius 3 and a
@@ -406,7 +406,7 @@ namespace A
                     }
                     break;
                 case 3:
-                    foreach (BC unit in this.battle.Game.World.get_C().C(spellSide))
+                    foreach (BC unit in this.battle.Game.World.Rules.C(spellSide))
                     {
                         XP reach = XP.E(radius, ((W)unit).get_L());
                         XP reachSquared = XP.C(reach, reach);
@@ -424,7 +424,7 @@ namespace A
                 case 7:
                     // Unlike the other cases, this scans units of every side and filters with
                     // czq() instead of get_M and get_P.
-                    foreach (BC unit in this.battle.Game.World.get_C().get_C())
+                    foreach (BC unit in this.battle.Game.World.Rules.get_C())
                     {
                         XP reach = XP.E(radius, ((W)unit).get_L());
                         XP reachSquared = XP.C(reach, reach);
@@ -480,7 +480,7 @@ namespace A
             bool found = VQ.C(27236) != 0;
             ESide enchantmentSide = FJ.cxi(enchantment);
             XP radius = this.battle.ItemManager.D(enchantment);
-            foreach (V building in this.battle.Game.World.get_C().C(enchantmentSide))
+            foreach (V building in this.battle.Game.World.Timers.C(enchantmentSide))
             {
                 IL soul = building.Soul;
                 // Compared as a plain length, not squared. A building qualifies only if its Soul
@@ -552,7 +552,7 @@ namespace A
                     Achievement third = this.battle.Game.SharedState.Achievements.C((EChaosAchievementType)VQ.C(27336));
                     third.set_D(third.get_D() + VQ.C(27340));
                 }
-                V building = this.battle.Game.World.get_C().ctt((ELevelObj)VQ.C(27344));
+                V building = this.battle.Game.World.Timers.ctt((ELevelObj)VQ.C(27344));
                 if (building != null)
                 {
                     // Counts the two Soul collections of the first building of that type. Nothing
@@ -593,22 +593,22 @@ namespace A
         {
             if (placed)
             {
-                ZP position = item.get_C();
+                ZP position = item.Position;
                 this.battle.BattleStatistics.SB += VQ.C(27384);
                 // selectedUnit is read here, before it is cleared further down, so this order must
                 // stay. If projecting the unit fails, the item's own position is used.
-                if ((int)item.get_C() != VQ.C(27388) && (int)item.get_C() != VQ.C(27392) && this.selectedUnit != null)
+                if ((int)item.ItemType != VQ.C(27388) && (int)item.ItemType != VQ.C(27392) && this.selectedUnit != null)
                 {
                     AQ unitPosition = ((L)this.selectedUnit).get_L();
                     unitPosition.cmw = XP.D(VQ.C(27396));
-                    AQ? screenPosition = this.scene.get_C().L(unitPosition);
+                    AQ? screenPosition = this.scene.Camera.L(unitPosition);
                     if (screenPosition.HasValue)
                     {
                         AQ value = screenPosition.Value;
                         position = new ZP(value.cmu, value.cmv);
                     }
                 }
-                this.battle.G(item.get_C(), XP.D(item.get_C()));
+                this.battle.G(item.ItemName, item.TargetCost);
                 item.D(position);
             }
             else
@@ -617,9 +617,9 @@ namespace A
             }
             // The cleanup below runs whether or not the item was placed. It leaves touchState,
             // selection and auto-scroll reset.
-            if (((Marketplace)this.marketView).get_C() != null)
+            if (((Marketplace)this.marketView).DraggedItem != null)
             {
-                ((Marketplace)this.marketView).get_C().set_C(VQ.C(27400) != 0);
+                ((Marketplace)this.marketView).DraggedItem.set_C(VQ.C(27400) != 0);
             }
             this.marketView.cxq();
             this.touchState = (VH.TH)VQ.C(27404);
@@ -639,7 +639,7 @@ namespace A
         {
             // Returns as soon as one building of that side has get_L() of 0 or is below the level
             // cap. With no buildings on that side, the final value is returned.
-            foreach (V building in this.battle.Game.World.get_C().C((ESide)VQ.C(27408)))
+            foreach (V building in this.battle.Game.World.Timers.C((ESide)VQ.C(27408)))
             {
                 if ((int)building.get_L() == 0 || building.Soul.Level < Global.Consts.Battle.LevelObjs.LevelUp.LevelCap)
                 {
@@ -833,6 +833,84 @@ namespace A
             J = 7,
             K = 8,
             L = 9
+        }
+
+        // Caller names (accessor style of A/OD.cs) and the switches the intro, the tutorial and
+        // the battle GUI set.
+        [System.Runtime.CompilerServices.SpecialName]
+        public W get_C()
+        {
+            return this.selectedUnit;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_C(W value)
+        {
+            this.selectedUnit = value;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_C(float value)
+        {
+            this.scrollVelocity = value;
+        }
+
+        /// <summary>
+        /// Per-frame step called by Battle: reads the touches, then runs the camera and the
+        /// shop-strip inertia. Nothing runs while input is disabled.
+        /// </summary>
+        public void D(XP a)
+        {
+            if (!this.enabled)
+            {
+                return;
+            }
+            this.UpdateTouches();
+            this.UpdateCameraInertia(a);
+            this.E(a);
+        }
+
+        public bool ScrollEnabled
+        {
+            get { return this.scrollInertiaEnabled; }
+            set { this.scrollInertiaEnabled = value; }
+        }
+
+        public bool DragEnabled
+        {
+            get { return this.canDrag; }
+            set { this.canDrag = value; }
+        }
+
+        public bool TapEnabled { get; set; } = true;
+
+        public bool WarriorsEnabled { get; set; } = true;
+
+        public bool BuildingsEnabled { get; set; } = true;
+
+        public bool SelectingEnabled { get; set; } = true;
+
+        public bool TargetingEnabled { get; set; } = true;
+
+        public VH.TouchOptions Options { get; } = new VH.TouchOptions();
+
+        /// <summary>
+        /// The orders recorded by the input (A/CJ.cs); replacing it drops them.
+        /// </summary>
+        public CJ State
+        {
+            get { return this.gesture; }
+            set { this.gesture = value; }
+        }
+
+        /// <summary>
+        /// Camera gestures the intro switches on and off.
+        /// </summary>
+        public sealed class TouchOptions
+        {
+            public bool PanEnabled = true;
+
+            public bool ZoomEnabled = true;
         }
     }
 }

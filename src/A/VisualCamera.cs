@@ -99,7 +99,7 @@ namespace A
 				    camVec.cmv != (XP)VQ.C(2500) ||
 				    camVec.cmw != (XP)VQ.C(2504))
 				{
-					get_K().transform.rotation = Quaternion.LookRotation(camVec.C(), up.C());
+					K.transform.rotation = Quaternion.LookRotation(camVec.C(), up.C());
 				}
 			}
 		}
@@ -285,7 +285,7 @@ namespace A
 
 		public XP GetDistanceScale()
 		{
-			return CQ.C(_distanceScale, get_G());
+			return CQ.C(_distanceScale, G);
 		}
 		
 		/// <summary>
@@ -308,7 +308,7 @@ namespace A
 		{
 			Vector3 pos = new Vector3(worldPos.cmu.dfh(), worldPos.cmw.dfh(), worldPos.cmv.dfh());
 
-			Vector3 srnPos = bu.GetComponent<Camera>().WorldToScreenPoint(pos); // Zero is in the down, to left.
+			Vector3 srnPos = gameObject.GetComponent<Camera>().WorldToScreenPoint(pos); // Zero is in the down, to left.
 			// Unity's screen origin is at the bottom left; this flips Y so the origin is at the
 			// top left, as Stage uses.
 			Vector3 gamePos = new Vector3(srnPos.x, Stage.ScreenHeight - srnPos.y, srnPos.z); // Zero in up, to left.
@@ -358,7 +358,7 @@ namespace A
 		/// </summary>
 		public Vector3? ScreenToPlane(ZP screenPos, float planeHeight)
 		{
-			Camera cam = bu.GetComponent<Camera>();
+			Camera cam = gameObject.GetComponent<Camera>();
 			// Y is flipped back to Unity's bottom-left origin before unprojecting.
 			Vector3 worldPoint = cam.ScreenToWorldPoint(new Vector3(screenPos.cmr.dfh(), ((XP)Stage.ScreenHeight - screenPos.cms).dfh(), VQ.cte(2604)));
 			Global.Helper.SwapYZ(ref worldPoint);
@@ -375,6 +375,17 @@ namespace A
 			// the factor is 5.
 			return camPos + dir * (get_L().cmw.dfh() - planeHeight) / -dir.z;
 		}
+
+		// The callers' names (shared/MAP.md).
+		public Vector3? ctn(ZP screenPos) { return ScreenToGround(screenPos); }
+		public void N(AQ v) { Move(v); }
+		public void M(XP angle, AQ pivot) { Rotate(angle, pivot); }
+		public void L(XP factor, AQ point) { ZoomAt(factor, point); }
+		public AQ? L(AQ worldPos) { return WorldToScreen(worldPos); }
+		[System.Runtime.CompilerServices.SpecialName]
+		public AQ get_M() { return LookAtPosition; }
+		[System.Runtime.CompilerServices.SpecialName]
+		public void set_M(AQ value) { LookAtPosition = value; }
 
 		/// <summary>
 		/// Puts the camera back to its default distance and angle.

@@ -51,8 +51,8 @@ namespace A {
 
 		public AQ GetWarriorPosition(EWarrior a) {
 			foreach (F b in warriors) {
-				if (b.C.C == a) {
-					return (b.C);
+				if (b.Owner.WarriorType == a) {
+					return (b.Position);
 				}
 			}
 			return (AQ.C(UnityEngine.Vector3.zero));
@@ -85,13 +85,13 @@ namespace A {
 			}
 			// Matches by reference on the warrior's source object, so every list entry tied to
 			// this object is removed, not only the first.
-			warriors.RemoveAll(delegate (F a1) { return ((object) a1.C.C) == ((object) a); });
+			warriors.RemoveAll(delegate (F a1) { return ((object) a1.Owner.Data) == ((object) a); });
 		}
 
 		public AL GetAttached(V a) {
 			if (attached.ContainsKey(a)) {
 				F b = attached[a];
-				return (b.C);
+				return (b.Owner);
 			}
 			return (null);
 		}
@@ -106,7 +106,7 @@ namespace A {
 				// Only a warrior that passes its own check and belongs to this object may be
 				// attached; it then leaves the list, so Update stops drawing it and DestroyAll no
 				// longer reaches it.
-				if (b.ctc() && ((object) b.C.C) == ((object) a)) {
+				if (b.ctc() && ((object) b.Owner.Data) == ((object) a)) {
 					b.C();
 					attached.Add(a, b);
 					warriors.Remove(b);
@@ -122,7 +122,7 @@ namespace A {
 		protected void UpdateCounts(F a) {
 			// Both count tables must hold every key in use, because the -= lookups throw on a
 			// missing key.
-			EWarrior i = a.C.C;
+			EWarrior i = a.Owner.WarriorType;
 			switch (i) {
 				case EWarrior.Mercenary:
 				sideCounts[(ESide) VQ.C(416)] -= VQ.C(420);
@@ -145,7 +145,7 @@ namespace A {
 			}
 			// This runs only from Destroy, after the warrior has left the list through Attach, so
 			// each warrior is uncounted once.
-			warriorCounts[a.C.C] -= VQ.C(464);
+			warriorCounts[a.Owner.WarriorType] -= VQ.C(464);
 		}
 
 		/**
@@ -156,15 +156,15 @@ namespace A {
 			F b = attached[a];
 			attached.Remove(a);
 			//Fire event
-			ESide c = FJ.cxf(b.C.C);
+			ESide c = FJ.cxf(b.Owner.WarriorType);
 			// The side is taken before this field is overwritten, so the event below uses the side
 			// the warrior fought on.
 			b.C.C = b.C.D;
 			bool d = battle.dee(c);
-			battle.God.C(b.C.C, b.C, d);
+			battle.God.C(b.Owner.Data, b.Owner, d);
 			//Remove
-			if (b.C.C != null) {
-				battle.God.cwt(b.C.C);
+			if (b.Owner.Data != null) {
+				battle.God.cwt(b.Owner.WarriorType);
 			}
 			UpdateCounts(b);
 		}
@@ -196,7 +196,7 @@ namespace A {
 			sideSpeeds[c] = e;
 			//Apply
 			foreach (F f in warriors) {
-				EWarrior g = f.C.C;
+				EWarrior g = f.Owner.WarriorType;
 				ESide h = FJ.cxf(g);
 				if (h == c) {
 					f.E(e);
@@ -215,13 +215,13 @@ namespace A {
 			//Create
 			F c = new F();
 			AQ r = new AQ(a.cmu, a.cmv, a.cmw);
-			ESide t = FJ.cxf(b.C);
+			ESide t = FJ.cxf(b.WarriorType);
 			// Throws if UpdateSpeed never stored a speed for this side, for example when the
 			// constructor found no building.
 			XP w = sideSpeeds[t];
 			c.C(r, b, g, battle.ItemManager, w);
 			//Add data
-			EWarrior i = b.C;
+			EWarrior i = b.WarriorType;
 			switch (i) {
 				case EWarrior.Mercenary:
 				sideCounts[(ESide) VQ.C(484)] += VQ.C(488);
@@ -244,7 +244,7 @@ namespace A {
 			}
 			// Counts rise here and fall only in UpdateCounts, keeping the two tables in step with
 			// warriors created minus those destroyed.
-			warriorCounts[b.C] += VQ.C(532);
+			warriorCounts[b.WarriorType] += VQ.C(532);
 			warriors.Add(c);
 			return (c);
 		}
@@ -276,11 +276,11 @@ namespace A {
 			foreach (F i in warriors) {
 				// The second and third coordinates are swapped on purpose here;
 				// SceneObject.Position does the same when it maps to a Unity vector.
-				d[t].position = new AQ(i.C.cmu, i.C.cmw, i.C.cmv).C();
+				d[t].position = new AQ(i.Position.cmu, i.Position.cmw, i.Position.cmv).C();
 				d[t].lifetime = VQ.cte(584);
-				ESide c = FJ.cxf(i.C.C);
+				ESide c = FJ.cxf(i.Owner.WarriorType);
 				d[t].color = (int) c != VQ.C(588) ? s : r;
-				d[t].size = i.C.dfh();
+				d[t].size = i.Size.dfh();
 				t += VQ.C(592);
 			}
 			particles.SetParticles(d, warriors.Count);

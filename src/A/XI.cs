@@ -959,6 +959,24 @@ namespace A
 			ProcessDyingWarriors(deltaTime);
 			ProcessSpawns();
 		}
+		// The callers' names for the members above (accessor style of A/OD.cs).
+		public BC C(EWarrior type, AQ position) { return SpawnWarrior(type, position); }
+		public AL C(V levelObj, EWarrior type, bool toSpawnQueue) { return EnqueueWarrior(levelObj, type, toSpawnQueue); }
+		public void C(V levelObj, AL item, bool toSpawnQueue) { EnqueueItem(levelObj, item, toSpawnQueue); }
+		public void C(BC warrior) { UpdateWarriorAnimationSpeeds(warrior); }
+		public void E(BC warrior) { QueueWarriorDeath(warrior); }
+		public void D(V levelObj) { OnLevelObjChanged(levelObj); }
+		public void E(V levelObj) { QueueLevelObjDestruction(levelObj); }
+		public void G(V levelObj) { QueueSpawn(levelObj); }
+		public void C(int amount) { NotifyBattleGain(amount); }
+		public XI.SideStats C(ESide side) { return GetSideStats(side); }
+		public int C(EWarrior type) { return GetActiveWarriorCount(type); }
+		public int D(EWarrior type) { return GetQueuedWarriorCount(type); }
+		public int D(ESide side) { return GetQueuedWarriorCount(side); }
+		public void cwt(EWarrior type) { OnWarriorSpawned(type); }
+		public void cwv(EWarrior type) { OnWarriorRemoved(type); }
+		public void cwx(V levelObj, BC warrior) { ReturnWarrior(levelObj, warrior); }
+		
 		public sealed class SideStats
 		{
 			/// <summary>
@@ -968,6 +986,10 @@ namespace A
 			public XP Damage = XP.D(1f);
 			
 			public XP SpawnedHealth = XP.D(0f);
+			
+			public XP C { get { return Damage; } set { Damage = value; } }
+			
+			public XP D { get { return SpawnedHealth; } set { SpawnedHealth = value; } }
 		}
 	}
 }

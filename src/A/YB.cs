@@ -11,6 +11,20 @@ namespace A {
             public static readonly YB.XB HoursMinutes = new YB.XB("{0}:{1}");
 
             /// <summary>
+            /// The shop's and the purchase panel's offer countdowns (hours, minutes and seconds).
+            /// </summary>
+            public static YB.XB ie {
+                get { return HoursMinutesSeconds; }
+            }
+
+            /// <summary>
+            /// The one-time offer's countdowns (FF, YF): hours, minutes and seconds.
+            /// </summary>
+            public static YB.XB D {
+                get { return HoursMinutesSeconds; }
+            }
+
+            /// <summary>
             /// Hours include whole days, so 1 day 2 h 3 min 4 s prints as "26:03:04". Seconds are
             /// passed to every pattern, and a pattern without {2} leaves them out.
             /// </summary>
@@ -41,6 +55,10 @@ namespace A {
                 this.label.set_L(this.format.Format(TimeSpan.Zero));
                 this.Flash(deltaTime);
             }
+        }
+
+        public void C(TimeSpan remaining, XP deltaTime) {
+            Update(remaining, deltaTime);
         }
 
         private void Flash(XP deltaTime) {

@@ -56,28 +56,28 @@ namespace A
 		{
 			// The message area is the dialog size reduced by fixed margins.
 			ZP zP = new ZP(XP.F(width, XP.C(XP.D(VQ.C(12840)), Stage.FixNoStretch)), XP.F(dialogheight, XP.C(XP.D(VQ.C(12844)), Stage.FixNoStretch)));
-			ZP zP2 = ZP.L(F, new ZP(XP.C(XP.D(VQ.C(12848)), Stage.FixNoStretch), XP.C(XP.D(VQ.C(12852)), Stage.FixNoStretch)));
-			Message = new R(F, commonelements.FontSmall, XP.D(VQ.cte(12856)), depth + VQ.C(12860), (EHorizontalAlignment)VQ.C(12864));
+			ZP zP2 = ZP.L(get_F(), new ZP(XP.C(XP.D(VQ.C(12848)), Stage.FixNoStretch), XP.C(XP.D(VQ.C(12852)), Stage.FixNoStretch)));
+			Message = new R(World, commonelements.FontSmall, XP.D(VQ.cte(12856)), depth + VQ.C(12860), (EHorizontalAlignment)VQ.C(12864));
 			Message.I(zP2, zP, message);
-			Message.H(Consts.UI.FontColour.OrderMenuInfoTextColour);
-			Message.J = XP.D(VQ.cte(12868));
-			confirmSprite = F.C.C();
-			confirmSprite.L = texdialogbg;
+			Message.H(Global.Consts.UI.FontColour.OrderMenuInfoTextColour);
+			Message.set_J(XP.D(VQ.cte(12868)));
+			confirmSprite = World.get_C().C();
+			confirmSprite.set_L(texdialogbg);
 			confirmSprite.N();
-			confirmSprite.E = depth + VQ.C(12872);
-			confirmSprite.C = XP.D(VQ.cte(12876));
+			confirmSprite.set_E(depth + VQ.C(12872));
+			confirmSprite.set_C(XP.D(VQ.cte(12876)));
 			BtnConfirm = AE.C(confirmSprite);
 			RelatedButtons.C(BtnConfirm);
-			TextConfirm = F.C.C();
-			TextConfirm.L = commonelements.FontMain;
-			TextConfirm.E = depth + VQ.C(12880);
-			TextConfirm.G = XP.D(VQ.cte(12884));
+			TextConfirm = World.get_C().C();
+			TextConfirm.set_L(commonelements.FontMain);
+			TextConfirm.set_E(depth + VQ.C(12880));
+			TextConfirm.set_G(XP.D(VQ.cte(12884)));
 			// The colour of the button caption follows the player's side.
-			TextConfirm.F = (((int)stage.Game.SharedState.Side != VQ.C(12888)) ? Consts.UI.FontColour.ChaosPanelTitleTextColour : Consts.UI.FontColour.OrderPanelTitleTextColour);
-			TextConfirm.L = fonttxtbtnconfirm;
+			TextConfirm.set_F(((int)stage.Game.SharedState.Side != VQ.C(12888)) ? Global.Consts.UI.FontColour.ChaosPanelTitleTextColour : Global.Consts.UI.FontColour.OrderPanelTitleTextColour);
+			TextConfirm.set_L(fonttxtbtnconfirm);
 			TextConfirm.Q();
-			TextConfirm.D = ZP.L(BtnConfirm.Entity.D, new ZP(XP.C(XP.D(VQ.C(12892)), Stage.FixNoStretch), XP.C(XP.D(VQ.C(12896)), Stage.FixNoStretch)));
-			TextConfirm.C = XP.D(VQ.C(12900));
+			TextConfirm.set_D(ZP.L(BtnConfirm.Entity.get_D(), new ZP(XP.C(XP.D(VQ.C(12892)), Stage.FixNoStretch), XP.C(XP.D(VQ.C(12896)), Stage.FixNoStretch))));
+			TextConfirm.set_C(XP.D(VQ.C(12900)));
 			// Attached to the button sprite so it follows the button when it is repositioned.
 			ahq.C(TextConfirm, confirmSprite);
 		}
@@ -88,8 +88,8 @@ namespace A
 		/// </summary>
 		private void UpdateLayout()
 		{
-			Message.I = F;
-			BtnConfirm.C(ZP.L(F, new ZP(XP.C(XP.D(VQ.C(12832)), Stage.FixNoStretch), XP.D(SpritePanelBackground.I, XP.D(VQ.C(12836))))));
+			Message.set_I(get_F());
+			BtnConfirm.C(ZP.L(get_F(), new ZP(XP.C(XP.D(VQ.C(12832)), Stage.FixNoStretch), XP.D(SpritePanelBackground.get_I(), XP.D(VQ.C(12836))))));
 			BtnConfirm.D();
 		}
 

@@ -65,7 +65,7 @@ namespace A
             this.buyButtonSprite.set_C(XP.D(VQ.cte(16888)));
             // Prefers the last price saved in shared state. The formatted PriceUSD constant is
             // used only when nothing has been stored yet.
-            string price = string.IsNullOrEmpty(base.get_F().OneTimeOfferLastPrice) ? (Global.Consts.OneTimeOffers.PriceUSD.C(UQ.C(12222)) + UQ.C(12231)) : base.get_F().OneTimeOfferLastPrice;
+            string price = string.IsNullOrEmpty(base.SharedState.OneTimeOfferLastPrice) ? (Global.Consts.OneTimeOffers.PriceUSD.C(UQ.C(12222)) + UQ.C(12231)) : base.SharedState.OneTimeOfferLastPrice;
             // Must run before the button is wrapped and shown, so the label never appears without
             // a price.
             this.SetPrice(price);
@@ -108,10 +108,10 @@ namespace A
         /// </summary>
         private void OnPurchaseCompleted(object sender, EventArgs e)
         {
-            base.get_F().OneTimeOfferPurchaseInProgress = VQ.C(16732) != 0;
-            base.get_F().OneTimeOfferEnded = VQ.C(16736) != 0;
-            base.get_F().CheckForRewards = VQ.C(16740) != 0;
-            base.get_F().CheckForUpdates = VQ.C(16744) != 0;
+            base.SharedState.OneTimeOfferPurchaseInProgress = VQ.C(16732) != 0;
+            base.SharedState.OneTimeOfferEnded = VQ.C(16736) != 0;
+            base.SharedState.CheckForRewards = VQ.C(16740) != 0;
+            base.SharedState.CheckForUpdates = VQ.C(16744) != 0;
         }
 
         /// <summary>
@@ -119,7 +119,7 @@ namespace A
         /// </summary>
         private void OnPurchaseCancelled(object sender, EventArgs e)
         {
-            base.get_F().OneTimeOfferPurchaseInProgress = VQ.C(16748) != 0;
+            base.SharedState.OneTimeOfferPurchaseInProgress = VQ.C(16748) != 0;
         }
 
         private void OnBuyClicked(object sender, EventArgs e)
@@ -157,7 +157,7 @@ namespace A
             if (!string.IsNullOrEmpty(price))
             {
                 this.buyButtonSprite.set_L(price);
-                base.get_F().OneTimeOfferLastPrice = price;
+                base.SharedState.OneTimeOfferLastPrice = price;
             }
         }
     }

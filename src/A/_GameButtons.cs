@@ -46,6 +46,185 @@ namespace A
 		private ZD btnUpgrades;
 		private ZD btnGoldPlus;
 		private ZD btnDiamondPlus;
+		private ZD btnMorePuppies;
+
+		/// <summary>
+		/// Builds the campaign currency bar (GuiController): the gradient frame across the top of
+		/// the screen, the gold, diamond and star bars side by side from the left with their icons
+		/// and counters, the plus buttons of gold and diamonds, the upgrades (shop) button and the
+		/// button to the store page. While the triple offer is open (offerContent) the plus buttons
+		/// show the offer picture and the sparkles run until ConsumeContent. The original layout
+		/// constants are not part of this source: the elements are placed from their own sizes.
+		/// </summary>
+		public ME(Stage stage, CommonElements common, SharedPanelsElements elements, bool offerContent, int depth)
+		{
+			game = stage.Game;
+			panelsElements = elements;
+			contentPending = offerContent;
+			DC world = game.World;
+			FastTexture[] pics = elements.m_texCurrencyBarPics;
+
+			RelatedButtons = new UG(game.Stylus, game.SoundPlayer);
+			RelatedButtons.Click += OnRelatedButtonsClick;
+			stage.add_G(new EventHandler(RelatedButtons.Update));
+
+			spareTimer = new OM();
+			goldPlusTimer = new OM();
+			diamondPlusTimer = new OM();
+			confirmTimer = new OM();
+			starContentTimer = new OM();
+			goldContentTimer = new OM();
+			upgradesContentTimer = new OM();
+			diamondContentTimer = new OM();
+
+			spriteFrame = CreateSprite(world, pics[(int)ECurrencyBarPic.Gradient], depth);
+			spriteFrame.Width = Stage.ScreenWidth;
+			spriteFrame.Position = new ZP(Stage.ScreenWidth / 2, spriteFrame.Height * 0.5d);
+
+			XP barY = spriteFrame.Height * 0.5d;
+			SpriteGoldBar = CreateSprite(world, pics[(int)ECurrencyBarPic.EmptyBar], depth + 1);
+			XP barWidth = SpriteGoldBar.Width;
+			SpriteGoldBar.Position = new ZP(barWidth * 0.5d, barY);
+			SpriteDiamondBar = CreateSprite(world, pics[(int)ECurrencyBarPic.EmptyBar], depth + 1);
+			SpriteDiamondBar.Position = new ZP(barWidth * 1.5d, barY);
+			SpriteStarBar = CreateSprite(world, pics[(int)ECurrencyBarPic.EmptyBar], depth + 1);
+			SpriteStarBar.Position = new ZP(barWidth * 2.5d, barY);
+
+			spriteGoldIcon = CreateIcon(world, common.m_texCurrency[(int)ECurrencyPic.Gold], SpriteGoldBar, depth + 2);
+			spriteDiamondIcon = CreateIcon(world, common.m_texCurrency[(int)ECurrencyPic.Premium], SpriteDiamondBar, depth + 2);
+			spriteStarIcon = CreateIcon(world, pics[(int)ECurrencyBarPic.Star], SpriteStarBar, depth + 2);
+
+			SharedState state = game.SharedState;
+			CurrencyGold = new LE(world, common.FontMain, depth + 2, BarEnd(SpriteGoldBar), state.PlayerGold.dfr(), Global.Consts.UI.FontColour.OrderGoldCurrency, string.Empty);
+			CurrencyDiamonds = new LE(world, common.FontMain, depth + 2, BarEnd(SpriteDiamondBar), state.PlayerDiamonds.dfr(), Global.Consts.UI.FontColour.OrderDiamondsCurrency, string.Empty);
+			CurrencyStars = new LE(world, common.FontMain, depth + 2, BarEnd(SpriteStarBar), state.PlayerStars.dfr(), Global.Consts.UI.FontColour.OrderStarsCurrency, string.Empty);
+
+			FastTexture plusTexture = pics[(int)(contentPending ? ECurrencyBarPic.Btn3x : ECurrencyBarPic.BtnPlus)];
+			spriteGoldPlus = CreateSprite(world, plusTexture, depth + 3);
+			BtnGoldPlus = ControlInfoBuilder.Create(spriteGoldPlus);
+			RelatedButtons.Add(BtnGoldPlus);
+			spriteDiamondPlus = CreateSprite(world, plusTexture, depth + 3);
+			BtnDiamondPlus = ControlInfoBuilder.Create(spriteDiamondPlus);
+			RelatedButtons.Add(BtnDiamondPlus);
+
+			TB upgradesSprite = CreateSprite(world, pics[(int)ECurrencyBarPic.BtnShop1], depth + 1);
+			upgradesSprite.Position = new ZP(barWidth * 3 + upgradesSprite.Width * 0.5d, barY);
+			BtnUpgrades = ControlInfoBuilder.Create(upgradesSprite);
+			RelatedButtons.Add(BtnUpgrades);
+			upgradesScaler = new IE(world, pics[(int)ECurrencyBarPic.BtnGradient], depth + 2);
+
+			TB morePuppiesSprite = CreateSprite(world, pics[(int)ECurrencyBarPic.BtnGI], depth + 1);
+			morePuppiesSprite.Position = new ZP(Stage.ScreenWidth - morePuppiesSprite.Width * 0.5d, barY);
+			BtnMorePuppies = ControlInfoBuilder.Create(morePuppiesSprite);
+			RelatedButtons.Add(BtnMorePuppies);
+
+			FastTexture sparkle = pics[(int)ECurrencyBarPic.Btn3xSparkle];
+			goldContentSprite = CreateSprite(world, sparkle, depth + 4);
+			diamondContentSprite = CreateSprite(world, sparkle, depth + 4);
+			starContentSprite = CreateSprite(world, sparkle, depth + 4);
+			starContentSprite.Position = spriteStarIcon.Position;
+			upgradesContentSprite = CreateSprite(world, sparkle, depth + 4);
+			upgradesContentSprite.Position = upgradesSprite.Position;
+
+			buttonsActive = true;
+			upgradesEnabled = true;
+			UpdatePlusButtons();
+			goldContentSprite.Position = spriteGoldPlus.Position;
+			diamondContentSprite.Position = spriteDiamondPlus.Position;
+		}
+
+		private static TB CreateSprite(DC world, FastTexture texture, int depth)
+		{
+			TB sprite = new TB();
+			sprite.World = world;
+			sprite.Texture = texture;
+			sprite.ResetSize();
+			sprite.Order = depth;
+			world.AddRenderable(sprite);
+			return sprite;
+		}
+
+		/// <summary>
+		/// An icon at the left end of its bar.
+		/// </summary>
+		private static TB CreateIcon(DC world, FastTexture texture, TB bar, int depth)
+		{
+			TB icon = CreateSprite(world, texture, depth);
+			icon.Position = new ZP(bar.Position.cmr - bar.Width * 0.5d + icon.Width * 0.5d, bar.Position.cms);
+			return icon;
+		}
+
+		/// <summary>
+		/// Anchor of a bar's counter: its right end (the counter grows leftward from it).
+		/// </summary>
+		private static ZP BarEnd(TB bar)
+		{
+			return new ZP(bar.Position.cmr + bar.Width * 0.5d, bar.Position.cms);
+		}
+
+		/// <summary>
+		/// Opens the store page (wired by GuiController on Android and iPhone only).
+		/// </summary>
+		public ZD BtnMorePuppies
+		{
+			get
+			{
+				return btnMorePuppies;
+			}
+			private set
+			{
+				btnMorePuppies = value;
+			}
+		}
+
+		/// <summary>
+		/// GuiController's name for UpgradesEnabled (the shop button opens the shop).
+		/// </summary>
+		public bool BtnUpgradesEnabled
+		{
+			get
+			{
+				return UpgradesEnabled;
+			}
+			set
+			{
+				UpgradesEnabled = value;
+			}
+		}
+
+		/// <summary>
+		/// EndGame's name for ButtonsVisible.
+		/// </summary>
+		public bool Visible
+		{
+			get
+			{
+				return ButtonsVisible;
+			}
+			set
+			{
+				ButtonsVisible = value;
+			}
+		}
+
+		/// <summary>
+		/// GuiController calls it once the triple offer has lapsed: the offer content ends.
+		/// </summary>
+		public void UpdateCurrencyBoxes()
+		{
+			ConsumeContent();
+		}
+
+		/// <summary>
+		/// The purchase panel's name for ButtonsActive (the plus buttons pulse only while no
+		/// purchase panel is shown).
+		/// </summary>
+		[System.Runtime.CompilerServices.SpecialName]
+		public void set_D(bool value)
+		{
+			ButtonsActive = value;
+		}
+
 		public UG RelatedButtons
 		{
 			get
@@ -235,7 +414,7 @@ namespace A
 			// resumes mid-cycle rather than from the start.
 			if (RelatedButtons.D && ButtonsActive)
 			{
-				XP wave = CQ.E(CQ.G(XP.C(timer.C, CQ.cnb)), XP.D(VQ.C(11504)));
+				XP wave = CQ.E(CQ.G(XP.C(timer.Value, CQ.cnb)), XP.D(VQ.C(11504)));
 				button.C((ZD.EStableState)VQ.C(11508)).E = CQ.F(XP.D(VQ.C(11512)), maxScale, wave);
 			}
 		}
@@ -266,8 +445,8 @@ namespace A
 			{
 				sprite.J = XP.D(UnityEngine.Random.Range(VQ.cte(11532), VQ.cte(11536)));
 			}
-			sprite.C = timer.D;
-			sprite.G = XP.E(XP.D(VQ.C(11540)), timer.C);
+			sprite.C = timer.InvertedValue;
+			sprite.G = XP.E(XP.D(VQ.C(11540)), timer.Value);
 		}
 		public void UpdateContent(XP deltaTime)
 		{
@@ -342,7 +521,7 @@ namespace A
 				// The easing exponent depends on direction, so rises and drops follow different
 				// curves. Mathf.Lerp clamps progress to 0..1, so the value never overshoots either
 				// end.
-				float progress = VQ.cte(11920) - Mathf.Pow(changeTimer.D.dfh(), toValue <= fromValue ? VQ.cte(11928) : VQ.cte(11924));
+				float progress = VQ.cte(11920) - Mathf.Pow(changeTimer.InvertedValue.dfh(), toValue <= fromValue ? VQ.cte(11928) : VQ.cte(11924));
 				int displayed = Mathf.RoundToInt(Mathf.Lerp((float)fromValue, (float)toValue, progress));
 				return displayed;
 			}
@@ -359,7 +538,7 @@ namespace A
 					// target first.
 					fromValue = toValue;
 					toValue = value;
-					changeTimer.C = OM.bwp;
+					changeTimer.Value = OM.bwp;
 				}
 				// An unchanged value counts as "down" here, so it keeps using the down duration.
 				XP duration = toValue <= fromValue ? Consts.Campaign.CurrencyBox.ValueChangeDownAnimationDuration : Consts.Campaign.CurrencyBox.ValueChangeUpAnimationDuration;
@@ -587,7 +766,7 @@ namespace A
 		}
 		protected void UpdateAnimation()
 		{
-			XP progress = showTimer.C;
+			XP progress = showTimer.Value;
 			if (XP.H(progress, XP.D(VQ.cte(12036))))
 			{
 				XP alpha = AlphaCurve(progress);

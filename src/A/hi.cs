@@ -32,6 +32,16 @@ namespace A
             return this.screenshot.D();
         }
 
+        public bool IsBusy()
+        {
+            return C();
+        }
+
+        public void Capture()
+        {
+            cwi();
+        }
+
         public byte[] cwj()
         {
             return this.screenshot.cwg();

@@ -133,5 +133,25 @@ namespace WorldMap
                     new ZP(XP.D(XP.F(totalWidth, countWidth), XP.D(VQ.C(9780))), XP.D(VQ.C(9784)))));
             }
         }
+
+        // The social login panel (WF) sets IconScale, Visible and Position all as C.
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_C(XP value)
+        {
+            IconScale = value;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_C(bool value)
+        {
+            Visible = value;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_C(ZP value)
+        {
+            Position = value;
+        }
     }
 }

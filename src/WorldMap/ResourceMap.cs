@@ -564,6 +564,31 @@ namespace WorldMap
                 UpdatePlayerInfo();
         }
 
+        // The campaign map calls these members by letters: C = Buttons and Dimmed, E = the
+        // scroll and zoom step (before the stage update), F = the update (after the panels).
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public UG get_C()
+        {
+            return Buttons;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_C(bool value)
+        {
+            Dimmed = value;
+        }
+
+        public void E(XP deltaTime)
+        {
+            UpdateScroll(deltaTime);
+        }
+
+        public void F(XP deltaTime)
+        {
+            Update(deltaTime);
+        }
+
         /// <summary>
         /// The tangents of a path between two levels.
         /// </summary>

@@ -35,8 +35,6 @@ namespace UnityEngine
 
         public GameObject gameObject => this;
 
-        public bool activeSelf => isActive;
-
         public void SetActive(bool value) { isActive = value; }
 
         /// <summary>The engine's older name for activeSelf/SetActive.</summary>
@@ -147,6 +145,9 @@ namespace UnityEngine
 
         public string tag => owner?.tag;
 
+        /// <summary>The engine's older shortcut to the object's Camera (null if it has none).</summary>
+        public Camera camera => GetComponent<Camera>();
+
         public override string ToString() => owner is null ? GetType().Name : owner.name + " (" + GetType().Name + ")";
 
         /// <summary>A component is named as its object.</summary>
@@ -247,8 +248,6 @@ namespace UnityEngine
             if (!c.IsDone) coroutines.Add(c);
             return c;
         }
-
-        public void StopAllCoroutines() { coroutines.Clear(); }
 
         /// <summary>Steps every running coroutine once; finished ones are dropped.</summary>
         public void StepCoroutines(bool endOfFrame)

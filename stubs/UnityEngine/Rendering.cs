@@ -30,8 +30,6 @@ namespace UnityEngine
     {
         private Color32[] pixels;
 
-        public Texture2D(int width, int height) : this(width, height, TextureFormat.ARGB32, true) { }
-
         public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height, format, mipmap, false) { }
 
         public Texture2D(int width, int height, TextureFormat format, bool mipmap, bool linear)
@@ -81,6 +79,10 @@ namespace UnityEngine
 
         /// <summary>Uploads to the graphics card in the engine; nothing to do here.</summary>
         public void Apply() { }
+
+        public void Apply(bool updateMipmaps) { }
+
+        public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
 
         /// <summary>Takes the size from a PNG header; the pixels are not decoded and read as clear.</summary>
         public bool LoadImage(byte[] data)
@@ -202,14 +204,6 @@ namespace UnityEngine
             name = shader?.name;
         }
 
-        public Material(Material source)
-        {
-            shader = source.shader;
-            mainTexture = source.mainTexture;
-            color = source.color;
-            name = source.name;
-        }
-
         /// <summary>Sets a named colour of the shader ("_Color" is the main colour).</summary>
         public void SetColor(string propertyName, Color value)
         {
@@ -276,10 +270,6 @@ namespace UnityEngine
     /// <summary>Immediate-mode drawing: only the matrix stack depth and the open primitive are kept.</summary>
     public static class GL
     {
-        public const int LINES = 1;
-        public const int TRIANGLES = 4;
-        public const int QUADS = 7;
-
         private static int matrixDepth;
 
         /// <summary>The primitive between Begin and End, or -1 outside.</summary>
@@ -288,7 +278,7 @@ namespace UnityEngine
         public static void PushMatrix() { matrixDepth++; }
         public static void PopMatrix() { if (matrixDepth > 0) matrixDepth--; }
         public static void LoadOrtho() { }
-        public static void LoadPixelMatrix() { }
+        public static void LoadPixelMatrix(float left, float right, float bottom, float top) { }
         public static void Begin(int mode) { CurrentMode = mode; }
         public static void End() { CurrentMode = -1; }
         public static void Color(Color c) { }
@@ -329,7 +319,6 @@ namespace UnityEngine
     public class Light : Behaviour
     {
         public Color color = Color.white;
-        public float intensity = 1f;
         public float shadowStrength = 1f;
     }
 

@@ -287,6 +287,28 @@ namespace Fenbenix.BattleTowers
       set { m_rewardPanel = value; }
     }
 
+    // Names Battle and the tutorial use (accessor style of A/OD.cs).
+    [System.Runtime.CompilerServices.SpecialName]
+    public BattleMarketplace get_C()
+    {
+      return m_marketplace;
+    }
+
+    public BattleMarketplace Marketplace
+    {
+      get { return m_marketplace; }
+    }
+
+    public void C(int seconds)
+    {
+      UpdateObjectiveTimer(seconds);
+    }
+
+    public void D(GuiContext context)
+    {
+      Setup(context);
+    }
+
     public void LoadOfferExpiry()
     {
       // Zero means no expiry is stored, and the default of the current time is kept, which makes
@@ -1422,7 +1444,7 @@ namespace Fenbenix.BattleTowers
       {
         // The battle resource is credited before the currency is taken. Both happen only after the
         // affordability check, so a failed purchase changes neither balance.
-        m_battleResources.Resources[(int)resource].Increase(amount);
+        m_battleResources.get_Resources()[(int)resource].Increase(amount);
         if (currency == ECurrency.Gold)
         {
           m_battle.Game.SharedState.PlayerGold.Decrease(price);

@@ -5,6 +5,8 @@ using PrimateTowerDefense.Platform;
 using UnityEngine;
 
 using Object = System.Object;
+using ShopOffer = A.ShopOffer;
+using Utils = A.CM;
 
 namespace PrimateTowerDefense.App
 {
@@ -787,6 +789,56 @@ namespace PrimateTowerDefense.App
                 m_dtTrippleOfferValidUntil = DateTime.FromBinary(SharedState.TrippleOfferValidUntil);
             }
         }
+
+        // --- The campaign map's names (added by helper MAP) ---
+        // The events in declaration order: C = DefaultDOFTargetRequested (the map hides its
+        // buttons), D = QuitGame (the map asks to confirm), E = StartBattleRequested.
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void add_C(EventHandler value) { DefaultDOFTargetRequested += value; }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void add_D(EventHandler value) { QuitGame += value; }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void add_E(EventHandler value) { StartBattleRequested += value; }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void remove_E(EventHandler value) { StartBattleRequested -= value; }
+
+        public void C(CommonElements _commonElements, MissionsPanelElements _missionsPanelElements)
+        {
+            CreateGUIAndMenu(_commonElements, _missionsPanelElements);
+        }
+
+        public void C(FixedPoint _xp) { Update(_xp); }
+
+        /// <summary>
+        /// After the map shows a panel of its own (the one-time offer): the map hides its buttons.
+        /// </summary>
+        public void C() { SetDefaultDOFTarget(); }
+
+        /// <summary>
+        /// After the options panel closed (probable).
+        /// </summary>
+        public void J() { ClearPassword(); }
+
+        /// <summary>
+        /// The GUI pass (CampaignMap.OnGUI): the text fields of the name and password dialogs
+        /// are drawn while those dialogs are shown.
+        /// </summary>
+        public void I()
+        {
+            if (PlayerNameDialog != null && PlayerNameDialog.Visible)
+                PlayerNameDialog.H();
+
+            if (PasswordDialog != null && PasswordDialog.Visible)
+                PasswordDialog.H();
+        }
+
+        public void K(object sender, EventArgs e) { BtnStart_Click(sender, e); }
+
+        public void Z(object sender, EventArgs e) { BtnClose_Click(sender, e); }
     }
 
 }

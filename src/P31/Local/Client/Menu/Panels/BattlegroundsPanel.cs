@@ -1,3 +1,4 @@
+using A;
 using FontColour = Global.Consts.UI.FontColour;
 using Sprite = A.TB;
 
@@ -6,7 +7,7 @@ namespace P31.Local.Client.Menu.Panels {
     /// Menu panel with private, public and global battle start buttons, a player-count label for
     /// the player's side and a status label.
     /// </summary>
-    public sealed class BattlegroundsPanel : Panel {
+    public sealed class BattlegroundsPanel : PowerupsPanel {
         #region CONST
 
         private const int	TotalTotalPlayers	= 30;

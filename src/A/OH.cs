@@ -1,0 +1,117 @@
+using System;
+using System.Collections.Generic;
+
+namespace A
+{
+	/// <summary>
+	/// The player's achievements of both sides. An achievement reports here each time progress is
+	/// set while it is completed (Achievement.Progress); the collection raises AchievementUnlocked
+	/// only the first time, until ResetGetAchievement clears the reported flags of a side.
+	/// </summary>
+	public sealed class OH
+	{
+		/// <summary>
+		/// Event data of AchievementUnlocked.
+		/// </summary>
+		public sealed class NH : EventArgs
+		{
+			private readonly Achievement achievement;
+
+			public NH(Achievement achievement)
+			{
+				this.achievement = achievement;
+			}
+
+			public Achievement Achievement
+			{
+				get { return achievement; }
+			}
+		}
+
+		private readonly List<Achievement> achievements = new List<Achievement>();
+
+		private readonly Dictionary<Achievement, bool> reported = new Dictionary<Achievement, bool>();
+
+		public event EventHandler AchievementUnlocked;
+
+		/// <summary>
+		/// Adds an achievement and makes this collection the one it reports to.
+		/// </summary>
+		public void Add(Achievement achievement)
+		{
+			achievement.AchievementsCollection = this;
+			achievements.Add(achievement);
+			reported[achievement] = false;
+		}
+
+		public Achievement GetAchievement(EOrderAchievementType type)
+		{
+			return Find(ESide.Order, type.ToString());
+		}
+
+		public Achievement GetAchievement(EChaosAchievementType type)
+		{
+			return Find(ESide.Chaos, type.ToString());
+		}
+
+		public Achievement Get(EOrderAchievementType type)
+		{
+			return GetAchievement(type);
+		}
+
+		public Achievement C(EOrderAchievementType type)
+		{
+			return GetAchievement(type);
+		}
+
+		public Achievement C(EChaosAchievementType type)
+		{
+			return GetAchievement(type);
+		}
+
+		/// <summary>
+		/// The achievements of one group, in the order they were added.
+		/// </summary>
+		public List<Achievement> C(EAchievmentGroup group)
+		{
+			return achievements.FindAll(a => a.Group == group);
+		}
+
+		/// <summary>
+		/// Called by a completed achievement.
+		/// </summary>
+		public void C(Achievement achievement)
+		{
+			bool done;
+			if (reported.TryGetValue(achievement, out done) && done)
+			{
+				return;
+			}
+			reported[achievement] = true;
+			EventHandler handler = AchievementUnlocked;
+			if (handler != null)
+			{
+				handler(this, new NH(achievement));
+			}
+		}
+
+		/// <summary>
+		/// Sets the reported flag of every achievement of one side.
+		/// </summary>
+		public void ResetGetAchievement(ESide side, bool value)
+		{
+			foreach (Achievement achievement in achievements)
+			{
+				if (achievement.Side == side)
+				{
+					reported[achievement] = value;
+				}
+			}
+		}
+
+		private Achievement Find(ESide side, string type)
+		{
+			return achievements.Find(a => a.Side == side && a.Type == type);
+		}
+	}
+}
