@@ -51,6 +51,14 @@ public abstract class Stage : MonoBehaviour {
   }
 
   /// <summary>
+  /// EndGame's name for OnUpdate.
+  /// </summary>
+  public event System.EventHandler FrameDrawn {
+    add { OnUpdate += value; }
+    remove { OnUpdate -= value; }
+  }
+
+  /// <summary>
   /// Half the screen size, set only by InitResolution. These stay at default until that runs.
   /// </summary>
   public static XP FixX {

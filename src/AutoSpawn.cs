@@ -153,7 +153,7 @@ public class AutoSpawn
             position.cmw = position.cmv;
             position.cmv = swap;
             BC unit = battle.God.C(spawner.Warrior, position);
-            LL logic = unit.L;
+            LL logic = unit.Info;
             // Force-attack units drop F; other units are recorded with God and get T() unless
             // battle.dee holds for their L.
             logic.E = spawner.ForceAttack;
@@ -164,7 +164,7 @@ public class AutoSpawn
             else
             {
                 battle.God.cwt(spawner.Warrior);
-                if (!battle.dee(((W)unit).L))
+                if (!battle.dee(((W)unit).Side))
                 {
                     logic.T();
                 }

@@ -596,7 +596,7 @@ public partial class Battle : Stage
             case 5:
             case 6:
             {
-                LinkedList<A.BC> warriors = this.Game.World.get_C().C(side);
+                LinkedList<A.BC> warriors = this.Game.World.Rules.C(side);
                 LinkedList<A.BC>.Enumerator warriorEnum = warriors.GetEnumerator();
                 try
                 {
@@ -633,7 +633,7 @@ public partial class Battle : Stage
             case 3:
             {
                 LinkedList<A.BC> affected = new LinkedList<A.BC>();
-                LinkedList<A.BC> warriors = this.Game.World.get_C().C(side);
+                LinkedList<A.BC> warriors = this.Game.World.Rules.C(side);
                 LinkedList<A.BC>.Enumerator warriorEnum = warriors.GetEnumerator();
                 try
                 {
@@ -701,7 +701,7 @@ public partial class Battle : Stage
             case 7:
             {
                 LinkedList<A.BC> corpses = new LinkedList<A.BC>();
-                LinkedList<A.BC> deadWarriors = this.Game.World.get_C().get_C();
+                LinkedList<A.BC> deadWarriors = this.Game.World.Rules.get_C();
                 LinkedList<A.BC>.Enumerator deadEnum = deadWarriors.GetEnumerator();
                 try
                 {
@@ -763,13 +763,13 @@ public partial class Battle : Stage
                         // list, joins the other, and drops out of the list it was registered in.
                         if ((int)((A.W)zombie).get_L() == A.VQ.C(64426))
                         {
-                            this.Game.World.get_C().C((ESide)A.VQ.C(64430)).Remove(zombie.get_L().D);
-                            zombie.get_L().D = this.Game.World.get_C().C((ESide)A.VQ.C(64434)).AddLast(zombie);
+                            this.Game.World.Rules.C((ESide)A.VQ.C(64430)).Remove(zombie.get_L().D);
+                            zombie.get_L().D = this.Game.World.Rules.C((ESide)A.VQ.C(64434)).AddLast(zombie);
                             ((A.W)zombie).set_L((ESide)A.VQ.C(64438));
                             zombie.get_L().V();
                             if (((A.W)zombie).get_M() != null)
                             {
-                                this.Game.World.get_C().Remove(((A.W)zombie).get_M());
+                                this.Game.World.Warriors.Remove(((A.W)zombie).get_M());
                                 ((A.W)zombie).set_M((LinkedListNode<A.W>)null);
                             }
                         }
@@ -809,7 +809,7 @@ public partial class Battle : Stage
         bool applied = A.VQ.C(64450) != 0;
         ESide side = A.FJ.cxi(enchantment);
         A.XP radius = m_itemManager.D(enchantment);
-        LinkedList<A.V>.Enumerator buildingEnum = this.Game.World.get_C().C(side).GetEnumerator();
+        LinkedList<A.V>.Enumerator buildingEnum = this.Game.World.Timers.C(side).GetEnumerator();
         try
         {
             while (buildingEnum.MoveNext())
@@ -844,7 +844,7 @@ public partial class Battle : Stage
 
         if ((int)enchantment == A.VQ.C(64470))
         {
-            LinkedList<A.BC>.Enumerator warriorEnum = this.Game.World.get_C().C((ESide)A.VQ.C(64474)).GetEnumerator();
+            LinkedList<A.BC>.Enumerator warriorEnum = this.Game.World.Rules.C((ESide)A.VQ.C(64474)).GetEnumerator();
             try
             {
                 while (warriorEnum.MoveNext())
@@ -1098,7 +1098,7 @@ public partial class Battle : Stage
     {
         ELevelObj mainBuildingType =
             (ELevelObj)((int)this.Game.SharedState.Side != A.VQ.C(65026) ? A.VQ.C(65034) : A.VQ.C(65030));
-        A.V mainBuilding = this.Game.World.get_C().C(mainBuildingType).First.Value;
+        A.V mainBuilding = this.Game.World.Timers.C(mainBuildingType).First.Value;
         m_cameraSoul.E((A.L)mainBuilding);
     }
 
@@ -1107,9 +1107,11 @@ public partial class Battle : Stage
     /// </summary>
     public override void Init(A.DC world)
     {
+        this.CreateBattle(world);
         m_battleGUI.D(world);
         this.Game.SharedState.Achievements.C();
         base.Init(world);
+        this.JoinBattle(world);
     }
 
     protected void UpdateMainBuildingLevelDisplay()
@@ -1120,7 +1122,7 @@ public partial class Battle : Stage
 
     protected void CreateLoadingScreen(ESide side)
     {
-        m_loadingBackground = this.Game.World.get_C().C();
+        m_loadingBackground = this.Game.World.MarkerPool.C();
         m_loadingBackground.S();
         m_loadingBackground.set_F((int)side != A.VQ.C(65038) ? Global.Consts.Fade.Colours.Chaos : Global.Consts.Fade.Colours.Order);
         m_loadingBackground.set_E(A.VQ.C(65042));
@@ -1129,7 +1131,7 @@ public partial class Battle : Stage
             this.Game.SharedState.Side, A.XP.D(A.VQ.cte(65050)), A.VQ.C(65054));
         m_loadingLogo = Global.Helper.CreateLoadingLogo(this.Game.World, this.m_texBattleTowersLogo, A.XP.D(A.VQ.cte(65058)),
             A.VQ.C(65062));
-        m_loadingImage = this.Game.World.get_C().C();
+        m_loadingImage = this.Game.World.LabelPool.C();
         m_loadingImage.set_L(m_texLoading);
         m_loadingImage.S();
         m_loadingImage.set_E(A.VQ.C(65066));
@@ -1259,7 +1261,7 @@ public partial class Battle : Stage
                         m_gameResourcesCurrent.D((EBattleResource)A.VQ.C(65134), settings[A.VQ.C(65138)].m_nFaith);
                         m_gameResourcesCurrent.D((EBattleResource)A.VQ.C(65142), settings[A.VQ.C(65146)].m_nChaosFood);
                         m_gameResourcesCurrent.D((EBattleResource)A.VQ.C(65150), settings[A.VQ.C(65154)].m_nBlood);
-                        A.V orderMainBuilding = world.get_C().ctt((ELevelObj)A.VQ.C(65158));
+                        A.V orderMainBuilding = world.Timers.ctt((ELevelObj)A.VQ.C(65158));
                         if (orderMainBuilding != null)
                         {
                             this.G(orderMainBuilding, (EWarrior)A.VQ.C(65162), settings[A.VQ.C(65166)].m_nMercenaries);
@@ -1267,7 +1269,7 @@ public partial class Battle : Stage
                             this.G(orderMainBuilding, (EWarrior)A.VQ.C(65178), settings[A.VQ.C(65182)].m_nPaladins);
                         }
 
-                        A.V chaosMainBuilding = world.get_C().ctt((ELevelObj)A.VQ.C(65186));
+                        A.V chaosMainBuilding = world.Timers.ctt((ELevelObj)A.VQ.C(65186));
                         if (chaosMainBuilding != null)
                         {
                             this.G(chaosMainBuilding, (EWarrior)A.VQ.C(65190), settings[A.VQ.C(65194)].m_nGoblins);
@@ -1422,7 +1424,7 @@ public partial class Battle : Stage
                         int blood =
                             A.CQ.E(A.CQ.F(A.XP.D(settings[A.VQ.C(65418)].m_nBlood), A.XP.D(settings[A.VQ.C(65422)].m_nBlood), lerpFactor));
                         m_gameResourcesCurrent.D((EBattleResource)A.VQ.C(65426), blood);
-                        A.V orderMainBuilding = world.get_C().ctt((ELevelObj)A.VQ.C(65430));
+                        A.V orderMainBuilding = world.Timers.ctt((ELevelObj)A.VQ.C(65430));
                         if (orderMainBuilding != null)
                         {
                             int mercenaries =
@@ -1437,7 +1439,7 @@ public partial class Battle : Stage
                             this.G(orderMainBuilding, (EWarrior)A.VQ.C(65466), paladins);
                         }
 
-                        A.V chaosMainBuilding = world.get_C().ctt((ELevelObj)A.VQ.C(65470));
+                        A.V chaosMainBuilding = world.Timers.ctt((ELevelObj)A.VQ.C(65470));
                         if (chaosMainBuilding != null)
                         {
                             int goblins =
@@ -1472,13 +1474,13 @@ public partial class Battle : Stage
 
     protected void CheckLevelObjRanges()
     {
-        LinkedList<A.V>.Enumerator outerEnum = this.Game.World.get_C().get_C().GetEnumerator();
+        LinkedList<A.V>.Enumerator outerEnum = this.Game.World.Timers.get_C().GetEnumerator();
         try
         {
             while (outerEnum.MoveNext())
             {
                 A.V first = outerEnum.Current;
-                LinkedList<A.V>.Enumerator innerEnum = this.Game.World.get_C().get_C().GetEnumerator();
+                LinkedList<A.V>.Enumerator innerEnum = this.Game.World.Timers.get_C().GetEnumerator();
                 try
                 {
                     while (innerEnum.MoveNext())
@@ -1557,13 +1559,13 @@ public partial class Battle : Stage
         if (enable && !spawning)
         {
             ELevelObj mainBuildingType = (ELevelObj)((int)side != A.VQ.C(65538) ? A.VQ.C(65546) : A.VQ.C(65542));
-            if (this.Game.World.get_C().C(mainBuildingType).Count > A.VQ.C(65550))
+            if (this.Game.World.Timers.C(mainBuildingType).Count > A.VQ.C(65550))
             {
-                A.V mainBuilding = this.Game.World.get_C().C(mainBuildingType).First.Value;
+                A.V mainBuilding = this.Game.World.Timers.C(mainBuildingType).First.Value;
                 mainBuilding.Soul.R();
             }
 
-            LinkedList<A.BC>.Enumerator warriorEnum = this.Game.World.get_C().C(side).GetEnumerator();
+            LinkedList<A.BC>.Enumerator warriorEnum = this.Game.World.Rules.C(side).GetEnumerator();
             try
             {
                 while (warriorEnum.MoveNext())
@@ -1596,7 +1598,7 @@ public partial class Battle : Stage
                 }
 
                 ESide enemySide = A.FJ.C(side);
-                LinkedList<A.V>.Enumerator buildingEnum = this.Game.World.get_C().C(enemySide).GetEnumerator();
+                LinkedList<A.V>.Enumerator buildingEnum = this.Game.World.Timers.C(enemySide).GetEnumerator();
                 try
                 {
                     while (buildingEnum.MoveNext())
@@ -1650,7 +1652,7 @@ public partial class Battle : Stage
                 if (canAfford && A.XP.IsGreaterOrEqual(roll, Global.Consts.SuperOfferPanel.MinChanceToShow) && (int)this.Game.SharedState.GameType != A.VQ.C(65606))
                 {
                     m_battleGUI.set_C(PickSuperOfferItem());
-                    return ((int)m_battleGUI.get_C() == A.VQ.C(65610) ? 1 : 0) == A.VQ.C(65614);
+                    return ((int)m_battleGUI.SuperchargedItem == A.VQ.C(65610) ? 1 : 0) == A.VQ.C(65614);
                 }
             }
         }
@@ -1936,7 +1938,7 @@ public partial class Battle : Stage
                     m_battleGUI.get_C().cxv(item);
                 }
 
-                this.Game.World.get_C().C(buildingType);
+                this.Game.World.Timers.C(buildingType);
             }
 
             m_god.C(building);
@@ -2026,7 +2028,7 @@ public partial class Battle : Stage
         int levelCap = (int)buildingType != A.VQ.C(65842) && (int)buildingType != A.VQ.C(65846)
             ? this.ded(side)
             : Global.Consts.Battle.LevelObjs.LevelUp.LevelCap;
-        LinkedList<A.V>.Enumerator buildingEnum = this.Game.World.get_C().C(buildingType).GetEnumerator();
+        LinkedList<A.V>.Enumerator buildingEnum = this.Game.World.Timers.C(buildingType).GetEnumerator();
         try
         {
             while (buildingEnum.MoveNext())
@@ -2049,7 +2051,7 @@ public partial class Battle : Stage
     public int H(ELevelObj buildingType, ESide side)
     {
         int count = A.VQ.C(65858);
-        LinkedList<A.V>.Enumerator buildingEnum = this.Game.World.get_C().C(buildingType).GetEnumerator();
+        LinkedList<A.V>.Enumerator buildingEnum = this.Game.World.Timers.C(buildingType).GetEnumerator();
         try
         {
             while (buildingEnum.MoveNext())
@@ -2073,7 +2075,7 @@ public partial class Battle : Stage
     {
         int count = A.VQ.C(65866);
         ESide side = A.FJ.cxi(enchantment);
-        LinkedList<A.V>.Enumerator buildingEnum = this.Game.World.get_C().C(side).GetEnumerator();
+        LinkedList<A.V>.Enumerator buildingEnum = this.Game.World.Timers.C(side).GetEnumerator();
         try
         {
             while (buildingEnum.MoveNext())
@@ -2108,7 +2110,7 @@ public partial class Battle : Stage
         int count = A.VQ.C(65874);
         int built = A.VQ.C(65878);
         int emptyPlaces = A.VQ.C(65882);
-        LinkedList<A.V>.Enumerator buildingEnum = this.Game.World.get_C().C(side).GetEnumerator();
+        LinkedList<A.V>.Enumerator buildingEnum = this.Game.World.Timers.C(side).GetEnumerator();
         try
         {
             while (buildingEnum.MoveNext())
@@ -2145,7 +2147,7 @@ public partial class Battle : Stage
     {
         ESide side = A.FJ.cxf(warriorType);
         ELevelObj mainBuildingType = (ELevelObj)((int)side != A.VQ.C(65902) ? A.VQ.C(65910) : A.VQ.C(65906));
-        A.V mainBuilding = this.Game.World.get_C().ctt(mainBuildingType);
+        A.V mainBuilding = this.Game.World.Timers.ctt(mainBuildingType);
         if (A.XP.H(((A.W)mainBuilding).get_M(), A.XP.D(A.VQ.cte(65914))) &&
             (int)mainBuilding.Soul.get_E() == A.VQ.C(65918))
         {
@@ -2437,7 +2439,7 @@ public partial class Battle : Stage
         {
             this.R();
             this.GameplayMusic.G();
-            LinkedList<A.BC>.Enumerator warriorEnum = this.Game.World.get_C().get_C().GetEnumerator();
+            LinkedList<A.BC>.Enumerator warriorEnum = this.Game.World.Rules.get_C().GetEnumerator();
             try
             {
                 while (warriorEnum.MoveNext())
@@ -2467,7 +2469,7 @@ public partial class Battle : Stage
         {
             m_gameState = (EGameState)A.VQ.C(66110);
             this.GameplayMusic.E();
-            LinkedList<A.BC>.Enumerator warriorEnum = this.Game.World.get_C().get_C().GetEnumerator();
+            LinkedList<A.BC>.Enumerator warriorEnum = this.Game.World.Rules.get_C().GetEnumerator();
             try
             {
                 while (warriorEnum.MoveNext())
@@ -2503,7 +2505,7 @@ public partial class Battle : Stage
                 this.Game.MusicPlayer.Play();
             }
 
-            LinkedList<A.BC>.Enumerator warriorEnum = this.Game.World.get_C().get_C().GetEnumerator();
+            LinkedList<A.BC>.Enumerator warriorEnum = this.Game.World.Rules.get_C().GetEnumerator();
             try
             {
                 while (warriorEnum.MoveNext())
@@ -2525,7 +2527,7 @@ public partial class Battle : Stage
         {
             m_gameState = (EGameState)A.VQ.C(66134);
             this.GameplayMusic.E();
-            LinkedList<A.BC>.Enumerator warriorEnum = this.Game.World.get_C().get_C().GetEnumerator();
+            LinkedList<A.BC>.Enumerator warriorEnum = this.Game.World.Rules.get_C().GetEnumerator();
             try
             {
                 while (warriorEnum.MoveNext())
@@ -2579,7 +2581,7 @@ public partial class Battle : Stage
             : this.Game.SharedState.Side;
         ESide targetSide = A.FJ.C(attackerSide);
         int targetCount = m_targetingManager.C(targetSide);
-        LinkedList<A.BC>.Enumerator warriorEnum = this.Game.World.get_C().C(attackerSide).GetEnumerator();
+        LinkedList<A.BC>.Enumerator warriorEnum = this.Game.World.Rules.C(attackerSide).GetEnumerator();
         try
         {
             while (warriorEnum.MoveNext())
@@ -2635,7 +2637,7 @@ public partial class Battle : Stage
             : this.Game.SharedState.Side;
         ESide targetSide = A.FJ.C(attackerSide);
         int targetCount = m_targetingManager.C(targetSide);
-        LinkedList<A.BC>.Enumerator warriorEnum = this.Game.World.get_C().C(attackerSide).GetEnumerator();
+        LinkedList<A.BC>.Enumerator warriorEnum = this.Game.World.Rules.C(attackerSide).GetEnumerator();
         try
         {
             while (warriorEnum.MoveNext())
@@ -2701,7 +2703,7 @@ public partial class Battle : Stage
             return;
         }
 
-        LinkedList<A.BC>.Enumerator warriorEnum = this.Game.World.get_C().C(attackerSide).GetEnumerator();
+        LinkedList<A.BC>.Enumerator warriorEnum = this.Game.World.Rules.C(attackerSide).GetEnumerator();
         try
         {
             while (warriorEnum.MoveNext())
@@ -2727,7 +2729,7 @@ public partial class Battle : Stage
                                 warriorSoul.set_E(building);
                                 if ((int)warriorSoul.get_E() == A.VQ.C(66250))
                                 {
-                                    bool preferTargeted = A.XP.C(warriorSoul.get_E().C((ESpell)A.VQ.C(66254)), A.XP.D(A.VQ.C(66258)));
+                                    bool preferTargeted = A.XP.IsEqual(warriorSoul.get_E().C((ESpell)A.VQ.C(66254)), A.XP.D(A.VQ.C(66258)));
                                     A.W newTarget = G(((A.L)warrior).get_L(), ((A.W)warrior).get_L(), warriorSoul.get_E(), preferTargeted);
                                     bool retarget = (newTarget == building ? 1 : 0) == A.VQ.C(66262);
                                     if (retarget)
@@ -2760,7 +2762,7 @@ public partial class Battle : Stage
             return;
         }
 
-        LinkedList<A.BC>.Enumerator warriorEnum = this.Game.World.get_C().C(attackerSide).GetEnumerator();
+        LinkedList<A.BC>.Enumerator warriorEnum = this.Game.World.Rules.C(attackerSide).GetEnumerator();
         try
         {
             while (warriorEnum.MoveNext())
@@ -2788,7 +2790,7 @@ public partial class Battle : Stage
                             A.LL actionTarget = action.get_C() as A.LL;
                             if (actionTarget == targetSoul && (int)warriorSoul.get_E() == A.VQ.C(66282))
                             {
-                                bool preferTargeted = A.XP.C(warriorSoul.get_E().C((ESpell)A.VQ.C(66286)), A.XP.D(A.VQ.C(66290)));
+                                bool preferTargeted = A.XP.IsEqual(warriorSoul.get_E().C((ESpell)A.VQ.C(66286)), A.XP.D(A.VQ.C(66290)));
                                 A.W newTarget = G(((A.L)warrior).get_L(), ((A.W)warrior).get_L(), warriorSoul.get_E(), preferTargeted);
                                 warriorSoul.F(newTarget);
                                 warriorSoul.U();
@@ -2934,13 +2936,13 @@ public partial class Battle : Stage
 
         if (m_endGameShowDelayTimer.D() && m_endGameSprite == null)
         {
-            m_endGameSprite = this.Game.World.get_C().C();
+            m_endGameSprite = this.Game.World.LabelPool.C();
             m_endGameSprite.set_L(m_endGameTexture);
             m_endGameSprite.N();
             m_endGameSprite.set_D(A.ZP.D(new Vector2((float)(Stage.ScreenWidth / A.VQ.C(66302)), Stage.ScreenHeight * A.VQ.cte(66306))));
             m_endGameSprite.set_E(A.VQ.C(66310));
             m_endGameSprite.set_C(A.XP.D(A.VQ.cte(66314)));
-            m_endGameTextSprite = this.Game.World.get_C().C();
+            m_endGameTextSprite = this.Game.World.LabelPool.C();
             m_endGameTextSprite.set_L(m_endGameText);
             m_endGameTextSprite.N();
             m_endGameTextSprite.set_D(m_endGameSprite.get_D());
@@ -3022,7 +3024,7 @@ public partial class Battle : Stage
             m_debugTimeMult = timeMult;
             if (!this.dea())
             {
-                LinkedList<A.BC>.Enumerator warriorEnum = this.Game.World.get_C().get_C().GetEnumerator();
+                LinkedList<A.BC>.Enumerator warriorEnum = this.Game.World.Rules.get_C().GetEnumerator();
                 try
                 {
                     while (warriorEnum.MoveNext())
@@ -3068,13 +3070,13 @@ public partial class Battle : Stage
     {
         if (m_healTimer.dal(deltaTime, Global.Consts.Battle.Warriors.AllWarriorsHealDelay))
         {
-            A.V firstBuilding = world.get_C().ctt((ELevelObj)A.VQ.C(66366));
+            A.V firstBuilding = world.Timers.ctt((ELevelObj)A.VQ.C(66366));
             if (firstBuilding != null)
             {
                 this.HealBuildingWarriors(firstBuilding);
             }
 
-            A.V secondBuilding = world.get_C().ctt((ELevelObj)A.VQ.C(66370));
+            A.V secondBuilding = world.Timers.ctt((ELevelObj)A.VQ.C(66370));
             if (secondBuilding != null)
             {
                 this.HealBuildingWarriors(secondBuilding);
@@ -3142,7 +3144,7 @@ public partial class Battle : Stage
                 achievement.set_D(achievement.get_D() + A.VQ.C(66434));
             }
 
-            A.V mainBuilding = this.Game.World.get_C().ctt((ELevelObj)A.VQ.C(66438));
+            A.V mainBuilding = this.Game.World.Timers.ctt((ELevelObj)A.VQ.C(66438));
             if (mainBuilding != null)
             {
                 int warriorCount = mainBuilding.Soul.get_F().get_C().Count + mainBuilding.Soul.get_E().get_C().Count;
@@ -3183,20 +3185,20 @@ public partial class Battle : Stage
             m_networkManager.C(deltaTime);
             if (m_networkManager.dda())
             {
-                if ((int)m_battleGUI.get_C().State == A.VQ.C(66474))
+                if ((int)m_battleGUI.StartPanel.State == A.VQ.C(66474))
                 {
-                    m_battleGUI.get_C().D(A.VQ.C(66478) != 0);
+                    m_battleGUI.StartPanel.D(A.VQ.C(66478) != 0);
                     if (!this.deb())
                     {
                         this.T();
                     }
                 }
             }
-            else if ((int)m_battleGUI.get_C().State == A.VQ.C(66482))
+            else if ((int)m_battleGUI.StartPanel.State == A.VQ.C(66482))
             {
                 bool connected = this.Game.ActionServer.G();
-                m_battleGUI.get_C().C(connected);
-                if (!m_battleGUI.get_C().cxo())
+                m_battleGUI.StartPanel.C(connected);
+                if (!m_battleGUI.StartPanel.cxo())
                 {
                     this.Game.ActionServer.C();
                 }
@@ -3232,7 +3234,7 @@ public partial class Battle : Stage
                         break;
                 }
             }
-            else if ((int)m_battleGUI.get_C().State == A.VQ.C(66490) && (int)m_gameState == A.VQ.C(66494) && A.CN.get_C())
+            else if ((int)m_battleGUI.StartPanel.State == A.VQ.C(66490) && (int)m_gameState == A.VQ.C(66494) && A.CN.get_C())
             {
                 this.H(A.VQ.C(66498) != 0);
             }
@@ -3381,7 +3383,7 @@ public partial class Battle : Stage
                     this.UpdateAutoSpawn(step);
                     world.get_C().C(step);
                     LinkedList<A.V>.Enumerator buildingEnum =
-                        this.Game.World.get_C().get_C().GetEnumerator();
+                        this.Game.World.Timers.get_C().GetEnumerator();
                     try
                     {
                         while (buildingEnum.MoveNext())
@@ -3403,7 +3405,7 @@ public partial class Battle : Stage
                         buildingEnum.Dispose();
                     }
 
-                    LinkedList<A.BC>.Enumerator warriorEnum = this.Game.World.get_C().get_C().GetEnumerator();
+                    LinkedList<A.BC>.Enumerator warriorEnum = this.Game.World.Rules.get_C().GetEnumerator();
                     try
                     {
                         while (warriorEnum.MoveNext())
@@ -3484,7 +3486,7 @@ public partial class Battle : Stage
             this.Lights.C();
             A.XP animationTime = (int)m_gameState == A.VQ.C(66682) ? A.XP.D(A.VQ.cte(66686)) : A.XP.C(deltaTime, m_debugTimeMult);
             world.get_C().C(animationTime);
-            LinkedList<A.V>.Enumerator animBuildingEnum = world.get_C().get_C().GetEnumerator();
+            LinkedList<A.V>.Enumerator animBuildingEnum = world.Timers.get_C().GetEnumerator();
             try
             {
                 while (animBuildingEnum.MoveNext())
@@ -3500,7 +3502,7 @@ public partial class Battle : Stage
             }
 
             LinkedList<A.BC>.Enumerator animWarriorEnum =
-                world.get_C().get_C().GetEnumerator();
+                world.Rules.get_C().GetEnumerator();
             try
             {
                 while (animWarriorEnum.MoveNext())
@@ -3551,7 +3553,7 @@ public partial class Battle : Stage
         ESide enemySide = A.FJ.C(side);
         if (warriorSoul != null)
         {
-            LinkedList<A.BC>.Enumerator enemyEnum = this.Game.World.get_C().C(enemySide).GetEnumerator();
+            LinkedList<A.BC>.Enumerator enemyEnum = this.Game.World.Rules.C(enemySide).GetEnumerator();
             try
             {
                 while (enemyEnum.MoveNext())
@@ -3567,7 +3569,7 @@ public partial class Battle : Stage
             }
         }
 
-        LinkedList<A.V>.Enumerator buildingEnum = this.Game.World.get_C().C(enemySide).GetEnumerator();
+        LinkedList<A.V>.Enumerator buildingEnum = this.Game.World.Timers.C(enemySide).GetEnumerator();
         try
         {
             while (buildingEnum.MoveNext())
@@ -3599,7 +3601,7 @@ public partial class Battle : Stage
         ESide defeatedSide = (int)building.get_L() != A.VQ.C(66706) && (int)building.get_L() != A.VQ.C(66710)
             ? (ESide)A.VQ.C(66714)
             : ((A.W)building).get_L();
-        LinkedList<A.BC>.Enumerator warriorEnum = this.Game.World.get_C().get_C().GetEnumerator();
+        LinkedList<A.BC>.Enumerator warriorEnum = this.Game.World.Rules.get_C().GetEnumerator();
         try
         {
             while (warriorEnum.MoveNext())
@@ -3619,7 +3621,7 @@ public partial class Battle : Stage
             warriorEnum.Dispose();
         }
 
-        LinkedList<A.V>.Enumerator buildingEnum = this.Game.World.get_C().get_C().GetEnumerator();
+        LinkedList<A.V>.Enumerator buildingEnum = this.Game.World.Timers.get_C().GetEnumerator();
         try
         {
             while (buildingEnum.MoveNext())
@@ -3676,7 +3678,7 @@ public partial class Battle : Stage
 
         this.TargetingManager.C((A.W)building, A.VQ.C(66726) != 0);
         this.TargetingManager.C((A.W)building, ((A.W)building).get_L(), A.VQ.C(66730) != 0);
-        this.Game.World.get_C().C(building);
+        this.Game.World.Projectiles.C(building);
         m_projectilesManager.C((A.W)building);
     }
 
@@ -3720,7 +3722,7 @@ public partial class Battle : Stage
             if (notEasyMode && this.BattleStatistics.O >= A.VQ.C(66774))
             {
                 LinkedList<A.BC>.Enumerator warriorEnum =
-                    this.Game.World.get_C().C(this.Game.SharedState.Side).GetEnumerator();
+                    this.Game.World.Rules.C(this.Game.SharedState.Side).GetEnumerator();
                 try
                 {
                     while (warriorEnum.MoveNext())
@@ -3796,7 +3798,7 @@ public partial class Battle : Stage
     public void ddz(EMarketplaceItem item)
     {
         ELevelObj buildingType = Marketplace.cxy(item);
-        LinkedList<A.V>.Enumerator buildingEnum = this.Game.World.get_C().C(buildingType).GetEnumerator();
+        LinkedList<A.V>.Enumerator buildingEnum = this.Game.World.Timers.C(buildingType).GetEnumerator();
         try
         {
             while (buildingEnum.MoveNext())
@@ -3855,7 +3857,7 @@ public partial class Battle : Stage
             this.BattleStatistics.SB += A.VQ.C(66870);
             if (m_selectedMarker == null)
             {
-                m_selectedMarker = this.Game.World.get_C().C(this.m_prfbSelectedEntity);
+                m_selectedMarker = this.Game.World.Projectiles.C(this.m_prfbSelectedEntity);
             }
 
             ((A.L)m_selectedMarker).set_L(new A.AQ(((A.L)m_battleInput.get_C()).get_L().cmu, ((A.L)m_battleInput.get_C()).get_L().cmv,
@@ -3873,14 +3875,14 @@ public partial class Battle : Stage
 
             if (A.XP.IsEqual(range, A.XP.D(A.VQ.cte(66886))) && m_towerRangeMarker != null)
             {
-                this.Game.World.get_C().C(m_towerRangeMarker);
+                this.Game.World.Projectiles.C(m_towerRangeMarker);
                 m_towerRangeMarker = null;
             }
             else if (A.XP.H(range, A.XP.D(A.VQ.cte(66890))))
             {
                 if (m_towerRangeMarker == null)
                 {
-                    m_towerRangeMarker = this.Game.World.get_C().C(this.m_prfbSelectedTowerRange);
+                    m_towerRangeMarker = this.Game.World.Projectiles.C(this.m_prfbSelectedTowerRange);
                 }
 
                 ((A.L)m_towerRangeMarker).set_L(new A.AQ(((A.L)m_battleInput.get_C()).get_L().cmu, ((A.L)m_battleInput.get_C()).get_L().cmv,
@@ -3919,7 +3921,7 @@ public partial class Battle : Stage
 
             A.BC warrior = m_battleInput.get_C() as A.BC;
             EWarrior warriorType = warrior == null ? (EWarrior)A.VQ.C(66914) : warrior.get_L();
-            if ((int)warriorType != A.VQ.C(66918) && (int)m_battleInput.get_C() != A.VQ.C(66922) && (int)m_battleInput.get_C() != A.VQ.C(66926))
+            if ((int)warriorType != A.VQ.C(66918) && (int)m_battleInput.TouchState != A.VQ.C(66922) && (int)m_battleInput.TouchState != A.VQ.C(66926))
             {
                 m_cameraSoul.E((A.L)m_battleInput.get_C());
             }
@@ -3929,13 +3931,13 @@ public partial class Battle : Stage
             m_lastSelected = null;
             if (m_selectedMarker != null)
             {
-                this.Game.World.get_C().C(m_selectedMarker);
+                this.Game.World.Projectiles.C(m_selectedMarker);
                 m_selectedMarker = null;
             }
 
             if (m_towerRangeMarker != null)
             {
-                this.Game.World.get_C().C(m_towerRangeMarker);
+                this.Game.World.Projectiles.C(m_towerRangeMarker);
                 m_towerRangeMarker = null;
             }
 
@@ -4215,9 +4217,9 @@ public partial class Battle : Stage
             objectEnum.Dispose();
         }
 
-        A.V orderMainBuilding = this.Game.World.get_C().ctt((ELevelObj)A.VQ.C(67162));
+        A.V orderMainBuilding = this.Game.World.Timers.ctt((ELevelObj)A.VQ.C(67162));
         m_mainBuildingLevels.Add((ESide)A.VQ.C(67166), orderMainBuilding.Soul.Level);
-        A.V chaosMainBuilding = this.Game.World.get_C().ctt((ELevelObj)A.VQ.C(67170));
+        A.V chaosMainBuilding = this.Game.World.Timers.ctt((ELevelObj)A.VQ.C(67170));
         m_mainBuildingLevels.Add((ESide)A.VQ.C(67174), chaosMainBuilding.Soul.Level);
         if (!m_multiplayer)
         {
@@ -4240,8 +4242,8 @@ public partial class Battle : Stage
             this.SpawnLevelObjects();
             this.FocusCameraOnMainBuilding();
             this.UpdateMainBuildingLevelDisplay();
-            this.Game.World.get_C().C((ELevelObj)A.VQ.C(67182));
-            this.Game.World.get_C().C((ELevelObj)A.VQ.C(67186));
+            this.Game.World.Timers.C((ELevelObj)A.VQ.C(67182));
+            this.Game.World.Timers.C((ELevelObj)A.VQ.C(67186));
         }
     }
 
@@ -4250,10 +4252,10 @@ public partial class Battle : Stage
         world.set_C(new A.JC(this));
         world.set_C(new A.NC(this));
         world.set_C(new A.KC(world));
-        world.get_C().C(this.m_prfbSelectedEntity, A.VQ.C(67190));
-        world.get_C().C(this.m_prfbSelectedTowerRange, A.VQ.C(67194));
-        world.get_C().C(this.m_prfbSpellRange, A.VQ.C(67198));
-        world.get_C().C(this.m_prfbTargetBuilding, Global.Consts.Battle.LevelObjs.MaxCountPerSide);
+        world.Projectiles.C(this.m_prfbSelectedEntity, A.VQ.C(67190));
+        world.Projectiles.C(this.m_prfbSelectedTowerRange, A.VQ.C(67194));
+        world.Projectiles.C(this.m_prfbSpellRange, A.VQ.C(67198));
+        world.Projectiles.C(this.m_prfbTargetBuilding, Global.Consts.Battle.LevelObjs.MaxCountPerSide);
         world.get_C().C();
         world.set_C(new A.N(this, A.VQ.C(67202), A.VQ.C(67206)));
         world.get_C().D();
@@ -4312,7 +4314,7 @@ public partial class Battle : Stage
 
     protected bool HasUnleveledChaosWarriors()
     {
-        LinkedList<A.BC> warriors = this.Game.World.get_C().C((ESide)A.VQ.C(67266));
+        LinkedList<A.BC> warriors = this.Game.World.Rules.C((ESide)A.VQ.C(67266));
         LinkedList<A.BC>.Enumerator warriorEnum = warriors.GetEnumerator();
         try
         {
@@ -4330,7 +4332,7 @@ public partial class Battle : Stage
             warriorEnum.Dispose();
         }
 
-        A.V mainBuilding = this.Game.World.get_C().ctt((ELevelObj)A.VQ.C(67274));
+        A.V mainBuilding = this.Game.World.Timers.ctt((ELevelObj)A.VQ.C(67274));
         if (mainBuilding != null)
         {
             List<A.AL>.Enumerator firstQueueEnum = mainBuilding.Soul.get_F().get_C().GetEnumerator();
@@ -4373,10 +4375,10 @@ public partial class Battle : Stage
 
     protected int CountWarriors(EWarrior warriorType)
     {
-        int count = this.Game.World.get_C().C(warriorType).Count;
+        int count = this.Game.World.Rules.C(warriorType).Count;
         ESide side = A.FJ.cxf(warriorType);
         ELevelObj mainBuildingType = (ELevelObj)((int)side != A.VQ.C(67290) ? A.VQ.C(67298) : A.VQ.C(67294));
-        A.V mainBuilding = this.Game.World.get_C().ctt(mainBuildingType);
+        A.V mainBuilding = this.Game.World.Timers.ctt(mainBuildingType);
         if (mainBuilding != null)
         {
             count += mainBuilding.Soul.get_F().C(warriorType);
@@ -4458,9 +4460,9 @@ public partial class Battle : Stage
     protected void UpdateScrollLoopVolume()
     {
         A.XP scrollSpeed = Global.Consts.UI.Marketplace.AutoScrollSpeed;
-        A.XP volume = A.CQ.D(A.XP.D(A.VQ.cte(67886)), A.XP.D(A.CQ.C(A.XP.D(A.VQ.cte(67890)), A.XP.F(A.CQ.I(A.XP.D(m_battleInput.get_C())), scrollSpeed)), A.XP.D(A.VQ.cte(67894))));
+        A.XP volume = A.CQ.D(A.XP.D(A.VQ.cte(67886)), A.XP.D(A.CQ.C(A.XP.D(A.VQ.cte(67890)), A.XP.F(A.CQ.I(A.XP.D(m_battleInput.ScrollVelocity)), scrollSpeed)), A.XP.D(A.VQ.cte(67894))));
         volume = A.XP.C(volume, this.Game.SharedState.MasterSoundVolume);
-        m_marketplaceScrollSource.volume = !this.ddy() && !this.dea() && (int)m_battleInput.get_C() != A.VQ.C(67898) &&
+        m_marketplaceScrollSource.volume = !this.ddy() && !this.dea() && (int)m_battleInput.TouchState != A.VQ.C(67898) &&
                           (int)m_gameState != A.VQ.C(67902)
             ? volume.dfh()
             : A.VQ.cte(67906);

@@ -471,13 +471,13 @@ public partial class BattleIntro
 				input.Enabled = Values.Int(28112) != 0;
 				input.TapEnabled = Values.Int(28116) != 0;
 				input.DragEnabled = Values.Int(28120) != 0;
-				battle.BattleGUI.Panel.TutorialMode = Values.Int(28124) != 0;
+				battle.BattleGUI.UnlockPanel.TutorialMode = Values.Int(28124) != 0;
 				step += Values.Int(28128);
 				break;
 			// Waits for the player to start opening the purchase popup. From then on the overlay
 			// blocks input, so only the popup can be used.
 			case ThirdIntroStep.WaitForPopup:
-				if (!((TutorialMarketplacePanel)battle.BattleGUI.Panel).PopupTween.IsAtStart)
+				if (!battle.BattleGUI.UnlockPanel.Visibility.IsAtStart)
 				{
 					battle.Overlay.Show((ScreenOverlay.AK)Values.Int(28132));
 					battle.Overlay.BlocksInput = Values.Int(28136) != 0;
@@ -488,7 +488,7 @@ public partial class BattleIntro
 			// Once the popup is fully open, one arrow is placed and shown at a fixed screen spot.
 			// Until then, the panel is kept flagged as open.
 			case ThirdIntroStep.WaitForPopupOpen:
-				if (((TutorialMarketplacePanel)battle.BattleGUI.Panel).PopupTween.IsAtEnd)
+				if (battle.BattleGUI.UnlockPanel.Visibility.IsAtEnd)
 				{
 					arrowPositions[Values.Int(28144)] = new FixedVector2((Fixed)Values.Int(28148) * Stage.FixNoStretch, (Fixed)Values.Int(28152) * Stage.FixY);
 					arrows[Values.Int(28156)].Alpha = (Fixed)Values.Float(28160);
@@ -498,20 +498,20 @@ public partial class BattleIntro
 				}
 				else
 				{
-					battle.BattleGUI.Panel.IsPopupOpen = Values.Int(28176) != 0;
+					battle.BattleGUI.UnlockPanel.Visible = Values.Int(28176) != 0;
 				}
 				break;
 			// Whenever the popup is not fully open, the arrow and overlay are reset. Once it is
 			// fully closed, a completed purchase advances the step.
 			case ThirdIntroStep.WaitForPurchase:
-				if (!((TutorialMarketplacePanel)battle.BattleGUI.Panel).PopupTween.IsAtEnd)
+				if (!battle.BattleGUI.UnlockPanel.Visibility.IsAtEnd)
 				{
 					arrows[Values.Int(28180)].Alpha = (Fixed)Values.Float(28184);
 					battle.Overlay.Show((ScreenOverlay.AK)Values.Int(28188));
 					battle.BattleGUI.MenuVisible = Values.Int(28192) != 0;
 					ShowGui();
 				}
-				if (((TutorialMarketplacePanel)battle.BattleGUI.Panel).PopupTween.IsAtStart)
+				if (battle.BattleGUI.UnlockPanel.Visibility.IsAtStart)
 				{
 					// Success is detected by the item's enabled flag, not by a purchase event.
 					if (IsItemEnabled((EMarketplaceItem)Values.Int(28196)))
@@ -528,13 +528,13 @@ public partial class BattleIntro
 					}
 					else if (!battle.IsGameOver())
 					{
-						battle.BattleGUI.Panel.IsPopupOpen = Values.Int(28224) != 0;
+						battle.BattleGUI.UnlockPanel.Visible = Values.Int(28224) != 0;
 						step = Values.Int(28228);
 					}
 				}
 				break;
 			case ThirdIntroStep.Finish:
-				battle.BattleGUI.Panel.TutorialMode = Values.Int(28232) != 0;
+				battle.BattleGUI.UnlockPanel.TutorialMode = Values.Int(28232) != 0;
 				input.Options.ZoomEnabled = Values.Int(28236) != 0;
 				HideGui();
 				RestoreItems();
@@ -901,7 +901,7 @@ public partial class BattleIntro
 	public void Update(Fixed a)
 	{
 		helpPopup.Update(a);
-		if (((TutorialMarketplacePanel)battle.BattleGUI.Panel).PopupTween.IsAtStart && !battle.IsGameOver() && ((TutorialMarketplacePanel)battle.BattleGUI.Panel).PopupTween.IsAtStart)
+		if (battle.BattleGUI.UnlockPanel.Visibility.IsAtStart && !battle.IsGameOver() && battle.BattleGUI.UnlockPanel.Visibility.IsAtStart)
 		{
 			if (savedState != null)
 			{
@@ -909,7 +909,7 @@ public partial class BattleIntro
 			}
 			// While the marketplace popup is open, the step machine and the arrow animation are
 			// both frozen. Only the help popup keeps updating.
-			if (!((TutorialMarketplacePanel)battle.BattleGUI.Panel).IsPopupOpen)
+			if (!battle.BattleGUI.UnlockPanel.Visible)
 			{
 				// Map numbers 0, 1 and 2 select the first, second and third intro. Any other map
 				// runs no scripted steps and no arrow animation.
@@ -1009,4 +1009,7 @@ public partial class BattleIntro
 		Finish = 11,
 		Done = 12,
 	}
+
+	// Battle's name for Update (accessor style of A/OD.cs).
+	public void J(Fixed a) { Update(a); }
 }

@@ -114,7 +114,7 @@ public class BattleScreenshotBehaviour : MonoBehaviour
         // first, then a new batch is set for the caption text.
         DC overlay = new DC();
         overlay.set_C(new FC(overlay, A.VQ.C(29728)));
-        TB logo = overlay.get_C().C();
+        TB logo = overlay.LabelPool.C();
         logo.set_L(this.logoTexture);
         logo.N();
         XP logoY = XP.D((float)height * A.VQ.cte(29732));
@@ -122,13 +122,13 @@ public class BattleScreenshotBehaviour : MonoBehaviour
         // Scales the logo from the height-derived logoY, so the logo size follows the capture
         // height.
         logo.set_G(XP.D(XP.C(logoY, XP.D(A.VQ.C(29740))), logo.get_I()));
-        TB corner = overlay.get_C().C();
+        TB corner = overlay.LabelPool.C();
         corner.set_L(this.cornerTexture);
         corner.N();
         // The corner's vertical position uses Stage.ScreenHeight, not the height argument.
         corner.set_D(new ZP(XP.C(corner.get_H(), XP.D(A.VQ.cte(29744))), XP.F(XP.D((float)Stage.ScreenHeight), XP.C(corner.get_I(), XP.D(A.VQ.cte(29748))))));
         overlay.set_C(new LC(overlay, A.VQ.C(29752)));
-        WB caption = overlay.get_C().C();
+        WB caption = overlay.Hud.C();
         caption.set_L(this.captionFont);
         // Caption colour depends on the player's side.
         caption.set_F(((int)this.game.SharedState.Side != A.VQ.C(29756)) ? Global.Consts.UI.FontColour.RageRes : Global.Consts.UI.FontColour.DefaultOrder);

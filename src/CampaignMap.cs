@@ -631,7 +631,7 @@ public partial class CampaignMap : Stage
          _commonElements.FontSmall,
          720);
 
-      MB transitionParams = dc.get_C().C();
+      MB transitionParams = dc.MarkerPool.C();
       transitionParams.R();
       transitionParams.set_C(XP.D(0.003f));
       transitionParams.set_E(820);

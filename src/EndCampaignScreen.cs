@@ -74,6 +74,14 @@ public class EndCampaignScreen : Stage
 	/// </summary>
 	protected bool m_bMainMenuButtonShown;
 
+	/// <summary>
+	/// This stage's name for the shared state (Stage.GetSharedState): texts, side, next stage.
+	/// </summary>
+	protected SharedState StageInfo
+	{
+		get { return GetSharedState(); }
+	}
+
     public EndCampaignScreen () : base ()
 	{
 		this.m_ScrollingWorldTexts1 = new List<VScrollingText> ();
@@ -134,7 +142,7 @@ public class EndCampaignScreen : Stage
         this.m_SceneTransition = new LoadingTransition(fade);
         this.m_SceneTransition.OnDone += OnLoadingTransitionDone;
         OnTransitionRequest += m_SceneTransition.OnTransitionRequest;
-        this.m_SceneTransition.In(StageInfo.Side, LoadingTransition.EIn.Show);
+        this.m_SceneTransition.In(StageInfo.Side, LoadingTransition.RI.FadeIn);
     }
 
     /// <summary>
@@ -179,7 +187,7 @@ public class EndCampaignScreen : Stage
             // Order values.
             V2 lineOffset = V2.Fix(!isChaos ? Global.Consts.Story.TextWindow.NextLineOffsetY.Order : Global.Consts.Story.TextWindow.NextLineOffsetY.Chaos, Stage.FixY);
             Color textColour = !isChaos ? Global.Consts.UI.FontColour.StoryOrderText : Global.Consts.UI.FontColour.StoryChaosText;
-            VScrollingText worldText = new VScrollingText(StageInfo, this.m_CommonElements.FontMain, lineOffset, textColour, lineDelay, Global.Consts.Stage.EndCampaignScreen.WorldTextLayer);
+            VScrollingText worldText = new VScrollingText(this, this.m_CommonElements.FontMain, lineOffset, textColour, lineDelay, Global.Consts.Stage.EndCampaignScreen.WorldTextLayer);
             string text = this.m_WorldTexts[this.m_CurrText];
             Vec2 textPos = new Vec2(V2.PerScreenUnitIPhone(Stage.ScreenWidth / Global.Consts.Stage.EndCampaignScreen.TextScreenDivisor), V2.Fix(this.m_Delays[this.m_CurrText], Stage.FixY));
             // Texts whose index is past LastRegularTextIndex use the final text delays instead.
@@ -193,7 +201,7 @@ public class EndCampaignScreen : Stage
             // text and position taken above.
             this.m_CurrText += 1;
             Color shadowColour = new Color(Global.Consts.Stage.EndCampaignScreen.ShadowColourR, Global.Consts.Stage.EndCampaignScreen.ShadowColourG, Global.Consts.Stage.EndCampaignScreen.ShadowColourB, Global.Consts.Stage.EndCampaignScreen.ShadowColourA);
-            VScrollingText shadowText = new VScrollingText(StageInfo, this.m_CommonElements.FontMain, lineOffset, shadowColour, lineDelay, Global.Consts.Stage.EndCampaignScreen.ShadowTextLayer);
+            VScrollingText shadowText = new VScrollingText(this, this.m_CommonElements.FontMain, lineOffset, shadowColour, lineDelay, Global.Consts.Stage.EndCampaignScreen.ShadowTextLayer);
             Vec2 shadowPos = Vec2.Add(textPos, new Vec2(V2.Fix(V2.PerScreenUnitIPhone(Global.Consts.Stage.EndCampaignScreen.ShadowOffsetX), Stage.FixX), V2.Fix(V2.PerScreenUnitIPhone(Global.Consts.Stage.EndCampaignScreen.ShadowOffsetY), Stage.FixY)));
             // The shadow copies the typing delays so that it stays in step with the main text.
             shadowText.Delays = worldText.Delays;
@@ -253,14 +261,14 @@ public class EndCampaignScreen : Stage
     /// </summary>
     protected void StartLoading ()
 	{
-        this.m_SceneTransition.Begin (StageInfo, m_texLoading, true, true, Global.Consts.Stage.EndCampaignScreen.LoadingFadeMillis);
+        this.m_SceneTransition.Begin (this.m_Painter, m_texLoading, true, true, Global.Consts.Stage.EndCampaignScreen.LoadingFadeMillis);
 		this.m_Loading = Global.Helper.CreateLoadingText (this.m_Painter, StageInfo.Texts, this.m_CommonElements.FontSmall, StageInfo.Side, V2.FromFloat (Global.Consts.Stage.EndCampaignScreen.LoadingTextWidth), Global.Consts.Stage.EndCampaignScreen.LoadingTextZIndex);
         this.m_battleTowersLogo = Global.Helper.CreateLoadingLogo(
             m_Painter,
             m_texBattleTowersLogo,
             V2.FromFloat(Global.Consts.Stage.EndCampaignScreen.BattleTowersLogoOffsetY),
             Global.Consts.Stage.EndCampaignScreen.BattleTowersLogoZIndex);
-		this.m_SceneTransition.In (StageInfo.Side, LoadingTransition.EIn.Yield);
+		this.m_SceneTransition.In (StageInfo.Side, LoadingTransition.RI.FadeOut);
 	}
 		
 	protected void Stage__OnInit (object sender, EventArgs e)

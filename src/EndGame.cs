@@ -64,6 +64,12 @@ public partial class EndGame : Stage
 	private readonly PanelManager PanelManager = new PanelManager();
 	protected FixedPoint HoldTime = (FixedPoint)0f;
 
+	// EndGame's name for the shared state (Stage.GetSharedState).
+	private SharedState GameData
+	{
+		get { return GetSharedState(); }
+	}
+
 	private CampaignResultsPanel CampaignPanel
 	{
 		get { return (CampaignResultsPanel)(object)ResultsPanel; }
@@ -96,11 +102,11 @@ public partial class EndGame : Stage
 		GameData.ShopOffers.Initialize(GameData.ItemManager, GameData.Side, ShopOffersFactor);
 		InitializeTextures();
 		Scene = scene;
-		MissionsPanelElements = PrefabLoader.Instantiate<MissionsPanelElements>(R.missionsPanelPrefab, GameData.Side);
+		MissionsPanelElements = PrefabLoader.Instantiate<MissionsPanelElements>(PrefabNames.missionsPanelPrefab, GameData.Side);
 		PrefabLoader.Attach(MissionsPanelElements);
-		CommonElements = PrefabLoader.Instantiate<CommonElements>(R.commonPanelsPrefab, GameData.Side);
+		CommonElements = PrefabLoader.Instantiate<CommonElements>(PrefabNames.commonPanelsPrefab, GameData.Side);
 		PrefabLoader.Attach(CommonElements);
-		LoginPanelElements = PrefabLoader.Instantiate<LoginPanelElements>(R.loginPanelManagerPrefab, GameData.Side);
+		LoginPanelElements = PrefabLoader.Instantiate<LoginPanelElements>(PrefabNames.loginPanelManagerPrefab, GameData.Side);
 		PrefabLoader.Attach(LoginPanelElements);
 		Game.MusicPlayer.clip = m_music;
 		Game.MusicPlayer.Play();
@@ -315,7 +321,7 @@ public partial class EndGame : Stage
 		
 		// Opens the loading curtain that covers the stage; the leaving path closes it again and
 		// TransitionFinished acts on the close.
-		SpriteLoadingTransition.Start(GameData.Side, LoadingTransition.Direction.Open);
+		SpriteLoadingTransition.Start(GameData.Side, LoadingTransition.RI.FadeIn);
 	}
 
 	private void SetupResultsPanel(ButtonsPanel Panel)
@@ -659,8 +665,9 @@ public partial class EndGame : Stage
 	protected void RateTheGamePanelBtnChoice1Clicked(object sender, EventArgs e)
 	{
 		PanelManager.HideCurrent();
-		// The handler is added each time this runs; opening the slide twice attaches
-		// RateNowConfirmed twice.
+		// The handler is taken off before it is added, so opening the slide twice does not
+		// attach RateNowConfirmed twice.
+		RateTheGamePanelSlide.BtnConfirm.Click -= RateNowConfirmed;
 		RateTheGamePanelSlide.BtnConfirm.Click += RateNowConfirmed;
 		PanelManager.Show((Panel)RateTheGamePanelSlide);
 	}
@@ -681,6 +688,7 @@ public partial class EndGame : Stage
 		RateTheGamePanelSlide.TextConfirm.RefreshModel();
 		
 		// Same slide panel as Rate Now, retitled for feedback, with its own confirm handler added.
+		RateTheGamePanelSlide.BtnConfirm.Click -= SendFeedbackConfirmed;
 		RateTheGamePanelSlide.BtnConfirm.Click += SendFeedbackConfirmed;
 		PanelManager.Show((Panel)RateTheGamePanelSlide);
 	}
@@ -778,7 +786,7 @@ public partial class EndGame : Stage
 	{
 		// The transition is set up again for closing; TransitionFinished runs when it ends and
 		// acts on ActionAfterMessage.
-		SpriteLoadingTransition.Setup(GameData, m_texLoading, true, false, 30);
+		SpriteLoadingTransition.Setup(Scene, m_texLoading, true, false, 30);
 		SpriteLoadingText = Global.Helper.CreateLoadingText(Scene, GameData.Texts, CommonElements.FontSmall, GameData.Side, (FixedPoint)107f, 20);
 		SpriteLoadingLogo = Global.Helper.CreateLoadingLogo(Scene, m_texBattleTowersLogo, (FixedPoint)475f, 20);
 		// Sharing happens while leaving so the checkbox states chosen on the results panel are
@@ -819,7 +827,7 @@ public partial class EndGame : Stage
 				GameData.LogEvent(Texts.ST_TwitterProgress + GameData.MapNumber);
 			}
 		}
-		SpriteLoadingTransition.Start(GameData.Side, LoadingTransition.Direction.Close);
+		SpriteLoadingTransition.Start(GameData.Side, LoadingTransition.RI.FadeOut);
 	}
 	
 	protected void MarkFacebookShared()
@@ -864,7 +872,7 @@ public partial class EndGame : Stage
 	
 	protected void LoadingTransitionClicked(object sender, EventArgs e)
 	{
-		SpriteLoadingTransition.Start(GameData.Side, LoadingTransition.Direction.Close);
+		SpriteLoadingTransition.Start(GameData.Side, LoadingTransition.RI.FadeOut);
 		Game.SoundPlayer.PlayOneShot(m_sndMenuClick);
 	}
 
@@ -1354,5 +1362,33 @@ public partial class EndGame : Stage
 		{
 			SharedPanels.OnGUI();
 		}
+	}
+
+	// Members the callers use that this source lost.
+
+	/// <summary>
+	/// Whether leaving the results goes through the social login offer first: the offer panel
+	/// exists only on device builds after a campaign victory, and closing it clears
+	/// ShowShareWithFriends, so it is offered until the player has closed it once.
+	/// </summary>
+	private bool IsSocialLoginOfferPending()
+	{
+		return SocialLoginPanel != null && GameData.ShowShareWithFriends;
+	}
+
+	/// <summary>
+	/// Game calls it when the application is paused on this stage. What it closed is not in this
+	/// source; it changes nothing.
+	/// </summary>
+	public void ClosePanelsAndWindows()
+	{
+	}
+
+	/// <summary>
+	/// Game calls it each frame an external controller is in use on this stage. What it released
+	/// is not in this source; it changes nothing.
+	/// </summary>
+	public void LazyDestroySharedPanels()
+	{
 	}
 }

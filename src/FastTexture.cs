@@ -99,6 +99,19 @@ public class FastTexture
 	}
 
 	/// <summary>
+	/// EndGame's names for C(scale) and C(textures, scale).
+	/// </summary>
+	public void Prepare(float scale)
+	{
+		C(scale);
+	}
+
+	public static void Prepare(FastTexture[] textures, float scale)
+	{
+		C(textures, scale);
+	}
+
+	/// <summary>
 	/// Unlike YL.C, this does not divide by a content scale. Mathf.RoundToInt rounds halves to
 	/// even, so 33 × 0.5 = 16.5 gives 16.
 	/// </summary>

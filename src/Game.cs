@@ -867,6 +867,7 @@ public class Game : MonoBehaviour
 		    }
 		    
 		    StageManager.UpdateStages();
+		    SendOpenGraphMessages();
 		    
 		    if (usingConnecTV && failSafeModeActivated == false)
 	        {
@@ -1078,4 +1079,24 @@ public class Game : MonoBehaviour
 
     /// <summary>After a Twitter login succeeded (CampaignMap): the status update (probable).</summary>
     public void Z() { OpenTwitterStatusUpdate(); }
+
+    /// <summary>EndGame's name for Z (called at the same point after a Twitter login).</summary>
+    public void RegisterSocialLogin() { Z(); }
+
+    /// <summary>
+    /// Sends the Open Graph stories that KH queued in SharedState.UnsentOpenGraphMessages (end of
+    /// a battle, shop purchases), oldest first and one request at a time, while a Facebook
+    /// session is active; otherwise they wait in the queue. MainServerCommunications.cag is
+    /// taken as the request-in-flight flag: it is set here and KH's completion handler writes it
+    /// back.
+    /// </summary>
+    private void SendOpenGraphMessages()
+    {
+        if (global::MainServerCommunications.cag || OpenGraph == null || SharedState.UnsentOpenGraphMessages.Count == 0 || !MainServerCommunications.IsFacebookConnected())
+            return;
+        A.JH message = SharedState.UnsentOpenGraphMessages[0];
+        SharedState.UnsentOpenGraphMessages.RemoveAt(0);
+        global::MainServerCommunications.cag = true;
+        OpenGraph.C(message);
+    }
 }

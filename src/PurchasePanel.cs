@@ -72,21 +72,21 @@ public class PurchasePanel : BG
       buyButtonEntity.set_D(panel.GetOptionPosition(index));
 
       // pack icon
-      packIcon = parent.get_C().C();
+      packIcon = parent.LabelPool.C();
       packIcon.set_L(sharedElements.m_texPurchasePanelPics[VQ.C(19188)]);
       packIcon.N();
       packIcon.set_E(depth + VQ.C(19192));
       packIcon.set_C(XP.D(VQ.cte(19196)));
 
       // ingame currency offer
-      offerBadge = parent.get_C().C();
+      offerBadge = parent.LabelPool.C();
       offerBadge.set_L(sharedElements.m_texPurchasePanelPics[VQ.C(19200)]);
       offerBadge.N();
       offerBadge.set_E(depth + VQ.C(19204));
       offerBadge.set_G(XP.D(VQ.cte(19208)));
       offerBadge.set_C(XP.D(TrippleOffer ? VQ.cte(19212) : VQ.cte(19216)));
       // ingame currency icon
-      currencyIcon = parent.get_C().C();
+      currencyIcon = parent.LabelPool.C();
       currencyIcon.set_L(common.m_texCurrency[currency == ECurrency.Gold ? VQ.C(19220) : VQ.C(19224)]);
       currencyIcon.N();
       currencyIcon.set_E(depth + VQ.C(19228));
@@ -94,7 +94,7 @@ public class PurchasePanel : BG
       currencyIcon.set_C(XP.D(VQ.cte(19236)));
 
       //discount texture for ingame currency offers
-      discountBadge = parent.get_C().C();
+      discountBadge = parent.LabelPool.C();
       discountBadge.set_L(sharedElements.m_texPurchasePanelPics[VQ.C(19240)]);
       discountBadge.N();
       discountBadge.set_E(depth + VQ.C(19244));
@@ -102,7 +102,7 @@ public class PurchasePanel : BG
       discountBadge.set_C(XP.D(amountText.IndexOf((char)VQ.C(19248)) >= VQ.C(19252) ? VQ.cte(19260) : VQ.cte(19256)));
       discountBadge.set_J(XP.D(VQ.cte(19264)));
       // ingame currency amount
-      amountLabel = parent.get_C().C();
+      amountLabel = parent.Hud.C();
       amountLabel.set_L(common.FontSmall);
       // Label depths are offsets from the button depth, so moving the button's depth moves the
       // labels with it.
@@ -115,7 +115,7 @@ public class PurchasePanel : BG
       amountLabel.set_C(XP.D(VQ.cte(19280)));
 
       // bonus amount
-      bonusLabel = parent.get_C().C();
+      bonusLabel = parent.Hud.C();
       bonusLabel.set_L(common.FontSmall);
       bonusLabel.set_E(buyButtonEntity.get_E() + VQ.C(19284));
       bonusLabel.set_G(XP.D(VQ.cte(19288)));
@@ -125,7 +125,7 @@ public class PurchasePanel : BG
       bonusLabel.set_C(XP.D(VQ.cte(19296)));
 
       // real money price
-      priceLabel = parent.get_C().C();
+      priceLabel = parent.Hud.C();
       priceLabel.set_L(common.FontSmall);
       priceLabel.set_E(buyButtonEntity.get_E() + VQ.C(19300));
       priceLabel.set_G(XP.D(VQ.cte(19304)));
@@ -594,13 +594,13 @@ public class PurchasePanel : BG
     // these fields stay null.
     if (specialOffer)
     {
-      timerBox = base.World.get_C().C();
+      timerBox = base.World.LabelPool.C();
       timerBox.set_L(shared.m_texSpecialOfferTimerBox);
       timerBox.M();
       timerBox.set_H(XP.C(timerBox.get_H(), XP.D(VQ.cte(18760))));
       timerBox.set_I(XP.C(timerBox.get_I(), XP.D(VQ.cte(18764))));
       timerBox.set_E(depth + VQ.C(18768));
-      timerLabel = base.World.get_C().C();
+      timerLabel = base.World.Hud.C();
       timerLabel.set_L(mainFont);
       timerLabel.set_F(stage.Game.SharedState.Side != ESide.Order
         ? Global.Consts.UI.FontColour.ChaosPanelTitleTextColour
@@ -610,7 +610,7 @@ public class PurchasePanel : BG
       timerLabel.set_E(depth + VQ.C(18776));
       timerLabel.set_G(XP.D(VQ.cte(18780)));
       timer = new YB(timerLabel, YB.XB.ie);
-      offerLabel = base.World.get_C().C();
+      offerLabel = base.World.Hud.C();
       offerLabel.set_L(common.FontSmall);
       offerLabel.set_F(Global.Consts.UI.FontColour.LimitedTimeOffer);
       offerLabel.set_L(stage.Game.SharedState.Texts.C(UQ.C(12586)) + UQ.C(12611));
@@ -618,11 +618,11 @@ public class PurchasePanel : BG
       offerLabel.set_E(depth + VQ.C(18784));
       offerLabel.set_G(XP.D(VQ.cte(18788)));
     }
-    headerPicture = base.World.get_C().C();
+    headerPicture = base.World.LabelPool.C();
     headerPicture.set_L(shared.m_texPurchasePanelPics[VQ.C(18792)]);
     headerPicture.N();
     headerPicture.set_E(depth + VQ.C(18796));
-    currencyPicture = base.World.get_C().C();
+    currencyPicture = base.World.LabelPool.C();
     currencyPicture.set_L(shared.m_texPurchasePanelPics[VQ.C(18800)]);
     currencyPicture.N();
     currencyPicture.set_E(depth + VQ.C(18804));

@@ -595,4 +595,82 @@ public class SharedState : MonoBehaviour
     {
         AddSpendingToQueue(amount, flag);
     }
+
+    // EndGame's names. The first five take the place of CampaignMap's letter calls at the same
+    // points (stage entry: T then VB(false); after the Facebook login: HB; after a Twitter login:
+    // IB; on a failed Twitter login: QB(message)), a match read from the two callers.
+
+    public void SetDimensionString(string name)
+    {
+        T(name);
+    }
+
+    public void SetGameplayActive(bool active)
+    {
+        VB(active);
+    }
+
+    public void SaveFlags1ToDB()
+    {
+        HB();
+    }
+
+    public void IncrementTwitterLogins()
+    {
+        IB();
+    }
+
+    public void LogTwitterLoginFailure(string error)
+    {
+        QB(error);
+    }
+
+    /// <summary>
+    /// EndGame logs an event line (end screen reached, progress shared).
+    /// </summary>
+    public void LogEvent(string message)
+    {
+    }
+
+    /// <summary>
+    /// EndGame calls it after marking a map as shared on Facebook.
+    /// </summary>
+    public void SaveFlags2ToDB()
+    {
+    }
+
+    /// <summary>
+    /// EndGame calls it after marking a map as shared on Twitter.
+    /// </summary>
+    public void SaveTwitterFlagsToDB()
+    {
+    }
+
+    /// <summary>
+    /// EndGame calls it on the campaign win that brings the maps won (Order plus Chaos) to 24.
+    /// </summary>
+    public void UnlockAllMapsAchievement()
+    {
+    }
+
+    /// <summary>
+    /// EndGame calls it after every campaign win with the maps won (Order plus Chaos).
+    /// </summary>
+    public void UpdateGameCenterRewardIfNeeded(int totalCompletedMaps)
+    {
+    }
+
+    /// <summary>
+    /// EndGame calls it when a campaign win counted as a new map, with the maps won.
+    /// </summary>
+    public void ShowGameCenterAchievementCompleteBanner(int totalCompletedMaps)
+    {
+    }
+
+    /// <summary>
+    /// EndGame calls it when a campaign win counted as a new map, with the maps won.
+    /// </summary>
+    public void UpdateGameCenterLeaderBoardIfNeeded(int totalCompletedMaps)
+    {
+    }
 }

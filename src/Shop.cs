@@ -162,14 +162,14 @@ public class Shop : BG
     {
         DC world = stage.Game.World;
 
-        mSelectionBox = world.get_C().C();
+        mSelectionBox = world.LabelPool.C();
         mSelectionBox.set_L(mShopTextures[VQ.C(19624)]);
         mSelectionBox.N();
         mSelectionBox.set_H(XP.C(mSelectionBox.get_H(), Global.Consts.Shop.StatsSelectorWidthMult));
         mSelectionBox.set_E(z);
         mSelectionBox.set_C(XP.D(VQ.cte(19628)));
 
-        mUpgradeBox = world.get_C().C();
+        mUpgradeBox = world.LabelPool.C();
         mUpgradeBox.set_L(mShopTextures[VQ.C(19632)]);
         mUpgradeBox.N();
         mUpgradeBox.set_E(z + VQ.C(19636));
@@ -181,12 +181,12 @@ public class Shop : BG
         mUpgradeLvlText = new WB[VQ.C(19656)];
         for (int i = VQ.C(19660); i < VQ.C(19704); i += VQ.C(19700))
         {
-            mUpgradeIconPics[i] = world.get_C().C();
+            mUpgradeIconPics[i] = world.LabelPool.C();
             mUpgradeIconPics[i].set_L(mSmallUpgradeIconTextures[VQ.C(19664)]);
             mUpgradeIconPics[i].N();
             mUpgradeIconPics[i].set_E(z + VQ.C(19668));
 
-            mUpgradeLvlText[i] = world.get_C().C();
+            mUpgradeLvlText[i] = world.Hud.C();
             mUpgradeLvlText[i].set_L(mCE.FontSmall);
             mUpgradeLvlText[i].set_E(z + VQ.C(19672));
             mUpgradeLvlText[i].set_G(XP.D(VQ.cte(19676)));
@@ -196,14 +196,14 @@ public class Shop : BG
 
             for (int j = VQ.C(19680); j < VQ.C(19696); j += VQ.C(19692))
             {
-                mUpgradeIconPicsFrames[i, j] = world.get_C().C();
+                mUpgradeIconPicsFrames[i, j] = world.LabelPool.C();
                 mUpgradeIconPicsFrames[i, j].set_L(mShopTextures[VQ.C(19684)]);
                 mUpgradeIconPicsFrames[i, j].N();
                 mUpgradeIconPicsFrames[i, j].set_E(z + VQ.C(19688));
             }
         }
 
-        mUpgradeName = world.get_C().C();
+        mUpgradeName = world.Hud.C();
         mUpgradeName.set_L(mCE.FontSmall);
         mUpgradeName.set_E(z + VQ.C(19708));
         mUpgradeName.set_G(XP.D(VQ.cte(19712)));
@@ -217,13 +217,13 @@ public class Shop : BG
         mUpgradeDesc.H(Global.Consts.UI.FontColour.OrderMenuInfoTextColour);
         mUpgradeDesc.K(XP.D(VQ.cte(19732)));
 
-        mUpgradeIcon = world.get_C().C();
+        mUpgradeIcon = world.LabelPool.C();
         mUpgradeIcon.set_L(mBigUpgradeIconTextures[VQ.C(19736)]);
         mUpgradeIcon.N();
         mUpgradeIcon.set_E(z + VQ.C(19740));
         mUpgradeIcon.set_G(XP.D(VQ.cte(19744)));
 
-        mUpgradePic = world.get_C().C();
+        mUpgradePic = world.LabelPool.C();
         mUpgradePic.set_L(mShopItemPictures[VQ.C(19748)]);
         mUpgradePic.N();
         mUpgradePic.set_E(z);
@@ -305,12 +305,12 @@ public class Shop : BG
         mDiamonds = new CE(world, RelatedButtons, mShopTextures[VQ.C(20504)], mCurrencyTextures[VQ.C(20508)], mCE.FontMain, Global.Consts.UI.FontColour.OrderDiamondsCurrency, XP.D(VQ.cte(20512)), z);
         mDiamonds.get_C().add_C(new EventHandler(OnDiamondsClicked));
 
-        mStarsRequiredIcon = world.get_C().C();
+        mStarsRequiredIcon = world.LabelPool.C();
         mStarsRequiredIcon.set_L(mShopTextures[VQ.C(20516)]);
         mStarsRequiredIcon.N();
         mStarsRequiredIcon.set_E(z + VQ.C(20520));
 
-        mStarsRequiredText = world.get_C().C();
+        mStarsRequiredText = world.Hud.C();
         mStarsRequiredText.set_L(mCE.FontSmall);
         mStarsRequiredText.set_E(z + VQ.C(20524));
         mStarsRequiredText.set_G(XP.D(VQ.cte(20528)));
@@ -319,14 +319,14 @@ public class Shop : BG
         mStarsRequiredText.Q();
 
         //backgrounds
-        TB orderContainerBackground = world.get_C().C();
+        TB orderContainerBackground = world.LabelPool.C();
         orderContainerBackground.set_L(mShopTextures[VQ.C(20532)]);
         orderContainerBackground.N();
         orderContainerBackground.set_E(z + VQ.C(20536));
         orderContainerBackground.set_D(ZP.L(SpritePanelBackground.get_D(), new ZP(XP.D(XP.D(SpritePanelBackground.get_H()), XP.D(VQ.C(20540))), XP.D(VQ.C(20544)))));
         ahq.C(orderContainerBackground, SpritePanelBackground);
 
-        TB chaosContainerBackground = world.get_C().C();
+        TB chaosContainerBackground = world.LabelPool.C();
         chaosContainerBackground.set_L(mShopTextures[VQ.C(20548)]);
         chaosContainerBackground.N();
         chaosContainerBackground.set_E(z + VQ.C(20552));
@@ -336,21 +336,21 @@ public class Shop : BG
         ShopInput = new JK(this, stage.Game, stage.Game.Stylus, UJ.F(SharedState.Side));
         ShopNavigation = new YG(stage.Game.World, mShopTextures, z + VQ.C(20564));
 
-        SpecialOfferBackground = World.get_C().C();
+        SpecialOfferBackground = World.LabelPool.C();
         SpecialOfferBackground.set_L(mSPE.m_texSpecialOfferTimerBox);
         SpecialOfferBackground.M();
         SpecialOfferBackground.set_I(XP.C(SpecialOfferBackground.get_I(), XP.D(VQ.cte(20568))));
         SpecialOfferBackground.set_H(XP.E(SpecialOfferBackground.get_H(), XP.C(XP.D(VQ.C(20572)), Stage.FixX)));
         SpecialOfferBackground.set_E(z + VQ.C(20576));
 
-        SpecialOfferTime = World.get_C().C();
+        SpecialOfferTime = World.LabelPool.C();
         SpecialOfferTime.set_L(mCE.m_texCurrency[VQ.C(20580)]);
         SpecialOfferTime.M();
         SpecialOfferTime.set_H(XP.E(SpecialOfferTime.get_H(), XP.C(XP.D(VQ.C(20584)), Stage.FixX)));
         SpecialOfferTime.set_E(z + VQ.C(20588));
         SpecialOfferTime.set_G(XP.D(VQ.cte(20592)));
 
-        SpecialOfferMainText = World.get_C().C();
+        SpecialOfferMainText = World.Hud.C();
         SpecialOfferMainText.set_L(mCE.FontMain);
         SpecialOfferMainText.set_F((int)stage.Game.SharedState.Side != VQ.C(20596) ? Global.Consts.UI.FontColour.ChaosPanelTitleTextColour : Global.Consts.UI.FontColour.OrderPanelTitleTextColour);
         SpecialOfferMainText.set_L(string.Empty);
@@ -358,7 +358,7 @@ public class Shop : BG
         SpecialOfferMainText.set_E(z + VQ.C(20600));
         SpecialOfferMainText.set_G(XP.D(VQ.cte(20604)));
 
-        SpecialOfferTimeText = World.get_C().C();
+        SpecialOfferTimeText = World.Hud.C();
         SpecialOfferTimeText.set_L(mCE.FontMain);
         SpecialOfferTimeText.set_F((int)stage.Game.SharedState.Side != VQ.C(20608) ? Global.Consts.UI.FontColour.ChaosPanelTitleTextColour : Global.Consts.UI.FontColour.OrderPanelTitleTextColour);
         SpecialOfferTimeText.set_L(string.Empty);
@@ -368,7 +368,7 @@ public class Shop : BG
 
         SpecialOfferTimeUpdater = new YB(SpecialOfferTimeText, YB.XB.ie);
 
-        mGoldOldPriceText = World.get_C().C();
+        mGoldOldPriceText = World.Hud.C();
         mGoldOldPriceText.set_L(mCE.FontSmall);
         mGoldOldPriceText.set_F(Global.Consts.UI.FontColour.OrderMenuInfoTextColour);
         mGoldOldPriceText.set_L(string.Empty);
@@ -376,18 +376,18 @@ public class Shop : BG
         mGoldOldPriceText.set_E(z + VQ.C(20620));
         mGoldOldPriceText.set_G(XP.D(VQ.cte(20624)));
 
-        mGoldOldPriceIcon = World.get_C().C();
+        mGoldOldPriceIcon = World.LabelPool.C();
         mGoldOldPriceIcon.set_L(mCE.m_texCurrency[VQ.C(20628)]);
         mGoldOldPriceIcon.M();
         mGoldOldPriceIcon.set_E(z + VQ.C(20632));
         mGoldOldPriceIcon.set_G(XP.D(VQ.cte(20636)));
 
-        mGoldOldPriceBase = World.get_C().C();
+        mGoldOldPriceBase = World.LabelPool.C();
         mGoldOldPriceBase.set_L(mSPE.m_texPurchasePanelPics[VQ.C(20640)]);
         mGoldOldPriceBase.M();
         mGoldOldPriceBase.set_E(z + VQ.C(20644));
 
-        mDiamondsOldPriceText = World.get_C().C();
+        mDiamondsOldPriceText = World.Hud.C();
         mDiamondsOldPriceText.set_L(mCE.FontSmall);
         mDiamondsOldPriceText.set_F(Global.Consts.UI.FontColour.OrderMenuInfoTextColour);
         mDiamondsOldPriceText.set_L(string.Empty);
@@ -395,13 +395,13 @@ public class Shop : BG
         mDiamondsOldPriceText.set_E(z + VQ.C(20648));
         mDiamondsOldPriceText.set_G(XP.D(VQ.cte(20652)));
 
-        mDiamondsOldPriceIcon = World.get_C().C();
+        mDiamondsOldPriceIcon = World.LabelPool.C();
         mDiamondsOldPriceIcon.set_L(mCE.m_texCurrency[VQ.C(20656)]);
         mDiamondsOldPriceIcon.M();
         mDiamondsOldPriceIcon.set_E(z + VQ.C(20660));
         mDiamondsOldPriceIcon.set_G(XP.D(VQ.cte(20664)));
 
-        mDiamondsOldPriceBase = World.get_C().C();
+        mDiamondsOldPriceBase = World.LabelPool.C();
         mDiamondsOldPriceBase.set_L(mSPE.m_texPurchasePanelPics[VQ.C(20668)]);
         mDiamondsOldPriceBase.M();
         mDiamondsOldPriceBase.set_E(z + VQ.C(20672));

@@ -8,6 +8,9 @@ public partial class Spell
 
 	protected ESpell spellType;
 
+	// Lost declaration (shared/MAP.md): the warrior logic the spell was cast on.
+	protected global::A.LL blg;
+
 	/// <summary>
 	/// The duration is set twice; the item manager's value for this spell type replaces the first
 	/// one, so only the second assignment takes effect.
@@ -43,7 +46,7 @@ public partial class Spell
 			return;
 		}
 
-		global::System.Collections.Generic.LinkedList<global::A.BC> warriors = game.World.get_C().C((ESide)global::A.VQ.C(45872));
+		global::System.Collections.Generic.LinkedList<global::A.BC> warriors = game.World.Rules.C((ESide)global::A.VQ.C(45872));
 		if (warriors.Count < required)
 		{
 			return;
@@ -162,7 +165,7 @@ public partial class Spell
 			case 0:
 				blg.czp();
 				blg.Battle.God.C(blg.get_F());
-				if (global::A.XP.C(blg.get_E().C((ESpell)global::A.VQ.C(45956)), global::A.XP.D(global::A.VQ.cte(45960))))
+				if (global::A.XP.IsEqual(blg.get_E().C((ESpell)global::A.VQ.C(45956)), global::A.XP.D(global::A.VQ.cte(45960))))
 				{
 					blg.get_F().set_R(global::A.VQ.C(45964) != 0);
 				}
@@ -172,19 +175,19 @@ public partial class Spell
 				break;
 			case 4:
 				blg.L();
-				if (global::A.XP.C(blg.get_E().C((ESpell)global::A.VQ.C(45968)), global::A.XP.D(global::A.VQ.cte(45972))))
+				if (global::A.XP.IsEqual(blg.get_E().C((ESpell)global::A.VQ.C(45968)), global::A.XP.D(global::A.VQ.cte(45972))))
 				{
 					blg.get_F().set_N(global::A.VQ.C(45976) != 0);
 				}
 				break;
 			case 3:
 				blg.L();
-				if (global::A.XP.C(blg.get_E().C((ESpell)global::A.VQ.C(45980)), global::A.XP.D(global::A.VQ.cte(45984))))
+				if (global::A.XP.IsEqual(blg.get_E().C((ESpell)global::A.VQ.C(45980)), global::A.XP.D(global::A.VQ.cte(45984))))
 				{
 					// The flag is computed from whether get_F is null, and V runs only when that
 					// flag is false.
-					blg.set_E(blg.get_F() == null);
-					if (!blg.get_E())
+					blg.set_E(blg.HomeBuilding == null);
+					if (!blg.Homeless)
 					{
 						blg.V();
 					}
@@ -192,7 +195,7 @@ public partial class Spell
 				}
 				break;
 			case 5:
-				if (global::A.XP.C(blg.get_E().C((ESpell)global::A.VQ.C(45992)), global::A.XP.D(global::A.VQ.cte(45996))))
+				if (global::A.XP.IsEqual(blg.get_E().C((ESpell)global::A.VQ.C(45992)), global::A.XP.D(global::A.VQ.cte(45996))))
 				{
 					blg.get_F().set_M(global::A.VQ.C(46000) != 0);
 				}

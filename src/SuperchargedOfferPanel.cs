@@ -89,12 +89,12 @@ public class SuperchargedOfferPanel : BG
 
 		for ( int i = VQ.C(21980); i < VQ.C(22024); i += VQ.C(22020) )
 		{
-			m_texUpgradeLevelMarkers[ i ] = world.get_C().C();
+			m_texUpgradeLevelMarkers[ i ] = world.LabelPool.C();
 			m_texUpgradeLevelMarkers[ i ].set_L( this.m_texSmallUpgradeIcons[ VQ.C(21984) ] );
 			m_texUpgradeLevelMarkers[ i ].N();
 			m_texUpgradeLevelMarkers[ i ].set_E( sorting_order_base + VQ.C(21988) );
 
-			m_txtUpgradeName[ i ] = world.get_C().C();
+			m_txtUpgradeName[ i ] = world.Hud.C();
 			m_txtUpgradeName[ i ].set_L( m_fontSmall );
 			m_txtUpgradeName[ i ].set_E( sorting_order_base + VQ.C(21992) );
 			m_txtUpgradeName[ i ].set_G( XP.D(VQ.cte(21996)) );
@@ -104,7 +104,7 @@ public class SuperchargedOfferPanel : BG
 
 			for ( int j = VQ.C(22000); j < VQ.C(22016); j += VQ.C(22012) )
 			{
-				m_texUpgradeNameMarkers[ i, j ] = world.get_C().C();
+				m_texUpgradeNameMarkers[ i, j ] = world.LabelPool.C();
 				m_texUpgradeNameMarkers[ i, j ].set_L( this.m_shop_textures[ VQ.C(22004) ] );
 				m_texUpgradeNameMarkers[ i, j ].N();
 				m_texUpgradeNameMarkers[ i, j ].set_E( sorting_order_base + VQ.C(22008) );
@@ -115,12 +115,12 @@ public class SuperchargedOfferPanel : BG
 		m_maxUpgradeNameWidth = XP.C(m_texUpgradeNameMarkers[ VQ.C(22028), VQ.C(22032) ].get_H(),
 			m_texUpgradeNameMarkers[ VQ.C(22036), VQ.C(22040) ].get_G());
 
-		m_texIcon = world.get_C().C();
+		m_texIcon = world.LabelPool.C();
 		m_texIcon.set_L( this.m_texShopItemPics[ VQ.C(22044) ] );
 		m_texIcon.N();
 		m_texIcon.set_E( sorting_order_base );
 		m_texIcon.set_G( XP.D(VQ.cte(22048)) );
-		m_consumablePane = world.get_C().C();
+		m_consumablePane = world.LabelPool.C();
 		m_consumablePane.set_L( this.m_shop_textures[ VQ.C(22052) ] );
 		m_consumablePane.N();
 		m_consumablePane.set_E( sorting_order_base + VQ.C(22056) );

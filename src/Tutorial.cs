@@ -284,7 +284,7 @@ public partial class Tutorial
         // Idle time counts only while no context help message is up and no story plays.
         idleTime = idleTime + delta_time;
       }
-      if (battle.StoryManager.MessageTimer.IsFinished) {
+      if (battle.StoryManager.MessageTimer.IsFinished()) {
         Fixed duration;
         Unit unit;
         MovingObject nearest;
@@ -309,7 +309,7 @@ public partial class Tutorial
               battle.CameraSoul.SetPosition(unit.Position);
               battle.CameraSoul.MoveTo(unit.Position, (Fixed)Const.Int(46904), (Fixed)Const.Float(46908));
             }
-            if (!waitTimer.IsFinished) {
+            if (!waitTimer.IsFinished()) {
               // waitTimer runs from start to finish over the given time, and SpawnGoblinWarriors
               // spawns in proportion to its value, so all goblins are spawned by the time it
               // finishes.
@@ -620,7 +620,7 @@ public partial class Tutorial
           case TutorialStep.SelectFirstItem:
             // Items become draggable only after the camera has finished moving to the enemy
             // castle.
-            if (battle.CameraSoul.MoveTimer.IsFinished) {
+            if (battle.CameraSoul.MoveTimer.IsFinished()) {
               helpElements.Visible = Const.Int(47672) != 0;
               battle.BattleGUI.ItemsEnabled = Const.Int(47676) != 0;
               marketplace.Select((EMarketplaceItem)Const.Int(47680));
@@ -690,7 +690,7 @@ public partial class Tutorial
             step += Const.Int(47792);
             break;
           case TutorialStep.ShowBuildHint2:
-            if (battle.CameraSoul.MoveTimer.IsFinished) {
+            if (battle.CameraSoul.MoveTimer.IsFinished()) {
               battle.Pause();
               stylus.Enabled = Const.Int(47796) != 0;
               text = texts.GetText(Strings.Get(34596)).Replace(Strings.Get(6630), Strings.Get(34663));
@@ -735,7 +735,7 @@ public partial class Tutorial
             step += Const.Int(47876);
             break;
           case TutorialStep.ShowBuildHint3:
-            if (battle.CameraSoul.MoveTimer.IsFinished) {
+            if (battle.CameraSoul.MoveTimer.IsFinished()) {
               battle.Pause();
               stylus.Enabled = Const.Int(47880) != 0;
               story.Enabled = Const.Int(47884) != 0;
@@ -766,7 +766,7 @@ public partial class Tutorial
             }
             break;
           case TutorialStep.FadeOut:
-            battle.Fade.Start((ESide)Const.Int(47952), (ScreenFade.Direction)Const.Int(47956), (Fixed)Const.Float(47960));
+            battle.Fade.Start((ESide)Const.Int(47952), (ScreenFader.RI)Const.Int(47956), (Fixed)Const.Float(47960));
             DisableTutorialWidgets();
             story.Enabled = Const.Int(47964) != 0;
             helpElements.Follow = Const.Int(47968) != 0;
@@ -789,7 +789,7 @@ public partial class Tutorial
             nearest = world.Objects.Nearest((FixedVector2)world.Objects.Get((ELevelObj)Const.Int(48020)).First.Value.Position, (EWarrior)Const.Int(48024));
             cameraTarget = nearest.Position + new FixedVector3((Fixed)Const.Int(48028), nearest.Height / (Fixed)Const.Int(48032), (Fixed)Const.Int(48036));
             battle.CameraSoul.SetPosition(cameraTarget);
-            battle.Fade.Start((ESide)Const.Int(48040), (ScreenFade.Direction)Const.Int(48044), (Fixed)Const.Float(48048));
+            battle.Fade.Start((ESide)Const.Int(48040), (ScreenFader.RI)Const.Int(48044), (Fixed)Const.Float(48048));
             foreach (Unit sideUnit in world.Objects.Units((ESide)Const.Int(48052))) {
               sideUnit.Visible = ((int)sideUnit.Kind != Const.Int(48056) ? Const.Int(48064) : Const.Int(48060)) != 0;
             }
@@ -805,7 +805,7 @@ public partial class Tutorial
               battle.CameraSoul.Zoom(Const.Float(48088), (Fixed)Const.Float(48092), Const.Float(48096),
                                      (FixedVector2)new Vector2(Stage.ScreenWidth / Const.Int(48100), Stage.ScreenHeight / Const.Int(48104)));
             }
-            if (!delayTimer.IsFinished) {
+            if (!delayTimer.IsFinished()) {
               delayTimer.Advance(delta_time, (Fixed)Const.Float(48108));
             } else {
               delayTimer.Value = Timer.Min;
@@ -915,7 +915,7 @@ public partial class Tutorial
               helpElements.Follow = Const.Int(48420) != 0;
               battle.SetGameSpeed((Fixed)Const.Int(48424));
             }
-            if (!delayTimer.IsFinished) {
+            if (!delayTimer.IsFinished()) {
               delayTimer.Advance(delta_time, (Fixed)Const.Float(48428));
             } else {
               delayTimer.Value = Timer.Min;
@@ -971,7 +971,7 @@ public partial class Tutorial
             }
             // The merge drag target is set only after the camera has stopped, so the screen
             // position matches the settled view.
-            if (battle.CameraSoul.MoveTimer.IsFinished) {
+            if (battle.CameraSoul.MoveTimer.IsFinished()) {
               marketplace.TargetDragPos = new FixedVector2((Fixed)Const.Int(48552) * Stage.FixX, Global.Consts.Tutorial.MaxWarriorDragDistY * Stage.FixY);
               OnMarketplaceItemPicked((EMarketplaceItem)Const.Int(48556));
               step += Const.Int(48560);
@@ -1178,7 +1178,7 @@ public partial class Tutorial
     }
     // Press phase: pickTimer runs up while the hand rests at handStart; the hand switches to its
     // touching sprite once pickTimer passes the threshold.
-    if (dragTimer.IsAtStart && !pickTimer.IsFinished) {
+    if (dragTimer.IsAtStart && !pickTimer.IsFinished()) {
       pickTimer.Advance(delta_time, Global.Consts.Tutorial.Demo.PickDuration);
       handPosition = handStart;
       if (pickTimer.Value > (Fixed)Const.Float(49044)) {
@@ -1186,7 +1186,7 @@ public partial class Tutorial
       } else {
         SwitchContextHelpArrow(Const.Int(49052) != 0);
       }
-    } else if (dragTimer.IsFinished && !pickTimer.IsAtStart) {
+    } else if (dragTimer.IsFinished() && !pickTimer.IsAtStart) {
       pickTimer.Rewind(delta_time, Global.Consts.Tutorial.Demo.ReleaseDuration);
       handPosition = marketplace.TargetDragPos;
       if (pickTimer.Value > (Fixed)Const.Float(49056)) {
@@ -1194,7 +1194,7 @@ public partial class Tutorial
       } else {
         SwitchContextHelpArrow(Const.Int(49064) != 0);
       }
-    } else if (!dragTimer.IsFinished) {
+    } else if (!dragTimer.IsFinished()) {
       dragTimer.Advance(delta_time, Global.Consts.Tutorial.Demo.NormalDuration);
       // Raising the timer value to a power eases the hand's motion along the drag path.
       handPosition = FixedVector2.Lerp(handStart, marketplace.TargetDragPos, FixedMath.Pow(dragTimer.Value, (Fixed)Const.Float(49068)));
@@ -1380,7 +1380,7 @@ public partial class Tutorial
                                     helpElements.Alpha != (Fixed)Const.Int(49328),
                                     battle.Overlay.IsShown,
                                     battle.Overlay.CurrentArea,
-                                    battle.IsPaused,
+                                    battle.IsPaused(),
                                     stylus.Enabled,
                                     story.Enabled);
       HideForDialog();
@@ -1407,7 +1407,7 @@ public partial class Tutorial
     battle.GameState = (EGameState)Const.Int(49340);
     battle.FinishTutorial();
     battle.Game.SharedState.CompletedTutorial = Const.Int(49344) != 0;
-    battle.Fade.Start(battle.Game.SharedState.Side, (ScreenFade.Direction)Const.Int(49348));
+    battle.Fade.Start(battle.Game.SharedState.Side, (ScreenFader.RI)Const.Int(49348));
     battle.Game.Save();
   }
   /// <summary>
@@ -1534,4 +1534,10 @@ public partial class Tutorial
     WaitTarget2 = 65,
     Finish = 66,
   }
+
+  // Battle's names (accessor style of A/OD.cs).
+  [System.Runtime.CompilerServices.SpecialName]
+  public StoryManager get_C() { return story; }
+  public void H(Fixed delta_time) { Update(delta_time); }
+  public void C(ELevelObj type) { OnLevelObjectDestroyed(type); }
 }

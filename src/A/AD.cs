@@ -50,24 +50,24 @@ namespace A
 
             XP total = XP.D(0.0);
             List<Candidate> list = new List<Candidate>();
-            JC world = this.battle.Game.World.C;
+            JC world = this.battle.Game.World.Timers;
             foreach (V building in world.C(this.side))
             {
-                // A state can never be both A and B, so this check always skips and no building
-                // becomes a candidate.
-                if (building.L == default(ELevelObj) || building.L == this.excludedType || !XP.H(building.M, XP.D(0.0)) || building.Soul.E != ELevelObjState.A || building.Soul.E != ELevelObjState.B || building.Soul.F.C.Count + building.Soul.E.C.Count != 0)
+                // Only a building in state A or B with both warrior queues empty becomes a
+                // candidate (the state test once joined its two halves with ||, which skipped all).
+                if (building.LevelObj == default(ELevelObj) || building.LevelObj == this.excludedType || !XP.H(building.M, XP.D(0.0)) || (building.Soul.ObjState != ELevelObjState.A && building.Soul.ObjState != ELevelObjState.B) || building.Soul.FreedPrisoners.Warriors.Count + building.Soul.Prisoners.Warriors.Count != 0)
                 {
                     continue;
                 }
 
                 XP threshold = XP.D(1000.0);
                 XP progress = XP.D(building.M, building.N);
-                if (building.L == this.preferredType || XP.IsLessOrEqual(progress, threshold))
+                if (building.LevelObj == this.preferredType || XP.IsLessOrEqual(progress, threshold))
                 {
                     Candidate candidate = new Candidate
                     {
                         Target = building,
-                        Weight = ((building.L != this.preferredType) ? XP.F(XP.D(20.0), XP.C(XP.D(progress, threshold), XP.D(2.0))) : XP.D(100.0))
+                        Weight = ((building.LevelObj != this.preferredType) ? XP.F(XP.D(20.0), XP.C(XP.D(progress, threshold), XP.D(2.0))) : XP.D(100.0))
                     };
                     list.Add(candidate);
                     total = XP.E(total, candidate.Weight);

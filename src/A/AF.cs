@@ -33,7 +33,7 @@ namespace A
 			elements = commonelements;
 			HiddenPanelPos = new ZP(XP.D(Stage.ScreenWidth * VQ.cte(13096)), XP.D(Stage.ScreenHeight * VQ.cte(13100)));
 			VisiblePanelPos = new ZP(XP.D(Stage.ScreenWidth * VQ.cte(13104)), XP.D(Stage.ScreenHeight * VQ.cte(13108)));
-			playerNameLabel = stage.Game.World.get_C().C();
+			playerNameLabel = stage.Game.World.Hud.C();
 			playerNameLabel.set_L(commonelements.FontSmall);
 			playerNameLabel.set_L(stage.Game.SharedState.Texts.C(UQ.C(8356)) + UQ.C(8297));
 			playerNameLabel.Q();
@@ -80,6 +80,18 @@ namespace A
 				return VQ.C(13048) != 0;
 			}
 			return (length > VQ.C(13040) ? 1 : 0) == VQ.C(13044);
+		}
+
+		// GuiController's names: PlayerNameIsValid = cuw; ClearPassword empties the typed name.
+
+		public bool PlayerNameIsValid()
+		{
+			return cuw();
+		}
+
+		public void ClearPassword()
+		{
+			SharedState.TempPlayerName = string.Empty;
 		}
 
 		private void RefreshConfirmButton()

@@ -286,6 +286,17 @@ namespace A
         /// Returns null on an empty pool; otherwise removes and returns one entry picked by
         /// Global.NetRandom, so it cannot be taken twice.
         /// </summary>
+        // The callers' names: C(entry) = Add, C() = TakeRandom; C read as a list is Warriors.
+        public void C(WarriorEntry warrior)
+        {
+            this.Add(warrior);
+        }
+
+        public WarriorEntry C()
+        {
+            return this.TakeRandom();
+        }
+
         public WarriorEntry TakeRandom()
         {
             if (this.warriors.Count == 0)

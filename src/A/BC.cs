@@ -44,6 +44,15 @@ namespace A {
             set { this.warriorType = value; }
         }
 
+        // The warrior's mass (FJ.GetMass scaled by size and spells); it weighs pushes between
+        // warriors. Callers name it L, like Radius, Side and Info; its declaration is lost.
+        protected XP mass;
+
+        public XP Mass {
+            get { return this.mass; }
+            set { this.mass = value; }
+        }
+
         public LL Info {
             get { return this.ih; }
             set { this.ih = value; }

@@ -95,20 +95,20 @@ namespace A
 			i.set_E(depth + VQ.C(13248));
 			BtnConfirm = AE.C(i);
 			RelatedButtons.C(BtnConfirm);
-			currencyIcon = stage.Game.World.get_C().C();
+			currencyIcon = stage.Game.World.LabelPool.C();
 			currencyIcon.set_L(commonelements.m_texCurrency[VQ.C(13252)]);
 			currencyIcon.N();
 			currencyIcon.set_E(depth + VQ.C(13256));
 			currencyIcon.set_G(XP.D(VQ.cte(13260)));
-			amountLabel = stage.Game.World.get_C().C();
+			amountLabel = stage.Game.World.Hud.C();
 			amountLabel.set_L(commonelements.FontSmall);
 			amountLabel.set_E(depth + VQ.C(13264));
 			amountLabel.set_F(Consts.UI.FontColour.OrderMoney);
-			reasonText = stage.Game.World.get_C().C();
+			reasonText = stage.Game.World.Hud.C();
 			reasonText.set_L(commonelements.FontSmall);
 			reasonText.set_E(depth + VQ.C(13268));
 			reasonText.set_F(Consts.UI.FontColour.OrderMoney);
-			amountText = stage.Game.World.get_C().C();
+			amountText = stage.Game.World.Hud.C();
 			amountText.set_L(commonelements.FontSmall);
 			amountText.set_E(depth + VQ.C(13272));
 			amountText.set_F(Consts.UI.FontColour.OrderMoney);
@@ -160,6 +160,14 @@ namespace A
 				reasonText.set_H(CQ.D(reasonText.get_H(), XP.F(XP.F(XP.D(Stage.ScreenWidth), screenMargin), textPadding)));
 				SpritePanelBackground.set_H(XP.E(reasonText.get_H(), textPadding));
 			}
+		}
+
+		/// <summary>
+		/// EndGame's name for F(DJ): shows a pending reward.
+		/// </summary>
+		public void SetReward(DJ reward)
+		{
+			F(reward);
 		}
 
 		public override void C(XP elementsz)

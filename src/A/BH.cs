@@ -69,6 +69,17 @@ namespace A
 			}
 		}
 
+		/// <summary>
+		/// EndGame's name for IsChecked.
+		/// </summary>
+		public bool Checked
+		{
+			get
+			{
+				return IsChecked;
+			}
+		}
+
 		public BH(SharedState state, DC world, BG parentMenu, FastTexture[] textures, AH network, ZP offset, int layer)
 		{
 			delayTimer = new OM();
@@ -79,11 +90,11 @@ namespace A
 			isChecked = (VQ.C(23432) != 0);
 			sharedState = state;
 			isFacebook = ((int)network == VQ.C(23436));
-			icon = world.get_C().C();
+			icon = world.LabelPool.C();
 			icon.set_L(textures[(!isFacebook) ? VQ.C(23444) : VQ.C(23440)]);
 			icon.N();
 			icon.set_E(layer);
-			checkboxSprite = world.get_C().C();
+			checkboxSprite = world.LabelPool.C();
 			checkboxSprite.set_L(textures[VQ.C(23448)]);
 			checkboxSprite.N();
 			checkboxSprite.set_E(layer + VQ.C(23452));

@@ -288,7 +288,7 @@ namespace A
         {
             fader = alphaSource;
 
-            basicOverlay = world.get_C().C();
+            basicOverlay = world.MarkerPool.C();
             basicOverlay.set_F(Color.black);
             basicOverlay.R();
             basicOverlay.set_E(depth);
@@ -296,7 +296,7 @@ namespace A
 
             if (withBackground)
             {
-                background = world.get_C().C();
+                background = world.LabelPool.C();
                 background.set_L(backgrounds[VQ.C(44776)]);
                 background.R();
                 background.set_D(new ZP(
@@ -345,6 +345,13 @@ namespace A
         /// Set by the battle intro while the overlay must swallow touches.
         /// </summary>
         public bool BlocksInput { get; set; }
+
+        // Battle's names (accessor style of A/OD.cs): the end of a battle hands its fade timer and
+        // duration to the overlay.
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_C(OM value) { SlideShow = value; }
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_C(XP value) { SlideShowFadeDuration = value; }
         #endregion
 
         /// <summary>

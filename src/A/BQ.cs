@@ -98,5 +98,22 @@ namespace A
 		{
 			F (amount);
 		}
+
+		// EndGame's names: Get = dfr, Set = D, Subtract = F.
+
+		public int Get ()
+		{
+			return dfr ();
+		}
+
+		public void Set (int value)
+		{
+			D (value);
+		}
+
+		public void Subtract (int amount)
+		{
+			F (amount);
+		}
 	}
 }

@@ -28,6 +28,15 @@ namespace A
             set { mPosition = value; }
         }
 
+        /// <summary>
+        /// EndCampaignScreen's name for Position (it calls this class ButtonState).
+        /// </summary>
+        public ZP Pos
+        {
+            get { return mPosition; }
+            set { mPosition = value; }
+        }
+
         public XP X
         {
             get { return mPosition.cmr; }

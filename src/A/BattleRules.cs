@@ -2280,6 +2280,12 @@ namespace A
 			return GetMarketplace(marketItem);
 		}
 
+		// EndGame's name: Get = GetMarketplace.
+		public EJ Get(EMarketplaceItem marketItem)
+		{
+			return GetMarketplace(marketItem);
+		}
+
 		// The callers' letter names (shared/MAP.md; accessor style of A/OD.cs).
 		public static ESide cxf(EWarrior type) { return GetWarriorSide(type); }
 		public static ESide cxi(EEnchantment en) { return GetEnchantmentSide(en); }

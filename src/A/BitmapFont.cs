@@ -431,6 +431,18 @@ namespace A
 			height = XP.D(size.Height);
 		}
 
+		// The callers' names for the two measurements (added by helper SHOP).
+
+		public void C(out XP width, out XP height, string text)
+		{
+			GetTextSize(out width, out height, text);
+		}
+
+		public void C(out XP width, out XP height)
+		{
+			GetSampleSize(out width, out height);
+		}
+
 		public sealed class Glyph
 		{
 			public float X;

@@ -83,15 +83,15 @@ namespace A
             // The array is kept by reference, not copied. F indexes it with the same PowerupNum,
             // so it needs at least eight entries.
             powerupTextures = sharedElements.m_texPowerupPics;
-            powerupSprite = stage.Game.World.get_C().C();
+            powerupSprite = stage.Game.World.LabelPool.C();
             powerupSprite.set_E(depth + VQ.C(13496));
             powerupSprite.set_D(ZP.L(SpritePanelBackground.get_D(), new ZP(XP.F(XP.C(XP.D(sharedElements.m_texPowerupPics[VQ.C(13500)].Width * VQ.cte(13504)), Stage.FixNoStretch), XP.C(SpritePanelBackground.get_H(), XP.D(VQ.cte(13508)))), XP.D(VQ.C(13512)))));
-            currencyIcon = stage.Game.World.get_C().C();
+            currencyIcon = stage.Game.World.LabelPool.C();
             currencyIcon.set_L(currencyTexture);
             currencyIcon.N();
             currencyIcon.set_E(BtnConfirm.Entity.get_E() + VQ.C(13516));
             currencyIcon.set_G(XP.D(VQ.cte(13520)));
-            costText = stage.Game.World.get_C().C();
+            costText = stage.Game.World.Hud.C();
             costText.set_L(elements.FontMain);
             costText.set_E(BtnConfirm.Entity.get_E() + VQ.C(13524));
             costText.set_G(XP.D(VQ.cte(13528)));

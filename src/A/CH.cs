@@ -38,7 +38,7 @@ namespace A
 		{
 			flashTimer = new OM();
 			fadeTimer = new OM();
-			sprite = stage.Game.World.get_C().C();
+			sprite = stage.Game.World.LabelPool.C();
 			sprite.set_L(texture);
 			sprite.N();
 			sprite.set_E(layer);
@@ -133,6 +133,29 @@ namespace A
 			ZP position = ZP.L(basePosition, ZP.J(new ZP(XP.C(XP.D(sprite.get_H()), XP.D(VQ.cte(23568))), XP.C(sprite.get_I(), XP.D(VQ.cte(23572)))), XP.F(XP.D(VQ.C(23576)), pulse)));
 			sprite.set_D(position);
 			label.set_I(isFlipped ? ZP.L(position, new ZP(XP.D(VQ.C(23580)), XP.C(XP.D(VQ.C(23584)), Stage.FixNoStretch))) : position);
+		}
+
+		// EndGame's names (it calls this class HintText): Initialize = D() (called right after
+		// construction, as CampaignMap does), Hide = E(), SetPosition = C(ZP), Update = C(XP).
+
+		public void Initialize()
+		{
+			D();
+		}
+
+		public void Hide()
+		{
+			E();
+		}
+
+		public void SetPosition(ZP position)
+		{
+			C(position);
+		}
+
+		public void Update(XP deltaTime)
+		{
+			C(deltaTime);
 		}
 	}
 }

@@ -51,7 +51,7 @@ namespace A
       BtnMultiplayer = AE.C((K) a_field);
       RelatedButtons.C(BtnMultiplayer);
       
-      TB button1 = world.get_C().C();
+      TB button1 = world.LabelPool.C();
       button1.set_L(a_btnAchievements);
       button1.N();
       button1.set_E(a_guiSortingOrder);
@@ -59,7 +59,7 @@ namespace A
       BtnAchievements = AE.C((K) button1);
       RelatedButtons.C(BtnAchievements);
       
-      TB button2 = world.get_C().C();
+      TB button2 = world.LabelPool.C();
       button2.set_L(a_btnOptions);
       button2.N();
       button2.set_E(a_guiSortingOrder);
@@ -173,14 +173,14 @@ namespace A
       m_infoText.I(ZP.L(get_F(), a_minOffset), new ZP(textWidth, textHeight), a_message);
       m_infoText.H(Global.Consts.UI.FontColour.OrderMenuInfoTextColour);
       m_infoText.set_J(fx.D(VQ.cte(11220)));
-      mf_button1 = World.get_C().C();
+      mf_button1 = World.LabelPool.C();
       mf_button1.set_L(a_btnTexture);
       mf_button1.N();
       mf_button1.set_E(a_guiSortingOrder + VQ.C(11224));
       mf_button1.set_C(fx.D(VQ.cte(11228)));
       BtnChoice1 = AE.C((K) mf_button1);
       RelatedButtons.C(BtnChoice1);
-      mf_button1Label = World.get_C().C();
+      mf_button1Label = World.Hud.C();
       mf_button1Label.set_L(a_commonElements.FontMain);
       mf_button1Label.set_E(a_guiSortingOrder + VQ.C(11232));
       mf_button1Label.set_G(fx.D(VQ.cte(11236)));
@@ -189,14 +189,14 @@ namespace A
       mf_button1Label.Q();
       mf_button1Label.set_D(ZP.L(BtnChoice1.Entity.get_D(), new ZP(fx.D(VQ.C(11244)), fx.C(fx.D(VQ.C(11248)), Stage.FixNoStretch))));
       mf_button1Label.set_C(fx.D(VQ.C(11252)));
-      mf_button2 = World.get_C().C();
+      mf_button2 = World.LabelPool.C();
       mf_button2.set_L(a_btnTexture);
       mf_button2.N();
       mf_button2.set_E(a_guiSortingOrder + VQ.C(11256));
       mf_button2.set_C(fx.D(VQ.cte(11260)));
       BtnChoice2 = AE.C((K) mf_button2);
       RelatedButtons.C(BtnChoice2);
-      mf_button2Label = World.get_C().C();
+      mf_button2Label = World.Hud.C();
       mf_button2Label.set_L(a_commonElements.FontMain);
       mf_button2Label.set_E(a_guiSortingOrder + VQ.C(11264));
       mf_button2Label.set_G(fx.D(VQ.cte(11268)));
@@ -266,19 +266,19 @@ namespace A
       m_battle = a_battle;
       m_relatedButtons = new UG(a_battle.Game.Stylus, a_battle.Game.SoundPlayer);
       a_battle.add_G((EventHandler) m_relatedButtons.C);
-      m_topStripImage = a_world.get_C().C();
+      m_topStripImage = a_world.MarkerPool.C();
       m_topStripImage.set_H(fx.D(Stage.ScreenWidth));
       m_topStripImage.set_I(fx.C(fx.D(Stage.ScreenHeight), Global.Consts.Tutorial.CinematicStrips.StripToScreenHeightRatio));
       m_topStripImage.set_F(UnityEngine.Color.black);
       m_topStripImage.set_C(m_currentOpacity);
       m_topStripImage.set_E(a_sortingOrder);
-      m_bottomStripImage = a_world.get_C().C();
+      m_bottomStripImage = a_world.MarkerPool.C();
       m_bottomStripImage.set_H(fx.D(Stage.ScreenWidth));
       m_bottomStripImage.set_I(fx.C(fx.D(Stage.ScreenHeight), Global.Consts.Tutorial.CinematicStrips.StripToScreenHeightRatio));
       m_bottomStripImage.set_F(UnityEngine.Color.black);
       m_bottomStripImage.set_C(m_currentOpacity);
       m_bottomStripImage.set_E(a_sortingOrder);
-      TB a_field = a_world.get_C().C();
+      TB a_field = a_world.LabelPool.C();
       a_field.set_L(a_commonElements.m_texSkip);
       a_field.N();
       a_field.set_E(a_sortingOrder + VQ.C(11380));
@@ -447,19 +447,19 @@ namespace A
       public ProgressText(DC a_world, UM a_texts, TO a_font, int a_sortingOrder)
       {
         mf_borderWidth = Global.Consts.Tutorial.CinematicStrips.ProgressBarBorderSize;
-        mf_labelProgress = a_world.get_C().C();
+        mf_labelProgress = a_world.Hud.C();
         mf_labelProgress.set_L(a_font);
         mf_labelProgress.set_F(Color.white);
         mf_labelProgress.set_E(a_sortingOrder + VQ.C(11416));
         mf_labelProgress.set_G(fx.D(VQ.cte(11420)));
         mf_labelProgress.set_L(a_texts.C(UQ.C(8147)));
         mf_labelProgress.P();
-        mf_progressBarBorders = a_world.get_C().C();
+        mf_progressBarBorders = a_world.MarkerPool.C();
         mf_progressBarBorders.set_H(fx.C(fx.D(VQ.C(11424)), Stage.FixNoStretch));
         mf_progressBarBorders.set_I(fx.C(fx.D(VQ.C(11428)), Stage.FixNoStretch));
         mf_progressBarBorders.set_F(Color.white);
         mf_progressBarBorders.set_E(a_sortingOrder + VQ.C(11432));
-        mf_progressBarFull = a_world.get_C().C();
+        mf_progressBarFull = a_world.MarkerPool.C();
         // The fill width is the border width reduced by a term built from ProgressBarBorderSize
         // (scaled by FixNoStretch), so the fill sits within the borders.
         mf_fullWidth = fx.F(mf_progressBarBorders.get_H(), fx.C(fx.C(mf_borderWidth, fx.D(VQ.C(11436))), Stage.FixNoStretch));
@@ -520,7 +520,7 @@ namespace A
     {
       // Random.value lies in [0, 1], so each instance starts its cycle at a random point.
       m_animationInterpolator.set_C(XP.D(UnityEngine.Random.value));
-      m_shiningImage = a_world.get_C().C();
+      m_shiningImage = a_world.LabelPool.C();
       m_shiningImage.set_L(a_shiningTexture);
       m_shiningImage.set_E(a_shiningSortingOrder);
       m_shiningImage.N();

@@ -168,7 +168,7 @@ namespace A
 				if ( hide ) {
 					// A hidden marker is not removed. It is made black and given the constant
 					// radius, so it can reappear without being created again.
-					this.dropTargetMarker.L = Color.black;
+					this.dropTargetMarker.Tint = Color.black;
 					this.dropTargetMarker.G = XP.D(VQ.cte(30544));
 				} else {
 					Color colour = isValid ? Global.Consts.Battle.OtherObjects.DropTargetMarker.ValidColour : Global.Consts.Battle.OtherObjects.DropTargetMarker.InvalidColour;
@@ -264,7 +264,7 @@ namespace A
 			{
 				// Copies only the progress value into the existing object. References already
 				// handed out through the getter stay valid.
-				this.musicProgress.C = value.C;
+				this.musicProgress.Value = value.C;
 			}
 		}
 		public OM ScreenFade
@@ -275,7 +275,7 @@ namespace A
 			}
 			set
 			{
-				this.screenProgress.C = value.C;
+				this.screenProgress.Value = value.C;
 			}
 		}
 
@@ -337,8 +337,8 @@ namespace A
 			this.direction = dir;
 			this.fadeTime = time;
 			this.musicFadeTime = musicFadeOutTime;
-			this.screenProgress.C = OM.bwp;
-			this.musicProgress.C = OM.bwp;
+			this.screenProgress.Value = OM.bwp;
+			this.musicProgress.Value = OM.bwp;
 			// Start resets both progress values, so calling it again in the middle of a fade
 			// restarts the fade from the beginning.
 			this.overlapTimer = CQ.I(XP.F(this.musicFadeTime, this.fadeTime));
@@ -368,8 +368,8 @@ namespace A
 		{
 			this.overlay.C = XP.D(VQ.cte(30636));
 
-			this.screenProgress.C = OM.bwp;
-			this.musicProgress.C = OM.bwp;
+			this.screenProgress.Value = OM.bwp;
+			this.musicProgress.Value = OM.bwp;
 
 			this.fadeTime = XP.D(VQ.cte(30640));
 			this.musicFadeTime = XP.D(VQ.cte(30644));
@@ -380,7 +380,7 @@ namespace A
 
 		protected void UpdateAlpha ()
 		{
-			XP time = (int)this.direction != VQ.C(30656) ? this.screenProgress.C : this.screenProgress.D;
+			XP time = (int)this.direction != VQ.C(30656) ? this.screenProgress.Value : this.screenProgress.InvertedValue;
 			// The loading image takes the place of the overlay alpha only in the direction it was
 			// requested for. The overlay stays at a fixed value while the image fades.
 			bool showImage = (this.imageOnFadeOut && (int)this.direction == VQ.C(30660) ? VQ.C(30672) : !this.imageOnFadeIn ? VQ.C(30668) : (int)this.direction == VQ.C(30664) ? 1 : 0) != 0;
@@ -427,19 +427,19 @@ namespace A
 						this.musicProgress.E(time, this.musicFadeTime);
 						// On a fade-out the volume is DefaultMusic × (1 − progress). On a fade-in
 						// it is DefaultMusic × progress.
-						this.musicSource.C = XP.D((int)this.direction != VQ.C(30700) ? XP.F(Global.Consts.Audio.Volume.DefaultMusic, XP.C(Global.Consts.Audio.Volume.DefaultMusic, this.musicProgress.C)).dfh() : XP.C(Global.Consts.Audio.Volume.DefaultMusic, this.musicProgress.C).dfh());
+						this.musicSource.C = XP.D((int)this.direction != VQ.C(30700) ? XP.F(Global.Consts.Audio.Volume.DefaultMusic, XP.C(Global.Consts.Audio.Volume.DefaultMusic, this.musicProgress.Value)).dfh() : XP.C(Global.Consts.Audio.Volume.DefaultMusic, this.musicProgress.Value).dfh());
 					}
 					else {
 						// Without a music source the music fade counts as finished straight away,
 						// so it never holds up completion.
-						this.musicProgress.C = OM.bwq;
+						this.musicProgress.Value = OM.bwq;
 					}
 					this.screenProgress.E(time, this.fadeTime);
 				}
 				else if ( this.musicLonger ) {
 					this.musicProgress.E(time, this.musicFadeTime);
 					if ( this.musicSource != null ) {
-						this.musicSource.C = XP.D((int)this.direction != VQ.C(30704) ? XP.F(Global.Consts.Audio.Volume.DefaultMusic, XP.C(Global.Consts.Audio.Volume.DefaultMusic, this.musicProgress.C)).dfh() : XP.C(Global.Consts.Audio.Volume.DefaultMusic, this.musicProgress.C).dfh());
+						this.musicSource.C = XP.D((int)this.direction != VQ.C(30704) ? XP.F(Global.Consts.Audio.Volume.DefaultMusic, XP.C(Global.Consts.Audio.Volume.DefaultMusic, this.musicProgress.Value)).dfh() : XP.C(Global.Consts.Audio.Volume.DefaultMusic, this.musicProgress.Value).dfh());
 					}
 				}
 				else {
@@ -745,5 +745,13 @@ namespace A
 		{
 			this.activeSource.PlayOneShot(clip);
 		}
+
+		// Battle's names for the members above (accessor style of A/OD.cs).
+		public void C ( JI t ) { this.Update(t); }
+		public void C ( AudioClip clip ) { this.PlayOneShot(clip); }
+		public void D ( EDayTime time , XP delta ) { this.Play(time, delta); }
+		public void E () { this.Resume(); }
+		public void F () { this.Stop(); }
+		public void G () { this.Pause(); }
 	}
 }

@@ -43,6 +43,7 @@ internal sealed class VQ {
     internal static double ctf(int offset) { return ReadDouble(offset); }
     internal static int Int(int offset) { return ReadInt32(offset); }
     internal static float Float(int offset) { return ReadSingle(offset); }
+    internal static void C(Array container, int position) { ReadBlock(container, position); }
     /// <summary>
     /// The length prefix takes 1, 2 or 4 bytes, chosen by the top bits of its first byte. For
     /// example, 0x05 gives 5, and 0x81 0x02 gives (0x01 &lt;&lt; 8) | 0x02 = 258.

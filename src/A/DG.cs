@@ -331,5 +331,23 @@ namespace A
         {
             I();
         }
+
+        /// <summary>
+        /// EndGame's name for cvf(): where CampaignMap places its hints by cvf(), EndGame asks
+        /// whether the right page is shown.
+        /// </summary>
+        public bool IsShowingRightPage()
+        {
+            return cvf();
+        }
+
+        /// <summary>
+        /// Game, when the application comes back from the background: the prices that fall over
+        /// time are recomputed (I).
+        /// </summary>
+        public void ShowFromBackground()
+        {
+            I();
+        }
     }
 }

@@ -43,15 +43,15 @@ namespace A
 
 		public DH(Game game, CommonElements elements, ZP center, XP width, XP height, XP leftShare, XP rightShare, int layer)
 		{
-			leftText = game.World.get_C().C();
+			leftText = game.World.Hud.C();
 			leftText.set_L(elements.FontSmall);
 			leftText.set_E(layer);
 			leftText.set_F((int)game.SharedState.Side != VQ.C(23628) ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMoney);
-			middleText = game.World.get_C().C();
+			middleText = game.World.Hud.C();
 			middleText.set_L(elements.FontSmall);
 			middleText.set_E(layer);
 			middleText.set_F((int)game.SharedState.Side != VQ.C(23632) ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMoney);
-			rightText = game.World.get_C().C();
+			rightText = game.World.Hud.C();
 			rightText.set_L(elements.FontSmall);
 			rightText.set_E(layer);
 			rightText.set_F((int)game.SharedState.Side != VQ.C(23636) ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMoney);

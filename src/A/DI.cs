@@ -54,7 +54,7 @@ namespace A
             _getStarsControl = isGetStars;
             _resourceInitAnimations = animations;
             _origin = origin;
-            TB mainElement = world.get_C().C();
+            TB mainElement = world.LabelPool.C();
 
             mainElement.set_E(zOrderLeftAndBot);
             mainElement.set_D(origin);
@@ -86,7 +86,7 @@ namespace A
             {
                 mainElement.set_L(textures[VQ.C(29008)]);
                 mainElement.N();
-                TB capElement = world.get_C().C();
+                TB capElement = world.LabelPool.C();
                 capElement.set_L(textures[VQ.C(29012)]);
                 capElement.N();
                 capElement.set_E(zOrderLeftAndBot + VQ.C(29016));
@@ -105,7 +105,7 @@ namespace A
 
                 for (int i = 0; i < Global.Consts.Campaign.MaxStars; ++i)
                 {
-                    TB element = world.get_C().C();
+                    TB element = world.LabelPool.C();
 
                     // A star whose mission entry is flagged gets the previous texture; any star
                     // without the flag marks the indicator as still having stars to collect.
@@ -146,7 +146,7 @@ namespace A
 
                 if (isOrcTwoMission)
                 {
-                    TB bonusElement = world.get_C().C();
+                    TB bonusElement = world.LabelPool.C();
                     bonusElement.set_L(textures[VQ.C(29088)]);
                     bonusElement.N();
                     bonusElement.set_E(zOrderLeftAndBot + VQ.C(29092));
@@ -161,19 +161,19 @@ namespace A
                 mainElement.N();
                 mainElement.set_E(zOrderLeftAndBot + VQ.C(29108));
 
-                TB subCapElement = world.get_C().C();
+                TB subCapElement = world.LabelPool.C();
                 subCapElement.set_L(textures[VQ.C(29112)]);
                 subCapElement.N();
                 subCapElement.set_E(zOrderLeftAndBot + VQ.C(29116));
                 subCapElement.set_D(origin);
 
-                TB baseElement = world.get_C().C();
+                TB baseElement = world.LabelPool.C();
                 baseElement.set_L(textures[VQ.C(29120)]);
                 baseElement.N();
                 baseElement.set_E(zOrderLeftAndBot);
                 baseElement.set_D(origin);
 
-                TB capElement = world.get_C().C();
+                TB capElement = world.LabelPool.C();
                 capElement.set_L(textures[VQ.C(29124)]);
                 capElement.N();
                 capElement.set_E(zOrderLeftAndBot + VQ.C(29128));
@@ -185,13 +185,13 @@ namespace A
                 TB subCapAnimation = null;
                 if (isOrcTwoMission)
                 {
-                    subBaseAnimation = world.get_C().C();
+                    subBaseAnimation = world.LabelPool.C();
                     subBaseAnimation.set_L(textures[VQ.C(29132)]);
                     subBaseAnimation.N();
                     subBaseAnimation.set_E(zOrderLeftAndBot + VQ.C(29136));
                     subBaseAnimation.set_D(origin);
 
-                    subCapAnimation = world.get_C().C();
+                    subCapAnimation = world.LabelPool.C();
                     subCapAnimation.set_L(textures[VQ.C(29140)]);
                     subCapAnimation.N();
                     subCapAnimation.set_E(zOrderLeftAndBot + VQ.C(29144));

@@ -74,23 +74,23 @@ namespace A
 
             this.side = Marketplace.C(ePowerup);
 
-            this.powerup = world.get_C().C();
+            this.powerup = world.LabelPool.C();
             this.powerup.set_L(menu.TexPowerupPics[num]);
             this.powerup.N();
             this.powerup.set_G(XP.D(VQ.cte(45240)));
             this.powerup.set_E(depth + VQ.C(45244));
 
-            this.starspanel = world.get_C().C();
+            this.starspanel = world.LabelPool.C();
             this.starspanel.set_L(menu.TexPowerupsPanelPics[VQ.C(45248)]);
             this.starspanel.N();
             this.starspanel.set_E(depth + VQ.C(45252));
 
-            this.starsicon = world.get_C().C();
+            this.starsicon = world.LabelPool.C();
             this.starsicon.set_L(menu.TexPowerupsPanelPics[VQ.C(45256)]);
             this.starsicon.N();
             this.starsicon.set_E(depth + VQ.C(45260));
 
-            this.reqstars = world.get_C().C();
+            this.reqstars = world.Hud.C();
             this.reqstars.set_L(commel.FontSmall);
             this.reqstars.set_L(StarsRequired.ToString());
             this.reqstars.set_G(Global.Consts.Campaign.PowerupsPanel.StarsRequiredTextScale);
@@ -98,43 +98,43 @@ namespace A
             this.reqstars.Q();
             this.reqstars.set_E(depth + VQ.C(45264));
 
-            this.pricepanelback = world.get_C().C();
+            this.pricepanelback = world.LabelPool.C();
             this.pricepanelback.set_L(menu.TexPowerupsPanelPics[VQ.C(45268)]);
             this.pricepanelback.N();
             this.pricepanelback.set_E(depth);
 
-            this.timerring = world.get_C().C();
+            this.timerring = world.LabelPool.C();
             this.timerring.set_L(menu.TexPowerupsPanelPics[VQ.C(45272)]);
             this.timerring.N();
             this.timerring.set_E(depth + VQ.C(45276));
 
-            this.timermarker = world.get_C().C();
+            this.timermarker = world.LabelPool.C();
             this.timermarker.set_L(menu.TexPowerupsPanelPics[VQ.C(45280)]);
             this.timermarker.N();
             this.timermarker.set_E(depth + VQ.C(45284));
 
-            this.timermarkertop = world.get_C().C();
+            this.timermarkertop = world.LabelPool.C();
             this.timermarkertop.set_L(menu.TexPowerupsPanelPics[VQ.C(45288)]);
             this.timermarkertop.N();
             this.timermarkertop.set_E(depth + VQ.C(45292));
 
-            this.pricepanel = world.get_C().C();
+            this.pricepanel = world.LabelPool.C();
             this.pricepanel.set_L(menu.TexPowerupsPanelPics[VQ.C(45296)]);
             this.pricepanel.N();
             this.pricepanel.set_E(depth + VQ.C(45300));
 
-            this.selection = world.get_C().C();
+            this.selection = world.LabelPool.C();
             this.selection.set_L(menu.TexPowerupsPanelPics[VQ.C(45304)]);
             this.selection.N();
             this.selection.set_E(depth + VQ.C(45308));
 
-            this.icongold = world.get_C().C();
+            this.icongold = world.LabelPool.C();
             this.icongold.set_L(commel.m_texCurrency[VQ.C(45312)]);
             this.icongold.N();
             this.icongold.set_G(Global.Consts.Campaign.PowerupsPanel.GoldIconScale);
             this.icongold.set_E(depth + VQ.C(45316));
 
-            this.pricegold = world.get_C().C();
+            this.pricegold = world.Hud.C();
             this.pricegold.set_L(commel.FontSmall);
             this.pricegold.set_L(cost.ToString());
             this.pricegold.set_G(Global.Consts.Campaign.PowerupsPanel.GoldTextScale);
@@ -142,7 +142,7 @@ namespace A
             this.pricegold.Q();
             this.pricegold.set_E(depth + VQ.C(45320));
 
-            this.spell = world.get_C().C();
+            this.spell = world.Hud.C();
             this.spell.set_L(commel.FontSmall);
             this.spell.set_G(Global.Consts.Campaign.PowerupsPanel.SpellTextScale);
             this.spell.set_E(depth + VQ.C(45324));
@@ -249,6 +249,14 @@ namespace A
         /// GuiController: a power-up unlocked with diamonds becomes an owned one.
         /// </summary>
         public void SellForDiamonds()
+        {
+            SetActive();
+        }
+
+        /// <summary>
+        /// EndGame: an item the player's stars have just unlocked becomes an owned one.
+        /// </summary>
+        public void Refresh()
         {
             SetActive();
         }

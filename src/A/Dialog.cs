@@ -90,19 +90,19 @@ namespace A
             battle.add_G(new EventHandler(this.buttons.C));
             #endregion Initialize
 
-            this.background = battle.Game.World.get_C().C();
+            this.background = battle.Game.World.LabelPool.C();
             this.background.set_L(this.sharedPanels.m_texCurrencyBarPics[VQ.C(12320)]);
             this.background.set_E(layer);
             this.background.set_H(XP.D(Stage.ScreenWidth));
             this.background.set_I(XP.C(XP.D(VQ.C(12324)), Stage.FixNoStretch));
 
             #region Gold
-            this.goldPanel = battle.Game.World.get_C().C();
+            this.goldPanel = battle.Game.World.LabelPool.C();
             this.goldPanel.set_L(this.sharedPanels.m_texCurrencyBarPics[VQ.C(12328)]);
             this.goldPanel.N();
             this.goldPanel.set_E(layer + VQ.C(12332));
 
-            this.goldIcon = battle.Game.World.get_C().C();
+            this.goldIcon = battle.Game.World.LabelPool.C();
             this.goldIcon.set_L(common.m_texCurrency[VQ.C(12336)]);
             this.goldIcon.N();
             this.goldIcon.set_E(layer + VQ.C(12340));
@@ -122,7 +122,7 @@ namespace A
                 string.Empty,
                 battle.Game.SharedState.Side);
 
-            this.goldPlus = battle.Game.World.get_C().C();
+            this.goldPlus = battle.Game.World.LabelPool.C();
             // highlightPlus chooses between two plus textures here. StopHighlight later swaps both
             // to the other texture.
             this.goldPlus.set_L(this.sharedPanels.m_texCurrencyBarPics[!this.highlightPlus ? VQ.C(12364) : VQ.C(12360)]);
@@ -142,12 +142,12 @@ namespace A
             #endregion Gold
 
             #region Diamonds
-            this.diamondPanel = battle.Game.World.get_C().C();
+            this.diamondPanel = battle.Game.World.LabelPool.C();
             this.diamondPanel.set_L(this.sharedPanels.m_texCurrencyBarPics[VQ.C(12376)]);
             this.diamondPanel.N();
             this.diamondPanel.set_E(layer + VQ.C(12380));
 
-            this.diamondIcon = battle.Game.World.get_C().C();
+            this.diamondIcon = battle.Game.World.LabelPool.C();
             this.diamondIcon.set_L(common.m_texCurrency[VQ.C(12384)]);
             this.diamondIcon.N();
             this.diamondIcon.set_E(layer + VQ.C(12388));
@@ -167,7 +167,7 @@ namespace A
                 string.Empty,
                 battle.Game.SharedState.Side);
 
-            this.diamondPlus = battle.Game.World.get_C().C();
+            this.diamondPlus = battle.Game.World.LabelPool.C();
             this.diamondPlus.set_L(this.sharedPanels.m_texCurrencyBarPics[!this.highlightPlus ? VQ.C(12412) : VQ.C(12408)]);
             this.diamondPlus.N();
             this.diamondPlus.set_E(layer + VQ.C(12416));
@@ -183,22 +183,22 @@ namespace A
             #endregion Diamonds
 
             #region Flashes
-            this.goldFlash = battle.Game.World.get_C().C();
+            this.goldFlash = battle.Game.World.LabelPool.C();
             this.goldFlash.set_L(this.sharedPanels.m_texCurrencyBarPics[VQ.C(12424)]);
             this.goldFlash.N();
             this.goldFlash.set_E(layer + VQ.C(12428));
 
-            this.goldFlash2 = battle.Game.World.get_C().C();
+            this.goldFlash2 = battle.Game.World.LabelPool.C();
             this.goldFlash2.set_L(this.sharedPanels.m_texCurrencyBarPics[VQ.C(12432)]);
             this.goldFlash2.N();
             this.goldFlash2.set_E(layer + VQ.C(12436));
 
-            this.diamondFlash = battle.Game.World.get_C().C();
+            this.diamondFlash = battle.Game.World.LabelPool.C();
             this.diamondFlash.set_L(this.sharedPanels.m_texCurrencyBarPics[VQ.C(12440)]);
             this.diamondFlash.N();
             this.diamondFlash.set_E(layer + VQ.C(12444));
 
-            this.diamondFlash2 = battle.Game.World.get_C().C();
+            this.diamondFlash2 = battle.Game.World.LabelPool.C();
             this.diamondFlash2.set_L(this.sharedPanels.m_texCurrencyBarPics[VQ.C(12448)]);
             this.diamondFlash2.N();
             this.diamondFlash2.set_E(layer + VQ.C(12452));
@@ -537,7 +537,7 @@ namespace A
                 #region Initialize
                 this.side = side;
 
-                this.text = world.get_C().C();
+                this.text = world.Hud.C();
                 this.text.set_L(font);
                 this.text.set_E(layer + VQ.C(12488));
                 this.text.set_F(colour);
@@ -634,7 +634,7 @@ namespace A
         {
             // Only items of type ZK are checked. The scan stops at the first one whose count is
             // nonzero, and items of other types are skipped.
-            foreach (EJ item in state.ItemManager.get_C())
+            foreach (EJ item in state.ItemManager.MarketplaceList)
             {
                 ZK stock = item as ZK;
 
@@ -707,6 +707,14 @@ namespace A
         {
             return Create(stage, state, texture, font, layer);
         }
+
+        /// <summary>
+        /// EndGame's name for Create (it calls this class TutorialHints).
+        /// </summary>
+        public static CH CreateShopHint(Stage stage, SharedState state, FastTexture texture, TO font, int layer)
+        {
+            return Create(stage, state, texture, font, layer);
+        }
         #endregion Initialize
     }
     #endregion HUD
@@ -760,6 +768,20 @@ namespace A
         #endregion General
 
         #region Properties
+        // The callers' letters (RF calls this class TE): set_C(bool) = Visible, set_C(ZP) =
+        // Position.
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_C(bool value)
+        {
+            this.Visible = value;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_C(ZP value)
+        {
+            this.Position = value;
+        }
+
         public bool Visible
         {
             get

@@ -61,14 +61,14 @@ namespace A
 		public EH(Game game, FastTexture trackTexture, FastTexture knobTexture, ZP position, int layer, XP min, XP max, XP initialValue)
 			: base(game, position, XP.D(VQ.C(23668)), XP.D(VQ.C(23672)), layer)
 		{
-			trackSprite = game.World.get_C().C();
+			trackSprite = game.World.LabelPool.C();
 			trackSprite.set_L(trackTexture);
 			trackSprite.N();
 			trackSprite.set_E(layer);
 			trackSprite.set_G(XP.D(VQ.C(23676)));
 			((KE)this).set_D(trackSprite.get_H());
 			((KE)this).set_E(trackSprite.get_I());
-			knobSprite = game.World.get_C().C();
+			knobSprite = game.World.LabelPool.C();
 			knobSprite.set_L(knobTexture);
 			knobSprite.N();
 			knobSprite.set_E(layer + VQ.C(23680));

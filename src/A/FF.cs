@@ -32,12 +32,12 @@ namespace A
             sharedState = stage.Game.SharedState;
             offerSource = source;
             panels = panelManager;
-            buttonSprite = stage.Game.World.get_C().C();
+            buttonSprite = stage.Game.World.LabelPool.C();
             buttonSprite.set_L(buttonTexture);
             buttonSprite.N();
             buttonSprite.set_E(depth + VQ.C(13708));
             buttonSprite.set_D(new ZP(XP.C(XP.D(VQ.C(13712)), Stage.FixX), XP.C(XP.D(VQ.C(13716)), Stage.FixNoStretch)));
-            timerBackground = stage.Game.World.get_C().C();
+            timerBackground = stage.Game.World.LabelPool.C();
             timerBackground.set_L(timerTexture);
             timerBackground.M();
             TB widthTarget = timerBackground;
@@ -49,7 +49,7 @@ namespace A
             timerBackground.set_D(ZP.L(buttonSprite.get_D(), new ZP(XP.C(XP.D(VQ.C(13732)), Stage.FixX), XP.C(XP.D(VQ.C(13736)), Stage.FixNoStretch))));
             Button = AE.C((K)buttonSprite);
             buttons.C(Button);
-            timerText = stage.Game.World.get_C().C();
+            timerText = stage.Game.World.Hud.C();
             timerText.set_L(font);
             timerText.set_F((Int32)stage.Game.SharedState.Side != VQ.C(13740) ? Global.Consts.UI.FontColour.ChaosPanelTitleTextColour : Global.Consts.UI.FontColour.OrderPanelTitleTextColour);
             timerText.set_L(String.Empty);

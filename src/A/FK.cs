@@ -26,7 +26,7 @@ namespace A
 
         public FK(UnityEngine.GameObject[] prefabs, W tower, W target, XP speed, XP impactDamage, XP poisonDamage)
         {
-            Side = tower.L;
+            Side = tower.Side;
             Type = cyq(tower);
             ImpactDamage = impactDamage;
             PoisonDamage = poisonDamage;
@@ -40,7 +40,7 @@ namespace A
             // The launch point is pushed out from the tower toward the target by the tower's
             // radius times TowerFireRadiusMult, and raised by tower height times
             // TowerFireHeightMult, so the shot leaves the tower's edge rather than its centre.
-            start = AQ.U(start, AQ.U(AQ.J(AQ.J(direction.G, tower.L), Global.Consts.Battle.Physics.TowerFireRadiusMult),
+            start = AQ.U(start, AQ.U(AQ.J(AQ.J(direction.G, tower.Radius), Global.Consts.Battle.Physics.TowerFireRadiusMult),
                 new AQ((XP)VQ.C(45488), (XP)VQ.C(45492), tower.I * Global.Consts.Battle.Physics.TowerFireHeightMult)));
             Balistics = new DL(start, targetPosition, speed);
         }
@@ -158,7 +158,7 @@ namespace A
         public static EProjectile cyq(W tower)
         {
             V building = (V)tower;
-            ELevelObj objectType = building.L;
+            ELevelObj objectType = building.LevelObj;
             switch ((int)objectType - VQ.C(45460))
             {
                 case 0:

@@ -118,20 +118,20 @@ namespace A
 
 			public PriceSlotFilter(DC p_layer, UIButton p_uiButton, FastTexture p_texWhiteLine, FastTexture p_texIcon, FastTexture p_texPriceTag, TO p_font, int p_drawDepth, int p_slotNumber)
 			{
-				m_whiteLineSprite = p_layer.get_C().C();
+				m_whiteLineSprite = p_layer.LabelPool.C();
 				m_whiteLineSprite.set_L(p_texWhiteLine);
 				m_whiteLineSprite.N();
 				m_whiteLineSprite.set_E(p_drawDepth);
-				m_iconSprite = p_layer.get_C().C();
+				m_iconSprite = p_layer.LabelPool.C();
 				m_iconSprite.set_L(p_texIcon);
 				m_iconSprite.N();
 				m_iconSprite.set_E(p_drawDepth + VQ.C(22960));
-				m_priceTagSprite = p_layer.get_C().C();
+				m_priceTagSprite = p_layer.LabelPool.C();
 				m_priceTagSprite.set_L(p_texPriceTag);
 				m_priceTagSprite.N();
 				m_priceTagSprite.set_H(XP.C(m_priceTagSprite.get_H(), XP.D(VQ.C(22964))));
 				m_priceTagSprite.set_E(p_drawDepth);
-				m_numberText = p_layer.get_C().C();
+				m_numberText = p_layer.Hud.C();
 				m_numberText.set_L(p_font);
 				m_numberText.set_E(p_drawDepth + VQ.C(22968));
 				m_numberText.set_L(p_slotNumber.ToString());
@@ -863,7 +863,7 @@ namespace A
 					{
 						battle.NetworkManager.C(((L)selectedGuard).get_L());
 						battle.P(selectedGuard);
-						battle.Game.World.get_C().Remove((W)selectedGuard);
+						battle.Game.World.Warriors.Remove((W)selectedGuard);
 						// Clearing the node link after removal stops the guard from being unlinked
 						// a second time.
 						selectedGuard.set_M((System.Collections.Generic.LinkedListNode<W>)null);
@@ -890,7 +890,7 @@ namespace A
 		{
 			m_blinkAlphaTransition = new OM();
 			m_transitionProgress = new OM();
-			m_texBtnSendResult = p_endGame.Game.World.get_C().C();
+			m_texBtnSendResult = p_endGame.Game.World.LabelPool.C();
 			m_texBtnSendResult.set_L(p_texTapHere);
 			m_texBtnSendResult.N();
 			m_texBtnSendResult.set_E(p_drawDepth);
@@ -1161,7 +1161,7 @@ namespace A
 				m_layer = p_layer;
 				m_normal = p_normal;
 				m_active = p_active;
-				m_sprPos = p_layer.get_C().C();
+				m_sprPos = p_layer.LabelPool.C();
 				m_sprPos.set_E(p_drawDepth);
 				IsActive = VQ.C(23380) != 0;
 			}
@@ -1196,7 +1196,7 @@ namespace A
 
 			public void Destroy()
 			{
-				this.m_layer.get_C().C(this.m_sprPos);
+				this.m_layer.LabelPool.C(this.m_sprPos);
 			}
 
 			/// <summary>

@@ -54,7 +54,7 @@ namespace A
 
         public void C(V tower, W target, XP impactDamage, XP poisonDamage)
         {
-            XP speed = FJ.L(tower.L);
+            XP speed = FJ.L(tower.LevelObj);
             FK projectile = new FK(this.battle.m_prfbTowerProjectiles, tower, target, speed, impactDamage, poisonDamage);
             projectiles[projectile.Type].Add(projectile);
         }
@@ -66,10 +66,10 @@ namespace A
         protected void C(V target, FK projectile)
         {
             target.Soul.D(projectile.Balistics.D, projectile.ImpactDamage);
-            if (((W)target.Soul.E).M <= (XP)VQ.C(45548))
+            if (((W)target).M <= (XP)VQ.C(45548))
             {
                 battle.BattleStatistics.RB += VQ.C(45552);
-                if ((int)target.L == VQ.C(45556))
+                if ((int)target.LevelObj == VQ.C(45556))
                 {
                     Achievement achievement = this.battle.Game.SharedState.Achievements.C((EOrderAchievementType)VQ.C(45560));
                     achievement.D = achievement.D + VQ.C(45564);

@@ -24,7 +24,7 @@ namespace A {
 			label = new UB(a, g, r);
 			label.set_L(StringPool.Get(3527));
 			//Attachment
-			icon = a.get_C().C();
+			icon = a.LabelPool.C();
 			icon.set_G(XP.D(VQ.C(740)));
 			this.SetTexture(b);
 		}

@@ -15,7 +15,7 @@ namespace A
 
         protected IF(DC world, TO font, Int32 depth, ZP offset, String title)
         {
-            titleText = world.get_C().C();
+            titleText = world.Hud.C();
             titleText.set_L(font);
             titleText.set_L(title);
             // The title text is set before this call, since D reads its width to place it.

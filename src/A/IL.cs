@@ -82,11 +82,11 @@ namespace A
             Model = levelObj;
             God = god;
 
-            SpawnTimer.C = OM.bwp;
+            SpawnTimer.Value = OM.bwp;
             ObjState = (ELevelObjState)VQ.C(50968);
-            AimingTimer.C = OM.bwp;
-            ReloadTimer.C = OM.bwq;
-            SpawnDuration = this.Game.SharedState.ItemManager.J(levelObj.L);
+            AimingTimer.Value = OM.bwp;
+            ReloadTimer.Value = OM.bwq;
+            SpawnDuration = this.Game.SharedState.ItemManager.J(levelObj.LevelObj);
             DamageShake = XP.D(VQ.cte(50972));
         }
 
@@ -189,19 +189,19 @@ namespace A
         /// </summary>
         public void E()
         {
-            this.spawnTimer.C = OM.bwp;
+            this.spawnTimer.Value = OM.bwp;
             this.state = (ELevelObjState)VQ.C(49948);
 
             this.aimingTimer = new OM(OM.bwp);
 
-            this.productionTimer.C = OM.bwp;
+            this.productionTimer.Value = OM.bwp;
 
             ExperienceNow = VQ.C(49952);
             Level = VQ.C(49956);
 
             this.productionTime = this.GetProductionTime();
 
-            this.reloadTime = this.Game.SharedState.ItemManager.F(LevelObj.L);
+            this.reloadTime = this.Game.SharedState.ItemManager.F(LevelObj.LevelObj);
 
             this.target = null;
 
@@ -221,7 +221,7 @@ namespace A
                 return VQ.C(49980) != 0;
             }
 
-            var type = this.LevelObj.L;
+            var type = this.LevelObj.LevelObj;
 
             if((int)type == VQ.C(49984) || type == ELevelObj.None)
             {
@@ -233,7 +233,7 @@ namespace A
                 case EEnchantment.Armour:
                 case EEnchantment.Repair:
                 case EEnchantment.DoubleEffort:
-                    return (int)((W)this.LevelObj).L == VQ.C(49992);
+                    return (int)((W)this.LevelObj).Side == VQ.C(49992);
 
                 case EEnchantment.Explosives:
                     return ((int)type == VQ.C(49996) || (int)type == VQ.C(50000)) ? VQ.C(50008) != 0 : (int)type == VQ.C(50004);
@@ -242,7 +242,7 @@ namespace A
                 case EEnchantment.Fear:
                 case EEnchantment.Spikes:
                 case EEnchantment.Overwork:
-                    return (int)((W)this.LevelObj).L == VQ.C(50012);
+                    return (int)((W)this.LevelObj).Side == VQ.C(50012);
 
                 default: return VQ.C(50016) != 0;
             }
@@ -274,7 +274,7 @@ namespace A
         {
             if((int)started == VQ.C(50036))
             {
-                if((int)this.LevelObj.L == VQ.C(50040) && GetPatchUpMainCastleBonus() >= VQ.C(50044))
+                if((int)this.LevelObj.LevelObj == VQ.C(50040) && GetPatchUpMainCastleBonus() >= VQ.C(50044))
                 {
                     var achievement = this.Battle.Game.SharedState.Achievements.C((EOrderAchievementType)VQ.C(50048));
                     achievement.D = achievement.D + VQ.C(50052);
@@ -283,7 +283,7 @@ namespace A
                 this.Battle.AB();
             }
 
-            if((int)this.LevelObj.L == VQ.C(50056))
+            if((int)this.LevelObj.LevelObj == VQ.C(50056))
             {
                 var achievement = this.Battle.Game.SharedState.Achievements.C((EChaosAchievementType)VQ.C(50060));
                 achievement.D = achievement.D + VQ.C(50064);
@@ -300,7 +300,7 @@ namespace A
 
         public void F()
         {
-            if(this.Game.SharedState.Side == ((W)this.LevelObj).L)
+            if(this.Game.SharedState.Side == ((W)this.LevelObj).Side)
             {
                 M flyingTexts = this.Game.World.C.ctj();
 
@@ -345,7 +345,7 @@ namespace A
 
             // The timer is restarted on every apply, so casting again extends the effect to a full
             // duration.
-            enchantmentTimer.C = OM.bwq;
+            enchantmentTimer.Value = OM.bwq;
 
             H();
         }
@@ -367,7 +367,7 @@ namespace A
             }
 
             enchantment = (EEnchantment)VQ.C(50100);
-            enchantmentTimer.C = OM.bwq;
+            enchantmentTimer.Value = OM.bwq;
         }
 
         /// <summary>
@@ -410,13 +410,13 @@ namespace A
         {
             // R moves every prisoner into the freed list, and one release call runs for each entry
             // in that list, including entries that were already there.
-            if(this.Prisoners.C.Count > VQ.C(50108))
+            if(this.Prisoners.Warriors.Count > VQ.C(50108))
             {
                 this.R();
 
                 for(
                        int index = VQ.C(50112) ;
-                       index < this.FreedPrisoners.C.Count ;
+                       index < this.FreedPrisoners.Warriors.Count ;
                        index += VQ.C(50116) )
                 {
                     God.G(this.LevelObj);
@@ -435,7 +435,7 @@ namespace A
             this.I();
 
             this.LevelObj.L = (V.T)VQ.C(50120);
-            this.spawnTimer.C = OM.bwq;
+            this.spawnTimer.Value = OM.bwq;
 
             this.state = (ELevelObjState)VQ.C(50124);
 
@@ -449,7 +449,7 @@ namespace A
                 this.Game.World.C.Remove(((W)this.LevelObj).M);
             }
 
-            this.LevelObj.M = null;
+            this.LevelObj.Node = null;
 
             // Prisoners are released last, after the object has left the world.
             this.ReleasePrisoners();
@@ -467,7 +467,7 @@ namespace A
                    prisoner != null ;
                    prisoner = this.FreedPrisoners.C() )
             {
-                God.cwv(prisoner.C);
+                God.cwv(prisoner.WarriorType);
             }
 
             for(
@@ -475,7 +475,7 @@ namespace A
                    prisoner != null ;
                    prisoner = this.Prisoners.C() )
             {
-                God.cwv(prisoner.C);
+                God.cwv(prisoner.WarriorType);
             }
         }
 
@@ -525,7 +525,7 @@ namespace A
                 this.Battle.G(dealt);
             }
 
-            if(((W)this.LevelObj).L == this.Game.SharedState.Side)
+            if(((W)this.LevelObj).Side == this.Game.SharedState.Side)
             {
                 var statistics = this.Battle.BattleStatistics;
                 statistics.ays = XP.E(statistics.ays, r);
@@ -552,13 +552,13 @@ namespace A
                 productionTimer.dam(penalty, production);
             }
 
-            var isOrder = (int)((W)this.LevelObj).L == VQ.C(50164);
+            var isOrder = (int)((W)this.LevelObj).Side == VQ.C(50164);
 
             //  Building destruction
             if(XP.IsEqual(health, XP.D(VQ.cte(50168))))
             {
                 //  isEnemy
-                if(((W)this.LevelObj).L != this.Game.SharedState.Side)
+                if(((W)this.LevelObj).Side != this.Game.SharedState.Side)
                 {
                     //  Add achievements
                     var dfw = this.Battle.Game.SharedState.Achievements.C((EChaosAchievementType)VQ.C(50172));
@@ -572,7 +572,7 @@ namespace A
                 God.D(this.LevelObj);
 
                 // Recycle resources and give them to VW
-                int recycled = this.Battle.ItemManager.C(this.LevelObj.L, this.Level);
+                int recycled = this.Battle.ItemManager.C(this.LevelObj.LevelObj, this.Level);
 
                 if(recycled != 0)
                 {
@@ -587,7 +587,7 @@ namespace A
                     }
                 }
 
-                int salvaged = this.Game.SharedState.ItemManager.D(this.LevelObj.L, this.Level);
+                int salvaged = this.Game.SharedState.ItemManager.D(this.LevelObj.LevelObj, this.Level);
 
                 if(salvaged != 0)
                 {
@@ -654,9 +654,9 @@ namespace A
 
                 // For this one building type a hit re-arms the weapon at once if it is still
                 // reloading.
-                if((int)this.LevelObj.L == VQ.C(50220) && !reloadTimer.D())
+                if((int)this.LevelObj.LevelObj == VQ.C(50220) && !reloadTimer.D())
                 {
-                    reloadTimer.C = OM.bwp;
+                    reloadTimer.Value = OM.bwp;
                 }
             }
         }
@@ -669,8 +669,8 @@ namespace A
             // The resurrection time gets shorter as the building's level rises; the warrior's
             // level multiplies the base time by a power of the level-up factor.
             XP levelFactor = XP.D(VQ.cte(50224) / (VQ.cte(50228) + VQ.cte(50232) * levelObj.Soul.Level));
-            XP baseTime = FJ.C(warrior.C);
-            int warriorLevel = FJ.D(warrior.E);
+            XP baseTime = FJ.C(warrior.WarriorType);
+            int warriorLevel = FJ.D(warrior.CountA);
             XP time = XP.C(XP.C(baseTime, CQ.E(Global.Consts.Battle.Warriors.LevelUp.ResurrectTimeMult, XP.D(warriorLevel - VQ.C(50236)))), levelFactor);
 
             return time;
@@ -685,18 +685,18 @@ namespace A
 
             // The switch value is the type's offset from a base type, so the case numbers depend
             // on the order of the enum.
-            switch((int)this.LevelObj.L - VQ.C(50244))
+            switch((int)this.LevelObj.LevelObj - VQ.C(50244))
             {
                 case 0:
                 case 5:
-                    time = !isWarriorProducer ? this.Game.SharedState.ItemManager.E(this.LevelObj.L) : E(this.LevelObj, this.Game.World.C.cth(this.LevelObj));
+                    time = !isWarriorProducer ? this.Game.SharedState.ItemManager.E(this.LevelObj.LevelObj) : E(this.LevelObj, this.Game.World.C.cth(this.LevelObj));
                     break;
 
                 case 1:
                 case 2:
                 case 6:
                 case 7:
-                    time = this.Game.SharedState.ItemManager.E(this.LevelObj.L);
+                    time = this.Game.SharedState.ItemManager.E(this.LevelObj.LevelObj);
                     break;
             }
 
@@ -726,8 +726,8 @@ namespace A
 
         private XP GetDamage(XP factor)
         {
-            XP min = this.Battle.ItemManager.G(this.LevelObj.L);
-            XP max = this.Battle.ItemManager.H(this.LevelObj.L);
+            XP min = this.Battle.ItemManager.G(this.LevelObj.LevelObj);
+            XP max = this.Battle.ItemManager.H(this.LevelObj.LevelObj);
 
             // Interpolates between the minimum and maximum damage by the factor; factor 0 gives
             // the minimum and 1 the maximum.
@@ -741,12 +741,12 @@ namespace A
         /// </summary>
         private W Shoot(W previousTarget)
         {
-            ESide side = ((W)this.LevelObj).L;
+            ESide side = ((W)this.LevelObj).Side;
             ESide enemySide = (ESide)((int)side != VQ.C(50280) ? VQ.C(50288) : VQ.C(50284));
 
             LinkedList<W> candidates = (int)enemySide != VQ.C(50292) ? this.Battle.TargetingManager.blx : this.Battle.TargetingManager.blw;
 
-            XP range = this.Battle.ItemManager.I(this.LevelObj.L);
+            XP range = this.Battle.ItemManager.I(this.LevelObj.LevelObj);
 
             if((int)this.Enchantment == VQ.C(50296))
             {
@@ -764,7 +764,7 @@ namespace A
                 AQ offset = AQ.T(((L)candidate).Position, ((L)this.LevelObj).Position);
 
                 // Compares squared distances so no square root is needed per candidate.
-                if(XP.IsLessOrEqual(offset.H(), XP.C(range, range)) && candidate.L != side)
+                if(XP.IsLessOrEqual(offset.H(), XP.C(range, range)) && candidate.Side != side)
                 {
                     seen += VQ.C(50308);
 
@@ -804,7 +804,7 @@ namespace A
 
                 if(warrior == null)
                 {
-                    warrior = God.C.C.C(new ZP(((L)this.LevelObj).Position.cmu, ((L)this.LevelObj).Position.cmv), range, enemySide);
+                    warrior = God.World.C.C(new ZP(((L)this.LevelObj).Position.cmu, ((L)this.LevelObj).Position.cmv), range, enemySide);
                 }
             }
 
@@ -813,7 +813,7 @@ namespace A
             if(warrior == null && building == null)
             {
                 ZP cell = ZP.D(((L)this.LevelObj).Position);
-                building = God.C.C.D(cell, enemySide);
+                building = God.World.C.D(cell, enemySide);
 
                 if(building != null)
                 {
@@ -827,7 +827,7 @@ namespace A
             if(warrior != null || building != null)
             {
                 XP damageMult = this.LevelObj.O;
-                XP factor = this.Battle.dej(((W)this.LevelObj).L);
+                XP factor = this.Battle.dej(((W)this.LevelObj).Side);
                 XP damage = XP.C(this.GetDamage(factor), damageMult);
 
                 if((int)enchantment == VQ.C(50328))
@@ -839,7 +839,7 @@ namespace A
 
                 if(warrior != null)
                 {
-                    if((int)this.LevelObj.L == VQ.C(50340))
+                    if((int)this.LevelObj.LevelObj == VQ.C(50340))
                     {
                         poison = XP.C(Global.Consts.Battle.Warriors.PoisonPerDartDamage, CQ.E(Global.Consts.Battle.LevelObjs.LevelUp.DamageMult, XP.D(Level - VQ.C(50344))));
                     }
@@ -857,7 +857,7 @@ namespace A
 
                 UnityEngine.AudioClip clip = null;
 
-                switch((int)this.LevelObj.L - VQ.C(50348))
+                switch((int)this.LevelObj.LevelObj - VQ.C(50348))
                 {
                     case 0:
                     case 3:
@@ -961,27 +961,27 @@ namespace A
         /// </summary>
         private void LevelUpPrisoners(XP time)
         {
-            foreach(var prisoner in this.prisoners.C)
+            foreach(var prisoner in this.prisoners.Warriors)
             {
                 // Experience carries over: the surplus above the threshold stays toward the next
                 // level.
-                prisoner.C = prisoner.C + CQ.E(time);
+                prisoner.CountB = prisoner.CountB + CQ.E(time);
 
-                if(prisoner.C > prisoner.D)
+                if(prisoner.CountB > prisoner.CountC)
                 {
-                    prisoner.C = prisoner.C - prisoner.D;
-                    prisoner.E = prisoner.E + VQ.C(50420);
-                    prisoner.D = FJ.cxg(prisoner.C, prisoner.E - VQ.C(50424));
+                    prisoner.CountB = prisoner.CountB - prisoner.CountC;
+                    prisoner.CountA = prisoner.CountA + VQ.C(50420);
+                    prisoner.CountC = FJ.cxg(prisoner.WarriorType, prisoner.CountA - VQ.C(50424));
 
                     // A prisoner that reaches the level cap moves to the freed list, and the loop
                     // stops at once because the list it is going through has just changed.
-                    if(prisoner.E == Global.Consts.Battle.Warriors.LevelCap)
+                    if(prisoner.CountA == Global.Consts.Battle.Warriors.LevelCap)
                     {
                         this.freedPrisoners.C(prisoner);
-                        this.prisoners.C.Remove(prisoner);
+                        this.prisoners.Warriors.Remove(prisoner);
 
                         V cage = this.Battle.Game.World.C.ctt((ELevelObj)VQ.C(50428));
-                        prisoner.C = cage;
+                        prisoner.Data = cage;
 
                         break;
                     }
@@ -1011,9 +1011,9 @@ namespace A
 
         private void ProduceResources()
         {
-            var amount = this.Game.SharedState.ItemManager.D(this.LevelObj.L);
+            var amount = this.Game.SharedState.ItemManager.D(this.LevelObj.LevelObj);
 
-            switch((int)this.LevelObj.L - VQ.C(50448))
+            switch((int)this.LevelObj.LevelObj - VQ.C(50448))
             {
                 case 5:
                     this.Produce((EBattleResource)VQ.C(50452), amount, this.LevelObj.Soul.Level);
@@ -1089,18 +1089,18 @@ namespace A
             // Torture damage is a random roll between the cage's minimum and maximum, scaled by
             // the prisoner's value and by the torture delay, so damage per second stays the same
             // when the delay changes.
-            XP damage = XP.C(XP.C(CQ.F(Global.Consts.Battle.LevelObjs.Weapons.Damage.SlavesCageMin, Global.Consts.Battle.LevelObjs.Weapons.Damage.SlavesCageMax, Global.NetRandom.GetValue(UQ.C(35682))), prisoner.D), delay);
+            XP damage = XP.C(XP.C(CQ.F(Global.Consts.Battle.LevelObjs.Weapons.Damage.SlavesCageMin, Global.Consts.Battle.LevelObjs.Weapons.Damage.SlavesCageMax, Global.NetRandom.GetValue(UQ.C(35682))), prisoner.ValueA), delay);
             damage = XP.C(damage, this.LevelObj.O);
 
-            XP resistance = XP.C(prisoner.E, delay);
+            XP resistance = XP.C(prisoner.ValueC, delay);
             XP total = XP.E(damage, resistance);
             total = XP.D(CQ.dfs(total) + (!XP.H(XP.F(total, XP.D(CQ.dfs(total))), Global.NetRandom.GetValue(UQ.C(35755))) ? VQ.cte(50488) : VQ.cte(50484)));
 
             // Capped at the prisoner's remaining health before it is taken off.
-            total = CQ.D(total, prisoner.C);
-            prisoner.C = XP.F(prisoner.C, total);
+            total = CQ.D(total, prisoner.ValueB);
+            prisoner.ValueB = XP.F(prisoner.ValueB, total);
 
-            if(prisoner.C)
+            if(prisoner.IsFlagged)
             {
                 XP healthLoss = XP.C(XP.C(Global.Consts.Battle.Spells.Effect.DuplicateHeathLoss, ((W)this.LevelObj).N), delay);
                 total = XP.E(total, healthLoss);
@@ -1110,23 +1110,23 @@ namespace A
 
             if(dealt > VQ.C(50492))
             {
-                if(((W)this.LevelObj).L == this.Game.SharedState.Side)
+                if(((W)this.LevelObj).Side == this.Game.SharedState.Side)
                 {
                     this.Game.SharedState.DamageDoneByPlayerBuildings += dealt;
                 }
 
-                God.C(prisoner.C, XP.D(dealt));
+                God.C(prisoner.WarriorType, XP.D(dealt));
             }
 
             // A surviving prisoner goes back in the cage and produces rage; a dead one pays out
             // souls, is released from the world and re-arms the cage weapon.
-            if(XP.H(prisoner.C, XP.D(VQ.cte(50496))))
+            if(XP.H(prisoner.ValueB, XP.D(VQ.cte(50496))))
             {
                 prisoners.C(prisoner);
 
                 // The cage widget is assumed to exist here; TorturePrisoner runs only from the
                 // active-state update, where the widgets have been built.
-                widgets.SlaveInCage.C = XP.D(prisoner.C, prisoner.D);
+                widgets.SlaveInCage.C = XP.D(prisoner.ValueB, prisoner.ValueA);
 
                 XP production = XP.C(this.Battle.ItemManager.D((ELevelObj)VQ.C(50500)), Global.Consts.Battle.LevelObjs.Production.Rage.SlavesCageWithPrisonerMult);
 
@@ -1138,17 +1138,17 @@ namespace A
             {
                 this.Battle.BattleStatistics.P += VQ.C(50512);
 
-                if((int)prisoner.C == VQ.C(50516) && prisoner.E == Global.Consts.Battle.Warriors.LevelCap)
+                if((int)prisoner.WarriorType == VQ.C(50516) && prisoner.CountA == Global.Consts.Battle.Warriors.LevelCap)
                 {
                     var achievement = this.Battle.Game.SharedState.Achievements.C((EChaosAchievementType)VQ.C(50520));
                     achievement.D = achievement.D + VQ.C(50524);
                 }
 
-                prisoner.E = XP.D(VQ.C(50528));
+                prisoner.ValueC = XP.D(VQ.C(50528));
 
-                if(!prisoner.C)
+                if(!prisoner.IsFlagged)
                 {
-                    int souls = CQ.E(XP.C(XP.D(this.Battle.ItemManager.cxe(prisoner.C)), FJ.C(prisoner.E)));
+                    int souls = CQ.E(XP.C(XP.D(this.Battle.ItemManager.cxe(prisoner.WarriorType)), FJ.C(prisoner.CountA)));
                     if(souls != 0)
                     {
                         this.Battle.GameResourcesCurrent.cwd((EBattleResource)VQ.C(50532), souls);
@@ -1162,16 +1162,16 @@ namespace A
                     }
                 }
 
-                if(prisoner.C != null)
+                if(prisoner.Data != null)
                 {
-                    God.cwv(prisoner.C);
+                    God.cwv(prisoner.WarriorType);
                 }
 
                 widgets.SlaveInCage.D();
 
-                reloadTimer.C = OM.bwp;
+                reloadTimer.Value = OM.bwp;
 
-                this.Battle.del(prisoner.C);
+                this.Battle.del(prisoner.WarriorType);
 
                 this.Game.World.C.C(((L)this.LevelObj).Position, prisoner, (LL)null);
             }
@@ -1179,7 +1179,7 @@ namespace A
 
         private void DisableSelling()
         {
-            noSellTimer.C = OM.bwp;
+            noSellTimer.Value = OM.bwp;
 
             if(widgets != null)
             {
@@ -1189,7 +1189,7 @@ namespace A
 
         private void EnableSelling()
         {
-            noSellTimer.C = OM.bwq;
+            noSellTimer.Value = OM.bwq;
 
             if(widgets != null)
             {
@@ -1215,7 +1215,7 @@ namespace A
                 }
                 else
                 {
-                    XP remaining = XP.C(duration, this.enchantmentTimer.C);
+                    XP remaining = XP.C(duration, this.enchantmentTimer.Value);
                     // During the last fade-out window the icon's alpha falls linearly from 1 to 0
                     // as the remaining time runs down.
                     if(XP.G(remaining, Global.Consts.UI.Enchantment.FadeOutTime))
@@ -1238,7 +1238,7 @@ namespace A
                     // time; health is interpolated before and after advancing the timer, and only
                     // the difference is added, so damage taken while spawning is kept.
                     XP jumpShare = XP.F(XP.D(VQ.cte(50560)), XP.D(Global.Consts.Battle.LevelObjs.Spawning.JumpToTime, this.SpawnDuration));
-                    XP healthBefore = CQ.J(XP.D(VQ.C(50564)), jumpShare, this.spawnTimer.C);
+                    XP healthBefore = CQ.J(XP.D(VQ.C(50564)), jumpShare, this.spawnTimer.Value);
 
                     XP progress = XP.D(elapsed, this.spawnDuration);
                     if((int)this.enchantment == VQ.C(50568))
@@ -1253,11 +1253,11 @@ namespace A
                     }
 
                     this.spawnTimer.C(progress);
-                    XP healthAfter = CQ.J(XP.D(VQ.C(50584)), jumpShare, this.spawnTimer.C);
+                    XP healthAfter = CQ.J(XP.D(VQ.C(50584)), jumpShare, this.spawnTimer.Value);
 
                     this.G(this.LevelObj);
 
-                    var maxHealth = this.Game.SharedState.ItemManager.C(this.LevelObj.L);
+                    var maxHealth = this.Game.SharedState.ItemManager.C(this.LevelObj.LevelObj);
                     healthBefore = XP.C(XP.C(maxHealth, XP.F(XP.D(VQ.cte(50588)), Global.Consts.Battle.LevelObjs.SpawnHealthMult)), healthBefore);
                     healthAfter = XP.C(XP.C(maxHealth, XP.F(XP.D(VQ.cte(50592)), Global.Consts.Battle.LevelObjs.SpawnHealthMult)), healthAfter);
 
@@ -1286,10 +1286,10 @@ namespace A
                     // itself finishes; the flag keeps it from repeating.
                     if(!this.spawnCompleted)
                     {
-                        XP spawned = XP.C(this.SpawnDuration, this.spawnTimer.D);
+                        XP spawned = XP.C(this.SpawnDuration, this.spawnTimer.InvertedValue);
                         if(XP.IsLessOrEqual(spawned, Global.Consts.Battle.LevelObjs.Spawning.RaiseToTime))
                         {
-                            ESide side = this.Model.L;
+                            ESide side = this.Model.Side;
                             UnityEngine.AudioClip clip = (int)side != VQ.C(50608) ? this.Battle.m_sndChaosBuildingComplete : this.Battle.m_sndOrderBuildingComplete;
 
                             this.Game.SoundPlayer.PlayOneShot(clip);
@@ -1328,8 +1328,8 @@ namespace A
                     }
                     else
                     {
-                        ((L)this.LevelObj).Depth = CQ.F(XP.D(VQ.cte(50616)), Global.Consts.Battle.LevelObjs.CollapsedScaleUp, XP.F(XP.D(VQ.cte(50620)), this.spawnTimer.C));
-                        ((L)this.LevelObj).M = CQ.F(XP.D(VQ.cte(50624)), Global.Consts.Battle.LevelObjs.CollapsedScaleSides, XP.F(XP.D(VQ.cte(50628)), this.spawnTimer.C));
+                        ((L)this.LevelObj).Depth = CQ.F(XP.D(VQ.cte(50616)), Global.Consts.Battle.LevelObjs.CollapsedScaleUp, XP.F(XP.D(VQ.cte(50620)), this.spawnTimer.Value));
+                        ((L)this.LevelObj).M = CQ.F(XP.D(VQ.cte(50624)), Global.Consts.Battle.LevelObjs.CollapsedScaleSides, XP.F(XP.D(VQ.cte(50628)), this.spawnTimer.Value));
                     }
                 }
                 break;
@@ -1344,7 +1344,7 @@ namespace A
 
             foreach(var warrior in warriors)
             {
-                if(XP.H(((W)warrior).M, XP.D(VQ.C(50636))) && (object)warrior.L.F == (object)this.LevelObj)
+                if(XP.H(((W)warrior).M, XP.D(VQ.C(50636))) && (object)warrior.Info.HomeBuilding == (object)this.LevelObj)
                 {
                     return VQ.C(50640) != 0;
                 }
@@ -1357,7 +1357,7 @@ namespace A
             if((int)this.state == VQ.C(50648))
             {
                 XP collapseTime = XP.C(this.spawnDuration, Global.Consts.Battle.LevelObjs.CollapseMult);
-                XP passed = XP.C(this.spawnTimer.D, collapseTime);
+                XP passed = XP.C(this.spawnTimer.InvertedValue, collapseTime);
 
                 XP offset = !XP.IsGreaterOrEqual(passed, collapseTime) ? XP.D(passed, collapseTime) : XP.D(VQ.cte(50652));
 
@@ -1380,7 +1380,7 @@ namespace A
         {
             if((int)this.enchantment == VQ.C(50672))
             {
-                XP effect = (int)this.LevelObj.L != VQ.C(50676) ?
+                XP effect = (int)this.LevelObj.LevelObj != VQ.C(50676) ?
                         Global.Consts.Battle.Enchantments.Effect.RepairNormal :
                             Global.Consts.Battle.Enchantments.Effect.RepairCastle;
 
@@ -1391,7 +1391,7 @@ namespace A
 
             if((int)this.enchantment == VQ.C(50684))
             {
-                XP effect = (int)this.LevelObj.L != VQ.C(50688) ?
+                XP effect = (int)this.LevelObj.LevelObj != VQ.C(50688) ?
                         Global.Consts.Battle.Enchantments.Effect.PatchUpNormal :
                             Global.Consts.Battle.Enchantments.Effect.PatchUpMainCamp;
 
@@ -1441,20 +1441,20 @@ namespace A
                     {
                         if(this.target != null)
                         {
-                            this.reloadTimer.C = XP.D(VQ.cte(50744));
-                            this.aimingTimer.C = OM.bwq;
+                            this.reloadTimer.Value = XP.D(VQ.cte(50744));
+                            this.aimingTimer.Value = OM.bwq;
                         }
 
                         this.target = this.Shoot(this.target);
 
                         if(this.target != null)
                         {
-                            this.reloadTimer.C = XP.D(VQ.cte(50748));
-                            this.aimingTimer.C = OM.bwq;
+                            this.reloadTimer.Value = XP.D(VQ.cte(50748));
+                            this.aimingTimer.Value = OM.bwq;
 
                             this.target = null;
 
-                            if((int)this.LevelObj.L == VQ.C(50752))
+                            if((int)this.LevelObj.LevelObj == VQ.C(50752))
                             {
                                 // Rapid fire: for this type the burst lasts level plus a fixed
                                 // count of shots; shots inside the burst use the short reload, and
@@ -1465,12 +1465,12 @@ namespace A
 
                                 reloadTime = rapidShotIndex != 0
                                               ? Global.Consts.Battle.LevelObjs.Weapons.ReloadTime.RapidReload
-                                              : this.Game.SharedState.ItemManager.F(this.LevelObj.L);
+                                              : this.Game.SharedState.ItemManager.F(this.LevelObj.LevelObj);
                             }
                         }
                         else
                         {
-                            reloadTime = this.Game.SharedState.ItemManager.F(this.LevelObj.L);
+                            reloadTime = this.Game.SharedState.ItemManager.F(this.LevelObj.LevelObj);
                             rapidShotIndex = VQ.C(50764);
                         }
                     }
@@ -1483,21 +1483,21 @@ namespace A
                 {
                     // Remaining time is (1 - progress) multiplied by the reload time; the bar
                     // fades out during its last fade window.
-                    XP remaining = XP.C(XP.F(XP.D(VQ.cte(50768)), reloadTimer.C), reloadTime);
+                    XP remaining = XP.C(XP.F(XP.D(VQ.cte(50768)), reloadTimer.Value), reloadTime);
                     XP alpha = !XP.G(remaining, Global.Consts.UI.ReloadWeaponsBar.FadeOutTime) ?
                            XP.D(VQ.cte(50772)) : XP.D(remaining, Global.Consts.UI.ReloadWeaponsBar.FadeOutTime);
 
                     widgets.ReloadBar.cyp();
                     widgets.ReloadBar.H = XP.C(Global.Consts.UI.ReloadWeaponsBar.FrontAlpha, alpha);
                     widgets.ReloadBar.G = XP.C(Global.Consts.UI.ReloadWeaponsBar.BackAlpha, alpha);
-                    widgets.ReloadBar.I = reloadTimer.C;
+                    widgets.ReloadBar.I = reloadTimer.Value;
                 }
             }
         }
 
         public bool czj()
         {
-            var type = this.LevelObj.L;
+            var type = this.LevelObj.LevelObj;
 
             if((int)type == VQ.C(50776) || (int)type == VQ.C(50780))
             {
@@ -1526,7 +1526,7 @@ namespace A
                             this.Game.World.C.D(this.LevelObj);
                             this.F(VQ.C(50820) != 0);
                         }
-                        else if((int)this.LevelObj.L == VQ.C(50824) && this.prisoners.C.Count > VQ.C(50828))
+                        else if((int)this.LevelObj.LevelObj == VQ.C(50824) && this.prisoners.Warriors.Count > VQ.C(50828))
                         {
                             this.TorturePrisoner();
                         }
@@ -1537,10 +1537,10 @@ namespace A
                         }
                     }
 
-                    if(((W)this.LevelObj).L == this.Game.SharedState.Side && XP.H(this.productionTime, XP.D(VQ.cte(50836))))
+                    if(((W)this.LevelObj).Side == this.Game.SharedState.Side && XP.H(this.productionTime, XP.D(VQ.cte(50836))))
                     {
                         this.widgets.ProductionBar.cyp();
-                        this.widgets.ProductionBar.I = this.productionTimer.C;
+                        this.widgets.ProductionBar.I = this.productionTimer.Value;
                     }
                 }
             }
@@ -1585,7 +1585,7 @@ namespace A
 
         public void R()
         {
-            while(this.prisoners.C.Count > VQ.C(50852))
+            while(this.prisoners.Warriors.Count > VQ.C(50852))
             {
                 var prisoner = this.prisoners.C();
                 this.freedPrisoners.C(prisoner);
@@ -1598,8 +1598,8 @@ namespace A
         public void G(V levelObj)
         {
             OM spawn = levelObj.Soul.SpawnTimer;
-            ELevelObj type = levelObj.L;
-            ESide side = ((W)levelObj).L;
+            ELevelObj type = levelObj.LevelObj;
+            ESide side = ((W)levelObj).Side;
 
             XP minHealth = XP.D(VQ.cte(50856));
 
@@ -1627,7 +1627,7 @@ namespace A
             {
                 IL soul = levelObj.Soul;
                 XP duration = soul.SpawnDuration;
-                XP passed = XP.C(duration, spawn.D);
+                XP passed = XP.C(duration, spawn.InvertedValue);
                 XP height = XP.D(VQ.cte(50868));
 
                 // The spawn animation has three phases based on time passed: rise (after the raise
@@ -1643,7 +1643,7 @@ namespace A
                 {
                     OM jump = new OM(XP.F(XP.D(VQ.cte(50884)), XP.D(XP.F(passed, Global.Consts.Battle.LevelObjs.Spawning.JumpToTime), XP.F(Global.Consts.Battle.LevelObjs.Spawning.RaiseToTime, Global.Consts.Battle.LevelObjs.Spawning.JumpToTime))));
 
-                    height = XP.C(Global.Consts.Battle.LevelObjs.Spawning.JumpHeight, CQ.G(XP.C(jump.C, CQ.cnb)));
+                    height = XP.C(Global.Consts.Battle.LevelObjs.Spawning.JumpHeight, CQ.G(XP.C(jump.Value, CQ.cnb)));
 
                     ((L)levelObj).Depth = jump.dao(Global.Consts.Battle.LevelObjs.Spawning.RaiseScaleUpMult, XP.D(VQ.cte(50888)));
                     ((L)levelObj).M = jump.dao(Global.Consts.Battle.LevelObjs.Spawning.RaiseScaleSidesMult, XP.D(VQ.cte(50892)));
@@ -1651,10 +1651,10 @@ namespace A
                 else
                 {
                     OM bounce = new OM(XP.F(XP.D(VQ.cte(50896)), XP.D(passed, Global.Consts.Battle.LevelObjs.Spawning.JumpToTime)));
-                    OM bounceWave = new OM(XP.F(XP.F(XP.D(VQ.cte(50900)), XP.C(XP.C(bounce.D, bounce.D), XP.D(VQ.cte(50904)))), XP.C(bounce.D, XP.D(VQ.cte(50908)))));
-                    OM bounceFade = new OM(XP.E(XP.C(XP.C(bounce.D, bounce.D), XP.D(VQ.cte(50912))), XP.C(XP.C(XP.C(bounce.D, bounce.D), bounce.D), XP.D(VQ.cte(50916)))));
+                    OM bounceWave = new OM(XP.F(XP.F(XP.D(VQ.cte(50900)), XP.C(XP.C(bounce.InvertedValue, bounce.InvertedValue), XP.D(VQ.cte(50904)))), XP.C(bounce.InvertedValue, XP.D(VQ.cte(50908)))));
+                    OM bounceFade = new OM(XP.E(XP.C(XP.C(bounce.InvertedValue, bounce.InvertedValue), XP.D(VQ.cte(50912))), XP.C(XP.C(XP.C(bounce.InvertedValue, bounce.InvertedValue), bounce.InvertedValue), XP.D(VQ.cte(50916)))));
 
-                    ((L)levelObj).Depth = XP.E(XP.D(VQ.cte(50920)), XP.C(XP.C(Global.Consts.Battle.LevelObjs.Spawning.BounceMax, CQ.G(XP.C(CQ.cnb, XP.E(XP.D(VQ.C(50924)), XP.C(bounceWave.C, XP.D(VQ.C(50928))))))), bounceFade.C));
+                    ((L)levelObj).Depth = XP.E(XP.D(VQ.cte(50920)), XP.C(XP.C(Global.Consts.Battle.LevelObjs.Spawning.BounceMax, CQ.G(XP.C(CQ.cnb, XP.E(XP.D(VQ.C(50924)), XP.C(bounceWave.Value, XP.D(VQ.C(50928))))))), bounceFade.Value));
                     ((L)levelObj).M = XP.D(VQ.cte(50932));
                 }
 

@@ -155,7 +155,7 @@ namespace A
       item.get_L().C = all.AddLast(item);
       item.get_L().D = bySide[((W)item).get_L()].AddLast(item);
       item.get_L().E = byKind[item.get_L()].AddLast(item);
-      item.set_M(world.get_C().AddLast(item));
+      item.set_M(world.Warriors.AddLast(item));
       tracker.D(item);
     }
 
@@ -174,7 +174,7 @@ namespace A
       // The world node may be absent, so it is checked before removal and then cleared.
       if (((W)item).get_M() != null)
       {
-        world.get_C().Remove(((W)item).get_M());
+        world.Warriors.Remove(((W)item).get_M());
         item.set_M((LinkedListNode<W>)null);
       }
       tracker.E(item);

@@ -27,7 +27,7 @@ namespace A
         public JF(Game game, UG buttons, FastTexture buttonTexture, TO font, Int32 depth, ZP offset) : base(game.World, font, depth, offset, game.SharedState.Texts.C(UQ.C(8356)))
         {
             sharedState = game.SharedState;
-            playerNameText = game.World.get_C().C();
+            playerNameText = game.World.Hud.C();
             playerNameText.set_L(font);
             playerNameText.set_F((Int32)game.SharedState.Side != VQ.C(13832) ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMenuInfoTextColour);
             playerNameText.set_L(game.SharedState.PlayerName);

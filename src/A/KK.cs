@@ -54,6 +54,13 @@ namespace A
             return C(side);
         }
 
+        // EndGame's name: Initialize = C(player, side, chance), the roll for a new offer.
+
+        public void Initialize(FJ player, ESide side, XP chance)
+        {
+            C(player, side, chance);
+        }
+
         public OB C(ESide side)
         {
             foreach (OB offer in offers)

@@ -40,7 +40,7 @@ namespace A
             // OrderMoney colour.
             infoText.H((Int32)SharedState.Side != VQ.C(13992) ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMoney);
             infoText.set_J(XP.D(VQ.cte(13996)));
-            footerText = stage.Game.World.get_C().C();
+            footerText = stage.Game.World.Hud.C();
             footerText.set_L(elements.FontSmall);
             footerText.set_L(stage.Game.SharedState.Texts.C(UQ.C(9106)));
             footerText.Q();

@@ -22,7 +22,7 @@ namespace A
 				sorting_order_base
 			)
 		{
-			Order = base.World.get_C().C();
+			Order = base.World.Hud.C();
 			Order.set_L( common_elements.FontSmall );
 			Order.set_L( UQ.C(13358)/*text*/ );
 			Order.Q();
@@ -33,7 +33,7 @@ namespace A
 			Order.set_F( base.SharedState.Side == EMarketplaceItemSide.Light ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : 
 				Global.Consts.UI.FontColour.OrderMoney );
 
-			Special = base.World.get_C().C();
+			Special = base.World.Hud.C();
 			Special.set_L( common_elements.FontSmall );
 			Special.set_L( UQ.C(13371)/*text*/ );
 			Special.Q();
@@ -42,7 +42,7 @@ namespace A
 			Special.set_F( base.SharedState.Side == EMarketplaceItemSide.Light ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : 
 				Global.Consts.UI.FontColour.OrderMoney );
 
-			Modes = base.World.get_C().C();
+			Modes = base.World.Hud.C();
 			Modes.set_L( common_elements.FontSmall );
 			Modes.set_L( UQ.C(13388)/*text*/ );
 			Modes.Q();
@@ -68,6 +68,15 @@ namespace A
 		}
 
 		public event Action< EMarketplaceItemCategory, EMarketplaceItem > F
+		{
+			add { m_ActionOnSelect += value; }
+			remove { m_ActionOnSelect -= value; }
+		}
+
+		/// <summary>
+		/// GuiController's name for F (it calls this panel FirstBuyDialog).
+		/// </summary>
+		public event Action< EMarketplaceItemCategory, EMarketplaceItem > FirstBuyItemSelect
 		{
 			add { m_ActionOnSelect += value; }
 			remove { m_ActionOnSelect -= value; }

@@ -13,7 +13,7 @@ namespace A
             this.maxZoom = Global.Consts.UI.CountText.MaxZoom.Default;
             this.baseScale = XP.D(VQ.cte(29988));
             this.maxValue = VQ.C(29992);
-            this.label = battle.Game.World.get_C().C();
+            this.label = battle.Game.World.Hud.C();
             this.label.set_L(battle.CommonElements.FontResources);
             this.label.set_F(((int)battle.Game.SharedState.Side != VQ.C(29996)) ? Global.Consts.UI.FontColour.DefaultChaos : Global.Consts.UI.FontColour.DefaultOrder);
             this.label.set_E(depth);

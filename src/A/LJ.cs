@@ -111,12 +111,12 @@ namespace A
 		/// </summary>
 		public	void				D					()
 		{
-										background		= display.get_C().C();
+										background		= display.MarkerPool.C();
 										background.S();
 										background.set_E(depth + VQ.C(39800));
 										background.set_F((int) SharedState.Side != VQ.C(39804) ? Global.Consts.Fade.Colours.Chaos : Global.Consts.Fade.Colours.Order);
 										background.set_C(XP.D(VQ.cte(39808)));
-										loadingImage		= display.get_C().C();
+										loadingImage		= display.LabelPool.C();
 										((TB) (object) loadingImage).set_L(battle.m_texLoading);
 										loadingImage.S();
 										loadingImage.set_E(depth);
@@ -174,7 +174,7 @@ namespace A
 												buttonState		= null;
 												playButton.L();	
 												playButton		= null;	
-												display.get_C().C(loadingLogo);
+												display.LabelPool.C(loadingLogo);
 												loadingLogo		= null;	
 		}
 		public 	 	void				G					()
@@ -281,13 +281,13 @@ namespace A
 					if (closeAfterHide)
 					{
 						DestroyPanel	();
-						display	.get_C().C((object) background as MB);
+						display	.MarkerPool.C((object) background as MB);
 						background	= null;
-						display	.get_C().C((object) loadingImage as TB);
+						display	.LabelPool.C((object) loadingImage as TB);
 						loadingImage	= null;
 						if (loadingText != null)
 						{
-							display	.get_C().C(loadingText);
+							display	.Hud.C(loadingText);
 							loadingText	= null;
 						}
 					}

@@ -143,6 +143,14 @@ namespace A
         private XP lifeValue;
         public XP LifeValue { get { return lifeValue; } set { lifeValue = value; } }
         public XP J { get { return HealHP; } set { HealHP = value; } }
+        [System.Runtime.CompilerServices.SpecialName]
+        public BC get_F() { return WarriorModel; }
+        [System.Runtime.CompilerServices.SpecialName]
+        public RK get_E() { return Spells; }
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_E(bool value) { Homeless = value; }
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_K(XP value) { LifeValue = value; }
         public int HitCount { get { return bro; } set { bro = value; } }
         public bool Homeless { get { return brr; } set { brr = value; } }
         public XP Poison { get { return bru; } set { bru = value; } }
@@ -207,7 +215,7 @@ namespace A
         private void RequestUpdateDelay(XP delay)
         {
             bso = CQ.D(bso, delay);
-            bsp.C = OM.bwp;
+            bsp.Value = OM.bwp;
         }
 
         /// <summary>
@@ -216,9 +224,9 @@ namespace A
         /// </summary>
         private void ResetInterpolation()
         {
-            bsk = WarriorModel.L;
+            bsk = WarriorModel.Position;
             bsm = WarriorModel.J;
-            bsp.C = OM.bwq;
+            bsp.Value = OM.bwq;
         }
 
         /// <summary>
@@ -226,8 +234,8 @@ namespace A
         /// </summary>
         private void ResetStuckCheck()
         {
-            bsa.C = OM.bwp;
-            brz = WarriorModel.L;
+            bsa.Value = OM.bwp;
+            brz = WarriorModel.Position;
             bsb = VQ.C(50996);
         }
 
@@ -235,7 +243,7 @@ namespace A
         {
             bsh = VQ.C(51008) != 0;
 
-            bqz.C = CQ.C(bqz.C, XP.F(XP.D(VQ.cte(51012)), XP.D(Global.Consts.Battle.Warriors.DescentToGraveDuration, Global.Consts.Battle.Warriors.DyingDuration)));
+            bqz.Value = CQ.C(bqz.Value, XP.F(XP.D(VQ.cte(51012)), XP.D(Global.Consts.Battle.Warriors.DescentToGraveDuration, Global.Consts.Battle.Warriors.DyingDuration)));
             Battle.BattleGUI.C.cxz();
         }
 
@@ -256,9 +264,9 @@ namespace A
             PoisonTimer = XP.D(VQ.cte(51020));
 
             State = (EWarriorState)VQ.C(51024);
-            AttackTimer.C = OM.bwp;
-            DyingTimer.C = OM.bwp;
-            ColdTimer.C = OM.bwp;
+            AttackTimer.Value = OM.bwp;
+            DyingTimer.Value = OM.bwp;
+            ColdTimer.Value = OM.bwp;
             PushForce = ZP.D(Vector2.zero);
             HitCount = VQ.C(51028);
             Homeless = VQ.C(51032) != 0;
@@ -340,14 +348,14 @@ namespace A
         }
         private void MoveToBuilding(V building)
         {
-            XP arriveDistance = XP.E(building.L, XP.C(WarriorModel.L, Global.Consts.Battle.Warriors.CloseToTargetDistanceMult));
-            H(new PC(building.Soul, ZP.D(building.L), arriveDistance));
+            XP arriveDistance = XP.E(building.Radius, XP.C(WarriorModel.Radius, Global.Consts.Battle.Warriors.CloseToTargetDistanceMult));
+            H(new PC(building.Soul, ZP.D(building.Position), arriveDistance));
         }
 
         private void MoveToWarrior(BC warrior)
         {
-            XP arriveDistance = XP.E(warrior.L, XP.C(WarriorModel.L, Global.Consts.Battle.Warriors.CloseToTargetDistanceMult));
-            H(new PC(warrior.L, ZP.D(warrior.L), arriveDistance));
+            XP arriveDistance = XP.E(warrior.Radius, XP.C(WarriorModel.Radius, Global.Consts.Battle.Warriors.CloseToTargetDistanceMult));
+            H(new PC(warrior.Info, ZP.D(warrior.Position), arriveDistance));
         }
 
         /// <summary>
@@ -363,10 +371,10 @@ namespace A
                 case EWarriorState.Home:
                     // A waypoint at the unit's own position while at home only sets progress and
                     // does not leave home.
-                    if (ZP.C(waypoint.Place, ZP.D(WarriorModel.L))) {
+                    if (ZP.C(waypoint.Place, ZP.D(WarriorModel.Position))) {
                         bsg = (EWarriorState)VQ.C(51072);
                         bqr = XP.D(VQ.cte(51076));
-                        bqq = new LD(ZP.D(WarriorModel.L), XP.D(VQ.cte(51080)));
+                        bqq = new LD(ZP.D(WarriorModel.Position), XP.D(VQ.cte(51080)));
                         bqp = waypoint;
                         ZP leaveOffset = ZP.K(bqq.Place, bqp.Place);
                         // bqs is the leg length: the distance from the leg start to the waypoint
@@ -381,7 +389,7 @@ namespace A
                 case EWarriorState.Attacking:
                     bsg = (EWarriorState)VQ.C(51092);
                     bqr = XP.D(VQ.cte(51096));
-                    bqq = new LD(ZP.D(WarriorModel.L), XP.D(VQ.cte(51100)));
+                    bqq = new LD(ZP.D(WarriorModel.Position), XP.D(VQ.cte(51100)));
                     bqp = waypoint;
                     ZP offset = ZP.K(bqq.Place, bqp.Place);
                     bqs = CQ.C(XP.D(VQ.cte(51104)), XP.F(offset.G(), bqp.TimeAtPlace));
@@ -405,18 +413,18 @@ namespace A
         /// </summary>
         private bool ResolveCollision(ref ZP position, W obstacle)
         {
-            XP ownRadius = Model.L;
-            XP minDistance = XP.E(ownRadius, obstacle.L);
-            XP distanceX = CQ.I(XP.F(position.cmr, obstacle.L.cmu));
+            XP ownRadius = Model.Radius;
+            XP minDistance = XP.E(ownRadius, obstacle.Radius);
+            XP distanceX = CQ.I(XP.F(position.cmr, obstacle.Position.cmu));
             if (XP.H(distanceX, minDistance)) {
                 return VQ.C(51116) != 0;
             }
-            XP distanceZ = CQ.I(XP.F(position.cms, obstacle.L.cmv));
+            XP distanceZ = CQ.I(XP.F(position.cms, obstacle.Position.cmv));
             if (XP.H(distanceZ, minDistance)) {
                 return VQ.C(51120) != 0;
             }
-            AQ obstaclePosition = obstacle.L;
-            ZP center = new ZP(obstaclePosition.cmu, obstacle.L.cmv);
+            AQ obstaclePosition = obstacle.Position;
+            ZP center = new ZP(obstaclePosition.cmu, obstacle.Position.cmv);
             if (!obstacle.M) {
                 return VQ.C(51124) != 0;
             }
@@ -433,9 +441,9 @@ namespace A
                 ZP pushedOut = ZP.L(center, ZP.J(away, XP.D(minDistance, distance)));
                 if (obstacle is BC) {
                     BC otherModel = obstacle as BC;
-                    LL other = otherModel.L;
-                    XP weight = otherModel.L;
-                    XP otherWeight = other.WarriorModel.L;
+                    LL other = otherModel.Info;
+                    XP weight = otherModel.Mass;
+                    XP otherWeight = other.WarriorModel.Mass;
                     // share is this unit's weight divided by the sum of both weights. For example,
                     // with weights 1 and 3 it is 1 / (3 + 1) = 0.25, and the blend toward the
                     // pushed-out point follows from that share.
@@ -478,7 +486,7 @@ namespace A
             // which way the unit goes around.
             ZP normal = new ZP(toCenter.cms, XP.D(toCenter.cmr));
             XP side = ZP.F(step, normal);
-            bool clockwise = XP.F(side, XP.D(VQ.cte(51172)));
+            bool clockwise = XP.IsGreaterOrEqual(side, XP.D(VQ.cte(51172)));
             XP perDegree = XP.C(arc, XP.D(VQ.cte(51176)));
             XP angle = XP.C(XP.C(XP.D(travel, perDegree), XP.D(VQ.C(51180))), XP.D(clockwise ? VQ.cte(51184) : VQ.cte(51188)));
             ZP offset = ZP.K(desired, obstacleCenter);
@@ -514,24 +522,24 @@ namespace A
         {
             int hits = VQ.C(51216);
             W lastHit = null;
-            ZP start = ZP.D(WarriorModel.L);
+            ZP start = ZP.D(WarriorModel.Position);
             ZP position = ZP.L(start, offset);
             if (avoidWarriors) {
-                CollideWith<BC>(God.C.C.C, ref position, ref hits, ref lastHit);
+                CollideWith<BC>(God.World.C.C, ref position, ref hits, ref lastHit);
             }
             if (avoidBuildings) {
-                CollideWith<V>(God.C.C.C, ref position, ref hits, ref lastHit);
+                CollideWith<V>(God.World.C.C, ref position, ref hits, ref lastHit);
             }
             if (hits == VQ.C(51220)) {
                 ZP desired = position;
                 position = start;
-                ZP obstacleCenter = ZP.D(lastHit.L);
-                XP obstacleRadius = lastHit.L;
+                ZP obstacleCenter = ZP.D(lastHit.Position);
+                XP obstacleRadius = lastHit.Radius;
                 // bqp must not be null here because the slide aims at the current waypoint.
-                SlideAround(ref position, desired, offset, bqp.Place, WarriorModel.L, obstacleCenter, obstacleRadius);
+                SlideAround(ref position, desired, offset, bqp.Place, WarriorModel.Radius, obstacleCenter, obstacleRadius);
             }
             // Only the ground coordinates change and the height is kept.
-            WarriorModel.L = new AQ(position.cmr, position.cms, WarriorModel.L.cmw);
+            WarriorModel.Position = new AQ(position.cmr, position.cms, WarriorModel.Position.cmw);
         }
 
         /// <summary>
@@ -571,13 +579,13 @@ namespace A
                 HomeBuilding = null;
                 Homeless = VQ.C(51260) != 0;
                 if (HasSoul) {
-                    God.cwv(WarriorModel.L);
+                    God.cwv(WarriorModel.WarriorType);
                 }
                 // When the current waypoint was the lost home, a new goal is picked. bqp is read
                 // without a null check.
                 ZP waypoint = bqp.Place;
-                if (XP.IsEqual(waypoint.cmr, building.L.cmu)) {
-                    if (XP.IsEqual(bqp.Place.cms, building.L.cmv)) {
+                if (XP.IsEqual(waypoint.cmr, building.Position.cmu)) {
+                    if (XP.IsEqual(bqp.Place.cms, building.Position.cmv)) {
                         V();
                     }
                 }
@@ -590,14 +598,14 @@ namespace A
         /// </summary>
         public void H(BC warrior)
         {
-            LL targetSoul = Target is BC ? (Target as BC).L : null;
+            LL targetSoul = Target is BC ? (Target as BC).Info : null;
             if (ChaseTarget == warrior) {
                 ChaseTarget = null;
             }
             if (targetSoul == null) {
                 return;
             }
-            if (targetSoul == warrior.L) {
+            if (targetSoul == warrior.Info) {
                 if (State == (EWarriorState)VQ.C(51264)) {
                     Target = null;
                 } else {
@@ -608,7 +616,7 @@ namespace A
 
         public void E(AQ point, XP speed)
         {
-            ZP direction = new ZP(XP.F(point.cmu, WarriorModel.L.cmu), XP.F(point.cmv, WarriorModel.L.cmv));
+            ZP direction = new ZP(XP.F(point.cmu, WarriorModel.Position.cmu), XP.F(point.cmv, WarriorModel.Position.cmv));
             TurnTowards(direction, speed);
         }
 
@@ -627,7 +635,7 @@ namespace A
             if (bsg == EWarriorState.Dying || bsg == EWarriorState.Dead || bsg == EWarriorState.Released) {
                 return;
             }
-            XP timeLeft = Battle.deg(WarriorModel.L, WarriorModel.L);
+            XP timeLeft = Battle.deg(WarriorModel.Side, WarriorModel.L);
             XP taken = damage * TakeDamageTimeMult(timeLeft);
             if (Spells.C(ESpell.Might) > 0) {
                 taken = taken * Global.Consts.Battle.Spells.Effect.MightDamageReceivedMult;
@@ -680,19 +688,19 @@ namespace A
             // Worse health gives the Worst multiplier and full health gives the Best one, in
             // linear steps in between.
             XP healthMult = CQ.F(Global.Consts.Battle.Warriors.Weapons.AttackSpeedMultHealthWorst, Global.Consts.Battle.Warriors.Weapons.AttackSpeedMultHealthBest, XP.D(WarriorModel.M, WarriorModel.N));
-            XP timeLeft = Battle.deg(WarriorModel.L, WarriorModel.L);
+            XP timeLeft = Battle.deg(WarriorModel.Side, WarriorModel.L);
             XP timeMult = CQ.F(Global.Consts.Battle.Warriors.AttackSpeedWorstTimeMult, Global.Consts.Battle.Warriors.AttackSpeedBestTimeMult, timeLeft);
             brg = XP.C(XP.C(healthMult, timeMult), brf);
-            brq = Battle.ItemManager.cxk(WarriorModel.L, brp);
-            brn = XP.D(Battle.ItemManager.E(WarriorModel.L, brp), brg);
+            brq = Battle.ItemManager.cxk(WarriorModel.WarriorType, brp);
+            brn = XP.D(Battle.ItemManager.E(WarriorModel.WarriorType, brp), brg);
             string animation;
             if (brt) {
-                brl = XP.D(Battle.ItemManager.I(WarriorModel.L), brg);
-                brm = XP.D(Battle.ItemManager.J(WarriorModel.L), brg);
+                brl = XP.D(Battle.ItemManager.I(WarriorModel.WarriorType), brg);
+                brm = XP.D(Battle.ItemManager.J(WarriorModel.WarriorType), brg);
                 animation = UQ.C(30836);
             } else {
-                brl = XP.D(Battle.ItemManager.C(WarriorModel.L, brp), brg);
-                brm = XP.D(Battle.ItemManager.D(WarriorModel.L, brp), brg);
+                brl = XP.D(Battle.ItemManager.C(WarriorModel.WarriorType, brp), brg);
+                brm = XP.D(Battle.ItemManager.D(WarriorModel.WarriorType, brp), brg);
                 if (brp != 0) {
                     animation = UQ.C(30809);
                 } else {
@@ -711,7 +719,7 @@ namespace A
         {
             XP distance = XP.D(XP.cmm, XP.D(VQ.C(51300)));
             if (other != null) {
-                distance = ZP.K(ZP.D(other.L), ZP.D(WarriorModel.L)).G();
+                distance = ZP.K(ZP.D(other.Position), ZP.D(WarriorModel.Position)).G();
             }
             return distance;
         }
@@ -720,7 +728,7 @@ namespace A
         {
             XP gap = XP.D(XP.cmm, XP.D(VQ.C(51304)));
             if (bqw != null) {
-                gap = XP.F(XP.F(XP.F(ZP.K(ZP.D(bqw.L), ZP.D(WarriorModel.L)).G(), WarriorModel.L), bqw.L), XP.D(VQ.cte(51308)));
+                gap = XP.F(XP.F(XP.F(ZP.K(ZP.D(bqw.Position), ZP.D(WarriorModel.Position)).G(), WarriorModel.Radius), bqw.Radius), XP.D(VQ.cte(51308)));
             }
             return gap;
         }
@@ -735,7 +743,7 @@ namespace A
                 return VQ.C(51312) != 0;
             }
             XP health = XP.D(WarriorModel.M, WarriorModel.N);
-            XP threshold = Battle.dek(WarriorModel.L);
+            XP threshold = Battle.dek(WarriorModel.Side);
             return XP.IsLessOrEqual(health, threshold);
         }
 
@@ -747,7 +755,7 @@ namespace A
         {
             XP woundedMult = CQ.F(Global.Consts.Battle.Warriors.WoundedRunSpeedSlowest, XP.D(VQ.cte(51316)), XP.D(WarriorModel.M, WarriorModel.N));
             XP spellBonus = Spells.C((ESpell)VQ.C(51320));
-            XP timeLeft = Battle.deg(WarriorModel.L, WarriorModel.L);
+            XP timeLeft = Battle.deg(WarriorModel.Side, WarriorModel.L);
             XP timeMult = CQ.F(Global.Consts.Battle.Warriors.RunSpeedWorstTimeMult, Global.Consts.Battle.Warriors.RunSpeedBestTimeMult, timeLeft);
             XP levelMult = CQ.E(Global.Consts.Battle.Warriors.LevelUp.RunSpeedMult, XP.D(Level - VQ.C(51324)));
             // Poison slowing grows with the number of dart doses raised to a power, so small doses
@@ -765,7 +773,7 @@ namespace A
             if (XP.H(Spells.C((ESpell)VQ.C(51352)), XP.D(VQ.C(51356)))) {
                 spellMult = Global.Consts.Battle.Spells.Effect.StoneSkinRunSpeedMult;
             }
-            RunSpeed = XP.E(XP.C(XP.C(XP.C(XP.C(XP.C(Battle.ItemManager.F(WarriorModel.L), woundedMult), poisonMult), levelMult), timeMult), spellMult), spellBonus);
+            RunSpeed = XP.E(XP.C(XP.C(XP.C(XP.C(XP.C(Battle.ItemManager.F(WarriorModel.WarriorType), woundedMult), poisonMult), levelMult), timeMult), spellMult), spellBonus);
 
         }
 
@@ -778,7 +786,7 @@ namespace A
             int level = FJ.D(Level);
             XP scaleMult = XP.D(VQ.cte(51360));
             XP massMult = XP.D(VQ.cte(51364));
-            XP timeLeft = Battle.deg(WarriorModel.L, WarriorModel.L);
+            XP timeLeft = Battle.deg(WarriorModel.Side, WarriorModel.L);
             XP timeScale = XP.C(CQ.F(Global.Consts.Battle.Warriors.ScaleWorstTimeMult, Global.Consts.Battle.Warriors.ScaleBestTimeMult, CQ.E(timeLeft, Global.Consts.Battle.Warriors.ScaleLeftPow)), brh);
             if (XP.H(Spells.C((ESpell)VQ.C(51368)), XP.D(VQ.C(51372)))) {
                 scaleMult = Global.Consts.Battle.Spells.Effect.MightScaleMult;
@@ -787,17 +795,17 @@ namespace A
                 scaleMult = Global.Consts.Battle.Spells.Effect.StoneSkinScaleMult;
                 massMult = Global.Consts.Battle.Spells.Effect.StoneSkinMassMult;
             }
-            WarriorModel.G = XP.C(XP.C(XP.C(FJ.M(WarriorModel.L), CQ.E(Global.Consts.Battle.Warriors.LevelUp.ScaleMult, XP.D(level - VQ.C(51384)))), scaleMult), timeScale);
-            WarriorModel.L = XP.C(XP.C(FJ.H(WarriorModel.L), WarriorModel.G), massMult);
-            WarriorModel.L = XP.C(FJ.L(WarriorModel.L), WarriorModel.G);
+            WarriorModel.G = XP.C(XP.C(XP.C(FJ.M(WarriorModel.WarriorType), CQ.E(Global.Consts.Battle.Warriors.LevelUp.ScaleMult, XP.D(level - VQ.C(51384)))), scaleMult), timeScale);
+            WarriorModel.Mass = XP.C(XP.C(FJ.H(WarriorModel.WarriorType), WarriorModel.G), massMult);
+            WarriorModel.Radius = XP.C(FJ.L(WarriorModel.WarriorType), WarriorModel.G);
             if (CurrentWaypoint != null) {
                 if (Target != null) {
-                    CurrentWaypoint.TimeAtPlace = XP.E(Target.L, XP.C(WarriorModel.L, Global.Consts.Battle.Warriors.CloseToTargetDistanceMult));
+                    CurrentWaypoint.TimeAtPlace = XP.E(Target.Radius, XP.C(WarriorModel.Radius, Global.Consts.Battle.Warriors.CloseToTargetDistanceMult));
                 } else if (HomeBuilding != null) {
                     ZP waypoint = CurrentWaypoint.Place;
-                    if (XP.IsEqual(waypoint.cmr, HomeBuilding.L.cmu)) {
-                        if (XP.IsEqual(CurrentWaypoint.Place.cms, HomeBuilding.L.cmv)) {
-                            CurrentWaypoint.TimeAtPlace = XP.E(HomeBuilding.L, XP.C(WarriorModel.L, Global.Consts.Battle.Warriors.CloseToTargetDistanceMult));
+                    if (XP.IsEqual(waypoint.cmr, HomeBuilding.Position.cmu)) {
+                        if (XP.IsEqual(CurrentWaypoint.Place.cms, HomeBuilding.Position.cmv)) {
+                            CurrentWaypoint.TimeAtPlace = XP.E(HomeBuilding.Radius, XP.C(WarriorModel.Radius, Global.Consts.Battle.Warriors.CloseToTargetDistanceMult));
                         }
                     }
                 }
@@ -825,8 +833,8 @@ namespace A
                 damageMult = XP.C(damageMult, Global.Consts.Battle.Spells.Effect.StoneSkinDamageDealtMult);
                 attackSpeedMult = XP.C(attackSpeedMult, Global.Consts.Battle.Spells.Effect.StoneSkinAttackSpeedMult);
             }
-            ExperienceMax = FJ.cxg(WarriorModel.L, level - VQ.C(51420));
-            WarriorModel.N = XP.C(Game.SharedState.ItemManager.C(WarriorModel.L, level - VQ.C(51424)), bri);
+            ExperienceMax = FJ.cxg(WarriorModel.WarriorType, level - VQ.C(51420));
+            WarriorModel.N = XP.C(Game.SharedState.ItemManager.C(WarriorModel.WarriorType, level - VQ.C(51424)), bri);
             WarriorModel.O = XP.C(XP.C(CQ.E(Global.Consts.Battle.Warriors.LevelUp.DamageMult, XP.D(level - VQ.C(51428))), damageMult), brj);
             AttackSpeedMult = XP.C(CQ.E(Global.Consts.Battle.Warriors.LevelUp.AttackSpeedMult, XP.D(level - VQ.C(51432))), attackSpeedMult);
             czp();
@@ -844,7 +852,7 @@ namespace A
         {
             EWarriorTexture texture = (EWarriorTexture)VQ.C(51436);
             int index = level - VQ.C(51440);
-            switch (model.L)
+            switch (model.WarriorType)
             {
                 case EWarrior.Mercenary:
                     EWarriorTexture[] mercenaryTextures = new EWarriorTexture[VQ.C(51444)];
@@ -910,12 +918,12 @@ namespace A
             Level += VQ.C(51656);
             XP oldHealth = WarriorModel.M;
             L();
-            XP gained = XP.F(Game.SharedState.ItemManager.C(WarriorModel.L, Level - VQ.C(51660)), Game.SharedState.ItemManager.C(WarriorModel.L, Level - VQ.C(51664)));
+            XP gained = XP.F(Game.SharedState.ItemManager.C(WarriorModel.WarriorType, Level - VQ.C(51660)), Game.SharedState.ItemManager.C(WarriorModel.WarriorType, Level - VQ.C(51664)));
             WarriorModel.M = XP.E(WarriorModel.M, gained);
             XP delta = XP.F(WarriorModel.M, oldHealth);
             XI.SideStats sideInfo = God.C(WarriorModel.L);
             sideInfo.D = XP.E(sideInfo.D, delta);
-            if (WarriorModel.L == Game.SharedState.Side) {
+            if (WarriorModel.Side == Game.SharedState.Side) {
                 Achievement orderLevelUps = Battle.Game.SharedState.Achievements.C((EOrderAchievementType)VQ.C(51668));
                 orderLevelUps.D = orderLevelUps.D + VQ.C(51672);
                 Achievement chaosLevelUps = Battle.Game.SharedState.Achievements.C((EChaosAchievementType)VQ.C(51676));
@@ -930,7 +938,7 @@ namespace A
                     }
                 }
                 string text = string.Empty;
-                int kind = WarriorModel.L.Level;
+                int kind = WarriorModel.Info.Level;
                 if (kind == VQ.C(51696)) {
                     text = Battle.Game.SharedState.Texts.C(UQ.C(36067));
                 } else if (kind == VQ.C(51700)) {
@@ -949,7 +957,7 @@ namespace A
         private void ShowFloatingText(string text)
         {
             M label = Game.World.C.ctj();
-            AQ position = AQ.U(WarriorModel.L, new AQ(XP.D(VQ.C(51716)), WarriorModel.I, XP.D(VQ.C(51720))));
+            AQ position = AQ.U(WarriorModel.Position, new AQ(XP.D(VQ.C(51716)), WarriorModel.I, XP.D(VQ.C(51720))));
             label.C(position, text);
         }
 
@@ -978,7 +986,7 @@ namespace A
         private string TargetToString()
         {
             if (bqw != null) {
-                AQ position = bqw.L;
+                AQ position = bqw.Position;
                 object[] parts = new object[VQ.C(51736)];
                 parts[VQ.C(51740)] = UQ.C(36152);
                 parts[VQ.C(51744)] = position.cmu;
@@ -1005,14 +1013,14 @@ namespace A
         private XP DealSplashDamage(LL primaryVictim, XP damage)
         {
             XP total = XP.D(VQ.cte(51772));
-            XP range = XP.C(WarriorModel.L, Global.Consts.Battle.Warriors.MaxSlpashDamageDistanceMult);
+            XP range = XP.C(WarriorModel.Radius, Global.Consts.Battle.Warriors.MaxSlpashDamageDistanceMult);
             using (LinkedList<BC>.Enumerator enumerator = Game.World.C.C((ESide)VQ.C(51776)).GetEnumerator()) {
                 while (enumerator.MoveNext()) {
                     BC victim = enumerator.Current;
-                    if (XP.H(victim.M, XP.D(VQ.cte(51780))) && victim.L != primaryVictim && XP.G(AQ.T(victim.L, WarriorModel.L).H(), XP.C(XP.E(range, victim.L), XP.E(range, victim.L)))) {
-                        victim.L.D(WarriorModel.L, damage);
-                        victim.L.ChaseTarget = WarriorModel;
-                        victim.L.WasHurt = VQ.C(51784) != 0;
+                    if (XP.H(victim.M, XP.D(VQ.cte(51780))) && victim.Info != primaryVictim && XP.G(AQ.T(victim.Position, WarriorModel.Position).H(), XP.C(XP.E(range, victim.Radius), XP.E(range, victim.Radius)))) {
+                        victim.Info.D(WarriorModel.Position, damage);
+                        victim.Info.ChaseTarget = WarriorModel;
+                        victim.Info.WasHurt = VQ.C(51784) != 0;
                         if (XP.IsLessOrEqual(victim.M, XP.D(VQ.cte(51788)))) {
                             brx += VQ.C(51792);
                         }
@@ -1025,7 +1033,7 @@ namespace A
 
         public void E(UnityEngine.Vector3 position)
         {
-            WarriorModel.L = AQ.C(position);
+            WarriorModel.Position = AQ.C(position);
             bsj = AQ.C(position);
             bsk = AQ.C(position);
         }
@@ -1040,33 +1048,33 @@ namespace A
             // The first update after a placement snaps both ends of the blend to the current
             // position, so the unit does not slide in from an old location.
             if (bsi) {
-                bsj = WarriorModel.L;
-                bsk = WarriorModel.L;
+                bsj = WarriorModel.Position;
+                bsk = WarriorModel.Position;
                 bsl = CQ.F(WarriorModel.J, XP.D(VQ.C(51796)));
                 bsm = bsl;
-                bsp.C = OM.bwq;
+                bsp.Value = OM.bwq;
                 bsi = VQ.C(51800) != 0;
             }
-            XP untilStep = XP.C(bsp.D, bsn);
+            XP untilStep = XP.C(bsp.InvertedValue, bsn);
             bool stepped = VQ.C(51804) != 0;
             XP remaining = deltaTime;
             // Several logic steps may run in one frame when deltaTime is long. Each step uses up
             // untilStep of the frame time and the rest is carried over.
             while (XP.IsLessOrEqual(untilStep, remaining)) {
-                bsp.C = OM.bwp;
+                bsp.Value = OM.bwp;
                 bsj = bsk;
                 bsl = bsm;
                 // A new delay requested during a step only takes effect from the next step, so
                 // every step runs with a known length.
                 bsn = bso;
                 Step(bsn);
-                bsk = WarriorModel.L;
+                bsk = WarriorModel.Position;
                 remaining = XP.F(remaining, untilStep);
                 bsm = CQ.F(WarriorModel.J, XP.D(VQ.C(51808)));
-                untilStep = XP.C(bsp.D, bsn);
+                untilStep = XP.C(bsp.InvertedValue, bsn);
                 // After each step the model is briefly placed at a point derived from the two
                 // latest step positions before the spatial index is updated.
-                WarriorModel.L = AQ.J(AQ.U(bsk, bsj), XP.D(VQ.cte(51812)));
+                WarriorModel.Position = AQ.J(AQ.U(bsk, bsj), XP.D(VQ.cte(51812)));
                 Game.World.C.C.C(WarriorModel);
                 stepped = VQ.C(51816) != 0;
             }
@@ -1075,15 +1083,15 @@ namespace A
             // to the default.
             if (XP.G(bso, Global.Consts.Battle.Warriors.Souls.UpdateDelay.Default) && bsq.dal(deltaTime, Global.Consts.Battle.Warriors.Souls.UpdateDelay.BackToDefault)) {
                 bso = Global.Consts.Battle.Warriors.Souls.UpdateDelay.Default;
-                bsq.C = OM.bwp;
+                bsq.Value = OM.bwp;
             }
             // The drawn position is the step timer's fraction of the way from the previous step
             // position to the latest one.
-            WarriorModel.L = AQ.C(bsj, bsk, bsp.C);
+            WarriorModel.Position = AQ.C(bsj, bsk, bsp.Value);
             // Heading is not blended in the state compared here, so the model keeps whatever
             // heading that state sets.
             if (bsg != (EWarriorState)VQ.C(51820)) {
-                WarriorModel.J = CQ.K(bsl, bsm, bsp.C);
+                WarriorModel.J = CQ.K(bsl, bsm, bsp.Value);
             }
             // Visuals were already refreshed inside Step, so this call only happens when at least
             // one step ran this frame.
@@ -1117,16 +1125,16 @@ namespace A
                 }
                 BC warrior = bqw as BC;
                 if (warrior != null) {
-                    LL warriorSoul = warrior.L;
+                    LL warriorSoul = warrior.Info;
                     if (warriorSoul != null) {
                         HitWarrior(warriorSoul);
                     }
                 }
             } else {
-                ESide enemySide = FJ.C(WarriorModel.L);
-                BC nearest = Game.World.C.C(ZP.D(WarriorModel.L), enemySide);
+                ESide enemySide = FJ.C(WarriorModel.Side);
+                BC nearest = Game.World.C.C(ZP.D(WarriorModel.Position), enemySide);
                 if (nearest != null && IsInHitRange(nearest)) {
-                    HitWarrior(nearest.L);
+                    HitWarrior(nearest.Info);
                 }
             }
             bro += VQ.C(51824);
@@ -1142,7 +1150,7 @@ namespace A
             if (WarriorModel.L) {
                 duplicateLoss = XP.C(XP.C(Global.Consts.Battle.Spells.Effect.DuplicateHeathLoss, WarriorModel.N), deltaTime);
                 bsf = VQ.C(51828) != 0;
-                D(WarriorModel.L, duplicateLoss);
+                D(WarriorModel.Position, duplicateLoss);
             }
             switch (bsg)
             {
@@ -1153,8 +1161,8 @@ namespace A
                     // over.
                     if (XP.IsGreaterOrEqual(bqr, XP.D(VQ.cte(51832)))) {
                         NextWaypoint();
-                        bsa.C = OM.bwp;
-                        brz = WarriorModel.L;
+                        bsa.Value = OM.bwp;
+                        brz = WarriorModel.Position;
                         bsc = null;
                     } else {
                         if (XP.IsLessOrEqual(bqs, XP.D(VQ.C(51836)))) {
@@ -1171,7 +1179,7 @@ namespace A
                         // RunSpeed should have covered. Too many short checks in a row give up on
                         // the target and mark its building as blocked for the next choice.
                         if (bsa.dal(deltaTime, Global.Consts.Battle.Warriors.StuckCheckDelay)) {
-                            AQ moved = AQ.T(brz, WarriorModel.L);
+                            AQ moved = AQ.T(brz, WarriorModel.Position);
                             XP movedDistance = moved.G();
                             XP expectedDistance = XP.C(XP.C(RunSpeed, Global.Consts.Battle.Warriors.StuckCheckDelay), Global.Consts.Battle.Warriors.NoStuckDistanceMult);
                             if (XP.G(movedDistance, expectedDistance)) {
@@ -1188,7 +1196,7 @@ namespace A
                                     V();
                                 }
                             } else {
-                                brz = WarriorModel.L;
+                                brz = WarriorModel.Position;
                                 bsb = VQ.C(51860);
                             }
                         }
@@ -1206,18 +1214,18 @@ namespace A
                                 if (targetSoul != null && targetSoul.CurrentWaypoint != null && (int)targetSoul.CurrentWaypoint.State != VQ.C(51864)) {
                                     ZP targetToItsGoal = ZP.K(((LD)targetWaypoint).Place, targetSoul.CurrentWaypoint.Place);
                                     XP targetDistance = targetToItsGoal.H();
-                                    ZP selfToItsGoal = ZP.K(targetSoul.CurrentWaypoint.Place, ZP.D(WarriorModel.L));
+                                    ZP selfToItsGoal = ZP.K(targetSoul.CurrentWaypoint.Place, ZP.D(WarriorModel.Position));
                                     XP ownDistance = selfToItsGoal.H();
                                     if (XP.G(targetDistance, ownDistance)) {
                                         V();
                                     }
                                 }
                                 if (targetWaypoint.C.Model != null) {
-                                    goal = ZP.D(targetWaypoint.C.Model.L);
+                                    goal = ZP.D(targetWaypoint.C.Model.Position);
                                 }
                             }
                         }
-                        ZP toGoal = ZP.K(goal, ZP.D(WarriorModel.L));
+                        ZP toGoal = ZP.K(goal, ZP.D(WarriorModel.Position));
                         XP goalDistance = toGoal.G();
                         XP speedMult = XP.D(VQ.C(51868));
                         if ((int)WarriorModel.L == VQ.C(51872) && targetWaypoint != null) {
@@ -1241,11 +1249,11 @@ namespace A
                         XP pushDamping = CQ.D(XP.D(VQ.cte(51888)), XP.C(Global.Consts.Battle.Warriors.PushForceEffectMult, deltaTime));
                         ZP push = ZP.J(brd, pushDamping);
                         brd = ZP.K(brd, push);
-                        AQ previousPosition = WarriorModel.L;
+                        AQ previousPosition = WarriorModel.Position;
                         ZP movement = ZP.L(toGoal, push);
                         MoveBy(movement, VQ.C(51892) != 0, VQ.C(51896) != 0);
-                        AQ actualMovement = AQ.T(WarriorModel.L, previousPosition);
-                        ZP remainingOffset = ZP.K(goal, ZP.D(WarriorModel.L));
+                        AQ actualMovement = AQ.T(WarriorModel.Position, previousPosition);
+                        ZP remainingOffset = ZP.K(goal, ZP.D(WarriorModel.Position));
                         XP remainingDistance = CQ.C(XP.D(VQ.cte(51900)), XP.F(remainingOffset.G(), bqp.TimeAtPlace));
                         // bqr is the fraction of the leg done: one minus remaining over the leg
                         // length.
@@ -1253,7 +1261,7 @@ namespace A
                         if (XP.IsLessOrEqual(remainingDistance, Global.Consts.Battle.Warriors.Souls.CloseToTargetDist)) {
                             RequestUpdateDelay(Global.Consts.Battle.Warriors.Souls.UpdateDelay.Attack);
                         }
-                        ZP goalDirection = ZP.K(goal, ZP.D(WarriorModel.L));
+                        ZP goalDirection = ZP.K(goal, ZP.D(WarriorModel.Position));
                         goalDirection.dfl();
                         ZP facing = ZP.D(actualMovement);
                         XP movedLength = actualMovement.G();
@@ -1278,34 +1286,34 @@ namespace A
                         StartAttack();
                     }
                     bre.E(deltaTime, brl);
-                    if (bro == 0 && XP.IsGreaterOrEqual(bre.C, brm)) {
+                    if (bro == 0 && XP.IsGreaterOrEqual(bre.Value, brm)) {
                         Hit();
                     }
-                    if (bro == VQ.C(51944) && XP.IsGreaterOrEqual(bre.C, brn)) {
+                    if (bro == VQ.C(51944) && XP.IsGreaterOrEqual(bre.Value, brn)) {
                         Hit();
                     }
                     // At the end of a cycle the unit decides whether to retreat, chase, pick a new
                     // target, or keep hitting and scan for nearby attackers.
                     if (bre.D()) {
                         IL targetBuilding = (bqw as V) != null ? (bqw as V).Soul : null;
-                        LL targetWarrior = bqw is BC ? (bqw as BC).L : null;
+                        LL targetWarrior = bqw is BC ? (bqw as BC).Info : null;
                         if (ShouldRetreat()) {
                             T();
                             ResetInterpolation();
                             ResetStuckCheck();
                         } else if (ChaseTarget != null) {
                             MoveToWarrior(ChaseTarget);
-                        } else if (bqw == null || (XP.IsEqual(Spells.C((ESpell)VQ.C(51948)), XP.D(VQ.C(51952))) && Battle.TargetingManager.cyy(FJ.C(WarriorModel.L)) && !bqw.L)) {
+                        } else if (bqw == null || (XP.IsEqual(Spells.C((ESpell)VQ.C(51948)), XP.D(VQ.C(51952))) && Battle.TargetingManager.cyy(FJ.C(WarriorModel.Side)) && !bqw.L)) {
                             V();
                         } else if (targetBuilding != null) {
-                            XP escapeChance = (int)targetBuilding.E != VQ.C(51956) ? Battle.ItemManager.K(WarriorModel.L) : XP.D(VQ.C(51960));
+                            XP escapeChance = (int)targetBuilding.E != VQ.C(51956) ? Battle.ItemManager.K(WarriorModel.WarriorType) : XP.D(VQ.C(51960));
                             // Each cycle against a building has a chance to give up, and the unit
                             // always gives up when that building is the one marked as blocked.
                             if (XP.IsLessOrEqual(Global.NetRandom.GetValue(UQ.C(36186)), escapeChance) || targetBuilding.E == bsc) {
                                 V();
                             } else {
-                                bre.C = OM.bwp;
-                                XP buildingReach = XP.E(XP.C(WarriorModel.L, Global.Consts.Battle.Warriors.CloseToTargetDistanceMult), targetBuilding.E.L);
+                                bre.Value = OM.bwp;
+                                XP buildingReach = XP.E(XP.C(WarriorModel.Radius, Global.Consts.Battle.Warriors.CloseToTargetDistanceMult), targetBuilding.E.L);
                                 bool buildingInReach = DistanceTo(bqw) < buildingReach;
                                 if (!buildingInReach) {
                                     I(targetBuilding.E);
@@ -1314,8 +1322,8 @@ namespace A
                                 P();
                             }
                         } else if (targetWarrior != null) {
-                            bre.C = OM.bwp;
-                            XP warriorReach = XP.E(XP.C(WarriorModel.L, Global.Consts.Battle.Warriors.CloseToTargetDistanceMult), targetWarrior.WarriorModel.L);
+                            bre.Value = OM.bwp;
+                            XP warriorReach = XP.E(XP.C(WarriorModel.Radius, Global.Consts.Battle.Warriors.CloseToTargetDistanceMult), targetWarrior.WarriorModel.Radius);
                             bool warriorInReach = DistanceTo(bqw) < warriorReach;
                             if (!warriorInReach) {
                                 MoveToWarrior(targetWarrior.WarriorModel);
@@ -1341,12 +1349,12 @@ namespace A
                         bsg = (EWarriorState)VQ.C(51976);
                         God.E(WarriorModel);
                     }
-                    XP dyingTime = XP.C(bqz.D, Global.Consts.Battle.Warriors.DyingDuration);
+                    XP dyingTime = XP.C(bqz.InvertedValue, Global.Consts.Battle.Warriors.DyingDuration);
                     if (HasSoul && XP.G(dyingTime, XP.F(Global.Consts.Battle.Warriors.DyingDuration, Global.Consts.Battle.Warriors.ReleaseSoulDelay))) {
                         string dyingAnimation = UQ.C(36247) + brs;
                         AL soulItem = Battle.ItemManager.C(WarriorModel);
                         soulItem.E = XP.D(VQ.C(51980));
-                        AQ soulPosition = WarriorModel.L;
+                        AQ soulPosition = WarriorModel.Position;
                         Model.K.animation.Play(dyingAnimation);
                         Model.K.animation.Sample();
                         UnityEngine.Transform[] bones = Model.K.GetComponentsInChildren<UnityEngine.Transform>();
@@ -1365,7 +1373,7 @@ namespace A
                                 soulDuration = IL.E(soulSource, soulItem);
                             }
                             XP soulLifetime = XP.E(soul.D, soulDuration);
-                            bqz.C = CQ.C(bqz.C, XP.F(XP.D(VQ.cte(52004)), XP.D(soulLifetime, Global.Consts.Battle.Warriors.DyingDuration)));
+                            bqz.Value = CQ.C(bqz.Value, XP.F(XP.D(VQ.cte(52004)), XP.D(soulLifetime, Global.Consts.Battle.Warriors.DyingDuration)));
                         }
                         HasSoul = VQ.C(52008) != 0;
                     }
@@ -1380,10 +1388,10 @@ namespace A
                             // Depth grows linearly from 0 to GraveDepth over
                             // DescentToGraveDuration.
                             XP depth = XP.C(XP.D(Global.Consts.Battle.Warriors.GraveDepth), XP.F(XP.D(VQ.cte(52016)), XP.D(dyingTime, Global.Consts.Battle.Warriors.DescentToGraveDuration)));
-                            WarriorModel.L = new AQ(WarriorModel.L.cmu, WarriorModel.L.cmv, depth);
+                            WarriorModel.Position = new AQ(WarriorModel.Position.cmu, WarriorModel.Position.cmv, depth);
                         }
                     } else {
-                        bqz.C = CQ.D(bqz.C, XP.F(XP.D(VQ.cte(52020)), XP.D(Global.Consts.Battle.Warriors.DescentToGraveDuration, Global.Consts.Battle.Warriors.DyingDuration)));
+                        bqz.Value = CQ.D(bqz.Value, XP.F(XP.D(VQ.cte(52020)), XP.D(Global.Consts.Battle.Warriors.DescentToGraveDuration, Global.Consts.Battle.Warriors.DyingDuration)));
                     }
                     break;
                 case EWarriorState.Dead:
@@ -1396,10 +1404,10 @@ namespace A
                 brw = XP.E(brw, deltaTime);
                 if (XP.IsGreaterOrEqual(brw, Global.Consts.Battle.Warriors.ApplyPoisonDamageDelay)) {
                     XP poisonDamage = XP.C(bru, WarriorModel.N);
-                    if (WarriorModel.L != Battle.Game.SharedState.Side) {
+                    if (WarriorModel.Side != Battle.Game.SharedState.Side) {
                         Battle.Game.SharedState.DamageDoneByPlayerBuildings += poisonDamage.dfh();
                     }
-                    D(Model.L, poisonDamage);
+                    D(Model.Position, poisonDamage);
                     bsf = VQ.C(52036) != 0;
                     brw = XP.F(brw, Global.Consts.Battle.Warriors.ApplyPoisonDamageDelay);
                     bru = XP.F(bru, CQ.D(Global.Consts.Battle.Warriors.PoisonDamageLost, bru));
@@ -1429,7 +1437,7 @@ namespace A
             if (((int)WarriorModel.L == VQ.C(52052) || (int)WarriorModel.L == VQ.C(52056)) && ((int)building.E.L == VQ.C(52060) || (int)building.E.L == VQ.C(52064))) {
                 damage = XP.C(damage, Global.Consts.Battle.Warriors.Specials.SuperWarriorsAttackMainBuildingDamageMult);
             }
-            ((PC)bqp).C.D(WarriorModel.L, damage);
+            ((PC)bqp).C.D(WarriorModel.Position, damage);
             XP dealt = damage;
             EEnchantment enchantment = building.E;
             if ((int)enchantment == 0) {
@@ -1437,7 +1445,7 @@ namespace A
             } else if ((int)enchantment == VQ.C(52068)) {
                 XP reflected = XP.C(dealt, Game.SharedState.ItemManager.C((EEnchantment)VQ.C(52076), Global.Consts.Battle.Enchantments.Effect.SpikesDamageToWarriorsMult));
                 bsf = VQ.C(52080) != 0;
-                D(bqw.L, reflected);
+                D(bqw.Position, reflected);
                 if (XP.IsLessOrEqual(WarriorModel.M, XP.D(VQ.C(52084)))) {
                     Achievement spikesKills = Battle.Game.SharedState.Achievements.C((EChaosAchievementType)VQ.C(52088));
                     spikesKills.D = spikesKills.D + VQ.C(52092);
@@ -1451,7 +1459,7 @@ namespace A
                     splash = DealSplashDamage(null, splashDamage);
                 }
             }
-            if (WarriorModel.L == Game.SharedState.Side) {
+            if (WarriorModel.Side == Game.SharedState.Side) {
                 Game.SharedState.DamageDoneByPlayerWarriors += XP.E(dealt, splash).dfh();
             }
             AddExperience(CQ.E(XP.D(XP.E(dealt, splash), brj)));
@@ -1482,7 +1490,7 @@ namespace A
                 return VQ.C(52148) != 0;
             }
             // Reach is this unit's radius times MaxHitDistanceMult plus the other unit's radius.
-            XP reach = XP.E(XP.C(WarriorModel.L, Global.Consts.Battle.Warriors.MaxHitDistanceMult), other.L);
+            XP reach = XP.E(XP.C(WarriorModel.Radius, Global.Consts.Battle.Warriors.MaxHitDistanceMult), other.Radius);
             bool inRange = DistanceTo(other) < reach;
             return inRange;
         }
@@ -1493,13 +1501,13 @@ namespace A
             if (brt) {
                 damage = XP.C(damage, Global.Consts.Battle.Warriors.Weapons.RareHitDamageMult);
             }
-            if (WarriorModel.L == Game.SharedState.Side) {
+            if (WarriorModel.Side == Game.SharedState.Side) {
                 Game.SharedState.DamageDoneByPlayerWarriors += damage.dfh();
             }
             if ((int)WarriorModel.L != 0 && (int)WarriorModel.L != VQ.C(52152)) {
                 victim.WasHurt = VQ.C(52156) != 0;
             }
-            victim.D(WarriorModel.L, damage);
+            victim.D(WarriorModel.Position, damage);
             victim.ChaseTarget = WarriorModel;
             if (XP.IsLessOrEqual(victim.WarriorModel.M, XP.D(VQ.C(52160)))) {
                 brx += VQ.C(52164);
@@ -1519,7 +1527,7 @@ namespace A
             WarriorModel.O = CQ.dft(bru);
             if (XP.H(WarriorModel.O, XP.D(VQ.cte(52176)))) {
                 brv.dal(deltaTime, Global.Consts.Battle.Warriors.PoisonedBlinkingDuration);
-                WarriorModel.N = CQ.G(XP.C(brv.C, CQ.cnb));
+                WarriorModel.N = CQ.G(XP.C(brv.Value, CQ.cnb));
             }
             switch ((int)bsg - VQ.C(52180))
             {
@@ -1543,7 +1551,7 @@ namespace A
             }
             for (int steps = brc.C(deltaTime, Global.Consts.Battle.Physics.WarriorLookAtTargetUpdateDelay); steps > VQ.C(52196); steps -= VQ.C(52192))
             {
-                E(bqw.L, XP.D(VQ.cte(52188)));
+                E(bqw.Position, XP.D(VQ.cte(52188)));
             }
         }
 
@@ -1563,8 +1571,8 @@ namespace A
         /// </summary>
         public void P()
         {
-            ZP position = ZP.D(WarriorModel.L);
-            ESide enemySide = FJ.C(WarriorModel.L);
+            ZP position = ZP.D(WarriorModel.Position);
+            ESide enemySide = FJ.C(WarriorModel.Side);
             XP sightRange = CQ.D(XP.E(DistanceTo(bqw), Global.Consts.Battle.Warriors.EnemyWarriorSightRangeAdd), Global.Consts.Battle.Warriors.EnemyWarriorSightRangeNormal);
             bool hasSpell = XP.H(Spells.C((ESpell)VQ.C(52200)), XP.D(VQ.cte(52204)));
             if (bqw != null) {
@@ -1575,7 +1583,7 @@ namespace A
                         return;
                     }
                     bsb = VQ.C(52216);
-                    sightRange = XP.E(XP.E(bqw.L, WarriorModel.L), AQ.T(bqw.L, WarriorModel.L).G());
+                    sightRange = XP.E(XP.E(bqw.Radius, WarriorModel.Radius), AQ.T(bqw.Position, WarriorModel.Position).G());
                 }
             }
             XP sqrSightRange = XP.C(sightRange, sightRange);
@@ -1586,17 +1594,17 @@ namespace A
                 while (enumerator.MoveNext()) {
                     BC candidate = enumerator.Current;
                     if (XP.H(candidate.M, XP.D(VQ.C(52224))) && candidate.M && candidate.M < Global.Consts.Battle.Warriors.MaxWarriorsAttackOneWarrior) {
-                        LD waypoint = candidate.L.CurrentWaypoint;
+                        LD waypoint = candidate.Info.CurrentWaypoint;
                         if (waypoint != null) {
                             bool approaching = VQ.C(52228) != 0;
                             if ((int)waypoint.State == VQ.C(52232)) {
-                                AQ offset = AQ.T(candidate.L, WarriorModel.L);
+                                AQ offset = AQ.T(candidate.Position, WarriorModel.Position);
                                 XP sqrDistance = offset.H();
                                 if (XP.G(sqrDistance, sqrSightRange)) {
                                     approaching = VQ.C(52236) != 0;
                                 }
                             } else {
-                                ZP candidateToGoal = ZP.K(ZP.D(candidate.L), waypoint.Place);
+                                ZP candidateToGoal = ZP.K(ZP.D(candidate.Position), waypoint.Place);
                                 XP candidateDistance = candidateToGoal.H();
                                 ZP selfToGoal = ZP.K(position, waypoint.Place);
                                 XP ownDistance = selfToGoal.H();
@@ -1605,14 +1613,14 @@ namespace A
                                 }
                             }
                             if (approaching) {
-                                XP gap = XP.F(XP.F(AQ.T(candidate.L, WarriorModel.L).G(), candidate.L), WarriorModel.L);
+                                XP gap = XP.F(XP.F(AQ.T(candidate.Position, WarriorModel.Position).G(), candidate.Radius), WarriorModel.Radius);
                                 if (XP.G(gap, best) || foundApproaching) {
                                     best = gap;
                                     bestTarget = candidate;
                                     foundApproaching = VQ.C(52244) != 0;
                                 }
-                            } else if (foundApproaching && (int)waypoint.State == VQ.C(52248) && (candidate.L.Target as V) != null) {
-                                XP distanceToGoal = ZP.K(waypoint.Place, ZP.D(candidate.L)).G();
+                            } else if (foundApproaching && (int)waypoint.State == VQ.C(52248) && (candidate.Info.Target as V) != null) {
+                                XP distanceToGoal = ZP.K(waypoint.Place, ZP.D(candidate.Position)).G();
                                 if (XP.G(distanceToGoal, best)) {
                                     best = distanceToGoal;
                                     bestTarget = candidate;
@@ -1635,7 +1643,7 @@ namespace A
         private void NextWaypoint()
         {
             if (bqp != null && (int)bqp.State == VQ.C(52252) && bsg != (EWarriorState)VQ.C(52256)) {
-                bre.C = OM.bwp;
+                bre.Value = OM.bwp;
                 bsg = (EWarriorState)VQ.C(52260);
                 RequestUpdateDelay(Global.Consts.Battle.Warriors.Souls.UpdateDelay.Attack);
             } else if (bqv.Count > VQ.C(52264)) {
@@ -1645,7 +1653,7 @@ namespace A
                 if (bqp != null) {
                     bqq = bqp;
                 } else {
-                    bqq = new LD(ZP.D(WarriorModel.L), XP.D(VQ.cte(52280)));
+                    bqq = new LD(ZP.D(WarriorModel.Position), XP.D(VQ.cte(52280)));
                 }
                 bqp = bqv.Dequeue();
                 ZP detourOffset = ZP.K(bqq.Place, bqp.Place);
@@ -1657,7 +1665,7 @@ namespace A
                 if (bqp != null) {
                     bqq = bqp;
                 } else {
-                    bqq = new LD(ZP.D(WarriorModel.L), XP.D(VQ.cte(52300)));
+                    bqq = new LD(ZP.D(WarriorModel.Position), XP.D(VQ.cte(52300)));
                 }
                 bqp = bqu.Dequeue();
                 ZP routeOffset = ZP.K(bqq.C, bqp.C);
@@ -1668,7 +1676,7 @@ namespace A
                 bqp = null;
                 // Arriving within reach of home switches the state, clears spells and notifies
                 // God.
-                if (HomeBuilding != null && AQ.T(HomeBuilding.L, WarriorModel.L).G() < XP.E(HomeBuilding.L, XP.C(WarriorModel.L, Global.Consts.Battle.Warriors.CloseToTargetDistanceMult))) {
+                if (HomeBuilding != null && AQ.T(HomeBuilding.Position, WarriorModel.Position).G() < XP.E(HomeBuilding.Radius, XP.C(WarriorModel.Radius, Global.Consts.Battle.Warriors.CloseToTargetDistanceMult))) {
                     bsg = (EWarriorState)VQ.C(52308);
                     bst.D();
                     God.E(WarriorModel);
@@ -1693,9 +1701,9 @@ namespace A
         /// </summary>
         private XP BaseDamage()
         {
-            XP timeFactor = Battle.dej(WarriorModel.L);
+            XP timeFactor = Battle.dej(WarriorModel.Side);
             XP minDamage = Game.SharedState.ItemManager.D(WarriorModel.L);
-            XP maxDamage = Game.SharedState.ItemManager.E(WarriorModel.L);
+            XP maxDamage = Game.SharedState.ItemManager.E(WarriorModel.WarriorType);
             XP damage = XP.C(XP.E(minDamage, XP.C(XP.F(maxDamage, minDamage), timeFactor)), WarriorModel.O);
             return damage;
         }
@@ -1729,7 +1737,7 @@ namespace A
             if (onDeath) {
                 impulse = Global.Consts.Battle.Warriors.OnDeathPushImpulseMult;
             }
-            impulse = XP.C(impulse, XP.D(force, WarriorModel.L));
+            impulse = XP.C(impulse, XP.D(force, WarriorModel.Radius));
             if (XP.H(impulse, XP.D(VQ.cte(52324)))) {
                 impulse = CQ.C(impulse);
             }
@@ -1756,10 +1764,10 @@ namespace A
             if (HomeBuilding == null) {
                 return;
             }
-            XP arriveDistance = XP.E(HomeBuilding.L, XP.C(WarriorModel.L, Global.Consts.Battle.Warriors.CloseToTargetDistanceMult));
+            XP arriveDistance = XP.E(HomeBuilding.Radius, XP.C(WarriorModel.Radius, Global.Consts.Battle.Warriors.CloseToTargetDistanceMult));
             ZP home;
-            AQ homePosition = HomeBuilding.L;
-            home = new ZP(homePosition.cmu, HomeBuilding.L.cmv);
+            AQ homePosition = HomeBuilding.Position;
+            home = new ZP(homePosition.cmu, HomeBuilding.Position.cmv);
             H(new LD(home, arriveDistance));
         }
 
@@ -1768,10 +1776,10 @@ namespace A
             if (HomeBuilding == null) {
                 return;
             }
-            XP arriveDistance = XP.E(HomeBuilding.L, XP.C(WarriorModel.L, Global.Consts.Battle.Warriors.CloseToTargetDistanceMult));
+            XP arriveDistance = XP.E(HomeBuilding.Radius, XP.C(WarriorModel.Radius, Global.Consts.Battle.Warriors.CloseToTargetDistanceMult));
             ZP home;
-            AQ homePosition = HomeBuilding.L;
-            home = new ZP(homePosition.cmu, HomeBuilding.L.cmv);
+            AQ homePosition = HomeBuilding.Position;
+            home = new ZP(homePosition.cmu, HomeBuilding.Position.cmv);
             G(new LD(home, arriveDistance));
         }
 
@@ -1801,8 +1809,8 @@ namespace A
         /// </summary>
         public void V()
         {
-            bool spellActive = XP.C(Spells.C((ESpell)VQ.C(52588)), XP.D(VQ.C(52592)));
-            W newTarget = Battle.G(WarriorModel.L, WarriorModel.L, bsc, spellActive);
+            bool spellActive = XP.IsEqual(Spells.C((ESpell)VQ.C(52588)), XP.D(VQ.C(52592)));
+            W newTarget = Battle.G(WarriorModel.Position, WarriorModel.Side, bsc, spellActive);
             if (newTarget == null) {
                 T();
                 return;

@@ -20,7 +20,7 @@ namespace A {
         public int Layer { get { return m_layer; } set { m_layer=value; } }
         
         public void ShowText( AQ position, string text ) {
-            m_progress.C = OM.bwp;
+            m_progress.Value = OM.bwp;
             m_start=position;
             m_end=AQ.U( position, new AQ( XP.D(VQ.C(1012)), XP.D(VQ.C(1016)), Global.Consts.UI.FlyingResourcesText.FlyHeight ) );
             m_textScale = XP.D( VQ.cte(1020) );
@@ -35,7 +35,7 @@ namespace A {
         }
 
         public void ShowAmount( AQ position, int amount ) {
-            m_progress.C = OM.bwp;
+            m_progress.Value = OM.bwp;
             m_start=position;
             m_end=AQ.U( position, new AQ( XP.D(VQ.C(1028)), XP.D(VQ.C(1032)), Global.Consts.UI.FlyingResourcesText.FlyHeight ) );
             string s=amount.ToString();
@@ -94,12 +94,12 @@ namespace A {
                     m_display.C.C( m_icon );
                     m_icon=null;
                 }
-                m_progress.C = OM.bwq;
+                m_progress.Value = OM.bwq;
             }
         }
         
         protected void UpdatePosition() {
-            XP t=CQ.F( m_progress.C, XP.C(m_progress.C,m_progress.C), XP.D(VQ.cte(1068)) );
+            XP t=CQ.F( m_progress.Value, XP.C(m_progress.Value,m_progress.Value), XP.D(VQ.cte(1068)) );
             AQ worldPos=AQ.C( m_start, m_end, t );
             System.Nullable<AQ> screenPos=m_display.C.L(worldPos);
             // When the world point has no screen projection, the positions stay as they were and
@@ -131,13 +131,13 @@ namespace A {
             // Alpha stays at a fixed value until progress passes FadeOutPercentage and is then
             // derived from the remaining progress; the manager's global fade multiplies either
             // case.
-            XP alpha=XP.C( !XP.G(m_progress.D, Global.Consts.UI.FlyingResourcesText.FadeOutPercentage)?XP.D(VQ.cte(1092)):XP.D(m_progress.D, Global.Consts.UI.FlyingResourcesText.FadeOutPercentage), fade );
+            XP alpha=XP.C( !XP.G(m_progress.InvertedValue, Global.Consts.UI.FlyingResourcesText.FadeOutPercentage)?XP.D(VQ.cte(1092)):XP.D(m_progress.InvertedValue, Global.Consts.UI.FlyingResourcesText.FadeOutPercentage), fade );
             XP scale=XP.D(VQ.cte(1096));
             // The scale bounce only runs after ScaleBouncePercentage, and a fresh OM re-times that
             // remaining span on its own.
-            if( XP.G( m_progress.C, Global.Consts.UI.FlyingResourcesText.ScaleBouncePercentage ) ) {
-                OM bounce=new OM(XP.D( m_progress.C, Global.Consts.UI.FlyingResourcesText.ScaleBouncePercentage ) );
-                scale=XP.E( bounce.C, XP.C( bounce.D, CQ.G( XP.C( XP.C( XP.F( XP.D(VQ.C(1100)), XP.C( bounce.D, bounce.D ) ), CQ.cnb ), XP.D(VQ.cte(1104)) ) ) ) );
+            if( XP.G( m_progress.Value, Global.Consts.UI.FlyingResourcesText.ScaleBouncePercentage ) ) {
+                OM bounce=new OM(XP.D( m_progress.Value, Global.Consts.UI.FlyingResourcesText.ScaleBouncePercentage ) );
+                scale=XP.E( bounce.Value, XP.C( bounce.InvertedValue, CQ.G( XP.C( XP.C( XP.F( XP.D(VQ.C(1100)), XP.C( bounce.InvertedValue, bounce.InvertedValue ) ), CQ.cnb ), XP.D(VQ.cte(1104)) ) ) ) );
             }
 
             m_text.C = alpha;

@@ -46,5 +46,15 @@ namespace A
         public static T GetElementFor<T>(string name, ESide side) where T : Component { return C<T>(name, side); }
         public static void InitializeFor(SharedPanelsElements elements) { C(elements); }
         public static void InitializeFor(ShopElements elements) { C(elements); }
+        // EndGame's names (it calls this class PrefabLoader): Instantiate = C<T>(name, side),
+        // Attach = C(elements).
+        public static T Instantiate<T>(string name, ESide side) where T : Component { return C<T>(name, side); }
+        public static void Attach(CommonElements elements) { C(elements); }
+        public static void Attach(LoginPanelElements elements) { C(elements); }
+        public static void Attach(MissionsPanelElements elements) { C(elements); }
+        // EndCampaignScreen's names (it calls this class SharedHelper): GetOrCreateShared =
+        // C<T>(name, side), ExpectArgWithLogging = C(elements).
+        public static T GetOrCreateShared<T>(string name, ESide side) where T : Component { return C<T>(name, side); }
+        public static void ExpectArgWithLogging(CommonElements elements) { C(elements); }
     }
 }

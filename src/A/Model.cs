@@ -254,6 +254,22 @@ namespace A
             set { Height = value; }
         }
 
+        // The callers' O: the damage multiplier (buildings: per level; warriors: per level and
+        // item). Its declaration is lost like the ones above.
+        protected XP damageMult;
+
+        public XP DamageMult
+        {
+            get { return damageMult; }
+            set { damageMult = value; }
+        }
+
+        public XP O
+        {
+            get { return DamageMult; }
+            set { DamageMult = value; }
+        }
+
         [System.Runtime.CompilerServices.SpecialName]
         public ESide get_L()
         {

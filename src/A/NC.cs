@@ -105,7 +105,7 @@ namespace A
       // Warriors on the local player's side are not added to the world list.
       if (((W)item).get_L() != battle.Game.SharedState.Side)
       {
-        ((W)item).set_M(world.get_C().AddLast(item));
+        ((W)item).set_M(world.Warriors.AddLast(item));
       }
       tracker.D(item);
     }
@@ -120,7 +120,7 @@ namespace A
       item.get_L().E = null;
       if (((W)item).get_M() != null)
       {
-        world.get_C().Remove(((W)item).get_M());
+        world.Warriors.Remove(((W)item).get_M());
         ((W)item).set_M((LinkedListNode<W>)null);
       }
       // Targeting is cleared for the warrior before it leaves the tracker.

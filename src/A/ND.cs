@@ -46,7 +46,7 @@ namespace A
 
 			C();
 
-			this.background = world.get_C().C();
+			this.background = world.MarkerPool.C();
 			this.background.set_H(width);
 			this.background.set_I(height);
 			this.background.set_E(layer);
@@ -63,7 +63,7 @@ namespace A
 			this.hasReward = false;
 
 			//icon
-			this.icon = world.get_C().C();
+			this.icon = world.LabelPool.C();
 
 			// Completed achievements show their group icon at size 40 and a reward; in-progress
 			// ones show a percentage; the rest show the empty icon.
@@ -81,7 +81,7 @@ namespace A
 				this.icon.set_L(panel.AchievementsElements.m_texProgress);
 
 				//progress
-				this.progressText = world.get_C().C();
+				this.progressText = world.Hud.C();
 				this.progressText.set_L(panel.CommonElements.FontSmall);
 				this.progressText.set_F((this.game.SharedState.Side != ESide.Bad) ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMenuInfoTextColour);
 				// Clamped so a negative progress value never shows below 0%.
@@ -120,7 +120,7 @@ namespace A
 			XP nameHeight = XP.C(lineHeight, height);
 			XP taskHeight = XP.F(height, nameHeight);
 
-			this.nameText = world.get_C().C();
+			this.nameText = world.Hud.C();
 			this.nameText.set_L(panel.CommonElements.FontSmall);
 			this.nameText.set_F((this.game.SharedState.Side != ESide.Bad) ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMenuInfoTextColour);
 			this.nameText.set_L(achievement.Name);
@@ -142,14 +142,14 @@ namespace A
 				// Any currency other than Gold uses the Premium picture.
 				ECurrencyPic currencyPic = (reward.Currency == ECurrencyType.Gold) ? ECurrencyPic.Gold : ECurrencyPic.Premium;
 				FastTexture currencyTexture = panel.CommonElements.m_texCurrency[(int)currencyPic];
-				this.rewardIcon = world.get_C().C();
+				this.rewardIcon = world.LabelPool.C();
 				this.rewardIcon.set_L(currencyTexture);
 				this.rewardIcon.N();
 				this.rewardIcon.set_G(XP.C(XP.D(4), nameY));
 				this.rewardIcon.set_E(layer + 4);
 				this.rewardIcon.set_C(size);
 
-				this.rewardText = world.get_C().C();
+				this.rewardText = world.Hud.C();
 				this.rewardText.set_L(panel.CommonElements.FontSmall);
 				this.rewardText.set_F((this.game.SharedState.Side != ESide.Bad) ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMenuInfoTextColour);
 				this.rewardText.set_L("...");
@@ -200,32 +200,32 @@ namespace A
 		{
 			if (this.background != null)
 			{
-				this.world.get_C().C(this.background);
+				this.world.MarkerPool.C(this.background);
 				this.background = null;
 			}
 			if (this.icon != null)
 			{
-				this.world.get_C().C(this.icon);
+				this.world.LabelPool.C(this.icon);
 				this.icon = null;
 			}
 			if (this.nameText != null)
 			{
-				this.world.get_C().C(this.nameText);
+				this.world.Hud.C(this.nameText);
 				this.nameText = null;
 			}
 			if (this.rewardIcon != null)
 			{
-				this.world.get_C().C(this.rewardIcon);
+				this.world.LabelPool.C(this.rewardIcon);
 				this.rewardIcon = null;
 			}
 			if (this.rewardText != null)
 			{
-				this.world.get_C().C(this.rewardText);
+				this.world.Hud.C(this.rewardText);
 				this.rewardText = null;
 			}
 			if (this.progressText != null)
 			{
-				this.world.get_C().C(this.progressText);
+				this.world.Hud.C(this.progressText);
 				this.progressText = null;
 			}
 			if (this.taskText != null)

@@ -17,7 +17,7 @@ namespace A {
         private ZD m_btnMultiplayer;
         private ZD m_btnLeave;
         public NF(Stage stage, CommonElements commonElements, int priority) : base(stage, commonElements, XP.C(XP.D(VQ.C(14324)), Stage.FixNoStretch), XP.C(XP.D(VQ.C(14328)), Stage.FixNoStretch), stage.Game.SharedState.Texts.C(UQ.C(7885)), commonElements.m_texBtnX, priority) {
-            m_infoText = ((BG)this).World.get_C().C();
+            m_infoText = ((BG)this).World.Hud.C();
             m_infoText.set_L(commonElements.FontSmall);
             // The side picks between the Chaos and Order colour sets. The same test is repeated
             // for every button below.

@@ -143,7 +143,7 @@ namespace A
 				this.ActionTotalTimeSpentToHide.C( XP.D(VQ.cte(22744)), XP.D(VQ.cte(22748)), XP.D(VQ.cte(22752)) );
 				this.ActionTotalTimeSpentToHide.C( XP.D(VQ.cte(22756)), XP.D(VQ.cte(22760)), XP.D(VQ.C(22764)) );
 				this.ActionTotalTimeSpentToHide.C( XP.D(VQ.cte(22768)), XP.D(VQ.cte(22772)), XP.D(VQ.cte(22776)) );
-				this.achiev_name = world.get_C().C();
+				this.achiev_name = world.LabelPool.C();
 				this.achiev_name.set_L( tex1 );
 				this.achiev_name.N();
 				this.achiev_name.set_E( achieve_order + VQ.C(22780) );
@@ -151,7 +151,7 @@ namespace A
 
 				this.achieve_name_delta_pos = new ZP( XP.D(VQ.C(22784)), XP.D(VQ.C(22788)) );
 
-				this.achiev_icon = world.get_C().C();
+				this.achiev_icon = world.LabelPool.C();
 				this.achiev_icon.set_L( tex2 );
 				this.achiev_icon.N();
 				this.achiev_icon.set_H( XP.C(this.achiev_icon.get_H(), XP.D(VQ.cte(22792))) );
@@ -163,7 +163,7 @@ namespace A
 					XP.C(XP.C(this.achiev_icon.get_H(), this.achiev_icon.get_G()), XP.D(VQ.cte(22800))), XP.D(VQ.C(22804))
 				) );
 
-				this.achieve_text = world.get_C().C();
+				this.achieve_text = world.Hud.C();
 				this.achieve_text.set_L( font );
 				this.achieve_text.set_L( txt );
 				this.achieve_text.Q();
@@ -193,11 +193,11 @@ namespace A
 			{
 				// References are cleared after each sprite is released; any Update after Destroy
 				// would then throw.
-				this.world.get_C().C( this.achiev_name );
+				this.world.LabelPool.C( this.achiev_name );
 				this.achiev_name = null;
-				this.world.get_C().C( this.achiev_icon );
+				this.world.LabelPool.C( this.achiev_icon );
 				this.achiev_icon = null;
-				this.world.get_C().C( this.achieve_text );
+				this.world.Hud.C( this.achieve_text );
 				this.achieve_text = null;
 			}
 			protected void UpdatePosition( XP delta )

@@ -38,26 +38,26 @@ namespace A
                 this.dayMarkers.Add(item);
                 i += A.VQ.C(30080);
             }
-            this.rewardGirl = base.World.get_C().C();
+            this.rewardGirl = base.World.LabelPool.C();
             this.rewardGirl.set_L(this.panelElements.m_texRewardGirl);
             this.rewardGirl.N();
             this.rewardGirl.set_E(depth + A.VQ.C(30084));
             this.rewardGirlOffsetX = (((int)base.SharedState.Side != A.VQ.C(30088)) ? XP.C(XP.D((float)A.VQ.C(30096)), Stage.FixNoStretch) : XP.C(XP.D((float)A.VQ.C(30092)), Stage.FixNoStretch));
-            this.currencyIcon = base.World.get_C().C();
+            this.currencyIcon = base.World.LabelPool.C();
             // Icon choice uses <= DiamondsDayNum on daysCompleted. The day labels use < on the day
             // index.
             this.currencyIcon.set_L(elements.m_texCurrency[(daysCompleted <= Global.Consts.DailyRewards.DiamondsDayNum) ? A.VQ.C(30104) : A.VQ.C(30100)]);
             this.currencyIcon.N();
             this.currencyIcon.set_E(depth + A.VQ.C(30108));
             this.currencyIcon.set_G(XP.D(A.VQ.cte(30112)));
-            this.rewardCaption = base.World.get_C().C();
+            this.rewardCaption = base.World.Hud.C();
             this.rewardCaption.set_L(elements.FontSmall);
             this.rewardCaption.set_L(stage.Game.SharedState.Texts.C(UQ.C(30720)));
             this.rewardCaption.Q();
             this.rewardCaption.set_E(depth + A.VQ.C(30116));
             this.rewardCaption.set_G(XP.D(A.VQ.cte(30120)));
             this.rewardCaption.set_F(Global.Consts.UI.FontColour.OrderMoney);
-            this.rewardAmount = base.World.get_C().C();
+            this.rewardAmount = base.World.Hud.C();
             this.rewardAmount.set_L(elements.FontSmall);
             this.rewardAmount.set_L(CampaignMap.I(daysCompleted - A.VQ.C(30124)).ToString());
             this.rewardAmount.Q();
@@ -203,11 +203,11 @@ namespace A
             public MI(DC renderer, UM texts, FastTexture markerTexture, TO font, int depth, int dayIndex, int reward, bool collected)
             {
                 this.dayIndex = dayIndex;
-                this.marker = renderer.get_C().C();
+                this.marker = renderer.LabelPool.C();
                 this.marker.set_L(markerTexture);
                 this.marker.N();
                 this.marker.set_E(depth + A.VQ.C(30216));
-                this.dayLabel = renderer.get_C().C();
+                this.dayLabel = renderer.Hud.C();
                 this.dayLabel.set_L(font);
                 // The text key is a prefix plus the day number offset from the zero-based index.
                 this.dayLabel.set_L(texts.C(A.UQ.C(30745) + (dayIndex + A.VQ.C(30220)).ToString()));
@@ -219,7 +219,7 @@ namespace A
                 // Collected days leave rewardLabel null, and C() checks for that.
                 if (!collected)
                 {
-                    this.rewardLabel = renderer.get_C().C();
+                    this.rewardLabel = renderer.Hud.C();
                     this.rewardLabel.set_L(font);
                     this.rewardLabel.set_L(reward.ToString());
                     this.rewardLabel.Q();

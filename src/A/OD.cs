@@ -39,7 +39,7 @@ namespace A {
 
 			while (i < 4)
 			{
-				TB dot = world.get_C().C();
+				TB dot = world.LabelPool.C();
 				dot.set_L(this.dotTextures[C(false)]);
 				dot.N();
 				dot.set_E(layer);

@@ -27,7 +27,7 @@ namespace A {
             screenArea.get_D().Add((JB)m_leftButtonArea);
             screenArea.get_D().Add((JB)m_barsArea);
             BtnLeft.Entity.ScreenArea = screenArea;
-            m_difficultyText = ((BG)this).World.get_C().C();
+            m_difficultyText = ((BG)this).World.Hud.C();
             m_difficultyText.set_L(commonElements.FontSmall);
             m_difficultyText.set_F((int)((BG)this).SharedState.Side != VQ.C(14548) ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMoney);
             m_difficultyText.set_G(XP.D(VQ.cte(14552)));

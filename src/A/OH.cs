@@ -59,6 +59,27 @@ namespace A
 			return GetAchievement(type);
 		}
 
+		public Achievement Get(EChaosAchievementType type)
+		{
+			return GetAchievement(type);
+		}
+
+		/// <summary>
+		/// EndGame calls it on entering the results, with the game, the player's side, whether the
+		/// game was private, and no handler. What it recomputed is not in this source.
+		/// </summary>
+		public void Refresh(Game game, ESide side, bool isPrivateGame, EventHandler finished)
+		{
+		}
+
+		/// <summary>
+		/// EndGame calls it before the results stage is torn down, so progress changed there is
+		/// stored. The store is not in this source.
+		/// </summary>
+		public void SaveAllAchievementsProgressToDB()
+		{
+		}
+
 		public Achievement C(EOrderAchievementType type)
 		{
 			return GetAchievement(type);

@@ -206,6 +206,8 @@ namespace A
         public XP Progress { get { return Value; } set { Value = value; } }
         public XP Mode { get { return Value; } set { Value = value; } }
         public XP Remaining { get { return InvertedValue; } }
+        /// <summary>EndCampaignScreen: the loading text and logo take the fade's value as alpha.</summary>
+        public XP Alpha { get { return Value; } }
 
         public bool IsAtStart { get { return dai(); } }
         public bool IsAtEnd { get { return D(); } }

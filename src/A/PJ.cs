@@ -10,5 +10,8 @@ namespace A
 		public		    PJ() {}
 
 		public		System.Collections.Generic.List<VJ>		get_C			() {return items;}
+
+		// EndGame's name for the list (it calls this class MissionList).
+		public		System.Collections.Generic.List<VJ>		Items			{get {return items;}}
 	}
 }

@@ -57,6 +57,24 @@ namespace A
 			lastTime = new DateTime(long.Parse(value));
 		}
 
+		/// <summary>
+		/// EndGame's name for UnlockedAt (it calls this class PMarketplaceItem): the spells taken
+		/// into a battle are dated to the end of that battle.
+		/// </summary>
+		public DateTime TimeBought
+		{
+			get { return lastTime; }
+			set { lastTime = value; }
+		}
+
+		/// <summary>
+		/// EndGame's name for the price: the stars an item needs before it becomes available.
+		/// </summary>
+		public int CostInStars
+		{
+			get { return price; }
+		}
+
 		[global::System.Runtime.CompilerServices.SpecialName]
 		public int get_Price()
 		{

@@ -34,6 +34,13 @@ namespace A
             }
         }
 
+        // Battle's name for CurrentFrame (accessor style of A/OD.cs).
+        [System.Runtime.CompilerServices.SpecialName]
+        public int get_C()
+        {
+            return this.CurrentFrame;
+        }
+
         /// <summary>
         /// Returns how far local playback trails the server, as frame lag scaled by the multiplayer
         /// frame constant; negative when local is ahead.

@@ -18,17 +18,17 @@ namespace A
 		{
 			this.battle = battle;
 
-			this.currentPic = world.get_C().C();
+			this.currentPic = world.LabelPool.C();
 			this.currentPic.set_L(C(this.battle.BattleTime));
 			this.currentPic.N();
 			this.currentPic.set_E(0);
 
-			this.nextPic = world.get_C().C();
+			this.nextPic = world.LabelPool.C();
 			this.nextPic.set_L(D(this.battle.BattleTime));
 			this.nextPic.N();
 			this.nextPic.set_E(1);
 
-			this.frame = world.get_C().C();
+			this.frame = world.LabelPool.C();
 			this.frame.set_L((this.battle.Game.SharedState.Side == ESide.Male) ? this.battle.m_texAllGUIPics[1] : this.battle.m_texAllGUIPics[0]);
 			this.frame.N();
 			this.frame.set_E(2);

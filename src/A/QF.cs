@@ -15,7 +15,7 @@ namespace A {
         private readonly BP m_playersScoreTracker;
         public QF(EndGame endGame, MissionsPanelElements missionsPanelElements, CommonElements commonElements, FastTexture background, int priority) : base(endGame, missionsPanelElements, commonElements, background, priority) {
             m_sharedState = endGame.Game.SharedState;
-            m_globalHeaderText = endGame.Game.World.get_C().C();
+            m_globalHeaderText = endGame.Game.World.Hud.C();
             m_globalHeaderText.set_L(commonElements.FontSmall);
             m_globalHeaderText.set_L(string.Concat(endGame.Game.SharedState.Texts.C(UQ.C(9577)), UQ.C(9592)));
             m_globalHeaderText.Q();
@@ -24,7 +24,7 @@ namespace A {
             m_globalHeaderText.set_D(PlayersHeaderPos);
             m_globalCountryEntry = new NE(endGame.Game, commonElements, GlobalCountryPos, EntryWidth, EntryHeight, XP.D(VQ.cte(14696)), priority + VQ.C(14700));
             m_globalCityEntry = new NE(endGame.Game, commonElements, GlobalCityPos, EntryWidth, EntryHeight, XP.D(VQ.cte(14704)), priority + VQ.C(14708));
-            m_playersHeaderText = endGame.Game.World.get_C().C();
+            m_playersHeaderText = endGame.Game.World.Hud.C();
             m_playersHeaderText.set_L(commonElements.FontSmall);
             m_playersHeaderText.set_L(string.Concat(endGame.Game.SharedState.Texts.C(UQ.C(9595)), UQ.C(9592)));
             m_playersHeaderText.Q();

@@ -16,12 +16,12 @@ namespace A {
             bool isMatchingGame = (int)((BG)this).SharedState.LastGame == VQ.C(14776);
             BtnLeft = this.F((EMissionsPanelPic)(!isMatchingGame ? VQ.C(14784) : VQ.C(14780)), !isMatchingGame ? UQ.C(9641) : UQ.C(9628));
             BtnRight = this.F((EMissionsPanelPic)(!isMatchingGame ? VQ.C(14792) : VQ.C(14788)), !isMatchingGame ? UQ.C(9665) : UQ.C(9656));
-            m_rewardBackground = ((BG)this).World.get_C().C();
+            m_rewardBackground = ((BG)this).World.LabelPool.C();
             m_rewardBackground.set_L(missionsPanelElements.m_texMissionsPanelPics[VQ.C(14796)]);
             m_rewardBackground.N();
             m_rewardBackground.set_H(XP.C(SpritePanelBackground.get_H(), XP.D(VQ.cte(14800))));
             m_rewardBackground.set_E(priority + VQ.C(14804));
-            m_rewardText = ((BG)this).World.get_C().C();
+            m_rewardText = ((BG)this).World.Hud.C();
             m_rewardText.set_L(commonElements.FontSmall);
             m_rewardText.set_E(priority + VQ.C(14808));
             m_rewardText.set_L(((BG)this).SharedState.Texts.C(UQ.C(7898)));
@@ -38,6 +38,13 @@ namespace A {
             // in RewardDiamonds does not show or hide them.
             DiamondsReward.set_C((((BG)this).SharedState.RewardDiamonds.dfr() > VQ.C(14840)));
             VisiblePanelPos = new ZP(XP.D(Stage.ScreenWidth / VQ.C(14844)), XP.C(XP.D(VQ.C(14848)), Stage.FixY));
+        }
+        /// <summary>
+        /// The map's name for the share messages (EndGame puts it in place of the map parameter):
+        /// the title XF.F() builds from the side and MapNumber.
+        /// </summary>
+        public string GetShareText() {
+            return this.F();
         }
         public TE GoldReward {
             get {

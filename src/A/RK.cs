@@ -10,6 +10,9 @@ namespace A
 
 		protected Dictionary<ESpell, int> spellCounts;
 
+		// Lost declaration (shared/MAP.md): the warrior logic that owns these spells.
+		protected LL blo;
+
 		public RK(LL owner)
 		{
 			activeSpells = new List<Spell>();
@@ -77,15 +80,15 @@ namespace A
 								}
 								return finished;
 							});
-			XP rate = XP.C(XP.C(C((ESpell)VQ.C(46316)), Global.Consts.Battle.Spells.ApplyEffectDelay), ((W)blo.get_F()).get_N());
-			if (XP.H(rate, XP.D(VQ.cte(46320))) && XP.H(((W)blo.get_F()).get_M(), XP.D(VQ.cte(46324))))
+			XP rate = XP.C(XP.C(C((ESpell)VQ.C(46316)), Global.Consts.Battle.Spells.ApplyEffectDelay), ((W)blo.get_F()).MaxHealth);
+			if (XP.H(rate, XP.D(VQ.cte(46320))) && XP.H(((W)blo.get_F()).Health, XP.D(VQ.cte(46324))))
 			{
 				effectTimer = XP.E(effectTimer, deltaTime);
 				// Converts the accumulated time into whole ticks and keeps the remainder. With a
 				// delay of 0.5 and an accumulated 1.3, that is 2 ticks with 0.3 left over.
 				int ticks = CQ.dfs(XP.D(effectTimer, Global.Consts.Battle.Spells.ApplyEffectDelay));
 				effectTimer = XP.F(effectTimer, XP.C(XP.D(ticks), Global.Consts.Battle.Spells.ApplyEffectDelay));
-				((W)blo.get_F()).set_M(CQ.D(((W)blo.get_F()).get_N(), XP.E(((W)blo.get_F()).get_M(), XP.C(rate, XP.D(ticks)))));
+				((W)blo.get_F()).Health = CQ.D(((W)blo.get_F()).MaxHealth, XP.E(((W)blo.get_F()).Health, XP.C(rate, XP.D(ticks))));
 			}
 		}
 

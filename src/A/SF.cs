@@ -31,7 +31,7 @@ namespace A
 		public SF(Stage stage, CommonElements elements, ShopElements shopElements, MissionsPanelElements missionsElements, int depth, AudioClip buttonSound) : base(stage, elements, XP.C(XP.D(VQ.C(15084)), Stage.FixNoStretch), XP.C(XP.D(VQ.C(15088)), Stage.FixNoStretch), GetSideText(stage.Game, UQ.C(10318), UQ.C(10341)), elements.m_texBtnX, depth)
 		{
 			commonElements = elements;
-			shopIcon = World.get_C().C();
+			shopIcon = World.LabelPool.C();
 			shopIcon.set_L(shopElements.m_texShopTextures[VQ.C(15092)]);
 			shopIcon.N();
 			shopIcon.set_E(depth + VQ.C(15096));
@@ -44,47 +44,47 @@ namespace A
 			UB button = playButton;
 			button.set_F(GetTitleColour());
 			button.set_C(XP.D(VQ.C(15116)));
-			alertsTitleLabel = World.get_C().C();
+			alertsTitleLabel = World.Hud.C();
 			alertsTitleLabel.set_L(elements.FontSmall);
 			alertsTitleLabel.set_L(UQ.C(10364));
 			alertsTitleLabel.Q();
 			alertsTitleLabel.set_E(depth + VQ.C(15120));
 			alertsTitleLabel.set_G(XP.D(VQ.cte(15124)));
 			alertsTitleLabel.set_F(GetInfoColour());
-			pubsTitleLabel = World.get_C().C();
+			pubsTitleLabel = World.Hud.C();
 			pubsTitleLabel.set_L(elements.FontSmall);
 			pubsTitleLabel.set_E(depth + VQ.C(15128));
 			pubsTitleLabel.set_G(XP.D(VQ.cte(15132)));
 			pubsTitleLabel.set_F(GetInfoColour());
-			alertsEmptyLabel = World.get_C().C();
+			alertsEmptyLabel = World.Hud.C();
 			alertsEmptyLabel.set_L(elements.FontSmall);
 			alertsEmptyLabel.set_L(SharedState.Texts.C(UQ.C(10377)));
 			alertsEmptyLabel.Q();
 			alertsEmptyLabel.set_E(depth + VQ.C(15136));
 			alertsEmptyLabel.set_G(XP.D(VQ.cte(15140)));
 			alertsEmptyLabel.set_F(GetInfoColour());
-			pubsEmptyLabel = World.get_C().C();
+			pubsEmptyLabel = World.Hud.C();
 			pubsEmptyLabel.set_L(elements.FontSmall);
 			pubsEmptyLabel.set_L(SharedState.Texts.C(UQ.C(10377)));
 			pubsEmptyLabel.Q();
 			pubsEmptyLabel.set_E(depth + VQ.C(15144));
 			pubsEmptyLabel.set_G(XP.D(VQ.cte(15148)));
 			pubsEmptyLabel.set_F(GetInfoColour());
-			statusLabel = World.get_C().C();
+			statusLabel = World.Hud.C();
 			statusLabel.set_L(elements.FontSmall);
 			statusLabel.set_L(string.Empty);
 			statusLabel.Q();
 			statusLabel.set_E(depth + VQ.C(15152));
 			statusLabel.set_G(XP.D(VQ.cte(15156)));
 			statusLabel.set_F(GetInfoColour());
-			infoLabel = World.get_C().C();
+			infoLabel = World.Hud.C();
 			infoLabel.set_L(elements.FontSmall);
 			infoLabel.set_L(SharedState.Texts.C(UQ.C(10392)));
 			infoLabel.Q();
 			infoLabel.set_E(depth + VQ.C(15160));
 			infoLabel.set_G(XP.D(VQ.cte(15164)));
 			infoLabel.set_F(GetInfoColour());
-			missionIcon = World.get_C().C();
+			missionIcon = World.LabelPool.C();
 			missionIcon.set_L(missionsElements.m_texMissionsPanelPics[VQ.C(15168)]);
 			missionIcon.N();
 			TB missionTile = missionIcon;
@@ -150,7 +150,7 @@ namespace A
 		}
 		private WB AddPriceText(CommonElements elements, string text)
 		{
-			WB label = World.get_C().C();
+			WB label = World.Hud.C();
 			label.set_L(elements.FontSmall);
 			label.set_G(XP.D(VQ.cte(14868)));
 			label.set_L(text);
@@ -161,7 +161,7 @@ namespace A
 		}
 		private void AddDiamondText(CommonElements elements, int amount)
 		{
-			WB label = World.get_C().C();
+			WB label = World.Hud.C();
 			label.set_L(elements.FontSmall);
 			label.set_G(XP.D(VQ.cte(14872)));
 			label.set_L(UM.C(UQ.C(9510), amount));

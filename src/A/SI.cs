@@ -84,3 +84,73 @@ namespace A
 		}
 	}
 }
+
+namespace A
+{
+	/// <summary>
+	/// EndGame and EndCampaignScreen call the fader LoadingTransition and use these names.
+	/// </summary>
+	public sealed partial class SI
+	{
+		/// <summary>
+		/// The overlay the fader works on.
+		/// </summary>
+		public MB Root
+		{
+			get { return this.overlay; }
+		}
+
+		/// <summary>
+		/// The screen fade's progress; the loading text and logo follow its value.
+		/// </summary>
+		public OM Fade
+		{
+			get { return this.ScreenFade; }
+		}
+
+		public event System.EventHandler Finished
+		{
+			add { this.FadeCompleted += value; }
+			remove { this.FadeCompleted -= value; }
+		}
+
+		public event System.EventHandler OnDone
+		{
+			add { this.FadeCompleted += value; }
+			remove { this.FadeCompleted -= value; }
+		}
+
+		public void OnFrameDrawn ( object sender , System.EventArgs ea )
+		{
+			this.OnUpdate(sender, ea);
+		}
+
+		public void OnTransitionRequest ( object sender , System.EventArgs ea )
+		{
+			this.OnUpdate(sender, ea);
+		}
+
+		/// <summary>
+		/// Whether the running fade has ended (as C()).
+		/// </summary>
+		public bool IsIdle ()
+		{
+			return this.C();
+		}
+
+		public void Setup ( DC d , FastTexture ft , bool onFadeOut , bool onFadeIn , int layer )
+		{
+			this.SetLoadingImage(d, ft, onFadeOut, onFadeIn, layer);
+		}
+
+		public void Begin ( DC d , FastTexture ft , bool onFadeOut , bool onFadeIn , int layer )
+		{
+			this.SetLoadingImage(d, ft, onFadeOut, onFadeIn, layer);
+		}
+
+		public void In ( ESide side , ScreenFader.RI dir )
+		{
+			this.Start(side, dir);
+		}
+	}
+}

@@ -39,13 +39,13 @@ namespace A
 		public XP C(ESide side)
 		{
 			int total = VQ.C(46340);
-			foreach (BC warrior in battle.Game.World.get_C().C(side))
+			foreach (BC warrior in battle.Game.World.Rules.C(side))
 			{
 				total += XP.C(((W)warrior).get_M());
 			}
 			// Adds the side's main building contents when that building exists. The building kind
 			// is picked by comparing side to a single value.
-			V building = battle.Game.World.get_C().ctt((ELevelObj)((int)side != VQ.C(46344) ? VQ.C(46352) : VQ.C(46348)));
+			V building = battle.Game.World.Timers.ctt((ELevelObj)((int)side != VQ.C(46344) ? VQ.C(46352) : VQ.C(46348)));
 			if (building != null)
 			{
 				foreach (AL entry in building.Soul.get_E().get_C())
@@ -59,14 +59,14 @@ namespace A
 		public int cyv(ESide side)
 		{
 			int count = VQ.C(46356);
-			foreach (BC warrior in battle.Game.World.get_C().C(side))
+			foreach (BC warrior in battle.Game.World.Rules.C(side))
 			{
 				if (XP.H(((W)warrior).get_M(), XP.D(VQ.C(46360))))
 				{
 					count += VQ.C(46364);
 				}
 			}
-			V building = battle.Game.World.get_C().ctt((ELevelObj)((int)side != VQ.C(46368) ? VQ.C(46376) : VQ.C(46372)));
+			V building = battle.Game.World.Timers.ctt((ELevelObj)((int)side != VQ.C(46368) ? VQ.C(46376) : VQ.C(46372)));
 			if (building != null)
 			{
 				foreach (AL entry in building.Soul.get_E().get_C())
@@ -83,7 +83,7 @@ namespace A
 		public XP D(ESide side)
 		{
 			int total = VQ.C(46388);
-			foreach (V building in battle.Game.World.get_C().C(side))
+			foreach (V building in battle.Game.World.Timers.C(side))
 			{
 				if (((W)building).get_L() != 0)
 				{
@@ -96,7 +96,7 @@ namespace A
 		public int cyw(ESide side)
 		{
 			int count = VQ.C(46392);
-			foreach (V building in battle.Game.World.get_C().C((ELevelObj)VQ.C(46396)))
+			foreach (V building in battle.Game.World.Timers.C((ELevelObj)VQ.C(46396)))
 			{
 				if (((W)building).get_L() == side)
 				{
@@ -105,7 +105,7 @@ namespace A
 			}
 			// Returns the side's building count minus the buildings of the given kind that belong
 			// to that side.
-			return battle.Game.World.get_C().C(side).Count - count;
+			return battle.Game.World.Timers.C(side).Count - count;
 		}
 
 		public void C()
@@ -307,7 +307,7 @@ namespace A
 				{
 					UK.TK marker = new UK.TK();
 					marker.set_C(target);
-					marker.set_D(battle.Game.World.get_C().C(battle.m_prfbTargetBuilding));
+					marker.set_D(battle.Game.World.Projectiles.C(battle.m_prfbTargetBuilding));
 					((L)marker.get_D()).set_L(new AQ(((L)target).get_L().cmu, ((L)target).get_L().cmv, Global.Consts.Battle.OtherObjects.TargetingMarker.PosZ));
 					marker.get_D().set_G(XP.C(target.get_L(), Global.Consts.Battle.OtherObjects.TargetingMarker.Scale));
 					target.set_L(markers.AddLast(marker));
@@ -317,7 +317,7 @@ namespace A
 			else if (target.get_L() != null)
 			{
 				UK.TK marker = target.get_L().Value;
-				battle.Game.World.get_C().C(marker.get_D());
+				battle.Game.World.Projectiles.C(marker.get_D());
 				markers.Remove(target.get_L());
 				target.set_L((LinkedListNode<UK.TK>)null);
 			}

@@ -220,6 +220,79 @@ namespace A
 		{
 			return value;
 		}
+
+		// The callers' names (QF, SF, CampaignMap call this class WO or GlobalScoreTracker):
+		// C() = RefreshAllCountries, C(country) = RefreshCountry, C(country, city) =
+		// GetCityScore, ddc/dde = Has*Scores, ddd/ddf = Get*Scores, ddg = GetCountryScore,
+		// E = Ensure*.
+
+		public void C()
+		{
+			this.RefreshAllCountries();
+		}
+
+		public void C(string country)
+		{
+			this.RefreshCountry(country);
+		}
+
+		public int C(string country, string city)
+		{
+			return this.GetCityScore(country, city);
+		}
+
+		public bool ddc()
+		{
+			return this.HasCountryScores();
+		}
+
+		public bool dde(string country)
+		{
+			return this.HasCityScores(country);
+		}
+
+		public List<ScoreEntry> ddd()
+		{
+			return this.GetCountryScores();
+		}
+
+		public List<ScoreEntry> ddf(string country)
+		{
+			return this.GetCityScores(country);
+		}
+
+		public int ddg(string country)
+		{
+			return this.GetCountryScore(country);
+		}
+
+		public void E(string country)
+		{
+			this.EnsureCountry(country);
+		}
+
+		public void E(string country, string city)
+		{
+			this.EnsureCity(country, city);
+		}
+
+		/// <summary>
+		/// EndGame, after an online victory, with the device's country and city and an amount of
+		/// 0: the two entries exist (and are saved) before the results panel reads them.
+		/// </summary>
+		public void Initialize(string country, string city, int amount)
+		{
+			this.AddScore(country, city, amount);
+		}
+
+		/// <summary>
+		/// EndGame calls it when the player leaves the results to play again. The requests run in
+		/// the service (EO), which keeps no pending score request this class could withdraw, so
+		/// there is nothing to cancel here.
+		/// </summary>
+		public void Cancel()
+		{
+		}
 	}
 
 	public sealed class CountryEventArgs : EventArgs
@@ -232,6 +305,17 @@ namespace A
 		}
 
 		public string Country
+		{
+			get
+			{
+				return this.country;
+			}
+		}
+
+		/// <summary>
+		/// SF's name for Country.
+		/// </summary>
+		public string C
 		{
 			get
 			{
@@ -448,6 +532,27 @@ namespace A
 		public int GetCityScore(string country, string city)
 		{
 			return this.store.GetCityScore(country, city);
+		}
+
+		// The callers' names (QF calls this class BP, EndGame PlayersScoreTracker).
+
+		public int C(string country)
+		{
+			return this.GetCountryScore(country);
+		}
+
+		public int C(string country, string city)
+		{
+			return this.GetCityScore(country, city);
+		}
+
+		/// <summary>
+		/// EndGame, after an online victory, with the device's country and city and an amount of
+		/// 0: the two entries exist (and are saved) before the results panel reads them.
+		/// </summary>
+		public void Initialize(string country, string city, int amount)
+		{
+			this.AddScore(country, city, amount);
 		}
 	}
 

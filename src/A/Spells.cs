@@ -98,7 +98,7 @@ namespace A
 
 		public void Restart (XP a_duration)
 			{
-			m_phase.C = XP.D (VQ.cte (2676));
+			m_phase.Value = XP.D (VQ.cte (2676));
 			m_duration = a_duration;
 			// The rotation speed is proportional to the duration, so the total rotation over one
 			// phase scales with how long the glow lasts.
@@ -115,26 +115,26 @@ namespace A
 			m_pulse.dal (a_delta, m_pulseDuration);
 
 			XP scale = CQ.F (Consts.Battle.Spells.Glow.ScaleStart,
-				Consts.Battle.Spells.Glow.ScaleFinish, m_phase.C);
+				Consts.Battle.Spells.Glow.ScaleFinish, m_phase.Value);
 			XP alpha = CQ.F (Consts.Battle.Spells.Glow.AlphaStart,
-				Consts.Battle.Spells.Glow.AlphaFinish, CQ.G (XP.C (m_phase.C, CQ.cnb)));
+				Consts.Battle.Spells.Glow.AlphaFinish, CQ.G (XP.C (m_phase.Value, CQ.cnb)));
 			XP sine = CQ.G (XP.C (XP.F (XP.D (VQ.cte (2680)),
-				CQ.E (m_phase.D, Consts.Battle.Spells.Glow.SineShiftIntensity)), CQ.cnb));
-			XP pulse = m_pulse.C;
+				CQ.E (m_phase.InvertedValue, Consts.Battle.Spells.Glow.SineShiftIntensity)), CQ.cnb));
+			XP pulse = m_pulse.Value;
 			XP corePulse = CQ.G (XP.C (pulse, CQ.cnb));
 			// The halo uses the pulse shifted by half a cycle and wrapped back into range, so it
 			// peaks out of step with the core.
-			XP haloPhase = !XP.IsGreaterOrEqual (m_pulse.C, XP.D (VQ.cte (2684))) ?
-				XP.E (m_pulse.C, XP.D (VQ.cte (2692))) : XP.F (m_pulse.C, XP.D (VQ.cte (2688)));
+			XP haloPhase = !XP.IsGreaterOrEqual (m_pulse.Value, XP.D (VQ.cte (2684))) ?
+				XP.E (m_pulse.Value, XP.D (VQ.cte (2692))) : XP.F (m_pulse.Value, XP.D (VQ.cte (2688)));
 			XP haloPulse = CQ.G (XP.C (haloPhase, CQ.cnb));
 			XP finalAlpha = XP.C (CQ.dft (XP.E (alpha, XP.C (sine, Consts.Battle.Spells.Glow.CoreAlphaSineIntensity))),
 				Consts.Battle.Spells.Glow.FinalAlphaMult);
 
-			m_coreSize = XP.C (XP.C (((W)m_champion).L, Consts.Battle.Spells.Glow.FinalScaleMult),
+			m_coreSize = XP.C (XP.C (((W)m_champion).Radius, Consts.Battle.Spells.Glow.FinalScaleMult),
 				XP.E (scale, XP.C (sine, Consts.Battle.Spells.Glow.SineIntensityScaleMult)));
 			m_coreAlpha = XP.C (finalAlpha, CQ.F (XP.D (VQ.cte (2696)), corePulse,
 				Consts.Battle.Spells.Glow.AlphaPulseImportance));
-			m_coreRotation = XP.C (m_phase.C, m_rotationSpeed);
+			m_coreRotation = XP.C (m_phase.Value, m_rotationSpeed);
 			// Core and halo share one size and differ only in alpha and rotation.
 			m_haloSize = m_coreSize;
 			m_haloAlpha = XP.C (finalAlpha, CQ.F (XP.D (VQ.cte (2700)), haloPulse,

@@ -289,5 +289,11 @@ namespace A
 			advanceTimer.Value = OM.bwp;
 			text.Show(messages.Dequeue(), TextStart, 1);
 		}
+
+		// Battle's names (accessor style of A/OD.cs): it hides the story when the battle ends.
+		[System.Runtime.CompilerServices.SpecialName]
+		public void set_C(bool value) { Enabled = value; }
+		[System.Runtime.CompilerServices.SpecialName]
+		public void set_D(bool value) { Visible = value; }
 	}
 }

@@ -78,7 +78,7 @@ namespace A
         protected List<TC> CollectTargets(TargetGroup group, List<ELevelObjState> states, TargetScore[] scores, XP[] factors, ref XP total)
         {
             List<TC> list = new List<TC>();
-            JC world = this.lr.Game.World.C;
+            JC world = this.lr.Game.World.Timers;
             foreach (V building in world.C(this.side))
             {
                 // Only state A buildings pass this check, so state lists asking for B or C never
@@ -91,49 +91,49 @@ namespace A
                 switch (group)
                 {
                     case TargetGroup.Fortified:
-                        if (building.L != ELevelObj.B && building.L != ELevelObj.C && building.L != ELevelObj.K)
+                        if (building.LevelObj != ELevelObj.B && building.LevelObj != ELevelObj.C && building.LevelObj != ELevelObj.K)
                         {
                             continue;
                         }
 
                         break;
                     case TargetGroup.Productive:
-                        if (building.L != ELevelObj.D && building.L != ELevelObj.E)
+                        if (building.LevelObj != ELevelObj.D && building.LevelObj != ELevelObj.E)
                         {
                             continue;
                         }
 
                         break;
                     case TargetGroup.HiddenFirst:
-                        if (FJ.cxc(building.L) != EConcealedSubtype.A)
+                        if (FJ.cxc(building.LevelObj) != EConcealedSubtype.A)
                         {
                             continue;
                         }
 
                         break;
                     case TargetGroup.SingleType:
-                        if (building.L != ELevelObj.H)
+                        if (building.LevelObj != ELevelObj.H)
                         {
                             continue;
                         }
 
                         break;
                     case TargetGroup.PairType:
-                        if (building.L != ELevelObj.F && building.L != ELevelObj.G)
+                        if (building.LevelObj != ELevelObj.F && building.LevelObj != ELevelObj.G)
                         {
                             continue;
                         }
 
                         break;
                     case TargetGroup.Repairable:
-                        if (building.L != ELevelObj.A && building.L != ELevelObj.J)
+                        if (building.LevelObj != ELevelObj.A && building.LevelObj != ELevelObj.J)
                         {
                             continue;
                         }
 
                         break;
                     case TargetGroup.HiddenSecond:
-                        if (FJ.cxc(building.L) != EConcealedSubtype.B)
+                        if (FJ.cxc(building.LevelObj) != EConcealedSubtype.B)
                         {
                             continue;
                         }
@@ -219,7 +219,7 @@ namespace A
         protected XP FortifiedBonus(V building)
         {
             XP score = XP.D(0.0);
-            if (building.L == ELevelObj.B || building.L == ELevelObj.C)
+            if (building.LevelObj == ELevelObj.B || building.LevelObj == ELevelObj.C)
             {
                 if (building.M > 999)
                 {
@@ -239,7 +239,7 @@ namespace A
         protected XP ProductionBonus(V building)
         {
             XP score = XP.D(0.0);
-            if (building.L == ELevelObj.D || building.L == ELevelObj.E)
+            if (building.LevelObj == ELevelObj.D || building.LevelObj == ELevelObj.E)
             {
                 XP progress = XP.D(building.M, building.N);
                 XP range = CQ.J(XP.D(2000.0), XP.D(10000.0), progress);

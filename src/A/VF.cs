@@ -28,14 +28,14 @@ namespace A
 			_descriptionText.set_J(XP.D(VQ.cte(15944)));
 			_descriptionText.K(XP.D(VQ.cte(15948)));
 
-			_confirmButton1Sprite = m_Battle.Game.World.get_C().C();
+			_confirmButton1Sprite = m_Battle.Game.World.LabelPool.C();
 			_confirmButton1Sprite.set_L(m_CommonElements.m_texBtnEmpty[VQ.C(15952)]);
 			_confirmButton1Sprite.N();
 			_confirmButton1Sprite.set_E(m_PanelSorting + VQ.C(15956));
 			_confirmButton1Sprite.set_C(XP.D(VQ.cte(15960)));
 			BtnConfirm1 = AE.C(_confirmButton1Sprite);
 			RelatedButtons.C(BtnConfirm1);
-			_confirmButton2Sprite = m_Battle.Game.World.get_C().C();
+			_confirmButton2Sprite = m_Battle.Game.World.LabelPool.C();
 			_confirmButton2Sprite.set_L(m_CommonElements.m_texBtnEmpty[VQ.C(15964)]);
 			_confirmButton2Sprite.N();
 			_confirmButton2Sprite.set_E(m_PanelSorting + VQ.C(15968));
@@ -43,57 +43,57 @@ namespace A
 			BtnConfirm2 = AE.C(_confirmButton2Sprite);
 			RelatedButtons.C(BtnConfirm2);
 
-			_itemIcon = m_Battle.Game.World.get_C().C();
+			_itemIcon = m_Battle.Game.World.LabelPool.C();
 			_itemIcon.set_L(m_CommonElements.m_texCurrency[VQ.C(15976)]);
 			_itemIcon.N();
 			_itemIcon.set_E(m_PanelSorting + VQ.C(15980));
 			_itemIcon.set_G(XP.D(VQ.cte(15984)));
-			_currencyIcon1 = m_Battle.Game.World.get_C().C();
+			_currencyIcon1 = m_Battle.Game.World.LabelPool.C();
 			_currencyIcon1.set_L(m_CommonElements.m_texCurrency[VQ.C(15988)]);
 			_currencyIcon1.N();
 			_currencyIcon1.set_E(m_PanelSorting + VQ.C(15992));
 			_currencyIcon1.set_G(XP.D(VQ.cte(15996)));
-			_currencyIcon2 = m_Battle.Game.World.get_C().C();
+			_currencyIcon2 = m_Battle.Game.World.LabelPool.C();
 			_currencyIcon2.set_L(m_CommonElements.m_texCurrency[VQ.C(16000)]);
 			_currencyIcon2.N();
 			_currencyIcon2.set_E(m_PanelSorting + VQ.C(16004));
 			_currencyIcon2.set_G(XP.D(VQ.cte(16008)));
 
-			_confirmLabel1 = m_Battle.Game.World.get_C().C();
+			_confirmLabel1 = m_Battle.Game.World.Hud.C();
 			_confirmLabel1.set_L(m_CommonElements.FontSmall);
 			_confirmLabel1.set_E(m_PanelSorting + VQ.C(16012));
 			_confirmLabel1.set_F(_fontColor);
 			_confirmLabel1.set_G(XP.D(VQ.cte(16016)));
-			_confirmLabel2 = m_Battle.Game.World.get_C().C();
+			_confirmLabel2 = m_Battle.Game.World.Hud.C();
 			_confirmLabel2.set_L(m_CommonElements.FontSmall);
 			_confirmLabel2.set_E(m_PanelSorting + VQ.C(16020));
 			_confirmLabel2.set_F(_fontColor);
 			_confirmLabel2.set_G(XP.D(VQ.cte(16024)));
 
-			_priceText1 = m_Battle.Game.World.get_C().C();
+			_priceText1 = m_Battle.Game.World.Hud.C();
 			_priceText1.set_L(m_CommonElements.FontSmall);
 			_priceText1.set_E(m_PanelSorting + VQ.C(16028));
 			_priceText1.set_G(XP.D(VQ.cte(16032)));
-			_priceText2 = m_Battle.Game.World.get_C().C();
+			_priceText2 = m_Battle.Game.World.Hud.C();
 			_priceText2.set_L(m_CommonElements.FontSmall);
 			_priceText2.set_E(m_PanelSorting + VQ.C(16036));
 			_priceText2.set_G(XP.D(VQ.cte(16040)));
 
-			_resourceTypeIcon = m_Battle.Game.World.get_C().C();
+			_resourceTypeIcon = m_Battle.Game.World.LabelPool.C();
 			_resourceTypeIcon.set_L(m_CommonElements.m_texCurrency[VQ.C(16044)]);
 			_resourceTypeIcon.N();
 			_resourceTypeIcon.set_E(m_PanelSorting + VQ.C(16048));
 			_resourceTypeIcon.set_G(XP.D(VQ.cte(16052)));
-			_typeLabel = m_Battle.Game.World.get_C().C();
+			_typeLabel = m_Battle.Game.World.Hud.C();
 			_typeLabel.set_L(m_CommonElements.FontSmall);
 			_typeLabel.set_E(m_PanelSorting + VQ.C(16056));
 			_typeLabel.set_F(Global.Consts.UI.FontColour.OrderMoney);
 
-			_amountText = m_Battle.Game.World.get_C().C();
+			_amountText = m_Battle.Game.World.Hud.C();
 			_amountText.set_L(m_CommonElements.FontSmall);
 			_amountText.set_E(m_PanelSorting + VQ.C(16060));
 			_amountText.set_F(Global.Consts.UI.FontColour.OrderMoney);
-			_typeDescriptionText = m_Battle.Game.World.get_C().C();
+			_typeDescriptionText = m_Battle.Game.World.Hud.C();
 			_typeDescriptionText.set_L(m_CommonElements.FontSmall);
 			_typeDescriptionText.set_E(m_PanelSorting + VQ.C(16064));
 			_typeDescriptionText.set_F(Global.Consts.UI.FontColour.OrderMoney);
@@ -846,7 +846,7 @@ namespace A
 			public PurchaseAmountDisplay(DC owner, UM texts, FastTexture icon, TO font, UnityEngine.Color color, int amount, int sorting)
 			{
 				this._visible = VQ.C(16144) != 0;
-				this._label = owner.get_C().C();
+				this._label = owner.Hud.C();
 				this._label.set_L(font);
 				this._label.set_L(string.Concat(texts.C(UQ.C(10750)), UQ.C(3527)));
 				this._label.Q();
@@ -854,13 +854,13 @@ namespace A
 				this._label.set_G(XP.D(VQ.cte(16148)));
 				this._label.set_F(color);
 
-				this._icon = owner.get_C().C();
+				this._icon = owner.LabelPool.C();
 				this._icon.set_L(icon);
 				this._icon.N();
 				this._icon.set_E(sorting);
 				this._icon.set_G(XP.D(VQ.cte(16152)));
 
-				this._amountText = owner.get_C().C();
+				this._amountText = owner.Hud.C();
 				this._amountText.set_L(font);
 				this._amountText.set_L(amount.ToString());
 				this._amountText.Q();

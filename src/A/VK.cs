@@ -42,7 +42,7 @@ namespace A
 		public void C(DC container, FastTexture texture)
 		{
 			showTimer = new OM();
-			titleSprite = container.get_C().C();
+			titleSprite = container.LabelPool.C();
 			titleSprite.set_L(texture);
 			titleSprite.M();
 			titleSprite.set_E(VQ.C(46548));

@@ -117,33 +117,33 @@ namespace A
             this.twitterConnectedLabel.set_F(Global.Consts.UI.FontColour.TwitterColour);
             this.twitterConnectedLabel.set_E(depth + VQ.C(16484));
             this.twitterConnectedLabel.set_C(XP.D(VQ.C(16488)));
-            this.picIcon = base.World.get_C().C();
+            this.picIcon = base.World.LabelPool.C();
             this.picIcon.set_L(loginElements.m_texPic);
             this.picIcon.N();
             this.picIcon.set_E(depth + VQ.C(16492));
-            this.picText = base.World.get_C().C();
+            this.picText = base.World.Hud.C();
             this.picText.set_L(common.FontSmall);
             this.picText.set_L(stage.Game.SharedState.Texts.C(UQ.C(10803)));
             this.picText.Q();
             this.picText.set_E(depth + VQ.C(16496));
             this.picText.set_G(XP.D(VQ.cte(16500)));
             this.picText.set_F(((int)side != VQ.C(16504)) ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMoney);
-            this.diamondIcon = base.World.get_C().C();
+            this.diamondIcon = base.World.LabelPool.C();
             this.diamondIcon.set_L(loginElements.m_texDiamond);
             this.diamondIcon.N();
             this.diamondIcon.set_E(depth + VQ.C(16508));
-            this.diamondText = base.World.get_C().C();
+            this.diamondText = base.World.Hud.C();
             this.diamondText.set_L(common.FontSmall);
             this.diamondText.set_L(stage.Game.SharedState.Texts.C(UQ.C(10820)));
             this.diamondText.Q();
             this.diamondText.set_E(depth + VQ.C(16512));
             this.diamondText.set_G(XP.D(VQ.cte(16516)));
             this.diamondText.set_F(((int)side != VQ.C(16520)) ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMoney);
-            this.shieldIcon = base.World.get_C().C();
+            this.shieldIcon = base.World.LabelPool.C();
             this.shieldIcon.set_L(loginElements.m_texShield);
             this.shieldIcon.N();
             this.shieldIcon.set_E(depth + VQ.C(16524));
-            this.shieldText = base.World.get_C().C();
+            this.shieldText = base.World.Hud.C();
             this.shieldText.set_L(common.FontSmall);
             this.shieldText.set_L(stage.Game.SharedState.Texts.C(UQ.C(10835)));
             this.shieldText.Q();
@@ -161,18 +161,18 @@ namespace A
                 this.SpritePanelBackground.set_H(XP.E(XP.C(this.shieldText.get_H(), this.shieldText.get_G()), XP.C(XP.D(VQ.C(16544)), Stage.FixX)));
                 this.iconOffsetX = XP.D(XP.F(this.iconOffsetX, this.SpritePanelBackground.get_H()), XP.D(VQ.C(16548)));
             }
-            this.smileIcon = base.World.get_C().C();
+            this.smileIcon = base.World.LabelPool.C();
             this.smileIcon.set_L(loginElements.m_texSmile);
             this.smileIcon.N();
             this.smileIcon.set_E(depth + VQ.C(16552));
-            this.smileText = base.World.get_C().C();
+            this.smileText = base.World.Hud.C();
             this.smileText.set_L(common.FontSmall);
             this.smileText.set_L(stage.Game.SharedState.Texts.C(UQ.C(10868)));
             this.smileText.Q();
             this.smileText.set_E(depth + VQ.C(16556));
             this.smileText.set_G(XP.D(VQ.cte(16560)));
             this.smileText.set_F(((int)side != VQ.C(16564)) ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMoney);
-            this.footerText = base.World.get_C().C();
+            this.footerText = base.World.Hud.C();
             this.footerText.set_L(common.FontSmall);
             this.footerText.set_L(stage.Game.SharedState.Texts.C(UQ.C(10909)));
             this.footerText.Q();
@@ -314,6 +314,18 @@ namespace A
             // frame, so the move takes effect on the next update.
             WF.facebookButtonPos = (this.ConnectedToFacebook ? new ZP(XP.C(XP.D(VQ.C(16224)), Stage.FixNoStretch), XP.C(XP.D(VQ.C(16228)), Stage.FixNoStretch)) : new ZP(XP.C(XP.D(VQ.C(16232)), Stage.FixNoStretch), XP.C(XP.D(VQ.C(16236)), Stage.FixNoStretch)));
             WF.twitterButtonPos = (this.ConnectedToTwitter ? new ZP(XP.C(XP.D(VQ.C(16240)), Stage.FixNoStretch), XP.C(XP.D(VQ.C(16244)), Stage.FixNoStretch)) : new ZP(XP.C(XP.D(VQ.C(16248)), Stage.FixNoStretch), XP.C(XP.D(VQ.C(16252)), Stage.FixNoStretch)));
+        }
+
+        // EndGame's names: after a login it refreshes each network's row; F syncs both rows.
+
+        public void RefreshFacebook()
+        {
+            this.F();
+        }
+
+        public void RefreshTwitter()
+        {
+            this.F();
         }
 
         /// <summary>

@@ -181,12 +181,12 @@ namespace A {
 		 */
 		public void UpdateSpeed(ELevelObj a) {
 			//Check
-			if (battle.Game.World.get_C().C(a).Count == 0) {
+			if (battle.Game.World.Timers.C(a).Count == 0) {
 				return;
 			}
 			//Get speed
 			ESide c = FJ.cxc(a);
-			int d = battle.Game.World.get_C().C(a).First.Value.Soul.Level;
+			int d = battle.Game.World.Timers.C(a).First.Value.Soul.Level;
 			// Speed grows with building level; the level is offset before the multiplier is
 			// applied, so the lowest level gives the base rate.
 			XP e = CQ.E(Global.Consts.Battle.Warriors.Souls.MainBuildingLevelUpSpeedMult, XP.D(d - VQ.C(468)));

@@ -16,12 +16,12 @@ namespace A
 		public XE(Stage stage, CommonElements commenelements, FastTexture fastlightsabers, string name, string purchasesetlinetranslatedtext, string amount, int depth)
 			: base(stage, commenelements, XP.C(XP.D(VQ.C(12768)), Stage.FixNoStretch), XP.C(XP.D(VQ.C(12772)), Stage.FixNoStretch), commenelements.m_texBtnEmpty[VQ.C(12776)], commenelements.m_texBtnX, depth, name, string.Empty, amount)
 		{
-			iconSprite = stage.Game.World.get_C().C();
+			iconSprite = stage.Game.World.LabelPool.C();
 			iconSprite.set_L(fastlightsabers);
 			iconSprite.N();
 			iconSprite.set_E(depth + VQ.C(12780));
 			iconSprite.set_G(XP.D(VQ.cte(12784)));
-			infoText = stage.Game.World.get_C().C();
+			infoText = stage.Game.World.Hud.C();
 			infoText.set_L(commenelements.FontSmall);
 			infoText.set_E(depth + VQ.C(12788));
 			infoText.set_G(XP.D(VQ.cte(12792)));

@@ -57,16 +57,16 @@ namespace A
 		
 		public PB GetSceneObjects()
 		{
-			if (world.C == null)
+			if (world.Camera == null)
 			{
-				world.C = new PB();
-				world.C.K = GameObject.Find("FarWarriors");
+				world.Camera = new PB();
+				world.Camera.K = GameObject.Find("FarWarriors");
 				HL controller = new HL();
-				controller.E = world.C;
+				controller.set_E(world.Camera);
 				controller.Game = game;
-				world.C.L = controller;
+				world.Camera.L = controller;
 			}
-			return world.C;
+			return world.Camera;
 		}
 		
 		public void UpdateLevelObjModel(V levelObj)
@@ -82,12 +82,12 @@ namespace A
 				GameObject oldModel;
 				// The faction of the building picks which prefab family is used; any faction other
 				// than Order falls through to the Chaos tables.
-				if (((W)levelObj).L == ESide.Order)
+				if (((W)levelObj).Side == ESide.Order)
 				{
 					// COUNT marks "no model chosen", so a building type without a case below keeps
 					// its old model instead of indexing out of range.
 					orderModel = EOrderLevelObjModels.COUNT;
-					switch (levelObj.L)
+					switch (levelObj.LevelObj)
 					{
 					case ELevelObj.ChaosRightLevelObj:
 						orderModel = (new EOrderLevelObjModels[]
@@ -152,7 +152,7 @@ namespace A
 				else
 				{
 					chaosModel = EChaosLevelObjModels.COUNT;
-					switch (levelObj.L)
+					switch (levelObj.LevelObj)
 					{
 					case ELevelObj.ChaosRightLevelObj:
 						chaosModel = (new EChaosLevelObjModels[]
@@ -241,9 +241,9 @@ namespace A
 				levelObj.J = rotation;
 				IL soul = levelObj.Soul;
 				soul.E();
-				soul.H.C = OM.bwq;
+				soul.SpawnTimer.Value = OM.bwq;
 				// Type value 0 becomes a Tower and every other type a Post.
-				soul.E = type != 0 ? ELevelObjState.Post : ELevelObjState.Tower;
+				soul.ObjState = type != 0 ? ELevelObjState.Post : ELevelObjState.Tower;
 				soul.Level = level;
 				// The level must be set before this call, because the model is chosen from
 				// Soul.Level.
@@ -293,7 +293,7 @@ namespace A
 				replacement = CreateLevelObj(replacementPrefab, 2, position, levelObj.J);
 				if (replacement != null)
 				{
-					replacement.L = levelObj.L;
+					replacement.LevelObj = levelObj.LevelObj;
 				}
 			}
 			battle.O(levelObj);
@@ -313,8 +313,8 @@ namespace A
 			((L)levelObj).Position = ((L)oldLevelObj).Position;
 			levelObj.J = oldLevelObj.J;
 			levelObj.G = XP.D(270f);
-			((W)levelObj).L = Color.white;
-			levelObj.L = oldLevelObj.L;
+			((W)levelObj).Tint = Color.white;
+			levelObj.LevelObj = oldLevelObj.LevelObj;
 			IL soul = levelObj.Soul;
 			soul.E();
 			soul.G(levelObj);
@@ -331,7 +331,7 @@ namespace A
 			levelObj.J = XP.D(-1f);
 			// A neutral building is turned to face the Chaos castle when one exists; otherwise it
 			// keeps the default set just above.
-			if (((W)levelObj).L == ESide.Neutral)
+			if (((W)levelObj).Side == ESide.Neutral)
 			{
 				V castle = world.C.ctt(ELevelObj.ChaosCastle);
 				if (castle != null)
@@ -340,8 +340,8 @@ namespace A
 				}
 			}
 			levelObj.G = XP.D(-1f);
-			((W)levelObj).L = Color.white;
-			levelObj.L = XP.D(1f);
+			((W)levelObj).Tint = Color.white;
+			levelObj.Radius = XP.D(1f);
 			IL soul = levelObj.Soul;
 			soul.E();
 			soul.G(levelObj);
@@ -385,13 +385,13 @@ namespace A
 		{
 			// A warrior without logic data falls back to a fixed 0.87061 for both attack and move
 			// speed.
-			XP attackSpeed = warrior.L == null ? XP.D(0.87061f) : warrior.L.F;
-			XP moveSpeed = warrior.L == null ? XP.D(0.87061f) : XP.D(warrior.L.M, itemManager.F(warrior.L));
+			XP attackSpeed = warrior.Info == null ? XP.D(0.87061f) : warrior.Info.AttackSpeedMult;
+			XP moveSpeed = warrior.Info == null ? XP.D(0.87061f) : XP.D(warrior.Info.RunSpeed, itemManager.F(warrior.WarriorType));
 			// Both speeds are scaled by the battle's debug time multiplier, so changing that
 			// multiplier needs this method to run again to take effect.
 			attackSpeed = XP.C(attackSpeed, battle.DebugTimeMult);
 			moveSpeed = XP.C(moveSpeed, battle.DebugTimeMult);
-			switch (warrior.L)
+			switch (warrior.WarriorType)
 			{
 			case EWarrior.Goblin:
 				((W)warrior).K.animation["Walk2"].speed = XP.C(XP.D(XP.D(Global.Consts.Battle.Warriors
@@ -598,7 +598,7 @@ namespace A
 		public void ReturnWarrior(V levelObj, BC warrior)
 		{
 			AL item = itemManager.C(warrior);
-			levelObj.Soul.E.C(item);
+			levelObj.Soul.Prisoners.C(item);
 			battle.L(warrior);
 		}
 		
@@ -642,15 +642,15 @@ namespace A
 		{
 			if (toSpawnQueue)
 			{
-				levelObj.Soul.F.C(item);
+				levelObj.Soul.FreedPrisoners.C(item);
 			}
 			else
 			{
-				levelObj.Soul.E.C(item);
+				levelObj.Soul.Prisoners.C(item);
 			}
 			// Every queued item adds one to its type's count. SpawnFromLevelObj takes one off when
 			// it dequeues, and adds it back through this method when it re-queues.
-			queuedWarriorCounts[item.C]++;
+			queuedWarriorCounts[item.WarriorType]++;
 		}
 		
 		public bool TrySummonWarrior(EWarrior type)
@@ -660,7 +660,7 @@ namespace A
 			V castle = game.World.C.ctt(castleType);
 			// The castle is used only while its value M is above zero and it is Built. A missing
 			// castle is not checked here and would throw.
-			if (XP.H(((W)castle).M, XP.D(0)) && castle.Soul.E == ELevelObjState.Built)
+			if (XP.H(((W)castle).M, XP.D(0)) && castle.Soul.ObjState == ELevelObjState.Built)
 			{
 				return SummonWarrior(castle, type);
 			}
@@ -706,16 +706,16 @@ namespace A
 		{
 			foreach (BC warrior in dyingWarriors)
 			{
-				LL logic = warrior.L;
+				LL logic = warrior.Info;
 				// Warriors already Dead or Released skip the kill counting and re-queueing, but
 				// every warrior still goes through the teardown below.
-				if (logic.E != EWarriorState.Dead && logic.E != EWarriorState.Released)
+				if (logic.State != EWarriorState.Dead && logic.State != EWarriorState.Released)
 				{
-					ESide side = ((W)warrior).L;
+					ESide side = ((W)warrior).Side;
 					bool toSpawnQueue = battle.dee(side);
 					// A nonzero K counts as a kill toward the multi-kill streak; K is then reset
 					// to zero so the same warrior is not counted twice.
-					if (XP.H(logic.K, XP.D(0)))
+					if (XP.H(logic.LifeValue, XP.D(0)))
 					{
 						battle.BattleStatistics.T += 1;
 						// The achievement advances on every kill once the streak reaches 2, not
@@ -726,19 +726,19 @@ namespace A
 							achievement.D = achievement.D + 1;
 						}
 					}
-					logic.K = XP.D(0f);
-					if (logic.F != null)
+					logic.LifeValue = XP.D(0f);
+					if (logic.HomeBuilding != null)
 					{
 						AL item = itemManager.C(warrior);
-						EnqueueItem(logic.F, item, toSpawnQueue);
+						EnqueueItem(logic.HomeBuilding, item, toSpawnQueue);
 						battle.G(warrior);
 					}
 				}
 				((W)warrior).M = XP.D(0f);
 				// S() is called twice on purpose; removing one call changes how the warrior's
 				// logic is torn down.
-				warrior.L.S();
-				warrior.L.S();
+				warrior.Info.S();
+				warrior.Info.S();
 				battle.M(warrior);
 				world.C.E(warrior);
 			}
@@ -754,37 +754,37 @@ namespace A
 		
 		protected BC CreateWarrior(AL item, AQ position, AQ target)
 		{
-			BC warrior = world.C.ctx(item.C);
-			((W)warrior).N = item.D;
-			((W)warrior).M = item.C;
-			((W)warrior).L = FJ.L(item.C);
-			warrior.I = itemManager.G(item.C);
-			warrior.L = item.C;
+			BC warrior = world.C.ctx(item.WarriorType);
+			((W)warrior).N = item.ValueA;
+			((W)warrior).M = item.ValueB;
+			((W)warrior).Radius = FJ.L(item.WarriorType);
+			warrior.I = itemManager.G(item.WarriorType);
+			warrior.WarriorType = item.WarriorType;
 			UpdateWarriorAnimationSpeeds(warrior);
 			((L)warrior).Position = position;
-			LL logic = warrior.L;
-			logic.F = item.C;
-			logic.ExperienceNow = item.C;
-			logic.ExperienceMax = item.D;
-			logic.Level = item.E;
-			logic.I = item.G;
-			logic.H = item.H;
-			logic.G = item.F;
+			LL logic = warrior.Info;
+			logic.HomeBuilding = item.Data;
+			logic.ExperienceNow = item.CountB;
+			logic.ExperienceMax = item.CountC;
+			logic.Level = item.CountA;
+			logic.DamageMult = item.G;
+			logic.HealthMult = item.H;
+			logic.ScaleMult = item.F;
 			logic.J = item.I;
 			logic.L();
 			logic.R();
 			logic.E(target, XP.D(-1f));
-			logic.K = item.E;
+			logic.LifeValue = item.ValueC;
 			// A warrior with no owning building starts with E set.
-			logic.E = logic.F == null;
+			logic.Homeless = logic.HomeBuilding == null;
 			// ChiefPaladin and SuperMutant are always detached from their building, whatever the
 			// item carries.
-			if (item.C == EWarrior.ChiefPaladin || item.C == EWarrior.SuperMutant)
+			if (item.WarriorType == EWarrior.ChiefPaladin || item.WarriorType == EWarrior.SuperMutant)
 			{
-				logic.F = null;
-				logic.E = true;
+				logic.HomeBuilding = null;
+				logic.Homeless = true;
 				logic.L();
-				warrior.L = true;
+				warrior.IsFlagged = true;
 				warrior.P = true;
 			}
 			return warrior;
@@ -792,40 +792,40 @@ namespace A
 		
 		protected void SpawnFromLevelObj(V levelObj)
 		{
-			AL item = levelObj.Soul.F.C();
+			AL item = levelObj.Soul.FreedPrisoners.C();
 			if (item == null)
 			{
 				return;
 			}
-			ESide side = FJ.cxf(item.C);
+			ESide side = FJ.cxf(item.WarriorType);
 			ELevelObj castleType = side != ESide.Order ? ELevelObj.OrderLevelObj3 : ELevelObj.OrderLevelObj2;
 			V castle = game.World.C.ctt(castleType);
 			// Spawning waits while the faction's castle is missing, has M at or below zero, or is
 			// not Built. The item has already been dequeued, so it is lost in that case.
-			if (castle == null || XP.IsLessOrEqual(((W)castle).M, XP.D(0)) || castle.Soul.E != ELevelObjState.Built)
+			if (castle == null || XP.IsLessOrEqual(((W)castle).M, XP.D(0)) || castle.Soul.ObjState != ELevelObjState.Built)
 			{
 				return;
 			}
-			W waypoint = battle.G(((L)levelObj).Position, side, (V)null, item.C == null);
+			W waypoint = battle.G(((L)levelObj).Position, side, (V)null, item.Data == null);
 			XP angle;
 			XP sideAngle;
 			AQ spawnPosition;
 			BC warrior;
 			LL logic;
-			if (levelObj.L == ELevelObj.Portal)
+			if (levelObj.LevelObj == ELevelObj.Portal)
 			{
 				// The angle is drawn from NetRandom under a fixed key so that every peer picks the
 				// same spawn position.
 				angle = XP.C(XP.C(Global.NetRandom.GetValue("SpawningAngleChoice"),
 					CQ.cnb), XP.D(360f));
-				sideAngle = XP.E(((W)levelObj).L, FJ.L(item.C));
+				sideAngle = XP.E(((W)levelObj).Radius, FJ.L(item.WarriorType));
 				spawnPosition = AQ.U(((L)levelObj).Position, AQ.J(new AQ(CQ.G(angle), CQ.H(angle), XP.D(0)), sideAngle));
 				warrior = CreateWarrior(item, spawnPosition, ((L)levelObj).Position);
-				if (item.C)
+				if (item.IsFlagged)
 				{
 					warrior.P = true;
 				}
-				logic = warrior.L;
+				logic = warrior.Info;
 				logic.G = true;
 				if (game.SharedState.Side == ESide.Order)
 				{
@@ -840,7 +840,7 @@ namespace A
 						multiPortalAchievement.D = multiPortalAchievement.D + 1;
 					}
 				}
-				if (XP.H(((W)levelObj).M, XP.D(0)) && levelObj.Soul.E == ELevelObjState.Built)
+				if (XP.H(((W)levelObj).M, XP.D(0)) && levelObj.Soul.ObjState == ELevelObjState.Built)
 				{
 					logic.I(levelObj);
 					logic.U();
@@ -860,7 +860,7 @@ namespace A
 			{
 				// The count drops before the tutorial angle lookup below, so that lookup uses the
 				// remaining queue size. An index past the end of the angle table throws.
-				queuedWarriorCounts[item.C]--;
+				queuedWarriorCounts[item.WarriorType]--;
 				if (waypoint == null)
 				{
 					// With no waypoint the item goes back to the front spawn queue, and
@@ -872,7 +872,7 @@ namespace A
 					XP spawnAngle;
 					if (battle.G() || battle.HasBattleIntro)
 					{
-						int queuedCount = queuedWarriorCounts[item.C];
+						int queuedCount = queuedWarriorCounts[item.WarriorType];
 						spawnAngle = XP.C(side != ESide.Order ? Global.Consts.Tutorial.DefaultSpawningAnglesChaos[queuedCount]
 							 : Global.Consts.Tutorial.DefaultSpawningAnglesOrder[queuedCount], CQ.cnd);
 					}
@@ -882,10 +882,10 @@ namespace A
 							CQ.cnb), XP.D(360f));
 					}
 					AQ direction = new AQ(CQ.G(spawnAngle), CQ.H(spawnAngle), XP.D(0));
-					XP offsetAngle = XP.E(((W)levelObj).L, FJ.L(item.C));
+					XP offsetAngle = XP.E(((W)levelObj).Radius, FJ.L(item.WarriorType));
 					AQ position = AQ.U(((L)levelObj).Position, AQ.J(direction, offsetAngle));
 					BC spawned = CreateWarrior(item, position, ((L)waypoint).Position);
-					LL spawnedLogic = spawned.L;
+					LL spawnedLogic = spawned.Info;
 					((W)spawned).M = CQ.D(XP.E(((W)spawned).M, XP.C(((W)spawned).N, Global.Consts.Battle.
 						Warriors.HealOnSpawn)), ((W)spawned).N);
 					if (XP.IsEqual(((W)spawned).M, ((W)spawned).N))
@@ -897,16 +897,16 @@ namespace A
 					spawnedLogic.P();
 					// If the building fell while this warrior spawned, it is detached and removed
 					// from the active count.
-					if (XP.IsLessOrEqual(((W)levelObj).M, XP.D(0)) || levelObj.Soul.E != ELevelObjState.Built)
+					if (XP.IsLessOrEqual(((W)levelObj).M, XP.D(0)) || levelObj.Soul.ObjState != ELevelObjState.Built)
 					{
-						spawnedLogic.E = true;
-						if (spawnedLogic.F != null)
+						spawnedLogic.Homeless = true;
+						if (spawnedLogic.HomeBuilding != null)
 						{
-							spawnedLogic.F = null;
-							OnWarriorRemoved(spawned.L);
+							spawnedLogic.HomeBuilding = null;
+							OnWarriorRemoved(spawned.WarriorType);
 						}
 					}
-					XI.SideStats stats = GetSideStats(((W)spawned).L);
+					XI.SideStats stats = GetSideStats(((W)spawned).Side);
 					stats.SpawnedHealth = XP.E(stats.SpawnedHealth, ((W)spawned).M);
 				}
 			}
@@ -930,12 +930,12 @@ namespace A
 			V castle = side != ESide.Order ? game.World.C.ctt(ELevelObj.ChaosCastle) : game.World.C.ctt
 				(ELevelObj.OrderCastle);
 			AL item = itemManager.C(type, castle);
-			W waypoint = battle.G(position, side, (V)null, item.C == null);
+			W waypoint = battle.G(position, side, (V)null, item.Data == null);
 			BC warrior = null;
 			if (waypoint != null)
 			{
 				warrior = CreateWarrior(item, position, ((L)waypoint).Position);
-				LL logic = warrior.L;
+				LL logic = warrior.Info;
 				logic.F(waypoint);
 				logic.U();
 				logic.P();
@@ -943,7 +943,7 @@ namespace A
 			else
 			{
 				warrior = CreateWarrior(item, position, AQ.C(Vector3.zero));
-				LL idleLogic = warrior.L;
+				LL idleLogic = warrior.Info;
 				idleLogic.T();
 				idleLogic.P();
 			}
@@ -969,6 +969,7 @@ namespace A
 		public void E(V levelObj) { QueueLevelObjDestruction(levelObj); }
 		public void G(V levelObj) { QueueSpawn(levelObj); }
 		public void C(int amount) { NotifyBattleGain(amount); }
+		public void C(EWarrior warrior, XP damage) { AddDamage(warrior, damage); }
 		public XI.SideStats C(ESide side) { return GetSideStats(side); }
 		public int C(EWarrior type) { return GetActiveWarriorCount(type); }
 		public int D(EWarrior type) { return GetQueuedWarriorCount(type); }
@@ -976,6 +977,7 @@ namespace A
 		public void cwt(EWarrior type) { OnWarriorSpawned(type); }
 		public void cwv(EWarrior type) { OnWarriorRemoved(type); }
 		public void cwx(V levelObj, BC warrior) { ReturnWarrior(levelObj, warrior); }
+		public void cws() { DestroyQueuedLevelObjs(); }
 		
 		public sealed class SideStats
 		{

@@ -61,14 +61,14 @@ namespace A
 			Message.I(zP2, zP, message);
 			Message.H(Global.Consts.UI.FontColour.OrderMenuInfoTextColour);
 			Message.set_J(XP.D(VQ.cte(12868)));
-			confirmSprite = World.get_C().C();
+			confirmSprite = World.LabelPool.C();
 			confirmSprite.set_L(texdialogbg);
 			confirmSprite.N();
 			confirmSprite.set_E(depth + VQ.C(12872));
 			confirmSprite.set_C(XP.D(VQ.cte(12876)));
 			BtnConfirm = AE.C(confirmSprite);
 			RelatedButtons.C(BtnConfirm);
-			TextConfirm = World.get_C().C();
+			TextConfirm = World.Hud.C();
 			TextConfirm.set_L(commonelements.FontMain);
 			TextConfirm.set_E(depth + VQ.C(12880));
 			TextConfirm.set_G(XP.D(VQ.cte(12884)));

@@ -33,13 +33,13 @@ namespace A
 
         public YF(Stage stage, CommonElements common, SharedPanelsElements panelElements, FastTexture picture, int depth) : base(stage, common, XP.C(XP.D(VQ.C(16804)), Stage.FixNoStretch), XP.C(XP.D(VQ.C(16808)), Stage.FixNoStretch), stage.Game.SharedState.Texts.C(UQ.C(12168)), common.m_texBtnX, depth)
         {
-            this.timerBox = stage.Game.World.get_C().C();
+            this.timerBox = stage.Game.World.LabelPool.C();
             this.timerBox.set_L(panelElements.m_texSpecialOfferTimerBox);
             this.timerBox.N();
             this.timerBox.set_H(XP.C(this.timerBox.get_H(), XP.D(VQ.cte(16812))));
             this.timerBox.set_I(XP.C(this.timerBox.get_I(), XP.D(VQ.cte(16816))));
             this.timerBox.set_E(depth + VQ.C(16820));
-            this.timerText = stage.Game.World.get_C().C();
+            this.timerText = stage.Game.World.Hud.C();
             this.timerText.set_L(common.FontMain);
             this.timerText.set_F(((int)stage.Game.SharedState.Side != VQ.C(16824)) ? Global.Consts.UI.FontColour.ChaosPanelTitleTextColour : Global.Consts.UI.FontColour.OrderPanelTitleTextColour);
             this.timerText.set_L(string.Empty);
@@ -47,7 +47,7 @@ namespace A
             this.timerText.set_E(depth + VQ.C(16828));
             this.timerText.set_G(XP.D(VQ.cte(16832)));
             this.timerFormatter = new YB(this.timerText, YB.XB.D);
-            this.offerPicture = stage.Game.World.get_C().C();
+            this.offerPicture = stage.Game.World.LabelPool.C();
             this.offerPicture.set_L(picture);
             this.offerPicture.N();
             this.offerPicture.set_E(depth + VQ.C(16836));

@@ -77,6 +77,25 @@ namespace A
 			return (length > VQ.C(12924) ? 1 : 0) == VQ.C(12928);
 		}
 
+		// GuiController's names: the password typed into the field (SharedState.PrivatePassword),
+		// PasswordIsValid = cuv.
+
+		public string Password
+		{
+			get { return SharedState.PrivatePassword; }
+			set { SharedState.PrivatePassword = value; }
+		}
+
+		public bool PasswordIsValid()
+		{
+			return cuv();
+		}
+
+		public void ClearPassword()
+		{
+			Password = string.Empty;
+		}
+
 		private void RefreshConfirmButton()
 		{
 			// Texture and enabled state are set together so the button's look always matches its

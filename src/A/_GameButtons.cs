@@ -544,6 +544,14 @@ namespace A
 				XP duration = toValue <= fromValue ? Consts.Campaign.CurrencyBox.ValueChangeDownAnimationDuration : Consts.Campaign.CurrencyBox.ValueChangeUpAnimationDuration;
 				changeTimer.E(deltaTime, duration);
 			}
+			/// <summary>
+			/// EndGame's call after it paid currency: starts the count towards value at once. The
+			/// duration it passes is the rise duration SetTarget picks itself for a rise.
+			/// </summary>
+			public void AnimateTo(XP duration, int value)
+			{
+				SetTarget((XP)0.0f, value);
+			}
 			public void Update(XP deltaTime, int value)
 			{
 				SetTarget(deltaTime, value);
@@ -619,6 +627,13 @@ namespace A
 		{
 			return area.C(XP.C(point.cmr), XP.C(point.cms));
 		}
+		/// <summary>
+		/// QF's name for SetTexts.
+		/// </summary>
+		public void C(ZP center, string leftText, string rightText)
+		{
+			SetTexts(center, leftText, rightText);
+		}
 	}
 	/// <summary>
 	/// Unit health bar tinted by the unit's side.
@@ -648,8 +663,8 @@ namespace A
 			{
 				return;
 			}
-			XP health = XP.D(CQ.E(bjr.D.M));
-			XP maxHealth = XP.D(CQ.E(bjr.D.N));
+			XP health = XP.D(CQ.E(owner.D.M));
+			XP maxHealth = XP.D(CQ.E(owner.D.N));
 			// When the max-health check fails, a fixed fill is used instead of dividing, which
 			// covers a maximum of zero.
 			I = ((!XP.H(maxHealth, XP.D(VQ.cte(11976)))) ? XP.D(VQ.cte(11980)) : CQ.dft(XP.D(health, maxHealth)));
@@ -657,13 +672,13 @@ namespace A
 			base.D(deltaTime);
 			if (XP.IsGreaterOrEqual(I, XP.D(VQ.cte(11984))))
 			{
-				bju.C = XP.D(VQ.cte(11988));
-				bjt.C = XP.D(VQ.cte(11992));
+				foreground.C = XP.D(VQ.cte(11988));
+				background.C = XP.D(VQ.cte(11992));
 			}
 		}
 		private void UpdateColour()
 		{
-			E = (((int)bjr.D.L != VQ.C(11996)) ? Consts.UI.HealthBar.ChaosHealthColour : Consts.UI.HealthBar.OrderHealthColour);
+			Color = (((int)owner.D.L != VQ.C(11996)) ? Consts.UI.HealthBar.ChaosHealthColour : Consts.UI.HealthBar.OrderHealthColour);
 		}
 	}
 	/// <summary>

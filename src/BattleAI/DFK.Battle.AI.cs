@@ -711,12 +711,12 @@ namespace BattleAI
     {
       foreach (V unit in m_battle.Game.World.C.C(m_side))
       {
-        ELevelObj level = unit.L;
+        ELevelObj level = unit.LevelObj;
         if ((int)level == VQ.C(6288) || (int)level == VQ.C(6292))
         {
-          foreach (AL enchant in unit.Soul.E.C)
+          foreach (AL enchant in unit.Soul.Prisoners.Warriors)
           {
-            XP totalDmg = XP.D(enchant.C, enchant.D);
+            XP totalDmg = XP.D(enchant.ValueB, enchant.ValueA);
             // Counts a unit as wounded only when its enchantment damage total passes the healthy
             // threshold and the effect is still running.
             if (XP.G(totalDmg, Global.Consts.Battle.AI.Tactician.MinHPForHealthyWarrior) &&
@@ -777,14 +777,14 @@ namespace BattleAI
       {
         foreach (V uniteye in m_battle.Game.World.C.C((ELevelObj)VQ.C(6364)))
         {
-          foreach (AL enchant in uniteye.Soul.E.C)
+          foreach (AL enchant in uniteye.Soul.Prisoners.Warriors)
           {
-            val = XP.E(val, enchant.C);
+            val = XP.E(val, enchant.ValueB);
           }
 
-          foreach (AL enchantDef in uniteye.Soul.F.C)
+          foreach (AL enchantDef in uniteye.Soul.FreedPrisoners.Warriors)
           {
-            val = XP.E(val, enchantDef.C);
+            val = XP.E(val, enchantDef.ValueB);
           }
         }
       }

@@ -48,7 +48,7 @@ namespace WorldMap
             // defaults until the property is first set.
             visible = VQ.C(9788) != 0;
 
-            Label = world.get_C().C();
+            Label = world.Hud.C();
             Label.set_L(font);
             Label.set_L(UQ.C(3722));
             Label.Q();
@@ -56,13 +56,13 @@ namespace WorldMap
             Label.set_G(XP.D(VQ.cte(9792)));
             Label.set_F(color);
 
-            Icon = world.get_C().C();
+            Icon = world.LabelPool.C();
             Icon.set_L(icon);
             Icon.N();
             Icon.set_E(layer);
             Icon.set_G(XP.D(VQ.cte(9796)));
 
-            CountText = world.get_C().C();
+            CountText = world.Hud.C();
             CountText.set_L(font);
             CountText.set_L(count.ToString());
             CountText.Q();

@@ -178,14 +178,14 @@ namespace WorldMap
                 startPos);
 
             // Initialize the background.
-            Background = map.Game.World.get_C().C();
+            Background = map.Game.World.LabelPool.C();
             Background.set_L(background);
             Background.set_H(XP.C(Global.Consts.Campaign.BattleMap.Width, Stage.FixX));
             Background.set_I(XP.C(Global.Consts.Campaign.BattleMap.Height, Stage.FixY));
             Background.set_E(layer);
 
             // Initialize the information text.
-            InfoText = map.Game.World.get_C().C();
+            InfoText = map.Game.World.Hud.C();
             InfoText.set_L(map.CommonElements.FontSmall);
             InfoText.set_F(Global.Consts.UI.FontColour.ChaosMenuInfoTextColour);
             InfoText.set_E(layer + VQ.C(9528));
@@ -199,7 +199,7 @@ namespace WorldMap
             InfoText.set_J(XP.D(VQ.cte(9540)));
 
             // Initialize the player information text.
-            InfoPlayer = map.Game.World.get_C().C();
+            InfoPlayer = map.Game.World.Hud.C();
             InfoPlayer.set_L(font);
             InfoPlayer.set_F(Global.Consts.UI.FontColour.ChaosMenuInfoTextColour);
             InfoPlayer.set_E(layer + VQ.C(9544));
@@ -335,7 +335,7 @@ namespace WorldMap
             // sits on a level marker.
             while (XP.G(distance, path.Length))
             {
-                TB dot = world.get_C().C();
+                TB dot = world.LabelPool.C();
                 dot.set_L(texture);
                 dot.N();
                 dot.set_E(layer);

@@ -211,13 +211,14 @@ namespace UnityEngine
         /// <summary>True while the coroutine waits for the end of the frame.</summary>
         public bool WaitsForEndOfFrame => waitingOn is WaitForEndOfFrame;
 
-        /// <summary>Runs the coroutine on to its next wait if its current wait is over.
-        /// endOfFrame: the step is the one after the frame was drawn.</summary>
+        /// <summary>Runs the coroutine on to its next wait if its current wait is over. The player
+        /// steps once per frame after Update (endOfFrame false: waits for null, WaitForSeconds and
+        /// other coroutines end) and once after drawing (endOfFrame true: WaitForEndOfFrame ends).</summary>
         public void Step(bool endOfFrame)
         {
             if (IsDone) return;
+            if (endOfFrame != (waitingOn is WaitForEndOfFrame)) return;
             if (waitingOn is WaitForSeconds && Time.time < resumeAt) return;
-            if (waitingOn is WaitForEndOfFrame && !endOfFrame) return;
             if (waitingOn is Coroutine inner && !inner.IsDone) return;
             waitingOn = null;
             while (stack.Count > 0)
@@ -235,7 +236,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        private readonly List<Coroutine> coroutines = new List<Coroutine>();
+        private List<Coroutine> coroutines = new List<Coroutine>();
 
         /// <summary>The coroutines started on this behaviour and not yet finished.</summary>
         public IReadOnlyList<Coroutine> RunningCoroutines => coroutines;
@@ -247,6 +248,14 @@ namespace UnityEngine
             c.Step(false);
             if (!c.IsDone) coroutines.Add(c);
             return c;
+        }
+
+        // A copy (Instantiate) starts with no coroutines of its own.
+        protected override Object CloneObject()
+        {
+            MonoBehaviour copy = (MonoBehaviour)base.CloneObject();
+            copy.coroutines = new List<Coroutine>();
+            return copy;
         }
 
         /// <summary>Steps every running coroutine once; finished ones are dropped.</summary>

@@ -1826,5 +1826,101 @@ namespace Fenbenix.BattleTowers
 
       m_spawnSprite.Texture = m_battle.m_texAllGUIPics[textureIndex];
     }
+
+    // Added for Battle (its set-up creates the start/waiting panel; Battle.Update reads it under
+    // the name get_C, which C# gives to the marketplace).
+    public A.LJ StartPanel { get; set; }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    public void set_C(EMarketplaceItem item)
+    {
+      SuperchargedItem = item;
+    }
+
+    // Switches the tutorial and the battle intro use (helper TUT); each forwards to the HUD part
+    // it stands for.
+
+    /// <summary>The in-battle marketplace strip (the intro keeps it as its marketplace).</summary>
+    public BattleMarketplace Panel
+    {
+      get { return m_marketplace; }
+    }
+
+    /// <summary>Opens or closes the marketplace strip.</summary>
+    public bool MarketplaceVisible
+    {
+      get { return m_marketplace.IsOpen; }
+      set { m_marketplace.IsOpen = value; }
+    }
+
+    /// <summary>Lets the marketplace strip react to the player or not.</summary>
+    public bool MarketplaceEnabled
+    {
+      set { m_marketplace.SetActive(value); }
+    }
+
+    /// <summary>Enables or disables every entry of the strip, refreshing each one.</summary>
+    public bool ItemsEnabled
+    {
+      set
+      {
+        foreach (MarketplaceEntry entry in m_marketplace.Items)
+        {
+          entry.IsEnabled = value;
+          entry.Refresh();
+        }
+      }
+    }
+
+    /// <summary>The spawn button (the tutorial's spawn hint points at it).</summary>
+    public bool ButtonsVisible
+    {
+      get { return m_spawnButtonActive; }
+      set { m_spawnButtonActive = value; }
+    }
+
+    /// <summary>The pause (menu) button.</summary>
+    public bool MenuVisible
+    {
+      get { return m_pauseButtonActive; }
+      set { m_pauseButtonActive = value; }
+    }
+
+    /// <summary>
+    /// The tutorial has no pause button object; its pause sprite is the skip control (Back opens
+    /// the tutorial's skip dialog).
+    /// </summary>
+    public bool SkipVisible
+    {
+      get { return m_pauseButtonActive; }
+      set { m_pauseButtonActive = value; }
+    }
+
+    /// <summary>The HUD panels (resource texts, top and side panels).</summary>
+    public bool ToolbarVisible
+    {
+      get { return HudShown; }
+      set { HudShown = value; }
+    }
+
+    /// <summary>Whether the HUD buttons take touches.</summary>
+    public bool Interactive
+    {
+      get { return m_pointer.Active; }
+      set { m_pointer.Active = value; }
+    }
+
+    /// <summary>
+    /// A warrior counter is shown once its marketplace item is unlocked in this battle or
+    /// available in the item manager.
+    /// </summary>
+    protected bool IsWarriorPurchased(EMarketplaceItem item, EWarrior warrior)
+    {
+      if (m_marketplace.UnlockedItems.Contains(item))
+      {
+        return true;
+      }
+      return m_game.SharedState.ItemManager.GetItem(item).Available;
+    }
   }
 }

@@ -233,7 +233,7 @@ namespace PrimateTowerDefense.App
             {
                 SharedState.PlayerDiamonds.Add(MessageReward.Reward);
 
-                if (MessageReward.RewardReason != MessageReward.ERewardReason.Pure)
+                if (MessageReward.RewardReason != PurchaseResult.EReason.Purchase)
                 {
                     SharedState.AddRewardToQueue(MessageReward.Reward, false);
                 }
@@ -242,7 +242,7 @@ namespace PrimateTowerDefense.App
             {
                 SharedState.PlayerGold.Add(MessageReward.Reward);
 
-                if (MessageReward.RewardReason != MessageReward.ERewardReason.Pure)
+                if (MessageReward.RewardReason != PurchaseResult.EReason.Purchase)
                 {
                     SharedState.AddRewardToQueue(MessageReward.Reward, false);
                 }
@@ -768,6 +768,45 @@ namespace PrimateTowerDefense.App
             // type uses the campaign panel.
             return (SharedState.GameType == EGameType.Multiplayer ? (PowerupsPanel)PowerupsPanelForMultiplayer : PowerupsPanelForCampaign);
         }
+
+        #region EndGame's names
+
+        /// <summary>
+        /// The GUI pass (EndGame.OnGUI); CampaignMap calls it I.
+        /// </summary>
+        public void OnGUI()
+        {
+            I();
+        }
+
+        public void Initialize(CommonElements _commonElements, MissionsPanelElements _missionsPanelElements)
+        {
+            CreateGUIAndMenu(_commonElements, _missionsPanelElements);
+        }
+
+        /// <summary>
+        /// The end screen's play button goes the way of StartBattleRequested.
+        /// </summary>
+        public event EventHandler ButtonClickedOrAnimationEnded
+        {
+            add { StartBattleRequested += value; }
+            remove { StartBattleRequested -= value; }
+        }
+
+        /// <summary>
+        /// Where CampaignMap calls K (the normal start without the power-ups panel).
+        /// </summary>
+        public void ShowTutorial(object sender, EventArgs e)
+        {
+            BtnStart_Click(sender, e);
+        }
+
+        public void BackPressed(object sender, EventArgs e)
+        {
+            BtnClose_Click(sender, e);
+        }
+
+        #endregion
 
         private Int32 GetShopStartItem()
         {

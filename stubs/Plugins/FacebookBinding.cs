@@ -1,0 +1,22 @@
+// Stand-in for Prime31's Facebook plug-in for iOS: FacebookBinding. The device is offline and not
+// logged in to Facebook: init does nothing, a login attempt does not log in, and the session is
+// never valid.
+
+namespace Prime31
+{
+    public static class FacebookBinding
+    {
+        public static void init()
+        {
+        }
+
+        public static void login()
+        {
+        }
+
+        public static bool isSessionValid()
+        {
+            return false;
+        }
+    }
+}
