@@ -3223,7 +3223,7 @@ public partial class Battle : Stage
                                 }
 
                                 this.Game.ActionServer.set_E(A.VQ.C(66486) != 0);
-                                if (A.CN.get_C())
+                                if (A.CN.IsOnline())
                                 {
                                     this.Game.ActionServer.Restart();
                                     m_lastReconnectTime = DateTime.Now;
@@ -3234,7 +3234,7 @@ public partial class Battle : Stage
                         break;
                 }
             }
-            else if ((int)m_battleGUI.StartPanel.State == A.VQ.C(66490) && (int)m_gameState == A.VQ.C(66494) && A.CN.get_C())
+            else if ((int)m_battleGUI.StartPanel.State == A.VQ.C(66490) && (int)m_gameState == A.VQ.C(66494) && A.CN.IsOnline())
             {
                 this.H(A.VQ.C(66498) != 0);
             }

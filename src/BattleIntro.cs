@@ -1012,4 +1012,49 @@ public partial class BattleIntro
 
 	// Battle's name for Update (accessor style of A/OD.cs).
 	public void J(Fixed a) { Update(a); }
+
+	/// <summary>
+	/// Per-frame part each map's script runs before its step check: while the help popup is up,
+	/// the demo hand shows the drag to the marketplace's drag target.
+	/// </summary>
+	protected void Tick(Fixed a)
+	{
+		if (helpPopup.Visible)
+		{
+			UpdateDragDemo(a);
+		}
+	}
+
+	/// <summary>
+	/// GameplayGUI's Back key during the intro: the help popup and hand are hidden and the map's
+	/// script jumps to its Finish step (which restores the GUI, items, music and input) unless it
+	/// is already there or done.
+	/// </summary>
+	public void Skip()
+	{
+		int finish;
+		switch (battle.Game.SharedState.MapNumber)
+		{
+		case 0:
+			finish = (int)FirstIntroStep.Finish;
+			break;
+		case 1:
+			finish = (int)SecondIntroStep.Finish;
+			break;
+		case 2:
+			finish = (int)ThirdIntroStep.Finish;
+			break;
+		default:
+			return;
+		}
+		helpPopup.Hide();
+		if (hand != null)
+		{
+			hand.Alpha = (Fixed)0;
+		}
+		if (step < finish)
+		{
+			step = finish;
+		}
+	}
 }

@@ -371,6 +371,10 @@ public partial class CampaignMap : Stage
          _missionsElements
          );
 
+      // Practice in the battle panel is the survival game (GP.D, map 51).
+      _sharedPanels.BattlePanel.BtnPractice.add_C(BtnPractice_Click);
+      _sharedPanels.BattlePanel.BtnPractice.ClickSound = m_sndMenuClick;
+
       this.Game.SharedState.GameType = EGameType.Defense;
 
       _campaignButtons = new EE(this, _commonElements, m_texBtnChangeSide, m_texBtnMultiplayer, m_texBtnOptions, m_texBtnAchievements, 400);
@@ -712,6 +716,14 @@ public partial class CampaignMap : Stage
       _campaignButtonsEnabled = false;
       _panels.D();
       _nextStage = GP.E;
+      Play(Game.SharedState.Side);
+   }
+
+   protected void BtnPractice_Click(object sender, System.EventArgs e)
+   {
+      Game.SoundPlayer.PlayOneShot(m_sndPlayGame);
+      _panels.D();
+      _nextStage = GP.D;
       Play(Game.SharedState.Side);
    }
 

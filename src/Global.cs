@@ -1202,6 +1202,23 @@ public static class Global
 			public static readonly int UDPDefaultConnectionNumber;
 		}
 
+		/// <summary>
+		/// The characters of the action server's message framing (ActionServerUDPMessage), absent
+		/// from this source. Its printer and its parser both read them here, so the two ends agree:
+		/// "query$#number{text" (message), "query$#number:index/total{text" (fragment),
+		/// "query$[number" and "query$[number:index/total" (confirms). '#' and '[' are the
+		/// command characters the printer wrote.
+		/// </summary>
+		public static class Character
+		{
+			public const char DOLLAR = '$';
+			public const char UDP_COMMAND_BASIC = '#';
+			public const char UDP_COMMAND_CONFIRM = '[';
+			public const char CURLY_BRACE_BEGIN = '{';
+			public const char COLON = ':';
+			public const char SLASH = '/';
+		}
+
 		public static class DailyRewards
 		{   // count of days after which rewards cycle is repeated
 			/// <summary>

@@ -36,6 +36,7 @@ global using DB = A.Sprite;
 // 2-D elements and the world container
 global using K = A.RenderElement;
 global using J = A.RendererChild;
+global using I = A.Health;
 global using STexture = A.TB;
 global using GuiSprite = A.TB;
 global using TextBG = A.TB;

@@ -851,6 +851,21 @@ public class Marketplace
 	public void E(float K) { this.Scroll(K); }
 	public A.TJ F() { return this.GetDraggedItem(); }
 	public void cxq() { this.ReleaseDraggedItem(); }
+	// Battle's names: cxr = NotifyItems (main building level), cxv = RemoveOrderedItem, cxz = RefreshItems.
+	public void cxr(int K) { this.NotifyItems(K); }
+	public void cxv(EMarketplaceItem K) { this.RemoveOrderedItem(K); }
+	public void cxz() { this.RefreshItems(); }
+	// Game's names for the static maps.
+	public static EMarketplaceItemType GetBestMarketplaceItemType(EMarketplaceItem K) { return GetItemType(K); }
+	public static ESide GetAssociatedSide(EMarketplaceItem K) { return GetItemSide(K); }
+	/// <summary>
+	/// Store outcomes Game reports to analytics (only the names are known from Game's calls).
+	/// </summary>
+	public enum PurchaseResultType
+	{
+		Purchased,
+		Aborted
+	}
 	protected void C(A.XP K) { this.Update(K); }
 	protected A.XP C(A.XP K, A.XP L, A.XP M, A.XP N, A.XP O) { return this.EaseInOut(K, L, M, N, O); }
 	protected A.XP D(A.XP K, A.XP L, A.XP M, A.XP N, A.XP O) { return this.Lerp(K, L, M, N, O); }
@@ -869,4 +884,6 @@ public class Marketplace
 	protected A.XP _animDelayMS { get { return this.origin; } set { this.origin = value; } }
 	protected A.TJ _marketplaceDrag { get { return this.draggedItem; } set { this.draggedItem = value; } }
 	protected A.ZP _dragStartPos { get { return this.dragOrigin; } set { this.dragOrigin = value; } }
+	// The tutorial's name for IsOpen.
+	public bool Expanded { get { return this.isOpen; } set { this.isOpen = value; } }
 }

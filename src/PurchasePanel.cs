@@ -721,6 +721,21 @@ public class PurchasePanel : BG
     }
   }
   /// <summary>
+  /// Per-frame step of the option rows' buy buttons, run after the rows are laid out. GG.C(ZP)
+  /// moves only each buy button's entity, while the button list applies the buttons' state
+  /// positions every frame; so, as the other panels do with their buttons (C, then D), the states
+  /// take the laid-out position and are applied. The original body is not part of this source:
+  /// this is read from the sibling panels' updates.
+  /// </summary>
+  public void F(XP elapsed)
+  {
+    for (int i = 0; i < options.Count; i++)
+    {
+      options[i].BtnBuy.C(options[i].BtnBuy.Entity.get_D());
+      options[i].BtnBuy.D();
+    }
+  }
+  /// <summary>
   /// The base layout runs first. The header and currency pictures are then placed from the
   /// background sprite and the first option row.
   /// </summary>

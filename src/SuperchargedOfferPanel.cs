@@ -409,4 +409,11 @@ public class SuperchargedOfferPanel : BG
 		AnimateOfferPanel();
 		ahq.D();
 	}
+
+	// GameplayGUI's name for the offered item (get_F / set_F).
+	public EMarketplaceItem Item
+	{
+		get { return get_F(); }
+		set { set_F( value ); }
+	}
 }

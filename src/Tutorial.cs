@@ -620,7 +620,7 @@ public partial class Tutorial
           case TutorialStep.SelectFirstItem:
             // Items become draggable only after the camera has finished moving to the enemy
             // castle.
-            if (battle.CameraSoul.MoveTimer.IsFinished()) {
+            if (battle.CameraSoul.get_MoveTimer().IsFinished()) {
               helpElements.Visible = Const.Int(47672) != 0;
               battle.BattleGUI.ItemsEnabled = Const.Int(47676) != 0;
               marketplace.Select((EMarketplaceItem)Const.Int(47680));
@@ -690,7 +690,7 @@ public partial class Tutorial
             step += Const.Int(47792);
             break;
           case TutorialStep.ShowBuildHint2:
-            if (battle.CameraSoul.MoveTimer.IsFinished()) {
+            if (battle.CameraSoul.get_MoveTimer().IsFinished()) {
               battle.Pause();
               stylus.Enabled = Const.Int(47796) != 0;
               text = texts.GetText(Strings.Get(34596)).Replace(Strings.Get(6630), Strings.Get(34663));
@@ -735,7 +735,7 @@ public partial class Tutorial
             step += Const.Int(47876);
             break;
           case TutorialStep.ShowBuildHint3:
-            if (battle.CameraSoul.MoveTimer.IsFinished()) {
+            if (battle.CameraSoul.get_MoveTimer().IsFinished()) {
               battle.Pause();
               stylus.Enabled = Const.Int(47880) != 0;
               story.Enabled = Const.Int(47884) != 0;
@@ -971,7 +971,7 @@ public partial class Tutorial
             }
             // The merge drag target is set only after the camera has stopped, so the screen
             // position matches the settled view.
-            if (battle.CameraSoul.MoveTimer.IsFinished()) {
+            if (battle.CameraSoul.get_MoveTimer().IsFinished()) {
               marketplace.TargetDragPos = new FixedVector2((Fixed)Const.Int(48552) * Stage.FixX, Global.Consts.Tutorial.MaxWarriorDragDistY * Stage.FixY);
               OnMarketplaceItemPicked((EMarketplaceItem)Const.Int(48556));
               step += Const.Int(48560);
@@ -1540,4 +1540,21 @@ public partial class Tutorial
   public StoryManager get_C() { return story; }
   public void H(Fixed delta_time) { Update(delta_time); }
   public void C(ELevelObj type) { OnLevelObjectDestroyed(type); }
+
+  /// <summary>
+  /// GameplayGUI's Back key in a tutorial battle: opens or closes the skip dialog.
+  /// </summary>
+  public void OnBackPressed() {
+    ToggleSkipDialog();
+  }
+
+  /// <summary>
+  /// Runs the drag demonstration of the demo hand while a context help message is up; the
+  /// steps that show a drag hint set the target (marketplace.TargetDragPos) before the message.
+  /// </summary>
+  protected void UpdateTutorialContextHelp(Fixed delta_time) {
+    if (message.Visible) {
+      UpdateDragDemo(delta_time);
+    }
+  }
 }

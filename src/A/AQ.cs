@@ -432,5 +432,56 @@ namespace A
 		{
 			return C (from, to, t);
 		}
+
+		// The names the tutorial and the battle intro use (helper TUT): lower-case components,
+		// the "no position" value (the zero vector), lengths, + and == and the cast from Vector3.
+		public XP x {
+			get { return cmu; }
+			set { cmu = value; }
+		}
+
+		public XP y {
+			get { return cmv; }
+			set { cmv = value; }
+		}
+
+		public XP z {
+			get { return cmw; }
+			set { cmw = value; }
+		}
+
+		public static AQ None {
+			get { return Zero; }
+		}
+
+		public XP Length ()
+		{
+			return G ();
+		}
+
+		public XP Magnitude ()
+		{
+			return G ();
+		}
+
+		public static AQ operator + (AQ lhs, AQ rhs)
+		{
+			return U (lhs, rhs);
+		}
+
+		public static bool operator == (AQ lhs, AQ rhs)
+		{
+			return D (lhs, rhs);
+		}
+
+		public static bool operator != (AQ lhs, AQ rhs)
+		{
+			return C (lhs, rhs);
+		}
+
+		public static explicit operator AQ (Vector3 vector)
+		{
+			return C (vector);
+		}
 	}
 }

@@ -58,6 +58,18 @@ namespace A {
             set { this.ih = value; }
         }
 
+        // The callers' set_L by argument type (get_L is read at the call sites through the
+        // readable members, as its return types differ).
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_L(EWarrior value) {
+            this.WarriorType = value;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_L(LL value) {
+            this.Info = value;
+        }
+
         public NC.MC Settings {
             get { return this.settings; }
             set { this.settings = value; }

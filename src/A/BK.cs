@@ -393,5 +393,37 @@ namespace A
             N = 9,
             O = 10,
         }
+
+        // Names BattleIntro, Tutorial and GameplayGUI use (helper TUT): the level shown and
+        // whether one is shown; GameplayGUI hides the whole overlay while the unlock panel is up.
+        public AK Level { get { return CurrentLevel; } }
+        public AK CurrentArea { get { return CurrentLevel; } }
+        public bool IsShown { get { return background != null && background.Texture != null; } }
+
+        protected bool visible = true;
+
+        /// <summary>
+        /// Hiding clears the background and basic overlay alphas; showing leaves them to the
+        /// per-frame alpha update (cym, ComputeOverlayAlpha).
+        /// </summary>
+        public bool Visible
+        {
+            get { return visible; }
+            set
+            {
+                visible = value;
+                if (!visible)
+                {
+                    if (background != null)
+                    {
+                        background.Alpha = 0;
+                    }
+                    if (basicOverlay != null)
+                    {
+                        basicOverlay.Alpha = 0;
+                    }
+                }
+            }
+        }
     }
 }

@@ -115,5 +115,17 @@ namespace A
 		{
 			F (amount);
 		}
+
+		// GameplayGUI's names: Increase = E, Decrease = F.
+
+		public void Increase (int amount)
+		{
+			E (amount);
+		}
+
+		public void Decrease (int amount)
+		{
+			F (amount);
+		}
 	}
 }

@@ -92,5 +92,24 @@ namespace A
             entity.Alpha = mAlpha;
             entity.Position = mPosition;
         }
+
+        // The callers' names: C = Position, E = Scale, F = Alpha.
+        [System.Runtime.CompilerServices.SpecialName]
+        public ZP get_C() { return Position; }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_C(ZP value) { Position = value; }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public XP get_E() { return Scale; }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_E(XP value) { Scale = value; }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public XP get_F() { return Alpha; }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_F(XP value) { Alpha = value; }
     }
 }

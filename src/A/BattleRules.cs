@@ -65,11 +65,17 @@ namespace A
 		/// </summary>
 		public static EMarketplaceItem MaxEnergyItem = EMarketplaceItem.Building_Castle;
 
+		// The battle's start panel (LJ) resets it under the name bct.
+		public static EMarketplaceItem bct { get { return MaxEnergyItem; } set { MaxEnergyItem = value; } }
+
 		public BattleRules ParentRules
 		{
 			get { return Parent; }
 			set { Parent = value; }
 		}
+		// Battle.G(string) installs the other player's rules as the parent under this name.
+		[System.Runtime.CompilerServices.SpecialName]
+		public void set_C(FJ parent) { ParentRules = parent; }
 		public List<EJ> MarketplaceList
 		{
 			get { return Marketplaces; }
@@ -2318,6 +2324,7 @@ namespace A
 		public XP H(ELevelObj actor) { return GetDamageMax(actor); }
 		public XP I(ELevelObj levelObj) { return GetRange(levelObj); }
 		public XP J(ELevelObj actor) { return GetBuildTime(actor); }
+		public XP K(ELevelObj levelObj) { return GetHeight(levelObj); }
 		public int C(ELevelObj levelObj, int multiplier) { return GetFaithOnDestruction(levelObj, multiplier); }
 		public int D(ELevelObj levelObj, int multiplier) { return GetFoodOnDestruction(levelObj, multiplier); }
 		public XP C(EEnchantment enchantment) { return GetEnchantmentDuration(enchantment); }
@@ -2343,5 +2350,8 @@ namespace A
 		public AL C(EWarrior warrior, V owner, int food) { return CreateWarriorData(warrior, owner, food); }
 		public AL C(EWarrior warrior, V owner, int food, bool add) { return CreateWarriorData(warrior, owner, food, add); }
 		public AL C(BC source) { return CreateWarriorData(source); }
+
+		// GameplayGUI's name: GetItem = GetMarketplace.
+		public EJ GetItem(EMarketplaceItem marketItem) { return GetMarketplace(marketItem); }
 	}
 }

@@ -64,7 +64,7 @@ namespace A
 
         protected override void E()
         {
-            if (get_F())
+            if (Visible)
             { SetMissionsProgress(); }
         }
 
@@ -100,5 +100,21 @@ namespace A
             }
         }
         #endregion
+
+        /// <summary>
+        /// Game's name for the menu's state: Shown while the panel is visible, Hidden otherwise.
+        /// </summary>
+        public EPauseMenuState State
+        {
+            get { return Visible ? EPauseMenuState.Shown : EPauseMenuState.Hidden; }
+        }
+
+        /// <summary>
+        /// Game's name for pressing the menu's resume button: the button's click handlers run.
+        /// </summary>
+        public void ResumeBattle()
+        {
+            BtnRight.RaiseNotified();
+        }
     }
 }

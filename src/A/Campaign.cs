@@ -426,7 +426,7 @@ namespace A
       m_skipBtn.E(m_currentOpacity);
       m_bottomStripImage.set_C(m_currentOpacity);
       m_topStripImage.set_C(m_currentOpacity);
-      m_progressText.Progress = fx.D(m_battle.Tutorial.get_C(), Global.Consts.Tutorial.MechanicalTimeToComplete);
+      m_progressText.Progress = fx.D(m_battle.Tutorial.IdleTime, Global.Consts.Tutorial.MechanicalTimeToComplete);
       m_progressText.SetPosition(ZP.L(m_topStripImage.get_D(), new ZP(fx.C(fx.D(VQ.C(11360)), Stage.FixX), fx.D(VQ.C(11364)))));
       m_progressText.SetOpacity(m_currentOpacity);
     }

@@ -179,6 +179,38 @@ namespace A
 				}
 			}
 		}
+		/// <summary>
+		/// Per-frame step while an item is dragged (written for the lost part): the marker fades
+		/// in over the appearing delay and sits on the ground under the dragged item. No ground
+		/// under the item blocks the drop. A level-up icon (the case StartPlacing gives the icon
+		/// drop distance) is valid only over one of the player's own level objects within that
+		/// distance, which is kept in targetLevelObj; other items are valid wherever they touch
+		/// the ground.
+		/// </summary>
+		protected void E ( XP deltaTime ) {
+			TJ item = this.marketplace.F();
+			if ( item == null ) {
+				return;
+			}
+			this.markerFade.E(deltaTime, Global.Consts.Battle.OtherObjects.DropTargetMarker.AppearingDelay);
+			Vector3? hit = this.battle.Game.World.Camera.ctn(item.Position);
+			bool isBlocked = !hit.HasValue;
+			AQ position = isBlocked ? default(AQ) : AQ.C(hit.Value);
+			bool isValid = !isBlocked;
+			if ( !isBlocked && (int)item.ItemType - VQ.C(30284) == 0 ) {
+				this.targetLevelObj = null;
+				XP nearest = this.itemRadius;
+				foreach ( V levelObj in this.battle.Game.World.Timers.C(this.battle.Game.SharedState.Side) ) {
+					XP distance = AQ.T(((L)levelObj).Position, position).G();
+					if ( XP.IsLessOrEqual(distance, nearest) ) {
+						this.targetLevelObj = levelObj;
+						nearest = distance;
+					}
+				}
+				isValid = this.targetLevelObj != null;
+			}
+			this.UpdateDropTargetMarker(position, item, this.markerFade.get_C(), this.itemRadius, isValid, isBlocked);
+		}
 		protected void ShowTowerRange ( bool show ) {
 			if ( this.towerMarker != null ) {
 				this.towerMarker.G = show ? this.towerMarkerRadius : XP.D(VQ.cte(30548));
@@ -310,8 +342,8 @@ namespace A
 			if ( ft != null ) {
 				this.loadingImage.L = ft;
 				this.loadingImage.S();
-				this.loadingImage.E = layer;
-				this.loadingImage.C = XP.D(VQ.cte(30596));
+				this.loadingImage.Order = layer;
+				this.loadingImage.Alpha = XP.D(VQ.cte(30596));
 			}
 			this.imageOnFadeOut = onFadeOut;
 			this.imageOnFadeIn = onFadeIn;
@@ -345,16 +377,16 @@ namespace A
 			this.musicLonger = XP.H(musicFadeOutTime, time);
 
 			if ( (int)side == VQ.C(30612) ) {
-				this.overlay.F = Global.Consts.Fade.Colours.Order;
+				this.overlay.Colour = Global.Consts.Fade.Colours.Order;
 			}
 			else if ( (int)side == VQ.C(30616) ) {
-				this.overlay.F = Global.Consts.Fade.Colours.Chaos;
+				this.overlay.Colour = Global.Consts.Fade.Colours.Chaos;
 			}
 			else {
-				this.overlay.F = Global.Consts.Fade.Colours.Neutral;
+				this.overlay.Colour = Global.Consts.Fade.Colours.Neutral;
 			}
 
-			this.overlay.C = XP.D((int)this.direction != VQ.C(30620) ? VQ.cte(30628) : VQ.cte(30624));
+			this.overlay.Alpha = XP.D((int)this.direction != VQ.C(30620) ? VQ.cte(30628) : VQ.cte(30624));
 
 			this.completionPending = VQ.C(30632) != 0;
 		}
@@ -366,7 +398,7 @@ namespace A
 
 		public void Reset ()
 		{
-			this.overlay.C = XP.D(VQ.cte(30636));
+			this.overlay.Alpha = XP.D(VQ.cte(30636));
 
 			this.screenProgress.Value = OM.bwp;
 			this.musicProgress.Value = OM.bwp;
@@ -390,15 +422,15 @@ namespace A
 				if ( XP.H(time, threshold) ) {
 					// The image alpha rises from 0 once time passes the threshold. Its value is
 					// (time − threshold) / ImageFadePercentage.
-					this.loadingImage.C = XP.D(XP.F(time, threshold), imageFade);
+					this.loadingImage.Alpha = XP.D(XP.F(time, threshold), imageFade);
 				}
 				else {
-					this.loadingImage.C = XP.D(VQ.cte(30680));
+					this.loadingImage.Alpha = XP.D(VQ.cte(30680));
 				}
-				this.overlay.C = XP.D(VQ.cte(30684));
+				this.overlay.Alpha = XP.D(VQ.cte(30684));
 			}
 			else {
-				this.overlay.C = time;
+				this.overlay.Alpha = time;
 			}
 		}
 
@@ -753,5 +785,11 @@ namespace A
 		public void E () { this.Resume(); }
 		public void F () { this.Stop(); }
 		public void G () { this.Pause(); }
+
+		// The battle intro's name: Playing turns the battle music back on (Resume) or pauses it.
+		public bool Playing {
+			get { return !this.paused && !this.stopped; }
+			set { if ( value ) this.Resume(); else this.Pause(); }
+		}
 	}
 }

@@ -52,7 +52,7 @@ namespace A
             mMain = builder.C.C();
             mMain.L = texture;
             mMain.N();
-            mMain.E = order;
+            mMain.Order = order;
             // The ControlInfo drives only the main image; badge and label follow it through the
             // layout, not through their own states.
             mControlInfo = ControlInfoBuilder.Create(mMain);
@@ -62,14 +62,14 @@ namespace A
             mBadge.N();
             // Badge and label are drawn after the main image by adding to order, so they appear
             // over it.
-            mBadge.E = order + VQ.C(11016);
-            mBadge.G = XP.C(XP.D(VQ.cte(11020)), width);
+            mBadge.Order = order + VQ.C(11016);
+            mBadge.Scale = XP.C(XP.D(VQ.cte(11020)), width);
 
             mLabel = builder.C.C();
             mLabel.L = label;
-            mLabel.E = order + VQ.C(11024);
-            mLabel.G = XP.C(XP.D(VQ.cte(11028)), width);
-            mLabel.F = labelColor;
+            mLabel.Order = order + VQ.C(11024);
+            mLabel.Scale = XP.C(XP.D(VQ.cte(11028)), width);
+            mLabel.Colour = labelColor;
 
             mLayout = new OJ();
             mPosition = ZP.D(new Vector2(Stage.ScreenWidth / VQ.C(11032), Stage.ScreenHeight / VQ.C(11036)));
@@ -122,9 +122,9 @@ namespace A
                         mMain.L = mActiveTexture;
                         mMain.N();
                         mBadge.L = mActiveBadgeTexture;
-                        mBadge.C = XP.D(VQ.C(10964));
-                        mLabel.F = mActiveLabelColor;
-                        mLabel.C = XP.D(VQ.C(10968));
+                        mBadge.Alpha = XP.D(VQ.C(10964));
+                        mLabel.Colour = mActiveLabelColor;
+                        mLabel.Alpha = XP.D(VQ.C(10968));
                     }
                     else
                     {
@@ -132,9 +132,9 @@ namespace A
                         mMain.L = mInactiveTexture;
                         mMain.N();
                         mBadge.L = mInactiveBadgeTexture;
-                        mBadge.C = XP.D(VQ.C(10976));
-                        mLabel.F = mInactiveLabelColor;
-                        mLabel.C = XP.D(VQ.C(10980));
+                        mBadge.Alpha = XP.D(VQ.C(10976));
+                        mLabel.Colour = mInactiveLabelColor;
+                        mLabel.Alpha = XP.D(VQ.C(10980));
                     }
                 }
             }
@@ -179,15 +179,15 @@ namespace A
 
                     // Widths are scaled sizes; the badge and label are centred as one row, badge
                     // on the left and label on the right, separated by spacing.
-                    XP badgeWidth = XP.C(mBadge.H, mBadge.G);
+                    XP badgeWidth = XP.C(mBadge.Width, mBadge.Scale);
                     // Spacing is scaled by the stage factor so the gap keeps its proportion across
                     // screen sizes.
                     XP spacing = XP.C(XP.D(VQ.C(10984)), Stage.FixNoStretch);
-                    XP labelWidth = XP.C(mLabel.H, mLabel.G);
+                    XP labelWidth = XP.C(mLabel.Width, mLabel.Scale);
                     XP totalWidth = XP.E(XP.E(badgeWidth, spacing), labelWidth);
 
-                    mBadge.D = ZP.L(mMain.D, new ZP(XP.D(XP.F(badgeWidth, totalWidth), XP.D(VQ.C(10988))), XP.C(XP.D(VQ.C(10992)), Stage.FixNoStretch)));
-                    mLabel.D = ZP.L(mMain.D, new ZP(XP.D(XP.F(totalWidth, labelWidth), XP.D(VQ.C(10996))), XP.C(XP.D(VQ.C(11000)), Stage.FixNoStretch)));
+                    mBadge.Position = ZP.L(mMain.Position, new ZP(XP.D(XP.F(badgeWidth, totalWidth), XP.D(VQ.C(10988))), XP.C(XP.D(VQ.C(10992)), Stage.FixNoStretch)));
+                    mLabel.Position = ZP.L(mMain.Position, new ZP(XP.D(XP.F(totalWidth, labelWidth), XP.D(VQ.C(10996))), XP.C(XP.D(VQ.C(11000)), Stage.FixNoStretch)));
                     Attach();
                 }
             }

@@ -20,19 +20,19 @@ namespace A
             info.GetStableState((ControlInfo.EStableState)VQ.C(10136)).Alpha = XP.D(VQ.cte(10140));
             // Positions are copied from the entity's current position, so it must already be
             // placed before a preset runs.
-            info.GetStableState((ControlInfo.EStableState)VQ.C(10144)).Position = entity.D;
-            info.GetStableState((ControlInfo.EStableState)VQ.C(10148)).Position = entity.D;
+            info.GetStableState((ControlInfo.EStableState)VQ.C(10144)).Position = entity.Position;
+            info.GetStableState((ControlInfo.EStableState)VQ.C(10148)).Position = entity.Position;
             info.GetStableState((ControlInfo.EStableState)VQ.C(10152)).Scale = XP.D(VQ.cte(10156));
             info.GetStableState((ControlInfo.EStableState)VQ.C(10160)).Alpha = XP.D(VQ.cte(10164));
-            info.GetStableState((ControlInfo.EStableState)VQ.C(10168)).Position = entity.D;
+            info.GetStableState((ControlInfo.EStableState)VQ.C(10168)).Position = entity.Position;
             info.GetStableState((ControlInfo.EStableState)VQ.C(10172)).Scale = XP.D(VQ.cte(10176));
             info.GetStableState((ControlInfo.EStableState)VQ.C(10180)).Alpha = XP.D(VQ.cte(10184));
-            info.GetStableState((ControlInfo.EStableState)VQ.C(10188)).Position = entity.D;
+            info.GetStableState((ControlInfo.EStableState)VQ.C(10188)).Position = entity.Position;
             info.GetStableState((ControlInfo.EStableState)VQ.C(10192)).Scale = XP.D(VQ.cte(10196));
-            info.GetStableState((ControlInfo.EStableState)VQ.C(10200)).Position = entity.D;
+            info.GetStableState((ControlInfo.EStableState)VQ.C(10200)).Position = entity.Position;
             info.GetStableState((ControlInfo.EStableState)VQ.C(10204)).Scale = XP.D(VQ.cte(10208));
             info.GetStableState((ControlInfo.EStableState)VQ.C(10212)).Alpha = XP.D(VQ.cte(10216));
-            info.GetStableState((ControlInfo.EStableState)VQ.C(10220)).Position = entity.D;
+            info.GetStableState((ControlInfo.EStableState)VQ.C(10220)).Position = entity.Position;
         }
 
         public static void ApplyPreset2(ControlInfo info)
@@ -40,19 +40,19 @@ namespace A
             K entity = info.Entity;
             info.GetStableState((ControlInfo.EStableState)VQ.C(10224)).Scale = XP.D(VQ.cte(10228));
             info.GetStableState((ControlInfo.EStableState)VQ.C(10232)).Alpha = XP.D(VQ.cte(10236));
-            info.GetStableState((ControlInfo.EStableState)VQ.C(10240)).Position = entity.D;
-            info.GetStableState((ControlInfo.EStableState)VQ.C(10244)).Position = entity.D;
+            info.GetStableState((ControlInfo.EStableState)VQ.C(10240)).Position = entity.Position;
+            info.GetStableState((ControlInfo.EStableState)VQ.C(10244)).Position = entity.Position;
             info.GetStableState((ControlInfo.EStableState)VQ.C(10248)).Scale = XP.D(VQ.cte(10252));
             info.GetStableState((ControlInfo.EStableState)VQ.C(10256)).Alpha = XP.D(VQ.cte(10260));
-            info.GetStableState((ControlInfo.EStableState)VQ.C(10264)).Position = entity.D;
+            info.GetStableState((ControlInfo.EStableState)VQ.C(10264)).Position = entity.Position;
             info.GetStableState((ControlInfo.EStableState)VQ.C(10268)).Scale = XP.D(VQ.cte(10272));
             info.GetStableState((ControlInfo.EStableState)VQ.C(10276)).Alpha = XP.D(VQ.cte(10280));
-            info.GetStableState((ControlInfo.EStableState)VQ.C(10284)).Position = entity.D;
+            info.GetStableState((ControlInfo.EStableState)VQ.C(10284)).Position = entity.Position;
             info.GetStableState((ControlInfo.EStableState)VQ.C(10288)).Scale = XP.D(VQ.cte(10292));
-            info.GetStableState((ControlInfo.EStableState)VQ.C(10296)).Position = entity.D;
+            info.GetStableState((ControlInfo.EStableState)VQ.C(10296)).Position = entity.Position;
             info.GetStableState((ControlInfo.EStableState)VQ.C(10300)).Scale = XP.D(VQ.cte(10304));
             info.GetStableState((ControlInfo.EStableState)VQ.C(10308)).Alpha = XP.D(VQ.cte(10312));
-            info.GetStableState((ControlInfo.EStableState)VQ.C(10316)).Position = entity.D;
+            info.GetStableState((ControlInfo.EStableState)VQ.C(10316)).Position = entity.Position;
         }
 
         public static void ApplyPreset3(ControlInfo info)
@@ -60,19 +60,19 @@ namespace A
             K entity = info.Entity;
             info.GetStableState((ControlInfo.EStableState)VQ.C(10320)).Scale = XP.D(VQ.cte(10324));
             info.GetStableState((ControlInfo.EStableState)VQ.C(10328)).Alpha = XP.D(VQ.cte(10332));
-            info.GetStableState((ControlInfo.EStableState)VQ.C(10336)).Position = entity.D;
-            info.GetStableState((ControlInfo.EStableState)VQ.C(10340)).Position = entity.D;
+            info.GetStableState((ControlInfo.EStableState)VQ.C(10336)).Position = entity.Position;
+            info.GetStableState((ControlInfo.EStableState)VQ.C(10340)).Position = entity.Position;
             info.GetStableState((ControlInfo.EStableState)VQ.C(10344)).Scale = XP.D(VQ.cte(10348));
             info.GetStableState((ControlInfo.EStableState)VQ.C(10352)).Alpha = XP.D(VQ.cte(10356));
-            info.GetStableState((ControlInfo.EStableState)VQ.C(10360)).Position = entity.D;
+            info.GetStableState((ControlInfo.EStableState)VQ.C(10360)).Position = entity.Position;
             info.GetStableState((ControlInfo.EStableState)VQ.C(10364)).Scale = XP.D(VQ.cte(10368));
             info.GetStableState((ControlInfo.EStableState)VQ.C(10372)).Alpha = XP.D(VQ.cte(10376));
-            info.GetStableState((ControlInfo.EStableState)VQ.C(10380)).Position = entity.D;
+            info.GetStableState((ControlInfo.EStableState)VQ.C(10380)).Position = entity.Position;
             info.GetStableState((ControlInfo.EStableState)VQ.C(10384)).Scale = XP.D(VQ.cte(10388));
-            info.GetStableState((ControlInfo.EStableState)VQ.C(10392)).Position = entity.D;
+            info.GetStableState((ControlInfo.EStableState)VQ.C(10392)).Position = entity.Position;
             info.GetStableState((ControlInfo.EStableState)VQ.C(10396)).Scale = XP.D(VQ.cte(10400));
             info.GetStableState((ControlInfo.EStableState)VQ.C(10404)).Alpha = XP.D(VQ.cte(10408));
-            info.GetStableState((ControlInfo.EStableState)VQ.C(10412)).Position = entity.D;
+            info.GetStableState((ControlInfo.EStableState)VQ.C(10412)).Position = entity.Position;
         }
 
         /// <summary>
@@ -91,14 +91,14 @@ namespace A
             K entity = info.Entity;
             info.GetStableState((ControlInfo.EStableState)VQ.C(10416)).Scale = XP.D(VQ.cte(10420));
             info.GetStableState((ControlInfo.EStableState)VQ.C(10424)).Alpha = XP.D(VQ.cte(10428));
-            info.GetStableState((ControlInfo.EStableState)VQ.C(10432)).Position = entity.D;
-            info.GetStableState((ControlInfo.EStableState)VQ.C(10436)).Position = entity.D;
-            info.GetStableState((ControlInfo.EStableState)VQ.C(10440)).Position = entity.D;
+            info.GetStableState((ControlInfo.EStableState)VQ.C(10432)).Position = entity.Position;
+            info.GetStableState((ControlInfo.EStableState)VQ.C(10436)).Position = entity.Position;
+            info.GetStableState((ControlInfo.EStableState)VQ.C(10440)).Position = entity.Position;
             info.GetStableState((ControlInfo.EStableState)VQ.C(10444)).Scale = XP.D(VQ.cte(10448));
-            info.GetStableState((ControlInfo.EStableState)VQ.C(10452)).Position = entity.D;
+            info.GetStableState((ControlInfo.EStableState)VQ.C(10452)).Position = entity.Position;
             info.GetStableState((ControlInfo.EStableState)VQ.C(10456)).Scale = XP.D(VQ.cte(10460));
-            info.GetStableState((ControlInfo.EStableState)VQ.C(10464)).Position = entity.D;
-            info.GetStableState((ControlInfo.EStableState)VQ.C(10468)).Position = entity.D;
+            info.GetStableState((ControlInfo.EStableState)VQ.C(10464)).Position = entity.Position;
+            info.GetStableState((ControlInfo.EStableState)VQ.C(10468)).Position = entity.Position;
             info.GetStableState((ControlInfo.EStableState)VQ.C(10472)).Scale = XP.D(VQ.cte(10476));
             info.GetStableState((ControlInfo.EStableState)VQ.C(10480)).Alpha = XP.D(VQ.cte(10484));
         }
@@ -113,19 +113,19 @@ namespace A
             XP baseScale = XP.D(VQ.cte(10488));
             info.GetStableState((ControlInfo.EStableState)VQ.C(10492)).Scale = baseScale;
             info.GetStableState((ControlInfo.EStableState)VQ.C(10496)).Alpha = XP.D(VQ.cte(10500));
-            info.GetStableState((ControlInfo.EStableState)VQ.C(10504)).Position = entity.D;
+            info.GetStableState((ControlInfo.EStableState)VQ.C(10504)).Position = entity.Position;
             info.GetStableState((ControlInfo.EStableState)VQ.C(10508)).Scale = baseScale;
-            info.GetStableState((ControlInfo.EStableState)VQ.C(10512)).Position = entity.D;
+            info.GetStableState((ControlInfo.EStableState)VQ.C(10512)).Position = entity.Position;
             info.GetStableState((ControlInfo.EStableState)VQ.C(10516)).Scale = baseScale;
-            info.GetStableState((ControlInfo.EStableState)VQ.C(10520)).Position = entity.D;
+            info.GetStableState((ControlInfo.EStableState)VQ.C(10520)).Position = entity.Position;
             info.GetStableState((ControlInfo.EStableState)VQ.C(10524)).Scale = baseScale;
             info.GetStableState((ControlInfo.EStableState)VQ.C(10528)).Scale = XP.D(VQ.cte(10532));
-            info.GetStableState((ControlInfo.EStableState)VQ.C(10536)).Position = entity.D;
+            info.GetStableState((ControlInfo.EStableState)VQ.C(10536)).Position = entity.Position;
             // Scale here is baseScale times a factor, so changing baseScale moves this state along
             // with the others.
             info.GetStableState((ControlInfo.EStableState)VQ.C(10540)).Scale = XP.C(baseScale, XP.D(VQ.cte(10544)));
-            info.GetStableState((ControlInfo.EStableState)VQ.C(10548)).Position = entity.D;
-            info.GetStableState((ControlInfo.EStableState)VQ.C(10552)).Position = entity.D;
+            info.GetStableState((ControlInfo.EStableState)VQ.C(10548)).Position = entity.Position;
+            info.GetStableState((ControlInfo.EStableState)VQ.C(10552)).Position = entity.Position;
             // Two factors are multiplied onto baseScale in turn to give this state's scale.
             info.GetStableState((ControlInfo.EStableState)VQ.C(10556)).Scale = XP.C(XP.C(baseScale, XP.D(VQ.cte(10560))), XP.D(VQ.cte(10564)));
             info.GetStableState((ControlInfo.EStableState)VQ.C(10568)).Alpha = XP.D(VQ.cte(10572));
@@ -137,16 +137,16 @@ namespace A
             ControlInfo info = new ControlInfo(entity);
             info.GetStableState((ControlInfo.EStableState)VQ.C(10576)).Scale = XP.D(VQ.cte(10580));
             info.GetStableState((ControlInfo.EStableState)VQ.C(10584)).Alpha = XP.D(VQ.cte(10588));
-            info.GetStableState((ControlInfo.EStableState)VQ.C(10592)).Position = entity.D;
+            info.GetStableState((ControlInfo.EStableState)VQ.C(10592)).Position = entity.Position;
             info.GetStableState((ControlInfo.EStableState)VQ.C(10596)).Scale = XP.D(VQ.cte(10600));
-            info.GetStableState((ControlInfo.EStableState)VQ.C(10604)).Position = entity.D;
+            info.GetStableState((ControlInfo.EStableState)VQ.C(10604)).Position = entity.Position;
             info.GetStableState((ControlInfo.EStableState)VQ.C(10608)).Scale = XP.D(VQ.cte(10612));
-            info.GetStableState((ControlInfo.EStableState)VQ.C(10616)).Position = entity.D;
+            info.GetStableState((ControlInfo.EStableState)VQ.C(10616)).Position = entity.Position;
             info.GetStableState((ControlInfo.EStableState)VQ.C(10620)).Scale = XP.D(VQ.cte(10624));
-            info.GetStableState((ControlInfo.EStableState)VQ.C(10628)).Position = entity.D;
+            info.GetStableState((ControlInfo.EStableState)VQ.C(10628)).Position = entity.Position;
             info.GetStableState((ControlInfo.EStableState)VQ.C(10632)).Scale = XP.D(VQ.cte(10636));
-            info.GetStableState((ControlInfo.EStableState)VQ.C(10640)).Position = entity.D;
-            info.GetStableState((ControlInfo.EStableState)VQ.C(10644)).Position = entity.D;
+            info.GetStableState((ControlInfo.EStableState)VQ.C(10640)).Position = entity.Position;
+            info.GetStableState((ControlInfo.EStableState)VQ.C(10644)).Position = entity.Position;
             info.GetStableState((ControlInfo.EStableState)VQ.C(10648)).Scale = XP.D(VQ.cte(10652));
             info.GetStableState((ControlInfo.EStableState)VQ.C(10656)).Alpha = XP.D(VQ.cte(10660));
             return info;
@@ -158,12 +158,12 @@ namespace A
         public static ControlInfo CreateAnchored(K entity)
         {
             ControlInfo info = new ControlInfo(entity);
-            info.GetStableState((ControlInfo.EStableState)VQ.C(10664)).Position = entity.D;
-            info.GetStableState((ControlInfo.EStableState)VQ.C(10668)).Position = entity.D;
-            info.GetStableState((ControlInfo.EStableState)VQ.C(10672)).Position = entity.D;
-            info.GetStableState((ControlInfo.EStableState)VQ.C(10676)).Position = entity.D;
-            info.GetStableState((ControlInfo.EStableState)VQ.C(10680)).Position = entity.D;
-            info.GetStableState((ControlInfo.EStableState)VQ.C(10684)).Position = entity.D;
+            info.GetStableState((ControlInfo.EStableState)VQ.C(10664)).Position = entity.Position;
+            info.GetStableState((ControlInfo.EStableState)VQ.C(10668)).Position = entity.Position;
+            info.GetStableState((ControlInfo.EStableState)VQ.C(10672)).Position = entity.Position;
+            info.GetStableState((ControlInfo.EStableState)VQ.C(10676)).Position = entity.Position;
+            info.GetStableState((ControlInfo.EStableState)VQ.C(10680)).Position = entity.Position;
+            info.GetStableState((ControlInfo.EStableState)VQ.C(10684)).Position = entity.Position;
             return info;
         }
 

@@ -484,6 +484,18 @@ namespace A
             }
         }
 
+        // The unlock panel's names: set_E = Shown, F = Update.
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_E(bool value)
+        {
+            this.Shown = value;
+        }
+
+        public void F(XP elapsed)
+        {
+            this.Update(elapsed);
+        }
+
         public void Update(XP elapsed)
         {
             // Layout runs first: the counters are placed from the Position set there, and the hit

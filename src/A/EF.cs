@@ -194,5 +194,49 @@ namespace A
         {
             scroller.cvw();
         }
+
+        /// <summary>
+        /// Scroll position when the current press started; a release that left it unchanged is a
+        /// tap and selects the row under the stylus.
+        /// </summary>
+        private ZP pressScrollPos;
+
+        private ZP lastPointer;
+
+        /// <summary>
+        /// Runs while the list is active: a press starts a drag (ul = E), each held frame moves
+        /// the scroller by the stylus's vertical travel, and the release ends the drag. A release
+        /// without any scrolling counts as a click on the row under the stylus.
+        /// </summary>
+        private void D(XP deltaTime, List<YO> entries)
+        {
+            ZP pointer = ui.get_C();
+            switch (ul)
+            {
+                case JE.C:
+                    if (ui.IsDown)
+                    {
+                        ul = JE.E;
+                        pressScrollPos = scroller.ScrollPos;
+                        lastPointer = pointer;
+                    }
+                    break;
+                case JE.E:
+                    if (ui.IsDown)
+                    {
+                        scroller.G(deltaTime, new ZP(XP.D(0), XP.F(pointer.cms, lastPointer.cms)));
+                        lastPointer = pointer;
+                    }
+                    else
+                    {
+                        ul = JE.C;
+                        if (scroller.ScrollPos.cms == pressScrollPos.cms)
+                        {
+                            HandleClick(pointer, entries);
+                        }
+                    }
+                    break;
+            }
+        }
     }
 }

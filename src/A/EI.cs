@@ -60,6 +60,16 @@ namespace A
             _dragItem = a;
         }
 
+        /// <summary>
+        /// The start panel's name (LJ, when the battle resumes): sets the strip's show/hide
+        /// progress, Marketplace.Offset (probable: read from the argument, OM.bwp).
+        /// </summary>
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_C(XP a)
+        {
+            _reductionScroll.set_C(a);
+        }
+
         public ZP TargetDragPos
         {
             get

@@ -62,7 +62,7 @@ namespace A
             }
         }
 
-        public XP G
+        public XP BackAlpha
         {
             get
             {
@@ -74,7 +74,7 @@ namespace A
             }
         }
 
-        public XP H
+        public XP FrontAlpha
         {
             get
             {
@@ -86,7 +86,7 @@ namespace A
             }
         }
 
-        public XP I
+        public XP FillRatio
         {
             get
             {
@@ -98,7 +98,7 @@ namespace A
             }
         }
 
-        public XP J
+        public XP MinFillWidth
         {
             get
             {
@@ -110,7 +110,7 @@ namespace A
             }
         }
 
-        public XP K
+        public XP BarHeight
         {
             get
             {
@@ -121,6 +121,36 @@ namespace A
                 this.barHeight = value;
             }
         }
+
+        // The callers' letters (FH, IJ, HJ): G = BackAlpha, H = FrontAlpha, I = FillRatio,
+        // J = MinFillWidth, K = BarHeight; E = Color, or Alpha when given a number; F = Opacity
+        // (the owners pass the world's fade value to every bar).
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_G(XP value) { BackAlpha = value; }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_H(XP value) { FrontAlpha = value; }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public XP get_I() { return FillRatio; }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_I(XP value) { FillRatio = value; }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_J(XP value) { MinFillWidth = value; }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_K(XP value) { BarHeight = value; }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_E(UnityEngine.Color value) { Color = value; }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_E(XP value) { Alpha = value; }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_F(XP value) { Opacity = value; }
 
         public bool E()
         {
@@ -142,7 +172,7 @@ namespace A
                 color = value;
                 if (this.E())
                 {
-                    this.foreground.F = this.color;
+                    this.foreground.Colour = this.color;
                 }
             }
         }
@@ -160,16 +190,16 @@ namespace A
             XP height = (XP)CQ.E(Global.Consts.UI.GUIBar.Height * Stage.FixNoStretch);
             // The background is requested first and the foreground second. F hands them back in
             // the reverse order.
-            this.background = owner.D.C.C();
-            background.E = VQ.C(45328);
-            background.F = UnityEngine.Color.black;
-            background.I = height;
-            background.C = (XP)VQ.cte(45332);
-            foreground = owner.D.C.C();
-            foreground.E = VQ.C(45336);
-            foreground.F = this.color;
-            foreground.I = height;
-            foreground.C = (XP)VQ.cte(45340);
+            this.background = owner.GetWorld().C.C();
+            background.Order = VQ.C(45328);
+            background.Colour = UnityEngine.Color.black;
+            background.Height = height;
+            background.Alpha = (XP)VQ.cte(45332);
+            foreground = owner.GetWorld().C.C();
+            foreground.Order = VQ.C(45336);
+            foreground.Colour = this.color;
+            foreground.Height = height;
+            foreground.Alpha = (XP)VQ.cte(45340);
             created = VQ.C(45344) != 0;
         }
 
@@ -183,8 +213,8 @@ namespace A
             {
                 return;
             }
-            owner.D.C.C(this.foreground);
-            owner.D.C.C(this.background);
+            owner.GetWorld().C.C(this.foreground);
+            owner.GetWorld().C.C(this.background);
             foreground = null;
             background = null;
             created = VQ.C(45348) != 0;
@@ -231,28 +261,28 @@ namespace A
                 if (XP.H(fillWidth, XP.D(VQ.cte(45364))))
                 {
                     this.foreground.Q(left, top, left + fillWidth, bottom);
-                    this.foreground.C = this.foregroundAlpha * this.opacity;
+                    this.foreground.Alpha = this.foregroundAlpha * this.opacity;
                 }
                 else
                 {
-                    this.foreground.C = (XP)VQ.cte(45368);
+                    this.foreground.Alpha = (XP)VQ.cte(45368);
                 }
                 if (XP.H(emptyWidth, XP.D(VQ.cte(45372))))
                 {
                     // The background starts just past the filled part, so the two quads do not
                     // overlap.
                     this.background.Q(left + fillWidth + (XP)VQ.C(45376), top, right, bottom);
-                    this.background.C = this.backgroundAlpha * this.opacity;
+                    this.background.Alpha = this.backgroundAlpha * this.opacity;
                 }
                 else
                 {
-                    this.background.C = (XP)VQ.cte(45380);
+                    this.background.Alpha = (XP)VQ.cte(45380);
                 }
             }
             else
             {
-                this.foreground.C = (XP)VQ.cte(45384);
-                this.background.C = (XP)VQ.cte(45388);
+                this.foreground.Alpha = (XP)VQ.cte(45384);
+                this.background.Alpha = (XP)VQ.cte(45388);
             }
         }
 
@@ -271,46 +301,46 @@ namespace A
             {
                 // The width here is computed with CQ.E, while the other overload uses CQ.dfs and
                 // adds an offset, so the two overloads can round differently.
-                XP fillWidth = (XP)CQ.E(owner.D * this.fillRatio);
+                XP fillWidth = (XP)CQ.E(owner.GetScale() * this.fillRatio);
                 if (XP.H(fillRatio, XP.D(VQ.cte(45392))))
                 {
                     fillWidth = CQ.C(minFillWidth, fillWidth);
                 }
-                XP emptyWidth = owner.D - fillWidth;
+                XP emptyWidth = owner.GetScale() - fillWidth;
                 XP height = this.L();
                 XP left;
                 XP top;
                 XP right;
                 XP bottom;
-                AQ position = owner.D;
-                left = (XP)CQ.dfs(position.cmu - owner.D / (XP)VQ.C(45396));
-                top = (XP)CQ.dfs(owner.D.cmv - height);
-                right = left + owner.D;
+                AQ position = owner.GetScreenPosition();
+                left = (XP)CQ.dfs(position.cmu - owner.GetScale() / (XP)VQ.C(45396));
+                top = (XP)CQ.dfs(owner.GetScreenPosition().cmv - height);
+                right = left + owner.GetScale();
                 bottom = top + height;
                 if (XP.H(fillWidth, XP.D(VQ.cte(45400))))
                 {
                     this.foreground.Q(left, top, left + fillWidth, bottom);
-                    this.foreground.C = this.foregroundAlpha * this.opacity;
+                    this.foreground.Alpha = this.foregroundAlpha * this.opacity;
                 }
                 else
                 {
-                    this.foreground.C = (XP)VQ.cte(45404);
+                    this.foreground.Alpha = (XP)VQ.cte(45404);
                 }
                 if (XP.H(emptyWidth, XP.D(VQ.cte(45408))))
                 {
                     this.background.Q(left + fillWidth + (XP)VQ.C(45412), top, right, bottom);
-                    this.background.C = this.backgroundAlpha * this.opacity;
+                    this.background.Alpha = this.backgroundAlpha * this.opacity;
                 }
                 else
                 {
-                    this.background.C = (XP)VQ.cte(45416);
+                    this.background.Alpha = (XP)VQ.cte(45416);
                 }
-                owner.D = AQ.T(owner.D, new AQ((XP)VQ.cte(45420), this.L() + owner.E(), XP.D(VQ.cte(45424))));
+                owner.set_D(AQ.T(owner.GetScreenPosition(), new AQ((XP)VQ.cte(45420), this.L() + owner.E(), XP.D(VQ.cte(45424)))));
             }
             else
             {
-                this.foreground.C = (XP)VQ.cte(45428);
-                this.background.C = (XP)VQ.cte(45432);
+                this.foreground.Alpha = (XP)VQ.cte(45428);
+                this.background.Alpha = (XP)VQ.cte(45432);
             }
         }
     }

@@ -140,5 +140,24 @@ namespace A
 				pos = ZP.L(pos, new ZP(halfWidth + Spacing, (XP)VQ.cte(2448)));
 			}
 		}
+
+		//-------------------------------------------------------------------
+		// Callers' names (NB).
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public void set_C(ZP v) { Position = v; }
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public void set_D(int v) { ItemsLayer = v; }
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public XP get_E() { return TotalWidth; }
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public void set_E(XP v) { ItemsValue = v; }
+
+		public void D(K item) { Add(item); }
+
+		public void D() { Arrange(); }
 	}
 } // namespace A

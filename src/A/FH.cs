@@ -51,11 +51,11 @@ namespace A
 		{
 			base.C(deltaTime);
 			// Both bars follow the world zoom so they keep their screen size.
-			XP worldScale = ((DF)this).get_D().Game.World.get_C().get_N();
+			XP worldScale = ((DF)this).GetBattle().Game.World.get_C().get_N();
 			HealthBar.set_F(worldScale);
 			ExperienceBar.set_F(worldScale);
 			HealthBar.D(deltaTime);
-			((DF)this).set_D(AQ.U(((DF)this).get_D(), new AQ(XP.D(VQ.cte(23684)), XP.C(Global.Consts.UI.ExperienceBar.ScreenOffsetY, Stage.FixNoStretch), XP.D(VQ.cte(23688)))));
+			((DF)this).set_D(AQ.U(((DF)this).GetScreenPosition(), new AQ(XP.D(VQ.cte(23684)), XP.C(Global.Consts.UI.ExperienceBar.ScreenOffsetY, Stage.FixNoStretch), XP.D(VQ.cte(23688)))));
 			// The position is moved before the experience bar updates so it is drawn at the offset
 			// and not on top of the health bar.
 			ExperienceBar.D(deltaTime);

@@ -366,12 +366,12 @@ namespace A
 				if ((object)rect != (object)m_buttonDown)
 				{
 					rect.get_C().set_C(OM.bwp);
-					rect.set_C((ZD.XD)VQ.C(22972));
+					rect.set_C((ZD.UControlInfoCompositeStateId)VQ.C(22972));
 				}
 				else
 				{
 					rect.get_C().set_C(OM.bwq);
-					rect.set_C((ZD.XD)VQ.C(22976));
+					rect.set_C((ZD.UControlInfoCompositeStateId)VQ.C(22976));
 				}
 			}
 			m_buttonDown = null;
@@ -384,7 +384,7 @@ namespace A
 		{
 			// A click here only fires when no button is already marked as entered and the target
 			// is in the one state this check accepts; otherwise the press is ignored.
-			if (m_buttonEnter == null && (int)p_target.get_C() == VQ.C(22984))
+			if (m_buttonEnter == null && (int)p_target.CompositeStateId == VQ.C(22984))
 			{
 				PerformClick(p_target);
 			}
@@ -464,7 +464,7 @@ namespace A
 						if (m_buttonPrevDown == null || (object)m_buttonPrevDown == (object)button)
 						{
 							m_buttonPrevDown = button;
-							if ((int)button.get_C() != 0 && (int)button.get_C() != VQ.C(23004))
+							if ((int)button.CompositeStateId != 0 && (int)button.CompositeStateId != VQ.C(23004))
 							{
 								mouseEntered = button;
 							}
@@ -492,11 +492,11 @@ namespace A
 			}
 			if (mouseEntered != null)
 			{
-				switch ((int)mouseEntered.get_C() - VQ.C(23024))
+				switch ((int)mouseEntered.CompositeStateId - VQ.C(23024))
 				{
 				case 0:
 				case 1:
-					mouseEntered.set_C((ZD.XD)VQ.C(23028));
+					mouseEntered.set_C((ZD.UControlInfoCompositeStateId)VQ.C(23028));
 					mouseEntered.get_C().set_C(OM.bwp);
 					break;
 				case 5:
@@ -505,7 +505,7 @@ namespace A
 					if (!isClickPerformable && mouseEntered.D(m_stylus.PosX, m_stylus.PosY) && m_buttonDown != null)
 					{
 						mouseEntered.get_C().set_C(OM.bwq);
-						mouseEntered.set_C((ZD.XD)VQ.C(23032));
+						mouseEntered.set_C((ZD.UControlInfoCompositeStateId)VQ.C(23032));
 						PlayClickSound(mouseEntered);
 						PerformClick(mouseEntered);
 						// The Click handler may remove this button from the list, for example when
@@ -525,12 +525,12 @@ namespace A
 				case 6:
 					if (!mouseEntered.D(m_stylus.PosX, m_stylus.PosY))
 					{
-						mouseEntered.set_C((ZD.XD)VQ.C(23040));
+						mouseEntered.set_C((ZD.UControlInfoCompositeStateId)VQ.C(23040));
 						m_buttonDown = null;
 					}
 					else if (!isClickPerformable)
 					{
-						mouseEntered.set_C((ZD.XD)VQ.C(23044));
+						mouseEntered.set_C((ZD.UControlInfoCompositeStateId)VQ.C(23044));
 						PlayClickSound(mouseEntered);
 						PerformClick(mouseEntered);
 					}
@@ -539,7 +539,7 @@ namespace A
 					mouseEntered.get_C().dam(deltaTick, m_finalizationAnimTime);
 					if (mouseEntered.get_C().dai())
 					{
-						mouseEntered.set_C((ZD.XD)VQ.C(23048));
+						mouseEntered.set_C((ZD.UControlInfoCompositeStateId)VQ.C(23048));
 						m_buttonEnter = mouseEntered;
 						RaiseButtonDown(mouseEntered);
 					}
@@ -547,7 +547,7 @@ namespace A
 				}
 				if (mouseEntered != null)
 				{
-					if ((int)mouseEntered.get_C() == VQ.C(23052) && !mouseEntered.get_C().D())
+					if ((int)mouseEntered.CompositeStateId == VQ.C(23052) && !mouseEntered.get_C().D())
 					{
 						if (isClickPerformable)
 						{
@@ -560,7 +560,7 @@ namespace A
 								m_buttonDown = mouseEntered;
 								if (mouseEntered.get_C().D())
 								{
-									mouseEntered.set_C((ZD.XD)VQ.C(23056));
+									mouseEntered.set_C((ZD.UControlInfoCompositeStateId)VQ.C(23056));
 								}
 							}
 						}
@@ -579,68 +579,68 @@ namespace A
 				}
 				if (mouseEntered != null)
 				{
-					switch ((int)mouseEntered.get_C() - VQ.C(23060))
+					switch ((int)mouseEntered.CompositeStateId - VQ.C(23060))
 					{
 					case 0:
 					case 1:
 					case 5:
-						arr.set_C((ZD.XD)VQ.C(23064));
+						arr.set_C((ZD.UControlInfoCompositeStateId)VQ.C(23064));
 						arr.get_C().set_C(mouseEntered.get_C().get_C());
 						break;
 					case 7:
-						arr.set_C((ZD.XD)VQ.C(23068));
+						arr.set_C((ZD.UControlInfoCompositeStateId)VQ.C(23068));
 						arr.get_C().set_C(mouseEntered.get_C().get_C());
 						break;
 					case 8:
-						arr.set_C((ZD.XD)VQ.C(23072));
+						arr.set_C((ZD.UControlInfoCompositeStateId)VQ.C(23072));
 						arr.get_C().set_C(OM.bwq);
 						break;
 					default:
-						arr.set_C((ZD.XD)VQ.C(23076));
+						arr.set_C((ZD.UControlInfoCompositeStateId)VQ.C(23076));
 						arr.get_C().set_C(OM.bwq);
 						break;
 					}
 				}
 				else
 				{
-					switch (arr.get_C())
+					switch (arr.CompositeStateId)
 					{
-					case ZD.XD.C:
-						if (!arr.get_C().D() && XP.H(arr.get_C(), XP.D(VQ.cte(23080))))
+					case ZD.UControlInfoCompositeStateId.C:
+						if (!arr.get_C().D() && XP.H(arr.Ratio, XP.D(VQ.cte(23080))))
 						{
-							arr.get_C().E(deltaTick, arr.get_C());
+							arr.get_C().E(deltaTick, arr.Ratio);
 						}
 						else
 						{
-							arr.set_C((ZD.XD)VQ.C(23084));
+							arr.set_C((ZD.UControlInfoCompositeStateId)VQ.C(23084));
 							arr.get_C().set_C(OM.bwp);
 						}
 						break;
-					case ZD.XD.D:
+					case ZD.UControlInfoCompositeStateId.D:
 						arr.get_C().E(deltaTick, m_initializationAnimTime);
 						if (arr.get_C().D())
 						{
-							arr.set_C((ZD.XD)VQ.C(23088));
+							arr.set_C((ZD.UControlInfoCompositeStateId)VQ.C(23088));
 							arr.get_C().set_C(OM.bwp);
 						}
 						break;
-					case ZD.XD.L:
+					case ZD.UControlInfoCompositeStateId.L:
 						arr.get_C().dam(deltaTick, m_finalizationAnimTime);
 						if (arr.get_C().dai())
 						{
-							arr.set_C((ZD.XD)VQ.C(23092));
+							arr.set_C((ZD.UControlInfoCompositeStateId)VQ.C(23092));
 						}
 						break;
-					case ZD.XD.F:
-					case ZD.XD.J:
+					case ZD.UControlInfoCompositeStateId.F:
+					case ZD.UControlInfoCompositeStateId.J:
 						arr.get_C().dam(deltaTick, m_normalizationAnimTime);
 						if (arr.get_C().dai())
 						{
-							arr.set_C((ZD.XD)VQ.C(23096));
+							arr.set_C((ZD.UControlInfoCompositeStateId)VQ.C(23096));
 						}
 						break;
 					default:
-						arr.set_C((ZD.XD)VQ.C(23100));
+						arr.set_C((ZD.UControlInfoCompositeStateId)VQ.C(23100));
 						break;
 					}
 				}
@@ -748,9 +748,9 @@ namespace A
 		{
 			if (!IsVisible())
 			{
-				m_buttonSprite = m_battle.get_D().get_C().C();
+				m_buttonSprite = m_battle.GetBattle().get_C().C();
 				m_buttonSprite.set_E(VQ.C(23108));
-				m_buttonSprite.set_L(m_battle.get_D().m_texBtnSell);
+				m_buttonSprite.set_L(m_battle.GetBattle().m_texBtnSell);
 				m_buttonSprite.N();
 				m_buttonSell = AE.C(m_buttonSprite);
 				m_buttonSell.add_C(new System.EventHandler(OnButtonSell));
@@ -775,7 +775,7 @@ namespace A
 				m_buttonList.Remove(m_buttonSell);
 				m_buttonSell = null;
 				m_buttonList = null;
-				m_battle.get_D().get_C().C(m_buttonSprite);
+				m_battle.GetBattle().get_C().C(m_buttonSprite);
 				m_buttonSprite = null;
 				m_isVisible = VQ.C(23120) != 0;
 			}
@@ -830,17 +830,17 @@ namespace A
 		{
 			if (m_active)
 			{
-				m_buttonSprite.set_L(m_battle.get_D().m_texBtnSell);
+				m_buttonSprite.set_L(m_battle.GetBattle().m_texBtnSell);
 				m_buttonSell.C((ZD.EStableState)VQ.C(23124)).set_E(XP.D(VQ.cte(23128)));
 				m_buttonSell.C((ZD.EStableState)VQ.C(23132)).set_E(XP.D(VQ.cte(23136)));
-				m_buttonSell.ClickSound = m_battle.get_D().m_sndSellBuilding;
+				m_buttonSell.ClickSound = m_battle.GetBattle().m_sndSellBuilding;
 			}
 			else
 			{
-				m_buttonSprite.set_L(m_battle.get_D().m_texBtnSellDisabled);
+				m_buttonSprite.set_L(m_battle.GetBattle().m_texBtnSellDisabled);
 				m_buttonSell.C((ZD.EStableState)VQ.C(23140)).set_E(XP.D(VQ.cte(23144)));
 				m_buttonSell.C((ZD.EStableState)VQ.C(23148)).set_E(XP.D(VQ.cte(23152)));
-				m_buttonSell.ClickSound = m_battle.get_D().m_sndMenuClick;
+				m_buttonSell.ClickSound = m_battle.GetBattle().m_sndMenuClick;
 			}
 			Stage.SP renderArgs = new Stage.SP(XP.D(VQ.cte(23156)));
 			m_buttonList.Update(this, renderArgs);
@@ -853,7 +853,7 @@ namespace A
 			m_buttonList.Cancel();
 			if (m_active)
 			{
-				Battle battle = m_battle.get_D();
+				Battle battle = m_battle.GetBattle();
 				// In multiplayer the sale is sent over the network and the guard is taken out of
 				// the world right away; in single player the battle does the sale itself.
 				if (battle.Multiplayer)

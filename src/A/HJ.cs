@@ -4,7 +4,7 @@ namespace A
 	{
 		/// <summary>
 		/// HJ draws an enchantment icon with a bar above the owning unit. It assumes the owner's
-		/// get_D() is a V, because the soul is read through that cast.
+		/// GetUnit() is a V, because the soul is read through that cast.
 		/// </summary>
 		private	readonly	DF					owner;
 
@@ -14,7 +14,7 @@ namespace A
 
 		public	      HJ(DF a) { owner = a; bar = new EK(owner); bar.set_H(Global.Consts.UI.Enchantment.Bar.FrontAlpha); bar.set_G(Global.Consts.UI.Enchantment.Bar.BackAlpha); }
 
-		protected	                IL		GetSoul()			{ return ((V) owner.get_D()).Soul; }
+		protected	                IL		GetSoul()			{ return ((V) owner.GetUnit()).Soul; }
 		
 		/// <summary>
 		/// This is safe to call repeatedly. The icon and bar are created only once, and later calls
@@ -24,7 +24,7 @@ namespace A
 		{
 			if (!initialised)
 			{
-				icon = owner.get_D().get_C().C();
+				icon = owner.GetBattle().get_C().C();
 				icon.set_E(VQ.C(39184));
 				bar.cyp();
 				initialised	= VQ.C(39188) != 0;
@@ -33,7 +33,7 @@ namespace A
 			IL	soul	= GetSoul();
 			// The soul's get_E() value indexes the texture array directly, so every value it can
 			// return must have a texture slot.
-			icon.set_L(owner.get_D().m_texAllEnchantments[(int) soul.get_E()]);
+			icon.set_L(owner.GetBattle().m_texAllEnchantments[(int) soul.get_E()]);
 			icon.N();
 			D(XP.D(VQ.cte(39192)));
 		}
@@ -45,7 +45,7 @@ namespace A
 		{
 			if (initialised)
 			{
-				owner.get_D().get_C().C(icon);	icon	= null;
+				owner.GetBattle().get_C().C(icon);	icon	= null;
 				bar.F();
 				initialised	= VQ.C(39196) != 0;
 			}
@@ -74,15 +74,15 @@ namespace A
 				// own size, so it stays centred whatever its size.
 				icon	.set_D	(ZP.K
 							(
-								new ZP(owner.get_D().cmu, owner.get_D().cmv),
+								new ZP(owner.GetScreenPosition().cmu, owner.GetScreenPosition().cmv),
 								new ZP
 								(
-									XP.F(XP.C(owner.get_D(), XP.D(VQ.cte(39204))), XP.D(icon.get_H(), XP.D(VQ.C(39208)))),
+									XP.F(XP.C(owner.GetScale(), XP.D(VQ.cte(39204))), XP.D(icon.get_H(), XP.D(VQ.C(39208)))),
 									XP.F(XP.D(icon.get_I(), XP.D(VQ.C(39212))), Global.Consts.UI.Enchantment.Icon.ScreenOffsetY)
 								)
 							));
 				DF x = owner;
-				x.set_D(AQ.T(x.get_D(), new AQ(XP.D(VQ.cte(39216)), XP.E(icon.get_I(), owner.E()), XP.D(VQ.cte(39220)))));
+				x.set_D(AQ.T(x.GetScreenPosition(), new AQ(XP.D(VQ.cte(39216)), XP.E(icon.get_I(), owner.E()), XP.D(VQ.cte(39220)))));
 			}
 		}
 	}

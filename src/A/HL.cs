@@ -655,5 +655,70 @@ namespace A
                 }
             }
         }
+
+        // The tutorial's names (helper TUT) for the moves above.
+        /// <summary>Jumps to position at once (czc).</summary>
+        public void SetPosition(AQ position)
+        {
+            czc(position);
+        }
+
+        /// <summary>Eases to position over time (F).</summary>
+        public void MoveTo(AQ position, XP time)
+        {
+            F(position, time);
+        }
+
+        /// <summary>The offset from the ground point under the reference screen spot (E).</summary>
+        public AQ OffsetTo(AQ position)
+        {
+            return E(position);
+        }
+
+        /// <summary>Turns around center to angle over time (F).</summary>
+        public void MoveTo(AQ center, XP angle, XP time)
+        {
+            F(center, angle, time);
+        }
+
+        /// <summary>Sets the one-shot turn around center to angle (H).</summary>
+        public void Focus(AQ center, XP angle)
+        {
+            H(center, angle);
+        }
+
+        /// <summary>Turns around center with a shake of the given load (I).</summary>
+        public void MoveArc(AQ center, XP angle, XP time, XP load)
+        {
+            I(center, angle, time, load);
+        }
+
+        /// <summary>Zooms at the screen point (E).</summary>
+        public void Zoom(float zoom, ZP screenPoint)
+        {
+            E(zoom, screenPoint);
+        }
+
+        /// <summary>Zooms at the screen point over time (E).</summary>
+        public void Zoom(float zoom, XP time, float power, ZP screenPoint)
+        {
+            E(zoom, time, power, screenPoint);
+        }
+
+        /// <summary>
+        /// The battle intro's switch for the scripted camera animations (O); it turns them off
+        /// while its state is saved.
+        /// </summary>
+        public bool Enabled
+        {
+            get { return O; }
+            set { O = value; }
+        }
+
+        /// <summary>Flies to position along the spline given by the two tangents (E).</summary>
+        public void Zoom(AQ position, XP time, UnityEngine.Vector2 startTangent, UnityEngine.Vector2 endTangent)
+        {
+            E(position, time, startTangent, endTangent);
+        }
     }
 }

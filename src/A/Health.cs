@@ -89,7 +89,7 @@ namespace A {
 
 		public XP LabelSize {
 			get {
-				return label.get_L();
+				return label.SpriteToDualTextualRatio;
 			}
 			set {
 				label.set_L(value);
@@ -108,7 +108,7 @@ namespace A {
 
 		public ZP LabelShift {
 			get {
-				return label.get_L();
+				return label.DeltaFontPosition;
 			}
 			set {
 				label.set_L(value);
@@ -118,7 +118,7 @@ namespace A {
 
 		public string Text {
 			get {
-				return label.get_L();
+				return label.Text;
 			}
 			set {
 				label.set_L(value);
@@ -149,6 +149,22 @@ namespace A {
 				icon.set_I(XP.F(value, XP.D(this.LabelSpace())));
 				this.Position = this.Position;
 			}
+		}
+
+		// The callers' names (I): set_L(string) = Text, set_L(XP) = LabelSize, L(FastTexture) =
+		// SetTexture.
+		[System.Runtime.CompilerServices.SpecialName]
+		public void set_L(string value) {
+			Text = value;
+		}
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public void set_L(XP value) {
+			LabelSize = value;
+		}
+
+		public void L(FastTexture a) {
+			SetTexture(a);
 		}
 
 		public void SetTexture(FastTexture a) {

@@ -30,20 +30,20 @@ namespace A
 		{
 			if (!C())
 			{
-				icon		= owner.get_D().get_C().C();
+				icon		= owner.GetBattle().get_C().C();
 				icon		.set_E(VQ.C(39224));
 				bar		.cyp();
 				initialised		= VQ.C(39228) != 0;
 			}
 
-			icon				.set_L(owner.get_D().m_texSlaveInCage);
+			icon				.set_L(owner.GetBattle().m_texSlaveInCage);
 			icon.N();
 		}
 		public	void		D		()
 		{
 			if (C())
 			{
-				owner			.get_D().get_C().C(icon);	icon	= null;
+				owner			.GetBattle().get_C().C(icon);	icon	= null;
 				bar			.F();
 				initialised			= VQ.C(39232) != 0;
 			}
@@ -64,9 +64,9 @@ namespace A
 		{
 			if (C())
 			{
-				icon.set_D(ZP.K(ZP.D(owner.get_D()),
+				icon.set_D(ZP.K(ZP.D(owner.GetScreenPosition()),
 									new ZP	(
-									XP.F(XP.C(owner.get_D(), XP.D(VQ.cte(39236))), XP.D(icon.get_H(), XP.D(VQ.C(39240)))),
+									XP.F(XP.C(owner.GetScale(), XP.D(VQ.cte(39236))), XP.D(icon.get_H(), XP.D(VQ.C(39240)))),
 									XP.F(XP.C(Global.Consts.UI.SlaveInCage.Icon.ScreenOffsetY, Stage.FixNoStretch), XP.D(icon.get_I(), XP.D(VQ.C(39244))))
 											)
 										));

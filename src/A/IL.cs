@@ -138,6 +138,13 @@ namespace A
             set { state = value; }
         }
 
+        // The callers' get_E (E() is the reset below).
+        [System.Runtime.CompilerServices.SpecialName]
+        public ELevelObjState get_E()
+        {
+            return ObjState;
+        }
+
         public XP SpawnDuration
         {
             get { return spawnDuration; }

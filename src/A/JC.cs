@@ -63,7 +63,7 @@ namespace A
         {
           Score *= VQ.cte(3624);
         }
-        Score /= Mathf.Pow(VQ.cte(3628), (float)((W)Target).get_M());
+        Score /= Mathf.Pow(VQ.cte(3628), (float)((W)Target).Health);
         return Score;
       }
     }
@@ -129,7 +129,7 @@ namespace A
       ((W)obj).set_L(component.m_side);
       ((W)obj).set_L(XP.D(component.m_radius));
       obj.set_L(component.m_destructable);
-      obj.set_I(battle.ItemManager.K(obj.get_L()));
+      obj.Height = battle.ItemManager.K(obj.LevelObj);
       // Kind zero gets an EL behaviour and every other kind a GL, so changing the enum order
       // changes which behaviour an object receives.
       if (obj.get_L() == 0)
@@ -140,7 +140,7 @@ namespace A
       {
         obj.set_L(new GL(obj));
       }
-      ((W)obj).set_M(VQ.C(3336) != 0);
+      ((W)obj).InPool = VQ.C(3336) != 0;
       LevelObjData component2 = obj.K.GetComponent<LevelObjData>();
       LevelObjData.C(component, component2);
       obj.Soul = new IL(battle.Game, battle, obj, battle.God);
@@ -152,10 +152,10 @@ namespace A
     {
       // Each registry list stores the node it returned in the item's GC, so Unregister can remove
       // the item from every list in constant time instead of searching.
-      item.get_L().C = all.AddLast(item);
-      item.get_L().D = bySide[((W)item).get_L()].AddLast(item);
-      item.get_L().E = byKind[item.get_L()].AddLast(item);
-      item.set_M(world.Warriors.AddLast(item));
+      item.Data.C = all.AddLast(item);
+      item.Data.D = bySide[((W)item).get_L()].AddLast(item);
+      item.Data.E = byKind[item.LevelObj].AddLast(item);
+      item.Node = world.Warriors.AddLast(item);
       tracker.D(item);
     }
 
@@ -165,17 +165,17 @@ namespace A
     /// </summary>
     protected void Unregister(V item)
     {
-      all.Remove(item.get_L().C);
-      item.get_L().C = null;
-      bySide[((W)item).get_L()].Remove(item.get_L().D);
-      item.get_L().D = null;
-      byKind[item.get_L()].Remove(item.get_L().E);
-      item.get_L().E = null;
+      all.Remove(item.Data.C);
+      item.Data.C = null;
+      bySide[((W)item).get_L()].Remove(item.Data.D);
+      item.Data.D = null;
+      byKind[item.LevelObj].Remove(item.Data.E);
+      item.Data.E = null;
       // The world node may be absent, so it is checked before removal and then cleared.
-      if (((W)item).get_M() != null)
+      if (((W)item).Node != null)
       {
-        world.Warriors.Remove(((W)item).get_M());
-        item.set_M((LinkedListNode<W>)null);
+        world.Warriors.Remove(((W)item).Node);
+        item.Node = (LinkedListNode<W>)null;
       }
       tracker.E(item);
     }
@@ -183,9 +183,9 @@ namespace A
     protected void Prepare(V item)
     {
       item.K.SetActiveRecursively(VQ.C(3340) != 0);
-      item.set_G(XP.D(VQ.cte(3344)));
+      item.G = XP.D(VQ.cte(3344));
       ((W)item).set_L(Color.white);
-      ((W)item).set_M(VQ.C(3348));
+      ((W)item).Batch = VQ.C(3348);
       Register(item);
     }
 
@@ -239,7 +239,7 @@ namespace A
       List<V> list = new List<V>();
       foreach (V item in C(kind))
       {
-        if (XP.H(((W)item).get_M(), XP.D(VQ.cte(3384))) && ((W)item).get_L() == side && item.Soul.Level < levelCap)
+        if (XP.H(((W)item).Health, XP.D(VQ.cte(3384))) && ((W)item).get_L() == side && item.Soul.Level < levelCap)
         {
           list.Add(item);
         }
@@ -301,13 +301,13 @@ namespace A
         // weights across the group, so the smallest weight maps to the low end and the largest to
         // the high end.
         item.set_L(CQ.dft(XP.E(XP.E(XP.C(XP.D(VQ.cte(3404)), XP.F(XP.D(VQ.cte(3408)), anchorScore)), XP.C(XP.D(VQ.cte(3412)), XP.F(XP.D(VQ.cte(3416)), groupScore))), XP.C(XP.D(VQ.cte(3420)), XP.F(XP.D(VQ.cte(3424)), othersScore)))));
-        item.set_L(CQ.E(item.get_L(), XP.D(VQ.C(3428))));
-        lowest = CQ.D(item.get_L(), lowest);
-        highest = CQ.C(item.get_L(), highest);
+        item.set_L(CQ.E(item.Weight, XP.D(VQ.C(3428))));
+        lowest = CQ.D(item.Weight, lowest);
+        highest = CQ.C(item.Weight, highest);
       }
       foreach (V item in group)
       {
-        item.set_L(CQ.J(lowest, highest, item.get_L()));
+        item.set_L(CQ.J(lowest, highest, item.Weight));
       }
     }
 
@@ -346,13 +346,13 @@ namespace A
         if (((W)item).get_L() == side)
         {
           list.Add(item);
-          total = XP.E(total, (isNest ? item.get_L() : XP.F(XP.D(VQ.cte(3468)), item.get_L())));
+          total = XP.E(total, (isNest ? item.Weight : XP.F(XP.D(VQ.cte(3468)), item.Weight)));
         }
       }
       total = XP.C(total, Global.NetRandom.GetValue(UQ.C(7202)));
       foreach (V item in list)
       {
-        total = XP.F(total, (isNest ? item.get_L() : XP.F(XP.D(VQ.cte(3472)), item.get_L())));
+        total = XP.F(total, (isNest ? item.Weight : XP.F(XP.D(VQ.cte(3472)), item.Weight)));
         if (XP.IsLessOrEqual(total, XP.D(VQ.cte(3476))))
         {
           return item;
@@ -460,7 +460,7 @@ namespace A
 
     public V D(ZP target, ESide side)
     {
-      return world.C<V>(target, C(side));
+      return world.FindNearest<V>(target, C(side));
     }
 
     /// <summary>
@@ -472,7 +472,7 @@ namespace A
       bool result = VQ.C(3496) != 0;
       foreach (V item in C(side))
       {
-        ELevelObj kind = item.get_L();
+        ELevelObj kind = item.LevelObj;
         if (kind != 0 && kind != ELevelObj.Nest)
         {
           result = VQ.C(3504) != 0;
@@ -487,7 +487,7 @@ namespace A
       LinkedList<V> linkedList = C(side);
       foreach (V item in linkedList)
       {
-        if (XP.IsNotEqual(((W)item).get_M(), XP.D(VQ.C(3536))) && item.Soul.get_E() != ESoulEstate.Incomplete)
+        if (XP.IsNotEqual(((W)item).Health, XP.D(VQ.C(3536))) && item.Soul.get_E() != ESoulEstate.Incomplete)
         {
           return VQ.C(3544) != 0;
         }

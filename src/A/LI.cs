@@ -109,7 +109,7 @@ namespace A
         /// </summary>
         public void C()
         {
-            bool flag = this.label.get_L().Length == 0 || this.label.get_L()[A.VQ.C(29952)] != A.VQ.C(29956);
+            bool flag = this.label.Text.Length == 0 || this.label.Text[A.VQ.C(29952)] != A.VQ.C(29956);
             if (flag)
             {
                 this.label.set_L(A.UQ.C(3719));
@@ -120,7 +120,7 @@ namespace A
         public void D()
         {
             // Restores the numeric text only when the label starts with that same character.
-            bool flag = this.label.get_L().Length > A.VQ.C(29960) && this.label.get_L()[A.VQ.C(29964)] == A.VQ.C(29968);
+            bool flag = this.label.Text.Length > A.VQ.C(29960) && this.label.Text[A.VQ.C(29964)] == A.VQ.C(29968);
             if (flag)
             {
                 this.label.set_L(this.Count.ToString());
@@ -236,5 +236,27 @@ namespace A
         private bool zoomOnIncrease;
 
         private int maxValue;
+
+        // GameplayGUI's names (helper TUT): the counter is shown or hidden by its label's alpha.
+        // G's flash sets the alpha again on its next run (open: the flash does not read shown).
+        private bool shown = true;
+
+        public void Show()
+        {
+            this.shown = true;
+            this.label.set_C(XP.D(VQ.cte(29976)));
+        }
+
+        public void Hide()
+        {
+            this.shown = false;
+            this.label.set_C(XP.D(0));
+        }
+
+        public bool TextShown
+        {
+            get { return this.shown; }
+            set { if (value) this.Show(); else this.Hide(); }
+        }
     }
 }

@@ -83,7 +83,7 @@ namespace A
 			playButton			= new UB(display, (int) SharedState.GameType != VQ.C(39788) ? playTextures : a.CommonElements.m_texBtnEmpty, a.CommonElements.FontMain);
 			playButton.set_L(PanelOffset);
 			playButton.set_F((int) SharedState.Side != VQ.C(39792) ? Global.Consts.UI.FontColour.ChaosPanelTitleTextColour : Global.Consts.UI.FontColour.OrderPanelTitleTextColour);
-			buttonHandler			= new UG(SharedState.Stylus, SharedState.SoundPlayer);
+			buttonHandler			= new UG(Game.Stylus, Game.SoundPlayer);
 		}
 
 		public	bool				cxo					()
@@ -185,12 +185,12 @@ namespace A
 		{
 			if ((int) State == VQ.C(39908))
 			{
-				SharedState.SoundPlayer								.PlayOneShot(battle.m_sndMenuClick);
+				Game.SoundPlayer								.PlayOneShot(battle.m_sndMenuClick);
 				if ((int) SharedState.GameType == VQ.C(39912))
 					DG.F			(SharedState);
 				if ((int) SharedState.MultiplayerGameType == VQ.C(39916))
 					SharedState.PlayerDiamonds						.E(VQ.C(39920));
-				SharedState.ActionServer							.set_E(VQ.C(39924) != 0);
+				Game.ActionServer							.set_E(VQ.C(39924) != 0);
 				closed												+= D;
 				D												(VQ.C(39928) != 0);
 			}
@@ -201,7 +201,7 @@ namespace A
 		}
 		public		void				E					(object a, System.EventArgs b)
 		{
-			SharedState.SoundPlayer								.PlayOneShot(battle.m_sndMenuClick);
+			Game.SoundPlayer								.PlayOneShot(battle.m_sndMenuClick);
 
 			D												(VQ.C(39932) != 0);
 			battle													.T();
@@ -245,8 +245,8 @@ namespace A
 		protected	void				ShowQueue					()
 		{
 			loadingLogo													.set_C(XP.D(VQ.C(39956)));
-			BattleGUI												.D();
-			((BG) BattleGUI.get_C())								.set_F(VQ.C(39960) != 0);
+			BattleGUI												.CreateSuperchargedOfferPanel();
+			((BG) BattleGUI.SuperchargedOfferPanel)								.set_F(VQ.C(39960) != 0);
 		}
 
 		/// <summary>
@@ -267,8 +267,8 @@ namespace A
 				panelTransition		.E(a, Global.Consts.Battle.Pause.PanelHideDuration);
 				background		.set_C(panelTransition.get_C());
 				loadingLogo		.set_C(!logoPulse.D() ? XP.D(VQ.C(39972)) : loadingImage.get_C());
-				if (BattleGUI.get_C() != null)
-					BattleGUI.get_C().F(panelTransition.get_D());
+				if (BattleGUI.SuperchargedOfferPanel != null)
+					BattleGUI.SuperchargedOfferPanel.F(panelTransition.get_D());
 				buttonHandler		.C(this, new Stage.SP(a));
 				if (playButton != null)
 					playButton		.set_C(XP.C(playButton.get_C(), panelTransition.get_D()));
@@ -298,7 +298,7 @@ namespace A
 				loadingLogo		.set_C(logoPulse.get_C());
 				break;
 			case 2:
-				if (((BG) BattleGUI.get_C()).Visibility.dai())
+				if (((BG) BattleGUI.SuperchargedOfferPanel).Visibility.dai())
 					E	(this, null);
 				break;
 			case 3:

@@ -497,20 +497,20 @@ namespace A
         }
 
         /// <summary>
-        /// This unit's solid flag is switched off during the query so that it does not collide with
+        /// This unit's InPool flag is switched off during the query so that it does not collide with
         /// itself. The flag is restored afterwards.
         /// </summary>
         private void CollideWith<TTarget>(OK<TTarget> obstacles, ref ZP position, ref int hits, ref W lastHit) where TTarget : W
         {
-            bool wasSolid = WarriorModel.M;
-            WarriorModel.M = VQ.C(51208) != 0;
-            foreach (TTarget obstacle in obstacles.C(WarriorModel.L)) {
+            bool wasSolid = WarriorModel.InPool;
+            WarriorModel.InPool = VQ.C(51208) != 0;
+            foreach (TTarget obstacle in obstacles.C(WarriorModel.Position)) {
                 if (ResolveCollision(ref position, obstacle)) {
                     hits = hits + VQ.C(51212);
                     lastHit = obstacle;
                 }
             }
-            WarriorModel.M = wasSolid;
+            WarriorModel.InPool = wasSolid;
         }
 
         /// <summary>
@@ -525,10 +525,10 @@ namespace A
             ZP start = ZP.D(WarriorModel.Position);
             ZP position = ZP.L(start, offset);
             if (avoidWarriors) {
-                CollideWith<BC>(God.World.C.C, ref position, ref hits, ref lastHit);
+                CollideWith<BC>(God.World.Rules.get_Tracker(), ref position, ref hits, ref lastHit);
             }
             if (avoidBuildings) {
-                CollideWith<V>(God.World.C.C, ref position, ref hits, ref lastHit);
+                CollideWith<V>(God.World.Timers.get_Tracker(), ref position, ref hits, ref lastHit);
             }
             if (hits == VQ.C(51220)) {
                 ZP desired = position;

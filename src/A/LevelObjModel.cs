@@ -176,6 +176,45 @@ namespace A
             shaderMode = mode;
         }
 
+        // The callers' XP L: the weight JC.Rank gives the object and JC.D draws by. Its
+        // declaration is lost with the second half of this class.
+        protected XP weight;
+
+        public XP Weight
+        {
+            get { return weight; }
+            set { weight = value; }
+        }
+
+        // Copied from LevelObjData.m_destructable when JC creates the object.
+        protected bool destructable;
+
+        public bool Destructable
+        {
+            get { return destructable; }
+            set { destructable = value; }
+        }
+
+        // The callers' set_L by argument type (get_L is read at the call sites through the
+        // readable members, as its return types differ): kind, destructable flag, weight.
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_L(ELevelObj value)
+        {
+            LevelObj = value;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_L(bool value)
+        {
+            Destructable = value;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public new void set_L(XP value)
+        {
+            Weight = value;
+        }
+
         public enum EState : int
         {
             Normal = 0,

@@ -28,8 +28,8 @@ namespace A {
             m_text.L = m_battle.CommonElements.FontSmall;
             m_text.L = text;
             m_text.Q();
-            m_text.E = m_layer;
-            m_text.F = ( m_battle.Game.SharedState.Side != Faction.EOrder ? Global.Consts.UI.FontColour.LevelUpChaos : Global.Consts.UI.FontColour.LevelUpOrder );
+            m_text.Order = m_layer;
+            m_text.Colour = ( m_battle.Game.SharedState.Side != Faction.EOrder ? Global.Consts.UI.FontColour.LevelUpChaos : Global.Consts.UI.FontColour.LevelUpOrder );
             m_icon=null;
             UpdatePosition();
         }
@@ -48,9 +48,9 @@ namespace A {
             m_text.L=m_battle.CommonElements.FontResources;
             m_text.L=s;
             m_text.Q();
-            m_text.G = XP.D(VQ.cte(1044));
-            m_text.E=m_layer;
-            m_text.F=Global.Consts.UI.FontColour.RageRes;
+            m_text.Scale = XP.D(VQ.cte(1044));
+            m_text.Order=m_layer;
+            m_text.Colour=Global.Consts.UI.FontColour.RageRes;
             m_icon=null;
             UpdatePosition();
         }
@@ -59,8 +59,8 @@ namespace A {
             // Reuses ShowAmount for the set-up, then overrides its colour, scale and string.
             // UpdatePosition runs again at the end so the layout accounts for the icon.
             ShowAmount(position,amount);
-            m_text.F = ( m_battle.Game.SharedState.Side != Faction.EOrder ? Global.Consts.UI.FontColour.DefaultChaos : Global.Consts.UI.FontColour.DefaultOrder );
-            m_text.G = XP.D(VQ.cte(1052));
+            m_text.Colour = ( m_battle.Game.SharedState.Side != Faction.EOrder ? Global.Consts.UI.FontColour.DefaultChaos : Global.Consts.UI.FontColour.DefaultOrder );
+            m_text.Scale = XP.D(VQ.cte(1052));
             // Unlike ShowAmount, the prefix here depends only on the amount, not on the player's
             // side.
             m_text.L = ( amount<=VQ.C(1056) ? string.Empty : UQ.C(3722) ) + amount.ToString();
@@ -68,16 +68,16 @@ namespace A {
             m_icon = m_display.C.C();
             m_icon.L = m_battle.m_texAllResources[(int)resource];
             m_icon.N();
-            m_icon.E = m_layer;
-            m_icon.G = XP.D(VQ.cte(1060));
+            m_icon.Order = m_layer;
+            m_icon.Scale = XP.D(VQ.cte(1060));
 
             // Faith and Rage replace the side-based colour; any other resource keeps it.
             switch( resource ) {
             case EBattleResource.EBR_Faith:
-                m_text.F = Global.Consts.UI.FontColour.FaithResForOrder;
+                m_text.Colour = Global.Consts.UI.FontColour.FaithResForOrder;
                 break;
             case EBattleResource.EBR_Rage:
-                m_text.F = Global.Consts.UI.FontColour.RageRes;
+                m_text.Colour = Global.Consts.UI.FontColour.RageRes;
                 break;
             }
 
@@ -109,15 +109,15 @@ namespace A {
                 // With an icon, text and icon are offset to either side of the projected x, using
                 // each element's H times G, so both must already have their final scale.
                 if( m_icon != null ) {
-                    m_text.D = new ZP( XP.E( XP.D(pos.x), XP.D( XP.C( m_icon.H, m_icon.G ), XP.D(VQ.C(1072)) ) ), XP.D(pos.y) );
-                    m_icon.D=new ZP( XP.F( XP.F( XP.D(pos.x), XP.D( XP.C( m_text.H, m_text.G ), XP.D(VQ.C(1076)) ) ), XP.D( XP.C( m_icon.H, m_icon.G ), XP.D(VQ.C(1080)) ) ), XP.D(pos.y) );
+                    m_text.Position = new ZP( XP.E( XP.D(pos.x), XP.D( XP.C( m_icon.Width, m_icon.Scale ), XP.D(VQ.C(1072)) ) ), XP.D(pos.y) );
+                    m_icon.Position=new ZP( XP.F( XP.F( XP.D(pos.x), XP.D( XP.C( m_text.Width, m_text.Scale ), XP.D(VQ.C(1076)) ) ), XP.D( XP.C( m_icon.Width, m_icon.Scale ), XP.D(VQ.C(1080)) ) ), XP.D(pos.y) );
                 }else{
-                    m_text.D=ZP.D(pos);
+                    m_text.Position=ZP.D(pos);
                 }
             }else{
-                m_text.C = XP.D(VQ.cte(1084));
+                m_text.Alpha = XP.D(VQ.cte(1084));
                 if( m_icon != null ) {
-                    m_icon.C = XP.D(VQ.cte(1088));
+                    m_icon.Alpha = XP.D(VQ.cte(1088));
                 }
             }
         }
@@ -140,13 +140,13 @@ namespace A {
                 scale=XP.E( bounce.Value, XP.C( bounce.InvertedValue, CQ.G( XP.C( XP.C( XP.F( XP.D(VQ.C(1100)), XP.C( bounce.InvertedValue, bounce.InvertedValue ) ), CQ.cnb ), XP.D(VQ.cte(1104)) ) ) ) );
             }
 
-            m_text.C = alpha;
+            m_text.Alpha = alpha;
             // Scale is squared before it is applied, on top of the per-mode base scale chosen in
             // ShowText or ShowAmount.
-            m_text.G = XP.C( XP.C( scale, scale ), m_textScale );
+            m_text.Scale = XP.C( XP.C( scale, scale ), m_textScale );
             if( m_icon != null) {
-                m_icon.C = alpha;
-                m_icon.G = XP.C( XP.C( scale, scale ), XP.D(VQ.cte(1108)) );
+                m_icon.Alpha = alpha;
+                m_icon.Scale = XP.C( XP.C( scale, scale ), XP.D(VQ.cte(1108)) );
             }
             UpdatePosition();
             // Only queued here, because the manager is still enumerating its active list; the

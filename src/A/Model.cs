@@ -49,6 +49,10 @@ namespace A
             set { nextId = value; }
         }
 
+        // Battle.G(string) resets the ids under this name, so both players number alike.
+        [System.Runtime.CompilerServices.SpecialName]
+        public static void set_L(int value) { NextId = value; }
+
         public int UniqueID
         {
             get { return uniqueId; }
@@ -254,6 +258,10 @@ namespace A
             set { Height = value; }
         }
 
+        // The callers' bool M is InPool, int M is Batch, LinkedListNode<Model> M is Node (the
+        // world list) and LinkedListNode<Model> L is Copy (the targeting list, UK); those call
+        // sites use the readable names, as get_M/get_L differ only by return type.
+
         // The callers' O: the damage multiplier (buildings: per level; warriors: per level and
         // item). Its declaration is lost like the ones above.
         protected XP damageMult;
@@ -268,6 +276,21 @@ namespace A
         {
             get { return DamageMult; }
             set { DamageMult = value; }
+        }
+
+        // The per-model behaviour the registries attach (JC, NC): GL, or EL for kind zero.
+        protected GL behaviour;
+
+        public GL Behaviour
+        {
+            get { return behaviour; }
+            set { behaviour = value; }
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_L(GL value)
+        {
+            Behaviour = value;
         }
 
         [System.Runtime.CompilerServices.SpecialName]

@@ -99,32 +99,32 @@ namespace A
 
     protected void Register(BC item)
     {
-      item.get_L().C = all.AddLast(item);
-      item.get_L().D = bySide[((W)item).get_L()].AddLast(item);
-      item.get_L().E = byKind[item.get_L()].AddLast(item);
+      item.Settings.C = all.AddLast(item);
+      item.Settings.D = bySide[((W)item).get_L()].AddLast(item);
+      item.Settings.E = byKind[item.WarriorType].AddLast(item);
       // Warriors on the local player's side are not added to the world list.
       if (((W)item).get_L() != battle.Game.SharedState.Side)
       {
-        ((W)item).set_M(world.Warriors.AddLast(item));
+        ((W)item).Node = world.Warriors.AddLast(item);
       }
       tracker.D(item);
     }
 
     protected void Unregister(BC item)
     {
-      all.Remove(item.get_L().C);
-      item.get_L().C = null;
-      bySide[((W)item).get_L()].Remove(item.get_L().D);
-      item.get_L().D = null;
-      byKind[item.get_L()].Remove(item.get_L().E);
-      item.get_L().E = null;
-      if (((W)item).get_M() != null)
+      all.Remove(item.Settings.C);
+      item.Settings.C = null;
+      bySide[((W)item).get_L()].Remove(item.Settings.D);
+      item.Settings.D = null;
+      byKind[item.WarriorType].Remove(item.Settings.E);
+      item.Settings.E = null;
+      if (((W)item).Node != null)
       {
-        world.Warriors.Remove(((W)item).get_M());
-        ((W)item).set_M((LinkedListNode<W>)null);
+        world.Warriors.Remove(((W)item).Node);
+        ((W)item).Node = (LinkedListNode<W>)null;
       }
       // Targeting is cleared for the warrior before it leaves the tracker.
-      if (((W)item).get_L())
+      if (((W)item).Copy != null)
       {
         battle.TargetingManager.C(item, VQ.C(3632) != 0);
         battle.TargetingManager.C(item, ((W)item).get_L(), VQ.C(3636) != 0);
@@ -141,11 +141,11 @@ namespace A
       bC.set_L(warrior);
       ((W)bC).set_L(FJ.cxf(warrior));
       bC.set_L(new GL(bC));
-      bC.set_G(FJ.M(warrior));
+      bC.G = FJ.M(warrior);
       ((W)bC).set_L(Color.white);
       bC.set_L(new LL(battle.Game, battle, bC, god));
-      ((W)bC).set_M(VQ.C(3640) != 0);
-      ((W)bC).set_M(VQ.C(3644));
+      ((W)bC).InPool = VQ.C(3640) != 0;
+      ((W)bC).Batch = VQ.C(3644);
       Register(bC);
       return bC;
     }
@@ -163,12 +163,12 @@ namespace A
 
     public BC C(ZP target, ESide side)
     {
-      return world.C<BC>(target, C(side));
+      return world.FindNearest<BC>(target, C(side));
     }
 
     public BC C(ZP target, EWarrior warrior)
     {
-      return world.C<BC>(target, C(warrior));
+      return world.FindNearest<BC>(target, C(warrior));
     }
 
     /// <summary>
@@ -184,8 +184,8 @@ namespace A
       int candidates = VQ.C(3648);
       foreach (BC item in C(side))
       {
-        XP health = ((W)item).get_M();
-        if (XP.H(health, XP.D(VQ.cte(3652))) && item.get_M())
+        XP health = ((W)item).Health;
+        if (XP.H(health, XP.D(VQ.cte(3652))) && item.InPool)
         {
           XP distanceSquared = ZP.K(ZP.D(((L)item).Position), target).H();
           if (!XP.IsLessOrEqual(distanceSquared, rangeSquared))
@@ -207,7 +207,7 @@ namespace A
     {
       foreach (BC item in C(side))
       {
-        if (XP.H(((W)item).get_M(), XP.D(VQ.cte(3664))) && item.get_M())
+        if (XP.H(((W)item).Health, XP.D(VQ.cte(3664))) && item.InPool)
         {
           bool crossed;
           // The Down side is tested against one bound and every other side against another,

@@ -160,6 +160,19 @@ namespace A {
             SetInfoRowsAlpha(XP.D(VQ.C(14236)));
         }
         /// <summary>
+        /// The password dialog's confirm for a new party: the creator keeps practice and
+        /// multiplayer, so only create and join go (F).
+        /// </summary>
+        public void CreatePartyWithPassword() {
+            F();
+        }
+        /// <summary>
+        /// The password dialog's confirm for joining a party: the joiner only gets Leave (G).
+        /// </summary>
+        public void AcceptPasswordAndJoin() {
+            G();
+        }
+        /// <summary>
         /// HideButton and ShowButton differ only in the constants they pass. Both change the scale
         /// and the enabled flag together.
         /// </summary>

@@ -248,6 +248,15 @@ namespace A
         public void set_C(XP value) { Value = value; }
 
         [System.Runtime.CompilerServices.SpecialName]
+
+        /// <summary>
+        /// GameplayGUI's eased value: the quadratic ease-out of Value (0 stays 0, 1 stays 1), the
+        /// same curve HL eases its moves with.
+        /// </summary>
+        public XP EasedProgress { get { return 1f - (1f - Value) * (1f - Value); } }
+
+        /// <summary>The tutorial's name for Backward.</summary>
+        public void Rewind(XP amount, XP duration) { dam(amount, duration); }
         public XP get_D() { return InvertedValue; }
     }
 

@@ -34,11 +34,36 @@ namespace A
             }
         }
 
-        // Battle's name for CurrentFrame (accessor style of A/OD.cs).
         [System.Runtime.CompilerServices.SpecialName]
         public int get_C()
         {
             return this.CurrentFrame;
+        }
+
+        /// <summary>
+        /// Set once this player's rules, and the host's shared random seed, have been sent.
+        /// </summary>
+        protected bool m_setupSent;
+
+        /// <summary>
+        /// Once the server has welcomed this client, each player sends its rules; the host (the
+        /// player the server welcomed first) sends the shared random seed before them. The server
+        /// stamps them with a frame like every action, so both sides seed Global.NetRandom on the
+        /// same frame, and each side installs the other's rules (Battle.G(string)), skipping its
+        /// own.
+        /// </summary>
+        protected void SendSetup()
+        {
+            if (this.m_setupSent || !this.m_game.ActionServer.IsWelcomed)
+            {
+                return;
+            }
+            this.m_setupSent = true;
+            if (this.m_game.ActionServer.IsHost)
+            {
+                this.C(UQ.C(266290) + new System.Random().Next());
+            }
+            this.C(UQ.C(266303) + this.m_game.SharedState.Side + Global.Helper.ConvertStringToHex(this.m_game.SharedState.ItemManager.Serialize()));
         }
 
         /// <summary>
@@ -180,7 +205,7 @@ namespace A
                         // The warrior's side picks which level object it spawns from; if that
                         // object is missing, nothing is spawned.
                         ELevelObj eLevelObj = (ELevelObj)(((int)eSide != VQ.C(63390)) ? VQ.C(63398) : VQ.C(63394));
-                        V v = this.m_battle.Game.World.C.ctt(eLevelObj);
+                        V v = this.m_battle.Game.World.Timers.ctt(eLevelObj);
                         if (v != null)
                         {
                             this.m_battle.G(eWarrior, spawnPosition, v);
@@ -211,16 +236,16 @@ namespace A
                         // position and side.
                         if ((int)eLevelObj2 == VQ.C(63434) || (int)eLevelObj2 == VQ.C(63438))
                         {
-                            v2 = this.m_game.World.C.ctt(eLevelObj2);
+                            v2 = this.m_game.World.Timers.ctt(eLevelObj2);
                         }
                         else
                         {
-                            v2 = this.m_game.World.C.C(decodedPositionFrom16bitInt2, side);
+                            v2 = this.m_game.World.Timers.C(decodedPositionFrom16bitInt2, side);
                         }
                         if (v2 != null)
                         {
-                            XP right = ZP.K(decodedPositionFrom16bitInt2, ZP.D(((L)v2).L)).H();
-                            XP right2 = XP.E(((W)v2).L, Global.Consts.Battle.LevelObjs.LevelUp.IconDropDistance);
+                            XP right = ZP.K(decodedPositionFrom16bitInt2, ZP.D(((L)v2).get_L())).H();
+                            XP right2 = XP.E(((W)v2).Radius, Global.Consts.Battle.LevelObjs.LevelUp.IconDropDistance);
                             // Squared lengths are compared, avoiding a square root; only taps
                             // within the drop distance of the object count.
                             if (XP.IsLessOrEqual(right, XP.C(right2, right2)))
@@ -232,15 +257,15 @@ namespace A
                                 if (!flag)
                                 {
                                     EMarketplaceItem marketplaceItemFrom_LevelObj = Marketplace.C(eLevelObj2);
-                                    List<TJ> items = ((Marketplace)this.m_battle.BattleGUI.C).C;
+                                    List<TJ> items = ((Marketplace)this.m_battle.BattleGUI.get_C()).Items;
                                     using (List<TJ>.Enumerator enumerator = items.GetEnumerator())
                                     {
                                         while (enumerator.MoveNext())
                                         {
                                             TJ current = enumerator.Current;
-                                            if (current.C == marketplaceItemFrom_LevelObj)
+                                            if (current.get_C() == marketplaceItemFrom_LevelObj)
                                             {
-                                                this.m_battle.GameResourcesCurrent.cwd(current.C, current.C);
+                                                this.m_battle.GameResourcesCurrent.cwd(current.ItemResource, current.TargetCost);
                                                 break;
                                             }
                                         }
@@ -313,7 +338,7 @@ namespace A
                 ESide eSide = (ESide)((!flag2) ? VQ.C(63546) : VQ.C(63542));
                 string encoded5 = action.Substring(VQ.C(63550));
                 ZP decodedPositionFrom16bitInt3 = Global.Math.GetDecodedPositionFrom16bitInt(encoded5);
-                V target = this.m_game.World.C.C(decodedPositionFrom16bitInt3, eSide);
+                V target = this.m_game.World.Timers.C(decodedPositionFrom16bitInt3, eSide);
                 if (this.m_battle.den(target))
                 {
                     this.m_battle.Q(target);
@@ -343,7 +368,7 @@ namespace A
                     return;
                 }
                 W w = null;
-                LinkedList<V> linkedList = this.m_game.World.C.C(eSide2);
+                LinkedList<V> linkedList = this.m_game.World.Timers.C(eSide2);
                 using (LinkedList<V>.Enumerator enumerator2 = linkedList.GetEnumerator())
                 {
                     while (enumerator2.MoveNext())
@@ -360,7 +385,7 @@ namespace A
                 // then BC objects of each side in the same order. The first id match wins.
                 if (w == null)
                 {
-                    linkedList = this.m_game.World.C.C((ESide)VQ.C(63582));
+                    linkedList = this.m_game.World.Timers.C((ESide)VQ.C(63582));
                     using (LinkedList<V>.Enumerator enumerator3 = linkedList.GetEnumerator())
                     {
                         while (enumerator3.MoveNext())
@@ -376,7 +401,7 @@ namespace A
                 }
                 if (w == null)
                 {
-                    LinkedList<BC> linkedList2 = this.m_game.World.C.C(eSide2);
+                    LinkedList<BC> linkedList2 = this.m_game.World.Rules.C(eSide2);
                     using (LinkedList<BC>.Enumerator enumerator4 = linkedList2.GetEnumerator())
                     {
                         while (enumerator4.MoveNext())
@@ -392,7 +417,7 @@ namespace A
                 }
                 if (w == null)
                 {
-                    LinkedList<BC> linkedList3 = this.m_game.World.C.C((ESide)VQ.C(63586));
+                    LinkedList<BC> linkedList3 = this.m_game.World.Rules.C((ESide)VQ.C(63586));
                     using (LinkedList<BC>.Enumerator enumerator5 = linkedList3.GetEnumerator())
                     {
                         while (enumerator5.MoveNext())
@@ -565,6 +590,7 @@ namespace A
         /// </summary>
         public void C(XP deltaTime)
         {
+            this.SendSetup();
             string text = this.m_game.ActionServer.daw();
             if (text.Length > VQ.C(63726))
             {

@@ -36,10 +36,10 @@ namespace A
 
 		protected FastTexture			C(JI time)
 		{
-			EDayTime dayTime = time.get_C();
+			EDayTime dayTime = time.DayTime;
 
 			// Before hour 22 the picture shows the previous day time; Evening wraps to Night.
-			if (!XP.H(time.get_C().get_C(), XP.D(22)))
+			if (!XP.H(time.Timer.get_C(), XP.D(22)))
 			{
 				if (dayTime == EDayTime.Evening)
 					dayTime = EDayTime.Night;
@@ -51,11 +51,11 @@ namespace A
 		}
 		protected FastTexture			D(JI time)
 		{
-			EDayTime dayTime = time.get_C();
+			EDayTime dayTime = time.DayTime;
 
 			// From hour 23 on, the next picture moves one day time forward; Evening wraps to
 			// Night.
-			if (XP.H(time.get_C().get_C(), XP.D(23)))
+			if (XP.H(time.Timer.get_C(), XP.D(23)))
 			{
 				if (dayTime == EDayTime.Evening)
 					dayTime = EDayTime.Night;
@@ -95,7 +95,7 @@ namespace A
 			this.nextPic.set_D(position);
 			this.frame.set_D(position);
 
-			XP hour = this.battle.BattleTime.get_C().get_C();
+			XP hour = this.battle.BattleTime.Timer.get_C();
 			bool afterNoon = XP.H(hour, XP.D(12));
 
 			// Before noon both pictures sit 72 units higher than after noon; the gap between them

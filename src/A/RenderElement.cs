@@ -29,7 +29,7 @@ namespace A {
 			get {
 				return layer;
 			}
-			protected set {
+			set {
 				if (layer != value) {
 					// Removing from the renderer before the change and adding back after keeps it
 					// sorted by the new layer.
@@ -310,6 +310,12 @@ namespace A {
 				return DefaultScale;
 			}
 		}
+
+		/// <summary>
+		/// BasicState's default alpha. A field, since a property E would clash with get_E(); taken
+		/// to be DefaultFactor, the one default no readable member names (probable).
+		/// </summary>
+		public static readonly XP E = DefaultFactor;
 
 		[System.Runtime.CompilerServices.SpecialName]
 		public XP get_C() {

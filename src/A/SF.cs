@@ -36,7 +36,7 @@ namespace A
 			shopIcon.N();
 			shopIcon.set_E(depth + VQ.C(15096));
 			TB shopTile = shopIcon;
-			shopTile.I = XP.C(shopTile.I, XP.D(VQ.cte(15100)));
+			shopTile.Height = XP.C(shopTile.Height, XP.D(VQ.cte(15100)));
 			playButton = new UB(World, elements.m_texBtnEmptyDisabled[VQ.C(15104)], elements.FontMain);
 			playButton.set_L(GetPlayButtonText(ahp));
 			playButton.set_L(XP.D(VQ.cte(15108)));
@@ -88,7 +88,7 @@ namespace A
 			missionIcon.set_L(missionsElements.m_texMissionsPanelPics[VQ.C(15168)]);
 			missionIcon.N();
 			TB missionTile = missionIcon;
-			missionTile.H = XP.C(missionTile.H, XP.D(VQ.cte(15172)));
+			missionTile.Width = XP.C(missionTile.Width, XP.D(VQ.cte(15172)));
 			missionIcon.set_E(depth + VQ.C(15176));
 			priceRow = new NB();
 			// The row is built in display order. Only the two location labels are kept, because
@@ -124,8 +124,8 @@ namespace A
 			scoreTracker = ahp.GlobalScoreTracker;
 			// Both handlers are on the same tracker event. One sets the general update flag, and
 			// the other checks the result against the current location.
-			scoreTracker.C += OnScoresUpdated;
-			scoreTracker.C += OnScoreReceived;
+			scoreTracker.CountryUpdated += OnScoresUpdated;
+			scoreTracker.CountryUpdated += OnScoreReceived;
 			// Empty means no region is selected. SelectDefaultRegion checks for this.
 			selectedRegion = string.Empty;
 		}

@@ -101,7 +101,13 @@ namespace A
         {
             C,
             D,
-            E
+            E,
+            /// <summary>
+            /// EF's names: DA while the stylus is up (the list glides on), DB while it is held
+            /// (the drag moves the list, so no inertia is added).
+            /// </summary>
+            DA = D,
+            DB = C
         }
     }
 }

@@ -165,6 +165,12 @@ namespace A
 			this.battle = battle;
 		}
 
+		/// <summary>The tutorial's name for the target markers placed so far.</summary>
+		public LinkedList<UK.TK> Targets
+		{
+			get { return markers; }
+		}
+
 		public int C(ESide side)
 		{
 			// One list per side: blw for the matching side, blx for all others.

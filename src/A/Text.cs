@@ -104,6 +104,12 @@ namespace A
         {
         }
 
+        /// <summary>The tutorial's name for Set(contents).</summary>
+        public void SetText(string contents)
+        {
+            Set(contents);
+        }
+
         public void Set(string contents)
         {
             Set(ClipRect, Pos, contents);

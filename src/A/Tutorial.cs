@@ -60,6 +60,40 @@ namespace A
 			}
 	
 		#endregion
+		#region Callers' names
+
+		// set_L/get_L = Texture; M() = ResetSize, N() = ResetSizeStretched, T() = ResetSizeUniform
+		// (the three are matched to M/N/T by declaration order, a guess). M() hides
+		// RenderElement.M() (Deinitialise); the pools call that one through a K cast.
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public void set_L (FastTexture value)
+			{
+			Texture = value;
+			}
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public new FastTexture get_L ()
+			{
+			return Texture;
+			}
+
+		public new void M ()
+			{
+			ResetSize ();
+			}
+
+		public void N ()
+			{
+			ResetSizeStretched ();
+			}
+
+		public void T ()
+			{
+			ResetSizeUniform ();
+			}
+
+		#endregion
 		}
 
 	#endregion
@@ -103,6 +137,17 @@ namespace A
 			m_sprite.Scale = XP.D (VQ.C(2844));
 			}
 		
+		/// <summary>
+		/// Callers that have a single background texture.
+		/// </summary>
+		public SDualText (
+			DC a_tutorialState,
+			FastTexture a_textTexture,
+			TO a_textFont)
+			: this (a_tutorialState, new FastTexture[] { a_textTexture }, a_textFont)
+			{
+			}
+
 		#endregion
 		#region Accessors
 
@@ -286,6 +331,32 @@ namespace A
 				}
 			}
 
+		// The callers' names: set_L(string) = Text, set_L(ZP) = DeltaFontPosition, set_L(XP) =
+		// SpriteToDualTextualRatio, set_L(FastTexture) = Texture.
+		[System.Runtime.CompilerServices.SpecialName]
+		public void set_L (string value)
+			{
+			Text = value;
+			}
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public void set_L (ZP value)
+			{
+			DeltaFontPosition = value;
+			}
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public void set_L (XP value)
+			{
+			SpriteToDualTextualRatio = value;
+			}
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public void set_L (FastTexture value)
+			{
+			Texture = value;
+			}
+
 		public void SetTextures (FastTexture[] a_textures)
 			{
 			m_textures = a_textures;
@@ -396,16 +467,16 @@ namespace A
 			m_continueText = a_tutorialState.C.C ();
 			m_continueText.Font = m_textFont;
 			m_continueText.Text = m_battle.Game.SharedState.Texts.C (UQ.C(6821));
-			m_continueText.E = m_zOrder + VQ.C(3128);
+			m_continueText.Order = m_zOrder + VQ.C(3128);
 			// The continue prompt sits above the bottom cinematic strip, centred horizontally.
 			XP height = XP.D (XP.C (XP.D (Stage.ScreenHeight), Consts.Tutorial.CinematicStrips.StripToScreenHeightRatio),
 				XP.D (VQ.C(3132)));
-			m_continueText.D =
+			m_continueText.Position =
 				new ZP (
 					XP.D (Stage.ScreenWidth / VQ.cte(3136)),
 					XP.F (XP.D (Stage.ScreenHeight), height));
 			m_continueText.FitToTextNoStretch ();
-			m_continueText.C = XP.D (VQ.cte(3140));
+			m_continueText.Alpha = XP.D (VQ.cte(3140));
 			}
 
 		#endregion
@@ -720,9 +791,9 @@ namespace A
 					}
 				m_narratorSprite.Texture = m_elements.m_texNarrators [(int)m_narrator];
 				m_narratorSprite.ResetSizeUniform ();
-				m_narratorSprite.E = m_zOrder;
-				m_narratorSprite.G = Consts.Tutorial.Narrator.Scale.LinearMin;
-				m_narratorSprite.D = m_narratorPosition;
+				m_narratorSprite.Order = m_zOrder;
+				m_narratorSprite.Scale = Consts.Tutorial.Narrator.Scale.LinearMin;
+				m_narratorSprite.Position = m_narratorPosition;
 				ZP deltaVector = new ZP (XP.D (VQ.C(2912)), XP.C (XP.D (m_lineCount * VQ.C(2916)), Stage.FixNoStretch));
 				m_textBoxPosition = ZP.L (m_textBoxPosition, deltaVector);
 
@@ -755,31 +826,31 @@ namespace A
 					m_textBox.ResetSizeUniform ();
 					if (m_lineCount > VQ.C(2940))
 						{
-						m_textBox.I = XP.E (m_textBox.I,
+						m_textBox.Height = XP.E (m_textBox.Height,
 							XP.C (XP.D (VQ.C(2944) * (m_lineCount - VQ.C(2948))), Stage.FixNoStretch));
 						}
 
-					m_textBox.E = m_zOrder + VQ.C(2952);
-					m_textBox.G = Consts.Tutorial.TextBox.Scale.Min;
-					m_textBox.D = m_textBoxPosition;
-					m_textBox.J = m_textBoxTint;
-					ZP textBoxSize = new ZP (m_textBox.H, m_textBox.I);
+					m_textBox.Order = m_zOrder + VQ.C(2952);
+					m_textBox.Scale = Consts.Tutorial.TextBox.Scale.Min;
+					m_textBox.Position = m_textBoxPosition;
+					m_textBox.Rotation = m_textBoxTint;
+					ZP textBoxSize = new ZP (m_textBox.Width, m_textBox.Height);
 					ZP textOffset = new ZP (
 						XP.D (VQ.C(2956)),
 						XP.C (XP.D (VQ.C(2960)), Stage.FixNoStretch));
 					ZP textPosition = ZP.L (m_textBoxPosition, textOffset);
 					m_textRenderer.I (textPosition, textBoxSize, m_text);
 					m_textRenderer.I (m_textBoxTint);
-					m_narratorSprite.C = XP.D (VQ.cte(2964));
-					m_textBox.C = XP.D (VQ.cte(2968));
+					m_narratorSprite.Alpha = XP.D (VQ.cte(2964));
+					m_textBox.Alpha = XP.D (VQ.cte(2968));
 					m_textRenderer.K (XP.D (VQ.cte(2972)));
 					m_disabledClickArea = new YP (
 						YP.C (XP.D (VQ.C(2976)), XP.D (VQ.C(2980)), XP.D (Stage.ScreenWidth), XP.D (Stage.ScreenHeight)));
 					}
 
-				m_narratorSprite.G = XP.C (NarratorScale (m_narratorTime.C), Consts.Tutorial.Narrator.Scale.Final);
-				m_textBox.G = XP.C (NarratorScale (m_textBoxTime.C), Consts.Tutorial.TextBox.Scale.Final);
-				m_textRenderer.H = XP.C (m_textBox.G, Consts.Tutorial.TextBox.Scale.Ratio);
+				m_narratorSprite.Scale = XP.C (NarratorScale (m_narratorTime.C), Consts.Tutorial.Narrator.Scale.Final);
+				m_textBox.Scale = XP.C (NarratorScale (m_textBoxTime.C), Consts.Tutorial.TextBox.Scale.Final);
+				m_textRenderer.H = XP.C (m_textBox.Scale, Consts.Tutorial.TextBox.Scale.Ratio);
 				}
 			}
 
@@ -872,14 +943,14 @@ namespace A
 			else
 				{
 				m_tutorialTime.E (a_delta, m_textDelay);
-				m_narratorSprite.G = XP.C (NarratorScale (m_narratorTime.C), Consts.Tutorial.Narrator.Scale.Final);
+				m_narratorSprite.Scale = XP.C (NarratorScale (m_narratorTime.C), Consts.Tutorial.Narrator.Scale.Final);
 
 				m_narratorTime.E (a_delta, Consts.Tutorial.Narrator.FadeInDuration);
 				// The text box starts growing only once the narrator reaches the given phase.
 				if (XP.IsGreaterOrEqual (m_narratorTime.C, Consts.Tutorial.TextBox.StartPhase))
 					{
-					m_textBox.G = XP.C (NarratorScale (m_textBoxTime.C), Consts.Tutorial.TextBox.Scale.Final);
-					m_textRenderer.H = XP.C (m_textBox.G, Consts.Tutorial.TextBox.Scale.Ratio);
+					m_textBox.Scale = XP.C (NarratorScale (m_textBoxTime.C), Consts.Tutorial.TextBox.Scale.Final);
+					m_textRenderer.H = XP.C (m_textBox.Scale, Consts.Tutorial.TextBox.Scale.Ratio);
 
 					m_textBoxTime.E (a_delta, Consts.Tutorial.TextBox.FadeInDuration);
 					}
@@ -901,11 +972,11 @@ namespace A
 
 				if (m_animateNarrator)
 					{
-					m_narratorSprite.C = XP.D (VQ.cte(3008));
+					m_narratorSprite.Alpha = XP.D (VQ.cte(3008));
 					}
-				m_textBox.C = XP.D (VQ.cte(3012));
+				m_textBox.Alpha = XP.D (VQ.cte(3012));
 				m_textRenderer.K (XP.D (VQ.cte(3016)));
-				m_continueText.C = XP.D (VQ.cte(3020));
+				m_continueText.Alpha = XP.D (VQ.cte(3020));
 				m_tutorialTime.C = OM.bwq;
 				}
 			}
@@ -913,10 +984,10 @@ namespace A
 		public void ForceHide ()
 			{
 			m_isShowing = VQ.C(3024) != 0;
-			m_narratorSprite.C = XP.D (VQ.cte(3028));
-			m_textBox.C = XP.D (VQ.cte(3032));
+			m_narratorSprite.Alpha = XP.D (VQ.cte(3028));
+			m_textBox.Alpha = XP.D (VQ.cte(3032));
 			m_textRenderer.K (XP.D (VQ.cte(3036)));
-			m_continueText.C = XP.D (VQ.cte(3040));
+			m_continueText.Alpha = XP.D (VQ.cte(3040));
 			m_tutorialTime.C = OM.bwq;
 			}
 
@@ -924,24 +995,24 @@ namespace A
 			{
 			if (m_isShowing)
 				{
-				m_narratorSprite.C = XP.D (VQ.cte(3044));
-				m_textBox.C = XP.D (VQ.cte(3048));
+				m_narratorSprite.Alpha = XP.D (VQ.cte(3044));
+				m_textBox.Alpha = XP.D (VQ.cte(3048));
 				m_textRenderer.K (XP.D (VQ.cte(3052)));
 
 				// Remembers whether the prompt was visible so Resume can restore it.
-				m_continueWasVisible = (!XP.IsEqual (m_continueText.C, XP.D (VQ.cte(3056))) ? VQ.C(3064) : VQ.C(3060)) != 0;
+				m_continueWasVisible = (!XP.IsEqual (m_continueText.Alpha, XP.D (VQ.cte(3056))) ? VQ.C(3064) : VQ.C(3060)) != 0;
 				}
-			m_continueText.C = XP.D (VQ.cte(3068));
+			m_continueText.Alpha = XP.D (VQ.cte(3068));
 			}
 
 		public void Resume ()
 			{
 			if (m_isShowing)
 				{
-				m_narratorSprite.C = XP.D (VQ.cte(3072));
-				m_textBox.C = XP.D (VQ.cte(3076));
+				m_narratorSprite.Alpha = XP.D (VQ.cte(3072));
+				m_textBox.Alpha = XP.D (VQ.cte(3076));
 				m_textRenderer.K (XP.D (VQ.cte(3080)));
-				m_continueText.C = XP.D (!m_continueWasVisible ? VQ.cte(3088) : VQ.cte(3084));
+				m_continueText.Alpha = XP.D (!m_continueWasVisible ? VQ.cte(3088) : VQ.cte(3084));
 				}
 			}
 
@@ -964,12 +1035,12 @@ namespace A
 				// alpha.
 				m_flashTime.dal (a_delta, Consts.Tutorial.ContinueFlashDuration);
 				XP cosinePhase = CQ.G (XP.C (m_flashTime.C, CQ.cnb));
-				m_continueText.C = CQ.F (Consts.Tutorial.ContinueFlashMinAlpha,
+				m_continueText.Alpha = CQ.F (Consts.Tutorial.ContinueFlashMinAlpha,
 					XP.D (VQ.cte(3100)), cosinePhase);
 				}
 			else
 				{
-				m_continueText.C = XP.D (VQ.C(3104));
+				m_continueText.Alpha = XP.D (VQ.C(3104));
 				}
 			}
 		#endregion
@@ -1066,6 +1137,128 @@ namespace A
 			Height = XP.C (Height, Stage.FixNoStretch);
 			}
 		
+		#endregion
+		#region Callers' names
+
+		// set_L(TO)/get_L() = Font, set_L(string) = Text; Q() = FitToText. The other sizing
+		// methods are matched by declaration order, skipping the letters RenderElement already
+		// uses (a guess): N/O/P = ResetSize/ResetSizeStretched/ResetSizeNoStretch, T/U =
+		// FitToTextStretched/FitToTextNoStretch. Text and Quad call the box Txt, TightText, Pos and
+		// Size (the scale the box is drawn at).
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public void set_L (TO value)
+			{
+			Font = value;
+			}
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public void set_L (string value)
+			{
+			Text = value;
+			}
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public new TO get_L ()
+			{
+			return Font;
+			}
+
+		public void N ()
+			{
+			ResetSize ();
+			}
+
+		public void O ()
+			{
+			ResetSizeStretched ();
+			}
+
+		public void P ()
+			{
+			ResetSizeNoStretch ();
+			}
+
+		public void Q ()
+			{
+			FitToText ();
+			}
+
+		public void T ()
+			{
+			FitToTextStretched ();
+			}
+
+		public void U ()
+			{
+			FitToTextNoStretch ();
+			}
+
+		public string Txt
+			{
+			get
+				{
+				return Text;
+				}
+			set
+				{
+				Text = value;
+				}
+			}
+
+		public TO TightText
+			{
+			get
+				{
+				return Font;
+				}
+			set
+				{
+				Font = value;
+				}
+			}
+
+		public ZP Pos
+			{
+			get
+				{
+				return Position;
+				}
+			set
+				{
+				Position = value;
+				}
+			}
+
+		public XP Size
+			{
+			get
+				{
+				return Scale;
+				}
+			set
+				{
+				Scale = value;
+				}
+			}
+
+		/// <summary>
+		/// Set by Text and Quad on every box; nothing in the tree reads it back for drawing.
+		/// </summary>
+		public XP Lightness
+			{
+			get
+				{
+				return m_lightness;
+				}
+			set
+				{
+				m_lightness = value;
+				}
+			}
+
+		private XP m_lightness;
+
 		#endregion
 		}
 

@@ -78,7 +78,21 @@ namespace A
             Phase8 = 8,
             Phase9 = 9,
             Phase10 = 10,
-            Phase11 = 11
+            Phase11 = 11,
+
+            // The callers' names (ZD.XD.C ...), matched to the phases in declaration order.
+            C = Phase0,
+            D = Phase1,
+            E = Phase2,
+            F = Phase3,
+            G = Phase4,
+            H = Phase5,
+            I = Phase6,
+            J = Phase7,
+            K = Phase8,
+            L = Phase9,
+            M = Phase10,
+            N = Phase11
         }
 
         /// <summary>
@@ -166,7 +180,7 @@ namespace A
         /// </summary>
         public void RaiseNotified()
         {
-            CM.C(_mEventInternal, this, new UG.SG(this));
+            CM.C(_mEventInternal, this, new UG.ButtonEventArgs(this));
         }
 
         #endregion
@@ -228,7 +242,7 @@ namespace A
             // state and a null value throws.
             set
             {
-                mCompositeState.C = value.C;
+                mCompositeState.Value = value.Value;
             }
         }
         #endregion
@@ -343,12 +357,12 @@ namespace A
             // by this cache.
             if (mColor32s == null)
             {
-                mColor32s = image.L.Texture.GetPixels32(VQ.C(9888));
+                mColor32s = image.Texture.Texture.GetPixels32(VQ.C(9888));
             }
 
             // Rows are flipped because texture pixel data starts at the bottom row while y is
             // measured from the top.
-            int index = (image.L.Height - y) * image.L.Width + x;
+            int index = (image.Texture.Height - y) * image.Texture.Width + x;
             // Points outside the pixel array are answered without reading a pixel, so out-of-image
             // coordinates cannot throw.
             if (index >= mColor32s.Length || index < VQ.C(9892))
@@ -371,11 +385,11 @@ namespace A
             switch ((int)usage - VQ.C(9912))
             {
                 case 0:
-                    return compositeState.C;
+                    return compositeState.Value;
                 case 1:
-                    return XP.C(compositeState.C, compositeState.C);
+                    return XP.C(compositeState.Value, compositeState.Value);
                 case 2:
-                    return XP.F(XP.D(VQ.cte(9916)), XP.C(XP.F(XP.D(VQ.cte(9920)), compositeState.C), XP.F(XP.D(VQ.cte(9924)), compositeState.C)));
+                    return XP.F(XP.D(VQ.cte(9916)), XP.C(XP.F(XP.D(VQ.cte(9920)), compositeState.Value), XP.F(XP.D(VQ.cte(9924)), compositeState.Value)));
                 default:
                     return OM.bwq;
             }
@@ -446,5 +460,152 @@ namespace A
             // before.
             state.ApplyTo(Entity);
         }
+
+        #region the callers' names
+
+        // ZD.XD is UControlInfoCompositeStateId (the Gameplay call sites name it so). get_C()
+        // returns the composite state timer; call sites that read get_C() as the phase, the delay
+        // or the activation flag use CompositeStateId, Ratio and IsActivated.
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public OM get_C()
+        {
+            return CompositeState;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_C(UControlInfoCompositeStateId value)
+        {
+            CompositeStateId = value;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_C(bool value)
+        {
+            IsActivated = value;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_C(XP value)
+        {
+            Ratio = value;
+        }
+
+        /// <summary>
+        /// Probable: the one XP property besides Ratio the letter callers set.
+        /// </summary>
+        [System.Runtime.CompilerServices.SpecialName]
+        public XP get_D()
+        {
+            return PassAlphaThreshold;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_D(XP value)
+        {
+            PassAlphaThreshold = value;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void add_C(EventHandler value)
+        {
+            Notified += value;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void remove_C(EventHandler value)
+        {
+            Notified -= value;
+        }
+
+        public BasicState C(EStableState stableState)
+        {
+            return GetStableState(stableState);
+        }
+
+        public void C(ZP position)
+        {
+            SetAllPositions(position);
+        }
+
+        public void C()
+        {
+            RaiseNotified();
+        }
+
+        public bool C(Vector2 position)
+        {
+            return HitTest(position);
+        }
+
+        public void D()
+        {
+            Apply();
+        }
+
+        public bool D(int x, int y)
+        {
+            return IsOpaqueAt(x, y);
+        }
+
+        public void E(XP alpha)
+        {
+            SetAllAlphas(alpha);
+        }
+
+        public void F(XP scale)
+        {
+            SetAllScales(scale);
+        }
+
+        // Readable callers: Click / clicked / OnSelect = Notified, PerformClick = RaiseNotified,
+        // Enable / clickEnabled = IsActivated, SetPosition = SetAllPositions, Refresh = Apply.
+
+        public event EventHandler Click
+        {
+            add { Notified += value; }
+            remove { Notified -= value; }
+        }
+
+        public event EventHandler clicked
+        {
+            add { Notified += value; }
+            remove { Notified -= value; }
+        }
+
+        public event EventHandler OnSelect
+        {
+            add { Notified += value; }
+            remove { Notified -= value; }
+        }
+
+        public void PerformClick()
+        {
+            RaiseNotified();
+        }
+
+        public bool Enable
+        {
+            get { return IsActivated; }
+            set { IsActivated = value; }
+        }
+
+        public bool clickEnabled
+        {
+            get { return IsActivated; }
+            set { IsActivated = value; }
+        }
+
+        public void SetPosition(ZP position)
+        {
+            SetAllPositions(position);
+        }
+
+        public void Refresh()
+        {
+            Apply();
+        }
+
+        #endregion
     }
 }

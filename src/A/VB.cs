@@ -295,5 +295,8 @@ namespace A
 		public void set_C(bool value) { Enabled = value; }
 		[System.Runtime.CompilerServices.SpecialName]
 		public void set_D(bool value) { Visible = value; }
+		// CampaignTutorial's name: taps are recorded only while no message plays.
+		[System.Runtime.CompilerServices.SpecialName]
+		public bool get_L() { return IsPlaying; }
 	}
 }

@@ -369,7 +369,7 @@ namespace A
 			this._typeLabel.set_C(XP.D(VQ.cte(15428)));
 			this._amountText.set_C(XP.D(VQ.cte(15432)));
 			this._typeDescriptionText.set_C(XP.D(VQ.cte(15436)));
-			this._itemIcon.set_L(_is_resource ? item.get_C() : Shop.F(this._shopElements.m_texShopItemPics, item.get_C(), VQ.C(15440) != 0));
+			this._itemIcon.set_L(_is_resource ? item.Sprite.Texture : Shop.F(this._shopElements.m_texShopItemPics, item.get_C(), VQ.C(15440) != 0));
 			this._itemIcon.N();
 			this._itemIcon.set_G(XP.D(_is_resource ? VQ.cte(15444) : VQ.cte(15448)));
 
@@ -534,7 +534,7 @@ namespace A
 			this.AlreadyUnlocked = VQ.C(15524) != 0;
 			this.Currency1 = (ECurrency)VQ.C(15528);
 			this.Currency2 = (ECurrency)VQ.C(15532);
-			this.PurchasedResource = item.get_C();
+			this.PurchasedResource = item.ItemResource;
 			this.UnlockedItem = (EMarketplaceItem)VQ.C(15536);
 			this._layout = (PanelLayout)VQ.C(15540);
 
@@ -937,6 +937,29 @@ namespace A
 			private readonly WB _amountText;
 			private bool _visible;
 			private ZP _position;
+		}
+
+		/// <summary>
+		/// Places the title and the close button again for the background's new size: the layout
+		/// in C(XP) resizes the background after the base update has placed them.
+		/// </summary>
+		private void cvd()
+		{
+			this.set_F(this.get_F());
+		}
+
+		// GameplayGUI's names: Setup = F (an entry, a battle resource, an entry with an amount).
+		public void Setup(TJ item) { F(item); }
+		public void Setup(EBattleResource resource) { F(resource); }
+		public void Setup(TJ item, int amount) { F(item, amount); }
+
+		/// <summary>
+		/// Whether the player's gold (or, for any other currency, diamonds) covers the price.
+		/// </summary>
+		public bool CanAfford(ECurrency currency, int price)
+		{
+			BQ balance = currency == ECurrency.Gold ? this.SharedState.PlayerGold : this.SharedState.PlayerDiamonds;
+			return balance.dfr() >= price;
 		}
 	}
 }

@@ -390,9 +390,9 @@ namespace A
                         // Reach is the spell radius plus the unit's own get_L value. It is
                         // compared squared against the squared offset. For example, radius 3 and a
                         // unit value of 1 give reach 4 and a squared bound of 16.
-                        XP reach = XP.E(radius, ((W)unit).get_L());
+                        XP reach = XP.E(radius, ((W)unit).Radius);
                         XP reachSquared = XP.C(reach, reach);
-                        if (XP.H(((W)unit).get_M(), XP.D(VQ.cte(27156))) && !unit.get_P())
+                        if (XP.H(((W)unit).Health, XP.D(VQ.cte(27156))) && !unit.get_P())
                         {
                             AQ offset = AQ.T(((L)unit).get_L(), target);
                             if (XP.IsLessOrEqual(offset.H(), reachSquared))
@@ -408,9 +408,9 @@ namespace A
                 case 3:
                     foreach (BC unit in this.battle.Game.World.Rules.C(spellSide))
                     {
-                        XP reach = XP.E(radius, ((W)unit).get_L());
+                        XP reach = XP.E(radius, ((W)unit).Radius);
                         XP reachSquared = XP.C(reach, reach);
-                        if (XP.H(((W)unit).get_M(), XP.D(VQ.cte(27164))) && !unit.get_P())
+                        if (XP.H(((W)unit).Health, XP.D(VQ.cte(27164))) && !unit.get_P())
                         {
                             AQ offset = AQ.T(((L)unit).get_L(), target);
                             if (XP.IsLessOrEqual(offset.H(), reachSquared))
@@ -426,7 +426,7 @@ namespace A
                     // czq() instead of get_M and get_P.
                     foreach (BC unit in this.battle.Game.World.Rules.get_C())
                     {
-                        XP reach = XP.E(radius, ((W)unit).get_L());
+                        XP reach = XP.E(radius, ((W)unit).Radius);
                         XP reachSquared = XP.C(reach, reach);
                         if (unit.get_L().czq() && XP.IsLessOrEqual(AQ.T(((L)unit).get_L(), target).H(), reachSquared))
                         {
@@ -486,7 +486,7 @@ namespace A
                 // Compared as a plain length, not squared. A building qualifies only if its Soul
                 // accepts the enchantment. For example, radius 2 and a building value of 1.5 give
                 // reach 3.5.
-                if (soul.E(enchantment) && XP.IsLessOrEqual(AQ.T(((L)building).get_L(), target).G(), XP.E(radius, ((W)building).get_L())))
+                if (soul.E(enchantment) && XP.IsLessOrEqual(AQ.T(((L)building).get_L(), target).G(), XP.E(radius, ((W)building).Radius)))
                 {
                     found = VQ.C(27240) != 0;
                     break;
@@ -656,7 +656,7 @@ namespace A
             this.selectedUnit = building;
             // sameType is true when the building already has the bought type. Most counters below
             // only tick when the type changes.
-            bool sameType = building.get_L() == type;
+            bool sameType = building.LevelObj == type;
             if (!sameType)
             {
                 this.battle.BattleStatistics.NB += VQ.C(27420);

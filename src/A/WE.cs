@@ -97,18 +97,18 @@ namespace A
 		{
 			HealthBar = new OE(this);
 			// The health bar gets the minimum pixel width set for a living object.
-			HealthBar.J = XP.C(Consts.UI.HealthBar.MinimumPixelsIfAlive, Stage.FixNoStretch);
+			HealthBar.MinFillWidth = XP.C(Consts.UI.HealthBar.MinimumPixelsIfAlive, Stage.FixNoStretch);
 			SellButton = new VG(this);
 			ReloadBar = new EK(this);
-			ReloadBar.E = Consts.UI.ReloadWeaponsBar.Colour;
-			ReloadBar.H = Consts.UI.ReloadWeaponsBar.FrontAlpha;
-			ReloadBar.G = Consts.UI.ReloadWeaponsBar.BackAlpha;
+			ReloadBar.Color = Consts.UI.ReloadWeaponsBar.Colour;
+			ReloadBar.FrontAlpha = Consts.UI.ReloadWeaponsBar.FrontAlpha;
+			ReloadBar.BackAlpha = Consts.UI.ReloadWeaponsBar.BackAlpha;
 			// The production bar has the same type as the reload bar and differs only in the
 			// colour and alphas set here.
 			ProductionBar = new EK(this);
-			ProductionBar.E = Consts.UI.ResourceProductionBar.DefaultColour;
-			ProductionBar.H = Consts.UI.ResourceProductionBar.FrontAlpha;
-			ProductionBar.G = Consts.UI.ResourceProductionBar.BackAlpha;
+			ProductionBar.Color = Consts.UI.ResourceProductionBar.DefaultColour;
+			ProductionBar.FrontAlpha = Consts.UI.ResourceProductionBar.FrontAlpha;
+			ProductionBar.BackAlpha = Consts.UI.ResourceProductionBar.BackAlpha;
 			LevelObjEnchantment = new HJ(this);
 			SlaveInCage = new IJ(this);
 		}
@@ -118,11 +118,11 @@ namespace A
 			base.C(elementsz);
 			// Every child gets the same world value before any of them is laid out with elementsz,
 			// so keep these assignments ahead of the layout calls.
-			XP z = base.D.Game.World.C.N;
-			HealthBar.F = z;
+			XP z = base.GetBattle().Game.World.C.N;
+			HealthBar.Opacity = z;
 			SlaveInCage.D(z);
-			ReloadBar.F = z;
-			ProductionBar.F = z;
+			ReloadBar.Opacity = z;
+			ProductionBar.Opacity = z;
 			LevelObjEnchantment.C(z);
 			HealthBar.D(elementsz);
 			SlaveInCage.E(elementsz);

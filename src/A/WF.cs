@@ -375,5 +375,11 @@ namespace A
                 this.closeTimer = XP.D(VQ.C(16368));
             }
         }
+
+        // GameplayGUI's name: after a login it refreshes the panel; F syncs both rows.
+        public void Refresh()
+        {
+            this.F();
+        }
     }
 }

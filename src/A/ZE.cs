@@ -32,12 +32,12 @@ namespace A
 			elements = commonelements;
 			HiddenPanelPos = new ZP(XP.D(Stage.ScreenWidth * VQ.cte(12984)), XP.D(Stage.ScreenHeight * VQ.cte(12988)));
 			VisiblePanelPos = new ZP(XP.D(Stage.ScreenWidth * VQ.cte(12992)), XP.D(Stage.ScreenHeight * VQ.cte(12996)));
-			passwordLabel = stage.Game.World.C.C();
-			passwordLabel.L = commonelements.FontSmall;
-			passwordLabel.L = stage.Game.SharedState.Texts.C(UQ.C(8280)) + UQ.C(8297);
+			passwordLabel = stage.Game.World.Hud.C();
+			passwordLabel.set_L(commonelements.FontSmall);
+			passwordLabel.set_L(stage.Game.SharedState.Texts.C(UQ.C(8280)) + UQ.C(8297));
 			passwordLabel.Q();
-			passwordLabel.E = depth + VQ.C(13000);
-			passwordLabel.F = Consts.UI.FontColour.OrderMenuInfoTextColour;
+			passwordLabel.Order = depth + VQ.C(13000);
+			passwordLabel.Colour = Consts.UI.FontColour.OrderMenuInfoTextColour;
 			XP xP4;
 			XP xP5;
 			// The field size comes from measuring a sample string in the small font, so it scales
@@ -48,18 +48,18 @@ namespace A
 			RectPassword = new Rect(VQ.cte(13004), VQ.cte(13008), xP4.dfh(), xP5.dfh());
 			// Reads the measured size and the label width, so it must run after both are set.
 			PositionPasswordField();
-			passwordLabel.D = ZP.L(F, new ZP(XP.C(XP.D(xP4), XP.D(VQ.cte(13012))), XP.C(XP.D(VQ.C(13016)), Stage.FixNoStretch)));
+			passwordLabel.Position = ZP.L(get_F(), new ZP(XP.C(XP.D(xP4), XP.D(VQ.cte(13012))), XP.C(XP.D(VQ.C(13016)), Stage.FixNoStretch)));
 			ahq.C(passwordLabel, SpritePanelBackground);
 		}
 
 		private void PositionPasswordField()
 		{
-			ZP f = F;
+			ZP f = get_F();
 			XP cmr = f.cmr;
 			Rect rect = RectPassword;
-			XP z = XP.E(XP.F(cmr, XP.D(rect.width * VQ.cte(12904))), XP.C(passwordLabel.H, XP.D(VQ.cte(12908))));
+			XP z = XP.E(XP.F(cmr, XP.D(rect.width * VQ.cte(12904))), XP.C(passwordLabel.Width, XP.D(VQ.cte(12908))));
 			float x = z.dfh();
-			float x2 = XP.F(XP.F(F.cms, XP.D(RectPassword.height * VQ.cte(12912))), XP.C(XP.D(VQ.C(12916)), Stage.FixNoStretch)).dfh();
+			float x2 = XP.F(XP.F(get_F().cms, XP.D(RectPassword.height * VQ.cte(12912))), XP.C(XP.D(VQ.C(12916)), Stage.FixNoStretch)).dfh();
 			RectPassword = new Rect(x, x2, RectPassword.width, RectPassword.height);
 		}
 
@@ -69,7 +69,7 @@ namespace A
 		/// </summary>
 		public bool cuv()
 		{
-			int length = F.PrivatePassword.Length;
+			int length = SharedState.PrivatePassword.Length;
 			if (length < VQ.C(12920))
 			{
 				return VQ.C(12932) != 0;
@@ -101,8 +101,8 @@ namespace A
 			// Texture and enabled state are set together so the button's look always matches its
 			// state.
 			bool flag = cuv();
-			((TB)BtnConfirm.Entity).L = ((!flag) ? elements.m_texBtnEmptyDisabled[VQ.C(12940)] : elements.m_texBtnEmpty[VQ.C(12936)]);
-			BtnConfirm.C = flag;
+			((TB)BtnConfirm.Entity).set_L((!flag) ? elements.m_texBtnEmptyDisabled[VQ.C(12940)] : elements.m_texBtnEmpty[VQ.C(12936)]);
+			BtnConfirm.set_C(flag);
 		}
 
 		public override void C(XP elementsz)
@@ -113,7 +113,7 @@ namespace A
 			// base.C has just reset Message.I to the panel position, so this offset does not pile
 			// up across calls.
 			R message = Message;
-			message.I = ZP.L(message.I, new ZP(XP.D(VQ.C(12944)), XP.C(XP.D(VQ.C(12948)), Stage.FixNoStretch)));
+			message.set_I(ZP.L(message.get_I(), new ZP(XP.D(VQ.C(12944)), XP.C(XP.D(VQ.C(12948)), Stage.FixNoStretch))));
 		}
 
 		public void H()
@@ -126,7 +126,7 @@ namespace A
 			textField.fontStyle = (FontStyle)VQ.C(12960);
 			// This is an IMGUI call that belongs in the GUI pass, and the returned string replaces
 			// the stored password every frame.
-			F.PrivatePassword = GUI.PasswordField(RectPassword, F.PrivatePassword, (char)VQ.C(12964), VQ.C(12968), textField);
+			SharedState.PrivatePassword = GUI.PasswordField(RectPassword, SharedState.PrivatePassword, (char)VQ.C(12964), VQ.C(12968), textField);
 		}
 	}
 }

@@ -344,5 +344,31 @@ namespace A
 		{
 			return C (vector);
 		}
+
+		// The names the tutorial and GameplayGUI use (helper TUT): lower-case components, the
+		// "no position" value (the zero vector) and the conversions written as casts.
+		public XP x {
+			get { return cmr; }
+			set { cmr = value; }
+		}
+
+		public XP y {
+			get { return cms; }
+			set { cms = value; }
+		}
+
+		public static ZP None {
+			get { return Zero; }
+		}
+
+		public static explicit operator ZP (Vector2 vector)
+		{
+			return D (vector);
+		}
+
+		public static explicit operator ZP (AQ vector)
+		{
+			return D (vector);
+		}
 	}
 }

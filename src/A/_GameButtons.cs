@@ -390,16 +390,16 @@ namespace A
 			// pending. This is why ConsumeContent has to re-run this method after clearing the
 			// flag.
 			XP shiftY = XP.C(XP.D(isOrderSide || !contentPending ? VQ.C(11492) : VQ.C(11488)), Stage.FixNoStretch);
-			spriteGoldPlus.D = ZP.L(SpriteGoldBar.D, new ZP(XP.C(XP.D(VQ.C(11496)), Stage.FixX), shiftY));
-			BtnGoldPlus.C(spriteGoldPlus.D);
+			spriteGoldPlus.Position = ZP.L(SpriteGoldBar.Position, new ZP(XP.C(XP.D(VQ.C(11496)), Stage.FixX), shiftY));
+			BtnGoldPlus.C(spriteGoldPlus.Position);
 			BtnGoldPlus.D();
 			// The tap area is centred on the bar and sized from the bar's width and height times
 			// the sensitivity multipliers, not from the plus sprite.
-			BtnGoldPlus.Entity.ScreenArea = new LB(SpriteGoldBar.D, XP.C(SpriteGoldBar.H, Consts.Campaign.CurrencyBox.SensitivityAreaWidthMult), XP.C(SpriteGoldBar.I, Consts.Campaign.CurrencyBox.SensitivityAreaHeightMult));
-			spriteDiamondPlus.D = ZP.L(SpriteDiamondBar.D, new ZP(XP.C(XP.D(VQ.C(11500)), Stage.FixX), shiftY));
-			BtnDiamondPlus.C(spriteDiamondPlus.D);
+			BtnGoldPlus.Entity.ScreenArea = new LB(SpriteGoldBar.Position, XP.C(SpriteGoldBar.Width, Consts.Campaign.CurrencyBox.SensitivityAreaWidthMult), XP.C(SpriteGoldBar.Height, Consts.Campaign.CurrencyBox.SensitivityAreaHeightMult));
+			spriteDiamondPlus.Position = ZP.L(SpriteDiamondBar.Position, new ZP(XP.C(XP.D(VQ.C(11500)), Stage.FixX), shiftY));
+			BtnDiamondPlus.C(spriteDiamondPlus.Position);
 			BtnDiamondPlus.D();
-			BtnDiamondPlus.Entity.ScreenArea = new LB(SpriteDiamondBar.D, XP.C(SpriteDiamondBar.H, Consts.Campaign.CurrencyBox.SensitivityAreaWidthMult), XP.C(SpriteDiamondBar.I, Consts.Campaign.CurrencyBox.SensitivityAreaHeightMult));
+			BtnDiamondPlus.Entity.ScreenArea = new LB(SpriteDiamondBar.Position, XP.C(SpriteDiamondBar.Width, Consts.Campaign.CurrencyBox.SensitivityAreaWidthMult), XP.C(SpriteDiamondBar.Height, Consts.Campaign.CurrencyBox.SensitivityAreaHeightMult));
 		}
 		protected void UpdateCurrencies(XP deltaTime)
 		{
@@ -443,10 +443,10 @@ namespace A
 			// every frame.
 			if (timer.daj(deltaTime))
 			{
-				sprite.J = XP.D(UnityEngine.Random.Range(VQ.cte(11532), VQ.cte(11536)));
+				sprite.Rotation = XP.D(UnityEngine.Random.Range(VQ.cte(11532), VQ.cte(11536)));
 			}
-			sprite.C = timer.InvertedValue;
-			sprite.G = XP.E(XP.D(VQ.C(11540)), timer.Value);
+			sprite.Alpha = timer.InvertedValue;
+			sprite.Scale = XP.E(XP.D(VQ.C(11540)), timer.Value);
 		}
 		public void UpdateContent(XP deltaTime)
 		{
@@ -459,10 +459,10 @@ namespace A
 			}
 			else
 			{
-				starContentSprite.C = XP.D(VQ.cte(11544));
-				upgradesContentSprite.C = XP.D(VQ.cte(11548));
-				goldContentSprite.C = XP.D(VQ.cte(11552));
-				diamondContentSprite.C = XP.D(VQ.cte(11556));
+				starContentSprite.Alpha = XP.D(VQ.cte(11544));
+				upgradesContentSprite.Alpha = XP.D(VQ.cte(11548));
+				goldContentSprite.Alpha = XP.D(VQ.cte(11552));
+				diamondContentSprite.Alpha = XP.D(VQ.cte(11556));
 			}
 		}
 		public void Update(XP deltaTime)
@@ -476,7 +476,7 @@ namespace A
 			// current position and size.
 			upgradesScaler.C(deltaTime, ZP.D(Vector2.zero), XP.D(VQ.cte(11568)));
 			BtnUpgrades.C((ZD.EStableState)VQ.C(11572)).E = CQ.F(XP.D(VQ.cte(11576)), Consts.Campaign.CurrencyBox.Buttons.MaxScale.Upgrades, upgradesScaler.CurrentScale);
-			upgradesScaler.C(XP.D(VQ.cte(11580)), BtnUpgrades.Entity.D, XP.D(XP.C(BtnUpgrades.Entity.H, BtnUpgrades.Entity.G), XP.D(VQ.C(11584))));
+			upgradesScaler.C(XP.D(VQ.cte(11580)), BtnUpgrades.Entity.Position, XP.D(XP.C(BtnUpgrades.Entity.Width, BtnUpgrades.Entity.Scale), XP.D(VQ.C(11584))));
 		}
 		/// <summary>
 		/// Counter label that eases from the previous target to the new one instead of jumping.
@@ -493,9 +493,9 @@ namespace A
 			{
 				label = world.C.C();
 				label.L = font;
-				label.E = depth + VQ.C(11944);
-				label.F = colour;
-				label.G = XP.D(VQ.cte(11948));
+				label.Order = depth + VQ.C(11944);
+				label.Colour = colour;
+				label.Scale = XP.D(VQ.cte(11948));
 				// From and to start equal, so the first Update shows the starting value with
 				// nothing to animate.
 				fromValue = value;
@@ -560,7 +560,7 @@ namespace A
 				label.Q();
 				// X moves left by a fraction of the scaled label width from the anchor, so longer
 				// numbers grow leftward.
-				label.D = new ZP(XP.F(anchor.cmr, XP.C(XP.D(label.H, XP.D(VQ.C(11936))), label.G)), XP.E(anchor.cms, XP.D(VQ.C(11940))));
+				label.Position = new ZP(XP.F(anchor.cmr, XP.C(XP.D(label.Width, XP.D(VQ.C(11936))), label.Scale)), XP.E(anchor.cms, XP.D(VQ.C(11940))));
 			}
 		}
 	}
@@ -579,12 +579,12 @@ namespace A
 		{
 			leftLabel = game.World.C.C();
 			leftLabel.L = elements.FontSmall;
-			leftLabel.E = depth;
-			leftLabel.F = (((int)game.SharedState.Side != VQ.C(11964)) ? Consts.UI.FontColour.ChaosMenuInfoTextColour : Consts.UI.FontColour.OrderMoney);
+			leftLabel.Order = depth;
+			leftLabel.Colour = (((int)game.SharedState.Side != VQ.C(11964)) ? Consts.UI.FontColour.ChaosMenuInfoTextColour : Consts.UI.FontColour.OrderMoney);
 			rightLabel = game.World.C.C();
 			rightLabel.L = elements.FontSmall;
-			rightLabel.E = depth;
-			rightLabel.F = (((int)game.SharedState.Side != VQ.C(11968)) ? Consts.UI.FontColour.ChaosMenuInfoTextColour : Consts.UI.FontColour.OrderMoney);
+			rightLabel.Order = depth;
+			rightLabel.Colour = (((int)game.SharedState.Side != VQ.C(11968)) ? Consts.UI.FontColour.ChaosMenuInfoTextColour : Consts.UI.FontColour.OrderMoney);
 			area = new LB(center, width, height);
 			margin = XP.D(width, XP.D(VQ.C(11972)));
 			leftMaxWidth = XP.C(width, leftRatio);
@@ -597,12 +597,12 @@ namespace A
 			get
 			{
 				// Only the left label is read, because the setter always keeps both labels equal.
-				return leftLabel.C;
+				return leftLabel.Alpha;
 			}
 			set
 			{
-				leftLabel.C = value;
-				rightLabel.C = value;
+				leftLabel.Alpha = value;
+				rightLabel.Alpha = value;
 			}
 		}
 		public void SetTexts(ZP center, string leftText, string rightText)
@@ -612,16 +612,16 @@ namespace A
 			area.CenterPos = center;
 			leftLabel.L = leftText;
 			leftLabel.Q();
-			leftLabel.H = CQ.D(leftLabel.H, leftMaxWidth);
+			leftLabel.Width = CQ.D(leftLabel.Width, leftMaxWidth);
 			rightLabel.L = rightText;
 			rightLabel.Q();
-			rightLabel.H = CQ.D(rightLabel.H, rightMaxWidth);
+			rightLabel.Width = CQ.D(rightLabel.Width, rightMaxWidth);
 			// Both labels use the left label's height for their vertical offset, so a taller right
 			// text is not accounted for.
-			XP offsetY = XP.F(leftLabel.I, area.Height);
+			XP offsetY = XP.F(leftLabel.Height, area.Height);
 			// The labels sit on opposite sides of the centre, each pushed out by the same margin.
-			leftLabel.D = ZP.L(center, new ZP(XP.F(XP.F(XP.D(leftLabel.H, XP.D(VQ.C(11956)))), margin), offsetY));
-			rightLabel.D = ZP.L(center, new ZP(XP.E(XP.D(XP.D(rightLabel.H, XP.D(VQ.C(11960)))), margin), offsetY));
+			leftLabel.Position = ZP.L(center, new ZP(XP.F(XP.F(XP.D(leftLabel.Width, XP.D(VQ.C(11956)))), margin), offsetY));
+			rightLabel.Position = ZP.L(center, new ZP(XP.E(XP.D(XP.D(rightLabel.Width, XP.D(VQ.C(11960)))), margin), offsetY));
 		}
 		public bool Contains(ZP point)
 		{
@@ -643,8 +643,8 @@ namespace A
 		public OE(DF owner)
 			: base(owner)
 		{
-			H = Consts.UI.HealthBar.FrontAlpha;
-			G = Consts.UI.HealthBar.BackAlpha;
+			FrontAlpha = Consts.UI.HealthBar.FrontAlpha;
+			BackAlpha = Consts.UI.HealthBar.BackAlpha;
 		}
 		public override void C(XP deltaTime, AQ camera, XP alpha)
 		{
@@ -663,22 +663,22 @@ namespace A
 			{
 				return;
 			}
-			XP health = XP.D(CQ.E(owner.D.M));
-			XP maxHealth = XP.D(CQ.E(owner.D.N));
+			XP health = XP.D(CQ.E(owner.GetUnit().M));
+			XP maxHealth = XP.D(CQ.E(owner.GetUnit().N));
 			// When the max-health check fails, a fixed fill is used instead of dividing, which
 			// covers a maximum of zero.
-			I = ((!XP.H(maxHealth, XP.D(VQ.cte(11976)))) ? XP.D(VQ.cte(11980)) : CQ.dft(XP.D(health, maxHealth)));
+			FillRatio = ((!XP.H(maxHealth, XP.D(VQ.cte(11976)))) ? XP.D(VQ.cte(11980)) : CQ.dft(XP.D(health, maxHealth)));
 			UpdateColour();
 			base.D(deltaTime);
-			if (XP.IsGreaterOrEqual(I, XP.D(VQ.cte(11984))))
+			if (XP.IsGreaterOrEqual(FillRatio, XP.D(VQ.cte(11984))))
 			{
-				foreground.C = XP.D(VQ.cte(11988));
-				background.C = XP.D(VQ.cte(11992));
+				foreground.Alpha = XP.D(VQ.cte(11988));
+				background.Alpha = XP.D(VQ.cte(11992));
 			}
 		}
 		private void UpdateColour()
 		{
-			Color = (((int)owner.D.L != VQ.C(11996)) ? Consts.UI.HealthBar.ChaosHealthColour : Consts.UI.HealthBar.OrderHealthColour);
+			Color = (((int)owner.GetUnit().get_L() != VQ.C(11996)) ? Consts.UI.HealthBar.ChaosHealthColour : Consts.UI.HealthBar.OrderHealthColour);
 		}
 	}
 	/// <summary>
@@ -733,8 +733,8 @@ namespace A
 			this.showSound = showSound;
 			SpriteBackground = stage.Game.World.C.C();
 			SpriteBackground.L = backgroundTexture;
-			SpriteBackground.E = depth + VQ.C(12052);
-			SpriteBackground.C = XP.D(VQ.cte(12056));
+			SpriteBackground.Order = depth + VQ.C(12052);
+			SpriteBackground.Alpha = XP.D(VQ.cte(12056));
 			ZP padding = new ZP(XP.C(XP.D(VQ.C(12060)), Stage.FixX), XP.C(XP.D(VQ.C(12064)), Stage.FixY));
 			Message = new R(stage.Game.World, font, XP.D(VQ.cte(12068)), depth + VQ.C(12072), (EHorizontalAlignment)VQ.C(12076));
 			Message.I(ZP.D(Vector2.zero), padding, string.Empty);
@@ -742,9 +742,15 @@ namespace A
 			Message.J = XP.D(VQ.cte(12084));
 			Message.K(XP.D(VQ.cte(12088)));
 		}
+		// The tutorial's name for Show(position, text).
+		public void CntxtHelpMsg(ZP position, string text)
+		{
+			Show(position, text);
+		}
+
 		public void SetPosition(ZP position)
 		{
-			SpriteBackground.D = position;
+			SpriteBackground.Position = position;
 			Message.I = position;
 		}
 		public void Show(ZP position, string text)
@@ -769,10 +775,10 @@ namespace A
 		}
 		protected void UpdateBackgroundSize()
 		{
-			SpriteBackground.H = MeasureMessageWidth();
+			SpriteBackground.Width = MeasureMessageWidth();
 			// The height is linear in Message.H with side-specific coefficients. It is read after
 			// MeasureMessageWidth has reset H.
-			SpriteBackground.I = (((int)stage.Game.SharedState.Side != VQ.C(12012)) ? XP.C(XP.D(VQ.C(12024) + VQ.C(12028) * Message.H), Stage.FixNoStretch) : XP.C(XP.D(VQ.C(12016) + VQ.C(12020) * Message.H), Stage.FixNoStretch));
+			SpriteBackground.Height = (((int)stage.Game.SharedState.Side != VQ.C(12012)) ? XP.C(XP.D(VQ.C(12024) + VQ.C(12028) * Message.H), Stage.FixNoStretch) : XP.C(XP.D(VQ.C(12016) + VQ.C(12020) * Message.H), Stage.FixNoStretch));
 		}
 		public void Hide()
 		{
@@ -785,15 +791,15 @@ namespace A
 			if (XP.H(progress, XP.D(VQ.cte(12036))))
 			{
 				XP alpha = AlphaCurve(progress);
-				SpriteBackground.C = alpha;
+				SpriteBackground.Alpha = alpha;
 				Message.K(alpha);
 				XP scale = XP.C(ScaleCurve(progress), Consts.UI.Helper.Scale.BoxFinal);
-				SpriteBackground.G = scale;
+				SpriteBackground.Scale = scale;
 				Message.H = scale;
 			}
 			else
 			{
-				SpriteBackground.C = XP.D(VQ.cte(12040));
+				SpriteBackground.Alpha = XP.D(VQ.cte(12040));
 				Message.K(XP.D(VQ.cte(12044)));
 			}
 		}

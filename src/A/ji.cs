@@ -36,6 +36,12 @@ namespace A
             }
         }
 
+        /// <summary>The tutorial's name for Timer (the day cycle).</summary>
+        public OM Cycle
+        {
+            get { return this.timer; }
+        }
+
         public OM Timer
         {
             get
@@ -74,6 +80,13 @@ namespace A
             {
                 this.dayTime = value;
             }
+        }
+
+        /// <summary>Battle's name for setting DayTime.</summary>
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_C(EDayTime value)
+        {
+            this.DayTime = value;
         }
 
         public int DayTimeIndex

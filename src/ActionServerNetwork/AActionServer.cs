@@ -289,6 +289,7 @@ namespace ActionServerNetwork
 	    /// </summary>
 	    public System.Collections.Generic.Dictionary<int,string>.KeyCollection UnorderedIDs() { return this.m_dictWrappers.Keys; }
 	    public void RemoveID(int connectionNumber) { this.m_dictWrappers.Remove(connectionNumber); }
+	    public int retryCount { get { return this.nRetryCount; } }
 	    public int minimumIndex { get { return this.m_minimumIndex; } }
 	    public int maximumIndex { get { return this.m_maximumIndex; } }
 	    public bool IsValid() { return this.QueryStringTemplate != EQueryStringTemplate.NO; }
@@ -320,14 +321,14 @@ namespace ActionServerNetwork
 		    switch (this.eQueryStringTemplate)
 			{
 		    case EQueryStringTemplate.MESSAGE:
-			    // Wire format for a whole message; the doubled braces produce one literal opening
-			    // brace before the body.
-			    return string.Format("$#{0}:{1}{{{2}", this.queryString, this.connectionNumber.ToString(), this.message);
+			    // Wire format for a whole message: the query string, the dollar sign, the command
+			    // character, the number, one opening brace and the body, as the parser reads it.
+			    return string.Format("{0}{1}{2}{3}{4}{5}", this.queryString, Consts.Character.DOLLAR, Consts.Character.UDP_COMMAND_BASIC, this.connectionNumber.ToString(), Consts.Character.CURLY_BRACE_BEGIN, this.message);
 		    case EQueryStringTemplate.CONFIRM:
 			    // A large confirm echoes the index range so the sender can match it to one
 			    // fragment.
-			    if (this.IsLarge()) return string.Format("$[{0}:{1}/{2}/{3}", this.queryString, this.connectionNumber.ToString(), this.minimumIndex.ToString(), this.maximumIndex.ToString());
-			    return string.Format("$[{0}:{1}", this.queryString, this.connectionNumber.ToString());
+			    if (this.IsLarge()) return string.Format("{0}{1}{2}{3}{4}{5}{6}{7}", this.queryString, Consts.Character.DOLLAR, Consts.Character.UDP_COMMAND_CONFIRM, this.connectionNumber.ToString(), Consts.Character.COLON, this.minimumIndex.ToString(), Consts.Character.SLASH, this.maximumIndex.ToString());
+			    return string.Format("{0}{1}{2}{3}", this.queryString, Consts.Character.DOLLAR, Consts.Character.UDP_COMMAND_CONFIRM, this.connectionNumber.ToString());
 		    }
 		    return string.Empty;
 	    }
@@ -342,8 +343,48 @@ namespace ActionServerNetwork
 		    if (!this.m_dictWrappers.ContainsKey(connectionNumber))
 			    return string.Empty;
 			// One fragment is sent with its own index and the total, e.g. index 2 of 5, followed
-			// by a brace and its text.
-			return string.Format("$[{0}:{1}/{2}/{3}{{{4}", this.queryString, this.connectionNumber.ToString(), connectionNumber.ToString(), this.maximumIndex.ToString(), this.m_dictWrappers[connectionNumber]);
+			// by a brace and its text: a message command with the number:index/total header.
+			return string.Format("{0}{1}{2}{3}{4}{5}{6}{7}{8}{9}", this.queryString, Consts.Character.DOLLAR, Consts.Character.UDP_COMMAND_BASIC, this.connectionNumber.ToString(), Consts.Character.COLON, connectionNumber.ToString(), Consts.Character.SLASH, this.maximumIndex.ToString(), Consts.Character.CURLY_BRACE_BEGIN, this.m_dictWrappers[connectionNumber]);
+	    }
+    }
+    /// <summary>
+    /// The session channel beside the UDP messages (ActionServer and the relay): over TCP each
+    /// record is one control byte, its text in UTF-8 and a closing newline; the text holds no
+    /// newline. The control bytes are the vecRawMessageControlBytes of the event args.
+    /// </summary>
+    public static class ActionServerTCPRecord
+    {
+	    public const byte HELLO = 1;	// text: query string, ':' and the client's instance number
+	    public const byte WELCOME = 2;	// text: "1" for the first of the two players (the host), else "0"
+	    public const byte PING = 3;	// answered by PONG
+	    public const byte PONG = 4;
+	    public const byte BYE = 5;	// the sender leaves the match
+	    public const byte END_OF_RECORD = (byte)'\n';
+	    public static byte[] Print(byte controlByte, string text)
+	    {
+		    byte[] body = System.Text.Encoding.UTF8.GetBytes(text);
+		    byte[] record = new byte[body.Length + 2];
+		    record[0] = controlByte;
+		    System.Array.Copy(body, 0, record, 1, body.Length);
+		    record[record.Length - 1] = ActionServerTCPRecord.END_OF_RECORD;
+		    return record;
+	    }
+	    /// <summary>
+	    /// Takes every whole record off the front of the buffer; a partial record stays for the
+	    /// next read.
+	    /// </summary>
+	    public static void Parse(List<byte> buffer, List<string> rawMessages, List<int> controlBytes)
+	    {
+		    int nEnd;
+		    while ((nEnd = buffer.IndexOf(ActionServerTCPRecord.END_OF_RECORD)) >= 0)
+		    {
+			    if (nEnd > 0)
+			    {
+				    controlBytes.Add(buffer[0]);
+				    rawMessages.Add(System.Text.Encoding.UTF8.GetString(buffer.GetRange(1, nEnd - 1).ToArray()));
+			    }
+			    buffer.RemoveRange(0, nEnd + 1);
+		    }
 	    }
     }
     public static class ActionServerPingSystem
@@ -354,6 +395,10 @@ namespace ActionServerNetwork
 		    // offline.
 		    return ActionServerPingSystem.GetCurrentInternetStatus() == NetworkReachability.ReachableViaLocalAreaNetwork;
 	    }
+	    /// <summary>
+	    /// The cached reachability (CN.get_C() reads it).
+	    /// </summary>
+	    public static NetworkReachability InternetStatus { get { return ActionServerPingSystem.GetCurrentInternetStatus(); } }
 	    private static NetworkReachability internetStatus;
 	    private static float fLastAccessTime = float.MinValue;
 	    static NetworkReachability GetCurrentInternetStatus()

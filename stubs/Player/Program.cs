@@ -206,7 +206,7 @@ namespace Player
             foreach (GameObject go in GameObject.Live.ToArray())
             {
                 Camera cam = go.GetComponent<Camera>();
-                if (cam == null || !cam.enabled || !go.activeSelf)
+                if (cam == null || !cam.enabled || !go.active)
                     continue;
                 foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
                     if (started.Contains(mb) && IsActive(mb))
@@ -240,7 +240,7 @@ namespace Player
 
         private static bool IsActive(MonoBehaviour mb)
         {
-            return mb.enabled && !mb.IsDestroyed && mb.gameObject != null && mb.gameObject.activeSelf;
+            return mb.enabled && !mb.IsDestroyed && mb.gameObject != null && mb.gameObject.active;
         }
 
         private static void Awake(MonoBehaviour mb)
