@@ -205,6 +205,7 @@ public class ActionServer
         instance++;
         IsHost = false;
         IsWelcomed = false;
+        D = false;
     }
 
     /// <summary>
@@ -271,8 +272,6 @@ public class ActionServer
             lastServerContact = DateTime.UtcNow;
             lastPingSent = DateTime.UtcNow;
             SendRecord(ActionServerTCPRecord.HELLO, QueryString + Global.Consts.Character.COLON + instance);
-            // A confirm of no message shows the server where this client's datagrams come from.
-            SendDatagram(new ActionServerUDPMessage(QueryString, Global.Consts.ActionServer.UDPDefaultConnectionNumber).PrintSelf());
         }
         if (!connected)
         {
@@ -355,6 +354,8 @@ public class ActionServer
             case ActionServerTCPRecord.WELCOME:
                 IsHost = records[i] == "1";
                 IsWelcomed = true;
+                // A confirm of no message shows the server where this client's datagrams come from.
+                SendDatagram(new ActionServerUDPMessage(QueryString, Global.Consts.ActionServer.UDPDefaultConnectionNumber).PrintSelf());
                 break;
             case ActionServerTCPRecord.BYE:
                 LoseConnection();

@@ -138,7 +138,7 @@ public class AutoSpawn
             // again.
             ESide side = ((spawner.Side != 0) ? spawner.Side : FJ.cxf(spawner.Warrior));
             ELevelObj homeType = ((side != ESide.Left) ? ELevelObj.P : ELevelObj.O);
-            V home = battle.Game.World.C.ctt(homeType);
+            V home = battle.Game.World.Timers.ctt(homeType);
             // A missing home, or one with M at or below zero, ends the whole tick with break, not
             // continue, so no later spawner spawns this frame either.
             if (home == null || XP.IsLessOrEqual(home.M, XP.D(0.0)))

@@ -3475,7 +3475,8 @@ public partial class Battle : Stage
 
             if (m_tutorial != null)
             {
-                if (((A.BG)m_tutorial.get_C()).get_F().dai())
+                // The story runs only while the tutorial's skip dialog is fully hidden.
+                if (m_tutorial.SkipOverlay.FadeTimer.dai())
                 {
                     this.StoryManager.C(deltaTime, this.Game.Stylus);
                 }

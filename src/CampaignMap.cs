@@ -1103,7 +1103,7 @@ public partial class CampaignMap : Stage
 
    protected void HintPowerupsClicked(DG window)
    {
-      if (((BG)window).Visible && !window.PowerupButtons.get_C())
+      if (((BG)window).Visible && !window.PowerupButtons.Active)
       {
          ZD boughtButton = window.PowerupButtons.C(this.Game.Stylus.PosX,
                                                          this.Game.Stylus.PosY);
@@ -1522,7 +1522,7 @@ public partial class CampaignMap : Stage
          this.Game.SharedState.GameType = EGameType.Defense;
       }
 
-      UG.SG args = (UG.SG)(object)e;
+      UG.ButtonEventArgs args = (UG.ButtonEventArgs)(object)e;
 
       ZD button = args.Button;
       int levelUpTimes = XP.C(button.FloatValue);

@@ -121,6 +121,26 @@ public class FastTexture
 		m_nHeight = Mathf.RoundToInt(m_nRealHeight * scale);
 	}
 
+	/// <summary>
+	/// OSLogo, SplashScreen and EndCampaignScreen: loads the texture at a Resources address into
+	/// this entry, filled as the Texture2D constructor fills it (scale 1). An address that loads
+	/// nothing leaves the entry without a texture.
+	/// </summary>
+	public void Init(string address)
+	{
+		Texture2D texture = (Texture2D)Resources.Load(address, typeof(Texture2D));
+		Name = address;
+		m_texture = texture;
+		if (texture == null) return;
+		m_nMainTextureUniqueID = texture.GetNativeTextureID();
+		m_bInAtlas = A.VQ.C(53224) != 0;
+		m_uvRect = new Rect(A.VQ.cte(53228), A.VQ.cte(53232), A.VQ.cte(53236), A.VQ.cte(53240));
+		m_nRealWidth = texture.width;
+		m_nRealHeight = texture.height;
+		D(1f);
+		m_eShader = (EShader)A.VQ.C(53244);
+	}
+
 	protected Int32 m_nMainTextureUniqueID;
 	protected Boolean m_bInAtlas;
 	protected Texture2D m_texture;

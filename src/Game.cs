@@ -1064,6 +1064,9 @@ public class Game : MonoBehaviour
 
     public PurchaseResult PopPendingReward() { return GetPurchaseResult(); }
 
+    /// <summary>GuiController, once the shown reward message is credited: the result is consumed.</summary>
+    public void PlayerLoginResponseReceived() { ApplyPurchaseResult(); }
+
     static public void N() { InitPlatformClient(); }
 
     /// <summary>After the gameplay camera renders (GameplayCam): the stage's layers.</summary>

@@ -300,10 +300,10 @@ public class Shop : BG
 
         mGold = new CE(world, RelatedButtons, mShopTextures[VQ.C(20484)], mCurrencyTextures[VQ.C(20488)], mCE.FontMain, Global.Consts.UI.FontColour.OrderGoldCurrency, XP.D(VQ.cte(20492)), z);
         mGold.C(mShopTextures[VQ.C(20496)], mCurrencyTextures[VQ.C(20500)], Global.Consts.UI.FontColour.OrderGoldCurrencyDisabled);
-        mGold.get_C().add_C(new EventHandler(OnGoldClicked));
+        mGold.ControlInfo.add_C(new EventHandler(OnGoldClicked));
 
         mDiamonds = new CE(world, RelatedButtons, mShopTextures[VQ.C(20504)], mCurrencyTextures[VQ.C(20508)], mCE.FontMain, Global.Consts.UI.FontColour.OrderDiamondsCurrency, XP.D(VQ.cte(20512)), z);
-        mDiamonds.get_C().add_C(new EventHandler(OnDiamondsClicked));
+        mDiamonds.ControlInfo.add_C(new EventHandler(OnDiamondsClicked));
 
         mStarsRequiredIcon = world.LabelPool.C();
         mStarsRequiredIcon.set_L(mShopTextures[VQ.C(20516)]);

@@ -59,7 +59,7 @@ public partial class Spell
 			while (activeEnumerator.MoveNext())
 			{
 				global::A.BC warrior = activeEnumerator.Current;
-				if (!warrior.get_M())
+				if (!warrior.InPool)
 				{
 					activeCount += global::A.VQ.C(45880);
 				}
@@ -83,7 +83,7 @@ public partial class Spell
 			while (affectedEnumerator.MoveNext())
 			{
 				global::A.BC warrior = affectedEnumerator.Current;
-				if (global::A.XP.H(warrior.get_L().get_E().C((ESpell)global::A.VQ.C(45888)), global::A.XP.D(global::A.VQ.C(45892))))
+				if (global::A.XP.H(warrior.Info.get_E().C((ESpell)global::A.VQ.C(45888)), global::A.XP.D(global::A.VQ.C(45892))))
 				{
 					affectedCount += global::A.VQ.C(45896);
 				}
@@ -143,7 +143,7 @@ public partial class Spell
 				blg.get_F().set_Q(global::A.VQ.C(45944) != 0);
 				break;
 			case 6:
-				blg.get_F().set_M(global::A.VQ.C(45948) != 0);
+				blg.get_F().InPool = global::A.VQ.C(45948) != 0;
 				blg.Battle.L(blg.get_F());
 				C();
 				break;
@@ -197,7 +197,7 @@ public partial class Spell
 			case 5:
 				if (global::A.XP.IsEqual(blg.get_E().C((ESpell)global::A.VQ.C(45992)), global::A.XP.D(global::A.VQ.cte(45996))))
 				{
-					blg.get_F().set_M(global::A.VQ.C(46000) != 0);
+					blg.get_F().InPool = global::A.VQ.C(46000) != 0;
 				}
 				break;
 		}

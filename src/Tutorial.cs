@@ -179,7 +179,7 @@ public partial class Tutorial
   /// distance.
   /// </summary>
   public void MoveWarriorsBackToPosition() {
-    foreach (Warrior w in world.Objects.Warriors((ESide)Const.Int(46600))) {
+    foreach (Warrior w in world.Rules.C((ESide)Const.Int(46600))) {
       if (w.Distance != (Fixed)Const.Int(46604)) {
         w.Distance = w.StartDistance;
         w.Light.SetOffset(new Vector3(Const.Float(46608), Const.Float(46612), Const.Float(46616)));
@@ -233,7 +233,7 @@ public partial class Tutorial
   /// Sets both the current and start distance so a later reset keeps the new value.
   /// </summary>
   public void SetWarriorsDistance(EWarrior type, Fixed distance) {
-    foreach (Warrior w in world.Objects.Warriors(type)) {
+    foreach (Warrior w in world.Rules.C(type)) {
       w.Distance = distance;
       w.StartDistance = distance;
     }

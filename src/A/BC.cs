@@ -70,6 +70,23 @@ namespace A {
             this.Info = value;
         }
 
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_L(Texture2D value) {
+            this.SecondaryTexture = value;
+        }
+
+        // Spell flags as SpellInfo sets them: N = the stone skin texture shown (StoneSkin),
+        // Q = berserk (Berserker).
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_N(bool value) {
+            this.ShowSecondaryTexture = value;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_Q(bool value) {
+            this.IsBerserk = value;
+        }
+
         public NC.MC Settings {
             get { return this.settings; }
             set { this.settings = value; }
@@ -335,6 +352,11 @@ namespace A {
             // Recorded after the switch, so a mode outside the four cases still becomes current
             // without changing the shader.
             this.shaderMode = mode;
+        }
+
+        // The tutorial's name (helper TUT2): Light = Info, the warrior's logic (LL).
+        public LL Light {
+            get { return this.Info; }
         }
     }
 }

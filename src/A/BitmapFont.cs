@@ -443,6 +443,23 @@ namespace A
 			GetSampleSize(out width, out height);
 		}
 
+		// The callers' names: C(asset, texture[, texture]) = Load, C(text, scale) = Measure.
+		// TO.SO is TextSize and TO.QO is Glyph at the letter call sites.
+		public bool C(TextAsset fontFile, FastTexture fontTexture)
+		{
+			return Load(fontFile, fontTexture);
+		}
+
+		public bool C(TextAsset fontFile, FastTexture baseTexture, FastTexture fontTexture)
+		{
+			return Load(fontFile, baseTexture, fontTexture);
+		}
+
+		public BitmapFont.TextSize C(string text, float scale)
+		{
+			return Measure(text, scale);
+		}
+
 		public sealed class Glyph
 		{
 			public float X;
@@ -462,6 +479,22 @@ namespace A
 			public Glyph()
 			{
 			}
+
+			// The callers' names (GUIRenderer, PurchasePanel): C/D = X/Y, ccp/ccq = Width/Height,
+			// E/F = OffsetX/OffsetY, G = Advance.
+			public float C { get { return X; } set { X = value; } }
+
+			public float D { get { return Y; } set { Y = value; } }
+
+			public int ccp { get { return Width; } set { Width = value; } }
+
+			public int ccq { get { return Height; } set { Height = value; } }
+
+			public int E { get { return OffsetX; } set { OffsetX = value; } }
+
+			public int F { get { return OffsetY; } set { OffsetY = value; } }
+
+			public int G { get { return Advance; } set { Advance = value; } }
 		}
 
 		public struct CharsetInfo
@@ -486,6 +519,11 @@ namespace A
 			public float Width;
 
 			public float Height;
+
+			// GUIRenderer's names: ccr = Width, D = Height.
+			public float ccr { get { return Width; } set { Width = value; } }
+
+			public float D { get { return Height; } set { Height = value; } }
 		}
 	}
 }

@@ -14,6 +14,10 @@ namespace A
 		/// The bounders.
 		/// </summary>
 		public List<BounderModelBased> Bounders => _bounders;
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public List<BounderModelBased> get_D() { return Bounders; }
+
 		public override bool Contains(int x, int y)
 		{
 			// A point counts as contained when any child contains it. An empty list contains
@@ -36,6 +40,9 @@ namespace A
 	{
 		//-------------------------------------------------------------------
 		public abstract bool Contains(int x, int y);
+
+		/// <summary>The callers' name for Contains.</summary>
+		public bool C(int x, int y) { return Contains(x, y); }
 	}
 
 	/// <summary>

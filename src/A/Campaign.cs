@@ -169,7 +169,7 @@ namespace A
       fx textWidth = fx.F(a_backgroundWidth, fx.C(fx.D(VQ.C(11192)), Stage.FixNoStretch));
       fx textHeight = fx.F(a_backgroundHeight, fx.C(fx.D(VQ.C(11196)), Stage.FixNoStretch));
       ZP a_minOffset = new ZP(fx.C(fx.D(VQ.C(11200)), Stage.FixNoStretch), fx.C(fx.D(VQ.C(11204)), Stage.FixNoStretch));
-      m_infoText = new R(get_F(), a_commonElements.FontSmall, fx.D(VQ.cte(11208)), a_guiSortingOrder + VQ.C(11212), (EHorizontalAlignment) VQ.C(11216));
+      m_infoText = new R(World, a_commonElements.FontSmall, fx.D(VQ.cte(11208)), a_guiSortingOrder + VQ.C(11212), (EHorizontalAlignment) VQ.C(11216));
       m_infoText.I(ZP.L(get_F(), a_minOffset), new ZP(textWidth, textHeight), a_message);
       m_infoText.H(Global.Consts.UI.FontColour.OrderMenuInfoTextColour);
       m_infoText.set_J(fx.D(VQ.cte(11220)));

@@ -60,8 +60,8 @@ namespace A
 				ELevelObj towerType = (int)this.battle.Game.SharedState.Side != VQ.C(30248) ? (ELevelObj)VQ.C(30256) : (ELevelObj)VQ.C(30252);
 				V tower = this.battle.Game.World.Timers.ctt(towerType);
 				if ( tower != null ) {
-					this.towerMarker = this.battle.Game.World.C.C(this.battle.m_prfbSpellRange);
-					this.towerMarker.L = Global.Consts.Battle.OtherObjects.DropTargetMarker.ValidColour;
+					this.towerMarker = this.battle.Game.World.Projectiles.C(this.battle.m_prfbSpellRange);
+					this.towerMarker.Tint = Global.Consts.Battle.OtherObjects.DropTargetMarker.ValidColour;
 					((L)this.towerMarker).Position = new AQ(((L)tower).Position.cmu,((L)tower).Position.cmv,Global.Consts.Battle.OtherObjects.DropTargetMarker.PosZ);
 					this.towerMarker.G = radius;
 					this.towerMarkerRadius = radius;
@@ -70,14 +70,14 @@ namespace A
 		}
 		protected void HideTowerMarker () {
 			if ( this.towerMarker != null ) {
-				this.battle.Game.World.C.C(this.towerMarker);
+				this.battle.Game.World.Projectiles.C(this.towerMarker);
 				this.towerMarker = null;
 			}
 		}
 
 		protected void ShowDropTargetMarker () {
 			if ( this.dropTargetMarker == null ) {
-				this.dropTargetMarker = this.battle.Game.World.C.C(this.battle.m_prfbSpellRange);
+				this.dropTargetMarker = this.battle.Game.World.Projectiles.C(this.battle.m_prfbSpellRange);
 			}
 			// Restarts the marker fade-in every time placing begins, even when the marker already
 			// exists.
@@ -85,14 +85,14 @@ namespace A
 		}
 
 		protected void DimLights () {
-			this.battle.Lights.E = XP.D(VQ.C(30260));
-			this.battle.Lights.F = XP.D(VQ.C(30264));
+			this.battle.Lights.set_E(XP.D(VQ.C(30260)));
+			this.battle.Lights.set_F(XP.D(VQ.C(30264)));
 			this.battle.Game.World.C.L = VQ.C(30268) != 0;
 		}
 		protected void RestoreLights () {
 			this.battle.Game.World.C.L = VQ.C(30272) != 0;
-			this.battle.Lights.E = XP.D(VQ.C(30276));
-			this.battle.Lights.F = XP.D(VQ.C(30280));
+			this.battle.Lights.set_E(XP.D(VQ.C(30276)));
+			this.battle.Lights.set_F(XP.D(VQ.C(30280)));
 		}
 
 		public void StartPlacing () {
@@ -131,7 +131,7 @@ namespace A
 
 		protected void HideDropTargetMarker () {
 			if ( this.dropTargetMarker != null ) {
-				this.battle.Game.World.C.C(this.dropTargetMarker);
+				this.battle.Game.World.Projectiles.C(this.dropTargetMarker);
 				this.dropTargetMarker = null;
 			}
 		}
@@ -147,7 +147,7 @@ namespace A
 			}
 			LinkedList<BC> others = this.battle.Game.World.Rules.get_C();
 			foreach ( BC other in others ) {
-				other.L = (BC.ZB)VQ.C(30296);
+				other.Highlight = (BC.ZB)VQ.C(30296);
 			}
 			this.HideDropTargetMarker();
 			this.HideTowerMarker();
@@ -173,7 +173,7 @@ namespace A
 				} else {
 					Color colour = isValid ? Global.Consts.Battle.OtherObjects.DropTargetMarker.ValidColour : Global.Consts.Battle.OtherObjects.DropTargetMarker.InvalidColour;
 					// The marker colour fades in from black, following the fade value.
-					this.dropTargetMarker.L = Global.Math.Lerp(Color.black,colour,fade);
+					this.dropTargetMarker.Tint = Global.Math.Lerp(Color.black,colour,fade);
 					((L)this.dropTargetMarker).Position = new AQ(position.cmu,position.cmv,Global.Consts.Battle.OtherObjects.DropTargetMarker.PosZ);
 					this.dropTargetMarker.G = radius;
 				}
@@ -296,7 +296,7 @@ namespace A
 			{
 				// Copies only the progress value into the existing object. References already
 				// handed out through the getter stay valid.
-				this.musicProgress.Value = value.C;
+				this.musicProgress.Value = value.Value;
 			}
 		}
 		public OM ScreenFade
@@ -307,7 +307,7 @@ namespace A
 			}
 			set
 			{
-				this.screenProgress.Value = value.C;
+				this.screenProgress.Value = value.Value;
 			}
 		}
 
@@ -340,7 +340,7 @@ namespace A
 				this.loadingImage = d.C.C();
 			}
 			if ( ft != null ) {
-				this.loadingImage.L = ft;
+				this.loadingImage.set_L(ft);
 				this.loadingImage.S();
 				this.loadingImage.Order = layer;
 				this.loadingImage.Alpha = XP.D(VQ.cte(30596));
@@ -517,6 +517,12 @@ namespace A
 		/// Uses the first source that is not playing. If every source is busy, the sound is
 		/// dropped.
 		/// </summary>
+		// The callers' name for Play.
+		public void C ( AudioClip clip , XP vol )
+		{
+			Play(clip, vol);
+		}
+
 		public void Play ( AudioClip clip , XP vol )
 		{
 			AudioSource[] array = this.sources;
@@ -635,12 +641,12 @@ namespace A
 				return;
 			}
 			JI d = new JI();
-			d.C = time;
-			d.C.C = delta;
-			this.activeSource.clip = GetClip(d.C);
+			d.DayTime = time;
+			d.Timer.Value = delta;
+			this.activeSource.clip = GetClip(d.DayTime);
 			// Offset into the clip is the overlap duration times the phase progress, delta, scaled
 			// by DayTimeDuration.
-			this.activeSource.time = XP.E(Global.Consts.Audio.GameplayMusicOverlapDuration,XP.C(d.C.C,Global.Consts.Battle.Time.DayTimeDuration)).dfh();
+			this.activeSource.time = XP.E(Global.Consts.Audio.GameplayMusicOverlapDuration,XP.C(d.Timer.Value,Global.Consts.Battle.Time.DayTimeDuration)).dfh();
 			this.activeSource.volume = VQ.cte(30784);
 			this.activeSource.Play();
 			this.activePaused = VQ.C(30788) != 0;
@@ -710,11 +716,11 @@ namespace A
 				return;
 			}
 			JI d = new JI();
-			d.C = time;
-			d.C.C = delta;
+			d.DayTime = time;
+			d.Timer.Value = delta;
 			this.fadingSource.Stop();
-			this.activeSource.clip = GetClip(d.C);
-			this.activeSource.time = XP.E(Global.Consts.Audio.GameplayMusicOverlapDuration,XP.C(d.C.C,Global.Consts.Battle.Time.DayTimeDuration)).dfh();
+			this.activeSource.clip = GetClip(d.DayTime);
+			this.activeSource.time = XP.E(Global.Consts.Audio.GameplayMusicOverlapDuration,XP.C(d.Timer.Value,Global.Consts.Battle.Time.DayTimeDuration)).dfh();
 			this.activeSource.Play();
 			// The volume is set after Play, so the source may sound for one frame at its previous
 			// volume.
@@ -732,9 +738,9 @@ namespace A
 				return;
 			}
 			JI d = new JI();
-			d.C = t.C;
-			d.C.C = t.C.C;
-			XP d2 = XP.C(XP.F(XP.D(VQ.cte(30824)),d.C.C),Global.Consts.Battle.Time.DayTimeDuration);
+			d.DayTime = t.DayTime;
+			d.Timer.Value = t.Timer.Value;
+			XP d2 = XP.C(XP.F(XP.D(VQ.cte(30824)),d.Timer.Value),Global.Consts.Battle.Time.DayTimeDuration);
 			if ( XP.IsLessOrEqual(d2, Global.Consts.Audio.GameplayMusicOverlapDuration) ) {
 				// The next clip starts only once per overlap window. nextClipPending is set again
 				// only after the window has passed, in the else branch below.

@@ -49,24 +49,24 @@ namespace A
             mInactiveBadgeTexture = badgeTexture;
             mInactiveLabelColor = labelColor;
 
-            mMain = builder.C.C();
-            mMain.L = texture;
+            mMain = builder.LabelPool.C();
+            mMain.set_L(texture);
             mMain.N();
             mMain.Order = order;
             // The ControlInfo drives only the main image; badge and label follow it through the
             // layout, not through their own states.
             mControlInfo = ControlInfoBuilder.Create(mMain);
 
-            mBadge = builder.C.C();
-            mBadge.L = badgeTexture;
+            mBadge = builder.LabelPool.C();
+            mBadge.set_L(badgeTexture);
             mBadge.N();
             // Badge and label are drawn after the main image by adding to order, so they appear
             // over it.
             mBadge.Order = order + VQ.C(11016);
             mBadge.Scale = XP.C(XP.D(VQ.cte(11020)), width);
 
-            mLabel = builder.C.C();
-            mLabel.L = label;
+            mLabel = builder.Hud.C();
+            mLabel.set_L(label);
             mLabel.Order = order + VQ.C(11024);
             mLabel.Scale = XP.C(XP.D(VQ.cte(11028)), width);
             mLabel.Colour = labelColor;
@@ -119,9 +119,9 @@ namespace A
                     if (mIsActivated)
                     {
                         mControlInfo.IsActivated = VQ.C(10960) != 0;
-                        mMain.L = mActiveTexture;
+                        mMain.set_L(mActiveTexture);
                         mMain.N();
-                        mBadge.L = mActiveBadgeTexture;
+                        mBadge.set_L(mActiveBadgeTexture);
                         mBadge.Alpha = XP.D(VQ.C(10964));
                         mLabel.Colour = mActiveLabelColor;
                         mLabel.Alpha = XP.D(VQ.C(10968));
@@ -129,9 +129,9 @@ namespace A
                     else
                     {
                         mControlInfo.IsActivated = VQ.C(10972) != 0;
-                        mMain.L = mInactiveTexture;
+                        mMain.set_L(mInactiveTexture);
                         mMain.N();
-                        mBadge.L = mInactiveBadgeTexture;
+                        mBadge.set_L(mInactiveBadgeTexture);
                         mBadge.Alpha = XP.D(VQ.C(10976));
                         mLabel.Colour = mInactiveLabelColor;
                         mLabel.Alpha = XP.D(VQ.C(10980));
@@ -174,7 +174,7 @@ namespace A
                     // to the main image.
                     mCount = value;
                     Detach();
-                    mLabel.L = mCount.ToString();
+                    mLabel.set_L(mCount.ToString());
                     mLabel.Q();
 
                     // Widths are scaled sizes; the badge and label are centred as one row, badge
@@ -232,6 +232,45 @@ namespace A
         public void Refresh()
         {
             mLayout.D();
+        }
+
+        // The callers' names: get_C/set_C(ZP) = Position, set_C(int) = Count, set_C(bool) =
+        // UseCustomPosition, get_D/set_D = IsActivated (the two bools in declaration order,
+        // probable). Call sites that take get_C() as the ControlInfo use ControlInfo.
+        [System.Runtime.CompilerServices.SpecialName]
+        public ZP get_C()
+        {
+            return Position;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_C(ZP value)
+        {
+            Position = value;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_C(int value)
+        {
+            Count = value;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_C(bool value)
+        {
+            UseCustomPosition = value;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public bool get_D()
+        {
+            return IsActivated;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_D(bool value)
+        {
+            IsActivated = value;
         }
     }
 }

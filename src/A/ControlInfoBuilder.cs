@@ -216,5 +216,33 @@ namespace A
             info.GetStableState((ControlInfo.EStableState)VQ.C(10944)).Scale = XP.D(VQ.cte(10948));
             info.GetStableState((ControlInfo.EStableState)VQ.C(10952)).Alpha = XP.D(VQ.cte(10956));
         }
+
+        // The callers' names, by overload group in declaration order: C(K) = Create, D(K) =
+        // CreateShifted, E(K) = CreateStaged, F(K) = CreateAnchored; C..I(ZD) = ApplyPreset1..3,
+        // ApplyDefaultStates, ApplyValuePreset1..3 (probable; only C(K), E(K) and F(ZD) are called).
+        public static ControlInfo C(K entity)
+        {
+            return Create(entity);
+        }
+
+        public static ControlInfo D(K entity)
+        {
+            return CreateShifted(entity);
+        }
+
+        public static ControlInfo E(K entity)
+        {
+            return CreateStaged(entity);
+        }
+
+        public static ControlInfo F(K entity)
+        {
+            return CreateAnchored(entity);
+        }
+
+        public static void F(ControlInfo info)
+        {
+            ApplyDefaultStates(info);
+        }
     }
 }

@@ -175,5 +175,68 @@ namespace A {
             }
             return nearest;
         }
+
+        // The tutorial's and the battle intro's names (helper TUT2): world.Objects and
+        // world.Board are this world; their lookups forward to the level-object registry
+        // (Timers, JC), the warrior registry (Rules, NC), the sprite pool (LabelPool, FC) and
+        // the camera. The tutorial's Warriors(side/type) is read as Rules.C at its call sites,
+        // as the name is taken by the Warriors list above.
+        public DC Objects {
+            get { return this; }
+        }
+
+        public DC Board {
+            get { return this; }
+        }
+
+        public LinkedList<V> Get(ELevelObj kind) {
+            return this.timers.C(kind);
+        }
+
+        public LinkedList<V> FindAll(ELevelObj kind) {
+            return this.timers.C(kind);
+        }
+
+        /// <summary>The first object of the kind, or null (JC.ctt).</summary>
+        public V Find(ELevelObj kind) {
+            return this.timers.ctt(kind);
+        }
+
+        public LinkedList<V> Units(ESide side) {
+            return this.timers.C(side);
+        }
+
+        public V Nearest(ZP target, ELevelObj kind, ESide side) {
+            return this.timers.C(target, kind, side);
+        }
+
+        public V FindNearest(ZP target, ELevelObj kind, ESide side) {
+            return this.timers.C(target, kind, side);
+        }
+
+        public BC Nearest(ZP target, EWarrior warrior) {
+            return this.rules.C(target, warrior);
+        }
+
+        /// <summary>
+        /// The first warrior of the type's position, or AQ.None when none of that type is left.
+        /// </summary>
+        public AQ PositionOf(EWarrior warrior) {
+            LinkedList<BC> list = this.rules.C(warrior);
+            return list.Count == 0 ? AQ.None : ((L)list.First.Value).Position;
+        }
+
+        /// <summary>The screen point of a world position (the camera's WorldToScreen).</summary>
+        public AQ? NearestCell(AQ position) {
+            return this.camera.L(position);
+        }
+
+        public TB CreateSprite() {
+            return this.labelPool.Acquire();
+        }
+
+        public TB CreateTutorialHand() {
+            return this.labelPool.Acquire();
+        }
     }
 }

@@ -755,7 +755,7 @@ namespace A
         )
         {
             #region Background
-            this.background = world.get_C().C();
+            this.background = world.LabelPool.C();
             this.background.set_L(texture);
             this.background.N();
             this.background.set_E(layer);
@@ -763,7 +763,7 @@ namespace A
             #endregion Background
 
             #region Text
-            this.label = world.get_C().C();
+            this.label = world.Hud.C();
             this.label.set_L(font);
             this.label.set_E(layer);
             this.label.set_G(scale);
@@ -892,7 +892,7 @@ namespace A
             this.fadeOutTimer = new OM();
             #endregion Initialize
 
-            this.Sprite = world.get_C().C();
+            this.Sprite = world.Hud.C();
             this.Sprite.set_L(font);
             this.Sprite.set_L(letter);
             this.Sprite.P();
@@ -1085,7 +1085,7 @@ namespace A
             // typed.
             foreach (StoryLetter letter in this.oldLetters)
             {
-                this.World.get_C().C(letter.Sprite);
+                this.World.Hud.C(letter.Sprite);
             }
             this.oldLetters.Clear();
 

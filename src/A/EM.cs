@@ -5,7 +5,7 @@ using UnityEngine;
 namespace A
 {
 	/// <summary>
-	/// EM queues sprites, glyphs and boxes as quads and draws them with immediate-mode GL. A flush
+	/// EM queues sprites, glyphs and boxes as quads and draws them with immediate-mode UnityEngine.GL. A flush
 	/// happens whenever the node texture id changes, so interleaving textures costs extra draws.
 	/// </summary>
 	public sealed class EM
@@ -81,40 +81,40 @@ namespace A
 			// unset material.
 			if (quadCount == 0) return;
 
-			GL.PushMatrix();
+			UnityEngine.GL.PushMatrix();
 
 			currentMaterial.SetPass(VQ.C(53372));
 
-			GL.LoadPixelMatrix(VQ.cte(53376), Stage.ScreenWidth - VQ.C(53380), VQ.cte(53384), Stage.ScreenHeight - VQ.C(53388));
+			UnityEngine.GL.LoadPixelMatrix(VQ.cte(53376), Stage.ScreenWidth - VQ.C(53380), VQ.cte(53384), Stage.ScreenHeight - VQ.C(53388));
 
 			// Each quad is sent as corners 01, 11, 10, 00, with the tint set before every vertex.
-			GL.Begin(VQ.C(53392));
+			UnityEngine.GL.Begin(VQ.C(53392));
 			for (int j = 0; j < quadCount; j++)
 			{
 				Quad _vtx = quads[j];
-				GL.Color(_vtx.Tint);
+				UnityEngine.GL.Color(_vtx.Tint);
 
-				GL.TexCoord2(_vtx.U0.dfh(), _vtx.V1.dfh());
-				GL.Vertex(_vtx.Corner01);
-				GL.Color(_vtx.Tint);
-
-
-				GL.TexCoord2(_vtx.U1.dfh(), _vtx.V1.dfh());
-				GL.Vertex(_vtx.Corner11);
-				GL.Color(_vtx.Tint);
+				UnityEngine.GL.TexCoord2(_vtx.U0.dfh(), _vtx.V1.dfh());
+				UnityEngine.GL.Vertex(_vtx.Corner01);
+				UnityEngine.GL.Color(_vtx.Tint);
 
 
-				GL.TexCoord2(_vtx.U1.dfh(), _vtx.V0.dfh());
-				GL.Vertex(_vtx.Corner10);
-				GL.Color(_vtx.Tint);
+				UnityEngine.GL.TexCoord2(_vtx.U1.dfh(), _vtx.V1.dfh());
+				UnityEngine.GL.Vertex(_vtx.Corner11);
+				UnityEngine.GL.Color(_vtx.Tint);
 
 
-				GL.TexCoord2(_vtx.U0.dfh(), _vtx.V0.dfh());
-				GL.Vertex(_vtx.Corner00);
+				UnityEngine.GL.TexCoord2(_vtx.U1.dfh(), _vtx.V0.dfh());
+				UnityEngine.GL.Vertex(_vtx.Corner10);
+				UnityEngine.GL.Color(_vtx.Tint);
+
+
+				UnityEngine.GL.TexCoord2(_vtx.U0.dfh(), _vtx.V0.dfh());
+				UnityEngine.GL.Vertex(_vtx.Corner00);
 			}
-			GL.End();
+			UnityEngine.GL.End();
 
-			GL.PopMatrix();
+			UnityEngine.GL.PopMatrix();
 
 			quadCount = VQ.C(53404);
 		}
@@ -202,14 +202,14 @@ namespace A
 					_dang.V1 = XP.D(VQ.C(53460));
 					CommitQuad(sp.get_L(), _dang);
 				}
-				else if (((node is WB) && (((WB)node).get_L().Length > VQ.C(53464))))
+				else if (((node is WB) && (((WB)node).Text.Length > VQ.C(53464))))
 				{
 					WB label = (WB)node;
 					TO font = label.get_L();
 					FastTexture fTex = font.Texture;
 					float pW = VQ.cte(53468) / fTex.RealWidth;
 					float pH = VQ.cte(53472) / fTex.RealHeight;
-					string sText = label.get_L();
+					string sText = label.Text;
 					XP x1wdt = label.get_H();
 					float wdt = x1wdt.dfh();
 					XP x1hgt = label.get_I();
@@ -218,7 +218,7 @@ namespace A
 					float yPos = -hgt * VQ.cte(53480);
 					// Glyph metrics are scaled so the measured string fills the label's width and
 					// height.
-					TO.SO cScale = font.C(sText, VQ.cte(53484));
+					TO.TextSize cScale = font.C(sText, VQ.cte(53484));
 					float wScale = wdt / cScale.ccr;
 					float hScale = hgt / cScale.D;
 
@@ -233,7 +233,7 @@ namespace A
 						// Characters beyond the font table are skipped without advancing xPos.
 						if (charToDisplay >= font.Chars.Length) continue;
 
-						TO.QO cur = font.Chars[charToDisplay];
+						TO.Glyph cur = font.Chars[charToDisplay];
 						float w1 = (cur.E * wScale);
 						float w2 = (cur.F * hScale);
 						float w3 = (cur.G * wScale);

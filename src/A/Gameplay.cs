@@ -648,6 +648,135 @@ namespace A
 			}
 		}
 
+		#region the callers' names
+
+		// add_C = Click; C(ZD)/D(ZD)/E(ZD) = Add/Remove/Press; C() = Cancel; C(object, e) = Update;
+		// C(int, int) = CalcButtonByPos; C(Vector2) = CalcCheckEventArea; get_C() = ButtonList;
+		// set_C(AudioClip) = ClickSound; set_C(bool) = Active, get_D/set_D = CanClickAgainIfButtonIsDown
+		// (the two bools matched in declaration order, probable). The call site that reads get_C()
+		// as a bool uses Active.
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public void add_C(System.EventHandler value)
+		{
+			Click += value;
+		}
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public void remove_C(System.EventHandler value)
+		{
+			Click -= value;
+		}
+
+		public void C(ZD p_button)
+		{
+			Add(p_button);
+		}
+
+		public void D(ZD p_button)
+		{
+			Remove(p_button);
+		}
+
+		public void E(ZD p_target)
+		{
+			Press(p_target);
+		}
+
+		public void C()
+		{
+			Cancel();
+		}
+
+		public void C(object p_sender, System.EventArgs e)
+		{
+			Update(p_sender, e);
+		}
+
+		public ZD C(int p_x, int p_y)
+		{
+			return CalcButtonByPos(p_x, p_y);
+		}
+
+		public bool C(Vector2 p_vector)
+		{
+			return CalcCheckEventArea(p_vector);
+		}
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public System.Collections.Generic.List<ZD> get_C()
+		{
+			return ButtonList;
+		}
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public void set_C(UnityEngine.AudioClip value)
+		{
+			ClickSound = value;
+		}
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public void set_C(bool value)
+		{
+			Active = value;
+		}
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public bool get_D()
+		{
+			return CanClickAgainIfButtonIsDown;
+		}
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public void set_D(bool value)
+		{
+			CanClickAgainIfButtonIsDown = value;
+		}
+
+		// Readable callers: Sound / m_snd = ClickSound, AddButton / AddSceneElement = Add,
+		// Reset = Cancel, HitTest = CalcButtonByPos, Locked = Active (EndGame locks the powerup
+		// buttons after Cancel where CampaignMap calls C() then set_C(true)).
+
+		public UnityEngine.AudioClip Sound
+		{
+			get { return ClickSound; }
+			set { ClickSound = value; }
+		}
+
+		public UnityEngine.AudioClip m_snd
+		{
+			get { return ClickSound; }
+			set { ClickSound = value; }
+		}
+
+		public void AddButton(ZD p_button)
+		{
+			Add(p_button);
+		}
+
+		public void AddSceneElement(ZD p_button)
+		{
+			Add(p_button);
+		}
+
+		public void Reset()
+		{
+			Cancel();
+		}
+
+		public ZD HitTest(int p_x, int p_y)
+		{
+			return CalcButtonByPos(p_x, p_y);
+		}
+
+		public bool Locked
+		{
+			get { return Active; }
+			set { Active = value; }
+		}
+
+		#endregion
+
 		public sealed class ButtonEventArgs : System.EventArgs
 		{
 			private ZD m_button;

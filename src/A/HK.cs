@@ -72,7 +72,7 @@ namespace A
                 if ((int)target.LevelObj == VQ.C(45556))
                 {
                     Achievement achievement = this.battle.Game.SharedState.Achievements.C((EOrderAchievementType)VQ.C(45560));
-                    achievement.D = achievement.D + VQ.C(45564);
+                    achievement.Progress = achievement.Progress + VQ.C(45564);
                 }
             }
         }
@@ -145,7 +145,7 @@ namespace A
             // Starts from XP.cmm, apparently the type's maximum value, so the first warrior found
             // always becomes the nearest.
             XP nearestDistance = XP.cmm;
-            foreach (BC warrior in battle.Game.World.C.C(enemySide))
+            foreach (BC warrior in battle.Game.World.Rules.C(enemySide))
             {
                 AQ warriorOffset = AQ.T(((L)warrior).Position, impactPoint);
                 XP warriorDistance = (XP)warriorOffset.H();
@@ -160,7 +160,7 @@ namespace A
                 this.C(nearest, projectile);
                 return;
             }
-            foreach (V building in battle.Game.World.C.C(enemySide))
+            foreach (V building in battle.Game.World.Timers.C(enemySide))
             {
                 XP buildingDistance = AQ.T(((L)building).Position, impactPoint).H();
                 if (this.C(building, buildingDistance))

@@ -720,5 +720,19 @@ namespace A
         {
             E(position, time, startTangent, endTangent);
         }
+
+        // The battle intro's names (helper TUT2) for a ground point: the same offset and eased
+        // move as OffsetTo and MoveTo, which the tutorial uses for the same framing.
+        /// <summary>The offset from the ground point under the reference screen spot (E).</summary>
+        public AQ DirectionTo(ZP target)
+        {
+            return E((AQ)target);
+        }
+
+        /// <summary>Eases to the ground point over time (F).</summary>
+        public void FocusOn(ZP target, XP time)
+        {
+            F((AQ)target, time);
+        }
     }
 }

@@ -216,7 +216,7 @@ namespace A
             this.isWarriorProducer = VQ.C(49964) != 0;
             this.spawnCompleted = VQ.C(49968) != 0;
 
-            this.Game.World.C.C.C(LevelObj);
+            this.Game.World.Timers.get_Tracker().C(LevelObj);
         }
 
         public bool E(EEnchantment candidate)
@@ -284,7 +284,7 @@ namespace A
                 if((int)this.LevelObj.LevelObj == VQ.C(50040) && GetPatchUpMainCastleBonus() >= VQ.C(50044))
                 {
                     var achievement = this.Battle.Game.SharedState.Achievements.C((EOrderAchievementType)VQ.C(50048));
-                    achievement.D = achievement.D + VQ.C(50052);
+                    achievement.Progress = achievement.Progress + VQ.C(50052);
                 }
 
                 this.Battle.AB();
@@ -293,7 +293,7 @@ namespace A
             if((int)this.LevelObj.LevelObj == VQ.C(50056))
             {
                 var achievement = this.Battle.Game.SharedState.Achievements.C((EChaosAchievementType)VQ.C(50060));
-                achievement.D = achievement.D + VQ.C(50064);
+                achievement.Progress = achievement.Progress + VQ.C(50064);
             }
         }
 
@@ -309,7 +309,7 @@ namespace A
         {
             if(this.Game.SharedState.Side == ((W)this.LevelObj).Side)
             {
-                M flyingTexts = this.Game.World.C.ctj();
+                M flyingTexts = this.Game.World.Physics.ctj();
 
                 AQ position = AQ.U(((L)this.LevelObj).Position, new AQ(XP.D(VQ.C(50072)), this.LevelObj.I, XP.D(VQ.C(50076))));
                 string text = string.Empty;
@@ -451,9 +451,9 @@ namespace A
             this.G(this.LevelObj);
             this.Battle.P(this.LevelObj);
 
-            if(((W)this.LevelObj).M != null)
+            if(((W)this.LevelObj).Node != null)
             {
-                this.Game.World.C.Remove(((W)this.LevelObj).M);
+                this.Game.World.Warriors.Remove(((W)this.LevelObj).Node);
             }
 
             this.LevelObj.Node = null;
@@ -569,10 +569,10 @@ namespace A
                 {
                     //  Add achievements
                     var dfw = this.Battle.Game.SharedState.Achievements.C((EChaosAchievementType)VQ.C(50172));
-                    dfw.D = dfw.D + VQ.C(50176);
+                    dfw.Progress = dfw.Progress + VQ.C(50176);
 
                     var dfx = this.Battle.Game.SharedState.Achievements.C((EChaosAchievementType)VQ.C(50180));
-                    dfx.D = dfx.D + VQ.C(50184);
+                    dfx.Progress = dfx.Progress + VQ.C(50184);
                 }
 
                 // Notify everybody else
@@ -587,7 +587,7 @@ namespace A
 
                     if(FI.C((EBattleResource)VQ.C(50188), this.Game.SharedState.Side))
                     {
-                        M flyingTexts = this.Game.World.C.ctj();
+                        M flyingTexts = this.Game.World.Physics.ctj();
                         AQ textPosition = ((L)this.LevelObj).Position;
 
                         flyingTexts.C(textPosition, (EBattleResource)VQ.C(50192), recycled);
@@ -602,7 +602,7 @@ namespace A
 
                     if(FI.C((EBattleResource)VQ.C(50200), this.Game.SharedState.Side))
                     {
-                        M flyingTexts = this.Game.World.C.ctj();
+                        M flyingTexts = this.Game.World.Physics.ctj();
                         AQ textPosition = ((L)this.LevelObj).Position;
 
                         flyingTexts.C(textPosition, (EBattleResource)VQ.C(50204), salvaged);
@@ -811,7 +811,7 @@ namespace A
 
                 if(warrior == null)
                 {
-                    warrior = God.World.C.C(new ZP(((L)this.LevelObj).Position.cmu, ((L)this.LevelObj).Position.cmv), range, enemySide);
+                    warrior = God.World.Rules.C(new ZP(((L)this.LevelObj).Position.cmu, ((L)this.LevelObj).Position.cmv), range, enemySide);
                 }
             }
 
@@ -820,7 +820,7 @@ namespace A
             if(warrior == null && building == null)
             {
                 ZP cell = ZP.D(((L)this.LevelObj).Position);
-                building = God.World.C.D(cell, enemySide);
+                building = God.World.Timers.D(cell, enemySide);
 
                 if(building != null)
                 {
@@ -905,7 +905,7 @@ namespace A
 
             var production = XP.E(baseProduction, XP.D(castles));
 
-            foreach(var obj in this.Battle.Game.World.C.C((ELevelObj)VQ.C(50360)))
+            foreach(var obj in this.Battle.Game.World.Timers.C((ELevelObj)VQ.C(50360)))
             {
                 var level = obj.Soul.Level;
                 int amount = CQ.E(XP.C(production, XP.E(XP.D(VQ.cte(50364)), XP.C(XP.D(level - VQ.C(50368)), Global.Consts.Battle.LevelObjs.LevelUp.ProductionAdd))));
@@ -941,13 +941,13 @@ namespace A
                 if(highYield >= VQ.C(50396))
                 {
                     var achievement = this.Battle.Game.SharedState.Achievements.C((EChaosAchievementType)VQ.C(50400));
-                    achievement.D = achievement.D + VQ.C(50404);
+                    achievement.Progress = achievement.Progress + VQ.C(50404);
                 }
             }
 
             if(FI.C(resource, this.Battle.Game.SharedState.Side))
             {
-                M flyingTexts = this.Battle.Game.World.C.ctj();
+                M flyingTexts = this.Battle.Game.World.Physics.ctj();
 
                 AQ position = AQ.U(((L)this.LevelObj).Position, new AQ(XP.D(VQ.C(50408)), XP.D(VQ.C(50412)), XP.C(this.LevelObj.I, Global.Consts.UI.FlyingResourcesText.InitialLevelObjHeightMult)));
 
@@ -987,7 +987,7 @@ namespace A
                         this.freedPrisoners.C(prisoner);
                         this.prisoners.Warriors.Remove(prisoner);
 
-                        V cage = this.Battle.Game.World.C.ctt((ELevelObj)VQ.C(50428));
+                        V cage = this.Battle.Game.World.Timers.ctt((ELevelObj)VQ.C(50428));
                         prisoner.Data = cage;
 
                         break;
@@ -1003,7 +1003,7 @@ namespace A
         {
             var count = VQ.C(50432);
 
-            LinkedList<V> objects = this.Game.World.C.C((ESide)VQ.C(50436));
+            LinkedList<V> objects = this.Game.World.Timers.C((ESide)VQ.C(50436));
 
             foreach(var obj in objects)
             {
@@ -1139,7 +1139,7 @@ namespace A
 
                 int produced = this.Produce((EBattleResource)VQ.C(50504), production, this.LevelObj.Soul.Level);
                 var achievement = this.Battle.Game.SharedState.Achievements.C((EChaosAchievementType)VQ.C(50508));
-                achievement.D = achievement.D + produced;
+                achievement.Progress = achievement.Progress + produced;
             }
             else
             {
@@ -1148,7 +1148,7 @@ namespace A
                 if((int)prisoner.WarriorType == VQ.C(50516) && prisoner.CountA == Global.Consts.Battle.Warriors.LevelCap)
                 {
                     var achievement = this.Battle.Game.SharedState.Achievements.C((EChaosAchievementType)VQ.C(50520));
-                    achievement.D = achievement.D + VQ.C(50524);
+                    achievement.Progress = achievement.Progress + VQ.C(50524);
                 }
 
                 prisoner.ValueC = XP.D(VQ.C(50528));
@@ -1162,7 +1162,7 @@ namespace A
 
                         if(FI.C((EBattleResource)VQ.C(50536), this.Game.SharedState.Side))
                         {
-                            M flyingTexts = this.Game.World.C.ctj();
+                            M flyingTexts = this.Game.World.Physics.ctj();
                             AQ position = ((L)this.LevelObj).Position;
                             flyingTexts.C(position, (EBattleResource)VQ.C(50540), souls);
                         }
@@ -1347,7 +1347,7 @@ namespace A
 
         private bool HasLiveAttacker()
         {
-            LinkedList<BC> warriors = this.Battle.Game.World.C.C((ESide)VQ.C(50632));
+            LinkedList<BC> warriors = this.Battle.Game.World.Rules.C((ESide)VQ.C(50632));
 
             foreach(var warrior in warriors)
             {
@@ -1495,9 +1495,9 @@ namespace A
                            XP.D(VQ.cte(50772)) : XP.D(remaining, Global.Consts.UI.ReloadWeaponsBar.FadeOutTime);
 
                     widgets.ReloadBar.cyp();
-                    widgets.ReloadBar.H = XP.C(Global.Consts.UI.ReloadWeaponsBar.FrontAlpha, alpha);
-                    widgets.ReloadBar.G = XP.C(Global.Consts.UI.ReloadWeaponsBar.BackAlpha, alpha);
-                    widgets.ReloadBar.I = reloadTimer.Value;
+                    widgets.ReloadBar.FrontAlpha = XP.C(Global.Consts.UI.ReloadWeaponsBar.FrontAlpha, alpha);
+                    widgets.ReloadBar.BackAlpha = XP.C(Global.Consts.UI.ReloadWeaponsBar.BackAlpha, alpha);
+                    widgets.ReloadBar.FillRatio = reloadTimer.Value;
                 }
             }
         }
@@ -1547,7 +1547,7 @@ namespace A
                     if(((W)this.LevelObj).Side == this.Game.SharedState.Side && XP.H(this.productionTime, XP.D(VQ.cte(50836))))
                     {
                         this.widgets.ProductionBar.cyp();
-                        this.widgets.ProductionBar.I = this.productionTimer.Value;
+                        this.widgets.ProductionBar.FillRatio = this.productionTimer.Value;
                     }
                 }
             }
@@ -1579,7 +1579,7 @@ namespace A
                 if(XP.IsGreaterOrEqual(damage, health))
                 {
                     var achievement = this.Battle.Game.SharedState.Achievements.C((EChaosAchievementType)VQ.C(50844));
-                    achievement.D = achievement.D + VQ.C(50848);
+                    achievement.Progress = achievement.Progress + VQ.C(50848);
 
                     this.D(((L)this.LevelObj).Position, damage);
                 }

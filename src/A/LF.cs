@@ -23,7 +23,7 @@ namespace A
 
         public LF(Stage stage, CommonElements elements, FastTexture panelTexture, FastTexture headerTexture, Int32 depth) : base(stage, elements, XP.C(XP.D(VQ.C(13932)), Stage.FixNoStretch), XP.C(XP.D(VQ.C(13936)), Stage.FixNoStretch), stage.Game.SharedState.Texts.C(UQ.C(9030)), panelTexture, depth)
         {
-            versionHeader = new UB(get_F(), headerTexture, elements.FontMain);
+            versionHeader = new UB(World, headerTexture, elements.FontMain);
             // Header text is a localized label, a separator, then Global.Consts.Version.
             versionHeader.set_L(SharedState.Texts.C(UQ.C(8037)) + UQ.C(3527) + Global.Consts.Version);
             UB header = versionHeader;
@@ -34,7 +34,7 @@ namespace A
             versionHeader.set_G(XP.D(VQ.cte(13952)));
             versionHeader.set_E(depth + VQ.C(13956));
             versionHeader.set_F((Int32)stage.Game.SharedState.Side != VQ.C(13960) ? Global.Consts.UI.FontColour.ChaosPanelTitleTextColour : Global.Consts.UI.FontColour.OrderPanelTitleTextColour);
-            infoText = new R(get_F(), elements.FontSmall, XP.D(VQ.cte(13964)), depth + VQ.C(13968), EHorizontalAlignment.Left);
+            infoText = new R(World, elements.FontSmall, XP.D(VQ.cte(13964)), depth + VQ.C(13968), EHorizontalAlignment.Left);
             infoText.I(ZP.L(get_F(), new ZP(XP.D(VQ.C(13976)), XP.C(XP.D(VQ.C(13980)), Stage.FixNoStretch))), new ZP(XP.C(XP.D(VQ.C(13984)), Stage.FixNoStretch), XP.C(XP.D(VQ.C(13988)), Stage.FixNoStretch)), SharedState.Texts.C(UQ.C(9057)));
             // Info text and footer use one colour per side; the Order side shows them in the
             // OrderMoney colour.
@@ -47,19 +47,19 @@ namespace A
             footerText.set_E(depth + VQ.C(14000));
             footerText.set_F((Int32)stage.Game.SharedState.Side != VQ.C(14004) ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMoney);
             footerText.set_G(XP.D(VQ.cte(14008)));
-            UB website = new UB(get_F(), elements.m_texBtnEmpty[VQ.C(14012)], elements.FontSmall);
+            UB website = new UB(World, elements.m_texBtnEmpty[VQ.C(14012)], elements.FontSmall);
             website.set_L(SharedState.Texts.C(UQ.C(9125)));
             website.set_L(XP.D(VQ.cte(14016)));
             website.set_L(new ZP(XP.D(VQ.C(14020)), XP.C(XP.D(VQ.C(14024)), Stage.FixY)));
             website.set_E(depth + VQ.C(14028));
             website.set_C(XP.D(VQ.cte(14032)));
-            UB support = new UB(get_F(), elements.m_texBtnEmpty[VQ.C(14036)], elements.FontSmall);
+            UB support = new UB(World, elements.m_texBtnEmpty[VQ.C(14036)], elements.FontSmall);
             support.set_L(SharedState.Texts.C(UQ.C(9140)));
             support.set_L(XP.D(VQ.cte(14040)));
             support.set_L(new ZP(XP.D(VQ.C(14044)), XP.C(XP.D(VQ.C(14048)), Stage.FixY)));
             support.set_E(depth + VQ.C(14052));
             support.set_C(XP.D(VQ.cte(14056)));
-            UB privacyPolicy = new UB(get_F(), elements.m_texBtnEmpty[VQ.C(14060)], elements.FontSmall);
+            UB privacyPolicy = new UB(World, elements.m_texBtnEmpty[VQ.C(14060)], elements.FontSmall);
             privacyPolicy.set_L(SharedState.Texts.C(UQ.C(9155)));
             privacyPolicy.set_L(XP.D(VQ.cte(14064)));
             privacyPolicy.set_L(new ZP(XP.D(VQ.C(14068)), XP.C(XP.D(VQ.C(14072)), Stage.FixY)));

@@ -143,7 +143,7 @@ namespace A
 			{
 				this.m_slot = posslot;
 
-				bg_tex_b = world.get_C().C();
+				bg_tex_b = world.LabelPool.C();
 				bg_tex_b.set_L( bg_tex );
 				bg_tex_b.N();
 				bg_tex_b.set_E( sorting_order_base + VQ.C(22552) );
@@ -151,7 +151,7 @@ namespace A
 				// The click interface hangs on the card's background sprite, so a click on that
 				// sprite selects the card.
 				ZD intk = AE.C( bg_tex_b );
-				intk.C += this.OnClick;
+				intk.Notified += this.OnClick;
 				group.C( intk );
 				//interface is attached to bg_tex_b object
 

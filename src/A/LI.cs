@@ -188,6 +188,11 @@ namespace A
 
         private void UpdateFlash(XP elapsed)
         {
+            // A hidden counter keeps the zero alpha Hide gave it (helper TUT2).
+            if (!this.shown)
+            {
+                return;
+            }
             // Flashes only while count equals maxValue exactly; a count above the limit shows full
             // alpha.
             bool flag = this.maxValue == this.count;
@@ -237,8 +242,8 @@ namespace A
 
         private int maxValue;
 
-        // GameplayGUI's names (helper TUT): the counter is shown or hidden by its label's alpha.
-        // G's flash sets the alpha again on its next run (open: the flash does not read shown).
+        // GameplayGUI's names (helper TUT): the counter is shown or hidden by its label's alpha;
+        // UpdateFlash leaves a hidden counter alone.
         private bool shown = true;
 
         public void Show()

@@ -88,7 +88,7 @@ namespace A
 
 		public	bool				cxo					()
 		{
-			return	buttonState.get_C();
+			return	buttonState.IsActivated;
 		}
 		/// <summary>
 		/// Textures are swapped only when the enabled state actually changes, which avoids

@@ -925,9 +925,9 @@ namespace A
             sideInfo.D = XP.E(sideInfo.D, delta);
             if (WarriorModel.Side == Game.SharedState.Side) {
                 Achievement orderLevelUps = Battle.Game.SharedState.Achievements.C((EOrderAchievementType)VQ.C(51668));
-                orderLevelUps.D = orderLevelUps.D + VQ.C(51672);
+                orderLevelUps.Progress = orderLevelUps.Progress + VQ.C(51672);
                 Achievement chaosLevelUps = Battle.Game.SharedState.Achievements.C((EChaosAchievementType)VQ.C(51676));
-                chaosLevelUps.D = chaosLevelUps.D + VQ.C(51680);
+                chaosLevelUps.Progress = chaosLevelUps.Progress + VQ.C(51680);
                 if (Level == Global.Consts.Battle.Warriors.LevelCap) {
                     Battle.BattleStatistics.C += VQ.C(51684);
                     if (Battle.G()) {
@@ -947,7 +947,7 @@ namespace A
                     text = Battle.Game.SharedState.Texts.C(UQ.C(36121));
                     if ((int)WarriorModel.L == VQ.C(51704)) {
                         Achievement orcLevelUps = Battle.Game.SharedState.Achievements.C((EChaosAchievementType)VQ.C(51708));
-                        orcLevelUps.D = orcLevelUps.D + VQ.C(51712);
+                        orcLevelUps.Progress = orcLevelUps.Progress + VQ.C(51712);
                     }
                 }
                 ShowFloatingText(text);
@@ -956,7 +956,7 @@ namespace A
 
         private void ShowFloatingText(string text)
         {
-            M label = Game.World.C.ctj();
+            M label = Game.World.Physics.ctj();
             AQ position = AQ.U(WarriorModel.Position, new AQ(XP.D(VQ.C(51716)), WarriorModel.I, XP.D(VQ.C(51720))));
             label.C(position, text);
         }
@@ -1014,7 +1014,7 @@ namespace A
         {
             XP total = XP.D(VQ.cte(51772));
             XP range = XP.C(WarriorModel.Radius, Global.Consts.Battle.Warriors.MaxSlpashDamageDistanceMult);
-            using (LinkedList<BC>.Enumerator enumerator = Game.World.C.C((ESide)VQ.C(51776)).GetEnumerator()) {
+            using (LinkedList<BC>.Enumerator enumerator = Game.World.Rules.C((ESide)VQ.C(51776)).GetEnumerator()) {
                 while (enumerator.MoveNext()) {
                     BC victim = enumerator.Current;
                     if (XP.H(victim.M, XP.D(VQ.cte(51780))) && victim.Info != primaryVictim && XP.G(AQ.T(victim.Position, WarriorModel.Position).H(), XP.C(XP.E(range, victim.Radius), XP.E(range, victim.Radius)))) {
@@ -1075,7 +1075,7 @@ namespace A
                 // After each step the model is briefly placed at a point derived from the two
                 // latest step positions before the spatial index is updated.
                 WarriorModel.Position = AQ.J(AQ.U(bsk, bsj), XP.D(VQ.cte(51812)));
-                Game.World.C.C.C(WarriorModel);
+                Game.World.Rules.get_Tracker().C(WarriorModel);
                 stepped = VQ.C(51816) != 0;
             }
             bsp.E(remaining, bsn);
@@ -1132,7 +1132,7 @@ namespace A
                 }
             } else {
                 ESide enemySide = FJ.C(WarriorModel.Side);
-                BC nearest = Game.World.C.C(ZP.D(WarriorModel.Position), enemySide);
+                BC nearest = Game.World.Rules.C(ZP.D(WarriorModel.Position), enemySide);
                 if (nearest != null && IsInHitRange(nearest)) {
                     HitWarrior(nearest.Info);
                 }
@@ -1368,7 +1368,7 @@ namespace A
                         if (soul != null) {
                             ELevelObj soulObject = (ELevelObj)((int)WarriorModel.L != VQ.C(51988) ? VQ.C(51996) : VQ.C(51992));
                             XP soulDuration = XP.D(VQ.cte(52000));
-                            V soulSource = Game.World.C.ctt(soulObject);
+                            V soulSource = Game.World.Timers.ctt(soulObject);
                             if (soulSource != null) {
                                 soulDuration = IL.E(soulSource, soulItem);
                             }
@@ -1448,7 +1448,7 @@ namespace A
                 D(bqw.Position, reflected);
                 if (XP.IsLessOrEqual(WarriorModel.M, XP.D(VQ.C(52084)))) {
                     Achievement spikesKills = Battle.Game.SharedState.Achievements.C((EChaosAchievementType)VQ.C(52088));
-                    spikesKills.D = spikesKills.D + VQ.C(52092);
+                    spikesKills.Progress = spikesKills.Progress + VQ.C(52092);
                 }
                 dealt = XP.C(dealt, Global.Consts.Battle.Enchantments.Effect.SpikesDamageToBuildingMult);
             }
@@ -1475,7 +1475,7 @@ namespace A
                     Battle.BattleStatistics.S += VQ.C(52128);
                     if (Battle.BattleStatistics.S >= VQ.C(52132)) {
                         Achievement freedSlaves = Battle.Game.SharedState.Achievements.C((EChaosAchievementType)VQ.C(52136));
-                        freedSlaves.D = freedSlaves.D + VQ.C(52140);
+                        freedSlaves.Progress = freedSlaves.Progress + VQ.C(52140);
                     }
                 }
                 bsg = (EWarriorState)VQ.C(52144);
@@ -1558,7 +1558,7 @@ namespace A
         public void R(XP deltaTime)
         {
             if (bqy != null) {
-                bqy.ExperienceBar.I = XP.D(XP.D(ExperienceNow), XP.D(ExperienceMax));
+                bqy.ExperienceBar.FillRatio = XP.D(XP.D(ExperienceNow), XP.D(ExperienceMax));
                 bqy.C(deltaTime);
             }
         }
@@ -1590,7 +1590,7 @@ namespace A
             XP best = sqrSightRange;
             BC bestTarget = null;
             bool foundApproaching = VQ.C(52220) != 0;
-            using (LinkedList<BC>.Enumerator enumerator = Game.World.C.C(enemySide).GetEnumerator()) {
+            using (LinkedList<BC>.Enumerator enumerator = Game.World.Rules.C(enemySide).GetEnumerator()) {
                 while (enumerator.MoveNext()) {
                     BC candidate = enumerator.Current;
                     if (XP.H(candidate.M, XP.D(VQ.C(52224))) && candidate.M && candidate.M < Global.Consts.Battle.Warriors.MaxWarriorsAttackOneWarrior) {
@@ -1818,6 +1818,18 @@ namespace A
             F(newTarget);
             U();
             P();
+        }
+
+        // The tutorial's names (helper TUT2): UpdateScale = K (scale, mass and radius from the
+        // level), SetOffset = E(Vector3) (puts the warrior at a point; probable).
+        public void UpdateScale()
+        {
+            K();
+        }
+
+        public void SetOffset(UnityEngine.Vector3 position)
+        {
+            E(position);
         }
     }
 }

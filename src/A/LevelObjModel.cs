@@ -215,6 +215,13 @@ namespace A
             Weight = value;
         }
 
+        // The tutorial's name (helper TUT2): the kind the registries (JC) list it under.
+        public ELevelObj Kind
+        {
+            get { return LevelObj; }
+            set { LevelObj = value; }
+        }
+
         public enum EState : int
         {
             Normal = 0,

@@ -25,8 +25,8 @@ namespace A {
             m_end=AQ.U( position, new AQ( XP.D(VQ.C(1012)), XP.D(VQ.C(1016)), Global.Consts.UI.FlyingResourcesText.FlyHeight ) );
             m_textScale = XP.D( VQ.cte(1020) );
             m_text=m_display.C.C();
-            m_text.L = m_battle.CommonElements.FontSmall;
-            m_text.L = text;
+            m_text.set_L(m_battle.CommonElements.FontSmall);
+            m_text.set_L(text);
             m_text.Q();
             m_text.Order = m_layer;
             m_text.Colour = ( m_battle.Game.SharedState.Side != Faction.EOrder ? Global.Consts.UI.FontColour.LevelUpChaos : Global.Consts.UI.FontColour.LevelUpOrder );
@@ -45,8 +45,8 @@ namespace A {
             }
             m_textScale = XP.D( VQ.cte(1040) );
             m_text = m_display.C.C();
-            m_text.L=m_battle.CommonElements.FontResources;
-            m_text.L=s;
+            m_text.set_L(m_battle.CommonElements.FontResources);
+            m_text.set_L(s);
             m_text.Q();
             m_text.Scale = XP.D(VQ.cte(1044));
             m_text.Order=m_layer;
@@ -63,10 +63,10 @@ namespace A {
             m_text.Scale = XP.D(VQ.cte(1052));
             // Unlike ShowAmount, the prefix here depends only on the amount, not on the player's
             // side.
-            m_text.L = ( amount<=VQ.C(1056) ? string.Empty : UQ.C(3722) ) + amount.ToString();
+            m_text.set_L(( amount<=VQ.C(1056) ? string.Empty : UQ.C(3722) ) + amount.ToString());
 
             m_icon = m_display.C.C();
-            m_icon.L = m_battle.m_texAllResources[(int)resource];
+            m_icon.set_L(m_battle.m_texAllResources[(int)resource]);
             m_icon.N();
             m_icon.Order = m_layer;
             m_icon.Scale = XP.D(VQ.cte(1060));
@@ -84,6 +84,16 @@ namespace A {
             UpdatePosition();
         }
         
+        // The callers' names: C(position, text) = ShowText, C(position, resource, amount) =
+        // ShowResource.
+        public void C( AQ position, string text ) {
+            ShowText(position,text);
+        }
+
+        public void C( AQ position, EBattleResource resource, int amount ) {
+            ShowResource(position,resource,amount);
+        }
+
         public void Release() {
             // Guarded so that a second Release, or one before any Show call, does nothing. The
             // icon is only returned while the text is still held.
@@ -101,7 +111,7 @@ namespace A {
         protected void UpdatePosition() {
             XP t=CQ.F( m_progress.Value, XP.C(m_progress.Value,m_progress.Value), XP.D(VQ.cte(1068)) );
             AQ worldPos=AQ.C( m_start, m_end, t );
-            System.Nullable<AQ> screenPos=m_display.C.L(worldPos);
+            System.Nullable<AQ> screenPos=m_display.Camera.L(worldPos);
             // When the world point has no screen projection, the positions stay as they were and
             // only C is set on the text and icon.
             if( screenPos.HasValue ) {
@@ -182,6 +192,11 @@ namespace A {
             return text;
         }
         
+        // The callers' name for Spawn.
+        public FlyingText ctj() {
+            return Spawn();
+        }
+
         public void Despawn( FlyingText text ) {
             m_active.Remove(text);
             m_pool.G(text);

@@ -27,27 +27,27 @@ namespace A {
             m_infoText.Q();
             // set_L is called twice on each entity: once with the caption text and once with a
             // scale value.
-            m_createPartyEntity = new UB(((BG)this).get_F(), commonElements.m_texBtnEmpty[VQ.C(14340)], commonElements.FontMain);
+            m_createPartyEntity = new UB(((BG)this).World, commonElements.m_texBtnEmpty[VQ.C(14340)], commonElements.FontMain);
             m_createPartyEntity.set_L(((BG)this).SharedState.Texts.C(UQ.C(9321)));
             m_createPartyEntity.set_L(XP.D(VQ.cte(14344)));
             m_createPartyEntity.set_F((int)((BG)this).SharedState.Side != VQ.C(14348) ? Global.Consts.UI.FontColour.ChaosPanelTitleTextColour : Global.Consts.UI.FontColour.OrderPanelTitleTextColour);
             m_createPartyEntity.set_E(priority + VQ.C(14352));
-            m_joinPartyEntity = new UB(((BG)this).get_F(), commonElements.m_texBtnEmpty[VQ.C(14356)], commonElements.FontMain);
+            m_joinPartyEntity = new UB(((BG)this).World, commonElements.m_texBtnEmpty[VQ.C(14356)], commonElements.FontMain);
             m_joinPartyEntity.set_L(((BG)this).SharedState.Texts.C(UQ.C(9344)));
             m_joinPartyEntity.set_L(XP.D(VQ.cte(14360)));
             m_joinPartyEntity.set_F((int)((BG)this).SharedState.Side != VQ.C(14364) ? Global.Consts.UI.FontColour.ChaosPanelTitleTextColour : Global.Consts.UI.FontColour.OrderPanelTitleTextColour);
             m_joinPartyEntity.set_E(priority + VQ.C(14368));
-            m_practiceEntity = new UB(((BG)this).get_F(), commonElements.m_texBtnEmpty[VQ.C(14372)], commonElements.FontMain);
+            m_practiceEntity = new UB(((BG)this).World, commonElements.m_texBtnEmpty[VQ.C(14372)], commonElements.FontMain);
             m_practiceEntity.set_L(((BG)this).SharedState.Texts.C(UQ.C(9363)));
             m_practiceEntity.set_L(XP.D(VQ.cte(14376)));
             m_practiceEntity.set_F((int)((BG)this).SharedState.Side != VQ.C(14380) ? Global.Consts.UI.FontColour.ChaosPanelTitleTextColour : Global.Consts.UI.FontColour.OrderPanelTitleTextColour);
             m_practiceEntity.set_E(priority + VQ.C(14384));
-            m_multiplayerEntity = new UB(((BG)this).get_F(), commonElements.m_texBtnEmpty[VQ.C(14388)], commonElements.FontMain);
+            m_multiplayerEntity = new UB(((BG)this).World, commonElements.m_texBtnEmpty[VQ.C(14388)], commonElements.FontMain);
             m_multiplayerEntity.set_L(((BG)this).SharedState.Texts.C(UQ.C(8124)));
             m_multiplayerEntity.set_L(XP.D(VQ.cte(14392)));
             m_multiplayerEntity.set_F((int)((BG)this).SharedState.Side != VQ.C(14396) ? Global.Consts.UI.FontColour.ChaosPanelTitleTextColour : Global.Consts.UI.FontColour.OrderPanelTitleTextColour);
             m_multiplayerEntity.set_E(priority + VQ.C(14400));
-            m_leaveEntity = new UB(((BG)this).get_F(), commonElements.m_texBtnEmpty[VQ.C(14404)], commonElements.FontMain);
+            m_leaveEntity = new UB(((BG)this).World, commonElements.m_texBtnEmpty[VQ.C(14404)], commonElements.FontMain);
             m_leaveEntity.set_L(((BG)this).SharedState.Texts.C(UQ.C(9380)));
             m_leaveEntity.set_L(XP.D(VQ.cte(14408)));
             m_leaveEntity.set_F((int)((BG)this).SharedState.Side != VQ.C(14412) ? Global.Consts.UI.FontColour.ChaosPanelTitleTextColour : Global.Consts.UI.FontColour.OrderPanelTitleTextColour);

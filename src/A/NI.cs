@@ -17,7 +17,7 @@ namespace A
             this.RewardDayCompletionServerTimeNew = serverTimeNew;
             this.DaysCompleted = daysCompleted;
             this.buttons = new UG(this.ahp.Stylus, this.ahp.SoundPlayer);
-            this.buttons.C += this.OnButtonsEvent;
+            this.buttons.Click += this.OnButtonsEvent;
             // Buttons subscribe to the stage event. Nothing here removes that subscription.
             stage.add_G(this.buttons.C);
             int i = A.VQ.C(30060);
@@ -29,11 +29,11 @@ namespace A
                 // from CampaignMap.I(i).
                 if (i < daysCompleted)
                 {
-                    item = new NI.MI(base.get_F(), base.SharedState.Texts, this.panelElements.m_texDayMarkers[A.VQ.C(30068)], elements.FontSmall, depth, i, A.VQ.C(30072), A.VQ.C(30076) != 0);
+                    item = new NI.MI(base.World, base.SharedState.Texts, this.panelElements.m_texDayMarkers[A.VQ.C(30068)], elements.FontSmall, depth, i, A.VQ.C(30072), A.VQ.C(30076) != 0);
                 }
                 else
                 {
-                    item = new NI.MI(base.get_F(), base.SharedState.Texts, this.panelElements.m_texDayMarkers[i], elements.FontSmall, depth, i, CampaignMap.I(i), A.VQ.C(30064) != 0);
+                    item = new NI.MI(base.World, base.SharedState.Texts, this.panelElements.m_texDayMarkers[i], elements.FontSmall, depth, i, CampaignMap.I(i), A.VQ.C(30064) != 0);
                 }
                 this.dayMarkers.Add(item);
                 i += A.VQ.C(30080);
@@ -64,7 +64,7 @@ namespace A
             this.rewardAmount.set_E(depth + A.VQ.C(30128));
             this.rewardAmount.set_G(XP.D(A.VQ.cte(30132)));
             this.rewardAmount.set_F(Global.Consts.UI.FontColour.OrderMoney);
-            DC renderer = base.get_F();
+            DC renderer = base.World;
             FastTexture texBtnGreat = elements.m_texBtnGreat;
             FastTexture[] array = new FastTexture[A.VQ.C(30136)];
             array[A.VQ.C(30140)] = elements.m_texBtnEmpty[A.VQ.C(30144)];
@@ -137,11 +137,11 @@ namespace A
         }
 
         /// <summary>
-        /// Keeps the button set's position in step with the panel.
+        /// The button set is active only while the panel is visible.
         /// </summary>
         protected override void E()
         {
-            this.buttons.set_D(base.get_F());
+            this.buttons.set_D(base.Visible);
         }
 
         /// <summary>

@@ -116,5 +116,29 @@ namespace A {
 		{
 			return this.count;
 		}
+		/// <summary>
+		/// QH's tap on the navigator: the index of the dot under the point is stored in the field
+		/// get_D returns, and the result tells whether a dot was hit. A miss keeps the stored index.
+		/// </summary>
+		public bool					C(ZP point)
+		{
+			int i = 0;
+
+			while (i < 4)
+			{
+				TB dot = this.dots[i];
+				LB area = new LB(dot.get_D(), XP.C(dot.get_H(), dot.get_G()), XP.C(dot.get_I(), dot.get_G()));
+
+				if (area.Contains(XP.C(point.cmr), XP.C(point.cms)))
+				{
+					this.count = i;
+					return true;
+				}
+
+				i += 1;
+			}
+
+			return false;
+		}
     }
 }

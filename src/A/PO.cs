@@ -152,6 +152,9 @@ namespace A
         {
             this.m_battle = battle;
             this.m_game = game;
+            // Each battle is a new match on the server: a session left from an earlier battle is
+            // closed, and Battle connects again while the waiting panel shows.
+            game.ActionServer.Disconnect();
         }
 
         public void dcz()

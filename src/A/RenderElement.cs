@@ -421,5 +421,35 @@ namespace A {
 		public UnityEngine.Matrix4x4 L() {
 			return GetMatrix();
 		}
+
+		// GameplayGUI's names (helper HUD2): ScreenPos = Position, Color = Colour, Depth = Order
+		// (the render order the world sorts by; LI passes its depth to Order as well). Depth is
+		// given as a fixed-point value there and is taken to whole steps.
+		public ZP ScreenPos {
+			get {
+				return Position;
+			}
+			set {
+				Position = value;
+			}
+		}
+
+		public UnityEngine.Color Color {
+			get {
+				return Colour;
+			}
+			set {
+				Colour = value;
+			}
+		}
+
+		public XP Depth {
+			get {
+				return XP.D(Order);
+			}
+			set {
+				Order = value.ToInt();
+			}
+		}
 	}
 }

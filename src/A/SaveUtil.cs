@@ -41,7 +41,7 @@ namespace A
 			int total = VQ.C(46340);
 			foreach (BC warrior in battle.Game.World.Rules.C(side))
 			{
-				total += XP.C(((W)warrior).get_M());
+				total += XP.C(((W)warrior).Health);
 			}
 			// Adds the side's main building contents when that building exists. The building kind
 			// is picked by comparing side to a single value.
@@ -50,7 +50,7 @@ namespace A
 			{
 				foreach (AL entry in building.Soul.get_E().get_C())
 				{
-					total += XP.C(entry.get_D());
+					total += XP.C(entry.ValueB);
 				}
 			}
 			return XP.D(total);
@@ -61,7 +61,7 @@ namespace A
 			int count = VQ.C(46356);
 			foreach (BC warrior in battle.Game.World.Rules.C(side))
 			{
-				if (XP.H(((W)warrior).get_M(), XP.D(VQ.C(46360))))
+				if (XP.H(((W)warrior).Health, XP.D(VQ.C(46360))))
 				{
 					count += VQ.C(46364);
 				}
@@ -71,7 +71,7 @@ namespace A
 			{
 				foreach (AL entry in building.Soul.get_E().get_C())
 				{
-					if (XP.H(entry.get_C(), XP.D(VQ.C(46380))))
+					if (XP.H(entry.ValueA, XP.D(VQ.C(46380))))
 					{
 						count += VQ.C(46384);
 					}
@@ -87,7 +87,7 @@ namespace A
 			{
 				if (((W)building).get_L() != 0)
 				{
-					total += XP.C(((W)building).get_M());
+					total += XP.C(((W)building).Health);
 				}
 			}
 			return XP.D(total);
@@ -226,7 +226,7 @@ namespace A
 				return VQ.C(46452) != 0;
 			}
 
-			if (!target.get_L())
+			if (!target.Destructable)
 			{
 				return VQ.C(46456) != 0;
 			}
@@ -260,17 +260,17 @@ namespace A
 
 			// Warriors must pass the get_M value test, an alive flag and a type test. Any
 			// building-position selection excludes all warriors.
-			if (XP.IsLessOrEqual(((W)target).get_M(), XP.D(VQ.cte(46480))))
+			if (XP.IsLessOrEqual(((W)target).Health, XP.D(VQ.cte(46480))))
 			{
 				return VQ.C(46484) != 0;
 			}
 
-			if (!target.get_M())
+			if (!target.InPool)
 			{
 				return VQ.C(46488) != 0;
 			}
 
-			if ((int)target.get_L().get_E() != VQ.C(46492) && (int)target.get_L().get_E() != VQ.C(46496))
+			if ((int)target.Info.get_E() != VQ.C(46492) && (int)target.Info.get_E() != VQ.C(46496))
 			{
 				return VQ.C(46500) != 0;
 			}
@@ -309,23 +309,23 @@ namespace A
 		{
 			if (selected)
 			{
-				if (target.get_L() == null)
+				if (target.ListNode == null)
 				{
 					UK.TK marker = new UK.TK();
 					marker.set_C(target);
 					marker.set_D(battle.Game.World.Projectiles.C(battle.m_prfbTargetBuilding));
 					((L)marker.get_D()).set_L(new AQ(((L)target).get_L().cmu, ((L)target).get_L().cmv, Global.Consts.Battle.OtherObjects.TargetingMarker.PosZ));
-					marker.get_D().set_G(XP.C(target.get_L(), Global.Consts.Battle.OtherObjects.TargetingMarker.Scale));
-					target.set_L(markers.AddLast(marker));
+					marker.get_D().G = XP.C(target.Radius, Global.Consts.Battle.OtherObjects.TargetingMarker.Scale);
+					target.ListNode = markers.AddLast(marker);
 					battle.Game.SoundPlayer.PlayOneShot(battle.m_sndSelected);
 				}
 			}
-			else if (target.get_L() != null)
+			else if (target.ListNode != null)
 			{
-				UK.TK marker = target.get_L().Value;
+				UK.TK marker = target.ListNode.Value;
 				battle.Game.World.Projectiles.C(marker.get_D());
-				markers.Remove(target.get_L());
-				target.set_L((LinkedListNode<UK.TK>)null);
+				markers.Remove(target.ListNode);
+				target.ListNode = (LinkedListNode<UK.TK>)null;
 			}
 		}
 
@@ -334,11 +334,11 @@ namespace A
 			LinkedList<W> list = ((int)side != VQ.C(46528) ? blx : blw);
 			// Adding requires D to accept the target. Removal ignores targetability, so a target
 			// that has become invalid can still be deselected.
-			bool isListed = target.get_L();
+			bool isListed = target.Copy != null;
 			if (isListed && !selected)
 			{
-				list.Remove(target.get_L());
-				target.set_L((LinkedListNode<W>)null);
+				list.Remove(target.Copy);
+				target.Copy = (LinkedListNode<W>)null;
 			}
 			else if (!isListed)
 			{
@@ -347,7 +347,7 @@ namespace A
 					bool canSelect = D(target);
 					if (canSelect)
 					{
-						target.set_L(list.AddLast(target));
+						target.Copy = list.AddLast(target);
 					}
 				}
 			}
@@ -359,14 +359,14 @@ namespace A
 			Color color = new Color(brightness.dfh(), brightness.dfh(), brightness.dfh());
 			foreach (UK.TK marker in markers)
 			{
-				marker.get_C().dal(deltaTime, Global.Consts.Battle.OtherObjects.TargetingMarker.SizeAnimationDuration);
+				marker.get_Timer().dal(deltaTime, Global.Consts.Battle.OtherObjects.TargetingMarker.SizeAnimationDuration);
 				// Pulse scale oscillates as a sine of the marker timer, scaled by
 				// SizeAnimationScale around a base value.
-				XP pulse = XP.E(XP.D(VQ.cte(46540)), XP.C(CQ.G(XP.C(XP.C(marker.get_C().get_C(), CQ.cnb), XP.D(VQ.C(46544)))), Global.Consts.Battle.OtherObjects.TargetingMarker.SizeAnimationScale));
+				XP pulse = XP.E(XP.D(VQ.cte(46540)), XP.C(CQ.G(XP.C(XP.C(marker.get_Timer().Value, CQ.cnb), XP.D(VQ.C(46544)))), Global.Consts.Battle.OtherObjects.TargetingMarker.SizeAnimationScale));
 				((L)marker.get_D()).set_L(new AQ(((L)marker.get_C()).get_L().cmu, ((L)marker.get_C()).get_L().cmv, Global.Consts.Battle.OtherObjects.TargetingMarker.PosZ));
-				marker.get_D().set_G(XP.C(XP.C(marker.get_C().get_L(), Global.Consts.Battle.OtherObjects.TargetingMarker.Scale), pulse));
+				marker.get_D().G = XP.C(XP.C(marker.get_C().Radius, Global.Consts.Battle.OtherObjects.TargetingMarker.Scale), pulse);
 				W markerObject = marker.get_D();
-				markerObject.set_J(XP.E(markerObject.get_J(), XP.C(deltaTime, Global.Consts.Battle.OtherObjects.TargetingMarker.RotationSpeed)));
+				markerObject.J = XP.E(markerObject.J, XP.C(deltaTime, Global.Consts.Battle.OtherObjects.TargetingMarker.RotationSpeed));
 				marker.get_D().set_L(color);
 			}
 		}

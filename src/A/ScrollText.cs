@@ -92,6 +92,12 @@ namespace A
             RefreshAlpha();
         }
 
+        /// <summary>The callers' name for SetClip.</summary>
+        public void H(ZP clipRect)
+        {
+            SetClip(clipRect);
+        }
+
         private void RefreshAlpha()
         {
             SetAlpha(alpha);

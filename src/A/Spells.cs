@@ -181,6 +181,12 @@ namespace A
 				}
 			}
 
+		[System.Runtime.CompilerServices.SpecialName]
+		public Battle get_C ()
+			{
+			return Battle;
+			}
+
 		/// <summary>
 		/// When no particle system is present, AddGlow and Update do nothing.
 		/// </summary>
@@ -225,6 +231,17 @@ namespace A
 				{
 				m_glows.Remove (a_champion);
 				}
+			}
+
+		// The callers' names: C(champion, ratio) = AddGlow, C(champion) = RemoveGlow.
+		public void C (BC a_champion, XP a_lifeRatio)
+			{
+			AddGlow (a_champion, a_lifeRatio);
+			}
+
+		public void C (BC a_champion)
+			{
+			RemoveGlow (a_champion);
 			}
 
 		#endregion
@@ -273,7 +290,7 @@ namespace A
 				Glow glow = pair.Value.Glow;
 				BC champion = pair.Key;
 
-				bool isOrder = (int)((W)champion).L == VQ.C(2764);
+				bool isOrder = (int)((W)champion).Side == VQ.C(2764);
 
 				SetParticle (
 					ref particles [index],

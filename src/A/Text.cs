@@ -378,6 +378,91 @@ namespace A
             return strings;
         }
 
+        #region The callers' names
+
+        // I(ZP, ZP, string) = Set, H(string) = Set(contents), H(string, TO, XP) = CountLines,
+        // H(Color) = SetColour, I(XP) = SetLightness, K(XP) = SetAlpha, L() = MaxLineWidth,
+        // M() = MaxDrawWidth; get_I/set_I = ClipRect, get_H/set_H = TextHeight, get_J/set_J =
+        // LineGap (the last two matched by use: width = L() * FontScale * get_H()).
+
+        public void I(ZP clipPos, ZP pos, string contents)
+        {
+            Set(clipPos, pos, contents);
+        }
+
+        public void H(string contents)
+        {
+            Set(contents);
+        }
+
+        public int H(string text, TO font, XP maxWidth)
+        {
+            return CountLines(text, font, maxWidth);
+        }
+
+        public void H(Color value)
+        {
+            SetColour(value);
+        }
+
+        public void I(XP value)
+        {
+            SetLightness(value);
+        }
+
+        public void K(XP value)
+        {
+            SetAlpha(value);
+        }
+
+        public XP L()
+        {
+            return MaxLineWidth();
+        }
+
+        public XP M()
+        {
+            return MaxDrawWidth();
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public ZP get_I()
+        {
+            return ClipRect;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_I(ZP value)
+        {
+            ClipRect = value;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public XP get_H()
+        {
+            return TextHeight;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_H(XP value)
+        {
+            TextHeight = value;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public XP get_J()
+        {
+            return LineGap;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_J(XP value)
+        {
+            LineGap = value;
+        }
+
+        #endregion
+
         #region Data
 
         private readonly DC world;

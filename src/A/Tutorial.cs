@@ -129,10 +129,10 @@ namespace A
 			m_deltaFontPosition = ZP.get_G();
 			m_tutorialState = a_tutorialState;
 			m_textures = a_textTextures;
-			m_text = a_tutorialState.C.C ();
+			m_text = a_tutorialState.Hud.C ();
 			m_text.Font = a_textFont;
 			m_text.Scale = m_spriteToDualTextualRatio;
-			m_sprite = a_tutorialState.C.C ();
+			m_sprite = a_tutorialState.LabelPool.C ();
 			m_sprite.Texture = a_textTextures [VQ.C(2840)];
 			m_sprite.Scale = XP.D (VQ.C(2844));
 			}
@@ -369,8 +369,8 @@ namespace A
 		/// </summary>
 		public void Release ()
 			{
-			m_tutorialState.C.C (m_text);
-			m_tutorialState.C.C (m_sprite);
+			m_tutorialState.Hud.C (m_text);
+			m_tutorialState.LabelPool.C (m_sprite);
 			m_text = null;
 			m_sprite = null;
 			}
@@ -464,7 +464,7 @@ namespace A
 			m_zOrder = a_zOrder;
 			m_audioClip = a_audioClip;
 
-			m_continueText = a_tutorialState.C.C ();
+			m_continueText = a_tutorialState.Hud.C ();
 			m_continueText.Font = m_textFont;
 			m_continueText.Text = m_battle.Game.SharedState.Texts.C (UQ.C(6821));
 			m_continueText.Order = m_zOrder + VQ.C(3128);
@@ -735,23 +735,23 @@ namespace A
 		/// </summary>
 		public void Show (string a_text)
 			{
-			m_tutorialTime.C = OM.bwp;
+			m_tutorialTime.Value = OM.bwp;
 			m_battle.J (XP.D (VQ.C(2872)));
 
 			if (m_battle.Tutorial != null)
 				{
-				m_battle.Tutorial.C.D = VQ.C(2876) != 0;
-				m_battle.Tutorial.C = VQ.C(2880) != 0;
+				m_battle.Tutorial.HelpElements.Follow = VQ.C(2876) != 0;
+				m_battle.Tutorial.ArrowsVisible = VQ.C(2880) != 0;
 				}
 
 			if (m_animateNarrator)
 				{
-				m_narratorTime.C = OM.bwp;
+				m_narratorTime.Value = OM.bwp;
 				}
-			m_textBoxTime.C = OM.bwp;
+			m_textBoxTime.Value = OM.bwp;
 			if (m_restartIgnoreClicks)
 				{
-				m_ignoreClicksTime.C = OM.bwp;
+				m_ignoreClicksTime.Value = OM.bwp;
 				m_restartIgnoreClicks = VQ.C(2884) != 0;
 				}
 			// The reading delay grows with text length, for example base plus length times the
@@ -787,7 +787,7 @@ namespace A
 
 				if (m_narratorSprite == null)
 					{
-					m_narratorSprite = m_tutorialState.C.C ();
+					m_narratorSprite = m_tutorialState.LabelPool.C ();
 					}
 				m_narratorSprite.Texture = m_elements.m_texNarrators [(int)m_narrator];
 				m_narratorSprite.ResetSizeUniform ();
@@ -803,7 +803,7 @@ namespace A
 					{
 					if (m_textBox == null)
 						{
-						m_textBox = m_tutorialState.C.C ();
+						m_textBox = m_tutorialState.LabelPool.C ();
 						}
 
 					// Picks a box texture by line count, with every count past the listed cases
@@ -848,22 +848,22 @@ namespace A
 						YP.C (XP.D (VQ.C(2976)), XP.D (VQ.C(2980)), XP.D (Stage.ScreenWidth), XP.D (Stage.ScreenHeight)));
 					}
 
-				m_narratorSprite.Scale = XP.C (NarratorScale (m_narratorTime.C), Consts.Tutorial.Narrator.Scale.Final);
-				m_textBox.Scale = XP.C (NarratorScale (m_textBoxTime.C), Consts.Tutorial.TextBox.Scale.Final);
-				m_textRenderer.H = XP.C (m_textBox.Scale, Consts.Tutorial.TextBox.Scale.Ratio);
+				m_narratorSprite.Scale = XP.C (NarratorScale (m_narratorTime.Value), Consts.Tutorial.Narrator.Scale.Final);
+				m_textBox.Scale = XP.C (NarratorScale (m_textBoxTime.Value), Consts.Tutorial.TextBox.Scale.Final);
+				m_textRenderer.TextHeight = XP.C (m_textBox.Scale, Consts.Tutorial.TextBox.Scale.Ratio);
 				}
 			}
 
 		public void StartFlash (XP a_flashSpeed)
 			{
 			m_flashSpeed = a_flashSpeed;
-			m_waitTime.C = XP.D (VQ.cte(2984));
+			m_waitTime.Value = XP.D (VQ.cte(2984));
 			}
 
 		public void ResetWait ()
 			{
 			m_flashSpeed = Consts.Tutorial.DefaultWait;
-			m_waitTime.C = XP.D (VQ.cte(2988));
+			m_waitTime.Value = XP.D (VQ.cte(2988));
 			}
 		
 		#endregion
@@ -900,9 +900,9 @@ namespace A
 					if (a_inputManager.ClickAttempt && m_lastClickAttempt != a_inputManager.ClickAttempt)
 						{
 						m_battle.StoryManager.H ();
-						if (m_battle.Tutorial != null && XP.IsNotEqual (m_battle.Tutorial.C.C, OM.bwp))
+						if (m_battle.Tutorial != null && XP.IsNotEqual (m_battle.Tutorial.HelpElements.Alpha, OM.bwp))
 							{
-							m_battle.Tutorial.C.C = OM.bwq;
+							m_battle.Tutorial.HelpElements.Alpha = OM.bwq;
 							}
 						Hide ();
 						}
@@ -933,7 +933,7 @@ namespace A
 				{
 				if (XP.IsLessOrEqual (m_flashSpeed, XP.D (VQ.C(2996))))
 					{
-					m_waitTime.C = OM.bwq;
+					m_waitTime.Value = OM.bwq;
 					}
 				else
 					{
@@ -943,21 +943,21 @@ namespace A
 			else
 				{
 				m_tutorialTime.E (a_delta, m_textDelay);
-				m_narratorSprite.Scale = XP.C (NarratorScale (m_narratorTime.C), Consts.Tutorial.Narrator.Scale.Final);
+				m_narratorSprite.Scale = XP.C (NarratorScale (m_narratorTime.Value), Consts.Tutorial.Narrator.Scale.Final);
 
 				m_narratorTime.E (a_delta, Consts.Tutorial.Narrator.FadeInDuration);
 				// The text box starts growing only once the narrator reaches the given phase.
-				if (XP.IsGreaterOrEqual (m_narratorTime.C, Consts.Tutorial.TextBox.StartPhase))
+				if (XP.IsGreaterOrEqual (m_narratorTime.Value, Consts.Tutorial.TextBox.StartPhase))
 					{
-					m_textBox.Scale = XP.C (NarratorScale (m_textBoxTime.C), Consts.Tutorial.TextBox.Scale.Final);
-					m_textRenderer.H = XP.C (m_textBox.Scale, Consts.Tutorial.TextBox.Scale.Ratio);
+					m_textBox.Scale = XP.C (NarratorScale (m_textBoxTime.Value), Consts.Tutorial.TextBox.Scale.Final);
+					m_textRenderer.TextHeight = XP.C (m_textBox.Scale, Consts.Tutorial.TextBox.Scale.Ratio);
 
 					m_textBoxTime.E (a_delta, Consts.Tutorial.TextBox.FadeInDuration);
 					}
-				if (XP.IsGreaterOrEqual (m_narratorTime.C, Consts.Tutorial.Arrow.StartPhase)
+				if (XP.IsGreaterOrEqual (m_narratorTime.Value, Consts.Tutorial.Arrow.StartPhase)
 					&& m_battle.Tutorial != null)
 					{
-					m_battle.Tutorial.C = VQ.C(3000) != 0;
+					m_battle.Tutorial.ArrowsVisible = VQ.C(3000) != 0;
 					}
 				}
 			#endregion
@@ -977,7 +977,7 @@ namespace A
 				m_textBox.Alpha = XP.D (VQ.cte(3012));
 				m_textRenderer.K (XP.D (VQ.cte(3016)));
 				m_continueText.Alpha = XP.D (VQ.cte(3020));
-				m_tutorialTime.C = OM.bwq;
+				m_tutorialTime.Value = OM.bwq;
 				}
 			}
 
@@ -988,7 +988,7 @@ namespace A
 			m_textBox.Alpha = XP.D (VQ.cte(3032));
 			m_textRenderer.K (XP.D (VQ.cte(3036)));
 			m_continueText.Alpha = XP.D (VQ.cte(3040));
-			m_tutorialTime.C = OM.bwq;
+			m_tutorialTime.Value = OM.bwq;
 			}
 
 		public void Suspend ()
@@ -1020,8 +1020,8 @@ namespace A
 			{
 			if (m_clickToContinue)
 				{
-				m_tutorialTime.C = XP.D (VQ.cte(3092));
-				m_waitTime.C = XP.D (VQ.cte(3096));
+				m_tutorialTime.Value = XP.D (VQ.cte(3092));
+				m_waitTime.Value = XP.D (VQ.cte(3096));
 				}
 			}
 		#endregion
@@ -1034,7 +1034,7 @@ namespace A
 				// The flash loops over its duration and moves between the minimum alpha and full
 				// alpha.
 				m_flashTime.dal (a_delta, Consts.Tutorial.ContinueFlashDuration);
-				XP cosinePhase = CQ.G (XP.C (m_flashTime.C, CQ.cnb));
+				XP cosinePhase = CQ.G (XP.C (m_flashTime.Value, CQ.cnb));
 				m_continueText.Alpha = CQ.F (Consts.Tutorial.ContinueFlashMinAlpha,
 					XP.D (VQ.cte(3100)), cosinePhase);
 				}

@@ -264,7 +264,7 @@ namespace A
         protected List<TC> FindTargets(EEnchantment enchantment, ref XP total)
         {
             ESide opponent = FJ.C(this.side);
-            bool opponentReady = this.lr.Game.World.C.ctv(opponent);
+            bool opponentReady = this.lr.Game.World.Rules.ctv(opponent);
             List<TC> result = new List<TC>();
             switch (enchantment)
             {

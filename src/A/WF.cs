@@ -81,7 +81,7 @@ namespace A
             stage.add_G(new EventHandler(this.buttonGroup.C));
             FastTexture[] facebookTextures = new FastTexture[VQ.C(16388)];
             facebookTextures[VQ.C(16392)] = loginElements.m_texLoginFacebook;
-            UB facebookButton = new UB(base.get_F(), facebookTextures, common.FontMain);
+            UB facebookButton = new UB(base.World, facebookTextures, common.FontMain);
             facebookButton.set_L(base.SharedState.Texts.C(UQ.C(7911)));
             facebookButton.set_L(XP.D(VQ.cte(16396)));
             facebookButton.set_L(new ZP(XP.C(XP.D(VQ.C(16400)), Stage.FixNoStretch), XP.D(VQ.C(16404))));
@@ -92,7 +92,7 @@ namespace A
             this.buttonGroup.C(this.BtnConnectFacebook);
             FastTexture[] twitterTextures = new FastTexture[VQ.C(16412)];
             twitterTextures[VQ.C(16416)] = loginElements.m_texLoginTwitter;
-            UB twitterButton = new UB(base.get_F(), twitterTextures, common.FontMain);
+            UB twitterButton = new UB(base.World, twitterTextures, common.FontMain);
             twitterButton.set_L(base.SharedState.Texts.C(UQ.C(7911)));
             twitterButton.set_L(XP.D(VQ.cte(16420)));
             twitterButton.set_L(new ZP(XP.C(XP.D(VQ.C(16424)), Stage.FixNoStretch), XP.D(VQ.C(16428))));
@@ -101,7 +101,7 @@ namespace A
             this.buttonGroup.C(this.BtnConnectTwitter);
             FastTexture[] facebookConnectedTextures = new FastTexture[VQ.C(16436)];
             facebookConnectedTextures[VQ.C(16440)] = loginElements.m_texConnectedFacebook;
-            this.facebookConnectedLabel = new UB(base.get_F(), facebookConnectedTextures, common.FontSmall);
+            this.facebookConnectedLabel = new UB(base.World, facebookConnectedTextures, common.FontSmall);
             this.facebookConnectedLabel.set_L(base.SharedState.Texts.C(UQ.C(10784)));
             this.facebookConnectedLabel.set_L(XP.D(VQ.cte(16444)));
             this.facebookConnectedLabel.set_L(new ZP(XP.C(XP.D(VQ.C(16448)), Stage.FixNoStretch), XP.C(XP.D(VQ.C(16452)), Stage.FixNoStretch)));
@@ -110,7 +110,7 @@ namespace A
             this.facebookConnectedLabel.set_C(XP.D(VQ.C(16460)));
             FastTexture[] twitterConnectedTextures = new FastTexture[VQ.C(16464)];
             twitterConnectedTextures[VQ.C(16468)] = loginElements.m_texConnectedTwitter;
-            this.twitterConnectedLabel = new UB(base.get_F(), twitterConnectedTextures, common.FontSmall);
+            this.twitterConnectedLabel = new UB(base.World, twitterConnectedTextures, common.FontSmall);
             this.twitterConnectedLabel.set_L(base.SharedState.Texts.C(UQ.C(10784)));
             this.twitterConnectedLabel.set_L(XP.D(VQ.cte(16472)));
             this.twitterConnectedLabel.set_L(new ZP(XP.C(XP.D(VQ.C(16476)), Stage.FixNoStretch), XP.C(XP.D(VQ.C(16480)), Stage.FixNoStretch)));
@@ -183,10 +183,10 @@ namespace A
             // later does not update a panel that already exists.
             int facebookDiamonds = Global.Consts.SocialBonuses.FacebookLoginDiamonds, facebookGold = Global.Consts.SocialBonuses.FacebookLoginGold, twitterDiamonds = Global.Consts.SocialBonuses.TwitterLoginDiamonds, twitterGold = Global.Consts.SocialBonuses.TwitterLoginGold;
             Color rewardColour = ((int)side != VQ.C(16580)) ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMenuInfoTextColour;
-            this.facebookDiamondsReward = new WD(base.get_F(), common.m_texCurrency[VQ.C(16584)], common.FontSmall, rewardColour, facebookDiamonds, depth + VQ.C(16588));
-            this.facebookGoldReward = new WD(base.get_F(), common.m_texCurrency[VQ.C(16592)], common.FontSmall, rewardColour, facebookGold, depth + VQ.C(16596));
-            this.twitterDiamondsReward = new WD(base.get_F(), common.m_texCurrency[VQ.C(16600)], common.FontSmall, rewardColour, twitterDiamonds, depth + VQ.C(16604));
-            this.twitterGoldReward = new WD(base.get_F(), common.m_texCurrency[VQ.C(16608)], common.FontSmall, rewardColour, twitterGold, depth + VQ.C(16612));
+            this.facebookDiamondsReward = new WD(base.World, common.m_texCurrency[VQ.C(16584)], common.FontSmall, rewardColour, facebookDiamonds, depth + VQ.C(16588));
+            this.facebookGoldReward = new WD(base.World, common.m_texCurrency[VQ.C(16592)], common.FontSmall, rewardColour, facebookGold, depth + VQ.C(16596));
+            this.twitterDiamondsReward = new WD(base.World, common.m_texCurrency[VQ.C(16600)], common.FontSmall, rewardColour, twitterDiamonds, depth + VQ.C(16604));
+            this.twitterGoldReward = new WD(base.World, common.m_texCurrency[VQ.C(16608)], common.FontSmall, rewardColour, twitterGold, depth + VQ.C(16612));
             this.facebookDiamondsReward.set_C(Global.Consts.SocialBonuses.IconsScale);
             this.facebookGoldReward.set_C(Global.Consts.SocialBonuses.IconsScale);
             this.twitterDiamondsReward.set_C(Global.Consts.SocialBonuses.IconsScale);
@@ -287,7 +287,7 @@ namespace A
 
         protected override void E()
         {
-            this.buttonGroup.set_D(base.get_F());
+            this.buttonGroup.set_D(base.Visible);
         }
 
         /// <summary>

@@ -236,7 +236,7 @@ namespace A
 			if (data != null)
 			{
 				ELevelObj type = data.m_levelObj;
-				levelObj = world.C.C(prefab);
+				levelObj = world.Timers.C(prefab);
 				((L)levelObj).Position = position;
 				levelObj.J = rotation;
 				IL soul = levelObj.Soul;
@@ -297,7 +297,7 @@ namespace A
 				}
 			}
 			battle.O(levelObj);
-			world.C.F(levelObj);
+			world.Timers.F(levelObj);
 		}
 		
 		/// <summary>
@@ -306,7 +306,7 @@ namespace A
 		/// </summary>
 		public V ReplaceLevelObj(V oldLevelObj, GameObject prefab)
 		{
-			V levelObj = world.C.C(prefab);
+			V levelObj = world.Timers.C(prefab);
 			// The model is updated here before any position is set, so the copied transform is
 			// that of the fresh instance, not of the old building.
 			UpdateLevelObjModel(levelObj);
@@ -319,13 +319,13 @@ namespace A
 			soul.E();
 			soul.G(levelObj);
 			oldLevelObj.L = V.T.Replaced;
-			world.C.F(oldLevelObj);
+			world.Timers.F(oldLevelObj);
 			return levelObj;
 		}
 		
 		public V CreateLevelObjAt(Vector3 position, GameObject prefab)
 		{
-			V levelObj = world.C.C(prefab);
+			V levelObj = world.Timers.C(prefab);
 			UpdateLevelObjModel(levelObj);
 			((L)levelObj).Position = AQ.C(position);
 			levelObj.J = XP.D(-1f);
@@ -333,7 +333,7 @@ namespace A
 			// keeps the default set just above.
 			if (((W)levelObj).Side == ESide.Neutral)
 			{
-				V castle = world.C.ctt(ELevelObj.ChaosCastle);
+				V castle = world.Timers.ctt(ELevelObj.ChaosCastle);
 				if (castle != null)
 				{
 					levelObj.J = Global.Math.FindRotationAroundZ(AQ.C(position), ((L)castle).Position);
@@ -657,7 +657,7 @@ namespace A
 		{
 			ESide side = FJ.cxf(type);
 			ELevelObj castleType = side != ESide.Order ? ELevelObj.ChaosRightLevelObj : ELevelObj.OrderLevelObj;
-			V castle = game.World.C.ctt(castleType);
+			V castle = game.World.Timers.ctt(castleType);
 			// The castle is used only while its value M is above zero and it is Built. A missing
 			// castle is not checked here and would throw.
 			if (XP.H(((W)castle).M, XP.D(0)) && castle.Soul.ObjState == ELevelObjState.Built)
@@ -723,7 +723,7 @@ namespace A
 						if (battle.BattleStatistics.T >= 2)
 						{
 							Achievement achievement = battle.Game.SharedState.Achievements.C(EOrderAchievementType.MultiKill);
-							achievement.D = achievement.D + 1;
+							achievement.Progress = achievement.Progress + 1;
 						}
 					}
 					logic.LifeValue = XP.D(0f);
@@ -740,7 +740,7 @@ namespace A
 				warrior.Info.S();
 				warrior.Info.S();
 				battle.M(warrior);
-				world.C.E(warrior);
+				world.Rules.E(warrior);
 			}
 			// The list is cleared only after the loop, so QueueWarriorDeath must not be called
 			// while it runs, or enumeration throws.
@@ -754,7 +754,7 @@ namespace A
 		
 		protected BC CreateWarrior(AL item, AQ position, AQ target)
 		{
-			BC warrior = world.C.ctx(item.WarriorType);
+			BC warrior = world.Rules.ctx(item.WarriorType);
 			((W)warrior).N = item.ValueA;
 			((W)warrior).M = item.ValueB;
 			((W)warrior).Radius = FJ.L(item.WarriorType);
@@ -799,7 +799,7 @@ namespace A
 			}
 			ESide side = FJ.cxf(item.WarriorType);
 			ELevelObj castleType = side != ESide.Order ? ELevelObj.OrderLevelObj3 : ELevelObj.OrderLevelObj2;
-			V castle = game.World.C.ctt(castleType);
+			V castle = game.World.Timers.ctt(castleType);
 			// Spawning waits while the faction's castle is missing, has M at or below zero, or is
 			// not Built. The item has already been dequeued, so it is lost in that case.
 			if (castle == null || XP.IsLessOrEqual(((W)castle).M, XP.D(0)) || castle.Soul.ObjState != ELevelObjState.Built)
@@ -831,13 +831,13 @@ namespace A
 				{
 					battle.BattleStatistics.R += 1;
 					Achievement portalAchievement = battle.Game.SharedState.Achievements.C(EOrderAchievementType.PortalSpawn);
-					portalAchievement.D = portalAchievement.D + 1;
+					portalAchievement.Progress = portalAchievement.Progress + 1;
 					// The multi-portal achievement advances on every portal spawn from the second
 					// one on.
 					if (battle.BattleStatistics.R >= 2)
 					{
 						Achievement multiPortalAchievement = battle.Game.SharedState.Achievements.C(EOrderAchievementType.MultiPortalSpawn);
-						multiPortalAchievement.D = multiPortalAchievement.D + 1;
+						multiPortalAchievement.Progress = multiPortalAchievement.Progress + 1;
 					}
 				}
 				if (XP.H(((W)levelObj).M, XP.D(0)) && levelObj.Soul.ObjState == ELevelObjState.Built)
@@ -927,7 +927,7 @@ namespace A
 		public BC SpawnWarrior(EWarrior type, AQ position)
 		{
 			ESide side = FJ.cxf(type);
-			V castle = side != ESide.Order ? game.World.C.ctt(ELevelObj.ChaosCastle) : game.World.C.ctt
+			V castle = side != ESide.Order ? game.World.Timers.ctt(ELevelObj.ChaosCastle) : game.World.Timers.ctt
 				(ELevelObj.OrderCastle);
 			AL item = itemManager.C(type, castle);
 			W waypoint = battle.G(position, side, (V)null, item.Data == null);
@@ -978,6 +978,13 @@ namespace A
 		public void cwv(EWarrior type) { OnWarriorRemoved(type); }
 		public void cwx(V levelObj, BC warrior) { ReturnWarrior(levelObj, warrior); }
 		public void cws() { DestroyQueuedLevelObjs(); }
+		// The tutorial's names (helper TUT2), by the same pairs as SummonWarrior (queue, then
+		// count) and AutoSpawn (spawn, then count): CreateNewWarrior = EnqueueLeveledWarrior /
+		// SpawnWarrior, CreateWarriorLight = OnWarriorSpawned.
+		public AL CreateNewWarrior(V levelObj, EWarrior type, int level, bool toSpawnQueue) { return EnqueueLeveledWarrior(levelObj, type, level, toSpawnQueue); }
+		public BC CreateNewWarrior(EWarrior type, AQ position) { return SpawnWarrior(type, position); }
+		public void CreateWarriorLight(EWarrior type) { OnWarriorSpawned(type); }
+		public void CreateWarriorLight(BC warrior) { OnWarriorSpawned(warrior.WarriorType); }
 		
 		public sealed class SideStats
 		{

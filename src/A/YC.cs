@@ -62,7 +62,7 @@ namespace A
             EWarrior warrior = Marketplace.cxx(this.lm);
             ESide side = FJ.cxf(warrior);
             ELevelObj homeType = ((side != ESide.Left) ? ELevelObj.P : ELevelObj.O);
-            this.ls = this.lr.Game.World.C.ctt(homeType);
+            this.ls = this.lr.Game.World.Timers.ctt(homeType);
         }
     }
 }

@@ -88,5 +88,13 @@ namespace A
 			// the loaded level is logged.
 			Debug.LogError(UQ.C(39158) + texture.Name + UQ.C(39177) + Application.loadedLevelName + UQ.C(39218));
 		}
+
+		/// <summary>
+		/// FastTexture's deferred lookup: the entry with the standard shader.
+		/// </summary>
+		public void C(FastTexture texture, Single scale)
+		{
+			C(texture, false, scale);
+		}
 	}
 }

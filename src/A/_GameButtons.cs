@@ -240,11 +240,11 @@ namespace A
 		{
 			get
 			{
-				return RelatedButtons.D;
+				return RelatedButtons.CanClickAgainIfButtonIsDown;
 			}
 			set
 			{
-				RelatedButtons.D = value;
+				RelatedButtons.CanClickAgainIfButtonIsDown = value;
 			}
 		}
 		public bool ButtonsActive
@@ -412,10 +412,10 @@ namespace A
 			timer.dal(deltaTime, duration);
 			// The timer keeps advancing while the buttons are hidden or inactive, so the pulse
 			// resumes mid-cycle rather than from the start.
-			if (RelatedButtons.D && ButtonsActive)
+			if (RelatedButtons.CanClickAgainIfButtonIsDown && ButtonsActive)
 			{
 				XP wave = CQ.E(CQ.G(XP.C(timer.Value, CQ.cnb)), XP.D(VQ.C(11504)));
-				button.C((ZD.EStableState)VQ.C(11508)).E = CQ.F(XP.D(VQ.C(11512)), maxScale, wave);
+				button.C((ZD.EStableState)VQ.C(11508)).Scale = CQ.F(XP.D(VQ.C(11512)), maxScale, wave);
 			}
 		}
 		protected void UpdateConfirmTimer(XP deltaTime)
@@ -431,9 +431,9 @@ namespace A
 			// Change the flag before UpdatePlusButtons below, because the button offset is read
 			// from it.
 			contentPending = VQ.C(11520) != 0;
-			spriteGoldPlus.L = panelsElements.m_texCurrencyBarPics[VQ.C(11524)];
+			spriteGoldPlus.set_L(panelsElements.m_texCurrencyBarPics[VQ.C(11524)]);
 			spriteGoldPlus.M();
-			spriteDiamondPlus.L = panelsElements.m_texCurrencyBarPics[VQ.C(11528)];
+			spriteDiamondPlus.set_L(panelsElements.m_texCurrencyBarPics[VQ.C(11528)]);
 			spriteDiamondPlus.M();
 			UpdatePlusButtons();
 		}
@@ -475,7 +475,7 @@ namespace A
 			// target settled by deltaTime, and the second call only retargets it to the button's
 			// current position and size.
 			upgradesScaler.C(deltaTime, ZP.D(Vector2.zero), XP.D(VQ.cte(11568)));
-			BtnUpgrades.C((ZD.EStableState)VQ.C(11572)).E = CQ.F(XP.D(VQ.cte(11576)), Consts.Campaign.CurrencyBox.Buttons.MaxScale.Upgrades, upgradesScaler.CurrentScale);
+			BtnUpgrades.C((ZD.EStableState)VQ.C(11572)).Scale = CQ.F(XP.D(VQ.cte(11576)), Consts.Campaign.CurrencyBox.Buttons.MaxScale.Upgrades, upgradesScaler.CurrentScale);
 			upgradesScaler.C(XP.D(VQ.cte(11580)), BtnUpgrades.Entity.Position, XP.D(XP.C(BtnUpgrades.Entity.Width, BtnUpgrades.Entity.Scale), XP.D(VQ.C(11584))));
 		}
 		/// <summary>
@@ -492,7 +492,7 @@ namespace A
 			public LE(DC world, TO font, int depth, ZP anchor, int value, Color colour, string suffix)
 			{
 				label = world.C.C();
-				label.L = font;
+				label.set_L(font);
 				label.Order = depth + VQ.C(11944);
 				label.Colour = colour;
 				label.Scale = XP.D(VQ.cte(11948));
@@ -556,7 +556,7 @@ namespace A
 			{
 				SetTarget(deltaTime, value);
 				// The suffix is passed through the number separator together with the digits.
-				label.L = Helper.GetSeparatedNumbers(string.Concat(GetDisplayedValue().ToString(), suffix));
+				label.set_L(Helper.GetSeparatedNumbers(string.Concat(GetDisplayedValue().ToString(), suffix)));
 				label.Q();
 				// X moves left by a fraction of the scaled label width from the anchor, so longer
 				// numbers grow leftward.
@@ -578,11 +578,11 @@ namespace A
 		public NE(Game game, CommonElements elements, ZP center, XP width, XP height, XP leftRatio, int depth)
 		{
 			leftLabel = game.World.C.C();
-			leftLabel.L = elements.FontSmall;
+			leftLabel.set_L(elements.FontSmall);
 			leftLabel.Order = depth;
 			leftLabel.Colour = (((int)game.SharedState.Side != VQ.C(11964)) ? Consts.UI.FontColour.ChaosMenuInfoTextColour : Consts.UI.FontColour.OrderMoney);
 			rightLabel = game.World.C.C();
-			rightLabel.L = elements.FontSmall;
+			rightLabel.set_L(elements.FontSmall);
 			rightLabel.Order = depth;
 			rightLabel.Colour = (((int)game.SharedState.Side != VQ.C(11968)) ? Consts.UI.FontColour.ChaosMenuInfoTextColour : Consts.UI.FontColour.OrderMoney);
 			area = new LB(center, width, height);
@@ -610,10 +610,10 @@ namespace A
 			// Contains tests this area, so hit-testing follows the centre passed to the last
 			// SetTexts call.
 			area.CenterPos = center;
-			leftLabel.L = leftText;
+			leftLabel.set_L(leftText);
 			leftLabel.Q();
 			leftLabel.Width = CQ.D(leftLabel.Width, leftMaxWidth);
-			rightLabel.L = rightText;
+			rightLabel.set_L(rightText);
 			rightLabel.Q();
 			rightLabel.Width = CQ.D(rightLabel.Width, rightMaxWidth);
 			// Both labels use the left label's height for their vertical offset, so a taller right
@@ -626,6 +626,16 @@ namespace A
 		public bool Contains(ZP point)
 		{
 			return area.C(XP.C(point.cmr), XP.C(point.cms));
+		}
+		[System.Runtime.CompilerServices.SpecialName]
+		public XP get_C()
+		{
+			return Alpha;
+		}
+		[System.Runtime.CompilerServices.SpecialName]
+		public void set_C(XP value)
+		{
+			Alpha = value;
 		}
 		/// <summary>
 		/// QF's name for SetTexts.
@@ -732,14 +742,14 @@ namespace A
 			this.stage = stage;
 			this.showSound = showSound;
 			SpriteBackground = stage.Game.World.C.C();
-			SpriteBackground.L = backgroundTexture;
+			SpriteBackground.set_L(backgroundTexture);
 			SpriteBackground.Order = depth + VQ.C(12052);
 			SpriteBackground.Alpha = XP.D(VQ.cte(12056));
 			ZP padding = new ZP(XP.C(XP.D(VQ.C(12060)), Stage.FixX), XP.C(XP.D(VQ.C(12064)), Stage.FixY));
 			Message = new R(stage.Game.World, font, XP.D(VQ.cte(12068)), depth + VQ.C(12072), (EHorizontalAlignment)VQ.C(12076));
 			Message.I(ZP.D(Vector2.zero), padding, string.Empty);
 			Message.H(((int)stage.Game.SharedState.Side != VQ.C(12080)) ? Consts.UI.FontColour.ChaosMenuInfoTextColour : Consts.UI.FontColour.OrderMenuInfoTextColour);
-			Message.J = XP.D(VQ.cte(12084));
+			Message.LineGap = XP.D(VQ.cte(12084));
 			Message.K(XP.D(VQ.cte(12088)));
 		}
 		// The tutorial's name for Show(position, text).

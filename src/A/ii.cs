@@ -116,5 +116,39 @@ namespace A
         public int YB;
 
         public int ZB;
+
+        // The tutorial's and the intro's names, by the increments: N = enemy warriors lost
+        // (Battle.del), SB = items placed on the field and spawn toggles (VH.OnItemDropped,
+        // Battle.Q), DB = warriors bought (VH.OnWarriorBought). Probable: RB = targets brought
+        // down by projectiles (HK), C = warriors raised to the level cap (LL).
+        public int EnemiesKilled
+        {
+            get { return N; }
+            set { N = value; }
+        }
+
+        public int OrdersGiven
+        {
+            get { return SB; }
+            set { SB = value; }
+        }
+
+        public int UnitsDeployed
+        {
+            get { return DB; }
+            set { DB = value; }
+        }
+
+        public int TargetsHit
+        {
+            get { return RB; }
+            set { RB = value; }
+        }
+
+        public int Merges
+        {
+            get { return C; }
+            set { C = value; }
+        }
     }
 }

@@ -395,10 +395,6 @@ namespace ActionServerNetwork
 		    // offline.
 		    return ActionServerPingSystem.GetCurrentInternetStatus() == NetworkReachability.ReachableViaLocalAreaNetwork;
 	    }
-	    /// <summary>
-	    /// The cached reachability (CN.get_C() reads it).
-	    /// </summary>
-	    public static NetworkReachability InternetStatus { get { return ActionServerPingSystem.GetCurrentInternetStatus(); } }
 	    private static NetworkReachability internetStatus;
 	    private static float fLastAccessTime = float.MinValue;
 	    static NetworkReachability GetCurrentInternetStatus()

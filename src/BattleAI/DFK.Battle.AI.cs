@@ -58,7 +58,7 @@ namespace BattleAI
       List<V>
         unitList =
           new List<V>(); // collect units so we don't have to iterate the full list for every angle tested
-      foreach (V unit in m_battle.Game.World.C.C(unitSide))
+      foreach (V unit in m_battle.Game.World.Timers.C(unitSide))
       {
         if (unit.Soul.E(enchId))
         {
@@ -467,15 +467,15 @@ namespace BattleAI
       {
         case EStrategicOption.ConstructBuilding:
           ELevelObj buildingId = Marketplace.cxy(itemToBuy);
-          unit = m_battle.Game.World.C.D(buildingId, m_side);
+          unit = m_battle.Game.World.Timers.D(buildingId, m_side);
           break;
         case EStrategicOption.UpgradeBuilding:
           ELevelObj building = Marketplace.cxy(itemToBuy);
-          unit = m_battle.Game.World.C.C(building, m_side);
+          unit = m_battle.Game.World.Timers.C(building, m_side);
           break;
         case EStrategicOption.RecruitWarrior:
           ELevelObj home = (ELevelObj)((int)m_side != VQ.C(6100) ? VQ.C(6108) : VQ.C(6104));
-          unit = m_battle.Game.World.C.ctt(home);
+          unit = m_battle.Game.World.Timers.ctt(home);
           break;
       }
 
@@ -510,13 +510,13 @@ namespace BattleAI
           case CountableThingType.Buildings:
             if ((int)side == VQ.C(6120))
             {
-              found += battle.Game.World.C.C((ELevelObj)VQ.C(6124)).Count;
-              found += battle.Game.World.C.C((ELevelObj)VQ.C(6128)).Count * VQ.C(6132);
+              found += battle.Game.World.Timers.C((ELevelObj)VQ.C(6124)).Count;
+              found += battle.Game.World.Timers.C((ELevelObj)VQ.C(6128)).Count * VQ.C(6132);
             }
             else
             {
-              found += battle.Game.World.C.C((ELevelObj)VQ.C(6136)).Count;
-              found += battle.Game.World.C.C((ELevelObj)VQ.C(6140)).Count * VQ.C(6144);
+              found += battle.Game.World.Timers.C((ELevelObj)VQ.C(6136)).Count;
+              found += battle.Game.World.Timers.C((ELevelObj)VQ.C(6140)).Count * VQ.C(6144);
             }
 
             break;
@@ -524,11 +524,11 @@ namespace BattleAI
           case CountableThingType.Castles:
             if ((int)side == VQ.C(6148))
             {
-              found += battle.Game.World.C.C((ELevelObj)VQ.C(6152)).Count;
+              found += battle.Game.World.Timers.C((ELevelObj)VQ.C(6152)).Count;
             }
             else
             {
-              found += battle.Game.World.C.C((ELevelObj)VQ.C(6156)).Count;
+              found += battle.Game.World.Timers.C((ELevelObj)VQ.C(6156)).Count;
             }
 
             break;
@@ -666,7 +666,7 @@ namespace BattleAI
 
     protected bool HasLowHPUnits(ESide side)
     {
-      LinkedList<BC> unitList = m_battle.Game.World.C.C(side);
+      LinkedList<BC> unitList = m_battle.Game.World.Rules.C(side);
 
       foreach (BC unit in unitList)
       {
@@ -695,7 +695,7 @@ namespace BattleAI
 
     protected bool HasDamagedUnits()
     {
-      LinkedList<BC> unitList = m_battle.Game.World.C.C(m_side);
+      LinkedList<BC> unitList = m_battle.Game.World.Rules.C(m_side);
       foreach (BC unit in unitList)
       {
         if (XP.H(((W)unit).M, XP.D(VQ.cte(6276))))
@@ -709,7 +709,7 @@ namespace BattleAI
 
     protected bool HasWoundedUnits()
     {
-      foreach (V unit in m_battle.Game.World.C.C(m_side))
+      foreach (V unit in m_battle.Game.World.Timers.C(m_side))
       {
         ELevelObj level = unit.LevelObj;
         if ((int)level == VQ.C(6288) || (int)level == VQ.C(6292))
@@ -734,7 +734,7 @@ namespace BattleAI
     protected bool HasLowHomeHP()
     {
       ELevelObj home = (ELevelObj)((int)m_side != VQ.C(6308) ? VQ.C(6316) : VQ.C(6312));
-      V unit = m_battle.Game.World.C.ctt(home);
+      V unit = m_battle.Game.World.Timers.ctt(home);
       if (unit != null)
       {
         // Home HP as a ratio of current to maximum; with no home found, the result is the
@@ -768,14 +768,14 @@ namespace BattleAI
     protected XP TotalUnitGameValue()
     {
       XP val = XP.D(VQ.cte(6356));
-      foreach (BC unit in m_battle.Game.World.C.C(m_side))
+      foreach (BC unit in m_battle.Game.World.Rules.C(m_side))
       {
         val = XP.E(val, ((W)unit).M);
       }
 
       if ((int)m_side == VQ.C(6360))
       {
-        foreach (V uniteye in m_battle.Game.World.C.C((ELevelObj)VQ.C(6364)))
+        foreach (V uniteye in m_battle.Game.World.Timers.C((ELevelObj)VQ.C(6364)))
         {
           foreach (AL enchant in uniteye.Soul.Prisoners.Warriors)
           {
@@ -796,7 +796,7 @@ namespace BattleAI
     {
       XP val = XP.D(VQ.cte(6368));
       ESide side1 = FJ.C(m_side);
-      foreach (V unit in m_battle.Game.World.C.C(side1))
+      foreach (V unit in m_battle.Game.World.Timers.C(side1))
       {
         val = XP.E(val, ((W)unit).M);
       }

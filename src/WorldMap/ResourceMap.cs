@@ -289,7 +289,7 @@ namespace WorldMap
 
             // The text is rebuilt and passed to the wrappers only when it changes, even though the
             // refresh timer calls this repeatedly.
-            if (InfoPlayer.get_L() != text)
+            if (InfoPlayer.Text != text)
             {
                 InfoPlayer.set_L(text);
                 InfoPlayer.Q();
