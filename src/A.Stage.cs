@@ -107,6 +107,29 @@ public abstract class Stage : MonoBehaviour {
     return Game.Wrappers;
   }
 
+  // BattlegroundsPanel's names: elements come from the world's pools (sprites from LabelPool,
+  // text labels from Hud), buttons from ControlInfoBuilder; Side and MainServerCommunications are
+  // the game's.
+  public TB CreateSprite() {
+    return Game.World.LabelPool.C();
+  }
+
+  public WB CreateText() {
+    return Game.World.Hud.C();
+  }
+
+  public ControlInfo CreateButton(RenderElement entity) {
+    return ControlInfoBuilder.C(entity);
+  }
+
+  public ESide Side {
+    get { return Game.SharedState.Side; }
+  }
+
+  public MainServerCommunications MainServerCommunications {
+    get { return Game.MainServerCommunications; }
+  }
+
   /// <summary>
   /// Must run before any stage reads ScreenWidth, ScreenHeight or the Fix values. On 1024x768 FixX
   /// = 512 and FixY = 384.

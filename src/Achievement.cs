@@ -386,4 +386,36 @@ public partial class Achievement
     {
         return GetReward();
     }
+
+    // Game's names (rewards for achievements done before rewards existed).
+
+    public bool IsDone()
+    {
+        return IsCompleted();
+    }
+
+    /// <summary>
+    /// What Game reads of an achievement: its side and the amount of its reward.
+    /// </summary>
+    public sealed class Data
+    {
+        public readonly ESide Side;
+
+        /// <summary>
+        /// The amount of the achievement's reward; 0 for a group with no reward (GetReward null).
+        /// </summary>
+        public readonly int RewardInAppCurrency;
+
+        public Data(ESide side, int rewardInAppCurrency)
+        {
+            Side = side;
+            RewardInAppCurrency = rewardInAppCurrency;
+        }
+    }
+
+    public Achievement.Data GetData()
+    {
+        Achievement.Reward reward = GetReward();
+        return new Achievement.Data(Side, reward != null ? reward.Amount : 0);
+    }
 }

@@ -605,16 +605,16 @@ public partial class Battle : Stage
                         A.BC warrior = warriorEnum.Current;
                         // Reach grows with each warrior's own radius, so large units are hit when
                         // only their edge is inside the area.
-                        A.XP reach = A.XP.E(radius, ((A.W)warrior).get_L());
+                        A.XP reach = A.XP.E(radius, ((A.W)warrior).Radius);
                         // Compared with the squared offset length, which avoids taking a square
                         // root for each warrior.
                         A.XP reachSquared = A.XP.C(reach, reach);
-                        if (A.XP.H(((A.W)warrior).get_M(), A.XP.D(A.VQ.cte(64338))) && !warrior.get_P())
+                        if (A.XP.H(((A.W)warrior).M, A.XP.D(A.VQ.cte(64338))) && !warrior.get_P())
                         {
                             A.AQ offset = A.AQ.T(((A.L)warrior).get_L(), position);
                             if (A.XP.IsLessOrEqual(offset.H(), reachSquared))
                             {
-                                warrior.get_L().E(spell);
+                                warrior.Info.E(spell);
                                 applied = A.VQ.C(64342) != 0;
                             }
                         }
@@ -640,9 +640,9 @@ public partial class Battle : Stage
                     while (warriorEnum.MoveNext())
                     {
                         A.BC warrior = warriorEnum.Current;
-                        A.XP reach = A.XP.E(radius, ((A.W)warrior).get_L());
+                        A.XP reach = A.XP.E(radius, ((A.W)warrior).Radius);
                         A.XP reachSquared = A.XP.C(reach, reach);
-                        if (A.XP.H(((A.W)warrior).get_M(), A.XP.D(A.VQ.cte(64346))) && !warrior.get_P())
+                        if (A.XP.H(((A.W)warrior).M, A.XP.D(A.VQ.cte(64346))) && !warrior.get_P())
                         {
                             A.AQ offset = A.AQ.T(((A.L)warrior).get_L(), position);
                             if (A.XP.IsLessOrEqual(offset.H(), reachSquared))
@@ -675,15 +675,15 @@ public partial class Battle : Stage
                             A.XP.F(A.XP.C(Global.NetRandom.GetValue(A.UQ.C(267672)), A.XP.D(A.VQ.C(64358))), A.XP.D(A.VQ.C(64362))),
                             A.XP.F(A.XP.C(Global.NetRandom.GetValue(A.UQ.C(267729)), A.XP.D(A.VQ.C(64366))), A.XP.D(A.VQ.C(64370))),
                             A.XP.D(A.VQ.C(64374)));
-                        A.BC copy = God.C(original.get_L(), A.AQ.U(((A.L)original).get_L(), shift));
+                        A.BC copy = God.C(original.WarriorType, A.AQ.U(((A.L)original).get_L(), shift));
                         // The copy takes over the original's level, current and maximum values so
                         // that it matches the original.
-                        copy.get_L().Level = original.get_L().Level;
-                        ((A.W)copy).set_M(((A.W)original).get_M());
-                        ((A.W)copy).set_N(((A.W)original).get_N());
-                        copy.get_L().set_F((A.V)null);
-                        copy.get_L().set_E(A.VQ.C(64378) != 0);
-                        copy.get_L().L();
+                        copy.Info.Level = original.Info.Level;
+                        ((A.W)copy).M = ((A.W)original).M;
+                        ((A.W)copy).N = ((A.W)original).N;
+                        copy.Info.set_F((A.V)null);
+                        copy.Info.set_E(A.VQ.C(64378) != 0);
+                        copy.Info.L();
                         copy.set_L(A.VQ.C(64382) != 0);
                         copy.set_P(A.VQ.C(64386) != 0);
                     }
@@ -708,9 +708,9 @@ public partial class Battle : Stage
                     while (deadEnum.MoveNext())
                     {
                         A.BC dead = deadEnum.Current;
-                        A.XP reach = A.XP.E(radius, ((A.W)dead).get_L());
+                        A.XP reach = A.XP.E(radius, ((A.W)dead).Radius);
                         A.XP reachSquared = A.XP.C(reach, reach);
-                        if (dead.get_L().czq())
+                        if (dead.Info.czq())
                         {
                             if (A.XP.IsLessOrEqual(A.AQ.T(((A.L)dead).get_L(), position).H(), reachSquared))
                             {
@@ -747,44 +747,44 @@ public partial class Battle : Stage
                     while (corpseEnum.MoveNext())
                     {
                         A.BC corpse = corpseEnum.Current;
-                        corpse.get_L().G();
+                        corpse.Info.G();
                         // The corpse is removed from the dead list before the zombie is spawned in
                         // its place.
                         this.Game.World.get_C().C(corpse.get_L());
-                        A.BC zombie = God.C(corpse.get_L(), ((A.L)corpse).get_L());
-                        zombie.get_L().Level = corpse.get_L().Level;
-                        ((A.W)zombie).set_M(((A.W)corpse).get_N());
-                        ((A.W)zombie).set_N(((A.W)corpse).get_N());
-                        zombie.get_L().set_F((A.V)null);
-                        zombie.get_L().set_E(A.VQ.C(64418) != 0);
-                        zombie.get_L().L();
+                        A.BC zombie = God.C(corpse.WarriorType, ((A.L)corpse).get_L());
+                        zombie.Info.Level = corpse.Info.Level;
+                        ((A.W)zombie).M = ((A.W)corpse).N;
+                        ((A.W)zombie).N = ((A.W)corpse).N;
+                        zombie.Info.set_F((A.V)null);
+                        zombie.Info.set_E(A.VQ.C(64418) != 0);
+                        zombie.Info.L();
                         zombie.set_L(A.VQ.C(64422) != 0);
                         // A zombie spawned for this side changes sides. It leaves that side's
                         // list, joins the other, and drops out of the list it was registered in.
                         if ((int)((A.W)zombie).get_L() == A.VQ.C(64426))
                         {
-                            this.Game.World.Rules.C((ESide)A.VQ.C(64430)).Remove(zombie.get_L().D);
-                            zombie.get_L().D = this.Game.World.Rules.C((ESide)A.VQ.C(64434)).AddLast(zombie);
+                            this.Game.World.Rules.C((ESide)A.VQ.C(64430)).Remove(zombie.Settings.D);
+                            zombie.Settings.D = this.Game.World.Rules.C((ESide)A.VQ.C(64434)).AddLast(zombie);
                             ((A.W)zombie).set_L((ESide)A.VQ.C(64438));
-                            zombie.get_L().V();
-                            if (((A.W)zombie).get_M() != null)
+                            zombie.Info.V();
+                            if (((A.W)zombie).Node != null)
                             {
-                                this.Game.World.Warriors.Remove(((A.W)zombie).get_M());
-                                ((A.W)zombie).set_M((LinkedListNode<A.W>)null);
+                                this.Game.World.Warriors.Remove(((A.W)zombie).Node);
+                                ((A.W)zombie).Node = (LinkedListNode<A.W>)null;
                             }
                         }
 
-                        zombie.get_L().L();
+                        zombie.Info.L();
                         zombie.set_M(m_texZombie);
                         zombie.set_O(A.VQ.C(64442) != 0);
-                        zombie.get_L().E((ESpell)A.VQ.C(64446));
-                        A.LL attackSoul = zombie.get_L();
+                        zombie.Info.E((ESpell)A.VQ.C(64446));
+                        A.LL attackSoul = zombie.Info;
                         // Reanimated units get scaled attack speed, damage and run speed from the
                         // reanimate constants.
-                        attackSoul.set_E(A.XP.C(attackSoul.get_E(), Global.Consts.Battle.Spells.Effect.ReanimateAttackSpeedMult));
-                        ((A.W)zombie).set_O(A.XP.C(((A.W)zombie).get_O(),
-                            Global.Consts.Battle.Spells.Effect.ReanimateDamageMult));
-                        A.LL runSoul = zombie.get_L();
+                        attackSoul.AttackSpeedMult = A.XP.C(attackSoul.AttackSpeedMult, Global.Consts.Battle.Spells.Effect.ReanimateAttackSpeedMult);
+                        ((A.W)zombie).O = A.XP.C(((A.W)zombie).O,
+                            Global.Consts.Battle.Spells.Effect.ReanimateDamageMult);
+                        A.LL runSoul = zombie.Info;
                         runSoul.set_M(A.XP.C(runSoul.get_M(), Global.Consts.Battle.Spells.Effect.ReanimateRunSpeedMult));
                     }
                 }
@@ -821,7 +821,7 @@ public partial class Battle : Stage
                     A.AQ offset = A.AQ.T(((A.L)building).get_L(), position);
                     // Unlike the spells, this compares plain distance with radius plus building
                     // radius.
-                    if (A.XP.IsLessOrEqual(offset.G(), A.XP.E(radius, ((A.W)building).get_L())))
+                    if (A.XP.IsLessOrEqual(offset.G(), A.XP.E(radius, ((A.W)building).Radius)))
                     {
                         applied = A.VQ.C(64454) != 0;
                         if (side == this.Game.SharedState.Side)
@@ -850,34 +850,34 @@ public partial class Battle : Stage
                 while (warriorEnum.MoveNext())
                 {
                     A.BC warrior = warriorEnum.Current;
-                    if (A.XP.IsLessOrEqual(A.AQ.T(((A.L)warrior).get_L(), position).G(), A.XP.E(radius, ((A.W)warrior).get_L())))
+                    if (A.XP.IsLessOrEqual(A.AQ.T(((A.L)warrior).get_L(), position).G(), A.XP.E(radius, ((A.W)warrior).Radius)))
                     {
-                        if ((int)warrior.get_L().get_E() == A.VQ.C(64478) || (int)warrior.get_L().get_E() == A.VQ.C(64482))
+                        if ((int)warrior.Info.State == A.VQ.C(64478) || (int)warrior.Info.State == A.VQ.C(64482))
                         {
-                            warrior.get_L().V();
-                            A.XP closeDistance = A.XP.C(((A.W)warrior).get_L(), Global.Consts.Battle.Warriors.CloseToTargetDistanceMult);
+                            warrior.Info.V();
+                            A.XP closeDistance = A.XP.C(((A.W)warrior).Radius, Global.Consts.Battle.Warriors.CloseToTargetDistanceMult);
                             // The flee distance is randomised from the network random generator,
                             // so every multiplayer client gets the same result.
-                            A.XP fleeDistance = A.XP.C(A.CQ.E(warrior.get_L().get_M(), A.XP.D(A.VQ.cte(64486))),
+                            A.XP fleeDistance = A.XP.C(A.CQ.E(warrior.Info.get_M(), A.XP.D(A.VQ.cte(64486))),
                                 A.XP.E(A.XP.D(A.VQ.cte(64490)), A.XP.C(A.XP.D(A.VQ.cte(64494)), Global.NetRandom.GetValue(A.UQ.C(267786)))));
                             // If the warrior stands exactly at the cast position, a fixed
                             // direction is used, because the direction of a zero vector is
                             // undefined.
                             A.ZP direction = !A.AQ.C(((A.L)warrior).get_L(), position)
                                 ? A.ZP.D(new Vector2(A.VQ.cte(64498), A.VQ.cte(64502)))
-                                : A.ZP.D(A.AQ.T(((A.L)warrior).get_L(), position)).get_C();
+                                : A.ZP.D(A.AQ.T(((A.L)warrior).get_L(), position)).Normalized;
                             A.ZP destination = A.ZP.L(A.ZP.D(((A.L)warrior).get_L()), A.ZP.J(direction, fleeDistance));
-                            warrior.get_L().H(new LD(destination, closeDistance));
+                            warrior.Info.H(new LD(destination, closeDistance));
                         }
                     }
                     else
                     {
                         // Warriors outside the radius that were attacking a building now in the
                         // given state have their current action reset.
-                        A.V target = warrior.get_L().get_E() as A.V;
+                        A.V target = warrior.Info.Target as A.V;
                         if (target != null && (int)target.Soul.get_E() == A.VQ.C(64506))
                         {
-                            warrior.get_L().V();
+                            warrior.Info.V();
                         }
                     }
                 }
@@ -1486,10 +1486,10 @@ public partial class Battle : Stage
                     while (innerEnum.MoveNext())
                     {
                         A.V second = innerEnum.Current;
-                        if (first != second && (int)first.get_L() != A.VQ.C(65522) && (int)second.get_L() != A.VQ.C(65526))
+                        if (first != second && (int)first.LevelObj != A.VQ.C(65522) && (int)second.LevelObj != A.VQ.C(65526))
                         {
-                            A.XP firstRadius = A.FJ.D(first.get_L(), ((A.W)first).get_L(), ((A.W)first).get_L());
-                            A.XP secondRadius = A.FJ.D(second.get_L(), ((A.W)second).get_L(), ((A.W)second).get_L());
+                            A.XP firstRadius = A.FJ.D(first.LevelObj, ((A.W)first).get_L(), ((A.W)first).Radius);
+                            A.XP secondRadius = A.FJ.D(second.LevelObj, ((A.W)second).get_L(), ((A.W)second).Radius);
                             A.XP minDistance = A.XP.E(firstRadius, secondRadius);
                             A.XP distance = A.AQ.T(((A.L)first).get_L(), ((A.L)second).get_L()).G();
                             if (A.XP.IsLessOrEqual(distance, minDistance))
@@ -1515,16 +1515,18 @@ public partial class Battle : Stage
         if ((int)m_gameState == A.VQ.C(65530) && !G())
         {
             m_battleGUI.K();
-            ((Marketplace)m_battleGUI.get_C()).get_C().set_C(A.OM.bwq);
+            ((Marketplace)m_battleGUI.get_C()).Offset.set_C(A.OM.bwq);
             m_battleGUI.get_E().set_C(A.OM.bwq);
-            if (((A.BG)m_battleGUI.get_C()).get_F())
+            // The two panels were lost from these lines (both read as get_C); the pause menu and
+            // the unlock panel are the GUI's sliding panels (BG) that can be open here.
+            if (((A.BG)m_battleGUI.PauseMenu).Visible)
             {
-                ((A.BG)m_battleGUI.get_C()).get_F().set_C(A.OM.bwq);
+                ((A.BG)m_battleGUI.PauseMenu).Visibility.set_C(A.OM.bwq);
             }
 
-            if (((A.BG)m_battleGUI.get_C()).get_F())
+            if (((A.BG)m_battleGUI.UnlockPanel).Visible)
             {
-                ((A.BG)m_battleGUI.get_C()).get_F().set_C(A.OM.bwq);
+                ((A.BG)m_battleGUI.UnlockPanel).Visibility.set_C(A.OM.bwq);
             }
         }
     }
@@ -1532,7 +1534,7 @@ public partial class Battle : Stage
     public void G(EDayTime dayTime, A.XP progress)
     {
         m_battleTime.set_C(dayTime);
-        m_battleTime.get_C().set_C(progress);
+        m_battleTime.Timer.set_C(progress);
         this.GameplayMusic.D(dayTime, progress);
     }
 
@@ -1543,7 +1545,7 @@ public partial class Battle : Stage
             this.S();
             if (!this.G())
             {
-                ((Marketplace)m_battleGUI.get_C()).get_C().set_C(A.OM.bwq);
+                ((Marketplace)m_battleGUI.get_C()).Offset.set_C(A.OM.bwq);
             }
 
             m_battleGUI.get_C().D();
@@ -1571,9 +1573,9 @@ public partial class Battle : Stage
                 while (warriorEnum.MoveNext())
                 {
                     A.BC warrior = warriorEnum.Current;
-                    if (A.XP.H(((A.W)warrior).get_M(), A.XP.D(A.VQ.C(65554))) && !warrior.get_L().get_E())
+                    if (A.XP.H(((A.W)warrior).M, A.XP.D(A.VQ.C(65554))) && !warrior.Info.Homeless)
                     {
-                        A.LL warriorSoul = warrior.get_L();
+                        A.LL warriorSoul = warrior.Info;
                         warriorSoul.set_E((A.V)null);
                         warriorSoul.V();
                     }
@@ -1604,7 +1606,7 @@ public partial class Battle : Stage
                     while (buildingEnum.MoveNext())
                     {
                         A.V building = buildingEnum.Current;
-                        if (((A.W)building).get_L())
+                        if (((A.W)building).ListNode != null)
                         {
                             m_targetingManager.C((A.W)building, A.VQ.C(65562) != 0);
                             m_targetingManager.C((A.W)building, enemySide, A.VQ.C(65566) != 0);
@@ -1795,7 +1797,7 @@ public partial class Battle : Stage
             return A.VQ.C(65674) != 0;
         }
 
-        if (building.get_L() != 0 && building.get_L() != buildingType)
+        if (building.LevelObj != 0 && building.LevelObj != buildingType)
         {
             return A.VQ.C(65678) != 0;
         }
@@ -1811,7 +1813,7 @@ public partial class Battle : Stage
             levelCap = System.Math.Min(ded(side), Global.Consts.Battle.LevelObjs.LevelUp.LevelCap);
         }
 
-        if (building.get_L() == buildingType)
+        if (building.LevelObj == buildingType)
         {
             if (building.Soul == null || ((int)building.Soul.get_E() != A.VQ.C(65690) && (int)building.Soul.get_E() != A.VQ.C(65694) ||
                                    building.Soul.Level >= levelCap))
@@ -1863,7 +1865,7 @@ public partial class Battle : Stage
             return A.VQ.C(65722) != 0;
         }
 
-        if (building.get_L() == 0)
+        if (building.LevelObj == 0)
         {
             if (((A.W)building).get_L() == this.Game.SharedState.Side)
             {
@@ -1877,18 +1879,18 @@ public partial class Battle : Stage
             return A.VQ.C(65734) != 0;
         }
 
-        if (building.get_L() == buildingType)
+        if (building.LevelObj == buildingType)
         {
             // After a level-up the spawn timer jumps forward, clamped so it never passes the full
             // value.
-            building.Soul.get_H().set_C(A.CQ.D(building.Soul.get_H().get_C(),
+            building.Soul.SpawnTimer.set_C(A.CQ.D(building.Soul.SpawnTimer.get_C(),
                 A.XP.F(A.XP.D(A.VQ.cte(65738)),
-                    A.XP.D(Global.Consts.Battle.LevelObjs.Spawning.JumpToTime, building.Soul.get_F()))));
+                    A.XP.D(Global.Consts.Battle.LevelObjs.Spawning.JumpToTime, building.Soul.SpawnDuration))));
             building.Soul.set_E((ELevelObjState)A.VQ.C(65742));
             building.Soul.Level += A.VQ.C(65746);
             if (building.Soul.Level == Global.Consts.Battle.LevelObjs.LevelUp.LevelCap)
             {
-                ELevelObj upgradedType = building.Soul.get_E().get_L();
+                ELevelObj upgradedType = building.Soul.LevelObj.LevelObj;
                 switch ((int)upgradedType - A.VQ.C(65750))
                 {
                     case 0:
@@ -1952,7 +1954,7 @@ public partial class Battle : Stage
                     A.XP.D(building.Soul.Level - A.VQ.C(65790))),
                     A.CQ.E(Global.Consts.Battle.LevelObjs.LevelUp.HealthMaxMult,
                         A.XP.D(building.Soul.Level - A.VQ.C(65794)))));
-            ((A.W)building).set_M(A.CQ.D(A.XP.E(((A.W)building).get_M(), healthGain), ((A.W)building).get_N()));
+            ((A.W)building).M = A.CQ.D(A.XP.E(((A.W)building).M, healthGain), ((A.W)building).N);
             if (((A.W)building).get_L() == this.Game.SharedState.Side)
             {
                 building.Soul.F();
@@ -2034,7 +2036,7 @@ public partial class Battle : Stage
             while (buildingEnum.MoveNext())
             {
                 A.V building = buildingEnum.Current;
-                if (((A.W)building).get_L() == side && A.XP.H(((A.W)building).get_M(), A.XP.D(A.VQ.cte(65850))) && building.Soul.Level < levelCap)
+                if (((A.W)building).get_L() == side && A.XP.H(((A.W)building).M, A.XP.D(A.VQ.cte(65850))) && building.Soul.Level < levelCap)
                 {
                     count += A.VQ.C(65854);
                 }
@@ -2081,7 +2083,7 @@ public partial class Battle : Stage
             while (buildingEnum.MoveNext())
             {
                 A.V building = buildingEnum.Current;
-                if (building.Soul.get_E() == enchantment)
+                if (building.Soul.Enchantment == enchantment)
                 {
                     count += A.VQ.C(65870);
                 }
@@ -2116,7 +2118,7 @@ public partial class Battle : Stage
             while (buildingEnum.MoveNext())
             {
                 A.V building = buildingEnum.Current;
-                ELevelObj type = building.get_L();
+                ELevelObj type = building.LevelObj;
                 if (type == 0)
                 {
                     emptyPlaces += A.VQ.C(65886);
@@ -2126,7 +2128,7 @@ public partial class Battle : Stage
                     built += A.VQ.C(65890);
                 }
 
-                if (type == buildingType && A.XP.H(((A.W)building).get_M(), A.XP.D(A.VQ.C(65894))))
+                if (type == buildingType && A.XP.H(((A.W)building).M, A.XP.D(A.VQ.C(65894))))
                 {
                     count += A.VQ.C(65898);
                 }
@@ -2148,7 +2150,7 @@ public partial class Battle : Stage
         ESide side = A.FJ.cxf(warriorType);
         ELevelObj mainBuildingType = (ELevelObj)((int)side != A.VQ.C(65902) ? A.VQ.C(65910) : A.VQ.C(65906));
         A.V mainBuilding = this.Game.World.Timers.ctt(mainBuildingType);
-        if (A.XP.H(((A.W)mainBuilding).get_M(), A.XP.D(A.VQ.cte(65914))) &&
+        if (A.XP.H(((A.W)mainBuilding).M, A.XP.D(A.VQ.cte(65914))) &&
             (int)mainBuilding.Soul.get_E() == A.VQ.C(65918))
         {
             return this.G(mainBuilding, warriorType);
@@ -2250,12 +2252,12 @@ public partial class Battle : Stage
                 while (targetEnum.MoveNext())
                 {
                     A.W entity = targetEnum.Current;
-                    if (A.XP.H(entity.get_M(), A.XP.D(A.VQ.C(65986))) && entity.get_L() != side)
+                    if (A.XP.H(entity.M, A.XP.D(A.VQ.C(65986))) && entity.get_L() != side)
                     {
                         A.V building = entity as A.V;
                         if (building != null)
                         {
-                            if (building != excluded && building.get_L())
+                            if (building != excluded && building.Destructable)
                             {
                                 A.IL buildingSoul = building.Soul;
                                 if (buildingSoul != null && (int)buildingSoul.get_E() != A.VQ.C(65990))
@@ -2278,7 +2280,7 @@ public partial class Battle : Stage
                             A.BC warrior = entity as A.BC;
                             if (warrior != null)
                             {
-                                A.LL warriorSoul = warrior.get_L();
+                                A.LL warriorSoul = warrior.Info;
                                 if (warriorSoul != null)
                                 {
                                     candidates += A.VQ.C(66006);
@@ -2302,7 +2304,7 @@ public partial class Battle : Stage
 
         if (target == null)
         {
-            target = this.Game.World.get_C().C(position, enemySide, excluded, preferTargeted);
+            target = this.Game.World.Timers.C(position, enemySide, excluded, preferTargeted);
         }
 
         return target;
@@ -2339,7 +2341,7 @@ public partial class Battle : Stage
     /// </summary>
     public void G(A.V building)
     {
-        ELevelObj buildingType = building.get_L();
+        ELevelObj buildingType = building.LevelObj;
         ESide side = ((A.W)building).get_L();
         if ((int)m_gameState == A.VQ.C(66026))
         {
@@ -2587,14 +2589,14 @@ public partial class Battle : Stage
             while (warriorEnum.MoveNext())
             {
                 A.BC warrior = warriorEnum.Current;
-                if ((int)building.Soul.get_E() == A.VQ.C(66174) && (int)warrior.get_L() != A.VQ.C(66178))
+                if ((int)building.Soul.get_E() == A.VQ.C(66174) && (int)warrior.WarriorType != A.VQ.C(66178))
                 {
                     continue;
                 }
 
-                if (A.XP.H(((A.W)warrior).get_M(), A.XP.D(A.VQ.C(66182))))
+                if (A.XP.H(((A.W)warrior).M, A.XP.D(A.VQ.C(66182))))
                 {
-                    A.LL warriorSoul = warrior.get_L();
+                    A.LL warriorSoul = warrior.Info;
                     if (warriorSoul != null)
                     {
                         if (A.XP.H(warriorSoul.get_E().C((ESpell)A.VQ.C(66186)),
@@ -2603,15 +2605,15 @@ public partial class Battle : Stage
                             continue;
                         }
 
-                        A.PC action = warriorSoul.get_E() as A.PC;
-                        if ((int)warriorSoul.get_E() == A.VQ.C(66194) && action != null)
+                        A.PC action = warriorSoul.CurrentWaypoint as A.PC;
+                        if ((int)warriorSoul.State == A.VQ.C(66194) && action != null)
                         {
                             bool retarget = Global.NetRandom.Range(A.VQ.C(66198), targetCount,
                                     A.UQ.C(268531)) ==
                                 A.VQ.C(66202);
                             if (retarget)
                             {
-                                if (warriorSoul.get_E() == building)
+                                if (warriorSoul.BlockedBuilding == building)
                                 {
                                     warriorSoul.set_E((A.V)null);
                                 }
@@ -2643,9 +2645,9 @@ public partial class Battle : Stage
             while (warriorEnum.MoveNext())
             {
                 A.BC warrior = warriorEnum.Current;
-                if (A.XP.H(((A.W)warrior).get_M(), A.XP.D(A.VQ.C(66210))))
+                if (A.XP.H(((A.W)warrior).M, A.XP.D(A.VQ.C(66210))))
                 {
-                    A.LL warriorSoul = warrior.get_L();
+                    A.LL warriorSoul = warrior.Info;
                     if (warriorSoul != null)
                     {
                         if (A.XP.H(warriorSoul.get_E().C((ESpell)A.VQ.C(66214)),
@@ -2654,8 +2656,8 @@ public partial class Battle : Stage
                             continue;
                         }
 
-                        A.PC action = warriorSoul.get_E() as A.PC;
-                        if ((int)warriorSoul.get_E() == A.VQ.C(66222) && action != null)
+                        A.PC action = warriorSoul.CurrentWaypoint as A.PC;
+                        if ((int)warriorSoul.State == A.VQ.C(66222) && action != null)
                         {
                             bool retarget = Global.NetRandom.Range(A.VQ.C(66226), targetCount,
                                     A.UQ.C(268632)) ==
@@ -2709,9 +2711,9 @@ public partial class Battle : Stage
             while (warriorEnum.MoveNext())
             {
                 A.BC warrior = warriorEnum.Current;
-                if (A.XP.H(((A.W)warrior).get_M(), A.XP.D(A.VQ.C(66238))))
+                if (A.XP.H(((A.W)warrior).M, A.XP.D(A.VQ.C(66238))))
                 {
-                    A.LL warriorSoul = warrior.get_L();
+                    A.LL warriorSoul = warrior.Info;
                     if (warriorSoul != null)
                     {
                         if (A.XP.H(warriorSoul.get_E().C((ESpell)A.VQ.C(66242)),
@@ -2720,17 +2722,17 @@ public partial class Battle : Stage
                             continue;
                         }
 
-                        A.PC action = warriorSoul.get_E() as A.PC;
+                        A.PC action = warriorSoul.CurrentWaypoint as A.PC;
                         if (action != null)
                         {
-                            A.IL actionTarget = action.get_C() as A.IL;
+                            A.IL actionTarget = action.C as A.IL;
                             if (actionTarget == buildingSoul)
                             {
                                 warriorSoul.set_E(building);
-                                if ((int)warriorSoul.get_E() == A.VQ.C(66250))
+                                if ((int)warriorSoul.State == A.VQ.C(66250))
                                 {
                                     bool preferTargeted = A.XP.IsEqual(warriorSoul.get_E().C((ESpell)A.VQ.C(66254)), A.XP.D(A.VQ.C(66258)));
-                                    A.W newTarget = G(((A.L)warrior).get_L(), ((A.W)warrior).get_L(), warriorSoul.get_E(), preferTargeted);
+                                    A.W newTarget = G(((A.L)warrior).get_L(), ((A.W)warrior).get_L(), warriorSoul.BlockedBuilding, preferTargeted);
                                     bool retarget = (newTarget == building ? 1 : 0) == A.VQ.C(66262);
                                     if (retarget)
                                     {
@@ -2756,7 +2758,7 @@ public partial class Battle : Stage
         ESide attackerSide = (int)((A.W)target).get_L() != A.VQ.C(66266)
             ? A.FJ.C(((A.W)target).get_L())
             : this.Game.SharedState.Side;
-        A.LL targetSoul = target.get_L();
+        A.LL targetSoul = target.Info;
         if (targetSoul == null)
         {
             return;
@@ -2768,9 +2770,9 @@ public partial class Battle : Stage
             while (warriorEnum.MoveNext())
             {
                 A.BC warrior = warriorEnum.Current;
-                if (A.XP.H(((A.W)warrior).get_M(), A.XP.D(A.VQ.C(66270))))
+                if (A.XP.H(((A.W)warrior).M, A.XP.D(A.VQ.C(66270))))
                 {
-                    A.LL warriorSoul = warrior.get_L();
+                    A.LL warriorSoul = warrior.Info;
                     if (warriorSoul != null)
                     {
                         if (A.XP.H(warriorSoul.get_E().C((ESpell)A.VQ.C(66274)),
@@ -2779,19 +2781,19 @@ public partial class Battle : Stage
                             continue;
                         }
 
-                        if (warriorSoul.get_E() == target)
+                        if (warriorSoul.ChaseTarget == target)
                         {
                             warriorSoul.set_E((A.BC)null);
                         }
 
-                        A.PC action = warriorSoul.get_E() as A.PC;
+                        A.PC action = warriorSoul.CurrentWaypoint as A.PC;
                         if (action != null)
                         {
-                            A.LL actionTarget = action.get_C() as A.LL;
-                            if (actionTarget == targetSoul && (int)warriorSoul.get_E() == A.VQ.C(66282))
+                            A.LL actionTarget = action.C as A.LL;
+                            if (actionTarget == targetSoul && (int)warriorSoul.State == A.VQ.C(66282))
                             {
                                 bool preferTargeted = A.XP.IsEqual(warriorSoul.get_E().C((ESpell)A.VQ.C(66286)), A.XP.D(A.VQ.C(66290)));
-                                A.W newTarget = G(((A.L)warrior).get_L(), ((A.W)warrior).get_L(), warriorSoul.get_E(), preferTargeted);
+                                A.W newTarget = G(((A.L)warrior).get_L(), ((A.W)warrior).get_L(), warriorSoul.BlockedBuilding, preferTargeted);
                                 warriorSoul.F(newTarget);
                                 warriorSoul.U();
                                 warriorSoul.P();
@@ -2835,7 +2837,7 @@ public partial class Battle : Stage
     {
         if (warrior != null)
         {
-            A.LL warriorSoul = warrior.get_L();
+            A.LL warriorSoul = warrior.Info;
             if (warriorSoul != null)
             {
                 this.RedirectWarriorsTo(warrior);
@@ -2871,7 +2873,7 @@ public partial class Battle : Stage
     {
         if (warrior != null)
         {
-            A.LL warriorSoul = warrior.get_L();
+            A.LL warriorSoul = warrior.Info;
             if (warriorSoul != null)
             {
                 this.ReleaseWarriorsFrom(warrior);
@@ -2895,7 +2897,7 @@ public partial class Battle : Stage
             return;
         }
 
-        bool targeted = entity.get_L();
+        bool targeted = entity.ListNode != null;
         bool target = (targeted ? 1 : 0) == A.VQ.C(66294);
         this.Game.SoundPlayer.PlayOneShot(m_sndMenuClick);
         if (target)
@@ -3050,8 +3052,8 @@ public partial class Battle : Stage
             {
                 A.AL warrior = warriorEnum.Current;
                 // Heals by rate × maximum, clamped at the maximum.
-                warrior.set_C(A.CQ.D(A.XP.E(warrior.get_C(), A.XP.C(warrior.get_I(), warrior.get_D())),
-                    warrior.get_D()));
+                warrior.ValueB = A.CQ.D(A.XP.E(warrior.ValueB, A.XP.C(warrior.I, warrior.ValueA)),
+                    warrior.ValueA);
             }
         }
         finally
@@ -3062,8 +3064,8 @@ public partial class Battle : Stage
 
     protected void HealBuildingWarriors(A.V building)
     {
-        this.HealWarriors(building.Soul.get_E().get_C());
-        this.HealWarriors(building.Soul.get_F().get_C());
+        this.HealWarriors(building.Soul.Prisoners.get_C());
+        this.HealWarriors(building.Soul.FreedPrisoners.get_C());
     }
 
     protected void UpdateWarriorHealing(A.DC world, A.XP deltaTime)
@@ -3108,9 +3110,9 @@ public partial class Battle : Stage
             return;
         }
 
-        if (A.XP.IsNotEqual(m_lastDayTimeChecked, A.XP.D(this.BattleTime.get_C())))
+        if (A.XP.IsNotEqual(m_lastDayTimeChecked, A.XP.D(this.BattleTime.Day)))
         {
-            m_lastDayTimeChecked = A.XP.D(this.BattleTime.get_C());
+            m_lastDayTimeChecked = A.XP.D(this.BattleTime.Day);
             if (m_spawnToggledThisDayTime)
             {
                 m_spawnToggledThisDayTime = A.VQ.C(66382) != 0;
@@ -3129,7 +3131,7 @@ public partial class Battle : Stage
             if (!this.Game.SharedState.Achievements.C((EOrderAchievementType)A.VQ.C(66406)).E())
             {
                 int losses = this.BattleStatistics.V + this.BattleStatistics.W + this.BattleStatistics.Z;
-                if (losses == 0 && m_battleTime.get_C() >= A.VQ.C(66410))
+                if (losses == 0 && m_battleTime.Day >= A.VQ.C(66410))
                 {
                     Achievement achievement = this.Game.SharedState.Achievements.C((EOrderAchievementType)A.VQ.C(66414));
                     achievement.set_D(achievement.get_D() + A.VQ.C(66418));
@@ -3147,7 +3149,7 @@ public partial class Battle : Stage
             A.V mainBuilding = this.Game.World.Timers.ctt((ELevelObj)A.VQ.C(66438));
             if (mainBuilding != null)
             {
-                int warriorCount = mainBuilding.Soul.get_F().get_C().Count + mainBuilding.Soul.get_E().get_C().Count;
+                int warriorCount = mainBuilding.Soul.FreedPrisoners.get_C().Count + mainBuilding.Soul.Prisoners.get_C().Count;
                 if (warriorCount >= A.VQ.C(66442))
                 {
                     Achievement achievement = this.Game.SharedState.Achievements.C((EChaosAchievementType)A.VQ.C(66446));
@@ -3381,7 +3383,7 @@ public partial class Battle : Stage
                     // drains by the scaled step. This keeps clients deterministic.
                     m_battleTime.C(step);
                     this.UpdateAutoSpawn(step);
-                    world.get_C().C(step);
+                    world.Souls.Update(step);
                     LinkedList<A.V>.Enumerator buildingEnum =
                         this.Game.World.Timers.get_C().GetEnumerator();
                     try
@@ -3413,7 +3415,7 @@ public partial class Battle : Stage
                             A.BC warrior = warriorEnum.Current;
                             try
                             {
-                                warrior.get_L().C(step);
+                                warrior.Info.C(step);
                             }
                             catch (Exception)
                             {
@@ -3426,7 +3428,7 @@ public partial class Battle : Stage
                     }
 
                     m_god.D(step);
-                    world.get_C().C(step);
+                    world.Souls.Update(step);
                     if ((int)m_gameState != A.VQ.C(66654))
                     {
                         m_ai.C(step);
@@ -3486,7 +3488,7 @@ public partial class Battle : Stage
 
             this.Lights.C();
             A.XP animationTime = (int)m_gameState == A.VQ.C(66682) ? A.XP.D(A.VQ.cte(66686)) : A.XP.C(deltaTime, m_debugTimeMult);
-            world.get_C().C(animationTime);
+            world.Physics.Tick(animationTime);
             LinkedList<A.V>.Enumerator animBuildingEnum = world.Timers.get_C().GetEnumerator();
             try
             {
@@ -3509,7 +3511,7 @@ public partial class Battle : Stage
                 while (animWarriorEnum.MoveNext())
                 {
                     A.BC warrior = animWarriorEnum.Current;
-                    A.LL warriorSoul = warrior.get_L();
+                    A.LL warriorSoul = warrior.Info;
                     warriorSoul.R(A.XP.C(deltaTime, m_debugTimeMult));
                 }
             }
@@ -3549,7 +3551,7 @@ public partial class Battle : Stage
     /// </summary>
     public void L(A.BC warrior)
     {
-        A.LL warriorSoul = warrior.get_L();
+        A.LL warriorSoul = warrior.Info;
         ESide side = ((A.W)warrior).get_L();
         ESide enemySide = A.FJ.C(side);
         if (warriorSoul != null)
@@ -3560,7 +3562,7 @@ public partial class Battle : Stage
                 while (enemyEnum.MoveNext())
                 {
                     A.BC enemy = enemyEnum.Current;
-                    A.LL enemySoul = enemy.get_L();
+                    A.LL enemySoul = enemy.Info;
                     enemySoul.H(warrior);
                 }
             }
@@ -3576,7 +3578,7 @@ public partial class Battle : Stage
             while (buildingEnum.MoveNext())
             {
                 A.V building = buildingEnum.Current;
-                if ((object)building.Soul.get_E() == (object)warrior)
+                if ((object)building.Soul.CurrentTarget == (object)warrior)
                 {
                     building.Soul.set_E((A.W)null);
                 }
@@ -3599,7 +3601,7 @@ public partial class Battle : Stage
     /// </summary>
     public void N(A.V building)
     {
-        ESide defeatedSide = (int)building.get_L() != A.VQ.C(66706) && (int)building.get_L() != A.VQ.C(66710)
+        ESide defeatedSide = (int)building.LevelObj != A.VQ.C(66706) && (int)building.LevelObj != A.VQ.C(66710)
             ? (ESide)A.VQ.C(66714)
             : ((A.W)building).get_L();
         LinkedList<A.BC>.Enumerator warriorEnum = this.Game.World.Rules.get_C().GetEnumerator();
@@ -3608,12 +3610,12 @@ public partial class Battle : Stage
             while (warriorEnum.MoveNext())
             {
                 A.BC warrior = warriorEnum.Current;
-                A.LL warriorSoul = warrior.get_L();
+                A.LL warriorSoul = warrior.Info;
                 warriorSoul.H(building);
                 if (((A.W)warrior).get_L() == defeatedSide)
                 {
                     warriorSoul.set_G(A.VQ.C(66718) != 0);
-                    warriorSoul.D(((A.L)warrior).get_L(), ((A.W)warrior).get_M());
+                    warriorSoul.D(((A.L)warrior).get_L(), ((A.W)warrior).M);
                 }
             }
         }
@@ -3630,16 +3632,16 @@ public partial class Battle : Stage
                 A.V other = buildingEnum.Current;
                 A.IL otherSoul = other.Soul;
                 otherSoul.F(building);
-                List<A.AL>.Enumerator firstQueueEnum = other.Soul.get_E().get_C().GetEnumerator();
+                List<A.AL>.Enumerator firstQueueEnum = other.Soul.Prisoners.get_C().GetEnumerator();
                 try
                 {
                     while (firstQueueEnum.MoveNext())
                     {
                         A.AL queued = firstQueueEnum.Current;
-                        if (queued.get_C() == building)
+                        if (queued.Data == building)
                         {
                             queued.set_C((A.V)null);
-                            this.God.cwv(queued.get_C());
+                            this.God.cwv(queued.WarriorType);
                         }
                     }
                 }
@@ -3648,16 +3650,16 @@ public partial class Battle : Stage
                     firstQueueEnum.Dispose();
                 }
 
-                List<A.AL>.Enumerator secondQueueEnum = other.Soul.get_F().get_C().GetEnumerator();
+                List<A.AL>.Enumerator secondQueueEnum = other.Soul.FreedPrisoners.get_C().GetEnumerator();
                 try
                 {
                     while (secondQueueEnum.MoveNext())
                     {
                         A.AL queued = secondQueueEnum.Current;
-                        if (queued.get_C() == building)
+                        if (queued.Data == building)
                         {
                             queued.set_C((A.V)null);
-                            this.God.cwv(queued.get_C());
+                            this.God.cwv(queued.WarriorType);
                         }
                     }
                 }
@@ -3729,7 +3731,7 @@ public partial class Battle : Stage
                     while (warriorEnum.MoveNext())
                     {
                         A.BC warrior = warriorEnum.Current;
-                        if (warrior.get_L().get_F() >= A.VQ.C(66778))
+                        if (warrior.Info.Kills >= A.VQ.C(66778))
                         {
                             Achievement orderAchievement =
                                 this.Game.SharedState.Achievements.C((EOrderAchievementType)A.VQ.C(66782));
@@ -3805,9 +3807,9 @@ public partial class Battle : Stage
             while (buildingEnum.MoveNext())
             {
                 A.V building = buildingEnum.Current;
-                A.XP healthRatio = A.XP.D(((A.W)building).get_M(), ((A.W)building).get_N());
+                A.XP healthRatio = A.XP.D(((A.W)building).M, ((A.W)building).N);
                 building.Soul.G(building);
-                ((A.W)building).set_M(A.XP.C(((A.W)building).get_N(), healthRatio));
+                ((A.W)building).M = A.XP.C(((A.W)building).N, healthRatio);
             }
         }
         finally
@@ -3863,10 +3865,10 @@ public partial class Battle : Stage
 
             ((A.L)m_selectedMarker).set_L(new A.AQ(((A.L)m_battleInput.get_C()).get_L().cmu, ((A.L)m_battleInput.get_C()).get_L().cmv,
                 Global.Consts.Battle.OtherObjects.BuildingSelectMarker.PosZ));
-            m_selectedMarker.set_G(A.XP.C(m_battleInput.get_C().get_L(), Global.Consts.Battle.OtherObjects.BuildingSelectMarker.Scale));
+            m_selectedMarker.G = A.XP.C(m_battleInput.get_C().Radius, Global.Consts.Battle.OtherObjects.BuildingSelectMarker.Scale);
             A.XP range = buildingSoul == null
                 ? A.XP.D(A.VQ.cte(66874))
-                : m_itemManager.I(buildingSoul.get_E().get_L());
+                : m_itemManager.I(buildingSoul.LevelObj.LevelObj);
             if (buildingSoul != null && (int)buildingSoul.get_E() == A.VQ.C(66878))
             {
                 range = A.XP.C(range,
@@ -3888,40 +3890,40 @@ public partial class Battle : Stage
 
                 ((A.L)m_towerRangeMarker).set_L(new A.AQ(((A.L)m_battleInput.get_C()).get_L().cmu, ((A.L)m_battleInput.get_C()).get_L().cmv,
                     Global.Consts.Battle.OtherObjects.TowerRangeMarker.PosZ));
-                m_towerRangeMarker.set_G(A.XP.C(range, Global.Consts.Battle.OtherObjects.TowerRangeMarker.Scale));
+                m_towerRangeMarker.G = A.XP.C(range, Global.Consts.Battle.OtherObjects.TowerRangeMarker.Scale);
             }
 
             if (this.cet != buildingSoul)
             {
                 if (this.cet != null)
                 {
-                    if (this.cet.get_E() != null)
+                    if (this.cet.Widgets != null)
                     {
-                        this.cet.get_E().SellButton.C();
+                        this.cet.Widgets.SellButton.C();
                     }
 
                     this.cet = null;
                 }
 
-                if (buildingSoul != null && (int)buildingSoul.get_E() == A.VQ.C(66894) && buildingSoul.get_E() != null)
+                if (buildingSoul != null && (int)buildingSoul.get_E() == A.VQ.C(66894) && buildingSoul.Widgets != null)
                 {
                     ESide side = m_battleInput.get_C().get_L();
-                    ELevelObj buildingType = building == null ? (ELevelObj)A.VQ.C(66898) : building.get_L();
+                    ELevelObj buildingType = building == null ? (ELevelObj)A.VQ.C(66898) : building.LevelObj;
                     bool canSell = this.CanSell();
                     if (side == this.Game.SharedState.Side && (int)buildingType != A.VQ.C(66902) && (int)buildingType != A.VQ.C(66906) &&
                         buildingType != 0 && (int)buildingType != A.VQ.C(66910))
                     {
-                        if (canSell && !buildingSoul.get_E().SellButton.D())
+                        if (canSell && !buildingSoul.Widgets.SellButton.D())
                         {
                             this.cet = buildingSoul;
-                            buildingSoul.get_E().SellButton.C(m_relatedButtons);
+                            buildingSoul.Widgets.SellButton.C(m_relatedButtons);
                         }
                     }
                 }
             }
 
             A.BC warrior = m_battleInput.get_C() as A.BC;
-            EWarrior warriorType = warrior == null ? (EWarrior)A.VQ.C(66914) : warrior.get_L();
+            EWarrior warriorType = warrior == null ? (EWarrior)A.VQ.C(66914) : warrior.WarriorType;
             if ((int)warriorType != A.VQ.C(66918) && (int)m_battleInput.TouchState != A.VQ.C(66922) && (int)m_battleInput.TouchState != A.VQ.C(66926))
             {
                 m_cameraSoul.E((A.L)m_battleInput.get_C());
@@ -3944,9 +3946,9 @@ public partial class Battle : Stage
 
             if (this.cet != null)
             {
-                if (this.cet.get_E() != null)
+                if (this.cet.Widgets != null)
                 {
-                    this.cet.get_E().SellButton.C();
+                    this.cet.Widgets.SellButton.C();
                 }
 
                 this.cet = null;
@@ -3976,22 +3978,22 @@ public partial class Battle : Stage
             m_soldBuilding = A.VQ.C(66938) != 0;
         }
 
-        A.XP price = A.XP.D(this.Game.SharedState.ItemManager.cxb(building.get_L()));
-        A.XP healthRatio = A.XP.D(((A.W)building).get_M(), ((A.W)building).get_N());
+        A.XP price = A.XP.D(this.Game.SharedState.ItemManager.cxb(building.LevelObj));
+        A.XP healthRatio = A.XP.D(((A.W)building).M, ((A.W)building).N);
         int refund = System.Math.Max(A.VQ.C(66942),
             A.CQ.E(A.XP.C(A.XP.C(A.XP.C(price, A.XP.D(building.Soul.Level)), Global.Consts.Battle.LevelObjs.SellMult), healthRatio)));
         EBattleResource resource = (EBattleResource)((int)this.Game.SharedState.Side != A.VQ.C(66946) ? A.VQ.C(66954) : A.VQ.C(66950));
         m_gameResourcesCurrent.cwd(resource, refund);
         if (this.Game.SharedState.Side == ((A.W)building).get_L())
         {
-            A.M popups = this.Game.World.get_C().ctj();
-            A.AQ popupPosition = A.AQ.U(((A.L)building).get_L(), new A.AQ(A.XP.D(A.VQ.C(66958)), A.XP.D(A.VQ.C(66962)), building.get_I()));
+            A.M popups = this.Game.World.Physics.ctj();
+            A.AQ popupPosition = A.AQ.U(((A.L)building).get_L(), new A.AQ(A.XP.D(A.VQ.C(66958)), A.XP.D(A.VQ.C(66962)), building.I));
             popups.C(popupPosition, resource, Mathf.FloorToInt((float)refund));
         }
 
         building.Soul.I();
         building.Soul.K();
-        ((A.W)building).set_M(A.XP.D(A.VQ.cte(66966)));
+        ((A.W)building).M = A.XP.D(A.VQ.cte(66966));
         // Cleanup goes through the same path as destruction, but G(building) is not called, so
         // selling does not count as a lost building.
         this.N(building);
@@ -4020,54 +4022,54 @@ public partial class Battle : Stage
 
         if ((int)side == A.VQ.C(67010))
         {
-            switch ((int)this.BattleTime.get_C() - A.VQ.C(67014))
+            switch ((int)this.BattleTime.DayTime - A.VQ.C(67014))
             {
                 case 0:
                     effectiveness = A.CQ.F(Global.Consts.Battle.Time.CombatEffectivenessLow,
-                        Global.Consts.Battle.Time.CombatEffectivenessHigh, this.BattleTime.get_C().get_C());
+                        Global.Consts.Battle.Time.CombatEffectivenessHigh, this.BattleTime.Timer.get_C());
                     break;
 
                 case 1:
                     effectiveness = A.CQ.F(Global.Consts.Battle.Time.CombatEffectivenessHigh, A.XP.D(A.VQ.cte(67018)),
-                        this.FadeCurve(this.BattleTime.get_C().get_C()));
+                        this.FadeCurve(this.BattleTime.Timer.get_C()));
                     break;
 
                 case 2:
                     effectiveness = A.CQ.F(Global.Consts.Battle.Time.CombatEffectivenessHigh,
                         Global.Consts.Battle.Time.CombatEffectivenessLow,
-                        this.BattleTime.get_C().get_C());
+                        this.BattleTime.Timer.get_C());
                     break;
 
                 case 3:
                     effectiveness = A.CQ.F(Global.Consts.Battle.Time.CombatEffectivenessLow, A.XP.D(A.VQ.cte(67022)),
-                        this.FadeCurve(this.BattleTime.get_C().get_C()));
+                        this.FadeCurve(this.BattleTime.Timer.get_C()));
                     break;
             }
         }
         else
         {
-            switch ((int)this.BattleTime.get_C() - A.VQ.C(67026))
+            switch ((int)this.BattleTime.DayTime - A.VQ.C(67026))
             {
                 case 0:
                     effectiveness = A.CQ.F(Global.Consts.Battle.Time.CombatEffectivenessHigh,
                         Global.Consts.Battle.Time.CombatEffectivenessLow,
-                        this.BattleTime.get_C().get_C());
+                        this.BattleTime.Timer.get_C());
                     break;
 
                 case 1:
                     effectiveness = A.CQ.F(Global.Consts.Battle.Time.CombatEffectivenessLow, A.XP.D(A.VQ.cte(67030)),
-                        this.FadeCurve(this.BattleTime.get_C().get_C()));
+                        this.FadeCurve(this.BattleTime.Timer.get_C()));
                     break;
 
                 case 2:
                     effectiveness = A.CQ.F(Global.Consts.Battle.Time.CombatEffectivenessLow,
                         Global.Consts.Battle.Time.CombatEffectivenessHigh,
-                        this.BattleTime.get_C().get_C());
+                        this.BattleTime.Timer.get_C());
                     break;
 
                 case 3:
                     effectiveness = A.CQ.F(Global.Consts.Battle.Time.CombatEffectivenessHigh, A.XP.D(A.VQ.cte(67034)),
-                        this.FadeCurve(this.BattleTime.get_C().get_C()));
+                        this.FadeCurve(this.BattleTime.Timer.get_C()));
                     break;
             }
         }
@@ -4131,12 +4133,12 @@ public partial class Battle : Stage
             return A.VQ.C(67078) != 0;
         }
 
-        if (A.XP.IsEqual(((A.W)building).get_M(), A.XP.D(A.VQ.cte(67082))) || A.XP.IsEqual(((A.W)building).get_N(), A.XP.D(A.VQ.cte(67086))))
+        if (A.XP.IsEqual(((A.W)building).M, A.XP.D(A.VQ.cte(67082))) || A.XP.IsEqual(((A.W)building).N, A.XP.D(A.VQ.cte(67086))))
         {
             return A.VQ.C(67090) != 0;
         }
 
-        ELevelObj buildingType = building.get_L();
+        ELevelObj buildingType = building.LevelObj;
         if ((int)buildingType == A.VQ.C(67094) || (int)buildingType == A.VQ.C(67098) || (int)buildingType == A.VQ.C(67102) || buildingType == 0)
         {
             return A.VQ.C(67106) != 0;
@@ -4153,7 +4155,7 @@ public partial class Battle : Stage
             return A.VQ.C(67118) != 0;
         }
 
-        bool hasWarriors = buildingSoul.get_F().get_C().Count + buildingSoul.get_E().get_C().Count > A.VQ.C(67122);
+        bool hasWarriors = buildingSoul.FreedPrisoners.get_C().Count + buildingSoul.Prisoners.get_C().Count > A.VQ.C(67122);
         if (hasWarriors)
         {
             return A.VQ.C(67126) != 0;
@@ -4197,19 +4199,19 @@ public partial class Battle : Stage
                     levelObject.transform.position.y);
                 A.XP rotation = A.XP.D(levelObject.transform.rotation.eulerAngles.y);
                 A.V building = m_god.C(levelObject.gameObject, data.m_level, A.AQ.C(mapPosition), rotation);
-                ((A.W)building).set_M(A.CQ.C(A.XP.D(A.VQ.cte(67142)), A.XP.D(A.CQ.E(A.XP.C(((A.W)building).get_M(), A.XP.D(data.m_health))))));
-                if (building.get_L() != 0)
+                ((A.W)building).M = A.CQ.C(A.XP.D(A.VQ.cte(67142)), A.XP.D(A.CQ.E(A.XP.C(((A.W)building).M, A.XP.D(data.m_health)))));
+                if (building.LevelObj != 0)
                 {
                     building.Soul.H();
                 }
 
                 if ((int)((A.W)building).get_L() == A.VQ.C(67146))
                 {
-                    building.set_J(A.XP.D(UnityEngine.Random.Range(A.VQ.cte(67150),
-                        A.VQ.cte(67154))));
+                    building.J = A.XP.D(UnityEngine.Random.Range(A.VQ.cte(67150),
+                        A.VQ.cte(67154)));
                 }
 
-                building.Soul.get_G().set_C(A.XP.D(A.VQ.cte(67158)));
+                building.Soul.ProductionTimer.set_C(A.XP.D(A.VQ.cte(67158)));
                 Destroy(levelObject);
             }
         }
@@ -4224,7 +4226,7 @@ public partial class Battle : Stage
         m_mainBuildingLevels.Add((ESide)A.VQ.C(67174), chaosMainBuilding.Soul.Level);
         if (!m_multiplayer)
         {
-            this.Game.World.get_C().C();
+            this.Game.World.Timers.C();
         }
     }
 
@@ -4250,17 +4252,17 @@ public partial class Battle : Stage
 
     protected void CreateWorldManagers(A.DC world)
     {
-        world.set_C(new A.JC(this));
-        world.set_C(new A.NC(this));
-        world.set_C(new A.KC(world));
+        world.Timers = new A.JC(this);
+        world.Rules = new A.NC(this);
+        world.Projectiles = new A.KC(world);
         world.Projectiles.C(this.m_prfbSelectedEntity, A.VQ.C(67190));
         world.Projectiles.C(this.m_prfbSelectedTowerRange, A.VQ.C(67194));
         world.Projectiles.C(this.m_prfbSpellRange, A.VQ.C(67198));
         world.Projectiles.C(this.m_prfbTargetBuilding, Global.Consts.Battle.LevelObjs.MaxCountPerSide);
-        world.get_C().C();
-        world.set_C(new A.N(this, A.VQ.C(67202), A.VQ.C(67206)));
-        world.get_C().D();
-        world.set_C(new A.SB(this));
+        world.Projectiles.C();
+        world.Physics = new A.N(this, A.VQ.C(67202), A.VQ.C(67206));
+        world.Physics.Reset();
+        world.Effects = new A.SB(this);
     }
 
     public void M(A.XP amount)
@@ -4322,7 +4324,7 @@ public partial class Battle : Stage
             while (warriorEnum.MoveNext())
             {
                 A.BC warrior = warriorEnum.Current;
-                if (warrior.get_L().Level < Global.Consts.Battle.Warriors.LevelCap)
+                if (warrior.Info.Level < Global.Consts.Battle.Warriors.LevelCap)
                 {
                     return A.VQ.C(67270) != 0;
                 }
@@ -4336,13 +4338,13 @@ public partial class Battle : Stage
         A.V mainBuilding = this.Game.World.Timers.ctt((ELevelObj)A.VQ.C(67274));
         if (mainBuilding != null)
         {
-            List<A.AL>.Enumerator firstQueueEnum = mainBuilding.Soul.get_F().get_C().GetEnumerator();
+            List<A.AL>.Enumerator firstQueueEnum = mainBuilding.Soul.FreedPrisoners.get_C().GetEnumerator();
             try
             {
                 while (firstQueueEnum.MoveNext())
                 {
                     A.AL queued = firstQueueEnum.Current;
-                    if (queued.get_E() < Global.Consts.Battle.Warriors.LevelCap)
+                    if (queued.CountA < Global.Consts.Battle.Warriors.LevelCap)
                     {
                         return A.VQ.C(67278) != 0;
                     }
@@ -4353,13 +4355,13 @@ public partial class Battle : Stage
                 firstQueueEnum.Dispose();
             }
 
-            List<A.AL>.Enumerator secondQueueEnum = mainBuilding.Soul.get_E().get_C().GetEnumerator();
+            List<A.AL>.Enumerator secondQueueEnum = mainBuilding.Soul.Prisoners.get_C().GetEnumerator();
             try
             {
                 while (secondQueueEnum.MoveNext())
                 {
                     A.AL queued = secondQueueEnum.Current;
-                    if (queued.get_E() < Global.Consts.Battle.Warriors.LevelCap)
+                    if (queued.CountA < Global.Consts.Battle.Warriors.LevelCap)
                     {
                         return A.VQ.C(67282) != 0;
                     }
@@ -4382,8 +4384,8 @@ public partial class Battle : Stage
         A.V mainBuilding = this.Game.World.Timers.ctt(mainBuildingType);
         if (mainBuilding != null)
         {
-            count += mainBuilding.Soul.get_F().C(warriorType);
-            count += mainBuilding.Soul.get_E().C(warriorType);
+            count += mainBuilding.Soul.FreedPrisoners.C(warriorType);
+            count += mainBuilding.Soul.Prisoners.C(warriorType);
         }
 
         return count;
@@ -4452,9 +4454,9 @@ public partial class Battle : Stage
 
     public override void Draw(A.DC world)
     {
-        if (world.get_C() != null)
+        if (world.Camera != null)
         {
-            m_sceneRenderer.C(m_projectilesManager, ((A.L)world.get_C()).get_L(), this.Lights.get_C());
+            m_sceneRenderer.C(m_projectilesManager, ((A.L)world.Camera).get_L(), this.Lights.get_C());
         }
     }
 

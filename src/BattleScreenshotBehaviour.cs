@@ -114,7 +114,7 @@ public class BattleScreenshotBehaviour : MonoBehaviour
         // Items created through get_C() belong to whichever batch was set last. Textures are added
         // first, then a new batch is set for the caption text.
         DC overlay = new DC();
-        overlay.set_C(new FC(overlay, A.VQ.C(29728)));
+        overlay.LabelPool = new FC(overlay, A.VQ.C(29728));
         TB logo = overlay.LabelPool.C();
         logo.set_L(this.logoTexture);
         logo.N();
@@ -128,7 +128,7 @@ public class BattleScreenshotBehaviour : MonoBehaviour
         corner.N();
         // The corner's vertical position uses Stage.ScreenHeight, not the height argument.
         corner.set_D(new ZP(XP.C(corner.get_H(), XP.D(A.VQ.cte(29744))), XP.F(XP.D((float)Stage.ScreenHeight), XP.C(corner.get_I(), XP.D(A.VQ.cte(29748))))));
-        overlay.set_C(new LC(overlay, A.VQ.C(29752)));
+        overlay.Hud = new LC(overlay, A.VQ.C(29752));
         WB caption = overlay.Hud.C();
         caption.set_L(this.captionFont);
         // Caption colour depends on the player's side.

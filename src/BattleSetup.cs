@@ -112,7 +112,7 @@ public partial class Battle
         SharedState state = this.Game.SharedState;
         this.add_G(new EventHandler(m_relatedButtons.Update));
 
-        A.MB fadeOverlay = world.get_C().C();
+        A.MB fadeOverlay = world.MarkerPool.C();
         fadeOverlay.R();
         fadeOverlay.set_E(820);
         m_fade = new A.SI(fadeOverlay);

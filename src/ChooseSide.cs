@@ -40,7 +40,7 @@ public class ChooseSide : Stage
 
         AudioClip sndMenuClick = new AudioClip();
 
-        TextBG mBackground_Root = painter.Canvas.AddTextBG();
+        TextBG mBackground_Root = painter.Canvas.CreateSprite();
         mBackground_Root.Background = new FastTexture(Background, Global.Consts.Stage.ChooseSide.BackgroundTextureScale);
         mBackground_Root.AutoScaleFull();
         mBackground_Root.ZIndex = Global.Consts.Stage.ChooseSide.TextBGBackgroundZIndex;
@@ -66,14 +66,14 @@ public class ChooseSide : Stage
 
         // The pin icons go onto the world canvas rather than the painter's canvas used by the
         // background and the boxes.
-        TextBG PinOrderIcon = Game.World.Canvas.AddTextBG();
+        TextBG PinOrderIcon = Game.World.Canvas.CreateSprite();
         PinOrderIcon.Background = new FastTexture(PinOrder, Global.Consts.Stage.ChooseSide.PinOrderTextureScale);
         PinOrderIcon.Width = V2.PerScreenUnitIPhone(Global.Consts.Stage.ChooseSide.PinIconWidth);
         PinOrderIcon.Height = V2.PerScreenUnitIPhone(Global.Consts.Stage.ChooseSide.PinIconHeight);
         PinOrderIcon.Pos = new Vec2(V2.Fix(V2.PerScreenUnitIPhone(Global.Consts.Stage.ChooseSide.PinOrderOffsetX), Stage.FixX), V2.Fix(V2.PerScreenUnitIPhone(Global.Consts.Stage.ChooseSide.PinOrderOffsetY), Stage.FixY));
         PinOrderIcon.ZIndex = Global.Consts.Stage.ChooseSide.PinOrderElementsZIndex;
 
-        TextBG PinChaosIcon = Game.World.Canvas.AddTextBG();
+        TextBG PinChaosIcon = Game.World.Canvas.CreateSprite();
         PinChaosIcon.Background = new FastTexture(PinChaos, Global.Consts.Stage.ChooseSide.PinChaosTextureScale);
         PinChaosIcon.Width = V2.PerScreenUnitIPhone(Global.Consts.Stage.ChooseSide.PinIconWidth);
         PinChaosIcon.Height = V2.PerScreenUnitIPhone(Global.Consts.Stage.ChooseSide.PinIconHeight);
@@ -109,6 +109,14 @@ public class ChooseSide : Stage
         pinChaosButton.ClickSound = sndMenuClick;
         pinChaosButton.OnSelect += PinChaos_Selected;
         sceneTransition.AddSceneElement(pinChaosButton);
+    }
+
+    /// <summary>
+    /// This stage's name for the shared state (Stage.GetSharedState), as in EndCampaignScreen.
+    /// </summary>
+    protected SharedState StageInfo
+    {
+        get { return GetSharedState(); }
     }
 
     private void OnTransitionDone(object sender, EventArgs e)

@@ -128,12 +128,12 @@ public class EndCampaignScreen : Stage
 
         this.m_SS = new SceneTransition(Game.Stylus, Game.SoundPlayer);
 
-        this.m_Background = painter.Canvas.AddTextBG();
+        this.m_Background = painter.Canvas.CreateSprite();
         this.m_Background.Background = m_texBackground;
         this.m_Background.AutoScaleFit();
         this.m_Background.ZIndex = Global.Consts.Stage.EndCampaignScreen.BackgroundZIndex;
 
-        Drawable fade = painter.Canvas.AddTextBG();
+        Drawable fade = painter.Canvas.CreateOverlay();
         fade.AutoScaleFull();
         fade.Alpha = V2.FromFloat(Global.Consts.Stage.EndCampaignScreen.FadeAlpha);
         fade.ZIndex = Global.Consts.Stage.EndCampaignScreen.FadeZIndex;

@@ -426,7 +426,9 @@ public class Game : MonoBehaviour
                         chaosItemsRemaining += Global.Consts.LocalNotificationsChaosItemRemaining;
 
                     TimeSpan dateTimeOffset = DateTime.Now - itemUpg.DateTimePurchased;
-                    int itemInterval = FixedMath.ToInt(Fixed.FromDouble(itemUpg.DateTimePurchased - dateTimeOffset.TotalSeconds));
+                    // The power-ups panel (DG) caps the time since the purchase at XP's Max: the
+                    // interval is what is left of it.
+                    int itemInterval = FixedMath.ToInt(Fixed.FromDouble(Fixed.Max.ToDouble() - dateTimeOffset.TotalSeconds));
                     result = Mathf.Max(result, itemInterval);
                 }
             }
@@ -1086,6 +1088,21 @@ public class Game : MonoBehaviour
     /// <summary>EndGame's name for Z (called at the same point after a Twitter login).</summary>
     public void RegisterSocialLogin() { Z(); }
 
+    /// <summary>GameplayGUI's name for Z (called at the same point after a Twitter login).</summary>
+    public void OnTwitterLoggedIn() { Z(); }
+
+    /// <summary>
+    /// The tutorial calls it at its steps with a number and a text, both read from the hidden
+    /// tables. Read by its name: the text names the sound resource, which is played once on the
+    /// sound player. What the number selects, no caller or sibling says, so it is not used.
+    /// </summary>
+    public void PlaySound(int number, string name)
+    {
+        AudioClip clip = Resources.Load(name, typeof(AudioClip)) as AudioClip;
+        if (clip != null)
+            SoundPlayer.PlayOneShot(clip);
+    }
+
     /// <summary>
     /// Sends the Open Graph stories that KH queued in SharedState.UnsentOpenGraphMessages (end of
     /// a battle, shop purchases), oldest first and one request at a time, while a Facebook
@@ -1101,5 +1118,88 @@ public class Game : MonoBehaviour
         SharedState.UnsentOpenGraphMessages.RemoveAt(0);
         global::MainServerCommunications.cag = true;
         OpenGraph.C(message);
+    }
+}
+
+/// <summary>
+/// A control of one layer of the world container, made by Game.InitWorldContainer each time a
+/// stage starts (the container's Control slot holds the last one made): the background stars
+/// (Constants.Layer.BG_STARS, initialized), the standard texts (CORE_TEXT, activated) and the
+/// stars (CORE_STARS, shown). Only these calls are in this source; what each layer drew is not,
+/// so a control keeps its world, its layer and its state and draws nothing.
+/// </summary>
+public abstract class WorldControl
+{
+    private readonly WorldContainer world;
+    private readonly int layer;
+    private bool initialized;
+    private bool active;
+    private bool visible;
+
+    protected WorldControl(WorldContainer world, int layer)
+    {
+        this.world = world;
+        this.layer = layer;
+    }
+
+    public WorldContainer World
+    {
+        get { return world; }
+    }
+
+    public int Layer
+    {
+        get { return layer; }
+    }
+
+    public bool Initialized
+    {
+        get { return initialized; }
+    }
+
+    public bool Active
+    {
+        get { return active; }
+    }
+
+    public bool Visible
+    {
+        get { return visible; }
+    }
+
+    public void Initialize()
+    {
+        initialized = true;
+    }
+
+    public void Activate()
+    {
+        active = true;
+    }
+
+    public void Show()
+    {
+        visible = true;
+    }
+}
+
+public sealed class BackgroundStarsControl : WorldControl
+{
+    public BackgroundStarsControl(WorldContainer world, int layer) : base(world, layer)
+    {
+    }
+}
+
+public sealed class StandardTextControl : WorldControl
+{
+    public StandardTextControl(WorldContainer world, int layer) : base(world, layer)
+    {
+    }
+}
+
+public sealed class StarsControl : WorldControl
+{
+    public StarsControl(WorldContainer world, int layer) : base(world, layer)
+    {
     }
 }

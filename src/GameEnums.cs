@@ -381,6 +381,9 @@ public enum EGameLocale : int
 {
 	English = 0,
 	ChineseSimplified = 1,
+	// Game.OpenTwitterStatusUpdate tests for it (as Language.JAPANESE); GetCurrentGameLocale
+	// never returns it, Japanese falls to English there.
+	JAPANESE = 2,
 }
 
 public enum EGameState : int
@@ -413,6 +416,18 @@ public enum EHorizontalAlignment : int
 	Right = 2,
 	Justified = 3,
 	I = 4,
+}
+
+/// <summary>
+/// Anchor of a text label (BattlegroundsPanel): one horizontal and one vertical flag combined.
+/// </summary>
+[System.Flags]
+public enum TextAlignment : int
+{
+	HORIZONTAL_LEFT = 1,
+	HORIZONTAL_RIGHT = 2,
+	VERTICAL_TOP = 4,
+	VERTICAL_CENTER = 8,
 }
 
 public enum ELastGame : int

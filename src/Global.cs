@@ -927,7 +927,7 @@ public static class Global
 		/// </summary>
 		public static WB CreateLoadingText(DC world, UM texts, TO font, ESide eSide, XP fAlpha, int nDepth)
 		{
-			var loadingText = world.get_C().C<WB>();
+			var loadingText = world.Elements.C<WB>();
 			loadingText.set_L(font);
 			loadingText.set_L(texts.C(UQ.C(10377)));
 			loadingText.Q();
@@ -949,7 +949,7 @@ public static class Global
 		/// </summary>
 		public static TB CreateLoadingLogo(DC world, FastTexture texLogo, XP fAlpha, int nDepth)
 		{
-			var ui2d = world.get_C().C<TB>();
+			var ui2d = world.Elements.C<TB>();
 			ui2d.set_L(texLogo);
 			ui2d.N();
 			var fDownLogoPosY = XP.C(XP.D(VQ.C(54992)), Stage.FixX);
@@ -967,7 +967,7 @@ public static class Global
 		/// </summary>
 		public static TB CreateSplashLogo(DC world, FastTexture texLogo, XP fAlpha, int nDepth)
 		{
-			var ui2d = world.get_C().C<TB>();
+			var ui2d = world.Elements.C<TB>();
 			ui2d.set_L(texLogo);
 			ui2d.N();
 			ui2d.set_D(new ZP(XP.D(Screen.width/VQ.C(55004)), XP.C(XP.D(VQ.C(55008)), Stage.FixY)));

@@ -17,4 +17,13 @@ public class MusicSource
         // The value is converted with dfh before it is given to the AudioSource.
         set { source.volume = value.dfh(); }
     }
+
+    /// <summary>
+    /// The screen fader's name for Volume (SI fades the music with it).
+    /// </summary>
+    public XP C
+    {
+        get { return Volume; }
+        set { Volume = value; }
+    }
 }

@@ -40,19 +40,19 @@ public class OSLogo : Stage {
     m_texOSLogo.Init(Global.Addresses.TexOSLogo);
 
     // black background
-    MB tbBackground = data.Gui.CreateTextBaseNamed();
+    MB tbBackground = data.Gui.CreateOverlay();
     tbBackground.CreateNew();
     tbBackground.color        = Color.black;
     tbBackground.depth        = Global.Depths.Background;
 
     // osl
-    tbOSLogo = data.Gui.CreateTextBaseNamed();
+    tbOSLogo = data.Gui.CreateSprite();
     tbOSLogo.material         = m_texOSLogo;
     tbOSLogo.DoCache();
     tbOSLogo.Size             = ZP.D(new Vector2(Stage.ScreenWidth / 2, Stage.ScreenHeight / 2));
     tbOSLogo.depth            = Global.Depths.Default;
 
-    MB sfBase = data.Gui.CreateTextBaseNamed();
+    MB sfBase = data.Gui.CreateOverlay();
     sfBase.CreateNew();
     sfBase.color              = Color.black;
     sfBase.depth              = Global.Depths.Fader;

@@ -487,27 +487,37 @@ public class SharedState : MonoBehaviour
     }
 
     // Members the callers use that this source lost. Their names and signatures come from the
-    // callers (Game, CampaignMap, EndGame, GuiController, SplashScreen); what they stored or
-    // showed is not in the source, so they keep nothing and change nothing.
+    // callers (Game, CampaignMap, EndGame, GuiController, SplashScreen, Shop). CampaignMap, the
+    // shop and the panels make the same calls at the same points through the platform bridge
+    // (Game.Wrappers: DG calls Wrappers.OB after a refund, GameplayGUI Wrappers.TrackIncome,
+    // TrackSpending, TrackFacebookLogin and TrackTwitterLogin where CampaignMap calls OB, HB and
+    // IB, AActionServer and the stores Wrappers.QB with a message to show), so these forward to
+    // the bridge's members of the same letter.
 
     /// <summary>
-    /// Prefix of the campaign map's stage name (Game: NextStageName = STAGE_CAMPAIGNMAP + Side).
-    /// Its value is not in this source.
+    /// Prefix of the name of a campaign battle's stage object. CampaignMap.PlayCampaign starts a
+    /// campaign battle with NextStageName = "Crusade" + Side; Game.PlayAudiSound does the same
+    /// steps (music, menu time, NextStageName = STAGE_CAMPAIGNMAP + Side, save, load) for the
+    /// other campaign starts, and Game.Start keeps the scene of such a stage as the last gameplay
+    /// scene.
     /// </summary>
-    public static readonly string STAGE_CAMPAIGNMAP;
+    public static readonly string STAGE_CAMPAIGNMAP = "Crusade";
 
     /// <summary>
     /// Event letter of a pending purchase notification for an achievement reward
-    /// (Game.AddPendingPurchaseNotification). Its value is not in this source.
+    /// (Game.AddPendingPurchaseNotification). GetPurchaseResult pays ChaosCoins for the letter
+    /// Constants.SimpleChars.Earned and KazeCoins for any other; the stores take their letters
+    /// from product ids read through the hidden tables. Its value is not in this source.
     /// </summary>
     public static readonly char PREVIOUS_EVENT_ACHIEVEMENT;
 
     /// <summary>
     /// Called after currency was added to the player (social login bonuses, rewards); the flag
-    /// is true for some diamond amounts (EndGame).
+    /// is true for some diamond amounts (EndGame). Reported through the bridge (OB).
     /// </summary>
     public void RecordCurrencyEarned(int amount, bool flag)
     {
+        Game.Wrappers.OB(amount, flag);
     }
 
     /// <summary>
@@ -519,70 +529,86 @@ public class SharedState : MonoBehaviour
     }
 
     /// <summary>
-    /// Called after gold was given back to the player (GuiController).
+    /// Called after a reward was given to the player (GuiController): income, as OB.
     /// </summary>
     public void AddRewardToQueue(int amount, bool flag)
     {
+        RecordCurrencyEarned(amount, flag);
     }
 
     /// <summary>
-    /// Called after gold or diamonds were taken from the player (GuiController).
+    /// Called after gold or diamonds were taken from the player (GuiController): spending,
+    /// reported through the bridge (PB, as the shop's SpendGold and GameplayGUI's TrackSpending).
     /// </summary>
     public void AddSpendingToQueue(int amount, bool flag)
     {
+        Game.Wrappers.PB(amount, flag);
     }
 
     /// <summary>
     /// GuiController hides the start-bonus offer with false when a battle start is requested.
+    /// The offer belongs to the panels; no member of this class or the callers shows what it
+    /// switched, so nothing is kept here.
     /// </summary>
     public void SetStartBonusOfferVisible(bool visible)
     {
     }
 
     /// <summary>
-    /// CampaignMap calls it with false on entering the map and before a battle starts.
+    /// CampaignMap calls it with false on entering the map and before a battle starts (EndGame:
+    /// SetGameplayActive(false) on its entry). Passed to the bridge (VB).
     /// </summary>
     public void VB(bool flag)
     {
+        Game.Wrappers.VB(flag);
     }
 
     /// <summary>
-    /// CampaignMap calls it with a stage name on entering the map.
+    /// CampaignMap calls it with the map's name ("CrusadeSwitch", also the event name of its
+    /// reports) on entering the map (EndGame: SetDimensionString). Passed to the bridge (T).
     /// </summary>
     public void T(string name)
     {
+        Game.Wrappers.T(name);
     }
 
     /// <summary>
-    /// CampaignMap calls it after the Facebook login check.
+    /// CampaignMap calls it after the Facebook login bonus (GameplayGUI: TrackFacebookLogin).
     /// </summary>
     public void HB()
     {
+        Game.Wrappers.HB();
     }
 
     /// <summary>
-    /// CampaignMap calls it after a Twitter login succeeded.
+    /// CampaignMap calls it after a Twitter login succeeded (GameplayGUI: TrackTwitterLogin).
     /// </summary>
     public void IB()
     {
+        Game.Wrappers.IB();
     }
 
     /// <summary>
-    /// CampaignMap calls it with the message of a failed Twitter login.
+    /// CampaignMap calls it with the message of a failed Twitter login; the bridge's QB takes the
+    /// messages that AActionServer and the stores give the player.
     /// </summary>
     public void QB(string message)
     {
+        Game.Wrappers.QB(message);
     }
 
     /// <summary>
-    /// SplashScreen calls it with the lifetime map wins (Order plus Chaos).
+    /// SplashScreen calls it with the lifetime map wins (Order plus Chaos) on each start. The
+    /// lifetime-maps achievement and its threshold are not among the achievements this source
+    /// carries (Achievements, OH), so there is nothing to update here.
     /// </summary>
     public void CheckLifetimeMapsAchievement(int totalWins)
     {
     }
 
     /// <summary>
-    /// SplashScreen calls it with the lifetime map wins (Order plus Chaos).
+    /// SplashScreen calls it with the lifetime map wins (Order plus Chaos). What a number of wins
+    /// unlocks is not in this source; nothing is changed.
     /// </summary>
     public void CheckLifetimeMapsUnlock(int totalWins)
     {
@@ -626,21 +652,26 @@ public class SharedState : MonoBehaviour
     }
 
     /// <summary>
-    /// EndGame logs an event line (end screen reached, progress shared).
+    /// EndGame logs an event line (end screen reached, progress shared): a line of the game's
+    /// log (Global.Log).
     /// </summary>
     public void LogEvent(string message)
     {
+        Global.Log(message);
     }
 
     /// <summary>
-    /// EndGame calls it after marking a map as shared on Facebook.
+    /// EndGame calls it after marking a map as shared on Facebook. Its sibling SaveFlags1ToDB
+    /// stands for the bridge's HB (CampaignMap's call at the same point); which call this one
+    /// made, no caller or sibling shows, so it does nothing. The marks are saved with the state
+    /// before the scene changes (Game.PrepareSceneChange).
     /// </summary>
     public void SaveFlags2ToDB()
     {
     }
 
     /// <summary>
-    /// EndGame calls it after marking a map as shared on Twitter.
+    /// EndGame calls it after marking a map as shared on Twitter; as SaveFlags2ToDB.
     /// </summary>
     public void SaveTwitterFlagsToDB()
     {
@@ -648,29 +679,35 @@ public class SharedState : MonoBehaviour
 
     /// <summary>
     /// EndGame calls it on the campaign win that brings the maps won (Order plus Chaos) to 24.
+    /// The Game Center achievement's id is not in this source; GameCenter gets nothing.
     /// </summary>
     public void UnlockAllMapsAchievement()
     {
     }
 
     /// <summary>
-    /// EndGame calls it after every campaign win with the maps won (Order plus Chaos).
+    /// EndGame calls it after every campaign win with the maps won (Order plus Chaos). No reward
+    /// for a number of maps is in this source; nothing is changed.
     /// </summary>
     public void UpdateGameCenterRewardIfNeeded(int totalCompletedMaps)
     {
     }
 
     /// <summary>
-    /// EndGame calls it when a campaign win counted as a new map, with the maps won.
+    /// EndGame calls it when a campaign win counted as a new map, with the maps won. The banner
+    /// text and achievement id are not in this source; nothing is shown.
     /// </summary>
     public void ShowGameCenterAchievementCompleteBanner(int totalCompletedMaps)
     {
     }
 
     /// <summary>
-    /// EndGame calls it when a campaign win counted as a new map, with the maps won.
+    /// EndGame calls it when a campaign win counted as a new map (its RefreshStars), with the
+    /// maps won. The leaderboard Game.Start fills takes the player's stars, which such a win
+    /// changes, so they are sent again.
     /// </summary>
     public void UpdateGameCenterLeaderBoardIfNeeded(int totalCompletedMaps)
     {
+        GameCenter.UpdateLeaderboards(PlayerStars.GetValue());
     }
 }

@@ -440,7 +440,7 @@ public class Shop : BG
         XP bestDiff = XP.cmm;
         for (int i = VQ.C(20700); i < mStatsSelectors.Length; i += VQ.C(20704))
         {
-            XP diff = CQ.I(XP.F(mStatsSelectors[i].get_C().cms, position.cms));
+            XP diff = CQ.I(XP.F(mStatsSelectors[i].Center.cms, position.cms));
             if (mStatsSelectors[i].C(position) && XP.G(diff, bestDiff))
             {
                 bestindex = i;
@@ -1136,7 +1136,7 @@ public class Shop : BG
     {
         for (int i = VQ.C(21600); i < VQ.C(21608); i += VQ.C(21604))
         {
-            mStatsSelectors[i].set_C(GetStatRowPosition(i));
+            mStatsSelectors[i].Center = GetStatRowPosition(i);
         }
     }
 
@@ -1207,7 +1207,7 @@ public class Shop : BG
         else if (SelectedStatNum != VQ.C(21724))
         {
             mSelectedItemStat = SelectedItemData.E(SelectedStatNum);
-            mSelectionBox.set_D(mStatsSelectors[SelectedStatNum].get_C());
+            mSelectionBox.set_D(mStatsSelectors[SelectedStatNum].Center);
             mSelectionBox.set_C(XP.D(VQ.C(21728)));
             mUpgradeName.set_C(XP.D(VQ.C(21732)));
             mUpgradeIcon.set_C(XP.D(VQ.C(21736)));

@@ -75,7 +75,7 @@ public class SplashScreen : Stage {
     // Kept across level loads because FadeEnd later uses its FontSmall.
     Shortcuts.SetDontDestroyOnLoad(commonElements);
 
-    tbLoading = GetWorldData().Gui.CreateTextBaseNamed();
+    tbLoading = GetWorldData().Gui.CreateSprite();
     tbLoading.material = m_texSplashScreen;
     tbLoading.SetCache();
     // 0.66 of the screen in each axis; on 1024x768 that is about 675x506.
@@ -84,13 +84,13 @@ public class SplashScreen : Stage {
 
     tbBattleTowersLogo = Global.Helper.CreateSplashLogo(data, m_texBattleTowersLogo, (XP)0.33f, Global.Depths.Default);
 
-    tbGILogo = GetWorldData().Gui.CreateTextBaseNamed();
+    tbGILogo = GetWorldData().Gui.CreateSprite();
     tbGILogo.material = m_texSplashScreenGILogo;
     tbGILogo.DoCache();
     tbGILogo.depth = Global.Depths.Default;
     tbGILogo.Size = new ZP(tbGILogo.Width * (XP)0.5f, tbGILogo.Height * (XP)0.5f);
 
-    tbOSLogo = GetWorldData().Gui.CreateTextBaseNamed();
+    tbOSLogo = GetWorldData().Gui.CreateSprite();
     tbOSLogo.material = m_texSplashScreenOSLogo;
     tbOSLogo.DoCache();
     tbOSLogo.depth = Global.Depths.Default;
@@ -98,7 +98,7 @@ public class SplashScreen : Stage {
     // being set first.
     tbOSLogo.Size = new ZP((XP)Stage.ScreenWidth - tbOSLogo.Width * (XP)0.5f, tbOSLogo.Height * (XP)0.5f);
 
-    MB sfBase = data.Gui.CreateTextBaseNamed();
+    MB sfBase = data.Gui.CreateOverlay();
     sfBase.CreateNew();
     sfBase.color = Color.black;
     sfBase.depth = Global.Depths.Fader;

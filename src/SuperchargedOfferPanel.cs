@@ -382,7 +382,7 @@ public class SuperchargedOfferPanel : BG
 		m_chaos_box.K( position );
 		ahj.set_C( position );
 		ApplyToElements( m_txtUpgradeName, position );
-		BtnBuyWithDiamonds.get_C().E( position );
+		BtnBuyWithDiamonds.ControlInfo.E( position );
 		BtnClose.E( position );
 	}
 

@@ -219,6 +219,14 @@ namespace A
             get { return this.HealHP; }
             set { this.HealHP = value; }
         }
+
+        // Battle's name (helper BATTLE2): set_C with a building = Data (the owner, cleared when
+        // the building goes).
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_C(V value)
+        {
+            this.Data = value;
+        }
     }
 }
 namespace A
@@ -307,6 +315,18 @@ namespace A
             int num = Global.NetRandom.Range(VQ.C(49548), this.warriors.Count, UQ.C(35384));
             WarriorEntry result = this.RemoveAt(num);
             return result;
+        }
+
+        // Battle's names (helper BATTLE2): get_C = Warriors, C(type) = GetCount.
+        [System.Runtime.CompilerServices.SpecialName]
+        public System.Collections.Generic.List<WarriorEntry> get_C()
+        {
+            return this.Warriors;
+        }
+
+        public int C(EWarrior warriorType)
+        {
+            return this.GetCount(warriorType);
         }
     }
 }

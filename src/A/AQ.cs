@@ -65,6 +65,15 @@ namespace A
 				return result;
 			}
 		}
+
+		/// <summary>
+		/// The callers' name for Normalized (Global.Helper.FindRotationVertical reads a unit
+		/// direction from it).
+		/// </summary>
+		[System.Runtime.CompilerServices.SpecialName]
+		public AQ get_G () {
+			return Normalized;
+		}
 		
 		public static AQ One {
 			get { return C (Vector3.one); }
@@ -469,6 +478,12 @@ namespace A
 			return U (lhs, rhs);
 		}
 
+		// The battle intro's name for J (helper HUD2), as ZP has it.
+		public static AQ operator * (AQ value, XP scale)
+		{
+			return J (value, scale);
+		}
+
 		public static bool operator == (AQ lhs, AQ rhs)
 		{
 			return D (lhs, rhs);
@@ -482,6 +497,13 @@ namespace A
 		public static explicit operator AQ (Vector3 vector)
 		{
 			return C (vector);
+		}
+
+		// The callers' get_K (SceneObject, Souls, HL, Battle): the zero vector a position starts at.
+		[System.Runtime.CompilerServices.SpecialName]
+		public static AQ get_K ()
+		{
+			return Zero;
 		}
 	}
 }

@@ -358,5 +358,33 @@ namespace A {
         public LL Light {
             get { return this.Info; }
         }
+
+        // Battle's names (helper BATTLE2), by the order of the flags above (N = ShowSecondaryTexture,
+        // Q = IsBerserk): L = IsMarked, O = ShowTertiaryTexture, P = IsTransparent; set_M with a
+        // texture = TertiaryTexture (the zombie look, shown by O).
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_L(bool value) {
+            this.IsMarked = value;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_M(Texture2D value) {
+            this.TertiaryTexture = value;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_O(bool value) {
+            this.ShowTertiaryTexture = value;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public bool get_P() {
+            return this.IsTransparent;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_P(bool value) {
+            this.IsTransparent = value;
+        }
     }
 }

@@ -48,6 +48,17 @@ namespace A
 					link.Key.Position = new ZP(anchor.cmr + link.Value.Value.cmr, anchor.cms + link.Value.Value.cms);
 				}
 			}
+
+			// BattlegroundsPanel's names (Buttons): Add = C(child, parent), Update = D.
+			public void Add(K child, K parent)
+			{
+				C(child, parent);
+			}
+
+			public void Update()
+			{
+				D();
+			}
 		}
 
 		protected readonly Game ahp;

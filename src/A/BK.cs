@@ -425,5 +425,35 @@ namespace A
                 }
             }
         }
+
+        // Battle's names (helper BATTLE2). Its bool flags in declaration order are Highlight (C),
+        // IsCampaign (D), InComponent (E), as the OM and XP set_C above follow theirs; Battle sets
+        // D when it pauses, resumes and ends.
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_D(bool value) { IsCampaign = value; }
+
+        /// <summary>
+        /// The per-frame alpha update (lost with the rest of this class; written from the members
+        /// above): while visible, the basic overlay takes the faded darkness of ComputeOverlayAlpha
+        /// (BaseOverlayAlpha until the end of the battle hands over its fade timer), and the
+        /// highlight background shows at full alpha while Highlight holds.
+        /// </summary>
+        public void cym()
+        {
+            if (!visible)
+            {
+                return;
+            }
+
+            if (basicOverlay != null)
+            {
+                basicOverlay.Alpha = slideShow != null ? ComputeOverlayAlpha() : BaseOverlayAlpha();
+            }
+
+            if (background != null)
+            {
+                background.Alpha = XP.D(highlight ? 1f : 0f);
+            }
+        }
     }
 }

@@ -61,6 +61,15 @@ namespace A
             set { mAlpha = value; }
         }
 
+        /// <summary>
+        /// EndCampaignScreen's name for Scale.
+        /// </summary>
+        public XP Size
+        {
+            get { return Scale; }
+            set { Scale = value; }
+        }
+
         public static BasicState Lerp(BasicState from, BasicState to, XP t)
         {
             // At either end the stored instance itself is returned, not a copy, so changing the
@@ -111,5 +120,9 @@ namespace A
 
         [System.Runtime.CompilerServices.SpecialName]
         public void set_F(XP value) { Alpha = value; }
+
+        // LJ sets a horizontal appearing offset as C with a number: X.
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_C(XP value) { X = value; }
     }
 }

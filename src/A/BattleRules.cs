@@ -2353,5 +2353,7 @@ namespace A
 
 		// GameplayGUI's name: GetItem = GetMarketplace.
 		public EJ GetItem(EMarketplaceItem marketItem) { return GetMarketplace(marketItem); }
+		// Game's name: GetItemData = GetMarketplace.
+		public EJ GetItemData(EMarketplaceItem marketItem) { return GetMarketplace(marketItem); }
 	}
 }

@@ -460,6 +460,12 @@ namespace A
 			return Measure(text, scale);
 		}
 
+		/// <summary>EndCampaignScreen's name for GetTextSize.</summary>
+		public void Dimensions(out XP width, out XP height, string text)
+		{
+			GetTextSize(out width, out height, text);
+		}
+
 		public sealed class Glyph
 		{
 			public float X;

@@ -87,10 +87,10 @@ namespace A
 		protected void DimLights () {
 			this.battle.Lights.set_E(XP.D(VQ.C(30260)));
 			this.battle.Lights.set_F(XP.D(VQ.C(30264)));
-			this.battle.Game.World.C.L = VQ.C(30268) != 0;
+			this.battle.Game.World.Camera.IsGUIDimmed = VQ.C(30268) != 0;
 		}
 		protected void RestoreLights () {
-			this.battle.Game.World.C.L = VQ.C(30272) != 0;
+			this.battle.Game.World.Camera.IsGUIDimmed = VQ.C(30272) != 0;
 			this.battle.Lights.set_E(XP.D(VQ.C(30276)));
 			this.battle.Lights.set_F(XP.D(VQ.C(30280)));
 		}
@@ -143,7 +143,7 @@ namespace A
 			this.RestoreLights();
 			LinkedList<V> levelObjs = this.battle.Game.World.Timers.C(this.battle.Game.SharedState.Side);
 			foreach ( V levelObj in levelObjs ) {
-				levelObj.L = (V.T)VQ.C(30292);
+				levelObj.State = (V.EState)VQ.C(30292);
 			}
 			LinkedList<BC> others = this.battle.Game.World.Rules.get_C();
 			foreach ( BC other in others ) {
@@ -337,7 +337,7 @@ namespace A
 			// The image object is created once and reused. With a null texture only the on-fade
 			// flags change.
 			if ( this.loadingImage == null ) {
-				this.loadingImage = d.C.C();
+				this.loadingImage = d.LabelPool.C();
 			}
 			if ( ft != null ) {
 				this.loadingImage.set_L(ft);
@@ -590,6 +590,15 @@ namespace A
 					}
 				}
 			}
+		}
+
+		/// <summary>
+		/// Game's name for Resume: when the application comes back to a battle, the gameplay music
+		/// goes on.
+		/// </summary>
+		public void PlayGameplayMusic ()
+		{
+			this.Resume();
 		}
 
 		protected void PlayPauseMusic ()

@@ -272,5 +272,20 @@ namespace A
         {
             IsActivated = value;
         }
+
+        /// <summary>GameplayGUI's name for the main image's ControlInfo (helper HUD2).</summary>
+        public ControlInfo Button
+        {
+            get
+            {
+                return ControlInfo;
+            }
+        }
+
+        /// <summary>Shop's name for SetInactiveAppearance.</summary>
+        public void C(FastTexture texture, FastTexture badgeTexture, Color labelColor)
+        {
+            SetInactiveAppearance(texture, badgeTexture, labelColor);
+        }
     }
 }

@@ -34,6 +34,11 @@ namespace A {
         }
 
         /// <summary>
+        /// The layer control Game.InitWorldContainer made last (see WorldControl).
+        /// </summary>
+        public WorldControl Control { get; set; }
+
+        /// <summary>
         /// A renderable added twice appears twice. RenderingNode then points only at the later
         /// entry.
         /// </summary>
@@ -149,6 +154,20 @@ namespace A {
             set { this.timers = value; }
         }
 
+        private ElementFactory elements;
+
+        /// <summary>
+        /// The generic element factory (world.get_C().C&lt;T&gt;() at the letter call sites), made on
+        /// first use.
+        /// </summary>
+        public ElementFactory Elements {
+            get {
+                if (this.elements == null)
+                    this.elements = new ElementFactory(this);
+                return this.elements;
+            }
+        }
+
         /// <summary>
         /// The text-box pool under the name Quad and Text use.
         /// </summary>
@@ -165,7 +184,7 @@ namespace A {
             T nearest = default(T);
             foreach (T candidate in candidates) {
                 // Candidates whose get_M equals zero are ignored.
-                if (!XP.IsLessOrEqual(candidate.get_M(), XP.D(0.0f))) {
+                if (!XP.IsLessOrEqual(candidate.Health, XP.D(0.0f))) {
                     XP distance = ZP.K(ZP.D(((L)candidate).get_L()), position).H();
                     if (XP.G(distance, nearestDistance)) {
                         nearestDistance = distance;
@@ -237,6 +256,53 @@ namespace A {
 
         public TB CreateTutorialHand() {
             return this.labelPool.Acquire();
+        }
+
+        // The souls manager the battle world's callers reach as world.C (helper BW3):
+        // cth(V) = GetAttached, D(V) = Destroy, ctg(EWarrior) = GetWarriorCount,
+        // C(ESide) = GetSideCount, C(AQ, AL, LL) = Add, C.Count = Warriors.Count.
+        public WarriorParticles Souls { get; set; }
+
+        // GameplayGUI's names (helper HUD2): context.Sprites and World.Layout are this world;
+        // Create = a sprite from the sprite pool (LabelPool, FC), CreateLabel = a text box (Hud,
+        // LC), CreateOverlay = a plain quad (MarkerPool, EC). TopLayer is the battle camera's
+        // object (VisualCamera.K, which carries the Unity Camera) that the screenshot renders.
+        public DC Sprites {
+            get { return this; }
+        }
+
+        public DC Layout {
+            get { return this; }
+        }
+
+        // The other stage files' names for this world as an element maker (see Sprites/Layout):
+        // OSLogo and SplashScreen call it Gui, ChooseSide and EndCampaignScreen Canvas, EndGame Root.
+        public DC Gui {
+            get { return this; }
+        }
+
+        public DC Canvas {
+            get { return this; }
+        }
+
+        public DC Root {
+            get { return this; }
+        }
+
+        public TB Create() {
+            return this.labelPool.Acquire();
+        }
+
+        public WB CreateLabel() {
+            return this.hud.C();
+        }
+
+        public MB CreateOverlay() {
+            return this.markerPool.Acquire();
+        }
+
+        public UnityEngine.GameObject TopLayer {
+            get { return this.camera.K; }
         }
     }
 }

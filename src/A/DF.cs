@@ -74,7 +74,7 @@ namespace A
             // The label sits above the unit: its scaled height plus MetersAboveModel.
             XP height = XP.E(XP.C(zq.Height, zq.Depth), Global.Consts.UI.ModelGUI.MetersAboveModel);
             AQ worldPoint = AQ.U(zq.Position, new AQ(XP.D(VQ.C(13540)), XP.D(VQ.C(13544)), height));
-            AQ? screenPoint = zp.get_C().L(worldPoint);
+            AQ? screenPoint = zp.Camera.L(worldPoint);
             // A null projection means the point can't be shown. zn goes false and zr keeps its
             // last value.
             zn = screenPoint != null;

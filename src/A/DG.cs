@@ -246,6 +246,29 @@ namespace A
         public virtual void Layout(float offset)
         {
         }
+
+        // BattlegroundsPanel's names: m_commonElements = aib, Buttons = the panel's attachments
+        // (ahq); Enabled = Visible, and Locked while the panel is not shown (a guess: the start
+        // buttons start disabled until the panel is shown and Layout reads the server's modes).
+        protected CommonElements m_commonElements
+        {
+            get { return this.aib; }
+        }
+
+        protected BG.Attachments Buttons
+        {
+            get { return this.ahq; }
+        }
+
+        protected bool Enabled
+        {
+            get { return ((BG)this).Visible; }
+        }
+
+        protected bool Locked
+        {
+            get { return !((BG)this).Visible; }
+        }
         private void F(object a, EventArgs b)
         {
             StartGameplayButtons.C();
@@ -296,6 +319,8 @@ namespace A
             {
                 this.Powerups[i].C(((BG)this).get_F(), a);
             }
+            // A panel that places its own elements (BattlegroundsPanel) does it every frame.
+            Layout(a.ToFloat());
         }
 
         // GuiController's and EndGame's names.

@@ -190,12 +190,12 @@ namespace A
             XP height = (XP)CQ.E(Global.Consts.UI.GUIBar.Height * Stage.FixNoStretch);
             // The background is requested first and the foreground second. F hands them back in
             // the reverse order.
-            this.background = owner.GetWorld().C.C();
+            this.background = owner.GetWorld().MarkerPool.C();
             background.Order = VQ.C(45328);
             background.Colour = UnityEngine.Color.black;
             background.Height = height;
             background.Alpha = (XP)VQ.cte(45332);
-            foreground = owner.GetWorld().C.C();
+            foreground = owner.GetWorld().MarkerPool.C();
             foreground.Order = VQ.C(45336);
             foreground.Colour = this.color;
             foreground.Height = height;
@@ -213,8 +213,8 @@ namespace A
             {
                 return;
             }
-            owner.GetWorld().C.C(this.foreground);
-            owner.GetWorld().C.C(this.background);
+            owner.GetWorld().MarkerPool.C(this.foreground);
+            owner.GetWorld().MarkerPool.C(this.background);
             foreground = null;
             background = null;
             created = VQ.C(45348) != 0;

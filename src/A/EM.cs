@@ -166,13 +166,13 @@ namespace A
 		public void C(DC scene)
 		{
 			// The whole frame is skipped when that flag chain is set.
-			if (((scene.get_C() != null) && (scene.get_C().get_L() != null))
-				&& scene.get_C().get_L().get_E()) return;
+			if (((scene.Camera != null) && (scene.Camera.Target != null))
+				&& scene.Camera.Target.get_E()) return;
 
 			lastTextureId = VQ.C(53416);
 
 			int _current_texture_id = VQ.C(53420);
-			foreach (K node in scene.C())
+			foreach (K node in scene.GetRenderables())
 			{
 				// The first node always triggers a flush and bind, and the flush is empty then.
 				if (_current_texture_id != node.get_L())

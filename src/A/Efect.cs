@@ -104,9 +104,11 @@ namespace A
             var ret = new M();
 
             ret.Battle = battle;
-            ret.World = world;
-            ret.Args = args;
-            ret.CountLimit = countLimit;
+            // M names these Display, FinishedList and Layer (FlyingTextManager passes its layer
+            // as the last argument).
+            ret.Display = world;
+            ret.FinishedList = args;
+            ret.Layer = countLimit;
 
             return ret;
         }
@@ -120,7 +122,7 @@ namespace A
 
         public override void Reset(M obj)
         {
-            obj.C();
+            obj.Release();
         }
     }
 

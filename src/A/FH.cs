@@ -51,7 +51,7 @@ namespace A
 		{
 			base.C(deltaTime);
 			// Both bars follow the world zoom so they keep their screen size.
-			XP worldScale = ((DF)this).GetBattle().Game.World.get_C().get_N();
+			XP worldScale = ((DF)this).GetBattle().Game.World.Camera.GUIAlpha;
 			HealthBar.set_F(worldScale);
 			ExperienceBar.set_F(worldScale);
 			HealthBar.D(deltaTime);

@@ -98,20 +98,25 @@ namespace A
 		void VB(bool enabled);
 
 		// The members below are called by their readable names (Game, GameplayGUI, GuiController,
-		// Tutorial, UIManager). None of the three bridges has a native call for them, so on every
-		// platform they do nothing, and the ones that answer give the empty string, which callers
-		// read as "no data".
+		// Tutorial, UIManager). Those that stand for a letter call above forward to it; for the
+		// others none of the three bridges has a native call, so on every platform they do
+		// nothing, and the ones that answer give the empty string, which callers read as "no data".
 
 		void Initialize()
 		{
 		}
 
+		// Log lines: Global.Log sends a line to the Android log through CB(string), so Game's
+		// DebugText and UIManager's AddLog go the same way.
+
 		void DebugText(string text)
 		{
+			CB(text);
 		}
 
 		void AddLog(string text)
 		{
+			CB(text);
 		}
 
 		void Flush()
@@ -122,20 +127,29 @@ namespace A
 		{
 		}
 
+		// GameplayGUI's names for the letter calls that CampaignMap, DG and the shop make at the
+		// same points: OB(amount, flag) after currency was added (rewards, social login bonuses,
+		// refunds), PB(amount, flag) after it was spent, HB() after the Facebook login bonus and
+		// IB() after the Twitter one.
+
 		void TrackIncome(int amount, bool isFlagged)
 		{
+			OB(amount, isFlagged);
 		}
 
 		void TrackSpending(int amount, bool isFlagged)
 		{
+			PB(amount, isFlagged);
 		}
 
 		void TrackFacebookLogin()
 		{
+			HB();
 		}
 
 		void TrackTwitterLogin()
 		{
+			IB();
 		}
 
 		void SetLocalNotificationsTexts(int interval, string texts)

@@ -775,6 +775,28 @@ namespace A
 			set { Active = value; }
 		}
 
+		// ChooseSide's and EndCampaignScreen's names (SceneTransition): OnDone = Click (raised
+		// after the selected button's OnSelect), OnTransitionRequest = Update, the handler they
+		// add to the stage's update event.
+		public event System.EventHandler OnDone
+		{
+			add { Click += value; }
+			remove { Click -= value; }
+		}
+
+		public void OnTransitionRequest(object p_sender, System.EventArgs e)
+		{
+			Update(p_sender, e);
+		}
+
+		/// <summary>
+		/// ChooseSide's call once OnDone has run: the group is reset (Cancel), a guess.
+		/// </summary>
+		public void Transit()
+		{
+			Cancel();
+		}
+
 		#endregion
 
 		public sealed class ButtonEventArgs : System.EventArgs
@@ -877,7 +899,7 @@ namespace A
 		{
 			if (!IsVisible())
 			{
-				m_buttonSprite = m_battle.GetBattle().get_C().C();
+				m_buttonSprite = m_battle.GetBattle().Game.World.LabelPool.C();
 				m_buttonSprite.set_E(VQ.C(23108));
 				m_buttonSprite.set_L(m_battle.GetBattle().m_texBtnSell);
 				m_buttonSprite.N();
@@ -904,7 +926,7 @@ namespace A
 				m_buttonList.Remove(m_buttonSell);
 				m_buttonSell = null;
 				m_buttonList = null;
-				m_battle.GetBattle().get_C().C(m_buttonSprite);
+				m_battle.GetBattle().Game.World.LabelPool.C(m_buttonSprite);
 				m_buttonSprite = null;
 				m_isVisible = VQ.C(23120) != 0;
 			}
@@ -995,7 +1017,7 @@ namespace A
 						battle.Game.World.Warriors.Remove((W)selectedGuard);
 						// Clearing the node link after removal stops the guard from being unlinked
 						// a second time.
-						selectedGuard.set_M((System.Collections.Generic.LinkedListNode<W>)null);
+						selectedGuard.Node = null;
 					}
 				}
 				else

@@ -24,7 +24,7 @@ namespace A
 		{
 			if (!initialised)
 			{
-				icon = owner.GetBattle().get_C().C();
+				icon = owner.GetBattle().Game.World.LabelPool.C();
 				icon.set_E(VQ.C(39184));
 				bar.cyp();
 				initialised	= VQ.C(39188) != 0;
@@ -45,11 +45,13 @@ namespace A
 		{
 			if (initialised)
 			{
-				owner.GetBattle().get_C().C(icon);	icon	= null;
+				owner.GetBattle().Game.World.LabelPool.C(icon);	icon	= null;
 				bar.F();
 				initialised	= VQ.C(39196) != 0;
 			}
 		}
+		/// <summary>The sibling IJ's C(): whether cxm has built the icon and bar.</summary>
+		public	bool			C	()		{ return initialised; }
 		public	void			C	(XP a)
 		{
 			// Before cxm has run there is no icon, so fading is skipped.

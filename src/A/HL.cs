@@ -734,5 +734,21 @@ namespace A
         {
             F((AQ)target, time);
         }
+
+        // The tutorial's UserControl (helper HUD2) is Enabled: it clears and sets it around its
+        // skip dialog where the battle intro, around its own saved state, sets Enabled. The
+        // intro's Locked is the other way round: a locked camera runs no animation (its
+        // narration steps lock it, the step that flies it to the markers unlocks it; probable).
+        public bool UserControl
+        {
+            get { return Enabled; }
+            set { Enabled = value; }
+        }
+
+        public bool Locked
+        {
+            get { return !Enabled; }
+            set { Enabled = !value; }
+        }
     }
 }

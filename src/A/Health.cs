@@ -167,6 +167,16 @@ namespace A {
 			SetTexture(a);
 		}
 
+		// EndCampaignScreen's name (ImageButton): TextScale = LabelSize.
+		public XP TextScale {
+			get {
+				return LabelSize;
+			}
+			set {
+				LabelSize = value;
+			}
+		}
+
 		public void SetTexture(FastTexture a) {
 			//Update
 			icon.set_L(a);

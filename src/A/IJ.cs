@@ -30,7 +30,7 @@ namespace A
 		{
 			if (!C())
 			{
-				icon		= owner.GetBattle().get_C().C();
+				icon		= owner.GetBattle().Game.World.LabelPool.C();
 				icon		.set_E(VQ.C(39224));
 				bar		.cyp();
 				initialised		= VQ.C(39228) != 0;
@@ -43,7 +43,7 @@ namespace A
 		{
 			if (C())
 			{
-				owner			.GetBattle().get_C().C(icon);	icon	= null;
+				owner			.GetBattle().Game.World.LabelPool.C(icon);	icon	= null;
 				bar			.F();
 				initialised			= VQ.C(39232) != 0;
 			}

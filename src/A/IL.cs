@@ -261,7 +261,7 @@ namespace A
         private int GetPatchUpMainCastleBonus()
         {
             var bonus = VQ.C(50020);
-            var world = this.Battle.Game.World.C;
+            var world = this.Battle.Game.World.Timers;
 
             foreach(var castle in world.C((ELevelObj)VQ.C(50024)))
             {
@@ -441,7 +441,7 @@ namespace A
             this.G();
             this.I();
 
-            this.LevelObj.L = (V.T)VQ.C(50120);
+            this.LevelObj.State = (V.EState)VQ.C(50120);
             this.spawnTimer.Value = OM.bwq;
 
             this.state = (ELevelObjState)VQ.C(50124);
@@ -696,7 +696,7 @@ namespace A
             {
                 case 0:
                 case 5:
-                    time = !isWarriorProducer ? this.Game.SharedState.ItemManager.E(this.LevelObj.LevelObj) : E(this.LevelObj, this.Game.World.C.cth(this.LevelObj));
+                    time = !isWarriorProducer ? this.Game.SharedState.ItemManager.E(this.LevelObj.LevelObj) : E(this.LevelObj, this.Game.World.Souls.GetAttached(this.LevelObj));
                     break;
 
                 case 1:
@@ -899,7 +899,7 @@ namespace A
         private int CountHighYieldObjects()
         {
             var count = VQ.C(50352);
-            int castles = this.Game.World.C.C.Count;
+            int castles = this.Game.World.Souls.Warriors.Count;
 
             var baseProduction = this.Game.SharedState.ItemManager.D((ELevelObj)VQ.C(50356));
 
@@ -1028,7 +1028,7 @@ namespace A
 
                 case 6:
                 {
-                    var castles = this.Game.World.C.C.Count;
+                    var castles = this.Game.World.Souls.Warriors.Count;
 
                     this.Produce((EBattleResource)VQ.C(50456), XP.E(amount, XP.D(castles)), this.LevelObj.Soul.Level);
                 }
@@ -1133,7 +1133,7 @@ namespace A
 
                 // The cage widget is assumed to exist here; TorturePrisoner runs only from the
                 // active-state update, where the widgets have been built.
-                widgets.SlaveInCage.C = XP.D(prisoner.ValueB, prisoner.ValueA);
+                widgets.SlaveInCage.set_C(XP.D(prisoner.ValueB, prisoner.ValueA));
 
                 XP production = XP.C(this.Battle.ItemManager.D((ELevelObj)VQ.C(50500)), Global.Consts.Battle.LevelObjs.Production.Rage.SlavesCageWithPrisonerMult);
 
@@ -1180,7 +1180,7 @@ namespace A
 
                 this.Battle.del(prisoner.WarriorType);
 
-                this.Game.World.C.C(((L)this.LevelObj).Position, prisoner, (LL)null);
+                this.Game.World.Souls.Add(((L)this.LevelObj).Position, prisoner, (LL)null);
             }
         }
 
@@ -1530,7 +1530,7 @@ namespace A
                     {
                         if(this.isWarriorProducer)
                         {
-                            this.Game.World.C.D(this.LevelObj);
+                            this.Game.World.Souls.Destroy(this.LevelObj);
                             this.F(VQ.C(50820) != 0);
                         }
                         else if((int)this.LevelObj.LevelObj == VQ.C(50824) && this.prisoners.Warriors.Count > VQ.C(50828))
@@ -1673,6 +1673,62 @@ namespace A
                 ((L)levelObj).M = XP.C(((L)levelObj).M, levelScale);
 
                 ((L)levelObj).Position = new AQ(((L)levelObj).Position.cmu, ((L)levelObj).Position.cmv, height);
+            }
+        }
+
+        // HJ's name: the enchantment bar's fill is the enchantment timer's value (get_C).
+        [System.Runtime.CompilerServices.SpecialName]
+        public OM get_I() { return this.enchantmentTimer; }
+
+        // The tutorial's names (helper HUD2) when it resets the battlefield: Amount is the level
+        // object's amount (V.Amount); Fill sets its health to a share of the maximum, as Heal
+        // fills it in steps (probable).
+        public XP Amount
+        {
+            get { return this.LevelObj.Amount; }
+            set { this.LevelObj.Amount = value; }
+        }
+
+        public void Fill(XP share)
+        {
+            ((W)this.LevelObj).M = XP.C(share, ((W)this.LevelObj).N);
+        }
+
+        // Battle's names (helper BATTLE2): set_E with a state = ObjState (get_E), set_E with a
+        // model = CurrentTarget (the building's target, cleared when the target goes).
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_E(ELevelObjState value)
+        {
+            ObjState = value;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_E(W value)
+        {
+            CurrentTarget = value;
+        }
+
+        // The battle world's names (helper BW3): K(XP) is the active-state step that trains the
+        // warriors held inside (LevelUpPrisoners, which nothing else calls).
+        public void K(XP elapsed)
+        {
+            this.LevelUpPrisoners(elapsed);
+        }
+
+        /// <summary>
+        /// Lost member, written from its callers: after a production cycle, and when a soul has
+        /// flown home (WarriorParticles.Update), the building takes in an arrived soul; while one
+        /// is attached it is a warrior producer, whose cycle time is the soul warrior's
+        /// resurrection time and whose cycle end turns the soul into a queued warrior
+        /// (WarriorParticles.Destroy). The flag restarts the production cycle (probable).
+        /// </summary>
+        public void F(bool restartCycle)
+        {
+            this.isWarriorProducer = this.Game.World.Souls.Attach(this.LevelObj);
+
+            if(restartCycle)
+            {
+                this.productionTimer.Value = OM.bwp;
             }
         }
     }

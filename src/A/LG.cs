@@ -99,7 +99,7 @@ namespace A
 			for ( int i = VQ.C(22416); i < num_entries; i += VQ.C(22420) )
 			{
 				XP x_pos = XP.E(start_x, XP.C(XP.D(i), x_dist));
-				var entry = new ItemCard(base.get_F(), RelatedButtons, new ZP(x_pos, position_y), tex_bg, sorting_order_base, category, spec_data[ i ]);
+				var entry = new ItemCard(base.World, RelatedButtons, new ZP(x_pos, position_y), tex_bg, sorting_order_base, category, spec_data[ i ]);
 				// The panel subscribes to each card, so one F subscriber gets clicks from every
 				// card along with its category and item.
 				entry.Selected += this.OnCardSelected;

@@ -143,6 +143,7 @@ namespace A
             set
             {
                 this.label.set_D(value);
+                this.PlaceIcon();
             }
         }
 
@@ -224,6 +225,7 @@ namespace A
         {
             this.UpdateFlash(elapsed);
             this.UpdateZoom(elapsed);
+            this.PlaceIcon();
         }
 
         private int count;
@@ -250,18 +252,60 @@ namespace A
         {
             this.shown = true;
             this.label.set_C(XP.D(VQ.cte(29976)));
+            if (this.icon != null)
+            {
+                this.icon.Alpha = XP.D(VQ.cte(29976));
+            }
         }
 
         public void Hide()
         {
             this.shown = false;
             this.label.set_C(XP.D(0));
+            if (this.icon != null)
+            {
+                this.icon.Alpha = XP.D(0);
+            }
         }
 
         public bool TextShown
         {
             get { return this.shown; }
             set { if (value) this.Show(); else this.Hide(); }
+        }
+
+        // GameplayGUI's Icon (helper HUD2): the resource's picture, drawn at the label's depth
+        // just left of the count. The sprite comes from the label's world on first use and is
+        // placed again whenever the label moves or is zoomed.
+        private TB icon;
+
+        public FastTexture Icon
+        {
+            get
+            {
+                return this.icon == null ? null : this.icon.Texture;
+            }
+            set
+            {
+                if (this.icon == null)
+                {
+                    this.icon = this.label.World.LabelPool.Acquire();
+                    this.icon.Order = this.label.Order;
+                }
+                this.icon.Texture = value;
+                this.icon.ResetSizeUniform();
+                this.PlaceIcon();
+            }
+        }
+
+        private void PlaceIcon()
+        {
+            if (this.icon == null)
+            {
+                return;
+            }
+            XP halfWidths = (XP.C(this.label.Width, this.label.Scale) + this.icon.Width) / (XP)2;
+            this.icon.Position = new ZP(this.label.Position.cmr - halfWidths, this.label.Position.cms);
         }
     }
 }

@@ -244,7 +244,7 @@ namespace A
             bsh = VQ.C(51008) != 0;
 
             bqz.Value = CQ.C(bqz.Value, XP.F(XP.D(VQ.cte(51012)), XP.D(Global.Consts.Battle.Warriors.DescentToGraveDuration, Global.Consts.Battle.Warriors.DyingDuration)));
-            Battle.BattleGUI.C.cxz();
+            Battle.BattleGUI.Marketplace.cxz();
         }
 
         public XP RunSpeed { get { return bqt; } set { bqt = value; } }
@@ -254,7 +254,7 @@ namespace A
 
         public void E(ESpell spellType)
         {
-            Spell spell = new Spell(Game.World.C, this, spellType);
+            Spell spell = new Spell(Game.World.Effects, this, spellType);
             bst.C(spell);
         }
 
@@ -1353,7 +1353,7 @@ namespace A
                     if (HasSoul && XP.G(dyingTime, XP.F(Global.Consts.Battle.Warriors.DyingDuration, Global.Consts.Battle.Warriors.ReleaseSoulDelay))) {
                         string dyingAnimation = UQ.C(36247) + brs;
                         AL soulItem = Battle.ItemManager.C(WarriorModel);
-                        soulItem.E = XP.D(VQ.C(51980));
+                        soulItem.ValueC = XP.D(VQ.C(51980));
                         AQ soulPosition = WarriorModel.Position;
                         Model.K.animation.Play(dyingAnimation);
                         Model.K.animation.Sample();
@@ -1364,7 +1364,7 @@ namespace A
                             soulPosition = AQ.C(bones[VQ.C(51984)].position);
                             Global.Helper.SwapYZ(ref soulPosition);
                         }
-                        F soul = Game.World.C.C(soulPosition, soulItem, this);
+                        F soul = Game.World.Souls.Add(soulPosition, soulItem, this);
                         if (soul != null) {
                             ELevelObj soulObject = (ELevelObj)((int)WarriorModel.L != VQ.C(51988) ? VQ.C(51996) : VQ.C(51992));
                             XP soulDuration = XP.D(VQ.cte(52000));
@@ -1383,7 +1383,7 @@ namespace A
                         if (XP.G(dyingTime, Global.Consts.Battle.Warriors.DescentToGraveDuration)) {
                             if (!IsBuried) {
                                 bsh = VQ.C(52012) != 0;
-                                Battle.BattleGUI.C.cxz();
+                                Battle.BattleGUI.Marketplace.cxz();
                             }
                             // Depth grows linearly from 0 to GraveDepth over
                             // DescentToGraveDuration.
@@ -1831,5 +1831,41 @@ namespace A
         {
             E(position);
         }
+
+        /// <summary>
+        /// The tutorial's Visible (helper HUD2): whether the bars over the warrior (FH: health and
+        /// experience) are shown; R() shows them, S() takes them away.
+        /// </summary>
+        public bool Visible
+        {
+            get { return bqy != null; }
+            set
+            {
+                if (value)
+                {
+                    R();
+                }
+                else
+                {
+                    S();
+                }
+            }
+        }
+
+        // Battle's names (helper BATTLE2), by the order of the fields: set_E with a building =
+        // BlockedBuilding (set_E(bool) is Homeless), set_E with a warrior = ChaseTarget, set_F with
+        // a building = HomeBuilding, G = HasSoul (bry, after Homeless brr and brt), M = RunSpeed.
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_E(V value) { BlockedBuilding = value; }
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_E(BC value) { ChaseTarget = value; }
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_F(V value) { HomeBuilding = value; }
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_G(bool value) { HasSoul = value; }
+        [System.Runtime.CompilerServices.SpecialName]
+        public XP get_M() { return RunSpeed; }
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_M(XP value) { RunSpeed = value; }
     }
 }

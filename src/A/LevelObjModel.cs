@@ -222,12 +222,23 @@ namespace A
             set { LevelObj = value; }
         }
 
+        // The tutorial's Selectable (helper HUD2): it marks the buildings an item may be dropped
+        // on; taken to be Marked, the level object's flag no other code sets (probable).
+        public bool Selectable
+        {
+            get { return Marked; }
+            set { Marked = value; }
+        }
+
         public enum EState : int
         {
             Normal = 0,
             ForceNoEffect = 1,
             PowerupA = 2,
             PowerupB = 3,
+            // The callers' V.T.Replaced (XI.ReplaceLevelObj): the state a building swapped for a
+            // new one is left in (helper BW3).
+            Replaced = 4,
         }
 
         protected enum EShaderMode : int

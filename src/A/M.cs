@@ -24,7 +24,7 @@ namespace A {
             m_start=position;
             m_end=AQ.U( position, new AQ( XP.D(VQ.C(1012)), XP.D(VQ.C(1016)), Global.Consts.UI.FlyingResourcesText.FlyHeight ) );
             m_textScale = XP.D( VQ.cte(1020) );
-            m_text=m_display.C.C();
+            m_text=m_display.Hud.C();
             m_text.set_L(m_battle.CommonElements.FontSmall);
             m_text.set_L(text);
             m_text.Q();
@@ -44,7 +44,7 @@ namespace A {
                 if( m_battle.Game.SharedState.Side == Faction.EOrder ) s=UQ.C(3719)+s; else s=UQ.C(3722)+s;
             }
             m_textScale = XP.D( VQ.cte(1040) );
-            m_text = m_display.C.C();
+            m_text = m_display.Hud.C();
             m_text.set_L(m_battle.CommonElements.FontResources);
             m_text.set_L(s);
             m_text.Q();
@@ -65,7 +65,7 @@ namespace A {
             // side.
             m_text.set_L(( amount<=VQ.C(1056) ? string.Empty : UQ.C(3722) ) + amount.ToString());
 
-            m_icon = m_display.C.C();
+            m_icon = m_display.LabelPool.C();
             m_icon.set_L(m_battle.m_texAllResources[(int)resource]);
             m_icon.N();
             m_icon.Order = m_layer;
@@ -98,10 +98,10 @@ namespace A {
             // Guarded so that a second Release, or one before any Show call, does nothing. The
             // icon is only returned while the text is still held.
             if( m_text != null ) {
-                m_display.C.C( m_text );
+                m_display.Hud.C( m_text );
                 m_text=null;
                 if( m_icon != null ) {
-                    m_display.C.C( m_icon );
+                    m_display.LabelPool.C( m_icon );
                     m_icon=null;
                 }
                 m_progress.Value = OM.bwq;
@@ -210,7 +210,7 @@ namespace A {
             // Finished items are despawned before the loop, never inside it, because Despawn
             // removes from m_active and changing the list during the foreach would throw.
             RemoveFinished();
-            XP fade=m_battle.Game.World.C.N;
+            XP fade=m_battle.Game.World.Camera.GUIAlpha;
             foreach( FlyingText text in m_active ) {
                 text.Tick(deltaTime,fade);
             }

@@ -7,5 +7,13 @@ namespace A {
 	public class MB : K {
 		public MB() {
 		}
+
+		/// <summary>
+		/// SplashScreen's and OSLogo's call on a new fader quad: it is made to cover the screen
+		/// (FillScreen), as EndCampaignScreen's fade does with AutoScaleFull (a guess).
+		/// </summary>
+		public void CreateNew() {
+			FillScreen();
+		}
 	}
 }

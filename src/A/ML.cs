@@ -98,5 +98,29 @@ namespace A
             get { return disabledClickArea; }
             set { disabledClickArea = value; }
         }
+
+        /// <summary>
+        /// The once-a-turn query of the inputs (Game.Update calls it every frame while input is
+        /// not stalled). The position is the first touch's, or the mouse's without touches, in
+        /// screen pixels with y growing downwards (as HL reads Input.mousePosition). A held touch
+        /// or a held mouse button 0 is a click attempt; it counts as IsDown only while input is
+        /// Enabled and outside DisabledClickArea (callers time the hold and act on its edges).
+        /// </summary>
+        public void UpdateDoubleTouches()
+        {
+            UnityEngine.Touch[] touches = UnityEngine.Input.touches;
+            UnityEngine.Vector2 position = touches.Length > 0
+                ? touches[0].position
+                : (UnityEngine.Vector2)UnityEngine.Input.mousePosition;
+            C((int)position.x, Stage.ScreenHeight - 1 - (int)position.y);
+
+            bool held = C() > 0 || UnityEngine.Input.GetMouseButton(0);
+            XP x = PosX;
+            XP y = PosY;
+            bool inDisabledArea = x >= disabledClickArea.XMin && x < disabledClickArea.XMax
+                                  && y >= disabledClickArea.YMin && y < disabledClickArea.YMax;
+            ClickAttempt = held;
+            IsDown = Enabled && held && !inDisabledArea;
+        }
     }
 }

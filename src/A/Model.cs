@@ -330,5 +330,31 @@ namespace A
             set { renderer = value; }
         }
         #endregion batch
+
+        // The tutorial's names (helper HUD2). Visible shows or hides the model's object the way
+        // the level-object registry (JC) does, with SetActiveRecursively.
+        public bool Visible
+        {
+            get { return K != null && K.active; }
+            set { K.SetActiveRecursively(value); }
+        }
+
+        // Distance and StartDistance: how far along its way the tutorial places a warrior or a
+        // level object, and where its resets put it back. Nothing else in the battle reads a
+        // walked distance (warriors steer by LL's waypoints), so they hold what the tutorial sets.
+        protected XP distance;
+        protected XP startDistance;
+
+        public XP Distance
+        {
+            get { return distance; }
+            set { distance = value; }
+        }
+
+        public XP StartDistance
+        {
+            get { return startDistance; }
+            set { startDistance = value; }
+        }
     }
 }

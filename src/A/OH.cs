@@ -134,5 +134,18 @@ namespace A
 		{
 			return achievements.Find(a => a.Side == side && a.Type == type);
 		}
+
+		/// <summary>
+		/// Battle.Init calls it before the battle starts (helper BATTLE2; the body was not in this
+		/// source): every achievement's changed flag is read, which clears it, so the flags show
+		/// only the progress made in this battle.
+		/// </summary>
+		public void C()
+		{
+			foreach (Achievement achievement in achievements)
+			{
+				bool changed = achievement.ProgressChanged;
+			}
+		}
 	}
 }

@@ -68,6 +68,16 @@ namespace A
 		}
 
 		/// <summary>
+		/// Game's name for UnlockedAt (it calls this class EMarketplaceItemUpgrade: the local
+		/// notifications look at the time since the item was bought).
+		/// </summary>
+		public DateTime DateTimePurchased
+		{
+			get { return lastTime; }
+			set { lastTime = value; }
+		}
+
+		/// <summary>
 		/// EndGame's name for the price: the stars an item needs before it becomes available.
 		/// </summary>
 		public int CostInStars

@@ -32,8 +32,8 @@ namespace A {
             m_rewardText.set_H(CQ.D(m_rewardText.get_H(), maxTextWidth));
             m_rewardText.set_G(Global.Consts.Campaign.MissionsPanel.RewardFontScale);
             m_rewardText.set_F(Global.Consts.UI.FontColour.OrderGoldCurrency);
-            GoldReward = new TE(((BG)this).get_F(), commonElements.m_texCurrency[VQ.C(14816)], commonElements.FontSmall, VQ.C(14820), Global.Consts.UI.FontColour.OrderGoldCurrency, Global.Consts.Campaign.MissionsPanel.RewardFontScale, priority + VQ.C(14824));
-            DiamondsReward = new TE(((BG)this).get_F(), commonElements.m_texCurrency[VQ.C(14828)], commonElements.FontSmall, VQ.C(14832), Global.Consts.UI.FontColour.OrderDiamondsCurrency, Global.Consts.Campaign.MissionsPanel.RewardFontScale, priority + VQ.C(14836));
+            GoldReward = new TE(((BG)this).World, commonElements.m_texCurrency[VQ.C(14816)], commonElements.FontSmall, VQ.C(14820), Global.Consts.UI.FontColour.OrderGoldCurrency, Global.Consts.Campaign.MissionsPanel.RewardFontScale, priority + VQ.C(14824));
+            DiamondsReward = new TE(((BG)this).World, commonElements.m_texCurrency[VQ.C(14828)], commonElements.FontSmall, VQ.C(14832), Global.Consts.UI.FontColour.OrderDiamondsCurrency, Global.Consts.Campaign.MissionsPanel.RewardFontScale, priority + VQ.C(14836));
             // Whether diamonds are shown is decided once, when the panel is built. A later change
             // in RewardDiamonds does not show or hide them.
             DiamondsReward.set_C((((BG)this).SharedState.RewardDiamonds.dfr() > VQ.C(14840)));

@@ -402,6 +402,11 @@ namespace A {
 			return Layer;
 		}
 
+		[System.Runtime.CompilerServices.SpecialName]
+		public void set_L(int value) {
+			Layer = value;
+		}
+
 		public void Q(XP a, XP b, XP g, XP r) {
 			SetBounds(a, b, g, r);
 		}
@@ -450,6 +455,102 @@ namespace A {
 			set {
 				Order = value.ToInt();
 			}
+		}
+
+		// BattlegroundsPanel's name for Position.
+		public ZP WorldPosition {
+			get {
+				return Position;
+			}
+			set {
+				Position = value;
+			}
+		}
+
+		// ChooseSide's and EndCampaignScreen's names: ZIndex = Order, Pos = Position (SMultiLineText
+		// declares its own Pos with the same meaning).
+		public int ZIndex {
+			get {
+				return Order;
+			}
+			set {
+				Order = value;
+			}
+		}
+
+		public ZP Pos {
+			get {
+				return Position;
+			}
+			set {
+				Position = value;
+			}
+		}
+
+		// Their names for FillScreen and FitScreen.
+		public void AutoScaleFull() {
+			FillScreen();
+		}
+
+		// SplashScreen's and OSLogo's names: alpha = Alpha, color = Colour, depth = Order.
+		public XP alpha {
+			get {
+				return Alpha;
+			}
+			set {
+				Alpha = value;
+			}
+		}
+
+		public UnityEngine.Color color {
+			get {
+				return Colour;
+			}
+			set {
+				Colour = value;
+			}
+		}
+
+		public int depth {
+			get {
+				return Order;
+			}
+			set {
+				Order = value;
+			}
+		}
+
+		public void AutoScaleFit() {
+			FitScreen();
+		}
+
+		// EndGame's names: Opacity = Alpha; Visible and Hide() work through the alpha, as
+		// SMultiLineText.Visible does (an element below the alpha threshold is not drawn);
+		// CenterOnScreen puts the element at the screen's centre (the halves Initialise keeps).
+		public XP Opacity {
+			get {
+				return Alpha;
+			}
+			set {
+				Alpha = value;
+			}
+		}
+
+		public bool Visible {
+			get {
+				return IsVisible;
+			}
+			set {
+				Alpha = XP.D(value ? 1 : 0);
+			}
+		}
+
+		public void Hide() {
+			Visible = false;
+		}
+
+		public void CenterOnScreen() {
+			Position = new ZP(halfScreenWidth, halfScreenHeight);
 		}
 	}
 }

@@ -355,7 +355,7 @@ namespace A
 
 		public void C(XP deltaTime)
 		{
-			XP brightness = XP.D((!battle.Game.World.get_C().get_L()) ? VQ.cte(46536) : VQ.cte(46532));
+			XP brightness = XP.D((!battle.Game.World.Camera.IsGUIDimmed) ? VQ.cte(46536) : VQ.cte(46532));
 			Color color = new Color(brightness.dfh(), brightness.dfh(), brightness.dfh());
 			foreach (UK.TK marker in markers)
 			{

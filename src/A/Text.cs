@@ -405,6 +405,14 @@ namespace A
             SetColour(value);
         }
 
+        /// <summary>
+        /// ND's release before it drops the text: the boxes go back to the pool (Clear).
+        /// </summary>
+        public void H()
+        {
+            Clear();
+        }
+
         public void I(XP value)
         {
             SetLightness(value);

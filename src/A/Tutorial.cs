@@ -15,6 +15,60 @@ namespace A
 
 		#region Accessors
 
+		/// <summary>
+		/// ChooseSide's and EndCampaignScreen's name for Texture.
+		/// </summary>
+		public FastTexture Background
+			{
+			get
+				{
+				return Texture;
+				}
+			set
+				{
+				Texture = value;
+				}
+			}
+
+		/// <summary>
+		/// SplashScreen's and OSLogo's names: material = Texture, DoCache and SetCache =
+		/// ResetSize (the size is taken from the texture), Size sets Width and Height.
+		/// </summary>
+		public FastTexture material
+			{
+			get
+				{
+				return Texture;
+				}
+			set
+				{
+				Texture = value;
+				}
+			}
+
+		public void DoCache ()
+			{
+			ResetSize ();
+			}
+
+		public void SetCache ()
+			{
+			ResetSize ();
+			}
+
+		public ZP Size
+			{
+			get
+				{
+				return new ZP (Width, Height);
+				}
+			set
+				{
+				Width = value.cmr;
+				Height = value.cms;
+				}
+			}
+
 		public FastTexture Texture
 			{
 			get
@@ -91,6 +145,71 @@ namespace A
 		public void T ()
 			{
 			ResetSizeUniform ();
+			}
+
+		// GameplayGUI's, BattleIntro's and Tutorial's names (helper HUD2): SetNativeSize, Reset
+		// and Init = ResetSize; SetScaledSize = ResetSizeUniform (the FixNoStretch factor);
+		// Column/Row = Width/Height. SetClipArea keeps the screen rectangle the sprite is to be
+		// cut to (left, top, right, bottom); nothing reads it back yet (the quad renderer, EM,
+		// draws the whole sprite).
+		private XP m_clipLeft;
+		private XP m_clipTop;
+		private XP m_clipRight;
+		private XP m_clipBottom;
+		private bool m_hasClipArea;
+
+		public void SetNativeSize ()
+			{
+			ResetSize ();
+			}
+
+		public void Reset ()
+			{
+			ResetSize ();
+			}
+
+		public void Init ()
+			{
+			ResetSize ();
+			}
+
+		public void SetScaledSize ()
+			{
+			ResetSizeUniform ();
+			}
+
+		public XP Column
+			{
+			get
+				{
+				return Width;
+				}
+			}
+
+		/// <summary>GuiController's name for Width (the shop previews' offset).</summary>
+		public XP m_fW
+			{
+			get
+				{
+				return Width;
+				}
+			}
+
+		public XP Row
+			{
+			get
+				{
+				return Height;
+				}
+			}
+
+		public void SetClipArea (XP left, XP top, XP right, XP bottom)
+			{
+			m_clipLeft = left;
+			m_clipTop = top;
+			m_clipRight = right;
+			m_clipBottom = bottom;
+			m_hasClipArea = true;
 			}
 
 		#endregion
@@ -362,6 +481,12 @@ namespace A
 			m_textures = a_textures;
 			// Reassigning the text reruns the texture choice against the new set.
 			Text = m_text.Text;
+			}
+
+		/// <summary>The callers' name for SetTextures (LJ's play button).</summary>
+		public void L (FastTexture[] a_textures)
+			{
+			SetTextures (a_textures);
 			}
 
 		/// <summary>
@@ -1194,6 +1319,14 @@ namespace A
 			FitToTextNoStretch ();
 			}
 
+		/// <summary>
+		/// EndGame refits the confirm text after changing it (probable: FitToText).
+		/// </summary>
+		public void RefreshModel ()
+			{
+			FitToText ();
+			}
+
 		public string Txt
 			{
 			get
@@ -1258,6 +1391,65 @@ namespace A
 			}
 
 		private XP m_lightness;
+
+		// BattlegroundsPanel's names: Update = FitToText; Visible shows the label at full alpha or
+		// hides it at zero (RenderElement takes an element out of drawing by its alpha); Alignment
+		// is kept for the label's anchor, and nothing in the tree reads it back for drawing.
+
+		public void Update ()
+			{
+			FitToText ();
+			}
+
+		public bool Visible
+			{
+			get
+				{
+				return IsVisible;
+				}
+			set
+				{
+				Alpha = XP.D (value ? 1 : 0);
+				}
+			}
+
+		public TextAlignment Alignment
+			{
+			get
+				{
+				return m_alignment;
+				}
+			set
+				{
+				m_alignment = value;
+				}
+			}
+
+		private TextAlignment m_alignment;
+
+		// GameplayGUI's names (helper HUD2): UpdateLayout = FitToText, TextColor = Colour.
+		// Rebuild has nothing left to do: the quad renderer (EM) builds the glyph quads from the
+		// text every frame, so no mesh is kept to rebuild.
+		public void UpdateLayout ()
+			{
+			FitToText ();
+			}
+
+		public void Rebuild ()
+			{
+			}
+
+		public Color TextColor
+			{
+			get
+				{
+				return Colour;
+				}
+			set
+				{
+				Colour = value;
+				}
+			}
 
 		#endregion
 		}

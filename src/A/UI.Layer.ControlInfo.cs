@@ -59,7 +59,18 @@ namespace A
             Vanished = 3,
             Selected = 4,
             Done = 5,
-            MAX = 6
+            MAX = 6,
+
+            // EndCampaignScreen's names (a guess by meaning: rising in, resting, pressed, after
+            // the press, leaving).
+            eUpFromDisabled = Initial,
+            eDownFromEnabled = Normal,
+            eOnFromMouse = Selected,
+            eFromSelect = Done,
+            eToFromSelect = FadedOut,
+
+            // PurchasePanel's name for the state a control appears from.
+            Appearing = Initial
         }
 
         /// <summary>
@@ -606,6 +617,56 @@ namespace A
             Apply();
         }
 
+        /// <summary>
+        /// BattlegroundsPanel's name for Apply after SetPosition.
+        /// </summary>
+        public void Size()
+        {
+            Apply();
+        }
+
         #endregion
+
+        #region EndCampaignScreen's names
+
+        // GetStable = GetStableState. Appear, Delay and Anim.Curve have no counterpart in this
+        // class: they are kept as set, and nothing here reads them back (the button shows at
+        // once). Init = Apply.
+
+        public BasicState GetStable(EStableState stableState)
+        {
+            return GetStableState(stableState);
+        }
+
+        public enum EAppear
+        {
+            Delayed
+        }
+
+        public sealed class AnimSettings
+        {
+            public Curves Curve { get; set; }
+        }
+
+        public EAppear Appear { get; set; }
+
+        public XP Delay { get; set; }
+
+        public AnimSettings Anim { get; } = new AnimSettings();
+
+        public void Init()
+        {
+            Apply();
+        }
+
+        #endregion
+    }
+
+    /// <summary>
+    /// Interpolation curve named by EndCampaignScreen's done button.
+    /// </summary>
+    public enum Curves
+    {
+        Linear
     }
 }

@@ -118,7 +118,7 @@ namespace A
 			base.C(elementsz);
 			// Every child gets the same world value before any of them is laid out with elementsz,
 			// so keep these assignments ahead of the layout calls.
-			XP z = base.GetBattle().Game.World.C.N;
+			XP z = base.GetBattle().Game.World.Camera.GUIAlpha;
 			HealthBar.Opacity = z;
 			SlaveInCage.D(z);
 			ReloadBar.Opacity = z;

@@ -157,9 +157,9 @@ namespace A {
 			attached.Remove(a);
 			//Fire event
 			ESide c = FJ.cxf(b.Owner.WarriorType);
-			// The side is taken before this field is overwritten, so the event below uses the side
-			// the warrior fought on.
-			b.C.C = b.C.D;
+			// The callers' C.C = C.D: the soul's warrior (Owner) comes home with its health set to
+			// its maximum (helper BW3; probable, C/D may also be experience/experience max).
+			b.Owner.ValueB = b.Owner.ValueA;
 			bool d = battle.dee(c);
 			battle.God.C(b.Owner.Data, b.Owner, d);
 			//Remove
@@ -207,6 +207,15 @@ namespace A {
 		/**
 		 * Adds new visual warrior
 		 */
+		/**
+		 * Checks whether a warrior may be shown as a soul: it needs a home object to fly to, and
+		 * its type must be one the count table holds (the three basic types of each side).
+		 * Lost member, written from Add (helper BW3).
+		 */
+		public bool C(AL a) {
+			return a.Data != null && warriorCounts.ContainsKey(a.WarriorType);
+		}
+
 		public F Add(AQ a, AL b, LL g) {
 			//Check
 			if (IsDisabled() || !C(b)) {
@@ -266,7 +275,7 @@ namespace A {
 				g.F(VQ.C(536) != 0);
 			}
 			//Create
-			XP p = XP.D(!battle.Game.World.get_C().get_L() ? VQ.cte(544) : VQ.cte(540));
+			XP p = XP.D(!battle.Game.World.Camera.IsGUIDimmed ? VQ.cte(544) : VQ.cte(540));
 			UnityEngine.Color32 r = Global.Math.Dim(new UnityEngine.Color32((byte) VQ.C(548), (byte) VQ.C(552), (byte) VQ.C(556), (byte) VQ.C(560)), p);
 			UnityEngine.Color32 s = Global.Math.Dim(new UnityEngine.Color32((byte) VQ.C(564), (byte) VQ.C(568), (byte) VQ.C(572), (byte) VQ.C(576)), p);
 			// A fresh array sized to the list each frame; SetParticles with that count replaces

@@ -64,7 +64,7 @@ namespace A
 				HL controller = new HL();
 				controller.set_E(world.Camera);
 				controller.Game = game;
-				world.Camera.L = controller;
+				world.Camera.Target = controller;
 			}
 			return world.Camera;
 		}
@@ -318,7 +318,7 @@ namespace A
 			IL soul = levelObj.Soul;
 			soul.E();
 			soul.G(levelObj);
-			oldLevelObj.L = V.T.Replaced;
+			oldLevelObj.State = V.EState.Replaced;
 			world.Timers.F(oldLevelObj);
 			return levelObj;
 		}
@@ -619,15 +619,15 @@ namespace A
 				{
 				case EWarrior.Mercenary:
 				case EWarrior.Goblin:
-					gui.E.F();
+					gui.FirstWarriorText.F();
 					break;
 				case EWarrior.Knight:
 				case EWarrior.Orc:
-					gui.F.F();
+					gui.SecondWarriorText.F();
 					break;
 				case EWarrior.Paladin:
 				case EWarrior.Mutant:
-					gui.G.F();
+					gui.ThirdWarriorText.F();
 					break;
 				}
 			}
@@ -919,7 +919,7 @@ namespace A
 				this.SpawnFromLevelObj(levelObj);
 				// The GUI is refreshed after every spawn. BattleGUI is not null-checked here,
 				// unlike in OnWarriorSpawned.
-				battle.BattleGUI.C.cxz();
+				battle.BattleGUI.Marketplace.cxz();
 			}
 			spawningLevelObjs.Clear();
 		}
@@ -1000,5 +1000,16 @@ namespace A
 			
 			public XP D { get { return SpawnedHealth; } set { SpawnedHealth = value; } }
 		}
+		
+		// Battle's names (helper BATTLE2): C(V) after a level-up = UpdateLevelObjModel, D(BC) when
+		// pausing = StopWarriorAnimations, the level set-up's C(prefab, level, position, rotation)
+		// = CreateLevelObj, building on a slot C(V, prefab) = ReplaceLevelObj, C(Vector3, prefab)
+		// = CreateLevelObjAt.
+		public void C(V levelObj) { UpdateLevelObjModel(levelObj); }
+		public void D(BC warrior) { StopWarriorAnimations(warrior); }
+		public void D(XP deltaTime) { Update(deltaTime); }
+		public V C(GameObject prefab, int level, AQ position, XP rotation) { return CreateLevelObj(prefab, level, position, rotation); }
+		public V C(V oldLevelObj, GameObject prefab) { return ReplaceLevelObj(oldLevelObj, prefab); }
+		public V C(Vector3 position, GameObject prefab) { return CreateLevelObjAt(position, prefab); }
 	}
 }

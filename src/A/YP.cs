@@ -152,5 +152,13 @@ namespace A
 		{
 			return XP.IsEqual (lhs.cmo, rhs.cmo) && XP.IsEqual (lhs.cmp, rhs.cmp) && XP.IsEqual (lhs.E, rhs.E) && XP.IsEqual (lhs.F, rhs.F);
 		}
+
+		// Shop's name, also lacking in this part: C(ZP) = Contains (as a rectangle: min edges
+		// inside, max edges outside). Shop's get_C()/set_C(ZP) are the Center (BK reads get_C()
+		// as a number), so Shop calls Center.
+		public bool C (ZP point)
+		{
+			return point.cmr >= XMin && point.cmr < XMax && point.cms >= YMin && point.cms < YMax;
+		}
 	}
 }

@@ -370,5 +370,14 @@ namespace A
 		{
 			return D (vector);
 		}
+
+		/// <summary>
+		/// EndGame's test that a panel has settled on the screen: the point lies inside the
+		/// screen rectangle (left and top edges inside, right and bottom outside).
+		/// </summary>
+		public bool IsOnScreen ()
+		{
+			return cmr >= XP.D (0) && cmr < XP.D (Stage.ScreenWidth) && cms >= XP.D (0) && cms < XP.D (Stage.ScreenHeight);
+		}
 	}
 }

@@ -491,7 +491,7 @@ namespace A
 			protected WB label;
 			public LE(DC world, TO font, int depth, ZP anchor, int value, Color colour, string suffix)
 			{
-				label = world.C.C();
+				label = world.Hud.C();
 				label.set_L(font);
 				label.Order = depth + VQ.C(11944);
 				label.Colour = colour;
@@ -577,11 +577,11 @@ namespace A
 		private readonly XP rightMaxWidth;
 		public NE(Game game, CommonElements elements, ZP center, XP width, XP height, XP leftRatio, int depth)
 		{
-			leftLabel = game.World.C.C();
+			leftLabel = game.World.Hud.C();
 			leftLabel.set_L(elements.FontSmall);
 			leftLabel.Order = depth;
 			leftLabel.Colour = (((int)game.SharedState.Side != VQ.C(11964)) ? Consts.UI.FontColour.ChaosMenuInfoTextColour : Consts.UI.FontColour.OrderMoney);
-			rightLabel = game.World.C.C();
+			rightLabel = game.World.Hud.C();
 			rightLabel.set_L(elements.FontSmall);
 			rightLabel.Order = depth;
 			rightLabel.Colour = (((int)game.SharedState.Side != VQ.C(11968)) ? Consts.UI.FontColour.ChaosMenuInfoTextColour : Consts.UI.FontColour.OrderMoney);
@@ -741,7 +741,7 @@ namespace A
 			Visible = VQ.C(12048) != 0;
 			this.stage = stage;
 			this.showSound = showSound;
-			SpriteBackground = stage.Game.World.C.C();
+			SpriteBackground = stage.Game.World.LabelPool.C();
 			SpriteBackground.set_L(backgroundTexture);
 			SpriteBackground.Order = depth + VQ.C(12052);
 			SpriteBackground.Alpha = XP.D(VQ.cte(12056));
@@ -761,7 +761,7 @@ namespace A
 		public void SetPosition(ZP position)
 		{
 			SpriteBackground.Position = position;
-			Message.I = position;
+			Message.set_I(position);
 		}
 		public void Show(ZP position, string text)
 		{
@@ -777,8 +777,8 @@ namespace A
 		{
 			// The width is measured at a fixed value of H, so the result does not depend on the
 			// current animation scale.
-			Message.H = XP.D(VQ.C(12004));
-			Message.H = Message.H;
+			Message.set_H(XP.D(VQ.C(12004)));
+			Message.set_H(Message.get_H());
 			XP width = Message.M();
 			width = XP.E(width, XP.C(XP.D(VQ.C(12008)), Stage.FixNoStretch));
 			return width;
@@ -788,7 +788,7 @@ namespace A
 			SpriteBackground.Width = MeasureMessageWidth();
 			// The height is linear in Message.H with side-specific coefficients. It is read after
 			// MeasureMessageWidth has reset H.
-			SpriteBackground.Height = (((int)stage.Game.SharedState.Side != VQ.C(12012)) ? XP.C(XP.D(VQ.C(12024) + VQ.C(12028) * Message.H), Stage.FixNoStretch) : XP.C(XP.D(VQ.C(12016) + VQ.C(12020) * Message.H), Stage.FixNoStretch));
+			SpriteBackground.Height = (((int)stage.Game.SharedState.Side != VQ.C(12012)) ? XP.C(XP.D(VQ.C(12024) + VQ.C(12028) * Message.Lines), Stage.FixNoStretch) : XP.C(XP.D(VQ.C(12016) + VQ.C(12020) * Message.Lines), Stage.FixNoStretch));
 		}
 		public void Hide()
 		{
@@ -805,7 +805,7 @@ namespace A
 				Message.K(alpha);
 				XP scale = XP.C(ScaleCurve(progress), Consts.UI.Helper.Scale.BoxFinal);
 				SpriteBackground.Scale = scale;
-				Message.H = scale;
+				Message.set_H(scale);
 			}
 			else
 			{

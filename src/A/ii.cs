@@ -150,5 +150,15 @@ namespace A
             get { return C; }
             set { C = value; }
         }
+
+        /// <summary>
+        /// The battle intro's count of heavier warriors bought (helper HUD2): the per-type counts
+        /// VH.OnWarriorBought keeps beyond each side's first warrior (W Knight, Z Paladin, BB Orc,
+        /// CB Mutant; probable reading of "heavy").
+        /// </summary>
+        public int HeavyUnitsDeployed
+        {
+            get { return W + Z + BB + CB; }
+        }
     }
 }

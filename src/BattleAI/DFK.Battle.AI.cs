@@ -403,7 +403,7 @@ namespace BattleAI
           case EStrategicOption.RecruitWarrior:
           {
             EWarrior warriorId = Marketplace.cxx(item);
-            complexInd = m_battle.God.D(warriorId) + m_battle.Game.World.C.ctg(warriorId);
+            complexInd = m_battle.God.D(warriorId) + m_battle.Game.World.Souls.GetWarriorCount(warriorId);
             if (complexInd < poai.m_targetChance.Count)
             {
               poai.m_complex = poai.m_targetChance[complexInd];
@@ -547,7 +547,7 @@ namespace BattleAI
               found += battle.God.D((EWarrior)VQ.C(6196)) * VQ.C(6200);
             }
 
-            found += battle.Game.World.C.C(side);
+            found += battle.Game.World.Souls.GetSideCount(side);
             break;
         }
 

@@ -77,6 +77,7 @@ namespace UnityEngine
         private static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> pressedThisFrame = new HashSet<KeyCode>();
         private static readonly HashSet<int> buttonsPressedThisFrame = new HashSet<int>();
+        private static readonly HashSet<int> buttonsHeld = new HashSet<int>();
         private static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
         /// <summary>The touches of this frame (none unless set).</summary>
@@ -90,6 +91,17 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) => pressedThisFrame.Contains(key);
 
         public static bool GetMouseButtonDown(int button) => buttonsPressedThisFrame.Contains(button);
+
+        /// <summary>Whether the button is held (see SetMouseButton).</summary>
+        public static bool GetMouseButton(int button) => buttonsHeld.Contains(button);
+
+        /// <summary>Holds (down = true) or releases a mouse button; a new hold also counts as a press
+        /// this frame.</summary>
+        public static void SetMouseButton(int button, bool down)
+        {
+            if (down) { if (buttonsHeld.Add(button)) buttonsPressedThisFrame.Add(button); }
+            else buttonsHeld.Remove(button);
+        }
 
         public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0f;
 

@@ -639,13 +639,13 @@ namespace Fenbenix.BattleTowers
       m_firstResourceText.ResourceText.Layer = ConstantTable.Int(7656);
       if ((int)m_game.SharedState.Side == ConstantTable.Int(7660))
       {
-        m_firstResourceText.Icon = BattleResources.GetIcon((EBattleResource)ConstantTable.Int(7664));
+        m_firstResourceText.Icon = GetIcon((EBattleResource)ConstantTable.Int(7664));
         m_firstResourceText.ScreenPos = new ScreenPoint((Scalar)ConstantTable.Int(7668) * Stage.FixX,
           (Scalar)ConstantTable.Int(7672) * Stage.FixNoStretch);
       }
       else
       {
-        m_firstResourceText.Icon = BattleResources.GetIcon((EBattleResource)ConstantTable.Int(7676));
+        m_firstResourceText.Icon = GetIcon((EBattleResource)ConstantTable.Int(7676));
         // On this side, the resource texts are placed relative to the side panel, so the side
         // panel has to be created first.
         m_firstResourceText.ScreenPos = CalculateFirstResourcePos();
@@ -662,13 +662,13 @@ namespace Fenbenix.BattleTowers
         m_secondResourceText.ScreenPos = new ScreenPoint((Scalar)ConstantTable.Int(7700) * Stage.FixX,
           (Scalar)ConstantTable.Int(7704) * Stage.FixNoStretch);
         m_secondResourceText.ResourceText.TextColor = Global.Consts.UI.FontColour.DefaultOrder;
-        m_secondResourceText.Icon = BattleResources.GetIcon((EBattleResource)ConstantTable.Int(7708));
+        m_secondResourceText.Icon = GetIcon((EBattleResource)ConstantTable.Int(7708));
       }
       else
       {
         m_secondResourceText.ScreenPos = CalculateSecondResourcePos();
         m_secondResourceText.ResourceText.TextColor = Global.Consts.UI.FontColour.RageRes;
-        m_secondResourceText.Icon = BattleResources.GetIcon((EBattleResource)ConstantTable.Int(7712));
+        m_secondResourceText.Icon = GetIcon((EBattleResource)ConstantTable.Int(7712));
       }
 
       m_firstWarriorText = new CommonResourceCountText(m_battle, ConstantTable.Int(7716));
@@ -1666,6 +1666,14 @@ namespace Fenbenix.BattleTowers
       }
     }
 
+    /// <summary>
+    /// Game's name for OpenPauseMenu (a stalled battle whose pause menu is hidden gets paused).
+    /// </summary>
+    public void PauseBattle()
+    {
+      OpenPauseMenu();
+    }
+
     private void OpenPauseMenu()
     {
       // The pause menu never opens in a tutorial or when already paused, so repeated Back presses
@@ -1921,6 +1929,78 @@ namespace Fenbenix.BattleTowers
         return true;
       }
       return m_game.SharedState.ItemManager.GetItem(item).Available;
+    }
+
+    /// <summary>
+    /// The unlock panel's name (VF shows its own currency boxes by it): they are shown while the
+    /// HUD is hidden, as it is while the panel is open outside the battle intro (helper HUD2).
+    /// </summary>
+    public bool M()
+    {
+      return !HudShown;
+    }
+
+    /// <summary>
+    /// Battle's name while the survival timer runs (helper HUD2): the objective panel, whose text
+    /// UpdateObjectiveTimer (C) fills, is shown or hidden.
+    /// </summary>
+    [System.Runtime.CompilerServices.SpecialName]
+    public void set_H(bool value)
+    {
+      ShowObjectivePanel = value;
+    }
+
+    /// <summary>
+    /// A battle resource's icon: the shared panels' resource pictures, by resource, as the unlock
+    /// panel (VF) shows them (helper HUD2).
+    /// </summary>
+    protected FastTexture GetIcon(EBattleResource resource)
+    {
+      return m_battle.SharedElements.m_texBattleResourcesPics[(int)resource];
+    }
+
+    // Battle's names (helper BATTLE2). get_L: the HUD is shown (the survival timer counts only
+    // then); get_E: the resource panels' show/hide timer; K(): the HUD is shown (Battle.N brings
+    // every panel in at once).
+    [System.Runtime.CompilerServices.SpecialName]
+    public bool get_L()
+    {
+      return HudShown;
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    public ShowHide get_E()
+    {
+      return m_resourcePanelsVisibility;
+    }
+
+    public void K()
+    {
+      HudShown = true;
+    }
+
+    /// <summary>
+    /// The per-frame update Battle.Update calls (its body was in the lost part of this class;
+    /// written from the per-frame members above, helper BATTLE2): the marketplace strip, the
+    /// objective panel, the screenshot button, the flash, the warrior counters and the panel
+    /// positions. The resource sets and the hold flag (Battle.deb) are passed by Battle; their
+    /// use here is not known.
+    /// </summary>
+    public void C(BattleResources current, BattleResources shown, Scalar deltaTime, bool hold)
+    {
+      m_marketplace.C(deltaTime);
+      UpdateTimeOrderScreenPosition(deltaTime);
+      UpdateScreenshotButton(deltaTime);
+      UpdateFlash(deltaTime);
+      UpdateWarriorPurchaseTexts();
+      if (m_game.SharedState.Side == ESide.Order)
+      {
+        UpdateOrderPanelPositions();
+      }
+      else
+      {
+        UpdateInGameUIPositions();
+      }
     }
   }
 }

@@ -1,6 +1,8 @@
 using A;
 using FontColour = Global.Consts.UI.FontColour;
 using Sprite = A.TB;
+using Text = A.WB;
+using Vector2 = A.ZP;
 
 namespace P31.Local.Client.Menu.Panels {
     /// <summary>
@@ -86,7 +88,7 @@ namespace P31.Local.Client.Menu.Panels {
             // button titles
             BtnPrivateStartText = this.Stage.CreateText();
             BtnPrivateStartText.Font = commonElements.FontSmall;
-            BtnPrivateStartText.Text = this.Stage.Texts.GetText("Menu_Battlegrounds_Words_PrivateBattleStart");
+            BtnPrivateStartText.Text = this.SharedState.Texts.GetText("Menu_Battlegrounds_Words_PrivateBattleStart");
             BtnPrivateStartText.Depth = depth + 2;
             // Side 0 takes the Chaos colour and any other side takes the Order colour; every label
             // here follows the same rule.
@@ -96,7 +98,7 @@ namespace P31.Local.Client.Menu.Panels {
 
             BtnPublicStartText = this.Stage.CreateText();
             BtnPublicStartText.Font = commonElements.FontSmall;
-            BtnPublicStartText.Text = this.Stage.Texts.GetText("Menu_Battlegrounds_Words_PublicBattleStart");
+            BtnPublicStartText.Text = this.SharedState.Texts.GetText("Menu_Battlegrounds_Words_PublicBattleStart");
             BtnPublicStartText.Depth = depth + 2;
             BtnPublicStartText.Colour = (int)this.Stage.Side == 0 ? FontColour.ChaosPanelTitleTextColour : FontColour.OrderPanelTitleTextColour;
             BtnPublicStartText.Update();
@@ -104,7 +106,7 @@ namespace P31.Local.Client.Menu.Panels {
 
             BtnGlobalStartText = this.Stage.CreateText();
             BtnGlobalStartText.Font = commonElements.FontSmall;
-            BtnGlobalStartText.Text = this.Stage.Texts.GetText("Menu_Battlegrounds_Words_GlobalBattleStart");
+            BtnGlobalStartText.Text = this.SharedState.Texts.GetText("Menu_Battlegrounds_Words_GlobalBattleStart");
             BtnGlobalStartText.Depth = depth + 2;
             BtnGlobalStartText.Colour = (int)this.Stage.Side == 0 ? FontColour.ChaosPanelTitleTextColour : FontColour.OrderPanelTitleTextColour;
             BtnGlobalStartText.Update();
@@ -113,7 +115,7 @@ namespace P31.Local.Client.Menu.Panels {
             // online players
             OnlinePlayersText = this.Stage.CreateText();
             OnlinePlayersText.Font = commonElements.FontSmall;
-            OnlinePlayersText.Text = this.Stage.Texts.GetText("Menu_Battlegrounds_Words_OnlinePlayers");
+            OnlinePlayersText.Text = this.SharedState.Texts.GetText("Menu_Battlegrounds_Words_OnlinePlayers");
             OnlinePlayersText.Depth = depth + 2;
             OnlinePlayersText.Colour = (int)this.Stage.Side == 0 ? FontColour.ChaosMenuInfoTextColour : FontColour.OrderMenuInfoTextColour;
             OnlinePlayersText.Update();
@@ -151,7 +153,7 @@ namespace P31.Local.Client.Menu.Panels {
             int observerCount = playersCount / TotalObserver;
             playersCount -= observerCount * TotalObserver;
 
-            string str = this.Stage.Texts.GetText("Menu_Battlegrounds_Words_PlayersOutOf");
+            string str = this.SharedState.Texts.GetText("Menu_Battlegrounds_Words_PlayersOutOf");
 
             // The localized format takes two arguments, in the order observerCount, playersCount.
             TimeLeftText.Text = string.Format(str, observerCount, playersCount);
