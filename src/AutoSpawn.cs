@@ -156,10 +156,10 @@ public class AutoSpawn
             LL logic = unit.Info;
             // Force-attack units drop F; other units are recorded with God and get T() unless
             // battle.dee holds for their L.
-            logic.E = spawner.ForceAttack;
-            if (logic.E)
+            logic.Homeless = spawner.ForceAttack;
+            if (logic.Homeless)
             {
-                logic.F = null;
+                logic.HomeBuilding = null;
             }
             else
             {
@@ -173,9 +173,9 @@ public class AutoSpawn
             // Level and the multipliers must be set before logic.L() runs, and M is copied from N
             // afterwards, so the unit starts from the recomputed value.
             logic.Level = spawner.Level;
-            logic.G = spawner.ScaleMult;
-            logic.I = spawner.DamageMult;
-            logic.H = spawner.HealthMult;
+            logic.ScaleMult = spawner.ScaleMult;
+            logic.DamageMult = spawner.DamageMult;
+            logic.HealthMult = spawner.HealthMult;
             logic.J = spawner.HealAtHome;
             logic.L();
             unit.M = unit.N;

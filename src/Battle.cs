@@ -750,7 +750,7 @@ public partial class Battle : Stage
                         corpse.Info.G();
                         // The corpse is removed from the dead list before the zombie is spawned in
                         // its place.
-                        this.Game.World.get_C().C(corpse.get_L());
+                        this.Game.World.Souls.DestroyAll(corpse.Info);
                         A.BC zombie = God.C(corpse.WarriorType, ((A.L)corpse).get_L());
                         zombie.Info.Level = corpse.Info.Level;
                         ((A.W)zombie).M = ((A.W)corpse).N;

@@ -63,6 +63,8 @@ public partial class Battle
         m_gameResourcesShown = new A.FI();
 
         this.CreateWorldManagers(world);
+        // The flying souls (warriors taken into buildings and freed again) are the world's too.
+        world.Souls = new A.WarriorParticles(this);
         m_god = new A.XI(this.Game, this, world);
         world.Scene = m_god;
         m_cameraSoul = m_god.GetSceneObjects().Target;

@@ -265,7 +265,7 @@ public partial class EndGame : Stage
 		bool IsPrivateGame = GameData.UsePrivatePassword;
 		GameData.Achievements.Refresh(Game, GameData.Side, IsPrivateGame, (EventHandler)null);
 		
-		SpriteNode LoadingRoot = scene.Root.AddSprite();
+		SpriteNode LoadingRoot = scene.Root.CreateOverlay();
 		LoadingRoot.Hide();
 		LoadingRoot.Opacity = (FixedPoint)1f;
 		LoadingRoot.Depth = 100;

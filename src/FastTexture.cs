@@ -141,6 +141,22 @@ public class FastTexture
 		m_eShader = (EShader)A.VQ.C(53244);
 	}
 
+	/// <summary>
+	/// CampaignMap's names for loading by address: C(address) = Init(address). The array form
+	/// (written from its one caller, which passes a name prefix) loads each entry still without a
+	/// texture from the prefix followed by the entry's index, the order the callers index by.
+	/// </summary>
+	public void C(string address)
+	{
+		Init(address);
+	}
+
+	public static void C(FastTexture[] textures, string prefix)
+	{
+		for (int i = 0; i < textures.Length; i++)
+			if (textures[i].Texture == null) textures[i].Init(prefix + i);
+	}
+
 	protected Int32 m_nMainTextureUniqueID;
 	protected Boolean m_bInAtlas;
 	protected Texture2D m_texture;

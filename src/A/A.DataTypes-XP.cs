@@ -201,5 +201,13 @@ namespace A {
     // factor.
     public static XP ApplyAlignmentX( XP value, XP fix ) { return value * fix; }
     public static XP RetrieveAtCurrentResolution( int value ) { return (XP)value * Stage.FixNoStretch; }
+
+    // ChooseSide's and EndCampaignScreen's names (helper STAGES). PerScreenUnitIPhone = FromFloat:
+    // a caller passes Stage.ScreenWidth / divisor, and the screen factors (FixX, FixY) are applied
+    // by Fix after it. Lazy moves a position by a y offset (the callers pass ...OffsetY * FixY).
+    // C() = the whole number (ToInt), as SF shows remaining seconds.
+    public static XP PerScreenUnitIPhone( float value ) { return FromFloat( value ); }
+    public static ZP Lazy( ZP position, XP offsetY ) { return new ZP( position.cmr, position.cms + offsetY ); }
+    public int C() { return ToInt(); }
   }
 }

@@ -386,5 +386,21 @@ namespace A {
         public void set_P(bool value) {
             this.IsTransparent = value;
         }
+
+        // SpellInfo's set_R (helper BW3): by the same order, R is the last flag, IsFlagged.
+        [System.Runtime.CompilerServices.SpecialName]
+        public void set_R(bool value) {
+            this.IsFlagged = value;
+        }
+
+        // The warrior logic's L(texture) (helper BW3): the per-level skin = SetTexture.
+        public void L(Texture2D texture) {
+            this.SetTexture(texture);
+        }
+
+        // AutoSpawn's L(material) (helper BW3): a spawner's custom material = SetMaterial.
+        public void L(Material material) {
+            this.SetMaterial(material);
+        }
     }
 }

@@ -289,6 +289,14 @@ namespace A {
             get { return this; }
         }
 
+        /// <summary>
+        /// EndGame's name for a new sprite (Create). Its curtain quad, also AddSprite there, is
+        /// taken with CreateOverlay at the call site (the two differ only by return type).
+        /// </summary>
+        public TB AddSprite() {
+            return this.labelPool.Acquire();
+        }
+
         public TB Create() {
             return this.labelPool.Acquire();
         }
@@ -303,6 +311,12 @@ namespace A {
 
         public UnityEngine.GameObject TopLayer {
             get { return this.camera.K; }
+        }
+
+        // SplashScreen's name (helper STAGES): DestroyAndClearAsset = LabelPool.Release, as the
+        // other callers free a sprite (world.LabelPool.C(sprite); sprite = null).
+        public void DestroyAndClearAsset(TB sprite) {
+            this.labelPool.Release(sprite);
         }
     }
 }

@@ -40,7 +40,7 @@ namespace A
             // The launch point is pushed out from the tower toward the target by the tower's
             // radius times TowerFireRadiusMult, and raised by tower height times
             // TowerFireHeightMult, so the shot leaves the tower's edge rather than its centre.
-            start = AQ.U(start, AQ.U(AQ.J(AQ.J(direction.G, tower.Radius), Global.Consts.Battle.Physics.TowerFireRadiusMult),
+            start = AQ.U(start, AQ.U(AQ.J(AQ.J(direction.Normalized, tower.Radius), Global.Consts.Battle.Physics.TowerFireRadiusMult),
                 new AQ((XP)VQ.C(45488), (XP)VQ.C(45492), tower.I * Global.Consts.Battle.Physics.TowerFireHeightMult)));
             Balistics = new DL(start, targetPosition, speed);
         }
@@ -195,6 +195,12 @@ namespace A
         /// landing point set at launch. Model axes are passed as (cmu, cmw, cmv), swapping the
         /// second and third components.
         /// </summary>
+        // HK's C(): whether the flight has ended (helper BW3).
+        public bool C()
+        {
+            return this.Balistics.IsFinished();
+        }
+
         public void C(XP deltaTime)
         {
             this.Balistics.czb(deltaTime);

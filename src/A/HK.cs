@@ -77,17 +77,28 @@ namespace A
             }
         }
 
+        /// <summary>
+        /// Lost member, written from its callers and its building sibling C(V, FK) (helper BW3):
+        /// the warrior hit takes the impact damage, and the projectile's poison is added to the
+        /// poison it carries (LL.Poison, which nothing else raises).
+        /// </summary>
+        protected void C(BC target, FK projectile)
+        {
+            target.Info.D(projectile.Balistics.D, projectile.ImpactDamage);
+            target.Info.Poison = XP.E(target.Info.Poison, projectile.PoisonDamage);
+        }
+
         protected bool C(BC warrior, XP sqrDistance, XP radiusAdd)
         {
             // Compares squared distances: the warrior radius plus a margin, squared through CQ.E.
-            XP hitRadius = CQ.E(((W)warrior).L + radiusAdd, (XP)VQ.C(45568));
+            XP hitRadius = CQ.E(((W)warrior).Radius + radiusAdd, (XP)VQ.C(45568));
             bool isHit = sqrDistance < hitRadius;
             return isHit;
         }
 
         protected bool C(V building, XP sqrDistance)
         {
-            XP hitRadius = ((W)building).L * ((W)building).L;
+            XP hitRadius = ((W)building).Radius * ((W)building).Radius;
             bool isHit = sqrDistance < hitRadius;
             return isHit;
         }

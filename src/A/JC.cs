@@ -511,5 +511,34 @@ namespace A
       }
       return VQ.C(3556) != 0;
     }
+
+    // Lost from this source; written from its one caller, Battle.G(position, side, excluded,
+    // preferTargeted), whose fallback search it is: the nearest living, destructable building of
+    // the side to the position, skipping the excluded one (as D(ZP, ESide) and DC.FindNearest
+    // measure it). With preferTargeted, a building the player has marked as a target (listed by
+    // the targeting manager, Copy set) wins over any unmarked one.
+    public V C(AQ position, ESide side, V excluded, bool preferTargeted)
+    {
+      ZP target = ZP.D(position);
+      V nearest = null;
+      XP nearestDistance = XP.cmm;
+      bool nearestMarked = false;
+      foreach (V item in C(side))
+      {
+        if (item == excluded || !item.Destructable || XP.IsLessOrEqual(((W)item).Health, XP.D(0.0f)))
+        {
+          continue;
+        }
+        bool marked = preferTargeted && item.Copy != null;
+        XP distance = ZP.K(ZP.D(((L)item).Position), target).H();
+        if (nearest == null || (marked && !nearestMarked) || (marked == nearestMarked && XP.G(distance, nearestDistance)))
+        {
+          nearest = item;
+          nearestDistance = distance;
+          nearestMarked = marked;
+        }
+      }
+      return nearest;
+    }
   }
 }

@@ -142,7 +142,7 @@ namespace A
                     pressPosition.x = input.PosX;
                     pressPosition.y = input.PosY;
                     bool onButton = VQ.C(45588) != 0;
-                    foreach (ZD button in shop.RelatedButtons.C)
+                    foreach (ZD button in shop.RelatedButtons.ButtonList)
                     {
                         if (button.D(input.PosX, input.PosY))
                         {

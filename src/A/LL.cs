@@ -196,11 +196,11 @@ namespace A
             set
             {
                 if (bqw != null) {
-                    bqw.M -= VQ.C(50984);
+                    bqw.Batch -= VQ.C(50984);
                 }
                 bqw = value;
                 if (bqw != null) {
-                    bqw.M += VQ.C(50992);
+                    bqw.Batch += VQ.C(50992);
                 }
             }
         }
@@ -425,7 +425,7 @@ namespace A
             }
             AQ obstaclePosition = obstacle.Position;
             ZP center = new ZP(obstaclePosition.cmu, obstacle.Position.cmv);
-            if (!obstacle.M) {
+            if (!obstacle.InPool) {
                 return VQ.C(51124) != 0;
             }
             ZP away = ZP.K(position, center);
@@ -635,7 +635,7 @@ namespace A
             if (bsg == EWarriorState.Dying || bsg == EWarriorState.Dead || bsg == EWarriorState.Released) {
                 return;
             }
-            XP timeLeft = Battle.deg(WarriorModel.Side, WarriorModel.L);
+            XP timeLeft = Battle.deg(WarriorModel.Side, WarriorModel.IsMarked);
             XP taken = damage * TakeDamageTimeMult(timeLeft);
             if (Spells.C(ESpell.Might) > 0) {
                 taken = taken * Global.Consts.Battle.Spells.Effect.MightDamageReceivedMult;
@@ -688,7 +688,7 @@ namespace A
             // Worse health gives the Worst multiplier and full health gives the Best one, in
             // linear steps in between.
             XP healthMult = CQ.F(Global.Consts.Battle.Warriors.Weapons.AttackSpeedMultHealthWorst, Global.Consts.Battle.Warriors.Weapons.AttackSpeedMultHealthBest, XP.D(WarriorModel.M, WarriorModel.N));
-            XP timeLeft = Battle.deg(WarriorModel.Side, WarriorModel.L);
+            XP timeLeft = Battle.deg(WarriorModel.Side, WarriorModel.IsMarked);
             XP timeMult = CQ.F(Global.Consts.Battle.Warriors.AttackSpeedWorstTimeMult, Global.Consts.Battle.Warriors.AttackSpeedBestTimeMult, timeLeft);
             brg = XP.C(XP.C(healthMult, timeMult), brf);
             brq = Battle.ItemManager.cxk(WarriorModel.WarriorType, brp);
@@ -755,7 +755,7 @@ namespace A
         {
             XP woundedMult = CQ.F(Global.Consts.Battle.Warriors.WoundedRunSpeedSlowest, XP.D(VQ.cte(51316)), XP.D(WarriorModel.M, WarriorModel.N));
             XP spellBonus = Spells.C((ESpell)VQ.C(51320));
-            XP timeLeft = Battle.deg(WarriorModel.Side, WarriorModel.L);
+            XP timeLeft = Battle.deg(WarriorModel.Side, WarriorModel.IsMarked);
             XP timeMult = CQ.F(Global.Consts.Battle.Warriors.RunSpeedWorstTimeMult, Global.Consts.Battle.Warriors.RunSpeedBestTimeMult, timeLeft);
             XP levelMult = CQ.E(Global.Consts.Battle.Warriors.LevelUp.RunSpeedMult, XP.D(Level - VQ.C(51324)));
             // Poison slowing grows with the number of dart doses raised to a power, so small doses
@@ -786,7 +786,7 @@ namespace A
             int level = FJ.D(Level);
             XP scaleMult = XP.D(VQ.cte(51360));
             XP massMult = XP.D(VQ.cte(51364));
-            XP timeLeft = Battle.deg(WarriorModel.Side, WarriorModel.L);
+            XP timeLeft = Battle.deg(WarriorModel.Side, WarriorModel.IsMarked);
             XP timeScale = XP.C(CQ.F(Global.Consts.Battle.Warriors.ScaleWorstTimeMult, Global.Consts.Battle.Warriors.ScaleBestTimeMult, CQ.E(timeLeft, Global.Consts.Battle.Warriors.ScaleLeftPow)), brh);
             if (XP.H(Spells.C((ESpell)VQ.C(51368)), XP.D(VQ.C(51372)))) {
                 scaleMult = Global.Consts.Battle.Spells.Effect.MightScaleMult;
@@ -921,7 +921,7 @@ namespace A
             XP gained = XP.F(Game.SharedState.ItemManager.C(WarriorModel.WarriorType, Level - VQ.C(51660)), Game.SharedState.ItemManager.C(WarriorModel.WarriorType, Level - VQ.C(51664)));
             WarriorModel.M = XP.E(WarriorModel.M, gained);
             XP delta = XP.F(WarriorModel.M, oldHealth);
-            XI.SideStats sideInfo = God.C(WarriorModel.L);
+            XI.SideStats sideInfo = God.C(WarriorModel.Side);
             sideInfo.D = XP.E(sideInfo.D, delta);
             if (WarriorModel.Side == Game.SharedState.Side) {
                 Achievement orderLevelUps = Battle.Game.SharedState.Achievements.C((EOrderAchievementType)VQ.C(51668));
@@ -945,7 +945,7 @@ namespace A
                     text = Battle.Game.SharedState.Texts.C(UQ.C(36094));
                 } else {
                     text = Battle.Game.SharedState.Texts.C(UQ.C(36121));
-                    if ((int)WarriorModel.L == VQ.C(51704)) {
+                    if ((int)WarriorModel.WarriorType == VQ.C(51704)) {
                         Achievement orcLevelUps = Battle.Game.SharedState.Achievements.C((EChaosAchievementType)VQ.C(51708));
                         orcLevelUps.Progress = orcLevelUps.Progress + VQ.C(51712);
                     }
@@ -1147,7 +1147,7 @@ namespace A
         private void Step(XP deltaTime)
         {
             XP duplicateLoss;
-            if (WarriorModel.L) {
+            if (WarriorModel.IsMarked) {
                 duplicateLoss = XP.C(XP.C(Global.Consts.Battle.Spells.Effect.DuplicateHeathLoss, WarriorModel.N), deltaTime);
                 bsf = VQ.C(51828) != 0;
                 D(WarriorModel.Position, duplicateLoss);
@@ -1191,7 +1191,7 @@ namespace A
                                     PC stuckWaypoint = bqp as PC;
                                     if (stuckWaypoint != null && stuckWaypoint.C != null) {
                                         IL stuckSoul = stuckWaypoint.C as IL;
-                                        bsc = stuckSoul != null ? stuckSoul.E : null;
+                                        bsc = stuckSoul != null ? stuckSoul.LevelObj : null;
                                     }
                                     V();
                                 }
@@ -1228,7 +1228,7 @@ namespace A
                         ZP toGoal = ZP.K(goal, ZP.D(WarriorModel.Position));
                         XP goalDistance = toGoal.G();
                         XP speedMult = XP.D(VQ.C(51868));
-                        if ((int)WarriorModel.L == VQ.C(51872) && targetWaypoint != null) {
+                        if ((int)WarriorModel.WarriorType == VQ.C(51872) && targetWaypoint != null) {
                             // Orcs speed up as they close in. speedMult rises from 1 toward the
                             // dash multiplier as gap² / dash² falls, once the gap is within the
                             // dash distance.
@@ -1303,20 +1303,20 @@ namespace A
                             ResetStuckCheck();
                         } else if (ChaseTarget != null) {
                             MoveToWarrior(ChaseTarget);
-                        } else if (bqw == null || (XP.IsEqual(Spells.C((ESpell)VQ.C(51948)), XP.D(VQ.C(51952))) && Battle.TargetingManager.cyy(FJ.C(WarriorModel.Side)) && !bqw.L)) {
+                        } else if (bqw == null || (XP.IsEqual(Spells.C((ESpell)VQ.C(51948)), XP.D(VQ.C(51952))) && Battle.TargetingManager.cyy(FJ.C(WarriorModel.Side)) && !bqw.IsTargeted)) {
                             V();
                         } else if (targetBuilding != null) {
-                            XP escapeChance = (int)targetBuilding.E != VQ.C(51956) ? Battle.ItemManager.K(WarriorModel.WarriorType) : XP.D(VQ.C(51960));
+                            XP escapeChance = (int)targetBuilding.ObjState != VQ.C(51956) ? Battle.ItemManager.K(WarriorModel.WarriorType) : XP.D(VQ.C(51960));
                             // Each cycle against a building has a chance to give up, and the unit
                             // always gives up when that building is the one marked as blocked.
-                            if (XP.IsLessOrEqual(Global.NetRandom.GetValue(UQ.C(36186)), escapeChance) || targetBuilding.E == bsc) {
+                            if (XP.IsLessOrEqual(Global.NetRandom.GetValue(UQ.C(36186)), escapeChance) || targetBuilding.LevelObj == bsc) {
                                 V();
                             } else {
                                 bre.Value = OM.bwp;
-                                XP buildingReach = XP.E(XP.C(WarriorModel.Radius, Global.Consts.Battle.Warriors.CloseToTargetDistanceMult), targetBuilding.E.L);
+                                XP buildingReach = XP.E(XP.C(WarriorModel.Radius, Global.Consts.Battle.Warriors.CloseToTargetDistanceMult), ((W)targetBuilding.LevelObj).Radius);
                                 bool buildingInReach = DistanceTo(bqw) < buildingReach;
                                 if (!buildingInReach) {
-                                    I(targetBuilding.E);
+                                    I(targetBuilding.LevelObj);
                                     U();
                                 }
                                 P();
@@ -1366,13 +1366,13 @@ namespace A
                         }
                         F soul = Game.World.Souls.Add(soulPosition, soulItem, this);
                         if (soul != null) {
-                            ELevelObj soulObject = (ELevelObj)((int)WarriorModel.L != VQ.C(51988) ? VQ.C(51996) : VQ.C(51992));
+                            ELevelObj soulObject = (ELevelObj)((int)WarriorModel.Side != VQ.C(51988) ? VQ.C(51996) : VQ.C(51992));
                             XP soulDuration = XP.D(VQ.cte(52000));
                             V soulSource = Game.World.Timers.ctt(soulObject);
                             if (soulSource != null) {
                                 soulDuration = IL.E(soulSource, soulItem);
                             }
-                            XP soulLifetime = XP.E(soul.D, soulDuration);
+                            XP soulLifetime = XP.E(soul.Speed, soulDuration);
                             bqz.Value = CQ.C(bqz.Value, XP.F(XP.D(VQ.cte(52004)), XP.D(soulLifetime, Global.Consts.Battle.Warriors.DyingDuration)));
                         }
                         HasSoul = VQ.C(52008) != 0;
@@ -1431,15 +1431,15 @@ namespace A
             if (brt) {
                 damage = XP.C(damage, Global.Consts.Battle.Warriors.Weapons.RareHitDamageMult);
             }
-            if ((int)WarriorModel.L == VQ.C(52044) || (int)WarriorModel.L == VQ.C(52048)) {
+            if ((int)WarriorModel.WarriorType == VQ.C(52044) || (int)WarriorModel.WarriorType == VQ.C(52048)) {
                 damage = XP.C(damage, Global.Consts.Battle.Warriors.Specials.PaladinsExtraDamageToBuildingsMult);
             }
-            if (((int)WarriorModel.L == VQ.C(52052) || (int)WarriorModel.L == VQ.C(52056)) && ((int)building.E.L == VQ.C(52060) || (int)building.E.L == VQ.C(52064))) {
+            if (((int)WarriorModel.WarriorType == VQ.C(52052) || (int)WarriorModel.WarriorType == VQ.C(52056)) && ((int)building.LevelObj.LevelObj == VQ.C(52060) || (int)building.LevelObj.LevelObj == VQ.C(52064))) {
                 damage = XP.C(damage, Global.Consts.Battle.Warriors.Specials.SuperWarriorsAttackMainBuildingDamageMult);
             }
             ((PC)bqp).C.D(WarriorModel.Position, damage);
             XP dealt = damage;
-            EEnchantment enchantment = building.E;
+            EEnchantment enchantment = building.Enchantment;
             if ((int)enchantment == 0) {
                 dealt = XP.C(dealt, Game.SharedState.ItemManager.C((EEnchantment)VQ.C(52072), Global.Consts.Battle.Enchantments.Effect.Armour));
             } else if ((int)enchantment == VQ.C(52068)) {
@@ -1453,7 +1453,7 @@ namespace A
                 dealt = XP.C(dealt, Global.Consts.Battle.Enchantments.Effect.SpikesDamageToBuildingMult);
             }
             XP splash = XP.D(VQ.C(52096));
-            if ((int)WarriorModel.L == VQ.C(52100) || (int)WarriorModel.L == VQ.C(52104)) {
+            if ((int)WarriorModel.WarriorType == VQ.C(52100) || (int)WarriorModel.WarriorType == VQ.C(52104)) {
                 if (brt) {
                     XP splashDamage = XP.C(damage, Global.Consts.Battle.Warriors.Specials.MutantsSplashDamageMult);
                     splash = DealSplashDamage(null, splashDamage);
@@ -1466,11 +1466,11 @@ namespace A
             ExpireHitSpell();
             // When the condition checked here holds, the attacker enters the caged slave and
             // leaves the field, carrying its health fraction with it.
-            if ((int)building.E.L == VQ.C(52108) && building.E.C.Count == 0 && (int)building.E == VQ.C(52112) && XP.H(bqw.M, XP.D(VQ.C(52116))) && XP.H(WarriorModel.M, XP.D(VQ.C(52120)))) {
-                building.E.SlaveInCage.cxn();
-                building.E.SlaveInCage.C = XP.D(WarriorModel.M, WarriorModel.N);
+            if ((int)building.LevelObj.LevelObj == VQ.C(52108) && building.Prisoners.Warriors.Count == 0 && (int)building.ObjState == VQ.C(52112) && XP.H(bqw.M, XP.D(VQ.C(52116))) && XP.H(WarriorModel.M, XP.D(VQ.C(52120)))) {
+                building.Widgets.SlaveInCage.cxn();
+                building.Widgets.SlaveInCage.set_C(XP.D(WarriorModel.M, WarriorModel.N));
                 Target = null;
-                God.cwx(building.E, WarriorModel);
+                God.cwx(building.LevelObj, WarriorModel);
                 if ((int)Game.SharedState.Side == VQ.C(52124)) {
                     Battle.BattleStatistics.S += VQ.C(52128);
                     if (Battle.BattleStatistics.S >= VQ.C(52132)) {
@@ -1504,7 +1504,7 @@ namespace A
             if (WarriorModel.Side == Game.SharedState.Side) {
                 Game.SharedState.DamageDoneByPlayerWarriors += damage.dfh();
             }
-            if ((int)WarriorModel.L != 0 && (int)WarriorModel.L != VQ.C(52152)) {
+            if ((int)WarriorModel.WarriorType != 0 && (int)WarriorModel.WarriorType != VQ.C(52152)) {
                 victim.WasHurt = VQ.C(52156) != 0;
             }
             victim.D(WarriorModel.Position, damage);
@@ -1512,7 +1512,7 @@ namespace A
             if (XP.IsLessOrEqual(victim.WarriorModel.M, XP.D(VQ.C(52160)))) {
                 brx += VQ.C(52164);
             }
-            if ((int)WarriorModel.L == VQ.C(52168) || (int)WarriorModel.L == VQ.C(52172)) {
+            if ((int)WarriorModel.WarriorType == VQ.C(52168) || (int)WarriorModel.WarriorType == VQ.C(52172)) {
                 if (brt) {
                     XP splashDamage = XP.C(damage, Global.Consts.Battle.Warriors.Specials.MutantsSplashDamageMult);
                     damage = XP.E(damage, DealSplashDamage(victim, splashDamage));
@@ -1524,10 +1524,12 @@ namespace A
 
         private void UpdateVisuals(XP deltaTime)
         {
-            WarriorModel.O = CQ.dft(bru);
-            if (XP.H(WarriorModel.O, XP.D(VQ.cte(52176)))) {
+            // The warrior's own O, N, M and C (helper BW3): PoisonAmount, PoisonBlend,
+            // BlackOutAmount and Level, the appearance values of BC in their order.
+            WarriorModel.PoisonAmount = CQ.dft(bru);
+            if (XP.H(WarriorModel.PoisonAmount, XP.D(VQ.cte(52176)))) {
                 brv.dal(deltaTime, Global.Consts.Battle.Warriors.PoisonedBlinkingDuration);
-                WarriorModel.N = CQ.G(XP.C(brv.Value, CQ.cnb));
+                WarriorModel.PoisonBlend = CQ.G(XP.C(brv.Value, CQ.cnb));
             }
             switch ((int)bsg - VQ.C(52180))
             {
@@ -1536,8 +1538,8 @@ namespace A
                     break;
                 case 2:
                 case 3:
-                    if (XP.IsLessOrEqual(WarriorModel.M, XP.D(VQ.cte(52184)))) {
-                        WarriorModel.M = WarriorModel.C;
+                    if (XP.IsLessOrEqual(WarriorModel.BlackOutAmount, XP.D(VQ.cte(52184)))) {
+                        WarriorModel.BlackOutAmount = WarriorModel.Level;
                     }
                     break;
             }
@@ -1578,7 +1580,7 @@ namespace A
             if (bqw != null) {
                 // A locked target or the chase target is only re-checked after being stuck enough
                 // times. The search range then shrinks to the current target's distance.
-                if ((!hasSpell && bqw.L) || bqw == ChaseTarget) {
+                if ((!hasSpell && bqw.IsTargeted) || bqw == ChaseTarget) {
                     if (bsb < (!ShouldRetreat() ? VQ.C(52212) : VQ.C(52208))) {
                         return;
                     }
@@ -1593,7 +1595,7 @@ namespace A
             using (LinkedList<BC>.Enumerator enumerator = Game.World.Rules.C(enemySide).GetEnumerator()) {
                 while (enumerator.MoveNext()) {
                     BC candidate = enumerator.Current;
-                    if (XP.H(candidate.M, XP.D(VQ.C(52224))) && candidate.M && candidate.M < Global.Consts.Battle.Warriors.MaxWarriorsAttackOneWarrior) {
+                    if (XP.H(candidate.M, XP.D(VQ.C(52224))) && candidate.InPool && candidate.Batch < Global.Consts.Battle.Warriors.MaxWarriorsAttackOneWarrior) {
                         LD waypoint = candidate.Info.CurrentWaypoint;
                         if (waypoint != null) {
                             bool approaching = VQ.C(52228) != 0;
@@ -1657,7 +1659,7 @@ namespace A
                 }
                 bqp = bqv.Dequeue();
                 ZP detourOffset = ZP.K(bqq.Place, bqp.Place);
-                bqs = XP.F(detourOffset.G(), bqp.C);
+                bqs = XP.F(detourOffset.G(), bqp.TimeAtPlace);
             } else if (bqu.Count > VQ.C(52284)) {
                 bqx = VQ.C(52288) != 0;
                 bsg = (EWarriorState)VQ.C(52292);
@@ -1668,8 +1670,8 @@ namespace A
                     bqq = new LD(ZP.D(WarriorModel.Position), XP.D(VQ.cte(52300)));
                 }
                 bqp = bqu.Dequeue();
-                ZP routeOffset = ZP.K(bqq.C, bqp.C);
-                bqs = XP.F(routeOffset.G(), bqp.C);
+                ZP routeOffset = ZP.K(bqq.Place, bqp.Place);
+                bqs = XP.F(routeOffset.G(), bqp.TimeAtPlace);
             } else {
                 bqx = VQ.C(52304) != 0;
                 bqq = CurrentWaypoint;
@@ -1685,7 +1687,7 @@ namespace A
                 }
             }
             if (XP.H(Model.M, XP.D(VQ.cte(52312)))) {
-                if (CurrentWaypoint != null && CurrentWaypoint.C == VQ.C(52316)) {
+                if (CurrentWaypoint != null && (int)CurrentWaypoint.State == VQ.C(52316)) {
                     Target = (CurrentWaypoint as PC).C.Model;
                     Model.K.animation.CrossFade(UQ.C(30775));
                 } else {
@@ -1702,7 +1704,7 @@ namespace A
         private XP BaseDamage()
         {
             XP timeFactor = Battle.dej(WarriorModel.Side);
-            XP minDamage = Game.SharedState.ItemManager.D(WarriorModel.L);
+            XP minDamage = Game.SharedState.ItemManager.D(WarriorModel.WarriorType);
             XP maxDamage = Game.SharedState.ItemManager.E(WarriorModel.WarriorType);
             XP damage = XP.C(XP.E(minDamage, XP.C(XP.F(maxDamage, minDamage), timeFactor)), WarriorModel.O);
             return damage;
@@ -1752,7 +1754,7 @@ namespace A
 
         public bool czq()
         {
-            return (!XP.IsLessOrEqual(WarriorModel.M, XP.D(VQ.cte(52328))) || WarriorModel.L || bsh) ? VQ.C(52340) != 0 : (bsg == (EWarriorState)VQ.C(52332) ? 1 : 0) == VQ.C(52336);
+            return (!XP.IsLessOrEqual(WarriorModel.M, XP.D(VQ.cte(52328))) || WarriorModel.IsMarked || bsh) ? VQ.C(52340) != 0 : (bsg == (EWarriorState)VQ.C(52332) ? 1 : 0) == VQ.C(52336);
         }
 
         /// <summary>

@@ -36,7 +36,7 @@ namespace A
         {
             get
             {
-                return this.owner.L;
+                return this.owner.Radius;
             }
         }
 

@@ -356,5 +356,23 @@ namespace A
             get { return startDistance; }
             set { startDistance = value; }
         }
+
+        // The warrior logic's bool L (helper BW3), which C# cannot hold beside get_L (side):
+        // whether the model is in its side's list of player-chosen targets (UK keeps it in Copy).
+        public bool IsTargeted
+        {
+            get { return copy != null; }
+        }
+
+        // The input's get_L() (VH's tap test, helper FINAL): the model's hit area (MapBounds:
+        // SphereMapBounds, CircleMapBounds), read as Bounds at the call site since get_L is the
+        // side. Its declaration and whoever assigns it are lost with the rest of the model.
+        protected MapBounds bounds;
+
+        public MapBounds Bounds
+        {
+            get { return bounds; }
+            set { bounds = value; }
+        }
     }
 }

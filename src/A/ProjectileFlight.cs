@@ -22,7 +22,7 @@ namespace A
 
         protected XP verticalSpeed = XP.D(VQ.cte(49640));
 
-        protected AQ position = AQ.K;
+        protected AQ position = AQ.get_K();
 
         protected AQ rotation = default(AQ);
 
@@ -225,15 +225,15 @@ namespace A
         public void Update(XP deltaTime)
         {
             this.elapsedTime = XP.E(this.elapsedTime, deltaTime);
-            this.progress.C = CQ.dft(XP.D(this.elapsedTime, this.duration));
-            this.position = this.GetPosition(this.progress.C);
+            this.progress.Value = CQ.dft(XP.D(this.elapsedTime, this.duration));
+            this.position = this.GetPosition(this.progress.Value);
             // Rotation is updated only while progress is not done; it faces from the current point
             // toward a point a little further along.
             if (!this.progress.D())
             {
-                OM next = new OM(this.progress.C);
+                OM next = new OM(this.progress.Value);
                 next.E(XP.D(VQ.cte(49612)), this.duration);
-                AQ nextPosition = this.GetPosition(next.C);
+                AQ nextPosition = this.GetPosition(next.Value);
                 this.rotation = new AQ(XP.D(VQ.C(49616)), XP.E(Global.Math.FindRotationAroundZ(this.position, nextPosition), XP.D(VQ.C(49620))), Global.Math.FindRotationVertical(this.position, nextPosition));
             }
         }

@@ -48,7 +48,7 @@ namespace A
 			V building = battle.Game.World.Timers.ctt((ELevelObj)((int)side != VQ.C(46344) ? VQ.C(46352) : VQ.C(46348)));
 			if (building != null)
 			{
-				foreach (AL entry in building.Soul.get_E().get_C())
+				foreach (AL entry in building.Soul.Prisoners.Warriors)
 				{
 					total += XP.C(entry.ValueB);
 				}
@@ -69,7 +69,7 @@ namespace A
 			V building = battle.Game.World.Timers.ctt((ELevelObj)((int)side != VQ.C(46368) ? VQ.C(46376) : VQ.C(46372)));
 			if (building != null)
 			{
-				foreach (AL entry in building.Soul.get_E().get_C())
+				foreach (AL entry in building.Soul.Prisoners.Warriors)
 				{
 					if (XP.H(entry.ValueA, XP.D(VQ.C(46380))))
 					{
@@ -270,7 +270,7 @@ namespace A
 				return VQ.C(46488) != 0;
 			}
 
-			if ((int)target.Info.get_E() != VQ.C(46492) && (int)target.Info.get_E() != VQ.C(46496))
+			if ((int)target.Info.State != VQ.C(46492) && (int)target.Info.State != VQ.C(46496))
 			{
 				return VQ.C(46500) != 0;
 			}

@@ -53,7 +53,7 @@ namespace A
         public void D(Battle battle, XP difficulty)
         {
             this.lr = battle;
-            this.marketplace = battle.BattleGUI.C;
+            this.marketplace = battle.BattleGUI.Marketplace;
             XP delay = XP.C(CQ.F(XP.D(0.0), XP.D(0.0), difficulty), XP.D(Random.Range(1f, 2f)));
             this.D(battle, difficulty, delay);
         }
@@ -83,7 +83,7 @@ namespace A
             {
                 // Only state A buildings pass this check, so state lists asking for B or C never
                 // match and those branches return nothing.
-                if (building.Soul.E != ELevelObjState.A)
+                if (building.Soul.ObjState != ELevelObjState.A)
                 {
                     continue;
                 }
@@ -141,7 +141,7 @@ namespace A
                         break;
                 }
 
-                if (!states.Contains(building.Soul.E))
+                if (!states.Contains(building.Soul.ObjState))
                 {
                     continue;
                 }
@@ -176,7 +176,7 @@ namespace A
         {
             XP progress = XP.D(building.M, building.N);
             XP range = CQ.J(XP.D(100.0), XP.D(200.0), progress);
-            int level = building.M;
+            int level = building.Batch;
             XP levelFactor = XP.D(Mathf.Clamp01(level / 2000f));
             XP score = XP.C(range, levelFactor);
             return XP.C(score, score);
@@ -186,7 +186,7 @@ namespace A
         {
             XP progress = XP.D(building.M, building.N);
             XP range = CQ.J(XP.D(50.0), XP.D(100.0), progress);
-            int level = building.M;
+            int level = building.Batch;
             XP levelFactor = XP.D(Mathf.Clamp01(level / 1000f));
             XP score = XP.C(range, levelFactor);
             return XP.C(score, score);
@@ -206,7 +206,7 @@ namespace A
         {
             XP progress = XP.D(building.M, building.N);
             XP range = CQ.J(XP.D(50.0), XP.D(100.0), progress);
-            int level = building.M;
+            int level = building.Batch;
             XP levelFactor = XP.D(Mathf.Clamp01(level / 2000f));
             XP score = XP.C(range, levelFactor);
             return XP.C(score, score);

@@ -16,13 +16,13 @@ namespace A
 			// The text colour is chosen from the Side reported by get_F().
 			var _fontColor = (int)this.SharedState.Side != VQ.C(15892) ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMenuInfoTextColour;
 
-			_amountDisplay1 = new PurchaseAmountDisplay(this.get_F(), _texts, m_SharedPanelsElements.m_texBattleResourcesPics[VQ.C(15896)], m_CommonElements.FontSmall, _fontColor, PurchaseAmount1, m_PanelSorting + VQ.C(15900));
-			_amountDisplay2 = new PurchaseAmountDisplay(this.get_F(), _texts, m_SharedPanelsElements.m_texBattleResourcesPics[VQ.C(15904)], m_CommonElements.FontSmall, _fontColor, PurchaseAmount2, m_PanelSorting + VQ.C(15908));
+			_amountDisplay1 = new PurchaseAmountDisplay(this.World, _texts, m_SharedPanelsElements.m_texBattleResourcesPics[VQ.C(15896)], m_CommonElements.FontSmall, _fontColor, PurchaseAmount1, m_PanelSorting + VQ.C(15900));
+			_amountDisplay2 = new PurchaseAmountDisplay(this.World, _texts, m_SharedPanelsElements.m_texBattleResourcesPics[VQ.C(15904)], m_CommonElements.FontSmall, _fontColor, PurchaseAmount2, m_PanelSorting + VQ.C(15908));
 			// The currency boxes get a sorting value offset from the panel's sorting, like every
 			// other child of this panel.
 			InGameCurrencyBoxes = new RE(m_Battle, m_CommonElements, m_SharedPanelsElements, IsShopMenu, m_PanelSorting - VQ.C(15912));
 
-			_descriptionText = new R(this.get_F(), m_CommonElements.FontSmall, XP.D(VQ.cte(15916)), m_PanelSorting + VQ.C(15920), (EHorizontalAlignment)VQ.C(15924));
+			_descriptionText = new R(this.World, m_CommonElements.FontSmall, XP.D(VQ.cte(15916)), m_PanelSorting + VQ.C(15920), (EHorizontalAlignment)VQ.C(15924));
 			_descriptionText.I(ZP.D(new UnityEngine.Vector2((float)(Stage.ScreenWidth / VQ.C(15928)), (float)(Stage.ScreenHeight / VQ.C(15932)))), new ZP(XP.C(this.SpritePanelBackground.get_H(), XP.D(VQ.cte(15936))), XP.D(this.SpritePanelBackground.get_I(), XP.D(VQ.C(15940)))), string.Empty);
 			_descriptionText.H(Global.Consts.UI.FontColour.OrderMoney);
 			_descriptionText.set_J(XP.D(VQ.cte(15944)));

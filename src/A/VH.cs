@@ -201,7 +201,7 @@ namespace A
             XP range = offset.G();
             foreach (W unit in this.scene.Warriors)
             {
-                if (unit.get_L().C(((L)camera).get_L(), target, range))
+                if (unit.Bounds.IsHit(((L)camera).get_L(), target, range))
                 {
                     // Candidates are ranked by distance to the tapped ground point, not to the
                     // camera. The closest one accepted by XP.G against nearest wins.
@@ -257,7 +257,7 @@ namespace A
                 this.previousTouches.Clear();
                 foreach (ZP touch in this.currentTouches)
                 {
-                    Vector2 position = ZP.C(touch);
+                    Vector2 position = ZP.ToVector2(touch);
                     this.previousTouches.Add(ZP.D(position));
                 }
             }
@@ -428,7 +428,7 @@ namespace A
                     {
                         XP reach = XP.E(radius, ((W)unit).Radius);
                         XP reachSquared = XP.C(reach, reach);
-                        if (unit.get_L().czq() && XP.IsLessOrEqual(AQ.T(((L)unit).get_L(), target).H(), reachSquared))
+                        if (unit.Info.czq() && XP.IsLessOrEqual(AQ.T(((L)unit).get_L(), target).H(), reachSquared))
                         {
                             found = VQ.C(27172) != 0;
                             break;
@@ -557,7 +557,7 @@ namespace A
                 {
                     // Counts the two Soul collections of the first building of that type. Nothing
                     // is checked if no such building exists.
-                    int count = building.Soul.get_E().get_C().Count + building.Soul.get_F().get_C().Count;
+                    int count = building.Soul.Prisoners.get_C().Count + building.Soul.FreedPrisoners.get_C().Count;
                     if (count >= VQ.C(27348))
                     {
                         Achievement achievement = this.battle.Game.SharedState.Achievements.C((EOrderAchievementType)VQ.C(27352));

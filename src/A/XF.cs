@@ -93,7 +93,7 @@ namespace A
         protected ZD F(EMissionsPanelPic a, string b)
         {
             FastTexture picture = this.afy[(int)a];
-            I button = new I(base.get_F(), picture, this.buttonTextures, this.buttonFont, base.SharedState.Side);
+            I button = new I(base.World, picture, this.buttonTextures, this.buttonFont, base.SharedState.Side);
             button.set_E(this.SpritePanelBackground.get_E() + VQ.C(16668));
             button.set_L(base.SharedState.Texts.C(b));
             button.set_L(XP.D(VQ.cte(16672)));

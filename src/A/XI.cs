@@ -784,8 +784,8 @@ namespace A
 				logic.HomeBuilding = null;
 				logic.Homeless = true;
 				logic.L();
-				warrior.IsFlagged = true;
-				warrior.P = true;
+				warrior.set_L(true);
+				warrior.set_P(true);
 			}
 			return warrior;
 		}
@@ -823,10 +823,10 @@ namespace A
 				warrior = CreateWarrior(item, spawnPosition, ((L)levelObj).Position);
 				if (item.IsFlagged)
 				{
-					warrior.P = true;
+					warrior.set_P(true);
 				}
 				logic = warrior.Info;
-				logic.G = true;
+				logic.set_G(true);
 				if (game.SharedState.Side == ESide.Order)
 				{
 					battle.BattleStatistics.R += 1;
@@ -890,7 +890,7 @@ namespace A
 						Warriors.HealOnSpawn)), ((W)spawned).N);
 					if (XP.IsEqual(((W)spawned).M, ((W)spawned).N))
 					{
-						spawnedLogic.G = true;
+						spawnedLogic.set_G(true);
 					}
 					spawnedLogic.F(waypoint);
 					spawnedLogic.U();

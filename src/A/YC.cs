@@ -29,7 +29,7 @@ namespace A
         public void D(Battle battle, XP difficulty)
         {
             this.lr = battle;
-            this.marketplace = battle.BattleGUI.C;
+            this.marketplace = battle.BattleGUI.Marketplace;
             XP delay = XP.C(CQ.F(XP.D(0.0), XP.D(1.0), difficulty), XP.D(Random.Range(0f, 1f)));
             this.D(battle, difficulty, delay);
         }

@@ -160,5 +160,19 @@ namespace A
 		{
 			return point.cmr >= XMin && point.cmr < XMax && point.cms >= YMin && point.cms < YMax;
 		}
+
+		// BK's names for the edges (helper BW3): C/D = XMin/XMax, E/F = YMin/YMax (BK clamps
+		// them to the texture and divides by the width E and height F).
+		[System.Runtime.CompilerServices.SpecialName]
+		public XP get_C () { return XMin; }
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public XP get_D () { return XMax; }
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public XP get_E () { return YMin; }
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public XP get_F () { return YMax; }
 	}
 }

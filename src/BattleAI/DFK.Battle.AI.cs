@@ -812,7 +812,7 @@ namespace BattleAI
     protected bool IsFearTime()
     {
       EDayTime time = (EDayTime)((int)m_side != VQ.C(6376) ? VQ.C(6384) : VQ.C(6380));
-      bool ret = (this.CheckFearTimer() ? VQ.C(6388) : (m_battle.BattleTime.C == time ? 1 : 0)) != 0;
+      bool ret = (this.CheckFearTimer() ? VQ.C(6388) : (m_battle.BattleTime.DayTime == time ? 1 : 0)) != 0;
       return ret;
     }
 
