@@ -2012,13 +2012,13 @@ namespace A
 			case EWarrior.Knight:
 			case EWarrior.Paladin:
 			case EWarrior.ChiefPaladin:
-				return ESide.Chaos;
+				return ESide.Order;
 				
 			case EWarrior.Goblin:
 			case EWarrior.Orc:
 			case EWarrior.Mutant:
 			case EWarrior.SuperMutant:
-				return ESide.Order;
+				return ESide.Chaos;
 				
 			default:
 				return ESide.Neutral;
@@ -2035,14 +2035,14 @@ namespace A
 			case EEnchantment.Repair:
 			case EEnchantment.Explosives:
 			case EEnchantment.DoubleEffort:
-				result = ESide.Chaos;
+				result = ESide.Order;
 				break;
 				
 			case EEnchantment.PatchUp:
 			case EEnchantment.Fear:
 			case EEnchantment.Spikes:
 			case EEnchantment.Overwork:
-				result = ESide.Order;
+				result = ESide.Chaos;
 				break;
 			}
 			

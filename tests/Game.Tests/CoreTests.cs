@@ -32,4 +32,42 @@ public class CoreTests
         Assert.Equal(10, Global.Math.ClampI(42, 0, 10));
         Assert.Equal(4, Global.Math.ClampI(7, 4, 2));
     }
+
+    private sealed class Box
+    {
+        public int Prepared, Reset;
+    }
+
+    private sealed class BoxPool : Pool<Box>
+    {
+        public int Made;
+        public BoxPool(int startSize) : base(startSize) { }
+        public override Box Create() { Made++; return new Box(); }
+        public override void Prepare(Box obj) { obj.Prepared++; }
+        public override void Reset(Box obj) { obj.Reset++; }
+    }
+
+    // The pools the world draws its elements from: the last returned item is handed out first,
+    // Fill tops the spare items up to the start size, and an empty pool makes a new one.
+    [Fact]
+    public void PoolReusesTheLastReturnedItemAndFillsToItsStartSize()
+    {
+        BoxPool pool = new BoxPool(2);
+        pool.Fill();
+        Assert.Equal(2, pool.Made);
+        Box a = pool.Get();
+        pool.Get();
+        Box c = pool.Get();
+        Assert.Equal(3, pool.Made);
+        Assert.Equal(1, a.Prepared);
+
+        pool.Return(a);
+        pool.Return(c);
+        Assert.Same(c, pool.Get());
+        Assert.Equal((2, 1), (c.Prepared, c.Reset));
+        Assert.Same(a, pool.Get());
+        Assert.Equal(3, pool.Made);
+        pool.Fill();
+        Assert.Equal(5, pool.Made);
+    }
 }

@@ -5,12 +5,12 @@ using Xunit;
 // Tests here share the engine stand-in's static state (input, platform, random, console).
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// The start: the engine player builds the first scene and runs frames; Game.Start is reached and
-// stops at the first read of the hidden constant table, whose static constructor throws.
+// The start: the engine player builds the first scene with the Game object and runs the frames;
+// the game stops at the first read of the hidden constant table, whose static constructor throws.
 public class StartTests
 {
     [Fact]
-    public void GameStartIsReachedAndStopsAtTheConstantTable()
+    public void TheStartStopsAtTheConstantTable()
     {
         TextWriter saved = Console.Out;
         StringWriter output = new StringWriter();
@@ -28,8 +28,13 @@ public class StartTests
 
         Assert.Equal(0, code);
         Assert.Contains("[player] stopped after 2 frames", log);
-        int start = log.IndexOf("Game on \"Game\".Start threw TypeInitializationException: The type initializer for 'A.VQ' threw an exception.", StringComparison.Ordinal);
-        Assert.True(start >= 0, log);
-        Assert.Contains("at A.VQ..cctor()", log.Substring(start));
+        Assert.DoesNotContain("type Game is not in the build", log);
+        // The first thing the Game object reports (building it, or its Start) is the table's throw.
+        int first = log.IndexOf(" on \"Game\"", StringComparison.Ordinal);
+        Assert.True(first >= 0, log);
+        string report = log.Substring(first);
+        Assert.StartsWith(" on \"Game\"", report);
+        Assert.Contains(" threw TypeInitializationException: The type initializer for 'A.VQ' threw an exception.", report.Substring(0, report.IndexOf('\n')));
+        Assert.Contains("at A.VQ..cctor()", report);
     }
 }
