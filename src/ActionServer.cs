@@ -619,4 +619,17 @@ public static class ActionServerSettings
             return int.TryParse(Environment.GetEnvironmentVariable("ACTION_SERVER_UDP_PORT"), out port) ? port : Global.Consts.ActionServer.PortUDP;
         }
     }
+
+    /// <summary>
+    /// The longest text of one datagram fragment (Consts.ActionServer.UDPWrapperSize): the relay
+    /// stand-in's setting RELAY_WRAPPER_SIZE, with the relay's default when it is not set.
+    /// </summary>
+    public static int WrapperSize
+    {
+        get
+        {
+            int size;
+            return int.TryParse(Environment.GetEnvironmentVariable("RELAY_WRAPPER_SIZE"), out size) ? size : 1000;
+        }
+    }
 }

@@ -553,6 +553,12 @@ public partial class Battle : Stage
             m_battleGUI.set_H(A.VQ.C(64318) != 0);
             // Subtract after displaying so the first frame shows the full time left.
             m_timeToSurviveLeft = A.XP.F(m_timeToSurviveLeft, deltaTime);
+            // Written for the lost end of a survival battle: the player who outlasts the time
+            // wins (G(bool) is the local victory, as for the main building in G(V)).
+            if (!A.XP.H(m_timeToSurviveLeft, A.XP.D(0)))
+            {
+                this.G(false);
+            }
         }
         else
         {
@@ -1107,10 +1113,12 @@ public partial class Battle : Stage
     /// </summary>
     public override void Init(A.DC world)
     {
+        // The base stage drops every update handler added before it (Stage.Init: overrides call
+        // it first), so it runs before the GUI's panels register their buttons' updates.
+        base.Init(world);
         this.CreateBattle(world);
         m_battleGUI.D(world);
         this.Game.SharedState.Achievements.C();
-        base.Init(world);
         this.JoinBattle(world);
     }
 
@@ -3428,7 +3436,7 @@ public partial class Battle : Stage
                     }
 
                     m_god.D(step);
-                    world.Souls.Update(step);
+                    world.Effects.Update(step);
                     if ((int)m_gameState != A.VQ.C(66654))
                     {
                         m_ai.C(step);
@@ -3683,6 +3691,7 @@ public partial class Battle : Stage
         this.TargetingManager.C((A.W)building, ((A.W)building).get_L(), A.VQ.C(66730) != 0);
         this.Game.World.Projectiles.C(building);
         m_projectilesManager.C((A.W)building);
+        m_ai.C(building);
     }
 
     public void M(A.BC warrior)

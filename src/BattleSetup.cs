@@ -136,10 +136,17 @@ public partial class Battle
             // The waiting panel Update consults while the players are not in step.
             m_battleGUI.StartPanel = new A.LJ();
             m_battleGUI.StartPanel.C(this, world, 740);
+            // Shown at once: once up, it waits for the connection and the players' step (Update).
+            m_battleGUI.StartPanel.D();
         }
 
         m_autoSpawn = new AutoSpawn();
         m_autoSpawn.C(this);
+        // The computer plays the other side of a single-player battle.
+        if (!m_multiplayer)
+        {
+            m_ai.C(this, A.FJ.C(state.Side), state.Difficulty);
+        }
 
         if (this.G())
         {

@@ -258,8 +258,11 @@ public partial class CampaignMap : Stage
    #region Private methods
    private void PayForBattleStart()
    {
-      // Start costs are charged once, on return to the map. BattleStartType is reset to None at
-      // the end, so a later entry does not charge again.
+      // Refunds an unused start bonus on return to the map: the shared panels charged its
+      // diamonds (and the powerups' gold) when the battle was requested; EndGame clears
+      // BattleStartType and GoldSpentOnPowerups after a battle that ended, so only a battle left
+      // without the results gets them back. BattleStartType is reset to None at the end, so a
+      // later entry does not refund again.
       if (G.BattleStartType != EBattleStartType.None)
       {
          switch (G.BattleStartType)
@@ -275,8 +278,8 @@ public partial class CampaignMap : Stage
                Game.MainServerCommunications.C("Coins", "Diamonds", "Start Best", "Stats", Global.Consts.Battle.StartBonuses.Best.PriceDiamonds, "d");
                break;
          }
-         // Gold for powerups is only charged inside the start-type branch, so with start type None
-         // any stored gold spend stays unpaid.
+         // Gold for powerups is only refunded inside the start-type branch, so with start type
+         // None any stored gold spend stays spent.
          if (G.GoldSpentOnPowerups > 0)
          {
             G.PlayerGold.E(this.Game.SharedState.GoldSpentOnPowerups);

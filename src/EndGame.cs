@@ -1354,6 +1354,11 @@ public partial class EndGame : Stage
 		// current frame's state.
 		CheckSkipTap(Game.Stylus);
 		UpdateContextHelp(TimePassed);
+		// The device's back key, polled each frame as CampaignMap polls it.
+		if (Input.GetKeyDown(KeyCode.Escape))
+		{
+			BackKeyPressed();
+		}
 	}
 
 	public void OnGUI()
@@ -1377,11 +1382,22 @@ public partial class EndGame : Stage
 	}
 
 	/// <summary>
-	/// Game calls it when the application is paused on this stage. What it closed is not in this
-	/// source; it changes nothing.
+	/// Game calls it when the application is paused on this stage (where Battle pauses): the
+	/// panels opened over the results (shop, purchase, power-ups, password, social login, rate
+	/// the game) and the help window close, so the results panel is shown on resume. While the
+	/// leaving transition runs the manager is locked and nothing is shown again.
 	/// </summary>
 	public void ClosePanelsAndWindows()
 	{
+		if (PanelManager.CurrentPanel != null && (object)PanelManager.CurrentPanel != (object)ResultsPanel)
+		{
+			PanelManager.HideAll();
+			ShowResultsPanel();
+		}
+		if (Helper != null && Helper.IsVisible)
+		{
+			Helper.Hide();
+		}
 	}
 
 	/// <summary>

@@ -205,6 +205,8 @@ public class Game : MonoBehaviour
     protected void InitSharedState()
     {
         sharedStates.Update();
+        // The text table (GetText) is kept with the shared state, so it is loaded once with it.
+        SharedState.Texts = GetText();
     }
 
     public void UpdatePurchaseResult(string a)

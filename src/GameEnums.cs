@@ -394,8 +394,11 @@ public enum EGameType : int
 {
 	Campaign = 0,
 	Multiplayer = 1,
-	Defense = 2,
-	Empty = 3,
+	// CampaignMap's names: it sets Defense on a campaign map choice and Empty on entering the
+	// multiplayer lobby, where the battle, EndGame and the shared panels read Campaign and
+	// Multiplayer.
+	Defense = 0,
+	Empty = 1,
 }
 
 public enum EHelper : int
@@ -511,24 +514,26 @@ public enum ELevelObjType : int
 }
 
 /// <summary>
-/// The 34 battle items follow the board-texture order of TJ (texture pair 2*value, 2*value+1):
-/// Order buildings, warriors, enchantments, spells, then the same for Chaos. Values are indexes
-/// of the per-item use counters. None, Null and Z mark no item.
+/// The 34 battle items: values index the per-item use counters, so they start at 0. FJ builds one
+/// marketplace entry per value from Building_ScoutTower up to, but not including, Warrior_Goblin,
+/// so ScoutTower comes first and Goblin last. PK and VF switch on the item minus one base: the 16
+/// enchantments and spells sit at offsets 0-7 and 16-23 with eight other items between. TJ's
+/// board textures are picked per case, not by value. None, Null and Z mark no item.
 /// </summary>
 public enum EMarketplaceItem : int
 {
 	None = -1,
 	Null = -1,
 	Z = -1,
-	Building_Castle = 0,
-	Building_Cottage = 1,
-	Building_Temple = 2,
-	Building_GuardTower = 3,
-	Building_CannonTower = 4,
-	Warrior_Mercenary = 5,
-	Warrior_Knight = 6,
-	Warrior_Paladin = 7,
-	Warrior_ChiefPaladin = 8,
+	Building_ScoutTower = 0,
+	Building_Castle = 1,
+	Building_Cottage = 2,
+	Building_Temple = 3,
+	Building_GuardTower = 4,
+	Building_CannonTower = 5,
+	Warrior_Mercenary = 6,
+	Warrior_Knight = 7,
+	Warrior_Paladin = 8,
 	Enchantment_Armour = 9,
 	Enchantment_Repair = 10,
 	Enchantment_Explosives = 11,
@@ -540,20 +545,20 @@ public enum EMarketplaceItem : int
 	Building_MainCamp = 17,
 	Building_Trap = 18,
 	Building_Butchery = 19,
-	Building_ScoutTower = 20,
-	Building_PoisonTower = 21,
-	Warrior_Goblin = 22,
-	Warrior_Orc = 23,
-	Warrior_Mutant = 24,
-	Warrior_SuperMutant = 25,
-	Enchantment_PatchUp = 26,
-	Enchantment_Fear = 27,
-	Enchantment_Overwork = 28,
-	Enchantment_Spikes = 29,
-	Spell_Berserker = 30,
-	Spell_StoneSkin = 31,
-	Spell_Reanimate = 32,
-	Spell_Invisibility = 33,
+	Building_PoisonTower = 20,
+	Warrior_Orc = 21,
+	Warrior_Mutant = 22,
+	Warrior_ChiefPaladin = 23,
+	Warrior_SuperMutant = 24,
+	Enchantment_PatchUp = 25,
+	Enchantment_Fear = 26,
+	Enchantment_Overwork = 27,
+	Enchantment_Spikes = 28,
+	Spell_Berserker = 29,
+	Spell_StoneSkin = 30,
+	Spell_Reanimate = 31,
+	Spell_Invisibility = 32,
+	Warrior_Goblin = 33,
 	OrderArcher = 34,
 	OrderHook = 35,
 	OrderScorpion = 36,
@@ -749,8 +754,10 @@ public enum ESide : int
 	Good = 2,
 	Neutral = 3,
 	Sides = 3,
-	OrderExclusive = 4,
-	ChaosExclusive = 5,
+	// GetExclusiveSide (FJ.C(side)) gives the side other than the one passed: every caller
+	// reads it as the enemy side, so the side excluding Order is Chaos and the other way round.
+	OrderExclusive = 2,
+	ChaosExclusive = 1,
 	GodExclusive = 6,
 	A = 7,
 	B = 8,

@@ -1197,9 +1197,13 @@ public static class Global
 			public static float UDPResendMultiplierForSmallMessages = VQ.cte(55160);
 			public static float UDPResendMultiplierForFragmentedMessages = VQ.cte(55164);
 
-			// Used by AActionServer, absent from this source: values not in the source.
-			public static readonly int UDPWrapperSize;
-			public static readonly int UDPDefaultConnectionNumber;
+			// Used by AActionServer, absent from this source and from the table's offsets (55164 is
+			// followed by DailyRewards). The wrapper size comes from the setting the relay reads
+			// (ActionServerSettings.WrapperSize); the connection number keeps the 0 the field held
+			// (numbering starts after it, as the relay's does). Neither reads the table, so the
+			// framing runs without it.
+			public static int UDPWrapperSize { get { return ActionServerSettings.WrapperSize; } }
+			public const int UDPDefaultConnectionNumber = 0;
 		}
 
 		/// <summary>

@@ -113,6 +113,26 @@ public class SharedState : MonoBehaviour
 
     public List<PJ> ChaosMissionLists = new List<PJ>();
 
+    /// <summary>
+    /// Unity calls it when the object is built. Each side gets one mission list per campaign map
+    /// (0 to LastMapIndex) with one mission per star (MaxStars), none completed: the map's level
+    /// buttons (DI), the mission bars (XJ), the battle and the results read them by map number and
+    /// mission index, and nothing else fills them.
+    /// </summary>
+    private void Awake()
+    {
+        foreach (List<PJ> lists in new[] { OrderMissionLists, ChaosMissionLists })
+        {
+            while (lists.Count <= Global.Consts.Campaign.BattleMap.LastMapIndex)
+            {
+                PJ missions = new PJ();
+                for (int i = 0; i < Global.Consts.Campaign.MaxStars; i++)
+                    missions.get_C().Add(new VJ());
+                lists.Add(missions);
+            }
+        }
+    }
+
     public EBattleStartType BattleStartType = (EBattleStartType)VQ.C(61142);
 
     public int GoldSpentOnPowerups;
@@ -227,7 +247,7 @@ public class SharedState : MonoBehaviour
 
     public string PendingPurchaseItem = string.Empty;
 
-    public OH Achievements;
+    public OH Achievements = new OH();
 
     public bool RewardForPreviousAchievements = VQ.C(61178) != 0;
 

@@ -5,9 +5,10 @@ using UnityEngine;
 
 /// <summary>
 /// Keeps the game's SharedState across runs in PlayerPrefs: Update loads it, Save writes it. Each
-/// public field of a plain kind (number, flag, text, enumeration, date, fixed-point XP) is kept
-/// under "SharedState." and its name; fields of other kinds (lists, currencies, tables) are not
-/// kept. A field with no saved value keeps the value it has.
+/// public field of a plain kind (number, flag, text, enumeration, date, fixed-point XP, the
+/// currencies BQ, and the fixed-size int and bool arrays as comma-joined text) is kept under
+/// "SharedState." and its name; fields of other kinds (lists, tables) are not kept. A field with
+/// no saved value keeps the value it has.
 /// </summary>
 public class SharedStateManager
 {
@@ -29,7 +30,10 @@ public class SharedStateManager
         foreach (FieldInfo field in typeof(SharedState).GetFields(BindingFlags.Public | BindingFlags.Instance))
         {
             string key = KeyPrefix + field.Name;
-            if (!PlayerPrefs.HasKey(key))
+            // Update runs once, at the program's start (Game.InitShared): the first stage is the
+            // one the first scene's SharedState names (Game.Update loads it), not the name saved
+            // before the last scene change, which belongs to another scene.
+            if (!PlayerPrefs.HasKey(key) || field.Name == "NextStageName")
             {
                 continue;
             }
@@ -65,6 +69,20 @@ public class SharedStateManager
             else if (type == typeof(XP))
             {
                 field.SetValue(state, new XP(PlayerPrefs.GetInt(key), true));
+            }
+            else if (type == typeof(BQ))
+            {
+                ((BQ)field.GetValue(state)).Set(PlayerPrefs.GetInt(key));
+            }
+            else if (type == typeof(int[]) || type == typeof(bool[]))
+            {
+                // The array keeps its size; saved entries fill it from the start.
+                Array array = (Array)field.GetValue(state);
+                string[] parts = PlayerPrefs.GetString(key).Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                for (int i = 0; i < parts.Length && i < array.Length; i++)
+                {
+                    array.SetValue(type == typeof(int[]) ? (object)int.Parse(parts[i]) : parts[i] == "1", i);
+                }
             }
         }
     }
@@ -112,6 +130,18 @@ public class SharedStateManager
             else if (type == typeof(XP))
             {
                 PlayerPrefs.SetInt(key, ((XP)value).iValue);
+            }
+            else if (type == typeof(BQ))
+            {
+                PlayerPrefs.SetInt(key, ((BQ)value).GetValue());
+            }
+            else if (type == typeof(int[]))
+            {
+                PlayerPrefs.SetString(key, string.Join(",", (int[])value));
+            }
+            else if (type == typeof(bool[]))
+            {
+                PlayerPrefs.SetString(key, string.Join(",", Array.ConvertAll((bool[])value, b => b ? "1" : "0")));
             }
         }
         PlayerPrefs.Save();

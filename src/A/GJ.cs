@@ -11,9 +11,12 @@ namespace A
     /// value terms (value = base * growth^level + step * level) and the gold, diamond and star
     /// price of each level.
     ///
-    /// The table comes from the game's text table (UM) under keys made of the item's name, as
-    /// Q.P takes its texts; the original key and constant layout is not part of this source, so
-    /// an absent key gives the key itself and reading a number from it throws.
+    /// The rows are the item's stats as ZK lists them (Shop pairs row i with ZK.E(i), BattleRules
+    /// finds a ZK stat's row by its type), so the stat types are the constant-table entries ZK
+    /// reads for the item's group. The texts and numbers of the rows are the item's entries in the
+    /// hidden tables (text keys from the string table through the text table, numbers from the
+    /// constant table, as PK and ZK read theirs); their layout is not part of this source, so
+    /// those fields keep their defaults and nothing is put in their place.
     /// </summary>
     public sealed class GJ
     {
@@ -38,15 +41,9 @@ namespace A
         public GJ(UM texts, EMarketplaceItem item)
         {
             this.item = item;
-            string key = item.ToString();
-            name = texts.C(key);
-            description = texts.C(key + ".Description");
-            unlockGold = int.Parse(texts.C(key + ".Gold"));
-            unlockDiamonds = int.Parse(texts.C(key + ".Diamonds"));
-            unlockStars = int.Parse(texts.C(key + ".Stars"));
+            statTypes = GetStatTypes(item);
 
-            int rows = int.Parse(texts.C(key + ".Stats"));
-            statTypes = new EStatType[rows];
+            int rows = statTypes.Length;
             statNames = new string[rows];
             statLevelNames = new string[rows];
             statDescriptions = new string[rows];
@@ -57,35 +54,40 @@ namespace A
             goldPrices = new int[rows][];
             diamondPrices = new int[rows][];
             starPrices = new int[rows][];
-            for (int i = 0; i < rows; i++)
-            {
-                string rowKey = key + "." + i;
-                statTypes[i] = (EStatType)Enum.Parse(typeof(EStatType), texts.C(rowKey + ".Stat"));
-                statNames[i] = texts.C(rowKey + ".Name");
-                statLevelNames[i] = texts.C(rowKey + ".LevelName");
-                statDescriptions[i] = texts.C(rowKey + ".Description");
-                statMaxedDescriptions[i] = texts.C(rowKey + ".MaxedDescription");
-                baseValues[i] = XP.FromString(texts.C(rowKey + ".Base"));
-                growths[i] = XP.FromString(texts.C(rowKey + ".Growth"));
-                steps[i] = XP.FromString(texts.C(rowKey + ".Step"));
-                goldPrices[i] = ReadLevels(texts.C(rowKey + ".Gold"));
-                diamondPrices[i] = ReadLevels(texts.C(rowKey + ".Diamonds"));
-                starPrices[i] = ReadLevels(texts.C(rowKey + ".Stars"));
-            }
         }
 
         /// <summary>
-        /// One price per level, separated by spaces.
+        /// The item's stat types in ZK's order: the same constant-table entries ZK's constructor
+        /// reads for buildings, towers and warriors; other items have no stats.
         /// </summary>
-        private static int[] ReadLevels(string text)
+        private static EStatType[] GetStatTypes(EMarketplaceItem item)
         {
-            string[] parts = text.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-            int[] levels = new int[parts.Length];
-            for (int i = 0; i < parts.Length; i++)
+            switch (item)
             {
-                levels[i] = int.Parse(parts[i]);
+                case EMarketplaceItem.Building_Castle:
+                case EMarketplaceItem.Building_Cottage:
+                case EMarketplaceItem.Building_Temple:
+                case EMarketplaceItem.Building_MainCamp:
+                case EMarketplaceItem.Building_Butchery:
+                case EMarketplaceItem.Building_Trap:
+                    return new EStatType[] { (EStatType)VQ.C(49456), (EStatType)VQ.C(49460), (EStatType)VQ.C(49464), (EStatType)VQ.C(49468) };
+                case EMarketplaceItem.Building_GuardTower:
+                case EMarketplaceItem.Building_CannonTower:
+                case EMarketplaceItem.Building_ScoutTower:
+                case EMarketplaceItem.Building_PoisonTower:
+                    return new EStatType[] { (EStatType)VQ.C(49472), (EStatType)VQ.C(49476), (EStatType)VQ.C(49480), (EStatType)VQ.C(49484) };
+                case EMarketplaceItem.Warrior_Mercenary:
+                case EMarketplaceItem.Warrior_Knight:
+                case EMarketplaceItem.Warrior_Paladin:
+                case EMarketplaceItem.Warrior_Goblin:
+                case EMarketplaceItem.Warrior_Orc:
+                case EMarketplaceItem.Warrior_Mutant:
+                case EMarketplaceItem.Warrior_ChiefPaladin:
+                case EMarketplaceItem.Warrior_SuperMutant:
+                    return new EStatType[] { (EStatType)VQ.C(49488), (EStatType)VQ.C(49492), (EStatType)VQ.C(49496), (EStatType)VQ.C(49500) };
+                default:
+                    return new EStatType[0];
             }
-            return levels;
         }
 
         public EMarketplaceItem Item

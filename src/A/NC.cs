@@ -144,6 +144,8 @@ namespace A
       bC.G = FJ.M(warrior);
       ((W)bC).set_L(Color.white);
       bC.set_L(new LL(battle.Game, battle, bC, god));
+      // The tap test (VH) hits a warrior within its radius on the ground.
+      bC.Bounds = new CircleMapBounds(bC);
       ((W)bC).InPool = VQ.C(3640) != 0;
       ((W)bC).Batch = VQ.C(3644);
       Register(bC);

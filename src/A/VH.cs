@@ -866,8 +866,362 @@ namespace A
                 return;
             }
             this.UpdateTouches();
+            // While the intro's overlay swallows touches (BK.BlocksInput) the battle reads none.
+            if (this.battle.Overlay == null || !this.battle.Overlay.BlocksInput)
+            {
+                this.UpdateInput(a);
+            }
+            this.RunPendingOrder();
             this.UpdateCameraInertia(a);
             this.E(a);
+        }
+
+        // The per-frame touch dispatch (lost; written from the members above). touchState letters
+        // as used here: C idle, D pressed on the field, E panning, F pinching, G holding a strip
+        // item, H dragging an item, I scrolling the strip, J a press that belongs to someone else.
+        protected VH.Pinch pinch;
+
+        protected void UpdateInput(XP a)
+        {
+            PB camera = this.scene.Camera;
+            ZP pointer = this.overlay.get_C();
+            this.touchCount = this.currentTouches.Count;
+            this.touchDelta = pointer - this.touchLastPosition;
+            bool down = this.overlay.IsDown;
+            this.tapTimer = this.tapTimer + a;
+            switch (this.touchState)
+            {
+                case VH.TH.C:
+                    if (down)
+                    {
+                        this.Press(pointer);
+                    }
+                    break;
+                case VH.TH.D:
+                case VH.TH.E:
+                    if (!down)
+                    {
+                        if (this.touchState == VH.TH.D && this.TapEnabled)
+                        {
+                            this.Tap(pointer);
+                        }
+                        this.touchState = VH.TH.C;
+                    }
+                    else if (this.touchCount >= 2)
+                    {
+                        this.pinch = null;
+                        this.touchState = VH.TH.F;
+                    }
+                    else if (this.touchState == VH.TH.E || (pointer - this.touchStartPosition).G() > Global.Consts.UI.Drag.ActivationDistance)
+                    {
+                        this.touchState = VH.TH.E;
+                        this.Pan(camera, pointer, a);
+                    }
+                    break;
+                case VH.TH.F:
+                    if (!down || this.touchCount < 2)
+                    {
+                        this.pinch = null;
+                        this.touchState = down ? VH.TH.J : VH.TH.C;
+                    }
+                    else
+                    {
+                        this.Zoom(camera, a);
+                    }
+                    break;
+                case VH.TH.G:
+                    if (!down)
+                    {
+                        this.marketView.cxq();
+                        this.touchState = VH.TH.C;
+                    }
+                    else if ((pointer - this.dragStartPosition).G() > Global.Consts.UI.Drag.ActivationDistance)
+                    {
+                        ZP moved = pointer - this.dragStartPosition;
+                        // Pulled out of the strip (more up or down than sideways) the item is
+                        // dragged; moved along it, the strip scrolls.
+                        if (this.DragEnabled && CQ.I(moved.cms) > CQ.I(moved.cmr))
+                        {
+                            this.draggedItem = this.marketView.F();
+                            this.draggedItem.set_C(true);
+                            this.dragging = true;
+                            this.touchState = VH.TH.H;
+                            this.battle.MarketplaceInteraction.StartPlacing();
+                        }
+                        else
+                        {
+                            this.marketView.cxq();
+                            this.touchState = VH.TH.I;
+                        }
+                    }
+                    break;
+                case VH.TH.H:
+                    this.DragMarketplace(pointer);
+                    this.battle.MarketplaceInteraction.Tick(a);
+                    if (!down)
+                    {
+                        this.Drop(camera, this.draggedItem);
+                    }
+                    break;
+                case VH.TH.I:
+                    if (!down)
+                    {
+                        this.touchState = VH.TH.C;
+                    }
+                    else if (XP.H(a, XP.D(0)))
+                    {
+                        // The strip follows the finger through the inertia step (E), which keeps
+                        // the last speed after release.
+                        this.scrollVelocity = this.touchDelta.cmr.dfh() / a.dfh();
+                    }
+                    break;
+                default:
+                    if (!down)
+                    {
+                        this.touchState = VH.TH.C;
+                    }
+                    break;
+            }
+            this.touchLastPosition = pointer;
+        }
+
+        protected void Press(ZP pointer)
+        {
+            this.touchStartPosition = pointer;
+            this.touchLastPosition = pointer;
+            this.tapPosition = pointer;
+            this.tapTimer = XP.D(0);
+            this.scrollVelocity = 0f;
+            this.cameraVelocity = Vector3.zero;
+            int x = this.overlay.PosX;
+            int y = this.overlay.PosY;
+            // A press on a HUD button is the buttons' own.
+            if (this.item.C(x, y) != null)
+            {
+                this.touchState = VH.TH.J;
+                return;
+            }
+            if (this.marketView.D(x, y))
+            {
+                TJ entry = this.marketView.F();
+                this.dragStartPosition = pointer;
+                this.touchState = VH.TH.G;
+                // A locked item offers its unlock, one the player cannot pay for the missing
+                // resource.
+                if (entry.Locked)
+                {
+                    this.marketView.cxq();
+                    this.touchState = VH.TH.J;
+                    this.battle.BattleGUI.ShowUnlockPanel(entry);
+                }
+                return;
+            }
+            this.touchState = this.marketView.C(x, y) != EMarketplaceSelect.Close ? (this.ScrollEnabled ? VH.TH.I : VH.TH.J) : VH.TH.D;
+        }
+
+        protected void Tap(ZP pointer)
+        {
+            this.C(pointer);
+            W unit = this.selectedUnit;
+            if (unit != null && unit.get_L() != this.side)
+            {
+                // An enemy is marked (or unmarked) as the warriors' target, not selected.
+                this.selectedUnit = this.previousSelectedUnit;
+                if (this.TargetingEnabled)
+                {
+                    this.battle.J(unit);
+                }
+                return;
+            }
+            if (unit != null && (!this.SelectingEnabled || (unit is V ? !this.BuildingsEnabled : !this.WarriorsEnabled)))
+            {
+                this.selectedUnit = null;
+            }
+            this.battle.AB();
+        }
+
+        protected void Pan(PB camera, ZP pointer, XP a)
+        {
+            if (camera == null || !this.Options.PanEnabled)
+            {
+                return;
+            }
+            Vector3? from = camera.ctn(this.touchLastPosition);
+            Vector3? to = camera.ctn(pointer);
+            if (from.HasValue && to.HasValue)
+            {
+                Vector3 move = from.Value - to.Value;
+                camera.N(AQ.C(move));
+                this.cameraTarget += move;
+                if (XP.H(a, XP.D(0)))
+                {
+                    this.cameraVelocity = move / a.dfh();
+                }
+            }
+        }
+
+        protected void Zoom(PB camera, XP a)
+        {
+            if (camera == null)
+            {
+                return;
+            }
+            VH.Pinch now = this.ReadPinch(camera, this.pinch);
+            if (this.pinch != null && this.Options.ZoomEnabled && XP.H(now.Distance, XP.D(0)))
+            {
+                this.cameraTarget = AQ.D(now.Center);
+                camera.L(this.pinch.Distance / now.Distance, now.Center);
+                XP turn = now.Heading - this.pinch.Heading;
+                camera.M(turn, now.Center);
+                if (XP.H(a, XP.D(0)))
+                {
+                    this.rotationVelocity = -(turn / a).dfh();
+                }
+            }
+            this.pinch = now;
+        }
+
+        /// <summary>
+        /// The item is let go: over a valid target it is bought and used (or, short of resources,
+        /// the order waits in State while the buy-resource panel is open); otherwise it snaps back.
+        /// </summary>
+        protected void Drop(PB camera, TJ entry)
+        {
+            this.battle.MarketplaceInteraction.StopPlacing();
+            this.dragging = false;
+            Vector3? hit = camera == null ? null : camera.ctn(entry.Position);
+            bool placed = hit.HasValue && this.Use(entry, AQ.C(hit.Value), false);
+            this.OnItemDropped(entry, placed);
+            this.draggedItem = null;
+        }
+
+        protected bool Use(TJ entry, AQ target, bool paid)
+        {
+            bool afford = paid || entry.G();
+            switch (entry.ItemType)
+            {
+                case EMarketplaceItemType.Building:
+                {
+                    ELevelObj type = Marketplace.cxy(entry.ItemName);
+                    V building = this.battle.Game.World.Timers.C(ZP.D(AQ.D(target)), FJ.cxc(type));
+                    XP reach = building == null ? XP.D(0) : ((W)building).Radius + Global.Consts.Battle.LevelObjs.LevelUp.IconDropDistance;
+                    if (building == null || (ZP.D(AQ.D(target)) - ZP.D(AQ.D(((L)building).get_L()))).G() > reach || !this.battle.G(building, type) || (this.battle.G() && !building.Selectable))
+                    {
+                        return false;
+                    }
+                    if (!afford)
+                    {
+                        this.gesture = new CJ { C = new CJ.YI(entry, building, type) };
+                        break;
+                    }
+                    if (this.battle.Multiplayer)
+                    {
+                        this.battle.NetworkManager.C(type, target);
+                    }
+                    else if (!this.PlaceBuilding(entry, building, type))
+                    {
+                        return false;
+                    }
+                    this.OnBuildingBought(type, building);
+                    return true;
+                }
+                case EMarketplaceItemType.Warrior:
+                {
+                    EWarrior warrior = Marketplace.cxx(entry.ItemName);
+                    V home = this.battle.Game.World.Timers.ctt(FJ.cxf(warrior) == ESide.Order ? ELevelObj.OrderCastle : ELevelObj.ChaosCastle);
+                    if (home == null)
+                    {
+                        return false;
+                    }
+                    if (!afford)
+                    {
+                        this.gesture = new CJ { bca = new CJ.ZI(entry, target, home) };
+                        break;
+                    }
+                    if (this.battle.Multiplayer)
+                    {
+                        this.battle.NetworkManager.C(warrior, target);
+                    }
+                    else if (!this.battle.G(warrior, target, home))
+                    {
+                        return false;
+                    }
+                    this.OnWarriorBought(warrior);
+                    return true;
+                }
+                case EMarketplaceItemType.Enchantment:
+                {
+                    EEnchantment enchantment = Marketplace.cxw(entry.ItemName);
+                    if (!this.IsEnchantmentTargetInRange(enchantment, target))
+                    {
+                        return false;
+                    }
+                    if (!afford)
+                    {
+                        this.gesture = new CJ { bcb = new CJ.AJ(entry, enchantment, target) };
+                        break;
+                    }
+                    if (this.battle.Multiplayer)
+                    {
+                        this.battle.NetworkManager.C(enchantment, target);
+                    }
+                    else
+                    {
+                        this.battle.G(target, enchantment);
+                    }
+                    this.OnEnchantmentUsed(enchantment);
+                    return true;
+                }
+                case EMarketplaceItemType.Spell:
+                {
+                    ESpell spell = Marketplace.D(entry.ItemName);
+                    if (!this.IsSpellTargetInRange(entry, target))
+                    {
+                        return false;
+                    }
+                    if (!afford)
+                    {
+                        this.gesture = new CJ { bcc = new CJ.BJ(entry, spell, target) };
+                        break;
+                    }
+                    if (this.battle.Multiplayer)
+                    {
+                        this.battle.NetworkManager.C(spell, target);
+                    }
+                    else
+                    {
+                        this.battle.G(target, spell);
+                    }
+                    this.OnSpellUsed(spell);
+                    return true;
+                }
+                default:
+                    return false;
+            }
+            // Short of the item's resource: the order waits while the player buys what is missing.
+            this.battle.BattleGUI.ShowUnlockPanel(entry, entry.TargetCost - entry.GetAvailableResource());
+            return false;
+        }
+
+        /// <summary>
+        /// The HUD marks the waiting order handled once the missing resource is bought; the order
+        /// then runs as if dropped just now.
+        /// </summary>
+        protected void RunPendingOrder()
+        {
+            CJ order = this.gesture;
+            if (!order.Handled)
+            {
+                return;
+            }
+            this.gesture = new CJ();
+            this.gesture.Triggered = false;
+            TJ entry = order.C != null ? order.C.C : order.bca != null ? order.bca.C : order.bcb != null ? order.bcb.C : order.bcc != null ? order.bcc.C : null;
+            AQ target = order.C != null ? ((L)order.C.bce).get_L() : order.bca != null ? order.bca.bcg : order.bcb != null ? order.bcb.bcj : order.bcc != null ? order.bcc.bcl : default(AQ);
+            if (entry != null)
+            {
+                this.OnItemDropped(entry, this.Use(entry, target, true));
+            }
         }
 
         public bool ScrollEnabled

@@ -103,6 +103,16 @@ namespace A
         }
 
         /// <summary>
+        /// The countdown label follows the offer's remaining time, as on the slide-in button (FF).
+        /// Where the panel's pictures and texts sit on it is not in this source.
+        /// </summary>
+        public override void C(XP elapsed)
+        {
+            base.C(elapsed);
+            this.timerFormatter.C(base.SharedState.OneTimeOfferRemainingTime, elapsed);
+        }
+
+        /// <summary>
         /// Records a finished purchase in shared state: clears the in-progress flag, marks the
         /// offer ended, and sets the reward and update checks.
         /// </summary>

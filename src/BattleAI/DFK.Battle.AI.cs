@@ -645,6 +645,45 @@ namespace BattleAI
       }
     }
 
+    /// <summary>
+    /// Lost member, written from the fields and helpers of this class (the AI driver OC steps it
+    /// every battle step): after each order delay the side starts an attack (Acting) when the day
+    /// time favours it or its army outweighs the enemy's, and while attacking it withdraws
+    /// (EndTurn) when its home is low or its army keeps no more than m_withdrawBelow of the value
+    /// it set out with; after a withdrawal it sets up the next tactic.
+    /// </summary>
+    public void C(XP step)
+    {
+      if (!m_orderDelay.dal(step, m_orderDelayMax))
+      {
+        return;
+      }
+
+      switch (m_state)
+      {
+        case State.Setup:
+          if (IsFearTime() || MyUnitsOutnumberYou())
+          {
+            ResetForNextTactic(true);
+            StateMind = State.Acting;
+          }
+
+          break;
+        case State.Acting:
+          if (HasLowHomeHP() ||
+              XP.IsLessOrEqual(TotalUnitGameValue(), XP.C(m_battle.God.C(m_side).D, m_withdrawBelow)))
+          {
+            StateMind = State.EndTurn;
+          }
+
+          break;
+        default:
+          ResetForNextTactic(false);
+          StateMind = State.Setup;
+          break;
+      }
+    }
+
     protected int TotalUnits(bool neutralToo)
     {
       int Total = VQ.C(6220);

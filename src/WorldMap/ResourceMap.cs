@@ -564,8 +564,10 @@ namespace WorldMap
                 UpdatePlayerInfo();
         }
 
-        // The campaign map calls these members by letters: C = Buttons and Dimmed, E = the
-        // scroll and zoom step (before the stage update), F = the update (after the panels).
+        // The campaign map calls these members by letters: get_C = Buttons, set_C = shown (false
+        // when a panel opens, with its buttons hidden: the map is dimmed and its scrolling and
+        // buttons stop; true lights it again), E = the scroll and zoom step (before the stage
+        // update), F = the update (after the panels).
 
         [System.Runtime.CompilerServices.SpecialName]
         public UG get_C()
@@ -576,7 +578,7 @@ namespace WorldMap
         [System.Runtime.CompilerServices.SpecialName]
         public void set_C(bool value)
         {
-            Dimmed = value;
+            Dimmed = !value;
         }
 
         public void E(XP deltaTime)

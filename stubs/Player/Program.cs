@@ -1,9 +1,10 @@
 // Stand-in for the Unity engine's player loop (the engine is the game's host; see README.md).
 // It does the engine's part and no more: it builds the scene objects the game's code looks up,
 // sends the MonoBehaviour messages (Awake, Start, Update, LateUpdate, OnPostRender on the
-// cameras, OnGUI, OnApplicationQuit) by reflection, steps coroutines, logs the exception of a
-// message and goes on as the engine does, rebuilds the scene when Application.LoadLevel was
-// called (objects kept by DontDestroyOnLoad stay), and stops after the number of frames given.
+// cameras, OnGUI, OnApplicationFocus(true) after the first frame, OnApplicationQuit) by
+// reflection, steps coroutines, logs the exception of a message and goes on as the engine does,
+// rebuilds the scene when Application.LoadLevel was called (objects kept by DontDestroyOnLoad
+// stay), and stops after the number of frames given.
 //
 //   dotnet run --project stubs/Player -- FRAMES [FIRST_LEVEL_NAME]
 //
@@ -59,6 +60,10 @@ namespace Player
             for (frame = 0; frame < frames; frame++)
             {
                 RunFrame();
+                // The player window has focus from its start: the engine tells the started
+                // behaviours once, after their first frame.
+                if (frame == 0)
+                    SendToAll("OnApplicationFocus", true);
                 if (Application.PendingLevel != null)
                 {
                     string level = Application.PendingLevel;
@@ -149,7 +154,12 @@ namespace Player
                 return;
             try
             {
-                go.AddComponent(t);
+                Component c = go.AddComponent(t);
+                // Scene objects come from the scene file, whose loader leaves no serialized text
+                // null: a public string field without a value is empty (SharedState.NextStageName).
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public))
+                    if (f.FieldType == typeof(string) && f.GetValue(c) == null)
+                        f.SetValue(c, string.Empty);
             }
             catch (Exception e)
             {
@@ -266,25 +276,25 @@ namespace Player
             }
         }
 
-        private static void SendToAll(string message)
+        private static void SendToAll(string message, params object[] args)
         {
             foreach (MonoBehaviour mb in Started())
-                Send(mb, message);
+                Send(mb, message, args);
         }
 
         // ---------------------------------------------------------------- messages
 
-        /// <summary>Calls the parameterless message method if the behaviour's class (or a base
-        /// class below MonoBehaviour) declares one, public or not. A Start that returns an
-        /// IEnumerator runs as a coroutine.</summary>
-        private static void Send(MonoBehaviour mb, string message)
+        /// <summary>Calls the message method taking the given arguments (none for most; a bool
+        /// for OnApplicationFocus) if the behaviour's class (or a base class below MonoBehaviour)
+        /// declares one, public or not. A Start that returns an IEnumerator runs as a coroutine.</summary>
+        private static void Send(MonoBehaviour mb, string message, params object[] args)
         {
-            MethodInfo method = FindMessage(mb.GetType(), message);
+            MethodInfo method = FindMessage(mb.GetType(), message, args.Select(a => a.GetType()).ToArray());
             if (method == null)
                 return;
             try
             {
-                object result = method.Invoke(mb, null);
+                object result = method.Invoke(mb, args.Length == 0 ? null : args);
                 if (result is IEnumerator routine)
                     mb.StartCoroutine(routine);
             }
@@ -294,14 +304,14 @@ namespace Player
             }
         }
 
-        private static MethodInfo FindMessage(Type type, string message)
+        private static MethodInfo FindMessage(Type type, string message, Type[] parameters)
         {
             if (messages.TryGetValue((type, message), out MethodInfo found))
                 return found;
             const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
             for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
             {
-                found = t.GetMethod(message, flags, null, Type.EmptyTypes, null);
+                found = t.GetMethod(message, flags, null, parameters, null);
                 if (found != null)
                     break;
             }

@@ -11,7 +11,8 @@
 //            [--marker TEXT] [--separator TEXT] [--wrapper-size N] [--seconds N]
 // Each option may also come from the environment: ACTION_SERVER_TCP_PORT, ACTION_SERVER_UDP_PORT
 // (the ones the game reads), RELAY_FRAME_MS, RELAY_FRAME_MARKER, RELAY_SEPARATOR,
-// RELAY_WRAPPER_SIZE, RELAY_SECONDS. A port of 0 (the default) lets the system choose; the chosen
+// RELAY_WRAPPER_SIZE (the game's client splits its own messages by it too, with the same default:
+// Consts.ActionServer.UDPWrapperSize), RELAY_SECONDS. A port of 0 (the default) lets the system choose; the chosen
 // ports are printed as the lines to export for the game. The frame marker's prefix and the batch
 // separator are the game's own texts (PO's frame prefix and PO.ccd, kept in its hidden string
 // table): the relay has no value of its own for them. Without --marker no frame marker is sent and

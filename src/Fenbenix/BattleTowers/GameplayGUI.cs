@@ -1989,9 +1989,22 @@ namespace Fenbenix.BattleTowers
     public void C(BattleResources current, BattleResources shown, Scalar deltaTime, bool hold)
     {
       m_marketplace.C(deltaTime);
+      // The multiplayer start/waiting panel (Battle's set-up creates and shows it; Battle.Update
+      // reads its state): its show, wait and hide steps.
+      if (StartPanel != null)
+      {
+        StartPanel.C(deltaTime);
+      }
       UpdateTimeOrderScreenPosition(deltaTime);
       UpdateScreenshotButton(deltaTime);
       UpdateFlash(deltaTime);
+      // A finished capture the player chose to save or share is written out; HI hands the saved
+      // file's path to the platform bridge.
+      if (m_screenshot.D() && (m_screenshotSaveRequested || m_screenshotShareRequested))
+      {
+        m_screenshotSaveRequested = m_screenshotShareRequested = false;
+        m_screenshot.C(m_screenshot.cwj());
+      }
       UpdateWarriorPurchaseTexts();
       if (m_game.SharedState.Side == ESide.Order)
       {
