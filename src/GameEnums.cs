@@ -314,8 +314,10 @@ public enum ECurrency : int
 	Diamond = 1,
 	Coins = 0,
 	Hard = 1,
-	ChaosCoins = 2,
-	KazeCoins = 3,
+	// Game's names for the two currencies of a credited purchase, achievement or gift: the earned
+	// coins are the gold, the other coins the diamonds (MessageReward credits by Gold/Diamonds).
+	ChaosCoins = 0,
+	KazeCoins = 1,
 }
 
 public enum ECurrencyBarPic : int

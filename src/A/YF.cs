@@ -149,9 +149,10 @@ namespace A
                 this.OnPurchaseCancelled(this, EventArgs.Empty);
                 CM.C(this.purchaseStarted, this);
             }
-            // The store request runs only when LO.C(ahp) is false, and purchaseStarted is handed
-            // to CM.C before it.
-            if (!LO.C(this.ahp))
+            // The store request runs only with a network connection (LO.C(ahp), as the purchase
+            // panel and the Twitter buttons check it), and purchaseStarted is handed to CM.C
+            // before it.
+            if (LO.C(this.ahp))
             {
                 CM.C(this.purchaseStarted, this);
                 this.ahp.InAppPurchases.G(price, diamonds);
