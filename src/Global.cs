@@ -41,7 +41,7 @@ public static class Global
 		}
 		if (Game.Wrappers != null)
 		{
-			Game.Wrappers.CB(strMessage);
+			Game.Wrappers.DebugText(strMessage);
 		}
 		else
 		{

@@ -249,8 +249,8 @@ public class PurchasePanel : BG
       while (!done)
       {
 
-        string packPrice = Game.Wrappers.Z(packIndex);
-        string packLabel = Game.Wrappers.W(packIndex);
+        string packPrice = Game.Wrappers.GetPackPrice(packIndex);
+        string packLabel = Game.Wrappers.GetPackLabel(packIndex);
         // done is computed before the append, so the pack that ends the loop is still written and
         // counted.
         done = packLabel.Length == 0 ? VQ.C(18844) != 0 : packPrice.Length == VQ.C(18840);
@@ -415,7 +415,7 @@ public class PurchasePanel : BG
         }
         else
         {
-          currencyName = Game.Wrappers.W(symbol);
+          currencyName = Game.Wrappers.GetCurrencyName(symbol);
           // Only non-empty names are cached, so a symbol that fails to resolve is looked up again
           // on the next call. The key is known to be absent here, so Add cannot throw for a
           // duplicate.

@@ -509,10 +509,11 @@ public class SharedState : MonoBehaviour
     // Members the callers use that this source lost. Their names and signatures come from the
     // callers (Game, CampaignMap, EndGame, GuiController, SplashScreen, Shop). CampaignMap, the
     // shop and the panels make the same calls at the same points through the platform bridge
-    // (Game.Wrappers: DG calls Wrappers.OB after a refund, GameplayGUI Wrappers.TrackIncome,
+    // (Game.Wrappers: DG calls Wrappers.TrackIncome after a refund, GameplayGUI TrackIncome,
     // TrackSpending, TrackFacebookLogin and TrackTwitterLogin where CampaignMap calls OB, HB and
-    // IB, AActionServer and the stores Wrappers.QB with a message to show), so these forward to
-    // the bridge's members of the same letter.
+    // IB), so these forward to the bridge's readable members of that meaning. This class's
+    // letters are not the bridge's: DQ's OB, PB, HB, IB are ad calls, T opens the store, VB
+    // switches logging, QB tracks a page.
 
     /// <summary>
     /// Prefix of the name of a campaign battle's stage object. CampaignMap.PlayCampaign starts a
@@ -533,11 +534,11 @@ public class SharedState : MonoBehaviour
 
     /// <summary>
     /// Called after currency was added to the player (social login bonuses, rewards); the flag
-    /// is true for some diamond amounts (EndGame). Reported through the bridge (OB).
+    /// is true for some diamond amounts (EndGame). Reported through the bridge (TrackIncome).
     /// </summary>
     public void RecordCurrencyEarned(int amount, bool flag)
     {
-        Game.Wrappers.OB(amount, flag);
+        Game.Wrappers.TrackIncome(amount, flag);
     }
 
     /// <summary>
@@ -558,11 +559,11 @@ public class SharedState : MonoBehaviour
 
     /// <summary>
     /// Called after gold or diamonds were taken from the player (GuiController): spending,
-    /// reported through the bridge (PB, as the shop's SpendGold and GameplayGUI's TrackSpending).
+    /// reported through the bridge (TrackSpending, as the shop's SpendGold and GameplayGUI's).
     /// </summary>
     public void AddSpendingToQueue(int amount, bool flag)
     {
-        Game.Wrappers.PB(amount, flag);
+        Game.Wrappers.TrackSpending(amount, flag);
     }
 
     /// <summary>
@@ -576,20 +577,20 @@ public class SharedState : MonoBehaviour
 
     /// <summary>
     /// CampaignMap calls it with false on entering the map and before a battle starts (EndGame:
-    /// SetGameplayActive(false) on its entry). Passed to the bridge (VB).
+    /// SetGameplayActive(false) on its entry). Passed to the bridge (SetGameplayActive).
     /// </summary>
     public void VB(bool flag)
     {
-        Game.Wrappers.VB(flag);
+        Game.Wrappers.SetGameplayActive(flag);
     }
 
     /// <summary>
     /// CampaignMap calls it with the map's name ("CrusadeSwitch", also the event name of its
-    /// reports) on entering the map (EndGame: SetDimensionString). Passed to the bridge (T).
+    /// reports) on entering the map (EndGame: SetDimensionString). Passed to the bridge (SetDimensionString).
     /// </summary>
     public void T(string name)
     {
-        Game.Wrappers.T(name);
+        Game.Wrappers.SetDimensionString(name);
     }
 
     /// <summary>
@@ -597,7 +598,7 @@ public class SharedState : MonoBehaviour
     /// </summary>
     public void HB()
     {
-        Game.Wrappers.HB();
+        Game.Wrappers.TrackFacebookLogin();
     }
 
     /// <summary>
@@ -605,16 +606,16 @@ public class SharedState : MonoBehaviour
     /// </summary>
     public void IB()
     {
-        Game.Wrappers.IB();
+        Game.Wrappers.TrackTwitterLogin();
     }
 
     /// <summary>
-    /// CampaignMap calls it with the message of a failed Twitter login; the bridge's QB takes the
-    /// messages that AActionServer and the stores give the player.
+    /// CampaignMap calls it with the message of a failed Twitter login (EndGame:
+    /// LogTwitterLoginFailure): a log line through the bridge.
     /// </summary>
     public void QB(string message)
     {
-        Game.Wrappers.QB(message);
+        Game.Wrappers.DebugText(message);
     }
 
     /// <summary>

@@ -193,7 +193,7 @@ namespace A
                 if (value > VQ.C(17640))
                 {
                     a.PlayerGold.E(value);
-                    Game.Wrappers.OB(value, VQ.C(17644) != 0);
+                    Game.Wrappers.TrackIncome(value, VQ.C(17644) != 0);
                     a.GoldSpentOnPowerups -= value;
                 }
             }

@@ -98,25 +98,25 @@ namespace A
 		void VB(bool enabled);
 
 		// The members below are called by their readable names (Game, GameplayGUI, GuiController,
-		// Tutorial, UIManager). Those that stand for a letter call above forward to it; for the
-		// others none of the three bridges has a native call, so on every platform they do
-		// nothing, and the ones that answer give the empty string, which callers read as "no data".
+		// Tutorial, UIManager, SharedState, and the letter call sites whose letter means another
+		// call here: DQ's letters name their Java methods, and none of them is a log, a message,
+		// a price, a path or a currency tracker). None of the three bridges has a native call for
+		// these, so on every platform they do nothing, and the ones that answer give the empty
+		// string, which callers read as "no data".
 
 		void Initialize()
 		{
 		}
 
-		// Log lines: Global.Log sends a line to the Android log through CB(string), so Game's
-		// DebugText and UIManager's AddLog go the same way.
+		// Log lines (Game, UIManager, Global.Log on Android). DQ's CB is removeFacebookAppRequest,
+		// not a log.
 
 		void DebugText(string text)
 		{
-			CB(text);
 		}
 
 		void AddLog(string text)
 		{
-			CB(text);
 		}
 
 		void Flush()
@@ -127,29 +127,84 @@ namespace A
 		{
 		}
 
-		// GameplayGUI's names for the letter calls that CampaignMap, DG and the shop make at the
-		// same points: OB(amount, flag) after currency was added (rewards, social login bonuses,
-		// refunds), PB(amount, flag) after it was spent, HB() after the Facebook login bonus and
-		// IB() after the Twitter one.
+		// Currency and social login tracking (GameplayGUI, SharedState, DG's refund). DQ's OB, PB,
+		// HB and IB build and show ads, so these do not go there.
 
 		void TrackIncome(int amount, bool isFlagged)
 		{
-			OB(amount, isFlagged);
 		}
 
 		void TrackSpending(int amount, bool isFlagged)
 		{
-			PB(amount, isFlagged);
 		}
 
 		void TrackFacebookLogin()
 		{
-			HB();
 		}
 
 		void TrackTwitterLogin()
 		{
-			IB();
+		}
+
+		// SharedState's SetDimensionString and SetGameplayActive (stage entries).
+
+		void SetDimensionString(string name)
+		{
+		}
+
+		void SetGameplayActive(bool active)
+		{
+		}
+
+		// A message for the player (AActionServer's connection error, the stores' failed
+		// purchase). DQ's QB is trackPage.
+
+		void ShowMessage(string message)
+		{
+		}
+
+		// SF's location-denied dialog, shown with four texts. DQ's RB is trackSessionEvent.
+
+		void ShowDialog(string title, string message, string firstButton, string secondButton)
+		{
+		}
+
+		// ResourceMap passes the player id when its info text changes. DQ's UB sets the
+		// analytics tracker id.
+
+		void SetPlayerId(string playerId)
+		{
+		}
+
+		// The screenshot path on Android (QM.C(Game)) and the saved screenshot (HI). DQ's FB and
+		// GB complete Facebook app requests.
+
+		string GetFullPath(string directory, string fileName)
+		{
+			return string.Empty;
+		}
+
+		void OnScreenshotSaved(string path)
+		{
+		}
+
+		// The store's pack prices and labels by index and the name of a currency symbol
+		// (PurchasePanel). DQ's Z is gpsCountry, W(int) pendingRequestWithID and W(string)
+		// checkIntentForGameRequest.
+
+		string GetPackPrice(int packIndex)
+		{
+			return string.Empty;
+		}
+
+		string GetPackLabel(int packIndex)
+		{
+			return string.Empty;
+		}
+
+		string GetCurrencyName(string symbol)
+		{
+			return string.Empty;
 		}
 
 		void SetLocalNotificationsTexts(int interval, string texts)

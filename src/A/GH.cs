@@ -21,21 +21,23 @@ namespace A
 
 		void I(int amount, SharedState state);
 
-		// EndGame calls the stories by their readable names.
+		// EndGame calls the stories by their readable names. Which letter builds which story is
+		// read from KH's item tables: F's holds 10 items (the buildings), E's 8 (the warriors),
+		// D's 16 (the enchantments and spells), G's all 34 (unlocks).
 
 		void PublishTrained(EMarketplaceItem item, int count, SharedState state)
-		{
-			D(item, count, state);
-		}
-
-		void PublishBuilt(EMarketplaceItem item, int count, SharedState state)
 		{
 			E(item, count, state);
 		}
 
-		void PublishCast(EMarketplaceItem item, int count, SharedState state)
+		void PublishBuilt(EMarketplaceItem item, int count, SharedState state)
 		{
 			F(item, count, state);
+		}
+
+		void PublishCast(EMarketplaceItem item, int count, SharedState state)
+		{
+			D(item, count, state);
 		}
 
 		void PublishStars(int amount, SharedState state)

@@ -357,7 +357,7 @@ namespace A {
         private void OnPurchaseFailed(string message, int errorCode) {
             _log.E(UQ.C(3127) + message);
             I();
-            get_G().QB(clz.SharedState.Texts.C(UQ.C(3174)));
+            get_G().ShowMessage(clz.SharedState.Texts.C(UQ.C(3174)));
             SetupAllPurchases(ConstantTable.ReadInt32(240) != 0);
         }
     }

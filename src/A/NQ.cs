@@ -191,7 +191,7 @@ namespace A
 			if (clz.SharedState.PendingPurchaseItem == string.Empty)
 			{
 				I();
-				get_G().QB(clz.SharedState.Texts.C(UQ.C(3174)));
+				get_G().ShowMessage(clz.SharedState.Texts.C(UQ.C(3174)));
 				if(!Application.isEditor) {
 					StoreKitBinding.finishPendingTransaction(transaction.transactionIdentifier);
 				}

@@ -26,7 +26,7 @@ namespace A
             {
                 // On Android the full path comes from a platform wrapper rather than from
                 // persistentDataPath.
-                return Game.Wrappers.FB(baseDir, fileName);
+                return Game.Wrappers.GetFullPath(baseDir, fileName);
             }
             if (Platform.IsUnityIPhone)
             {

@@ -326,7 +326,7 @@ namespace A
 			if (panelActive && locationDenied)
 			{
 				Log.C(UQ.C(10053));
-				Game.Wrappers.RB(SharedState.Texts.C(UQ.C(10178)), SharedState.Texts.C(UQ.C(10227)), SharedState.Texts.C(UQ.C(10288)), SharedState.Texts.C(UQ.C(10301)));
+				Game.Wrappers.ShowDialog(SharedState.Texts.C(UQ.C(10178)), SharedState.Texts.C(UQ.C(10227)), SharedState.Texts.C(UQ.C(10288)), SharedState.Texts.C(UQ.C(10301)));
 				panelActive = (VQ.C(14976) != 0);
 				locationDenied = (VQ.C(14980) != 0);
 			}

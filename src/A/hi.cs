@@ -61,7 +61,7 @@ namespace A
             {
                 File.WriteAllBytes(path, data);
             }
-            Game.Wrappers.GB(path);
+            Game.Wrappers.OnScreenshotSaved(path);
             if (Platform.IsUnityEditor)
             {
                 Global.Log(UQ.C(30640) + path);

@@ -412,7 +412,7 @@ namespace ActionServerNetwork
 	    {
 		    if (!ActionServerPingSystem.IsOnline())
 		    {
-			    Game.Wrappers.QB(game.SharedState.Texts.Get("TEXT_ERROR_CONNECT_AND_TRY_AGUIN"));
+			    Game.Wrappers.ShowMessage(game.SharedState.Texts.Get("TEXT_ERROR_CONNECT_AND_TRY_AGUIN"));
 			    return false;
 		    }
 		    return true;

@@ -294,7 +294,7 @@ namespace WorldMap
                 InfoPlayer.set_L(text);
                 InfoPlayer.Q();
 
-                Wrappers.UB(playerId);
+                Wrappers.SetPlayerId(playerId);
             }
         }
 
