@@ -90,4 +90,68 @@ public class NetworkTests
         stream.Write(bye, 0, bye.Length);
         Assert.True(relay.Wait(TimeSpan.FromSeconds(10)));
     }
+
+    // The UDP framing (ActionServerUDPMessage): what one end prints the other parses back, body
+    // text holding the framing characters included; a malformed datagram is not valid, and one
+    // with no brace throws (the client catches it).
+    [Fact]
+    public void DatagramsRoundTripAndMalformedOnesAreRejected()
+    {
+        ActionServerUDPMessage message = new ActionServerUDPMessage(new ActionServerUDPMessage("Order", 7, "Spawn:3{x}$1").PrintSelf());
+        Assert.Equal((ActionServerUDPMessage.EQueryStringTemplate.MESSAGE, "Order", 7, "Spawn:3{x}$1"), (message.QueryStringTemplate, message.queryString, message.connectionNumber, message.message));
+        Assert.True(message.IsComplete());
+
+        ActionServerUDPMessage confirm = new ActionServerUDPMessage(new ActionServerUDPMessage("Chaos", 7).PrintSelf());
+        Assert.Equal((ActionServerUDPMessage.EQueryStringTemplate.CONFIRM, "Chaos", 7, false), (confirm.QueryStringTemplate, confirm.queryString, confirm.connectionNumber, confirm.IsLarge()));
+        ActionServerUDPMessage fragmentConfirm = new ActionServerUDPMessage(new ActionServerUDPMessage("Chaos", 7, 2, 3).PrintSelf());
+        Assert.Equal((ActionServerUDPMessage.EQueryStringTemplate.CONFIRM, 7, 2, 3), (fragmentConfirm.QueryStringTemplate, fragmentConfirm.connectionNumber, fragmentConfirm.minimumIndex, fragmentConfirm.maximumIndex));
+
+        foreach (string raw in new[] { "Order#7{x", "Order$#", "Order$?7{x", "Order$#x{y", "Order$#7:2{x", "Order$#7:a/3{x", "Order$[x", "Order$[7:2" })
+            Assert.False(new ActionServerUDPMessage(raw).IsValid(), raw);
+        Assert.Throws<ArgumentOutOfRangeException>(() => new ActionServerUDPMessage("Order$#7"));
+    }
+
+    // A text longer than the wrapper size (RELAY_WRAPPER_SIZE, 1000 by default, as the relay's)
+    // goes as fragments; the receiver joins them in index order whatever order they come in,
+    // ignoring a repeat, and the sender is done once every fragment is confirmed.
+    [Fact]
+    public void LongTextsGoAsFragmentsJoinedBackInOrder()
+    {
+        string saved = Environment.GetEnvironmentVariable("RELAY_WRAPPER_SIZE");
+        try
+        {
+            Environment.SetEnvironmentVariable("RELAY_WRAPPER_SIZE", null);
+            Assert.False(new ActionServerUDPMessage("Order", 1, new string('a', 1000)).IsLarge());
+            Assert.Equal(2, new ActionServerUDPMessage("Order", 1, new string('a', 1001)).maximumIndex);
+
+            Environment.SetEnvironmentVariable("RELAY_WRAPPER_SIZE", "4");
+            ActionServerUDPMessage sent = new ActionServerUDPMessage("Order", 9, "abcdefghij");
+            Assert.Equal(3, sent.maximumIndex);
+
+            ActionServerUDPMessage whole = null;
+            foreach (int index in new[] { 3, 1, 1, 2 })
+            {
+                ActionServerUDPMessage fragment = new ActionServerUDPMessage(sent.PrintFragment(index));
+                Assert.Equal((9, index, 3), (fragment.connectionNumber, fragment.minimumIndex, fragment.maximumIndex));
+                if (whole == null)
+                    whole = fragment;
+                else
+                    whole.AddFragment(fragment.minimumIndex, fragment.GetFragment(fragment.minimumIndex));
+                Assert.Equal(index == 2, whole.IsComplete());
+            }
+            Assert.Equal("abcdefghij", whole.message);
+
+            foreach (int index in new[] { 2, 3, 1 })
+            {
+                Assert.False(sent.IsLargeAndComplete());
+                ActionServerUDPMessage confirm = new ActionServerUDPMessage(new ActionServerUDPMessage("Chaos", 9, index, 3).PrintSelf());
+                sent.RemoveID(confirm.minimumIndex);
+            }
+            Assert.True(sent.IsLargeAndComplete());
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("RELAY_WRAPPER_SIZE", saved);
+        }
+    }
 }

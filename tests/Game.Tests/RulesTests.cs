@@ -90,4 +90,33 @@ public class RulesTests
         achievement.SetProgress(-2);
         Assert.Equal(-2, achievement.Progress);
     }
+
+    // The achievements collection (OH): found by side and type, listed by group in the order
+    // added, and a completed one reported once until its side's flags are reset.
+    [Fact]
+    public void AchievementsReportUnlockedOnceUntilTheirSideIsReset()
+    {
+        OH collection = new OH();
+        Achievement orderKiller = new Achievement(ESide.Order, "Killer", EAchievmentGroup.Duke, 5, "n", "t", "a");
+        Achievement multiKill = new Achievement(ESide.Order, "MultiKill", EAchievmentGroup.Novice, 5, "n", "t", "b");
+        Achievement killer = new Achievement(ESide.Chaos, "Killer", EAchievmentGroup.Duke, 5, "n", "t", "c");
+        collection.Add(orderKiller);
+        collection.Add(multiKill);
+        collection.Add(killer);
+        Assert.Same(collection, killer.AchievementsCollection);
+        Assert.Same(killer, collection.C(EChaosAchievementType.Killer));
+        Assert.Same(multiKill, collection.C(EOrderAchievementType.MultiKill));
+        Assert.Null(collection.C(EOrderAchievementType.PortalSpawn));
+        Assert.Equal(new[] { orderKiller, killer }, collection.C(EAchievmentGroup.Duke));
+
+        System.Collections.Generic.List<Achievement> unlocked = new System.Collections.Generic.List<Achievement>();
+        collection.AchievementUnlocked += (sender, e) => unlocked.Add(((OH.NH)e).Achievement);
+        collection.C(multiKill);
+        collection.C(multiKill);
+        collection.C(killer);
+        collection.ResetGetAchievement(ESide.Order, false);
+        collection.C(multiKill);
+        collection.C(killer);
+        Assert.Equal(new[] { multiKill, killer, multiKill }, unlocked);
+    }
 }
