@@ -26,10 +26,6 @@ public class ActionServer
 
     private bool connecting;
 
-    private int connectionAttempts;
-
-    private DateTime lastConnectTime = DateTime.MinValue;
-
     private bool reconnectRequested;
 
     private TcpClient tcpClient;
@@ -151,8 +147,6 @@ public class ActionServer
             return;
         }
         connecting = true;
-        connectionAttempts++;
-        lastConnectTime = DateTime.Now;
         try
         {
             string address = ActionServerSettings.Address;

@@ -163,7 +163,8 @@ namespace A
 		public ZD BtnClose { get; private set; }
 
 		/// <summary>
-		/// Buttons that work only while the panel is shown; they are switched with Visible.
+		/// Buttons that work only while the panel is shown; they are switched with Visible through
+		/// the group's enabling flag (UG.set_D, as the panels NI, DG and WF do in E()).
 		/// </summary>
 		public UG RelatedButtons { get; private set; }
 
@@ -185,6 +186,10 @@ namespace A
 			set { customPanelPos = value; }
 		}
 
+		/// <summary>
+		/// Set by CampaignMap (the side and difficulty panel) and JG (from the table). What a
+		/// fragile panel did is not in this source and no caller shows it, so nothing reads it.
+		/// </summary>
 		public bool Fragile
 		{
 			get { return fragile; }
@@ -228,7 +233,7 @@ namespace A
 				{
 					placement = AG.Default;
 				}
-				RelatedButtons.Active = visible;
+				RelatedButtons.CanClickAgainIfButtonIsDown = visible;
 				E();
 			}
 		}

@@ -236,7 +236,9 @@ namespace A
 
         // The callers' names: get_C/set_C(ZP) = Position, set_C(int) = Count, set_C(bool) =
         // UseCustomPosition, get_D/set_D = IsActivated (the two bools in declaration order,
-        // probable). Call sites that take get_C() as the ControlInfo use ControlInfo.
+        // probable; the callers agree: only Shop's gold button gets an inactive look, and only it
+        // is switched by set_D, the star gate). Call sites that take get_C() as the ControlInfo
+        // use ControlInfo.
         [System.Runtime.CompilerServices.SpecialName]
         public ZP get_C()
         {

@@ -652,9 +652,13 @@ namespace A
 
 		// add_C = Click; C(ZD)/D(ZD)/E(ZD) = Add/Remove/Press; C() = Cancel; C(object, e) = Update;
 		// C(int, int) = CalcButtonByPos; C(Vector2) = CalcCheckEventArea; get_C() = ButtonList;
-		// set_C(AudioClip) = ClickSound; set_C(bool) = Active, get_D/set_D = CanClickAgainIfButtonIsDown
-		// (the two bools matched in declaration order, probable). The call site that reads get_C()
-		// as a bool uses Active.
+		// set_C(AudioClip) = ClickSound; set_C(bool) = Active, get_D/set_D = CanClickAgainIfButtonIsDown.
+		// Checked against the callers and Update: Active (m_buttonActionEnabled) works as a lock
+		// until the stylus is lifted (EndGame's twin calls it Locked: Cancel, then lock, so a hold
+		// that opened a help does not click); CanClickAgainIfButtonIsDown, while false, keeps
+		// Update from ever entering a button, so it is the group's enabling flag the panels switch
+		// with their visibility (set_D(Visible), CurrencyBox's ButtonsVisible/ButtonsEnabled). The
+		// call site that reads get_C() as a bool uses Active.
 
 		[System.Runtime.CompilerServices.SpecialName]
 		public void add_C(System.EventHandler value)
@@ -790,7 +794,8 @@ namespace A
 		}
 
 		/// <summary>
-		/// ChooseSide's call once OnDone has run: the group is reset (Cancel), a guess.
+		/// ChooseSide's call once OnDone has run: the group is reset (Cancel), as every letter panel's
+		/// click handler does with its group's C().
 		/// </summary>
 		public void Transit()
 		{

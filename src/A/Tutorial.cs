@@ -1267,9 +1267,11 @@ namespace A
 
 		// set_L(TO)/get_L() = Font, set_L(string) = Text; Q() = FitToText. The other sizing
 		// methods are matched by declaration order, skipping the letters RenderElement already
-		// uses (a guess): N/O/P = ResetSize/ResetSizeStretched/ResetSizeNoStretch, T/U =
-		// FitToTextStretched/FitToTextNoStretch. Text and Quad call the box Txt, TightText, Pos and
-		// Size (the scale the box is drawn at).
+		// uses (a guess): N/O = ResetSize/ResetSizeStretched, T/U =
+		// FitToTextStretched/FitToTextNoStretch. P() is a fit to the text: Shop sets a label's text,
+		// calls P() and sizes its offer banner from the label widths, which a font-sample size
+		// (ResetSize*) would not follow; taken as FitToTextNoStretch, the variant SDualText uses.
+		// Text and Quad call the box Txt, TightText, Pos and Size (the scale the box is drawn at).
 
 		[System.Runtime.CompilerServices.SpecialName]
 		public void set_L (TO value)
@@ -1301,7 +1303,7 @@ namespace A
 
 		public void P ()
 			{
-			ResetSizeNoStretch ();
+			FitToTextNoStretch ();
 			}
 
 		public void Q ()

@@ -1911,11 +1911,14 @@ namespace Fenbenix.BattleTowers
       set { HudShown = value; }
     }
 
-    /// <summary>Whether the HUD buttons take touches.</summary>
+    /// <summary>
+    /// Whether the HUD buttons take touches: the button group's enabling flag (UG.set_D); UG.Active
+    /// is the lock EndGame calls Locked, which is the other way round.
+    /// </summary>
     public bool Interactive
     {
-      get { return m_pointer.Active; }
-      set { m_pointer.Active = value; }
+      get { return m_pointer.CanClickAgainIfButtonIsDown; }
+      set { m_pointer.CanClickAgainIfButtonIsDown = value; }
     }
 
     /// <summary>
