@@ -1034,8 +1034,7 @@ public class Game : MonoBehaviour
     ////////////////////
     // CALLERS' NAMES //
     ////////////////////
-    // Stages, panels and the cameras call the members above by other names (shared/MAP.md,
-    // section 3).
+    // Stages, panels and the cameras call the members above by other names.
 
     public void H() { SaveSharedState(); }
 

@@ -1,6 +1,6 @@
 // The callers of one class name it in several ways (a letter name, a readable name, a second
 // readable name in another file). These aliases point each caller's name at the one class that
-// holds it; see shared/MAP.md section 3.
+// holds it.
 
 // values
 global using Fixed = A.XP;

@@ -151,7 +151,7 @@ namespace A {
     public static Boolean operator <( XP op1, XP op2 ) { return op1.iValue <  op2.iValue; }
     public static Boolean operator >( XP op1, XP op2 ) { return op1.iValue >  op2.iValue; }
 
-    // The letter names callers use for the members above (see shared/MAP.md section 1). The
+    // The letter names callers use for the members above. The
     // arithmetic forms C/D/E/F(XP, XP) share their names with the comparisons ==, !=, <=, >=,
     // which C# cannot hold in one type by return type alone; callers that compare use the
     // readable IsEqual, IsNotEqual, IsLessOrEqual and IsGreaterOrEqual below instead.
@@ -202,7 +202,7 @@ namespace A {
     public static XP ApplyAlignmentX( XP value, XP fix ) { return value * fix; }
     public static XP RetrieveAtCurrentResolution( int value ) { return (XP)value * Stage.FixNoStretch; }
 
-    // ChooseSide's and EndCampaignScreen's names (helper STAGES). PerScreenUnitIPhone = FromFloat:
+    // ChooseSide's and EndCampaignScreen's names. PerScreenUnitIPhone = FromFloat:
     // a caller passes Stage.ScreenWidth / divisor, and the screen factors (FixX, FixY) are applied
     // by Fix after it. Lazy moves a position by a y offset (the callers pass ...OffsetY * FixY).
     // C() = the whole number (ToInt), as SF shows remaining seconds.

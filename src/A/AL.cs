@@ -220,7 +220,7 @@ namespace A
             set { this.HealHP = value; }
         }
 
-        // Battle's name (helper BATTLE2): set_C with a building = Data (the owner, cleared when
+        // Battle's name: set_C with a building = Data (the owner, cleared when
         // the building goes).
         [System.Runtime.CompilerServices.SpecialName]
         public void set_C(V value)
@@ -317,7 +317,7 @@ namespace A
             return result;
         }
 
-        // Battle's names (helper BATTLE2): get_C = Warriors, C(type) = GetCount.
+        // Battle's names: get_C = Warriors, C(type) = GetCount.
         [System.Runtime.CompilerServices.SpecialName]
         public System.Collections.Generic.List<WarriorEntry> get_C()
         {

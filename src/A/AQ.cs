@@ -442,7 +442,7 @@ namespace A
 			return C (from, to, t);
 		}
 
-		// The names the tutorial and the battle intro use (helper TUT): lower-case components,
+		// The names the tutorial and the battle intro use: lower-case components,
 		// the "no position" value (the zero vector), lengths, + and == and the cast from Vector3.
 		public XP x {
 			get { return cmu; }
@@ -478,7 +478,7 @@ namespace A
 			return U (lhs, rhs);
 		}
 
-		// The battle intro's name for J (helper HUD2), as ZP has it.
+		// The battle intro's name for J, as ZP has it.
 		public static AQ operator * (AQ value, XP scale)
 		{
 			return J (value, scale);

@@ -354,12 +354,12 @@ namespace A {
             this.shaderMode = mode;
         }
 
-        // The tutorial's name (helper TUT2): Light = Info, the warrior's logic (LL).
+        // The tutorial's name: Light = Info, the warrior's logic (LL).
         public LL Light {
             get { return this.Info; }
         }
 
-        // Battle's names (helper BATTLE2), by the order of the flags above (N = ShowSecondaryTexture,
+        // Battle's names, by the order of the flags above (N = ShowSecondaryTexture,
         // Q = IsBerserk): L = IsMarked, O = ShowTertiaryTexture, P = IsTransparent; set_M with a
         // texture = TertiaryTexture (the zombie look, shown by O).
         [System.Runtime.CompilerServices.SpecialName]
@@ -387,18 +387,18 @@ namespace A {
             this.IsTransparent = value;
         }
 
-        // SpellInfo's set_R (helper BW3): by the same order, R is the last flag, IsFlagged.
+        // SpellInfo's set_R: by the same order, R is the last flag, IsFlagged.
         [System.Runtime.CompilerServices.SpecialName]
         public void set_R(bool value) {
             this.IsFlagged = value;
         }
 
-        // The warrior logic's L(texture) (helper BW3): the per-level skin = SetTexture.
+        // The warrior logic's L(texture): the per-level skin = SetTexture.
         public void L(Texture2D texture) {
             this.SetTexture(texture);
         }
 
-        // AutoSpawn's L(material) (helper BW3): a spawner's custom material = SetMaterial.
+        // AutoSpawn's L(material): a spawner's custom material = SetMaterial.
         public void L(Material material) {
             this.SetMaterial(material);
         }

@@ -330,7 +330,7 @@ namespace A
             background.set_L(null);
         }
 
-        // Names BattleIntro and Tutorial use (helper CTRL).
+        // Names BattleIntro and Tutorial use.
         public void Show(AK level)
         {
             SetCurrentLevel(level);
@@ -394,7 +394,7 @@ namespace A
             O = 10,
         }
 
-        // Names BattleIntro, Tutorial and GameplayGUI use (helper TUT): the level shown and
+        // Names BattleIntro, Tutorial and GameplayGUI use: the level shown and
         // whether one is shown; GameplayGUI hides the whole overlay while the unlock panel is up.
         public AK Level { get { return CurrentLevel; } }
         public AK CurrentArea { get { return CurrentLevel; } }
@@ -426,7 +426,7 @@ namespace A
             }
         }
 
-        // Battle's names (helper BATTLE2). Its bool flags in declaration order are Highlight (C),
+        // Battle's names. Its bool flags in declaration order are Highlight (C),
         // IsCampaign (D), InComponent (E), as the OM and XP set_C above follow theirs; Battle sets
         // D when it pauses, resumes and ends.
         [System.Runtime.CompilerServices.SpecialName]

@@ -431,7 +431,7 @@ namespace A
 			height = XP.D(size.Height);
 		}
 
-		// The callers' names for the two measurements (added by helper SHOP).
+		// The callers' names for the two measurements.
 
 		public void C(out XP width, out XP height, string text)
 		{

@@ -275,7 +275,7 @@ namespace A
             IsActivated = value;
         }
 
-        /// <summary>GameplayGUI's name for the main image's ControlInfo (helper HUD2).</summary>
+        /// <summary>GameplayGUI's name for the main image's ControlInfo.</summary>
         public ControlInfo Button
         {
             get

@@ -195,7 +195,7 @@ namespace A {
             return nearest;
         }
 
-        // The tutorial's and the battle intro's names (helper TUT2): world.Objects and
+        // The tutorial's and the battle intro's names: world.Objects and
         // world.Board are this world; their lookups forward to the level-object registry
         // (Timers, JC), the warrior registry (Rules, NC), the sprite pool (LabelPool, FC) and
         // the camera. The tutorial's Warriors(side/type) is read as Rules.C at its call sites,
@@ -258,12 +258,12 @@ namespace A {
             return this.labelPool.Acquire();
         }
 
-        // The souls manager the battle world's callers reach as world.C (helper BW3):
+        // The souls manager the battle world's callers reach as world.C:
         // cth(V) = GetAttached, D(V) = Destroy, ctg(EWarrior) = GetWarriorCount,
         // C(ESide) = GetSideCount, C(AQ, AL, LL) = Add, C.Count = Warriors.Count.
         public WarriorParticles Souls { get; set; }
 
-        // GameplayGUI's names (helper HUD2): context.Sprites and World.Layout are this world;
+        // GameplayGUI's names: context.Sprites and World.Layout are this world;
         // Create = a sprite from the sprite pool (LabelPool, FC), CreateLabel = a text box (Hud,
         // LC), CreateOverlay = a plain quad (MarkerPool, EC). TopLayer is the battle camera's
         // object (VisualCamera.K, which carries the Unity Camera) that the screenshot renders.
@@ -313,7 +313,7 @@ namespace A {
             get { return this.camera.K; }
         }
 
-        // SplashScreen's name (helper STAGES): DestroyAndClearAsset = LabelPool.Release, as the
+        // SplashScreen's name: DestroyAndClearAsset = LabelPool.Release, as the
         // other callers free a sprite (world.LabelPool.C(sprite); sprite = null).
         public void DestroyAndClearAsset(TB sprite) {
             this.labelPool.Release(sprite);

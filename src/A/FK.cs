@@ -195,7 +195,7 @@ namespace A
         /// landing point set at launch. Model axes are passed as (cmu, cmw, cmv), swapping the
         /// second and third components.
         /// </summary>
-        // HK's C(): whether the flight has ended (helper BW3).
+        // HK's C(): whether the flight has ended.
         public bool C()
         {
             return this.Balistics.IsFinished();

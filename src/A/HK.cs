@@ -78,7 +78,7 @@ namespace A
         }
 
         /// <summary>
-        /// Lost member, written from its callers and its building sibling C(V, FK) (helper BW3):
+        /// Lost member, written from its callers and its building sibling C(V, FK):
         /// the warrior hit takes the impact damage, and the projectile's poison is added to the
         /// poison it carries (LL.Poison, which nothing else raises).
         /// </summary>

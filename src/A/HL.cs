@@ -656,7 +656,7 @@ namespace A
             }
         }
 
-        // The tutorial's names (helper TUT) for the moves above.
+        // The tutorial's names for the moves above.
         /// <summary>Jumps to position at once (czc).</summary>
         public void SetPosition(AQ position)
         {
@@ -721,7 +721,7 @@ namespace A
             E(position, time, startTangent, endTangent);
         }
 
-        // The battle intro's names (helper TUT2) for a ground point: the same offset and eased
+        // The battle intro's names for a ground point: the same offset and eased
         // move as OffsetTo and MoveTo, which the tutorial uses for the same framing.
         /// <summary>The offset from the ground point under the reference screen spot (E).</summary>
         public AQ DirectionTo(ZP target)
@@ -735,7 +735,7 @@ namespace A
             F((AQ)target, time);
         }
 
-        // The tutorial's UserControl (helper HUD2) is Enabled: it clears and sets it around its
+        // The tutorial's UserControl is Enabled: it clears and sets it around its
         // skip dialog where the battle intro, around its own saved state, sets Enabled. The
         // intro's Locked is the other way round: a locked camera runs no animation (its
         // narration steps lock it, the step that flies it to the markers unlocks it; probable).

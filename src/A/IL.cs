@@ -1680,7 +1680,7 @@ namespace A
         [System.Runtime.CompilerServices.SpecialName]
         public OM get_I() { return this.enchantmentTimer; }
 
-        // The tutorial's names (helper HUD2) when it resets the battlefield: Amount is the level
+        // The tutorial's names when it resets the battlefield: Amount is the level
         // object's amount (V.Amount); Fill sets its health to a share of the maximum, as Heal
         // fills it in steps (probable).
         public XP Amount
@@ -1694,7 +1694,7 @@ namespace A
             ((W)this.LevelObj).M = XP.C(share, ((W)this.LevelObj).N);
         }
 
-        // Battle's names (helper BATTLE2): set_E with a state = ObjState (get_E), set_E with a
+        // Battle's names: set_E with a state = ObjState (get_E), set_E with a
         // model = CurrentTarget (the building's target, cleared when the target goes).
         [System.Runtime.CompilerServices.SpecialName]
         public void set_E(ELevelObjState value)
@@ -1708,7 +1708,7 @@ namespace A
             CurrentTarget = value;
         }
 
-        // The battle world's names (helper BW3): K(XP) is the active-state step that trains the
+        // The battle world's names: K(XP) is the active-state step that trains the
         // warriors held inside (LevelUpPrisoners, which nothing else calls).
         public void K(XP elapsed)
         {

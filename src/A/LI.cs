@@ -189,7 +189,7 @@ namespace A
 
         private void UpdateFlash(XP elapsed)
         {
-            // A hidden counter keeps the zero alpha Hide gave it (helper TUT2).
+            // A hidden counter keeps the zero alpha Hide gave it.
             if (!this.shown)
             {
                 return;
@@ -244,7 +244,7 @@ namespace A
 
         private int maxValue;
 
-        // GameplayGUI's names (helper TUT): the counter is shown or hidden by its label's alpha;
+        // GameplayGUI's names: the counter is shown or hidden by its label's alpha;
         // UpdateFlash leaves a hidden counter alone.
         private bool shown = true;
 
@@ -274,7 +274,7 @@ namespace A
             set { if (value) this.Show(); else this.Hide(); }
         }
 
-        // GameplayGUI's Icon (helper HUD2): the resource's picture, drawn at the label's depth
+        // GameplayGUI's Icon: the resource's picture, drawn at the label's depth
         // just left of the count. The sprite comes from the label's world on first use and is
         // placed again whenever the label moves or is zoomed.
         private TB icon;

@@ -1524,7 +1524,7 @@ namespace A
 
         private void UpdateVisuals(XP deltaTime)
         {
-            // The warrior's own O, N, M and C (helper BW3): PoisonAmount, PoisonBlend,
+            // The warrior's own O, N, M and C: PoisonAmount, PoisonBlend,
             // BlackOutAmount and Level, the appearance values of BC in their order.
             WarriorModel.PoisonAmount = CQ.dft(bru);
             if (XP.H(WarriorModel.PoisonAmount, XP.D(VQ.cte(52176)))) {
@@ -1822,7 +1822,7 @@ namespace A
             P();
         }
 
-        // The tutorial's names (helper TUT2): UpdateScale = K (scale, mass and radius from the
+        // The tutorial's names: UpdateScale = K (scale, mass and radius from the
         // level), SetOffset = E(Vector3) (puts the warrior at a point; probable).
         public void UpdateScale()
         {
@@ -1835,7 +1835,7 @@ namespace A
         }
 
         /// <summary>
-        /// The tutorial's Visible (helper HUD2): whether the bars over the warrior (FH: health and
+        /// The tutorial's Visible: whether the bars over the warrior (FH: health and
         /// experience) are shown; R() shows them, S() takes them away.
         /// </summary>
         public bool Visible
@@ -1854,7 +1854,7 @@ namespace A
             }
         }
 
-        // Battle's names (helper BATTLE2), by the order of the fields: set_E with a building =
+        // Battle's names, by the order of the fields: set_E with a building =
         // BlockedBuilding (set_E(bool) is Homeless), set_E with a warrior = ChaseTarget, set_F with
         // a building = HomeBuilding, G = HasSoul (bry, after Homeless brr and brt), M = RunSpeed.
         [System.Runtime.CompilerServices.SpecialName]

@@ -215,14 +215,14 @@ namespace A
             Weight = value;
         }
 
-        // The tutorial's name (helper TUT2): the kind the registries (JC) list it under.
+        // The tutorial's name: the kind the registries (JC) list it under.
         public ELevelObj Kind
         {
             get { return LevelObj; }
             set { LevelObj = value; }
         }
 
-        // The tutorial's Selectable (helper HUD2): it marks the buildings an item may be dropped
+        // The tutorial's Selectable: it marks the buildings an item may be dropped
         // on; taken to be Marked, the level object's flag no other code sets (probable).
         public bool Selectable
         {
@@ -237,7 +237,7 @@ namespace A
             PowerupA = 2,
             PowerupB = 3,
             // The callers' V.T.Replaced (XI.ReplaceLevelObj): the state a building swapped for a
-            // new one is left in (helper BW3).
+            // new one is left in.
             Replaced = 4,
         }
 

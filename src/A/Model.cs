@@ -207,7 +207,7 @@ namespace A
         #endregion copy
 
         // Health, maximum health, radius and height are used by every caller but their
-        // declarations are lost from the source (shared/MAP.md); these hold them.
+        // declarations are lost from the source; these hold them.
         protected XP health;
         protected XP maxHealth;
         protected XP radius;
@@ -331,7 +331,7 @@ namespace A
         }
         #endregion batch
 
-        // The tutorial's names (helper HUD2). Visible shows or hides the model's object the way
+        // The tutorial's names. Visible shows or hides the model's object the way
         // the level-object registry (JC) does, with SetActiveRecursively.
         public bool Visible
         {
@@ -357,14 +357,14 @@ namespace A
             set { startDistance = value; }
         }
 
-        // The warrior logic's bool L (helper BW3), which C# cannot hold beside get_L (side):
+        // The warrior logic's bool L, which C# cannot hold beside get_L (side):
         // whether the model is in its side's list of player-chosen targets (UK keeps it in Copy).
         public bool IsTargeted
         {
             get { return copy != null; }
         }
 
-        // The input's get_L() (VH's tap test, helper FINAL): the model's hit area (MapBounds:
+        // The input's get_L() (VH's tap test): the model's hit area (MapBounds:
         // SphereMapBounds, CircleMapBounds), read as Bounds at the call site since get_L is the
         // side. Its declaration and whoever assigns it are lost with the rest of the model.
         protected MapBounds bounds;

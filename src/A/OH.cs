@@ -136,7 +136,7 @@ namespace A
 		}
 
 		/// <summary>
-		/// Battle.Init calls it before the battle starts (helper BATTLE2; the body was not in this
+		/// Battle.Init calls it before the battle starts (the body was not in this
 		/// source): every achievement's changed flag is read, which clears it, so the flags show
 		/// only the progress made in this battle.
 		/// </summary>

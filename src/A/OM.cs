@@ -192,7 +192,7 @@ namespace A
             return new ZP(dao(from.cmr, to.cmr), dao(from.cms, to.cms));
         }
 
-        // Readable callers name this class Timer, ShowHide, Tween and Animator (see shared/MAP.md).
+        // Readable callers name this class Timer, ShowHide, Tween and Animator.
         // bwp is the start value and bwq the end value; the members below forward to the letter
         // members above.
         public static XP Min { get { return bwp; } }

@@ -10,7 +10,7 @@ namespace A
 
 		protected Dictionary<ESpell, int> spellCounts;
 
-		// Lost declaration (shared/MAP.md): the warrior logic that owns these spells.
+		// Lost declaration: the warrior logic that owns these spells.
 		protected LL blo;
 
 		public RK(LL owner)

@@ -302,7 +302,7 @@ namespace A {
 			ScreenArea = null;
 		}
 
-		// The callers' names (see shared/MAP.md): C = Alpha, D = Position, E = Order, F = Colour,
+		// The callers' names: C = Alpha, D = Position, E = Order, F = Colour,
 		// G = Scale, H/I = Width/Height, J = Rotation, L = Layer, Q = SetBounds, R = FillScreen,
 		// S = FitScreen, M() = Deinitialise, L() = GetMatrix, bi = DefaultScale.
 		public static XP bi {
@@ -427,7 +427,7 @@ namespace A {
 			return GetMatrix();
 		}
 
-		// GameplayGUI's names (helper HUD2): ScreenPos = Position, Color = Colour, Depth = Order
+		// GameplayGUI's names: ScreenPos = Position, Color = Colour, Depth = Order
 		// (the render order the world sorts by; LI passes its depth to Order as well). Depth is
 		// given as a fixed-point value there and is taken to whole steps.
 		public ZP ScreenPos {

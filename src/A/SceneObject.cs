@@ -30,7 +30,7 @@ namespace A {
 			}
 		}
 
-		// The callers' names (see shared/MAP.md): K = GameObject, M = FlatScale, G = Scale.
+		// The callers' names: K = GameObject, M = FlatScale, G = Scale.
 		// L = Position cannot be declared here (a member may not carry its class's name): the
 		// callers' ((L)x).L is pointed at Position (and at Depth where an XP is given).
 		public XP M {

@@ -147,7 +147,7 @@ namespace A
 			ResetSizeUniform ();
 			}
 
-		// GameplayGUI's, BattleIntro's and Tutorial's names (helper HUD2): SetNativeSize, Reset
+		// GameplayGUI's, BattleIntro's and Tutorial's names: SetNativeSize, Reset
 		// and Init = ResetSize; SetScaledSize = ResetSizeUniform (the FixNoStretch factor);
 		// Column/Row = Width/Height. SetClipArea keeps the screen rectangle the sprite is to be
 		// cut to (left, top, right, bottom); nothing reads it back yet (the quad renderer, EM,
@@ -1429,7 +1429,7 @@ namespace A
 
 		private TextAlignment m_alignment;
 
-		// GameplayGUI's names (helper HUD2): UpdateLayout = FitToText, TextColor = Colour.
+		// GameplayGUI's names: UpdateLayout = FitToText, TextColor = Colour.
 		// Rebuild has nothing left to do: the quad renderer (EM) builds the glyph quads from the
 		// text every frame, so no mesh is kept to rebuild.
 		public void UpdateLayout ()

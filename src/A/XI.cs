@@ -978,7 +978,7 @@ namespace A
 		public void cwv(EWarrior type) { OnWarriorRemoved(type); }
 		public void cwx(V levelObj, BC warrior) { ReturnWarrior(levelObj, warrior); }
 		public void cws() { DestroyQueuedLevelObjs(); }
-		// The tutorial's names (helper TUT2), by the same pairs as SummonWarrior (queue, then
+		// The tutorial's names, by the same pairs as SummonWarrior (queue, then
 		// count) and AutoSpawn (spawn, then count): CreateNewWarrior = EnqueueLeveledWarrior /
 		// SpawnWarrior, CreateWarriorLight = OnWarriorSpawned.
 		public AL CreateNewWarrior(V levelObj, EWarrior type, int level, bool toSpawnQueue) { return EnqueueLeveledWarrior(levelObj, type, level, toSpawnQueue); }
@@ -1001,7 +1001,7 @@ namespace A
 			public XP D { get { return SpawnedHealth; } set { SpawnedHealth = value; } }
 		}
 		
-		// Battle's names (helper BATTLE2): C(V) after a level-up = UpdateLevelObjModel, D(BC) when
+		// Battle's names: C(V) after a level-up = UpdateLevelObjModel, D(BC) when
 		// pausing = StopWarriorAnimations, the level set-up's C(prefab, level, position, rotation)
 		// = CreateLevelObj, building on a slot C(V, prefab) = ReplaceLevelObj, C(Vector3, prefab)
 		// = CreateLevelObjAt.

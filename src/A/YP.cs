@@ -161,7 +161,7 @@ namespace A
 			return point.cmr >= XMin && point.cmr < XMax && point.cms >= YMin && point.cms < YMax;
 		}
 
-		// BK's names for the edges (helper BW3): C/D = XMin/XMax, E/F = YMin/YMax (BK clamps
+		// BK's names for the edges: C/D = XMin/XMax, E/F = YMin/YMax (BK clamps
 		// them to the texture and divides by the width E and height F).
 		[System.Runtime.CompilerServices.SpecialName]
 		public XP get_C () { return XMin; }

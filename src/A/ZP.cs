@@ -345,7 +345,7 @@ namespace A
 			return C (vector);
 		}
 
-		// The names the tutorial and GameplayGUI use (helper TUT): lower-case components, the
+		// The names the tutorial and GameplayGUI use: lower-case components, the
 		// "no position" value (the zero vector) and the conversions written as casts.
 		public XP x {
 			get { return cmr; }

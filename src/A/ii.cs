@@ -152,7 +152,7 @@ namespace A
         }
 
         /// <summary>
-        /// The battle intro's count of heavier warriors bought (helper HUD2): the per-type counts
+        /// The battle intro's count of heavier warriors bought: the per-type counts
         /// VH.OnWarriorBought keeps beyond each side's first warrior (W Knight, Z Paladin, BB Orc,
         /// CB Mutant; probable reading of "heavy").
         /// </summary>

@@ -1845,7 +1845,7 @@ namespace Fenbenix.BattleTowers
       SuperchargedItem = item;
     }
 
-    // Switches the tutorial and the battle intro use (helper TUT); each forwards to the HUD part
+    // Switches the tutorial and the battle intro use; each forwards to the HUD part
     // it stands for.
 
     /// <summary>The in-battle marketplace strip (the intro keeps it as its marketplace).</summary>
@@ -1936,7 +1936,7 @@ namespace Fenbenix.BattleTowers
 
     /// <summary>
     /// The unlock panel's name (VF shows its own currency boxes by it): they are shown while the
-    /// HUD is hidden, as it is while the panel is open outside the battle intro (helper HUD2).
+    /// HUD is hidden, as it is while the panel is open outside the battle intro.
     /// </summary>
     public bool M()
     {
@@ -1944,7 +1944,7 @@ namespace Fenbenix.BattleTowers
     }
 
     /// <summary>
-    /// Battle's name while the survival timer runs (helper HUD2): the objective panel, whose text
+    /// Battle's name while the survival timer runs: the objective panel, whose text
     /// UpdateObjectiveTimer (C) fills, is shown or hidden.
     /// </summary>
     [System.Runtime.CompilerServices.SpecialName]
@@ -1955,14 +1955,14 @@ namespace Fenbenix.BattleTowers
 
     /// <summary>
     /// A battle resource's icon: the shared panels' resource pictures, by resource, as the unlock
-    /// panel (VF) shows them (helper HUD2).
+    /// panel (VF) shows them.
     /// </summary>
     protected FastTexture GetIcon(EBattleResource resource)
     {
       return m_battle.SharedElements.m_texBattleResourcesPics[(int)resource];
     }
 
-    // Battle's names (helper BATTLE2). get_L: the HUD is shown (the survival timer counts only
+    // Battle's names. get_L: the HUD is shown (the survival timer counts only
     // then); get_E: the resource panels' show/hide timer; K(): the HUD is shown (Battle.N brings
     // every panel in at once).
     [System.Runtime.CompilerServices.SpecialName]
@@ -1984,7 +1984,7 @@ namespace Fenbenix.BattleTowers
 
     /// <summary>
     /// The per-frame update Battle.Update calls (its body was in the lost part of this class;
-    /// written from the per-frame members above, helper BATTLE2): the marketplace strip, the
+    /// written from the per-frame members above): the marketplace strip, the
     /// objective panel, the screenshot button, the flash, the warrior counters and the panel
     /// positions. The resource sets and the hold flag (Battle.deb) are passed by Battle; their
     /// use here is not known.

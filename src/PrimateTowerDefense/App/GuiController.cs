@@ -829,7 +829,7 @@ namespace PrimateTowerDefense.App
             }
         }
 
-        // --- The campaign map's names (added by helper MAP) ---
+        // --- The campaign map's names ---
         // The events in declaration order: C = DefaultDOFTargetRequested (the map hides its
         // buttons), D = QuitGame (the map asks to confirm), E = StartBattleRequested.
 
