@@ -202,5 +202,5 @@ public partial class Battle
     public void SetGameSpeed(A.XP timeMult) { J(timeMult); }
     public void SetDayTime(EDayTime dayTime, A.XP progress) { G(dayTime, progress); }
     public void ApplySuperchargedOffer(EMarketplaceItem item) { ddz(item); }
-    public void ToggleSpawn() { G(this.Game.SharedState.Side, !dee(this.Game.SharedState.Side)); }
+    public void ToggleSpawn() { Q(); }
 }

@@ -417,6 +417,21 @@ namespace ActionServerNetwork
 		    }
 		    return true;
 	    }
+	    // The online gate the store, Twitter and server actions check: LO.C(game) in the letter
+	    // files, Connectivity.IsThereInternetConnectionAvailable and SocialNetworks.IsAvailable in
+	    // the readable ones.
+	    public static bool C(Game game)
+	    {
+		    return IsConnected(game);
+	    }
+	    public static bool IsThereInternetConnectionAvailable(Game game)
+	    {
+		    return IsConnected(game);
+	    }
+	    public static bool IsAvailable(Game game)
+	    {
+		    return IsConnected(game);
+	    }
     }
     public static class ActionServerManualPingSystem
     {
