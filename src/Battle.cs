@@ -3195,20 +3195,20 @@ public partial class Battle : Stage
             m_networkManager.C(deltaTime);
             if (m_networkManager.dda())
             {
-                if ((int)m_battleGUI.StartPanel.State == A.VQ.C(66474))
+                if ((int)m_battleGUI.Countdown.State == A.VQ.C(66474))
                 {
-                    m_battleGUI.StartPanel.D(A.VQ.C(66478) != 0);
+                    m_battleGUI.Countdown.D(A.VQ.C(66478) != 0);
                     if (!this.deb())
                     {
                         this.T();
                     }
                 }
             }
-            else if ((int)m_battleGUI.StartPanel.State == A.VQ.C(66482))
+            else if ((int)m_battleGUI.Countdown.State == A.VQ.C(66482))
             {
                 bool connected = this.Game.ActionServer.G();
-                m_battleGUI.StartPanel.C(connected);
-                if (!m_battleGUI.StartPanel.cxo())
+                m_battleGUI.Countdown.C(connected);
+                if (!m_battleGUI.Countdown.cxo())
                 {
                     this.Game.ActionServer.C();
                 }
@@ -3244,7 +3244,7 @@ public partial class Battle : Stage
                         break;
                 }
             }
-            else if ((int)m_battleGUI.StartPanel.State == A.VQ.C(66490) && (int)m_gameState == A.VQ.C(66494) && A.CN.IsOnline())
+            else if ((int)m_battleGUI.Countdown.State == A.VQ.C(66490) && (int)m_gameState == A.VQ.C(66494) && A.CN.IsOnline())
             {
                 this.H(A.VQ.C(66498) != 0);
             }

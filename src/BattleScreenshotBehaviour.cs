@@ -1,7 +1,6 @@
 using System.Collections;
 using A;
 using UnityEngine;
-using GL = UnityEngine.GL;
 
 /// <summary>
 /// Renders the battle view with a background, a logo, a corner badge and a caption into an

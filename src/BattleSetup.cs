@@ -133,11 +133,10 @@ public partial class Battle
         {
             m_networkManager = new A.PO();
             m_networkManager.C(this, this.Game);
-            // The waiting panel Update consults while the players are not in step.
-            m_battleGUI.StartPanel = new A.LJ();
-            m_battleGUI.StartPanel.C(this, world, 740);
-            // Shown at once: once up, it waits for the connection and the players' step (Update).
-            m_battleGUI.StartPanel.D();
+            // The waiting panel Update consults while the players are not in step (the GUI's
+            // countdown, built by its Setup). Shown at once: once up, it waits for the connection
+            // and the players' step (Update).
+            m_battleGUI.Countdown.D();
         }
 
         m_autoSpawn = new AutoSpawn();

@@ -187,7 +187,7 @@ public class EndCampaignScreen : Stage
             // Order values.
             V2 lineOffset = V2.Fix(!isChaos ? Global.Consts.Story.TextWindow.NextLineOffsetY.Order : Global.Consts.Story.TextWindow.NextLineOffsetY.Chaos, Stage.FixY);
             Color textColour = !isChaos ? Global.Consts.UI.FontColour.StoryOrderText : Global.Consts.UI.FontColour.StoryChaosText;
-            VScrollingText worldText = new VScrollingText(this, this.m_CommonElements.FontMain, lineOffset, textColour, lineDelay, Global.Consts.Stage.EndCampaignScreen.WorldTextLayer);
+            VScrollingText worldText = new VScrollingText(this.m_Painter, this.m_CommonElements.FontMain, lineOffset, textColour, lineDelay, Global.Consts.Stage.EndCampaignScreen.WorldTextLayer);
             string text = this.m_WorldTexts[this.m_CurrText];
             Vec2 textPos = new Vec2(V2.PerScreenUnitIPhone(Stage.ScreenWidth / Global.Consts.Stage.EndCampaignScreen.TextScreenDivisor), V2.Fix(this.m_Delays[this.m_CurrText], Stage.FixY));
             // Texts whose index is past LastRegularTextIndex use the final text delays instead.
@@ -201,7 +201,7 @@ public class EndCampaignScreen : Stage
             // text and position taken above.
             this.m_CurrText += 1;
             Color shadowColour = new Color(Global.Consts.Stage.EndCampaignScreen.ShadowColourR, Global.Consts.Stage.EndCampaignScreen.ShadowColourG, Global.Consts.Stage.EndCampaignScreen.ShadowColourB, Global.Consts.Stage.EndCampaignScreen.ShadowColourA);
-            VScrollingText shadowText = new VScrollingText(this, this.m_CommonElements.FontMain, lineOffset, shadowColour, lineDelay, Global.Consts.Stage.EndCampaignScreen.ShadowTextLayer);
+            VScrollingText shadowText = new VScrollingText(this.m_Painter, this.m_CommonElements.FontMain, lineOffset, shadowColour, lineDelay, Global.Consts.Stage.EndCampaignScreen.ShadowTextLayer);
             Vec2 shadowPos = Vec2.Add(textPos, new Vec2(V2.Fix(V2.PerScreenUnitIPhone(Global.Consts.Stage.EndCampaignScreen.ShadowOffsetX), Stage.FixX), V2.Fix(V2.PerScreenUnitIPhone(Global.Consts.Stage.EndCampaignScreen.ShadowOffsetY), Stage.FixY)));
             // The shadow copies the typing delays so that it stays in step with the main text.
             shadowText.Delays = worldText.Delays;

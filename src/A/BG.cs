@@ -137,7 +137,11 @@ namespace A
 			TB sprite = new TB();
 			sprite.World = world;
 			sprite.Texture = texture;
-			sprite.ResetSize();
+			// The tutorial's skip box (TouchOverlay) is built without a close texture.
+			if (texture != null)
+			{
+				sprite.ResetSize();
+			}
 			sprite.Order = depth;
 			world.AddRenderable(sprite);
 			return sprite;

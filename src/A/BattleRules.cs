@@ -67,6 +67,9 @@ namespace A
 
 		// The battle's start panel (LJ) resets it under the name bct.
 		public static EMarketplaceItem bct { get { return MaxEnergyItem; } set { MaxEnergyItem = value; } }
+		// GameplayGUI's name (it calls this class PurchaseState): the supercharged item bought
+		// with diamonds.
+		public static EMarketplaceItem LastPurchasedItem { get { return MaxEnergyItem; } set { MaxEnergyItem = value; } }
 
 		public BattleRules ParentRules
 		{

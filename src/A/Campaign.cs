@@ -213,6 +213,11 @@ namespace A
     
     public ZD BtnChoice2 { get; private set; }
     
+    /// <summary>The tutorial's name for Visibility (it calls this class TouchOverlay).</summary>
+    public OM FadeTimer {
+      get { return Visibility; }
+    }
+    
     private ZP mf_buttonsOffset = new ZP(fx.D(VQ.cte(11184)), fx.D(VQ.cte(11188)));
     
     /// <summary>

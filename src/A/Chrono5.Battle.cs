@@ -42,6 +42,19 @@ namespace A
 				return MarketplaceInteraction.actualDropTargetColour;
 			}
 		}
+		// The letter callers' names (they call this class QI): get_C / get_D = the potential and
+		// actual drop target colours (BC), I() = StopPlacing (VH, when a drag ends).
+		[System.Runtime.CompilerServices.SpecialName]
+		public static Color get_C () {
+			return MarketplaceInteraction.PotentialDropTargetColour;
+		}
+		[System.Runtime.CompilerServices.SpecialName]
+		public static Color get_D () {
+			return MarketplaceInteraction.ActualDropTargetColour;
+		}
+		public void I () {
+			this.StopPlacing();
+		}
 		public MarketplaceInteraction ( Battle battle , Marketplace marketplace ) {
 			this.battle = battle;
 			this.marketplace = marketplace;

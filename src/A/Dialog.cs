@@ -1110,6 +1110,24 @@ namespace A
             return this.index < this.text.Length;
         }
 
+        // EndCampaignScreen's names (it calls this class VScrollingText): Delays = InitialDelay,
+        // Add = Show, IsTyping = HasLettersLeft.
+        public XP Delays
+        {
+            get { return this.InitialDelay; }
+            set { this.InitialDelay = value; }
+        }
+
+        public void Add(string text, ZP position, XP widthMult)
+        {
+            this.Show(text, position, widthMult);
+        }
+
+        public bool IsTyping()
+        {
+            return this.HasLettersLeft();
+        }
+
         protected string GetWord(string text, int start)
         {
             int length = VQ.C(12644);

@@ -5,7 +5,7 @@ using UnityEngine;
 namespace A
 {
 	/// <summary>
-	/// EM queues sprites, glyphs and boxes as quads and draws them with immediate-mode UnityEngine.GL. A flush
+	/// EM queues sprites, glyphs and boxes as quads and draws them with immediate-mode GL. A flush
 	/// happens whenever the node texture id changes, so interleaving textures costs extra draws.
 	/// </summary>
 	public sealed class EM
@@ -81,40 +81,40 @@ namespace A
 			// unset material.
 			if (quadCount == 0) return;
 
-			UnityEngine.GL.PushMatrix();
+			GL.PushMatrix();
 
 			currentMaterial.SetPass(VQ.C(53372));
 
-			UnityEngine.GL.LoadPixelMatrix(VQ.cte(53376), Stage.ScreenWidth - VQ.C(53380), VQ.cte(53384), Stage.ScreenHeight - VQ.C(53388));
+			GL.LoadPixelMatrix(VQ.cte(53376), Stage.ScreenWidth - VQ.C(53380), VQ.cte(53384), Stage.ScreenHeight - VQ.C(53388));
 
 			// Each quad is sent as corners 01, 11, 10, 00, with the tint set before every vertex.
-			UnityEngine.GL.Begin(VQ.C(53392));
+			GL.Begin(VQ.C(53392));
 			for (int j = 0; j < quadCount; j++)
 			{
 				Quad _vtx = quads[j];
-				UnityEngine.GL.Color(_vtx.Tint);
+				GL.Color(_vtx.Tint);
 
-				UnityEngine.GL.TexCoord2(_vtx.U0.dfh(), _vtx.V1.dfh());
-				UnityEngine.GL.Vertex(_vtx.Corner01);
-				UnityEngine.GL.Color(_vtx.Tint);
-
-
-				UnityEngine.GL.TexCoord2(_vtx.U1.dfh(), _vtx.V1.dfh());
-				UnityEngine.GL.Vertex(_vtx.Corner11);
-				UnityEngine.GL.Color(_vtx.Tint);
+				GL.TexCoord2(_vtx.U0.dfh(), _vtx.V1.dfh());
+				GL.Vertex(_vtx.Corner01);
+				GL.Color(_vtx.Tint);
 
 
-				UnityEngine.GL.TexCoord2(_vtx.U1.dfh(), _vtx.V0.dfh());
-				UnityEngine.GL.Vertex(_vtx.Corner10);
-				UnityEngine.GL.Color(_vtx.Tint);
+				GL.TexCoord2(_vtx.U1.dfh(), _vtx.V1.dfh());
+				GL.Vertex(_vtx.Corner11);
+				GL.Color(_vtx.Tint);
 
 
-				UnityEngine.GL.TexCoord2(_vtx.U0.dfh(), _vtx.V0.dfh());
-				UnityEngine.GL.Vertex(_vtx.Corner00);
+				GL.TexCoord2(_vtx.U1.dfh(), _vtx.V0.dfh());
+				GL.Vertex(_vtx.Corner10);
+				GL.Color(_vtx.Tint);
+
+
+				GL.TexCoord2(_vtx.U0.dfh(), _vtx.V0.dfh());
+				GL.Vertex(_vtx.Corner00);
 			}
-			UnityEngine.GL.End();
+			GL.End();
 
-			UnityEngine.GL.PopMatrix();
+			GL.PopMatrix();
 
 			quadCount = VQ.C(53404);
 		}

@@ -130,17 +130,15 @@ namespace A
       ((W)obj).set_L(XP.D(component.m_radius));
       obj.set_L(component.m_destructable);
       obj.Height = battle.ItemManager.K(obj.LevelObj);
-      // The tap test (VH) hits a level object within a sphere raised by its height.
-      obj.Bounds = new SphereMapBounds(obj);
       // Kind zero gets an EL behaviour and every other kind a GL, so changing the enum order
       // changes which behaviour an object receives.
       if (obj.get_L() == 0)
       {
-        obj.set_L(new EL(obj));
+        obj.set_L(new CircleMapBounds(obj));
       }
       else
       {
-        obj.set_L(new GL(obj));
+        obj.set_L(new SphereMapBounds(obj));
       }
       ((W)obj).InPool = VQ.C(3336) != 0;
       LevelObjData component2 = obj.K.GetComponent<LevelObjData>();

@@ -50,6 +50,12 @@ namespace A
 
 		public				void					C				() {CM.C(closed, this);}
 
+		// GameplayGUI's names (it calls this class CountdownOverlay): Setup = C(Battle, DC, int),
+		// Finished = the closed handlers (add_C), OnStateChanged = C(object, EventArgs).
+		public				event	System.EventHandler	Finished		{ add {closed += value;} remove {closed -= value;} }
+		public				void					Setup			(Battle a, DC b, int g) {C(a, b, g);}
+		public				void					OnStateChanged	(object a, System.EventArgs b) {C(a, b);}
+
 		private				Game					Game			{ get {return	battle.Game;} }
 		private				SharedState				SharedState		{ get {return	Game.SharedState;} }
 		private				RD						BattleGUI		{ get {return	battle.BattleGUI;} }

@@ -129,12 +129,12 @@ namespace A
 
                     case 1:
                         mode = (EShaderMode)VQ.C(1936);
-                        colour = QI.PotentialTargetColour;
+                        colour = QI.PotentialDropTargetColour;
                         break;
 
                     case 2:
                         mode = (EShaderMode)VQ.C(1940);
-                        colour = QI.ActualTargetColour;
+                        colour = QI.ActualDropTargetColour;
                         break;
 
                     default:

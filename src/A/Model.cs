@@ -278,19 +278,12 @@ namespace A
             set { DamageMult = value; }
         }
 
-        // The per-model behaviour the registries attach (JC, NC): GL, or EL for kind zero.
-        protected GL behaviour;
-
-        public GL Behaviour
-        {
-            get { return behaviour; }
-            set { behaviour = value; }
-        }
-
+        // The hit area the registries attach (JC, NC): GL (= SphereMapBounds), or EL
+        // (= CircleMapBounds) for level objects of kind zero.
         [System.Runtime.CompilerServices.SpecialName]
-        public void set_L(GL value)
+        public void set_L(MapBounds value)
         {
-            Behaviour = value;
+            Bounds = value;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
@@ -364,9 +357,8 @@ namespace A
             get { return copy != null; }
         }
 
-        // The input's get_L() (VH's tap test): the model's hit area (MapBounds:
-        // SphereMapBounds, CircleMapBounds), read as Bounds at the call site since get_L is the
-        // side. Its declaration and whoever assigns it are lost with the rest of the model.
+        // The input's get_L() (VH's tap test): the model's hit area, read as Bounds at the call
+        // site since get_L is the side. Its declaration is lost with the rest of the model.
         protected MapBounds bounds;
 
         public MapBounds Bounds

@@ -140,12 +140,10 @@ namespace A
       bC.K = (GameObject)UnityEngine.Object.Instantiate(original);
       bC.set_L(warrior);
       ((W)bC).set_L(FJ.cxf(warrior));
-      bC.set_L(new GL(bC));
+      bC.set_L(new SphereMapBounds(bC));
       bC.G = FJ.M(warrior);
       ((W)bC).set_L(Color.white);
       bC.set_L(new LL(battle.Game, battle, bC, god));
-      // The tap test (VH) hits a warrior within its radius on the ground.
-      bC.Bounds = new CircleMapBounds(bC);
       ((W)bC).InPool = VQ.C(3640) != 0;
       ((W)bC).Batch = VQ.C(3644);
       Register(bC);

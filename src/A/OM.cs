@@ -258,6 +258,9 @@ namespace A
         /// <summary>The tutorial's name for Backward.</summary>
         public void Rewind(XP amount, XP duration) { dam(amount, duration); }
         public XP get_D() { return InvertedValue; }
+
+        /// <summary>Game's name for daj (it calls this class PollingTimer).</summary>
+        public bool EnoughTimeHasPassed(XP amount) { return daj(amount); }
     }
 
 }

@@ -31,14 +31,6 @@ namespace A
 			message.SetColour(((int)stage.Game.SharedState.Side != 0) ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMenuInfoTextColour);
 		}
 
-		/// <summary>
-		/// The popup the battle intro builds takes its world from the stage.
-		/// </summary>
-		public Q(Stage stage, FastTexture backgroundTexture, AudioClip showSound, TO font, int depth)
-			: this(stage.Game.World, stage, backgroundTexture, showSound, font, depth)
-		{
-		}
-
 		#region Accessors
 
 		public bool Visible
@@ -85,15 +77,6 @@ namespace A
 		public void Show(P entry, ZP position, bool playSound)
 		{
 			C(entry, position, playSound);
-		}
-
-		/// <summary>
-		/// Opens the popup with a text given directly; the sound always plays.
-		/// </summary>
-		public void Show(ZP position, string text)
-		{
-			stage.Game.SoundPlayer.PlayOneShot(showSound);
-			Open(position, text);
 		}
 
 		/// <summary>

@@ -362,7 +362,7 @@ namespace Fenbenix.BattleTowers
       m_superchargedOfferPanel.Visible = ConstantTable.Int(7400) != 0;
       // Closing the offer moves the countdown to a fixed state and fires its change handler by
       // hand, since setting State alone does not raise it.
-      m_countdown.State = (CountdownOverlay.CountdownState)ConstantTable.Int(7404);
+      m_countdown.State = (CountdownOverlay.KJ)ConstantTable.Int(7404);
       m_countdown.OnStateChanged(this, null);
     }
 
@@ -1835,10 +1835,6 @@ namespace Fenbenix.BattleTowers
       m_spawnSprite.Texture = m_battle.m_texAllGUIPics[textureIndex];
     }
 
-    // Added for Battle (its set-up creates the start/waiting panel; Battle.Update reads it under
-    // the name get_C, which C# gives to the marketplace).
-    public A.LJ StartPanel { get; set; }
-
     [System.Runtime.CompilerServices.SpecialName]
     public void set_C(EMarketplaceItem item)
     {
@@ -1992,12 +1988,9 @@ namespace Fenbenix.BattleTowers
     public void C(BattleResources current, BattleResources shown, Scalar deltaTime, bool hold)
     {
       m_marketplace.C(deltaTime);
-      // The multiplayer start/waiting panel (Battle's set-up creates and shows it; Battle.Update
-      // reads its state): its show, wait and hide steps.
-      if (StartPanel != null)
-      {
-        StartPanel.C(deltaTime);
-      }
+      // The start/waiting panel (Setup builds it; Battle's set-up shows it for a multiplayer
+      // battle and Battle.Update reads its state): its show, wait and hide steps.
+      m_countdown.C(deltaTime);
       UpdateTimeOrderScreenPosition(deltaTime);
       UpdateScreenshotButton(deltaTime);
       UpdateFlash(deltaTime);
