@@ -160,6 +160,16 @@ public partial class Battle
     }
 
     /// <summary>
+    /// The stage is left: as CampaignMap and EndGame drop their static Twitter handlers in Clear,
+    /// the GUI drops its own (GameplayGUI.Cleanup).
+    /// </summary>
+    public override void Clear(A.DC world)
+    {
+        m_battleGUI.Cleanup(world);
+        base.Clear(world);
+    }
+
+    /// <summary>
     /// Passed to the GUI's per-frame update; while it holds, a multiplayer battle that gets back in
     /// step is not resumed.
     /// </summary>

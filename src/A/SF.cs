@@ -122,9 +122,9 @@ namespace A
 			deviceLocationRefresher.G += OnLocationFound;
 			deviceLocationRefresher.H += OnLocationFailed;
 			scoreTracker = ahp.GlobalScoreTracker;
-			// Both handlers are on the same tracker event. One sets the general update flag, and
-			// the other checks the result against the current location.
-			scoreTracker.CountryUpdated += OnScoresUpdated;
+			// One handler is on the all-countries event and sets the general update flag; the
+			// other is on the country event and checks the result against the current location.
+			scoreTracker.AllCountriesUpdated += OnScoresUpdated;
 			scoreTracker.CountryUpdated += OnScoreReceived;
 			// Empty means no region is selected. SelectDefaultRegion checks for this.
 			selectedRegion = string.Empty;
