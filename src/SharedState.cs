@@ -247,7 +247,7 @@ public class SharedState : MonoBehaviour
 
     public string PendingPurchaseItem = string.Empty;
 
-    public OH Achievements = new OH();
+    public OH Achievements = OH.MakeAll();
 
     public bool RewardForPreviousAchievements = VQ.C(61178) != 0;
 

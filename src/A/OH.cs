@@ -44,6 +44,33 @@ namespace A
 			reported[achievement] = false;
 		}
 
+		/// <summary>
+		/// SharedState's collection: one achievement of each Order and Chaos type (Type_Count and
+		/// Unknown are none), on the side of its type and named as GetAchievement finds it. No code
+		/// in this source gives an achievement's group, ceiling, name, task or Game Center id: the
+		/// group is the default (Novice), the texts are empty, and the ceiling is int.MaxValue,
+		/// which progress does not reach.
+		/// </summary>
+		public static OH MakeAll()
+		{
+			OH collection = new OH();
+			foreach (EOrderAchievementType type in Enum.GetValues(typeof(EOrderAchievementType)))
+			{
+				if (type != EOrderAchievementType.Type_Count)
+				{
+					collection.Add(new Achievement(ESide.Order, type.ToString(), default(EAchievmentGroup), int.MaxValue, string.Empty, string.Empty, string.Empty));
+				}
+			}
+			foreach (EChaosAchievementType type in Enum.GetValues(typeof(EChaosAchievementType)))
+			{
+				if (type != EChaosAchievementType.Type_Count && type != EChaosAchievementType.Unknown)
+				{
+					collection.Add(new Achievement(ESide.Chaos, type.ToString(), default(EAchievmentGroup), int.MaxValue, string.Empty, string.Empty, string.Empty));
+				}
+			}
+			return collection;
+		}
+
 		public Achievement GetAchievement(EOrderAchievementType type)
 		{
 			return Find(ESide.Order, type.ToString());

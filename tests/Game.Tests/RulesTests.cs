@@ -119,4 +119,16 @@ public class RulesTests
         collection.C(killer);
         Assert.Equal(new[] { multiKill, killer, multiKill }, unlocked);
     }
+
+    // SharedState's achievements: one of every Order and Chaos type, each on its side, and no
+    // achievement for Unknown.
+    [Fact]
+    public void SharedStateAchievementsHoldEveryType()
+    {
+        OH achievements = OH.MakeAll();
+        Assert.Equal(ESide.Order, achievements.C(EOrderAchievementType.MultiKill).Side);
+        Assert.Equal(ESide.Chaos, achievements.C(EChaosAchievementType.Anihilator).Side);
+        Assert.Null(achievements.C(EChaosAchievementType.Unknown));
+        Assert.Equal(57, achievements.C(EAchievmentGroup.Novice).Count);
+    }
 }
