@@ -137,7 +137,7 @@ public class AutoSpawn
             // A side of 0 on the spawner means "unset", so the side is derived from the warrior
             // again.
             ESide side = ((spawner.Side != 0) ? spawner.Side : FJ.cxf(spawner.Warrior));
-            ELevelObj homeType = ((side != ESide.Left) ? ELevelObj.P : ELevelObj.O);
+            ELevelObj homeType = ((side != ESide.Order) ? ELevelObj.P : ELevelObj.O);
             V home = battle.Game.World.Timers.ctt(homeType);
             // A missing home, or one with M at or below zero, ends the whole tick with break, not
             // continue, so no later spawner spawns this frame either.

@@ -732,34 +732,16 @@ public enum EShopOfferCurrency : int
 }
 
 /// <summary>
-/// 0 is no side: a spawner side of 0 is unset, and E marks no pending NextSide. The other names
-/// of Order and Chaos come from files that call the sides otherwise; the readable name is
-/// declared first so ToString gives it. COUNT sizes per-side tables.
+/// 0 is no side: a spawner side of 0 is unset, and None marks no pending NextSide. Each value has
+/// one name, so ToString gives the side's readable name on any runtime; stage, element and
+/// action names are built from it. COUNT sizes per-side tables.
 /// </summary>
 public enum ESide : int
 {
 	None = 0,
-	E = 0,
-	Null = 0,
 	Order = 1,
-	EOrder = 1,
-	C = 1,
-	Left = 1,
-	Up = 1,
-	Bad = 1,
-	Light = 1,
-	Male = 1,
 	Chaos = 2,
-	D = 2,
-	Right = 2,
-	Down = 2,
-	Good = 2,
 	Neutral = 3,
-	Sides = 3,
-	// GetExclusiveSide (FJ.C(side)) gives the side other than the one passed: every caller
-	// reads it as the enemy side, so the side excluding Order is Chaos and the other way round.
-	OrderExclusive = 2,
-	ChaosExclusive = 1,
 	GodExclusive = 6,
 	A = 7,
 	B = 8,

@@ -65,7 +65,7 @@ public class OSLogo : Stage {
     if (m_type == SI.RI.D) {
       sfBase.alpha = (XP)0.0f;
       xpNextFadeTime = Global.Consts.Fade.FadeInTime.SplashScreen;
-      siScreenFader.FadeTo(ESide.E, SI.RI.D, xpNextFadeTime);
+      siScreenFader.FadeTo(ESide.None, SI.RI.D, xpNextFadeTime);
     }
     else {
       sfBase.alpha = (XP)1.0f;
@@ -133,7 +133,7 @@ public class OSLogo : Stage {
       if (xpSplashScreenTimer > xpMinimumScreenTime) {
         siScreenFader.Stop();
         // m_type switches to C here, so the next FadeEnd takes the save-and-change-level path.
-        siScreenFader.FadeTo(ESide.E, SI.RI.C, xpNextFadeTime);
+        siScreenFader.FadeTo(ESide.None, SI.RI.C, xpNextFadeTime);
         m_type = SI.RI.C;
         bSplashScreenOfSomethingSeen = false;
       }

@@ -110,7 +110,7 @@ public class SplashScreen : Stage {
     if (m_type == RP.SplashScreen) {
       sfBase.alpha = (XP)0.0f;
       xpNextFadeTime = Global.Consts.Fade.FadeInTime.SplashScreen;
-      siScreenFader.FadeTo(ESide.E, SI.RI.D, xpNextFadeTime);
+      siScreenFader.FadeTo(ESide.None, SI.RI.D, xpNextFadeTime);
     }
     else {
       sfBase.alpha = (XP)1.0f;
@@ -168,12 +168,12 @@ public class SplashScreen : Stage {
 
       // Any running fade is stopped before the new one starts.
       siScreenFader.Stop();
-      siScreenFader.FadeTo(ESide.E, SI.RI.C);
+      siScreenFader.FadeTo(ESide.None, SI.RI.C);
 
       Global.Helper.CreateLoadingText(
         gLocalData, this.GetSharedState().Texts,
         commonElements.FontSmall,
-        ESide.E, (XP)(-0.8f), tbLoading.depth + 15);
+        ESide.None, (XP)(-0.8f), tbLoading.depth + 15);
 
       tbBattleTowersLogo = Global.Helper.CreateLoadingLogo(
         gLocalData, m_texBattleTowersLogo, (XP)(-0.55f),
@@ -212,7 +212,7 @@ public class SplashScreen : Stage {
     else if (bSplashScreenOfSomethingSeen) {
       // The fader is not stopped here, unlike OSLogo, and m_type stays the same.
       if (xpSplashScreenTimer > xpMinimumScreenTime) {
-        siScreenFader.FadeTo(ESide.E, SI.RI.C, xpNextFadeTime);
+        siScreenFader.FadeTo(ESide.None, SI.RI.C, xpNextFadeTime);
         bSplashScreenOfSomethingSeen = false;
       }
     }

@@ -32,9 +32,9 @@ namespace A {
     public void ChangeStage(Stage stageNext) {
       this.stageNext = stageNext;
 
-      if (game.SharedState.NextSide != ESide.E) {
+      if (game.SharedState.NextSide != ESide.None) {
         game.SharedState.Side = game.SharedState.NextSide;
-        game.SharedState.NextSide = ESide.E;
+        game.SharedState.NextSide = ESide.None;
       }
 
       // With no current stage the switch happens now; otherwise Update performs it.

@@ -31,8 +31,8 @@ namespace A
         {
             this.battle = battle;
             this.side = side;
-            this.excludedType = ((side != ESide.Left) ? ELevelObj.J : ELevelObj.I);
-            this.preferredType = ((side != ESide.Left) ? ELevelObj.Q : ELevelObj.N);
+            this.excludedType = ((side != ESide.Order) ? ELevelObj.J : ELevelObj.I);
+            this.preferredType = ((side != ESide.Order) ? ELevelObj.Q : ELevelObj.N);
             // Harder difficulty moves the interval between 60 and 240 time units.
             XP delay = CQ.F(XP.D(60.0), XP.D(240.0), difficulty);
             this.interval = delay;

@@ -2083,17 +2083,18 @@ namespace A
 		}
 		
 		/// <summary>
-		/// Any side other than Order or Chaos maps to GodExclusive.
+		/// Any side other than Order or Chaos maps to GodExclusive. Order gives Chaos and Chaos
+		/// gives Order: every caller reads it as the enemy side.
 		/// </summary>
 		public static ESide GetExclusiveSide(ESide side)
 		{
 			switch(side)
 			{
 			case ESide.Order:
-				return ESide.OrderExclusive;
+				return ESide.Chaos;
 				
 			case ESide.Chaos:
-				return ESide.ChaosExclusive;
+				return ESide.Order;
 				
 			default:
 				return ESide.GodExclusive;

@@ -319,8 +319,8 @@ namespace A
       // side's group.
       if (nest != null && mound != null)
       {
-        Rank(nest, C(ESide.Up), C(ESide.Sides));
-        Rank(mound, C(ESide.Sides), C(ESide.Down));
+        Rank(nest, C(ESide.Order), C(ESide.Neutral));
+        Rank(mound, C(ESide.Neutral), C(ESide.Chaos));
       }
     }
 

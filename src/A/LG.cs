@@ -28,9 +28,9 @@ namespace A
 			Order.Q();
 			Order.set_E( sorting_order_base + VQ.C(22456) );
 			Order.set_G( XP.D(VQ.cte(22460)) );
-			// Light-side items use the chaos text colour and every other side uses the order
+			// Order-side items use the chaos text colour and every other side uses the order
 			// colour; the three headers share this rule.
-			Order.set_F( base.SharedState.Side == EMarketplaceItemSide.Light ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : 
+			Order.set_F( base.SharedState.Side == EMarketplaceItemSide.Order ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : 
 				Global.Consts.UI.FontColour.OrderMoney );
 
 			Special = base.World.Hud.C();
@@ -39,7 +39,7 @@ namespace A
 			Special.Q();
 			Special.set_E( sorting_order_base + VQ.C(22468) );
 			Special.set_G( XP.D(VQ.cte(22472)) );
-			Special.set_F( base.SharedState.Side == EMarketplaceItemSide.Light ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : 
+			Special.set_F( base.SharedState.Side == EMarketplaceItemSide.Order ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : 
 				Global.Consts.UI.FontColour.OrderMoney );
 
 			Modes = base.World.Hud.C();
@@ -48,7 +48,7 @@ namespace A
 			Modes.Q();
 			Modes.set_E( sorting_order_base + VQ.C(22480) );
 			Modes.set_G( XP.D(VQ.cte(22484)) );
-			Modes.set_F( base.SharedState.Side == EMarketplaceItemSide.Light ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : 
+			Modes.set_F( base.SharedState.Side == EMarketplaceItemSide.Order ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : 
 				Global.Consts.UI.FontColour.OrderMoney );
 
 			m_cards = new List< ItemCard >();

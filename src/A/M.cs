@@ -29,7 +29,7 @@ namespace A {
             m_text.set_L(text);
             m_text.Q();
             m_text.Order = m_layer;
-            m_text.Colour = ( m_battle.Game.SharedState.Side != Faction.EOrder ? Global.Consts.UI.FontColour.LevelUpChaos : Global.Consts.UI.FontColour.LevelUpOrder );
+            m_text.Colour = ( m_battle.Game.SharedState.Side != Faction.Order ? Global.Consts.UI.FontColour.LevelUpChaos : Global.Consts.UI.FontColour.LevelUpOrder );
             m_icon=null;
             UpdatePosition();
         }
@@ -41,7 +41,7 @@ namespace A {
             string s=amount.ToString();
             // Zero is shown without any side-specific prefix.
             if( amount!=0 ) {
-                if( m_battle.Game.SharedState.Side == Faction.EOrder ) s=UQ.C(3719)+s; else s=UQ.C(3722)+s;
+                if( m_battle.Game.SharedState.Side == Faction.Order ) s=UQ.C(3719)+s; else s=UQ.C(3722)+s;
             }
             m_textScale = XP.D( VQ.cte(1040) );
             m_text = m_display.Hud.C();
@@ -59,7 +59,7 @@ namespace A {
             // Reuses ShowAmount for the set-up, then overrides its colour, scale and string.
             // UpdatePosition runs again at the end so the layout accounts for the icon.
             ShowAmount(position,amount);
-            m_text.Colour = ( m_battle.Game.SharedState.Side != Faction.EOrder ? Global.Consts.UI.FontColour.DefaultChaos : Global.Consts.UI.FontColour.DefaultOrder );
+            m_text.Colour = ( m_battle.Game.SharedState.Side != Faction.Order ? Global.Consts.UI.FontColour.DefaultChaos : Global.Consts.UI.FontColour.DefaultOrder );
             m_text.Scale = XP.D(VQ.cte(1052));
             // Unlike ShowAmount, the prefix here depends only on the amount, not on the player's
             // side.

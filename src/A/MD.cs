@@ -13,10 +13,10 @@ namespace A
         /// </summary>
         public static T C<T>(string name) where T : Component { var obj = GameObject.Find(name); var component = obj == null ? null : obj.GetComponent<T>(); return component == null ? null : component; }
         /// <summary>
-        /// ESide.Null is swapped for a side read from VQ, and the side's enum name is prefixed to
+        /// ESide.None is swapped for a side read from VQ, and the side's enum name is prefixed to
         /// the object name before the lookup.
         /// </summary>
-        public static T C<T>(string name, ESide side) where T : Component { if (side == ESide.Null) side = (ESide)VQ.C(6580); var obj = GameObject.Find(side + name); var component = obj == null ? null : obj.GetComponent<T>(); return component == null ? null : component; }
+        public static T C<T>(string name, ESide side) where T : Component { if (side == ESide.None) side = (ESide)VQ.C(6580); var obj = GameObject.Find(side + name); var component = obj == null ? null : obj.GetComponent<T>(); return component == null ? null : component; }
         /// <summary>
         /// Textures are assigned before the fonts are built, because each TO is given the font
         /// textures set just above; a font already built is kept as is.

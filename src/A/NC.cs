@@ -210,9 +210,9 @@ namespace A
         if (XP.H(((W)item).Health, XP.D(VQ.cte(3664))) && item.InPool)
         {
           bool crossed;
-          // The Down side is tested against one bound and every other side against another,
+          // The Chaos side is tested against one bound and every other side against another,
           // because the two sides move in opposite directions along the same axis.
-          if (side == ESide.Down)
+          if (side == ESide.Chaos)
           {
             AQ position = ((L)item).Position;
             crossed = XP.H(position.cmu, XP.D(VQ.cte(3672)));

@@ -83,7 +83,7 @@ namespace A
 				//progress
 				this.progressText = world.Hud.C();
 				this.progressText.set_L(panel.CommonElements.FontSmall);
-				this.progressText.set_F((this.game.SharedState.Side != ESide.Bad) ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMenuInfoTextColour);
+				this.progressText.set_F((this.game.SharedState.Side != ESide.Order) ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMenuInfoTextColour);
 				// Clamped so a negative progress value never shows below 0%.
 				int percent = System.Math.Max(0, CQ.E(XP.D(achievement.cvt())));
 				this.progressText.set_L(percent + "%");
@@ -122,7 +122,7 @@ namespace A
 
 			this.nameText = world.Hud.C();
 			this.nameText.set_L(panel.CommonElements.FontSmall);
-			this.nameText.set_F((this.game.SharedState.Side != ESide.Bad) ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMenuInfoTextColour);
+			this.nameText.set_F((this.game.SharedState.Side != ESide.Order) ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMenuInfoTextColour);
 			this.nameText.set_L(achievement.Name);
 			this.nameText.Q();
 			this.nameText.set_E(layer + 6);
@@ -151,7 +151,7 @@ namespace A
 
 				this.rewardText = world.Hud.C();
 				this.rewardText.set_L(panel.CommonElements.FontSmall);
-				this.rewardText.set_F((this.game.SharedState.Side != ESide.Bad) ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMenuInfoTextColour);
+				this.rewardText.set_F((this.game.SharedState.Side != ESide.Order) ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMenuInfoTextColour);
 				this.rewardText.set_L("...");
 				this.rewardText.Q();
 				this.rewardText.set_E(layer + 12);

@@ -73,16 +73,16 @@ namespace A {
 			}
 		}
 		/// <summary>
-		/// Good uses slots 2 and 3; Bad, and any other side, uses 0 and 1.
+		/// Chaos uses slots 2 and 3; Order, and any other side, uses 0 and 1.
 		/// </summary>
 		protected int					C(bool selected)
 		{
 			switch (this.side)
 			{
-				case ESide.Good:
+				case ESide.Chaos:
 					return selected ? 3 : 2;
 
-				case ESide.Bad:
+				case ESide.Order:
 				default:
 					return selected ? 1 : 0;
 			}

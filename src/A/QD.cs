@@ -29,7 +29,7 @@ namespace A
 			this.nextPic.set_E(1);
 
 			this.frame = world.LabelPool.C();
-			this.frame.set_L((this.battle.Game.SharedState.Side == ESide.Male) ? this.battle.m_texAllGUIPics[1] : this.battle.m_texAllGUIPics[0]);
+			this.frame.set_L((this.battle.Game.SharedState.Side == ESide.Order) ? this.battle.m_texAllGUIPics[1] : this.battle.m_texAllGUIPics[0]);
 			this.frame.N();
 			this.frame.set_E(2);
 		}
@@ -72,7 +72,7 @@ namespace A
 		protected FastTexture			C(EDayTime dayTime)
 		{
 			ESide side = this.battle.Game.SharedState.Side;
-			int picIndex = (side == ESide.Male) ? 8 : 16;
+			int picIndex = (side == ESide.Order) ? 8 : 16;
 
 			FastTexture texture = this.battle.m_texAllGUIPics[picIndex];
 			return texture;

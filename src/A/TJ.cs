@@ -225,7 +225,7 @@ namespace A
 				// The radius comes from the level-object prefabs of the player's side. Prefabs
 				// without LevelObjData are skipped. If several match, the last one wins. With no
 				// match m_radius keeps its earlier value.
-				if(m_game.SharedState.Side == ESide.C)
+				if(m_game.SharedState.Side == ESide.Order)
 				{				
 					GameObject[] levelObjs = m_battle.m_prfbOrderLevelObjs;
 					foreach(GameObject lo in levelObjs)
@@ -826,7 +826,7 @@ namespace A
 		protected ZP GetSpritePosition(XP yPos)
 		{
 			XP xPosF = XP.D(GetScreenX());
-			XP yPosF = CalculateScreenY(xPosF, yPos, m_game.SharedState.Side == ESide.D);
+			XP yPosF = CalculateScreenY(xPosF, yPos, m_game.SharedState.Side == ESide.Chaos);
 			return new ZP(xPosF, yPosF);
 		}
 		protected ZP GetDragSpritePosition(XP yPos)
@@ -836,7 +836,7 @@ namespace A
 		protected ZP GetPriceLabelPosition(XP yPos)
 		{
 			ZP priceInUI = ZP.get_G();
-			priceInUI = ZP.J((m_battle.Game.SharedState.Side == ESide.C) ? new ZP(XP.D(12.65f),XP.D(-3.25f)) : new ZP(XP.D(12.65f),XP.D(-3.25f)), Stage.FixNoStretch);
+			priceInUI = ZP.J((m_battle.Game.SharedState.Side == ESide.Order) ? new ZP(XP.D(12.65f),XP.D(-3.25f)) : new ZP(XP.D(12.65f),XP.D(-3.25f)), Stage.FixNoStretch);
 			return ZP.L(GetDragSpritePosition(yPos), priceInUI);
 		}
 		/// <summary>
@@ -846,7 +846,7 @@ namespace A
 		public XP GetPriceAlpha()
 		{		
 			if((!((Marketplace)m_battle.BattleGUI.BattleMarketplace).IsOpen) || ((Marketplace)m_battle.BattleGUI.BattleMarketplace).IsOpen && m_showSwapPrices) return XP.D(VQ.cte(43372)); 
-			return XP.D(((m_battle.Game.SharedState.Side != ESide.C) ? Consts.UI.FontColour.CantAffordChaos : Consts.UI.FontColour.CantAffordOrder).a);
+			return XP.D(((m_battle.Game.SharedState.Side != ESide.Order) ? Consts.UI.FontColour.CantAffordChaos : Consts.UI.FontColour.CantAffordOrder).a);
 		}
 		public static Int32 GetItemCount(EMarketplaceItem name)
 		{
@@ -1052,7 +1052,7 @@ namespace A
 		/// </summary>
 		protected void cye()
 		{
-			Boolean isOrder = m_game.SharedState.Side == ESide.C;
+			Boolean isOrder = m_game.SharedState.Side == ESide.Order;
 			Color colour;
 			if(CanAfford())
 			{

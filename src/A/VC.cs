@@ -287,9 +287,9 @@ namespace A
 
                     break;
                 case EEnchantment.Repair:
-                    // Repair chooses its state set by battle.dee for the right side, not by this
+                    // Repair chooses its state set by battle.dee for the Chaos side, not by this
                     // AI's side.
-                    if (!this.lr.dee(ESide.Right))
+                    if (!this.lr.dee(ESide.Chaos))
                     {
                         List<ELevelObjState> states = new List<ELevelObjState> { ELevelObjState.A };
                         TargetScore[] scores = new TargetScore[2]

@@ -61,7 +61,7 @@ namespace A
             // building exists.
             EWarrior warrior = Marketplace.cxx(this.lm);
             ESide side = FJ.cxf(warrior);
-            ELevelObj homeType = ((side != ESide.Left) ? ELevelObj.P : ELevelObj.O);
+            ELevelObj homeType = ((side != ESide.Order) ? ELevelObj.P : ELevelObj.O);
             this.ls = this.lr.Game.World.Timers.ctt(homeType);
         }
     }

@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using A;
 using Xunit;
 
@@ -73,9 +75,17 @@ public class RulesTests
         Assert.Equal(ELevelObjType.BuildingPlace, FJ.GetLevelObjType(ELevelObj.BuildingPlace));
         Assert.Equal(ELevelObjType.None, FJ.GetLevelObjType(ELevelObj.Prop));
         Assert.Equal(ESide.None, FJ.GetLevelObjSide(ELevelObj.BuildingPlace));
-        Assert.Equal(ESide.OrderExclusive, FJ.GetExclusiveSide(ESide.Order));
-        Assert.Equal(ESide.ChaosExclusive, FJ.GetExclusiveSide(ESide.Chaos));
         Assert.Equal(ESide.GodExclusive, FJ.GetExclusiveSide(ESide.Neutral));
+    }
+
+    // Stage, element and action names are a side's name (CampaignMap: "Crusade" + side; PO sends
+    // the enemy side FJ.C gives). A value with a second name may print as either on a runtime.
+    [Fact]
+    public void EachSideAndItsEnemyPrintTheirOwnName()
+    {
+        Assert.Equal("CrusadeChaos", "Crusade" + FJ.C(ESide.Order));
+        Assert.Equal("CrusadeOrder", "Crusade" + FJ.C(ESide.Chaos));
+        Assert.Equal(Enum.GetNames(typeof(ESide)).Length, Enum.GetValues(typeof(ESide)).Cast<int>().Distinct().Count());
     }
 
     // SetProgress holds progress at the ceiling and keeps values below it, negatives included.

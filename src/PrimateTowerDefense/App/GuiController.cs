@@ -812,7 +812,7 @@ namespace PrimateTowerDefense.App
         {
             ShopOffer offer = SharedState.ShopOffers.Retrieve(SharedState.Side);
             return offer != null ? ShopPanelCenter.ShopInput.RetrieveIndexOfMarketItem(offer.MarketplaceItem) :
-                (SharedState.Side == ESide.Light ? SharedState.OrderUpgradesItemIndex : SharedState.ChaosUpgradesItemIndex);
+                (SharedState.Side == ESide.Order ? SharedState.OrderUpgradesItemIndex : SharedState.ChaosUpgradesItemIndex);
         }
 
         /// <summary>
