@@ -516,13 +516,13 @@ public class SharedState : MonoBehaviour
     // switches logging, QB tracks a page.
 
     /// <summary>
-    /// Prefix of the name of a campaign battle's stage object. CampaignMap.PlayCampaign starts a
-    /// campaign battle with NextStageName = "Crusade" + Side; Game.PlayAudiSound does the same
-    /// steps (music, menu time, NextStageName = STAGE_CAMPAIGNMAP + Side, save, load) for the
-    /// other campaign starts, and Game.Start keeps the scene of such a stage as the last gameplay
-    /// scene.
+    /// Prefix of the name of the campaign map's stage object: CampaignMap.ChangeSide loads the
+    /// map with NextStageName = "CrusadeSwitch" + Side (a campaign battle's stage is "Crusade" +
+    /// Side). Game.PlayAudiSound returns to the map with NextStageName = STAGE_CAMPAIGNMAP + Side,
+    /// and Game.Start keeps the scene of the map's stage as the last gameplay scene, the one
+    /// EndGame goes back to.
     /// </summary>
-    public static readonly string STAGE_CAMPAIGNMAP = "Crusade";
+    public static readonly string STAGE_CAMPAIGNMAP = "CrusadeSwitch";
 
     /// <summary>
     /// Event letter of a pending purchase notification for an achievement reward
