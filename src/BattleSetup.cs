@@ -52,12 +52,6 @@ public partial class Battle
         this.J();
         this.PreloadShaders();
 
-        // The God reads the rule set from the shared state, so it has to exist first.
-        if (state.ItemManager == null)
-        {
-            state.ItemManager = new A.FJ(state.Texts);
-        }
-
         m_itemManager = state.ItemManager;
         m_gameResourcesCurrent = new A.FI();
         m_gameResourcesShown = new A.FI();

@@ -204,9 +204,11 @@ public class Game : MonoBehaviour
 
     protected void InitSharedState()
     {
-        sharedStates.Update();
-        // The text table (GetText) is kept with the shared state, so it is loaded once with it.
+        // The text table (GetText) is kept with the shared state, so it is loaded once with it. The
+        // rule set (ItemManager) is built from it before the saved state is loaded into it.
         SharedState.Texts = GetText();
+        SharedState.ItemManager = new A.FJ(SharedState.Texts);
+        sharedStates.Update();
     }
 
     public void UpdatePurchaseResult(string a)

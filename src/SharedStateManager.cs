@@ -1,18 +1,27 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using A;
 using UnityEngine;
 
 /// <summary>
 /// Keeps the game's SharedState across runs in PlayerPrefs: Update loads it, Save writes it. Each
-/// public field of a plain kind (number, flag, text, enumeration, date, fixed-point XP, the
-/// currencies BQ, and the fixed-size int and bool arrays as comma-joined text) is kept under
-/// "SharedState." and its name; fields of other kinds (lists, tables) are not kept. A field with
-/// no saved value keeps the value it has.
+/// public field SharedState declares of a plain kind (number, flag, text, enumeration, date,
+/// fixed-point XP, the currencies BQ, and the fixed-size int and bool arrays as comma-joined
+/// text) is kept under "SharedState." and its name, and so are the rule set (FJ's own Serialize)
+/// and the queued server reports (one a line); fields of other kinds (other lists, tables) are
+/// not kept, nor the flags a run sets for itself (RunFields). A field with no saved value keeps
+/// the value it has.
 /// </summary>
 public class SharedStateManager
 {
     private const string KeyPrefix = "SharedState.";
+
+    /// <summary>
+    /// Set anew by every run: the start's checks for the daily reward and a new version, and the
+    /// opponent's rule set of a multiplayer battle.
+    /// </summary>
+    private static readonly string[] RunFields = { "CheckForRewards", "CheckForUpdates", "NetworkItemManager" };
 
     private readonly Game game;
 
@@ -27,13 +36,13 @@ public class SharedStateManager
     public void Update()
     {
         SharedState state = game.SharedState;
-        foreach (FieldInfo field in typeof(SharedState).GetFields(BindingFlags.Public | BindingFlags.Instance))
+        foreach (FieldInfo field in typeof(SharedState).GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
         {
             string key = KeyPrefix + field.Name;
             // Update runs once, at the program's start (Game.InitShared): the first stage is the
             // one the first scene's SharedState names (Game.Update loads it), not the name saved
             // before the last scene change, which belongs to another scene.
-            if (!PlayerPrefs.HasKey(key) || field.Name == "NextStageName")
+            if (!PlayerPrefs.HasKey(key) || field.Name == "NextStageName" || Array.IndexOf(RunFields, field.Name) >= 0)
             {
                 continue;
             }
@@ -74,6 +83,17 @@ public class SharedStateManager
             {
                 ((BQ)field.GetValue(state)).Set(PlayerPrefs.GetInt(key));
             }
+            else if (type == typeof(FJ))
+            {
+                ((FJ)field.GetValue(state)).Deserialize(PlayerPrefs.GetString(key));
+            }
+            else if (type == typeof(LinkedList<string>))
+            {
+                foreach (string message in PlayerPrefs.GetString(key).Split(new char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    ((LinkedList<string>)field.GetValue(state)).AddLast(message);
+                }
+            }
             else if (type == typeof(int[]) || type == typeof(bool[]))
             {
                 // The array keeps its size; saved entries fill it from the start.
@@ -93,11 +113,15 @@ public class SharedStateManager
     public void Save()
     {
         SharedState state = game.SharedState;
-        foreach (FieldInfo field in typeof(SharedState).GetFields(BindingFlags.Public | BindingFlags.Instance))
+        foreach (FieldInfo field in typeof(SharedState).GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
         {
             string key = KeyPrefix + field.Name;
             Type type = field.FieldType;
             object value = field.GetValue(state);
+            if (Array.IndexOf(RunFields, field.Name) >= 0)
+            {
+                continue;
+            }
             if (type == typeof(int))
             {
                 PlayerPrefs.SetInt(key, (int)value);
@@ -134,6 +158,14 @@ public class SharedStateManager
             else if (type == typeof(BQ))
             {
                 PlayerPrefs.SetInt(key, ((BQ)value).GetValue());
+            }
+            else if (type == typeof(FJ))
+            {
+                PlayerPrefs.SetString(key, ((FJ)value).Serialize());
+            }
+            else if (type == typeof(LinkedList<string>))
+            {
+                PlayerPrefs.SetString(key, string.Join("\n", (LinkedList<string>)value));
             }
             else if (type == typeof(int[]))
             {
