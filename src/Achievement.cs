@@ -322,8 +322,7 @@ public partial class Achievement
         _progress = System.Math.Min(progress, _achievementCeil);
     }
 
-    // The guard and the letter names the callers use (ND, the achievements panels, the battle
-    // classes); this part of the class was lost with the other half.
+    // The guard and the letter names ND, the achievements panels and the battle classes use.
 
     /// <summary>
     /// Guard of the Progress setter: progress is taken only while the achievement is not yet

@@ -553,7 +553,7 @@ public partial class Battle : Stage
             m_battleGUI.set_H(A.VQ.C(64318) != 0);
             // Subtract after displaying so the first frame shows the full time left.
             m_timeToSurviveLeft = A.XP.F(m_timeToSurviveLeft, deltaTime);
-            // Written for the lost end of a survival battle: the player who outlasts the time
+            // The end of a survival battle: the player who outlasts the time
             // wins (G(bool) is the local victory, as for the main building in G(V)).
             if (!A.XP.H(m_timeToSurviveLeft, A.XP.D(0)))
             {
@@ -1109,7 +1109,7 @@ public partial class Battle : Stage
     }
 
     /// <summary>
-    /// The GUI gets the world before the base stage does.
+    /// The base stage gets the world before the GUI does.
     /// </summary>
     public override void Init(A.DC world)
     {
@@ -1525,8 +1525,7 @@ public partial class Battle : Stage
             m_battleGUI.K();
             ((Marketplace)m_battleGUI.get_C()).Offset.set_C(A.OM.bwq);
             m_battleGUI.get_E().set_C(A.OM.bwq);
-            // The two panels were lost from these lines (both read as get_C); the pause menu and
-            // the unlock panel are the GUI's sliding panels (BG) that can be open here.
+            // The GUI's sliding panels (BG) that can be open here: the pause menu and the unlock panel.
             if (((A.BG)m_battleGUI.PauseMenu).Visible)
             {
                 ((A.BG)m_battleGUI.PauseMenu).Visibility.set_C(A.OM.bwq);

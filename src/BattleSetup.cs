@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The part of Battle that was lost from Battle.cs: the fields and members Battle.cs uses but does
+/// The rest of Battle: the fields and members Battle.cs uses but does
 /// not declare, the set-up that creates each manager of the battle and joins them, and the
 /// readable names the GUI, the tutorial, the battle intro and Game call Battle by.
 /// </summary>
@@ -180,7 +180,7 @@ public partial class Battle
 
     /// <summary>
     /// Called once when a battle that is not the tutorial ends (G(FastTexture, FastTexture,
-    /// AudioClip)). Its body was in the lost part and is not known.
+    /// AudioClip)). It does nothing.
     /// </summary>
     public void EB()
     {

@@ -1743,7 +1743,7 @@ public partial class CampaignMap : Stage
       }
    }
 
-   #region Members the map's own code calls that this source lost
+   #region Members the map's own code calls
 
    /// <summary>
    /// The shared game state, under the short name the map's methods use.
@@ -1770,7 +1770,7 @@ public partial class CampaignMap : Stage
    }
 
    /// <summary>
-   /// Checked every frame (probable): the back key acts as the shared close button, Q closes the
+   /// Checked every frame: the back key acts as the shared close button, Q closes the
    /// open panel, or asks to quit when none is open.
    /// </summary>
    private void L()

@@ -1,8 +1,8 @@
 /// <summary>
 /// Fixed values the Game class uses: world layers, the separator characters of the purchase and
 /// gift lists kept in SharedState, and the locale prefixes and texts of the Twitter status
-/// update. Values that this source does not carry (the layer numbers, the event letter and the
-/// status update texts) are left at their defaults.
+/// update. The layer numbers, the event letter and the status update texts are left at their
+/// defaults.
 /// </summary>
 public static class Constants
 {

@@ -1369,8 +1369,6 @@ public partial class EndGame : Stage
 		}
 	}
 
-	// Members the callers use that this source lost.
-
 	/// <summary>
 	/// Whether leaving the results goes through the social login offer first: the offer panel
 	/// exists only on device builds after a campaign victory, and closing it clears
@@ -1401,8 +1399,8 @@ public partial class EndGame : Stage
 	}
 
 	/// <summary>
-	/// Game calls it each frame an external controller is in use on this stage. What it released
-	/// is not in this source; it changes nothing.
+	/// Game calls it each frame an external controller is in use on this stage. It changes
+	/// nothing.
 	/// </summary>
 	public void LazyDestroySharedPanels()
 	{

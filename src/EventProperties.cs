@@ -1,7 +1,7 @@
 /// <summary>
 /// Names of the server events Game reports (currency changes for achievement rewards) and the
 /// parts of the scene name it builds for a multiplayer return. Only Game uses them; their values
-/// are not in this source and stay at the defaults.
+/// stay at the defaults.
 /// </summary>
 public static class EventProperties
 {

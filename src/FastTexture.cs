@@ -143,7 +143,7 @@ public class FastTexture
 
 	/// <summary>
 	/// CampaignMap's names for loading by address: C(address) = Init(address). The array form
-	/// (written from its one caller, which passes a name prefix) loads each entry still without a
+	/// (its one caller passes a name prefix) loads each entry still without a
 	/// texture from the prefix followed by the entry's index, the order the callers index by.
 	/// </summary>
 	public void C(string address)

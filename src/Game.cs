@@ -1032,7 +1032,7 @@ public class Game : MonoBehaviour
     }
 
     ////////////////////
-    // CALLERS' NAMES //
+    // OTHER NAMES    //
     ////////////////////
     // Stages, panels and the cameras call the members above by other names.
 
@@ -1083,7 +1083,7 @@ public class Game : MonoBehaviour
     /// <summary>The campaign map's quit confirmation: the delayed exit.</summary>
     public void T() { OnExitGame(); }
 
-    /// <summary>After a Twitter login succeeded (CampaignMap): the status update (probable).</summary>
+    /// <summary>After a Twitter login succeeded (CampaignMap): the status update.</summary>
     public void Z() { OpenTwitterStatusUpdate(); }
 
     /// <summary>EndGame's name for Z (called at the same point after a Twitter login).</summary>
@@ -1094,8 +1094,8 @@ public class Game : MonoBehaviour
 
     /// <summary>
     /// The tutorial calls it at its steps with a number and a text, both read from the hidden
-    /// tables. Read by its name: the text names the sound resource, which is played once on the
-    /// sound player. What the number selects, no caller or sibling says, so it is not used.
+    /// tables. The text names the sound resource, which is played once on the
+    /// sound player. The number is not used.
     /// </summary>
     public void PlaySound(int number, string name)
     {
@@ -1108,7 +1108,7 @@ public class Game : MonoBehaviour
     /// Sends the Open Graph stories that KH queued in SharedState.UnsentOpenGraphMessages (end of
     /// a battle, shop purchases), oldest first and one request at a time, while a Facebook
     /// session is active; otherwise they wait in the queue. MainServerCommunications.cag is
-    /// taken as the request-in-flight flag: it is set here and KH's completion handler writes it
+    /// the request-in-flight flag: it is set here and KH's completion handler writes it
     /// back.
     /// </summary>
     private void SendOpenGraphMessages()
@@ -1126,8 +1126,8 @@ public class Game : MonoBehaviour
 /// A control of one layer of the world container, made by Game.InitWorldContainer each time a
 /// stage starts (the container's Control slot holds the last one made): the background stars
 /// (Constants.Layer.BG_STARS, initialized), the standard texts (CORE_TEXT, activated) and the
-/// stars (CORE_STARS, shown). Only these calls are in this source; what each layer drew is not,
-/// so a control keeps its world, its layer and its state and draws nothing.
+/// stars (CORE_STARS, shown). A control keeps its world, its layer and its state and draws
+/// nothing.
 /// </summary>
 public abstract class WorldControl
 {

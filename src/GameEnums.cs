@@ -443,7 +443,7 @@ public enum ELastGame : int
 /// <summary>
 /// The ten buildings come first in marketplace order: FK.cyq maps them by offset (0 and 3, 4, 5
 /// and 8, 9 share projectiles), and JC treats kind 0 (Castle) like the nest. Letter members
-/// without a known readable name keep their own values.
+/// without a readable name keep their own values.
 /// </summary>
 public enum ELevelObj : int
 {

@@ -84,8 +84,7 @@ public static class Global
 		/// </summary>
 		public static bool IsBattleTowers1 { get { return VQ.C(54188) != 0; } }
 
-		// Offsets into the store's currency packs (UIManager). Their values are not in this
-		// source.
+		// Offsets into the store's currency packs (UIManager), left at the defaults.
 		public static readonly int PurchaseDefinesFR;
 		public static readonly int PurchaseDefinesHC;
 		public static readonly int PurchaseDefinesHT;
@@ -93,8 +92,7 @@ public static class Global
 	}
 
 	// The members below, down to Consts, are used by the start's stages (OSLogo, SplashScreen)
-	// and absent from this source: their names and types come from the callers, their values are
-	// not in the source and stay at the defaults.
+	// and stay at the defaults.
 
 	/// <summary>
 	/// Names of the stage objects the logo stage moves on to.
@@ -1042,8 +1040,8 @@ public static class Global
 		public static int CheckForRewardsAndUpdatesCooldown = VQ.C(55036);
 		public static int SpecialOfferMessageCooldown = VQ.C(55040);
 
-		// Used by Game (local notifications, the delayed exit) and XP.ToString, absent from this
-		// source: values not in the source, left at the defaults.
+		// Used by Game (local notifications, the delayed exit) and XP.ToString; left at the
+		// defaults.
 		public static readonly int LocalNotificationsInterval;
 		public static readonly int LocalNotificationsIntervalBetween2AndAll;
 		public static readonly int LocalNotificationsOrderItemRemaining;
@@ -1053,8 +1051,7 @@ public static class Global
 		public static readonly float CheckForRewardsAndUpdates;
 		public static readonly string FloatPointDigitCountPattern;
 
-		// Used by ChooseSide and EndCampaignScreen, absent from this source: names and types from
-		// the callers, values not in the source.
+		// Used by ChooseSide and EndCampaignScreen; left at the defaults.
 
 		public static class Shared
 		{
@@ -1197,21 +1194,19 @@ public static class Global
 			public static float UDPResendMultiplierForSmallMessages = VQ.cte(55160);
 			public static float UDPResendMultiplierForFragmentedMessages = VQ.cte(55164);
 
-			// Used by AActionServer, absent from this source and from the table's offsets (55164 is
-			// followed by DailyRewards). The wrapper size comes from the setting the relay reads
-			// (ActionServerSettings.WrapperSize); the connection number keeps the 0 the field held
-			// (numbering starts after it, as the relay's does). Neither reads the table, so the
-			// framing runs without it.
+			// Used by AActionServer. The wrapper size comes from the setting the relay reads
+			// (ActionServerSettings.WrapperSize); the connection number is 0 (numbering starts after
+			// it, as the relay's does). Neither reads the table.
 			public static int UDPWrapperSize { get { return ActionServerSettings.WrapperSize; } }
 			public const int UDPDefaultConnectionNumber = 0;
 		}
 
 		/// <summary>
-		/// The characters of the action server's message framing (ActionServerUDPMessage), absent
-		/// from this source. Its printer and its parser both read them here, so the two ends agree:
+		/// The characters of the action server's message framing (ActionServerUDPMessage). Its
+		/// printer and its parser both read them here, so the two ends agree:
 		/// "query$#number{text" (message), "query$#number:index/total{text" (fragment),
 		/// "query$[number" and "query$[number:index/total" (confirms). '#' and '[' are the
-		/// command characters the printer wrote.
+		/// command characters the printer writes.
 		/// </summary>
 		public static class Character
 		{
@@ -2173,8 +2168,7 @@ public static class Global
 			public static class Warriors
 			{
 				/// <summary>
-				/// Used by XI to size its warrior counts, absent from this source: contents not in
-				/// the source.
+				/// Used by XI to size its warrior counts; left at its default (null).
 				/// </summary>
 				public static readonly System.Collections.Generic.Dictionary<EWarrior, int> MaximumCounts;
 

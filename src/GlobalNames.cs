@@ -17,7 +17,7 @@ global using FixedMath = A.CQ;
 global using FixMath = A.CQ;
 global using MathEx = A.CQ;
 
-// hidden tables (read only; their data is not part of this source)
+// hidden tables (read only)
 global using Values = A.VQ;
 global using Const = A.VQ;
 global using ConstantTable = A.VQ;

@@ -6,8 +6,8 @@ using A;
 /// files): statistics and currency events, purchase reports and receipt checks, login flags,
 /// server time, gifts, global scores and the multiplayer battle on the server, and the Facebook
 /// session.
-/// The server's address and protocol are not part of this source, so the client has no
-/// transport: it never gets connected. Event reports wait in SharedState.UnsentServerMessagesList
+/// The client has no transport: it never gets connected. Event reports wait in
+/// SharedState.UnsentServerMessagesList
 /// for a connection; requests that want an answer get none (server time stays unknown, there are
 /// no gifts, sub-modes or server battle, no new version, a receipt check ends with no response
 /// code) and score requests fail at once.

@@ -859,7 +859,7 @@ public class Marketplace
 	public static EMarketplaceItemType GetBestMarketplaceItemType(EMarketplaceItem K) { return GetItemType(K); }
 	public static ESide GetAssociatedSide(EMarketplaceItem K) { return GetItemSide(K); }
 	/// <summary>
-	/// Store outcomes Game reports to analytics (only the names are known from Game's calls).
+	/// Store outcomes Game reports to analytics.
 	/// </summary>
 	public enum PurchaseResultType
 	{

@@ -1,7 +1,7 @@
 /// <summary>
-/// Names of the panel element objects EndGame loads (its callers wrote them R.*Prefab; R is
-/// Text elsewhere, so the three call sites name this holder). Like the other hidden string
-/// holders, the values belong to data that is not part of this source and keep their defaults.
+/// Names of the panel element objects EndGame loads as R.*Prefab (R is Text elsewhere, so its
+/// three call sites name this holder). Like the other hidden string holders, its values keep
+/// their defaults.
 /// </summary>
 public static class PrefabNames
 {

@@ -724,8 +724,7 @@ public class PurchasePanel : BG
   /// Per-frame step of the option rows' buy buttons, run after the rows are laid out. GG.C(ZP)
   /// moves only each buy button's entity, while the button list applies the buttons' state
   /// positions every frame; so, as the other panels do with their buttons (C, then D), the states
-  /// take the laid-out position and are applied. The original body is not part of this source:
-  /// this is read from the sibling panels' updates.
+  /// take the laid-out position and are applied.
   /// </summary>
   public void F(XP elapsed)
   {

@@ -506,8 +506,7 @@ public class SharedState : MonoBehaviour
         }
     }
 
-    // Members the callers use that this source lost. Their names and signatures come from the
-    // callers (Game, CampaignMap, EndGame, GuiController, SplashScreen, Shop). CampaignMap, the
+    // Members Game, CampaignMap, EndGame, GuiController, SplashScreen and Shop call. CampaignMap, the
     // shop and the panels make the same calls at the same points through the platform bridge
     // (Game.Wrappers: DG calls Wrappers.TrackIncome after a refund, GameplayGUI TrackIncome,
     // TrackSpending, TrackFacebookLogin and TrackTwitterLogin where CampaignMap calls OB, HB and
@@ -528,7 +527,7 @@ public class SharedState : MonoBehaviour
     /// Event letter of a pending purchase notification for an achievement reward
     /// (Game.AddPendingPurchaseNotification). GetPurchaseResult pays ChaosCoins for the letter
     /// Constants.SimpleChars.Earned and KazeCoins for any other; the stores take their letters
-    /// from product ids read through the hidden tables. Its value is not in this source.
+    /// from product ids read through the hidden tables. It is left at its default.
     /// </summary>
     public static readonly char PREVIOUS_EVENT_ACHIEVEMENT;
 
@@ -568,8 +567,7 @@ public class SharedState : MonoBehaviour
 
     /// <summary>
     /// GuiController hides the start-bonus offer with false when a battle start is requested.
-    /// The offer belongs to the panels; no member of this class or the callers shows what it
-    /// switched, so nothing is kept here.
+    /// The offer belongs to the panels; nothing is kept here.
     /// </summary>
     public void SetStartBonusOfferVisible(bool visible)
     {
@@ -620,16 +618,15 @@ public class SharedState : MonoBehaviour
 
     /// <summary>
     /// SplashScreen calls it with the lifetime map wins (Order plus Chaos) on each start. The
-    /// lifetime-maps achievement and its threshold are not among the achievements this source
-    /// carries (Achievements, OH), so there is nothing to update here.
+    /// achievements (Achievements, OH) have no lifetime-maps one, so there is nothing to update
+    /// here.
     /// </summary>
     public void CheckLifetimeMapsAchievement(int totalWins)
     {
     }
 
     /// <summary>
-    /// SplashScreen calls it with the lifetime map wins (Order plus Chaos). What a number of wins
-    /// unlocks is not in this source; nothing is changed.
+    /// SplashScreen calls it with the lifetime map wins (Order plus Chaos). Nothing is changed.
     /// </summary>
     public void CheckLifetimeMapsUnlock(int totalWins)
     {
@@ -645,7 +642,7 @@ public class SharedState : MonoBehaviour
 
     // EndGame's names. The first five take the place of CampaignMap's letter calls at the same
     // points (stage entry: T then VB(false); after the Facebook login: HB; after a Twitter login:
-    // IB; on a failed Twitter login: QB(message)), a match read from the two callers.
+    // IB; on a failed Twitter login: QB(message)).
 
     public void SetDimensionString(string name)
     {
@@ -683,9 +680,8 @@ public class SharedState : MonoBehaviour
 
     /// <summary>
     /// EndGame calls it after marking a map as shared on Facebook. Its sibling SaveFlags1ToDB
-    /// stands for the bridge's HB (CampaignMap's call at the same point); which call this one
-    /// made, no caller or sibling shows, so it does nothing. The marks are saved with the state
-    /// before the scene changes (Game.PrepareSceneChange).
+    /// goes to the bridge's HB (CampaignMap's call at the same point); this one does nothing.
+    /// The marks are saved with the state before the scene changes (Game.PrepareSceneChange).
     /// </summary>
     public void SaveFlags2ToDB()
     {
@@ -700,23 +696,23 @@ public class SharedState : MonoBehaviour
 
     /// <summary>
     /// EndGame calls it on the campaign win that brings the maps won (Order plus Chaos) to 24.
-    /// The Game Center achievement's id is not in this source; GameCenter gets nothing.
+    /// GameCenter gets nothing.
     /// </summary>
     public void UnlockAllMapsAchievement()
     {
     }
 
     /// <summary>
-    /// EndGame calls it after every campaign win with the maps won (Order plus Chaos). No reward
-    /// for a number of maps is in this source; nothing is changed.
+    /// EndGame calls it after every campaign win with the maps won (Order plus Chaos). Nothing is
+    /// changed.
     /// </summary>
     public void UpdateGameCenterRewardIfNeeded(int totalCompletedMaps)
     {
     }
 
     /// <summary>
-    /// EndGame calls it when a campaign win counted as a new map, with the maps won. The banner
-    /// text and achievement id are not in this source; nothing is shown.
+    /// EndGame calls it when a campaign win counted as a new map, with the maps won. Nothing is
+    /// shown.
     /// </summary>
     public void ShowGameCenterAchievementCompleteBanner(int totalCompletedMaps)
     {

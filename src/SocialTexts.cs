@@ -1,6 +1,6 @@
 /// <summary>
-/// Closing words of EndGame's progress tweet. Like the other hidden string holders, the value
-/// belongs to data that is not part of this source and keeps its default.
+/// Closing words of EndGame's progress tweet. Like the other hidden string holders, it keeps
+/// its default.
 /// </summary>
 public static class SocialTexts
 {

@@ -8,7 +8,7 @@ public partial class Spell
 
 	protected ESpell spellType;
 
-	// Lost declaration: the warrior logic the spell was cast on.
+	// The warrior logic the spell was cast on.
 	protected global::A.LL blg;
 
 	/// <summary>

@@ -1,8 +1,7 @@
 /// <summary>
 /// EndGame's string holder: text keys (read through SharedState.Texts), stage names, statistics
-/// words and addresses. Like StringPool and the other hidden string holders, its values belong to
-/// data that is not part of this source: the fields keep their defaults and nothing is put in
-/// their place.
+/// words and addresses. Like StringPool and the other hidden string holders, its fields keep
+/// their defaults and nothing is put in their place.
 /// </summary>
 public static class Texts
 {

@@ -1,8 +1,7 @@
 /// <summary>
 /// GuiController's string holder: element names of the shop and shared panels, and the words of
 /// the server event reports (event kind, action, state, currency). Like Texts and StringPool, its
-/// values belong to data that is not part of this source: the fields keep their defaults and
-/// nothing is put in their place.
+/// fields keep their defaults and nothing is put in their place.
 /// </summary>
 public static class UTF16EncryptedString
 {

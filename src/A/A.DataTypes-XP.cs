@@ -196,7 +196,7 @@ namespace A {
     public static bool GreaterOrEqual( XP op1, XP op2 ) { return op1 >= op2; }
     public float GetValue() { return ToFloat(); }
 
-    // GuiController's names (probable, from its comments): ApplyAlignmentX scales a width by a
+    // GuiController's names: ApplyAlignmentX scales a width by a
     // screen factor; RetrieveAtCurrentResolution scales a unit count by the screen's uniform
     // factor.
     public static XP ApplyAlignmentX( XP value, XP fix ) { return value * fix; }

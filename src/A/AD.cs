@@ -54,7 +54,7 @@ namespace A
             foreach (V building in world.C(this.side))
             {
                 // Only a building in state A or B with both warrior queues empty becomes a
-                // candidate (the state test once joined its two halves with ||, which skipped all).
+                // candidate.
                 if (building.LevelObj == default(ELevelObj) || building.LevelObj == this.excludedType || !XP.H(building.M, XP.D(0.0)) || (building.Soul.ObjState != ELevelObjState.A && building.Soul.ObjState != ELevelObjState.B) || building.Soul.FreedPrisoners.Warriors.Count + building.Soul.Prisoners.Warriors.Count != 0)
                 {
                     continue;

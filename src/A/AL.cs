@@ -193,7 +193,7 @@ namespace A
             }
         }
 
-        // The callers' letters that name one value only. C, D and E stand for values of several
+        // Letter names of one value each. C, D and E stand for values of several
         // types (type, experience, health, owner, flag; level, experience max, health max;
         // level, ValueC) and are written out at the call sites.
         public XP F
@@ -294,7 +294,7 @@ namespace A
         /// Returns null on an empty pool; otherwise removes and returns one entry picked by
         /// Global.NetRandom, so it cannot be taken twice.
         /// </summary>
-        // The callers' names: C(entry) = Add, C() = TakeRandom; C read as a list is Warriors.
+        // Letter names: C(entry) = Add, C() = TakeRandom; C read as a list is Warriors.
         public void C(WarriorEntry warrior)
         {
             this.Add(warrior);

@@ -67,7 +67,7 @@ namespace A
 		}
 
 		/// <summary>
-		/// The callers' name for Normalized (Global.Helper.FindRotationVertical reads a unit
+		/// Same as Normalized (Global.Helper.FindRotationVertical reads a unit
 		/// direction from it).
 		/// </summary>
 		[System.Runtime.CompilerServices.SpecialName]
@@ -424,7 +424,7 @@ namespace A
 			return new Vector3 (vector.cmu.dfh (), vector.cmv.dfh (), vector.cmw.dfh ());
 		}
 
-		// Members the callers use that this part of AQ lacks. C and D on two AQs compare: Equals
+		// C and D on two AQs compare: Equals
 		// above calls D for equality, and callers test C for "is not".
 		public static bool C (AQ lhs, AQ rhs)
 		{
@@ -499,7 +499,7 @@ namespace A
 			return C (vector);
 		}
 
-		// The callers' get_K (SceneObject, Souls, HL, Battle): the zero vector a position starts at.
+		// get_K (SceneObject, Souls, HL, Battle): the zero vector a position starts at.
 		[System.Runtime.CompilerServices.SpecialName]
 		public static AQ get_K ()
 		{

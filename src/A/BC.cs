@@ -45,7 +45,7 @@ namespace A {
         }
 
         // The warrior's mass (FJ.GetMass scaled by size and spells); it weighs pushes between
-        // warriors. Callers name it L, like Radius, Side and Info; its declaration is lost.
+        // warriors. Its letter name is L, like Radius, Side and Info.
         protected XP mass;
 
         public XP Mass {
@@ -58,7 +58,7 @@ namespace A {
             set { this.ih = value; }
         }
 
-        // The callers' set_L by argument type (get_L is read at the call sites through the
+        // set_L by argument type (get_L is read at the call sites through the
         // readable members, as its return types differ).
         [System.Runtime.CompilerServices.SpecialName]
         public void set_L(EWarrior value) {

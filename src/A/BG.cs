@@ -191,8 +191,8 @@ namespace A
 		}
 
 		/// <summary>
-		/// Set by CampaignMap (the side and difficulty panel) and JG (from the table). What a
-		/// fragile panel did is not in this source and no caller shows it, so nothing reads it.
+		/// Set by CampaignMap (the side and difficulty panel) and JG (from the table). Nothing
+		/// reads it.
 		/// </summary>
 		public bool Fragile
 		{

@@ -433,10 +433,9 @@ namespace A
         public void set_D(bool value) { IsCampaign = value; }
 
         /// <summary>
-        /// The per-frame alpha update (lost with the rest of this class; written from the members
-        /// above): while visible, the basic overlay takes the faded darkness of ComputeOverlayAlpha
-        /// (BaseOverlayAlpha until the end of the battle hands over its fade timer), and the
-        /// highlight background shows at full alpha while Highlight holds.
+        /// The per-frame alpha update: while visible, the basic overlay takes the faded darkness of
+        /// ComputeOverlayAlpha (BaseOverlayAlpha until the end of the battle hands over its fade
+        /// timer), and the highlight background shows at full alpha while Highlight holds.
         /// </summary>
         public void cym()
         {

@@ -102,7 +102,7 @@ namespace A
             entity.Position = mPosition;
         }
 
-        // The callers' names: C = Position, E = Scale, F = Alpha.
+        // Letter names: C = Position, E = Scale, F = Alpha.
         [System.Runtime.CompilerServices.SpecialName]
         public ZP get_C() { return Position; }
 

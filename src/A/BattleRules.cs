@@ -2295,7 +2295,7 @@ namespace A
 			return GetMarketplace(marketItem);
 		}
 
-		// The callers' letter names (accessor style of A/OD.cs).
+		// Letter names (accessor style of A/OD.cs).
 		public static ESide cxf(EWarrior type) { return GetWarriorSide(type); }
 		public static ESide cxi(EEnchantment en) { return GetEnchantmentSide(en); }
 		public static ESide cxj(ESpell spell) { return GetSpellSide(spell); }

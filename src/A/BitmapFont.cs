@@ -431,7 +431,7 @@ namespace A
 			height = XP.D(size.Height);
 		}
 
-		// The callers' names for the two measurements.
+		// Letter names of the two measurements.
 
 		public void C(out XP width, out XP height, string text)
 		{
@@ -443,7 +443,7 @@ namespace A
 			GetSampleSize(out width, out height);
 		}
 
-		// The callers' names: C(asset, texture[, texture]) = Load, C(text, scale) = Measure.
+		// Letter names: C(asset, texture[, texture]) = Load, C(text, scale) = Measure.
 		// TO.SO is TextSize and TO.QO is Glyph at the letter call sites.
 		public bool C(TextAsset fontFile, FastTexture fontTexture)
 		{
@@ -486,7 +486,7 @@ namespace A
 			{
 			}
 
-			// The callers' names (GUIRenderer, PurchasePanel): C/D = X/Y, ccp/ccq = Width/Height,
+			// Names GUIRenderer and PurchasePanel use: C/D = X/Y, ccp/ccq = Width/Height,
 			// E/F = OffsetX/OffsetY, G = Advance.
 			public float C { get { return X; } set { X = value; } }
 

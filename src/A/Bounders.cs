@@ -41,7 +41,7 @@ namespace A
 		//-------------------------------------------------------------------
 		public abstract bool Contains(int x, int y);
 
-		/// <summary>The callers' name for Contains.</summary>
+		/// <summary>Same as Contains.</summary>
 		public bool C(int x, int y) { return Contains(x, y); }
 	}
 

@@ -99,7 +99,7 @@ namespace A
 			Back();
 		}
 
-		// --- Added for the campaign map ---
+		// --- Used by the campaign map ---
 
 		/// <summary>
 		/// The number of panels on the stack that are still sliding (their show/hide progress is
@@ -119,7 +119,7 @@ namespace A
 			return moving;
 		}
 
-		// --- Added for the shop and the shared panels: GuiController's names ---
+		// --- Used by the shop and the shared panels: GuiController's names ---
 
 		public void SetCurrentPanel(BG panel)
 		{

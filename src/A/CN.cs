@@ -4,7 +4,7 @@ namespace A
 {
 	/// <summary>
 	/// The device's network state, read by the multiplayer waiting panel (LJ: searching time or
-	/// "no connection") and by Battle's reconnect logic. Written from those callers: get_C() gives
+	/// "no connection") and by Battle's reconnect logic: get_C() gives
 	/// the reachability (VM, in Unity's order), IsOnline() whether any network can be reached
 	/// (Battle's bool use of get_C, LJ's F).
 	/// </summary>

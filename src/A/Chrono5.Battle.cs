@@ -42,7 +42,7 @@ namespace A
 				return MarketplaceInteraction.actualDropTargetColour;
 			}
 		}
-		// The letter callers' names (they call this class QI): get_C / get_D = the potential and
+		// Letter names (the letter files call this class QI): get_C / get_D = the potential and
 		// actual drop target colours (BC), I() = StopPlacing (VH, when a drag ends).
 		[System.Runtime.CompilerServices.SpecialName]
 		public static Color get_C () {
@@ -193,7 +193,7 @@ namespace A
 			}
 		}
 		/// <summary>
-		/// Per-frame step while an item is dragged (written for the lost part): the marker fades
+		/// Per-frame step while an item is dragged: the marker fades
 		/// in over the appearing delay and sits on the ground under the dragged item. No ground
 		/// under the item blocks the drop. A level-up icon (the case StartPlacing gives the icon
 		/// drop distance) is valid only over one of the player's own level objects within that
@@ -499,7 +499,7 @@ namespace A
 			FadeIn,
 			FadeOut,
 			FadeToLevel,
-			// The callers' names.
+			// Letter names.
 			C = FadeIn,
 			D = FadeOut
 		}
@@ -530,7 +530,7 @@ namespace A
 		/// Uses the first source that is not playing. If every source is busy, the sound is
 		/// dropped.
 		/// </summary>
-		// The callers' name for Play.
+		// Same as Play.
 		public void C ( AudioClip clip , XP vol )
 		{
 			Play(clip, vol);

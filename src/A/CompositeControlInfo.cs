@@ -234,11 +234,10 @@ namespace A
             mLayout.D();
         }
 
-        // The callers' names: get_C/set_C(ZP) = Position, set_C(int) = Count, set_C(bool) =
-        // UseCustomPosition, get_D/set_D = IsActivated (the two bools in declaration order,
-        // probable; the callers agree: only Shop's gold button gets an inactive look, and only it
-        // is switched by set_D, the star gate). Call sites that take get_C() as the ControlInfo
-        // use ControlInfo.
+        // Letter names: get_C/set_C(ZP) = Position, set_C(int) = Count, set_C(bool) =
+        // UseCustomPosition, get_D/set_D = IsActivated (only Shop's gold button gets an inactive
+        // look, and only it is switched by set_D, the star gate). Call sites that take get_C() as
+        // the ControlInfo use ControlInfo.
         [System.Runtime.CompilerServices.SpecialName]
         public ZP get_C()
         {

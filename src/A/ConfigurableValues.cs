@@ -46,7 +46,7 @@ namespace A
         }
 
         /// <summary>
-        /// The callers' name for SetValues.
+        /// Same as SetValues.
         /// </summary>
         public void G(XP first, XP second)
         {

@@ -217,9 +217,9 @@ namespace A
             info.GetStableState((ControlInfo.EStableState)VQ.C(10952)).Alpha = XP.D(VQ.cte(10956));
         }
 
-        // The callers' names, by overload group in declaration order: C(K) = Create, D(K) =
+        // Letter names: C(K) = Create, D(K) =
         // CreateShifted, E(K) = CreateStaged, F(K) = CreateAnchored; C..I(ZD) = ApplyPreset1..3,
-        // ApplyDefaultStates, ApplyValuePreset1..3 (probable; only C(K), E(K) and F(ZD) are called).
+        // ApplyDefaultStates, ApplyValuePreset1..3 (only C(K), E(K) and F(ZD) are called).
         public static ControlInfo C(K entity)
         {
             return Create(entity);

@@ -80,7 +80,7 @@ namespace A {
         }
 
         /// <summary>
-        /// The callers' names for AddRenderable and RemoveRenderable.
+        /// Letter names of AddRenderable and RemoveRenderable.
         /// </summary>
         public void C(K renderable) {
             AddRenderable(renderable);

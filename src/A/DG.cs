@@ -248,8 +248,7 @@ namespace A
         }
 
         // BattlegroundsPanel's names: m_commonElements = aib, Buttons = the panel's attachments
-        // (ahq); Enabled = Visible, and Locked while the panel is not shown (a guess: the start
-        // buttons start disabled until the panel is shown and Layout reads the server's modes).
+        // (ahq); Enabled = Visible, and Locked while the panel is not shown.
         protected CommonElements m_commonElements
         {
             get { return this.aib; }

@@ -208,7 +208,7 @@ namespace A
         }
         #endregion
 
-        #region Callers' names
+        #region Letter names
         [System.Runtime.CompilerServices.SpecialName]
         public bool get_C()
         {

@@ -780,7 +780,7 @@ namespace A
         #endregion General
 
         #region Properties
-        // The callers' letters (RF calls this class TE): set_C(bool) = Visible, set_C(ZP) =
+        // Letter names (RF calls this class TE): set_C(bool) = Visible, set_C(ZP) =
         // Position.
         [System.Runtime.CompilerServices.SpecialName]
         public void set_C(bool value)

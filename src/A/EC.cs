@@ -20,7 +20,7 @@ namespace A {
             this.pool.ctl();
         }
 
-        // The callers' names: C() = Acquire, C(marker) = Release.
+        // Letter names: C() = Acquire, C(marker) = Release.
         public MB C() {
             return Acquire();
         }

@@ -62,7 +62,7 @@ namespace A
 
         /// <summary>
         /// The start panel's name (LJ, when the battle resumes): sets the strip's show/hide
-        /// progress, Marketplace.Offset (probable: read from the argument, OM.bwp).
+        /// progress, Marketplace.Offset.
         /// </summary>
         [System.Runtime.CompilerServices.SpecialName]
         public void set_C(XP a)

@@ -122,7 +122,7 @@ namespace A
             }
         }
 
-        // The callers' letters (FH, IJ, HJ): G = BackAlpha, H = FrontAlpha, I = FillRatio,
+        // Letter names (FH, IJ, HJ): G = BackAlpha, H = FrontAlpha, I = FillRatio,
         // J = MinFillWidth, K = BarHeight; E = Color, or Alpha when given a number; F = Opacity
         // (the owners pass the world's fade value to every bar).
         [System.Runtime.CompilerServices.SpecialName]

@@ -1,6 +1,6 @@
 namespace A {
     /// <summary>
-    /// The world's generic element factory (the callers' world.get_C().C&lt;T&gt;()). Each element
+    /// The world's generic element factory (world.get_C().C&lt;T&gt;() at the letter call sites). Each element
     /// is made new, joined to the world and initialised for the current screen size, as the pools
     /// prepare theirs.
     /// </summary>
@@ -18,7 +18,7 @@ namespace A {
             return element;
         }
 
-        // The callers' name: C<T>() = Create<T>().
+        // Letter name: C<T>() = Create<T>().
         public T C<T>() where T : K, new() {
             return Create<T>();
         }

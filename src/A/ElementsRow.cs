@@ -142,7 +142,7 @@ namespace A
 		}
 
 		//-------------------------------------------------------------------
-		// Callers' names (NB).
+		// Letter names (NB).
 
 		[System.Runtime.CompilerServices.SpecialName]
 		public void set_C(ZP v) { Position = v; }

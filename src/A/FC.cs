@@ -20,7 +20,7 @@ namespace A {
             this.pool.ctl();
         }
 
-        // The callers' names: C() = Acquire, C(label) = Release.
+        // Letter names: C() = Acquire, C(label) = Release.
         public TB C() {
             return Acquire();
         }

@@ -15,8 +15,8 @@ namespace A
     /// finds a ZK stat's row by its type), so the stat types are the constant-table entries ZK
     /// reads for the item's group. The texts and numbers of the rows are the item's entries in the
     /// hidden tables (text keys from the string table through the text table, numbers from the
-    /// constant table, as PK and ZK read theirs); their layout is not part of this source, so
-    /// those fields keep their defaults and nothing is put in their place.
+    /// constant table, as PK and ZK read theirs); those fields keep their defaults and nothing is
+    /// put in their place.
     /// </summary>
     public sealed class GJ
     {
@@ -192,7 +192,7 @@ namespace A
             return starPrices[GetStatIndex(stat)][level];
         }
 
-        // The callers' names.
+        // Letter names.
 
         public string bcw
         {

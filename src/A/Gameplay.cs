@@ -648,12 +648,12 @@ namespace A
 			}
 		}
 
-		#region the callers' names
+		#region Letter names
 
 		// add_C = Click; C(ZD)/D(ZD)/E(ZD) = Add/Remove/Press; C() = Cancel; C(object, e) = Update;
 		// C(int, int) = CalcButtonByPos; C(Vector2) = CalcCheckEventArea; get_C() = ButtonList;
 		// set_C(AudioClip) = ClickSound; set_C(bool) = Active, get_D/set_D = CanClickAgainIfButtonIsDown.
-		// Checked against the callers and Update: Active (m_buttonActionEnabled) works as a lock
+		// Active (m_buttonActionEnabled) works as a lock
 		// until the stylus is lifted (EndGame's twin calls it Locked: Cancel, then lock, so a hold
 		// that opened a help does not click); CanClickAgainIfButtonIsDown, while false, keeps
 		// Update from ever entering a button, so it is the group's enabling flag the panels switch

@@ -10,10 +10,6 @@ namespace A {
         /// attached only once. A later call only rebinds the game object that the handlers and the
         /// setup coroutine use.
         /// </summary>
-        public static GooglePlayIAP G(Game game) {
-            return GetInstance(game);
-        }
-
         public static GooglePlayIAP GetInstance(Game game) {
             if (_instance == null) {
                 _instance = new GooglePlayIAP(game);
@@ -21,6 +17,10 @@ namespace A {
                 _instance.clz = game;
             }
             return _instance;
+        }
+
+        public static GooglePlayIAP G(Game game) {
+            return GetInstance(game);
         }
 
 

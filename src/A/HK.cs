@@ -78,7 +78,7 @@ namespace A
         }
 
         /// <summary>
-        /// Lost member, written from its callers and its building sibling C(V, FK):
+        /// A projectile hits a warrior (C(V, FK) is the building hit):
         /// the warrior hit takes the impact damage, and the projectile's poison is added to the
         /// poison it carries (LL.Poison, which nothing else raises).
         /// </summary>

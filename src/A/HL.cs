@@ -738,7 +738,7 @@ namespace A
         // The tutorial's UserControl is Enabled: it clears and sets it around its
         // skip dialog where the battle intro, around its own saved state, sets Enabled. The
         // intro's Locked is the other way round: a locked camera runs no animation (its
-        // narration steps lock it, the step that flies it to the markers unlocks it; probable).
+        // narration steps lock it, the step that flies it to the markers unlocks it).
         public bool UserControl
         {
             get { return Enabled; }

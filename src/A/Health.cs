@@ -151,7 +151,7 @@ namespace A {
 			}
 		}
 
-		// The callers' names (I): set_L(string) = Text, set_L(XP) = LabelSize, L(FastTexture) =
+		// Letter names (I): set_L(string) = Text, set_L(XP) = LabelSize, L(FastTexture) =
 		// SetTexture.
 		[System.Runtime.CompilerServices.SpecialName]
 		public void set_L(string value) {

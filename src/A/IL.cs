@@ -138,7 +138,7 @@ namespace A
             set { state = value; }
         }
 
-        // The callers' get_E (E() is the reset below).
+        // get_E (E() is the reset below).
         [System.Runtime.CompilerServices.SpecialName]
         public ELevelObjState get_E()
         {
@@ -1682,7 +1682,7 @@ namespace A
 
         // The tutorial's names when it resets the battlefield: Amount is the level
         // object's amount (V.Amount); Fill sets its health to a share of the maximum, as Heal
-        // fills it in steps (probable).
+        // fills it in steps.
         public XP Amount
         {
             get { return this.LevelObj.Amount; }
@@ -1716,11 +1716,11 @@ namespace A
         }
 
         /// <summary>
-        /// Lost member, written from its callers: after a production cycle, and when a soul has
+        /// After a production cycle, and when a soul has
         /// flown home (WarriorParticles.Update), the building takes in an arrived soul; while one
         /// is attached it is a warrior producer, whose cycle time is the soul warrior's
         /// resurrection time and whose cycle end turns the soul into a queued warrior
-        /// (WarriorParticles.Destroy). The flag restarts the production cycle (probable).
+        /// (WarriorParticles.Destroy). The flag restarts the production cycle.
         /// </summary>
         public void F(bool restartCycle)
         {

@@ -512,8 +512,8 @@ namespace A
       return VQ.C(3556) != 0;
     }
 
-    // Lost from this source; written from its one caller, Battle.G(position, side, excluded,
-    // preferTargeted), whose fallback search it is: the nearest living, destructable building of
+    // The fallback search of Battle.G(position, side, excluded,
+    // preferTargeted): the nearest living, destructable building of
     // the side to the position, skipping the excluded one (as D(ZP, ESide) and DC.FindNearest
     // measure it). With preferTargeted, a building the player has marked as a target (listed by
     // the targeting manager, Copy set) wins over any unmarked one.

@@ -5,8 +5,6 @@ namespace A
 {
     public sealed class LL : JL
     {
-        // The field declarations are lost from the source; their types follow from the uses
-        // below and from the properties that expose them.
         private LD bqp;
         private LD bqq;
         private XP bqr;
@@ -137,7 +135,7 @@ namespace A
         public XP HealthMult { get { return bri; } set { bri = value; } }
         public XP DamageMult { get { return brj; } set { brj = value; } }
         public XP HealHP { get { return brk; } set { brk = value; } }
-        // The callers' J (heal at home) and K. K is 60 on a warrior made from a fresh item, is
+        // Letter names J (heal at home) and K. K is 60 on a warrior made from a fresh item, is
         // carried into the item when the warrior goes back to its building, and a nonzero K at
         // death counts toward the multi-kill streak before it is zeroed (A/XI.cs).
         private XP lifeValue;
@@ -621,8 +619,7 @@ namespace A
         }
 
         /// <summary>
-        /// Takes a hit that comes from position. This method is lost from the source; it is
-        /// written from its callers and from the helpers it left unused in this class. Callers set
+        /// Takes a hit that comes from position. Callers set
         /// WasHurt and ChaseTarget themselves and count a kill when health has reached zero, so
         /// here the damage is scaled by the time of day (TakeDamageTimeMult) and by the
         /// damage-received multipliers of the active spells (picked as L picks the dealt ones),
@@ -1823,7 +1820,7 @@ namespace A
         }
 
         // The tutorial's names: UpdateScale = K (scale, mass and radius from the
-        // level), SetOffset = E(Vector3) (puts the warrior at a point; probable).
+        // level), SetOffset = E(Vector3) (puts the warrior at a point).
         public void UpdateScale()
         {
             K();

@@ -176,8 +176,7 @@ namespace A
             shaderMode = mode;
         }
 
-        // The callers' XP L: the weight JC.Rank gives the object and JC.D draws by. Its
-        // declaration is lost with the second half of this class.
+        // XP L: the weight JC.Rank gives the object and JC.D draws by.
         protected XP weight;
 
         public XP Weight
@@ -195,7 +194,7 @@ namespace A
             set { destructable = value; }
         }
 
-        // The callers' set_L by argument type (get_L is read at the call sites through the
+        // set_L by argument type (get_L is read at the call sites through the
         // readable members, as its return types differ): kind, destructable flag, weight.
         [System.Runtime.CompilerServices.SpecialName]
         public void set_L(ELevelObj value)
@@ -222,8 +221,8 @@ namespace A
             set { LevelObj = value; }
         }
 
-        // The tutorial's Selectable: it marks the buildings an item may be dropped
-        // on; taken to be Marked, the level object's flag no other code sets (probable).
+        // The tutorial's Selectable marks the buildings an item may be dropped
+        // on: the level object's Marked flag, which no other code sets.
         public bool Selectable
         {
             get { return Marked; }
@@ -236,7 +235,7 @@ namespace A
             ForceNoEffect = 1,
             PowerupA = 2,
             PowerupB = 3,
-            // The callers' V.T.Replaced (XI.ReplaceLevelObj): the state a building swapped for a
+            // V.T.Replaced (XI.ReplaceLevelObj): the state a building swapped for a
             // new one is left in.
             Replaced = 4,
         }

@@ -84,7 +84,7 @@ namespace A {
             UpdatePosition();
         }
         
-        // The callers' names: C(position, text) = ShowText, C(position, resource, amount) =
+        // Letter names: C(position, text) = ShowText, C(position, resource, amount) =
         // ShowResource.
         public void C( AQ position, string text ) {
             ShowText(position,text);
@@ -192,7 +192,7 @@ namespace A {
             return text;
         }
         
-        // The callers' name for Spawn.
+        // Same as Spawn.
         public FlyingText ctj() {
             return Spawn();
         }

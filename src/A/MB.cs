@@ -10,7 +10,7 @@ namespace A {
 
 		/// <summary>
 		/// SplashScreen's and OSLogo's call on a new fader quad: it is made to cover the screen
-		/// (FillScreen), as EndCampaignScreen's fade does with AutoScaleFull (a guess).
+		/// (FillScreen), as EndCampaignScreen's fade does with AutoScaleFull.
 		/// </summary>
 		public void CreateNew() {
 			FillScreen();

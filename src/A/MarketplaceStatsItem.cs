@@ -107,7 +107,7 @@ namespace A
             return total;
         }
 
-        // The callers' names: E(index) and E(type) = GetStat, E() = GetTotalLevel.
+        // Letter names: E(index) and E(type) = GetStat, E() = GetTotalLevel.
 
         public MarketplaceStatsItem.Stat E(int index)
         {

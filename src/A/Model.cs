@@ -98,7 +98,7 @@ namespace A
         }
 
         /// <summary>
-        /// The callers' name for FindMaterial (BC calls it after swapping the material).
+        /// Same as FindMaterial (BC calls it after swapping the material).
         /// </summary>
         public void L()
         {
@@ -206,8 +206,7 @@ namespace A
         }
         #endregion copy
 
-        // Health, maximum health, radius and height are used by every caller but their
-        // declarations are lost from the source; these hold them.
+        // Health, maximum health, radius and height.
         protected XP health;
         protected XP maxHealth;
         protected XP radius;
@@ -237,7 +236,7 @@ namespace A
             set { height = value; }
         }
 
-        // The callers' names: M = Health, N = MaxHealth, I = Height; get_L() = Side, set_L with a
+        // Letter names: M = Health, N = MaxHealth, I = Height; get_L() = Side, set_L with a
         // side, a radius or a colour = Side, Radius, Tint. Callers that read these letters as
         // another type are pointed at the readable member.
         public new XP M
@@ -258,12 +257,12 @@ namespace A
             set { Height = value; }
         }
 
-        // The callers' bool M is InPool, int M is Batch, LinkedListNode<Model> M is Node (the
+        // Letter names: bool M is InPool, int M is Batch, LinkedListNode<Model> M is Node (the
         // world list) and LinkedListNode<Model> L is Copy (the targeting list, UK); those call
         // sites use the readable names, as get_M/get_L differ only by return type.
 
-        // The callers' O: the damage multiplier (buildings: per level; warriors: per level and
-        // item). Its declaration is lost like the ones above.
+        // O: the damage multiplier (buildings: per level; warriors: per level and
+        // item).
         protected XP damageMult;
 
         public XP DamageMult
@@ -358,7 +357,7 @@ namespace A
         }
 
         // The input's get_L() (VH's tap test): the model's hit area, read as Bounds at the call
-        // site since get_L is the side. Its declaration is lost with the rest of the model.
+        // site since get_L is the side.
         protected MapBounds bounds;
 
         public MapBounds Bounds

@@ -24,8 +24,8 @@ namespace A
         /// marketplace exists): the computer plays the given side with the items the battle lets
         /// that side use, recruiting warriors (YC), casting enchantments (VC), building and
         /// upgrading after a plan (WC with a StationImprover), upgrading buildings (AD) and
-        /// choosing when to attack (TacticianFinite), all tuned by the difficulty. The original
-        /// weights are lost; every item gets the same weight.
+        /// choosing when to attack (TacticianFinite), all tuned by the difficulty. Every item gets
+        /// the same weight.
         /// </summary>
         public void C(Battle battle, ESide side, XP difficulty)
         {

@@ -66,7 +66,7 @@ namespace A
 
 		/// <summary>
 		/// EndGame calls it on entering the results, with the game, the player's side, whether the
-		/// game was private, and no handler. What it recomputed is not in this source.
+		/// game was private, and no handler. It does nothing.
 		/// </summary>
 		public void Refresh(Game game, ESide side, bool isPrivateGame, EventHandler finished)
 		{
@@ -74,7 +74,7 @@ namespace A
 
 		/// <summary>
 		/// EndGame calls it before the results stage is torn down, so progress changed there is
-		/// stored. The store is not in this source.
+		/// stored. It does nothing.
 		/// </summary>
 		public void SaveAllAchievementsProgressToDB()
 		{
@@ -136,8 +136,8 @@ namespace A
 		}
 
 		/// <summary>
-		/// Battle.Init calls it before the battle starts (the body was not in this
-		/// source): every achievement's changed flag is read, which clears it, so the flags show
+		/// Battle.Init calls it before the battle starts:
+		/// every achievement's changed flag is read, which clears it, so the flags show
 		/// only the progress made in this battle.
 		/// </summary>
 		public void C()

@@ -39,8 +39,7 @@ namespace A
 
 		protected W[] items;
 
-		// The methods below are lost from this source; they are written from the callers: the
-		// registries (JC, NC) create one tracker each, add and remove every item they create
+		// The registries (JC, NC) create one tracker each, add and remove every item they create
 		// (D, E), refresh the cells each frame (C(item)), and LL asks it for the items around a
 		// point (C(position)). Each item's MK (Model.Renderer) keeps its cell index and its
 		// neighbours in that cell's chain.

@@ -247,8 +247,6 @@ namespace A
         [System.Runtime.CompilerServices.SpecialName]
         public void set_C(XP value) { Value = value; }
 
-        [System.Runtime.CompilerServices.SpecialName]
-
         /// <summary>
         /// GameplayGUI's eased value: the quadratic ease-out of Value (0 stays 0, 1 stays 1), the
         /// same curve HL eases its moves with.
@@ -257,6 +255,7 @@ namespace A
 
         /// <summary>The tutorial's name for Backward.</summary>
         public void Rewind(XP amount, XP duration) { dam(amount, duration); }
+        [System.Runtime.CompilerServices.SpecialName]
         public XP get_D() { return InvertedValue; }
 
         /// <summary>Game's name for daj (it calls this class PollingTimer).</summary>

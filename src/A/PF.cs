@@ -22,8 +22,8 @@ namespace A {
             }
         }
         /// <summary>
-        /// Written from its caller (EndGame builds it for every result that is not an online
-        /// game; it reads FacebookCheckBox and TwitterCheckBox when the player leaves). One share
+        /// EndGame builds it for every result that is not an online
+        /// game and reads FacebookCheckBox and TwitterCheckBox when the player leaves. One share
         /// box per network, drawn from EndGame's share textures (m_texVirality) above the panel
         /// backdrop, stacked at the panel's check box offset: Facebook above, Twitter mirrored
         /// below. A box slides in once the results panel is due on screen (the end screen's

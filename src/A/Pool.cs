@@ -87,7 +87,7 @@ namespace A
         }
 
         /// <summary>
-        /// The callers' names: F = Get, G = Return, ctl = Fill.
+        /// Letter names: F = Get, G = Return, ctl = Fill.
         /// </summary>
         public T F()
         {

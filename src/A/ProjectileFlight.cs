@@ -139,9 +139,9 @@ namespace A
             }
         }
 
-        // The callers' names: D = StartPosition, E = TargetPosition, F = Position, G = Rotation;
+        // Letter names: D = StartPosition, E = TargetPosition, F = Position, G = Rotation;
         // C() = IsFinished, C(fraction) = GetPosition, C(target) = SetTarget, czb = Update. The
-        // callers' XP readings of the same letters (get_C/D/E/F = ElapsedTime, Duration,
+        // XP readings of the same letters (get_C/D/E/F = ElapsedTime, Duration,
         // TotalDuration, Speed) are pointed at the readable members.
         public AQ D
         {

@@ -188,7 +188,7 @@ namespace A
 		}
 
 		/// <summary>
-		/// The callers' name for Draw.
+		/// Same as Draw.
 		/// </summary>
 		public void C(HK state, AQ sideDir, XP maxBrightness)
 		{

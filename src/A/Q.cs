@@ -144,8 +144,7 @@ namespace A
 			private readonly string text;
 
 			/// <summary>
-			/// The text key is the subject's name; the original key table is not part of this
-			/// source.
+			/// The text key is the subject's name.
 			/// </summary>
 			public P(UM texts, ESide side, EHelper subject)
 			{

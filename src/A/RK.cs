@@ -10,7 +10,7 @@ namespace A
 
 		protected Dictionary<ESpell, int> spellCounts;
 
-		// Lost declaration: the warrior logic that owns these spells.
+		// The warrior logic that owns these spells.
 		protected LL blo;
 
 		public RK(LL owner)

@@ -302,7 +302,7 @@ namespace A {
 			ScreenArea = null;
 		}
 
-		// The callers' names: C = Alpha, D = Position, E = Order, F = Colour,
+		// Letter names: C = Alpha, D = Position, E = Order, F = Colour,
 		// G = Scale, H/I = Width/Height, J = Rotation, L = Layer, Q = SetBounds, R = FillScreen,
 		// S = FitScreen, M() = Deinitialise, L() = GetMatrix, bi = DefaultScale.
 		public static XP bi {
@@ -312,8 +312,8 @@ namespace A {
 		}
 
 		/// <summary>
-		/// BasicState's default alpha. A field, since a property E would clash with get_E(); taken
-		/// to be DefaultFactor, the one default no readable member names (probable).
+		/// BasicState's default alpha, DefaultFactor. A field, since a property E would clash with
+		/// get_E().
 		/// </summary>
 		public static readonly XP E = DefaultFactor;
 

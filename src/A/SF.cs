@@ -185,7 +185,7 @@ namespace A
 			return (VQ.C(14884) != (int)SharedState.Side) ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMoney;
 		}
 		/// <summary>
-		/// Whether a global game can be started: the device location is known (probable; the
+		/// Whether a global game can be started: the device location is known (the
 		/// play button's texture, text and enabled state follow it).
 		/// </summary>
 		private bool cvb()

@@ -30,9 +30,9 @@ namespace A {
 			}
 		}
 
-		// The callers' names: K = GameObject, M = FlatScale, G = Scale.
+		// Letter names: K = GameObject, M = FlatScale, G = Scale.
 		// L = Position cannot be declared here (a member may not carry its class's name): the
-		// callers' ((L)x).L is pointed at Position (and at Depth where an XP is given).
+		// ((L)x).L at the call sites is pointed at Position (and at Depth where an XP is given).
 		public XP M {
 			get {
 				return FlatScale;
@@ -61,7 +61,7 @@ namespace A {
 			Position = value;
 		}
 
-		// The callers' J: the yaw (Rotation).
+		// J: the yaw (Rotation).
 		public XP J {
 			get {
 				return Rotation;

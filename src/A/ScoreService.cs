@@ -221,7 +221,7 @@ namespace A
 			return value;
 		}
 
-		// The callers' names (QF, SF, CampaignMap call this class WO or GlobalScoreTracker):
+		// Letter names (QF, SF, CampaignMap call this class WO or GlobalScoreTracker):
 		// C() = RefreshAllCountries, C(country) = RefreshCountry, C(country, city) =
 		// GetCityScore, ddc/dde = Has*Scores, ddd/ddf = Get*Scores, ddg = GetCountryScore,
 		// E = Ensure*.
@@ -534,7 +534,7 @@ namespace A
 			return this.store.GetCityScore(country, city);
 		}
 
-		// The callers' names (QF calls this class BP, EndGame PlayersScoreTracker).
+		// Letter names (QF calls this class BP, EndGame PlayersScoreTracker).
 
 		public int C(string country)
 		{

@@ -92,7 +92,7 @@ namespace A
             RefreshAlpha();
         }
 
-        /// <summary>The callers' name for SetClip.</summary>
+        /// <summary>Same as SetClip.</summary>
         public void H(ZP clipRect)
         {
             SetClip(clipRect);

@@ -32,7 +32,7 @@ namespace A {
         protected XP _travelSpeed = XP.D(ConstantTable.ReadSingle(376));
         protected XP _floatingUpDuration = Global.Consts.Battle.Warriors.Souls.FlyingUpDuration;
         protected ShakeEffect[] _shakeEffects = new ShakeEffect[ConstantTable.ReadInt32(380)];
-        // Lost declaration: the warrior logic whose body the soul left.
+        // The warrior logic whose body the soul left.
         private LL ap;
         public AL Owner {
             get { return _owner; }
@@ -162,7 +162,7 @@ namespace A {
             UpdatePosition(deltaTime);
             UpdateSize(deltaTime);
         }
-        // The callers' names: C(...) = Initialize, E(XP) = SetSpeed.
+        // Letter names: C(...) = Initialize, E(XP) = SetSpeed.
         public void C(AQ startPos, AL owner, LL particles, FJ flyMaster, XP speedFactor) { Initialize(startPos, owner, particles, flyMaster, speedFactor); }
         public void E(XP speedFactor) { SetSpeed(speedFactor); }
         public void C() { FireDisappear(); }

@@ -233,7 +233,7 @@ namespace A
 				}
 			}
 
-		// The callers' names: C(champion, ratio) = AddGlow, C(champion) = RemoveGlow.
+		// Letter names: C(champion, ratio) = AddGlow, C(champion) = RemoveGlow.
 		public void C (BC a_champion, XP a_lifeRatio)
 			{
 			AddGlow (a_champion, a_lifeRatio);

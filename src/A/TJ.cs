@@ -999,8 +999,8 @@ namespace A
 		}
 	}
 	// ################################
-	// Marketplace item: the callers' names (accessor style of A/OD.cs) and the members of the
-	// lost part of this partial class.
+	// Marketplace item: letter and readable names (accessor style of A/OD.cs), its state, its
+	// hit test and its price colour.
 	// ##############################
 	public sealed partial class	TJ
 	{

@@ -378,12 +378,12 @@ namespace A
             return strings;
         }
 
-        #region The callers' names
+        #region Letter names
 
         // I(ZP, ZP, string) = Set, H(string) = Set(contents), H(string, TO, XP) = CountLines,
         // H(Color) = SetColour, I(XP) = SetLightness, K(XP) = SetAlpha, L() = MaxLineWidth,
         // M() = MaxDrawWidth; get_I/set_I = ClipRect, get_H/set_H = TextHeight, get_J/set_J =
-        // LineGap (the last two matched by use: width = L() * FontScale * get_H()).
+        // LineGap (width = L() * FontScale * get_H()).
 
         public void I(ZP clipPos, ZP pos, string contents)
         {

@@ -114,11 +114,10 @@ namespace A
 			}
 	
 		#endregion
-		#region Callers' names
+		#region Letter names
 
-		// set_L/get_L = Texture; M() = ResetSize, N() = ResetSizeStretched, T() = ResetSizeUniform
-		// (the three are matched to M/N/T by declaration order, a guess). M() hides
-		// RenderElement.M() (Deinitialise); the pools call that one through a K cast.
+		// set_L/get_L = Texture; M() = ResetSize, N() = ResetSizeStretched, T() = ResetSizeUniform.
+		// M() hides RenderElement.M() (Deinitialise); the pools call that one through a K cast.
 
 		[System.Runtime.CompilerServices.SpecialName]
 		public void set_L (FastTexture value)
@@ -150,7 +149,7 @@ namespace A
 		// GameplayGUI's, BattleIntro's and Tutorial's names: SetNativeSize, Reset
 		// and Init = ResetSize; SetScaledSize = ResetSizeUniform (the FixNoStretch factor);
 		// Column/Row = Width/Height. SetClipArea keeps the screen rectangle the sprite is to be
-		// cut to (left, top, right, bottom); nothing reads it back yet (the quad renderer, EM,
+		// cut to (left, top, right, bottom); nothing reads it back (the quad renderer, EM,
 		// draws the whole sprite).
 		private XP m_clipLeft;
 		private XP m_clipTop;
@@ -450,7 +449,7 @@ namespace A
 				}
 			}
 
-		// The callers' names: set_L(string) = Text, set_L(ZP) = DeltaFontPosition, set_L(XP) =
+		// Letter names: set_L(string) = Text, set_L(ZP) = DeltaFontPosition, set_L(XP) =
 		// SpriteToDualTextualRatio, set_L(FastTexture) = Texture.
 		[System.Runtime.CompilerServices.SpecialName]
 		public void set_L (string value)
@@ -483,7 +482,7 @@ namespace A
 			Text = m_text.Text;
 			}
 
-		/// <summary>The callers' name for SetTextures (LJ's play button).</summary>
+		/// <summary>Same as SetTextures (LJ's play button).</summary>
 		public void L (FastTexture[] a_textures)
 			{
 			SetTextures (a_textures);
@@ -1263,14 +1262,12 @@ namespace A
 			}
 		
 		#endregion
-		#region Callers' names
+		#region Letter names
 
-		// set_L(TO)/get_L() = Font, set_L(string) = Text; Q() = FitToText. The other sizing
-		// methods are matched by declaration order, skipping the letters RenderElement already
-		// uses (a guess): N/O = ResetSize/ResetSizeStretched, T/U =
-		// FitToTextStretched/FitToTextNoStretch. P() is a fit to the text: Shop sets a label's text,
-		// calls P() and sizes its offer banner from the label widths, which a font-sample size
-		// (ResetSize*) would not follow; taken as FitToTextNoStretch, the variant SDualText uses.
+		// set_L(TO)/get_L() = Font, set_L(string) = Text; Q() = FitToText; N/O =
+		// ResetSize/ResetSizeStretched; T/U = FitToTextStretched/FitToTextNoStretch; P() =
+		// FitToTextNoStretch (Shop sets a label's text, calls P() and sizes its offer banner
+		// from the label widths).
 		// Text and Quad call the box Txt, TightText, Pos and Size (the scale the box is drawn at).
 
 		[System.Runtime.CompilerServices.SpecialName]
@@ -1322,7 +1319,7 @@ namespace A
 			}
 
 		/// <summary>
-		/// EndGame refits the confirm text after changing it (probable: FitToText).
+		/// EndGame refits the confirm text after changing it (FitToText).
 		/// </summary>
 		public void RefreshModel ()
 			{

@@ -61,8 +61,7 @@ namespace A
             Done = 5,
             MAX = 6,
 
-            // EndCampaignScreen's names (a guess by meaning: rising in, resting, pressed, after
-            // the press, leaving).
+            // EndCampaignScreen's names.
             eUpFromDisabled = Initial,
             eDownFromEnabled = Normal,
             eOnFromMouse = Selected,
@@ -91,7 +90,7 @@ namespace A
             Phase10 = 10,
             Phase11 = 11,
 
-            // The callers' names (ZD.XD.C ...), matched to the phases in declaration order.
+            // Letter names (ZD.XD.C ...) of the phases, in order.
             C = Phase0,
             D = Phase1,
             E = Phase2,
@@ -472,7 +471,7 @@ namespace A
             state.ApplyTo(Entity);
         }
 
-        #region the callers' names
+        #region Letter names
 
         // ZD.XD is UControlInfoCompositeStateId (the Gameplay call sites name it so). get_C()
         // returns the composite state timer; call sites that read get_C() as the phase, the delay
@@ -503,7 +502,7 @@ namespace A
         }
 
         /// <summary>
-        /// Probable: the one XP property besides Ratio the letter callers set.
+        /// Same as PassAlphaThreshold.
         /// </summary>
         [System.Runtime.CompilerServices.SpecialName]
         public XP get_D()

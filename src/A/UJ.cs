@@ -123,7 +123,7 @@ namespace A
             get { return OfSide(ESide.Order, Spells).Length; }
         }
 
-        // The callers' names.
+        // Letter names.
 
         public static EMarketplaceItem[] F(ESide side)
         {

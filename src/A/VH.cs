@@ -876,7 +876,7 @@ namespace A
             this.E(a);
         }
 
-        // The per-frame touch dispatch (lost; written from the members above). touchState letters
+        // The per-frame touch dispatch. touchState letters
         // as used here: C idle, D pressed on the field, E panning, F pinching, G holding a strip
         // item, H dragging an item, I scrolling the strip, J a press that belongs to someone else.
         protected VH.Pinch pinch;

@@ -376,7 +376,7 @@ namespace A
 			return camPos + dir * (get_L().cmw.dfh() - planeHeight) / -dir.z;
 		}
 
-		// The callers' names.
+		// Letter names.
 		public Vector3? ctn(ZP screenPos) { return ScreenToGround(screenPos); }
 		public void N(AQ v) { Move(v); }
 		public void M(XP angle, AQ pivot) { Rotate(angle, pivot); }

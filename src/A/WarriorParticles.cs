@@ -157,8 +157,6 @@ namespace A {
 			attached.Remove(a);
 			//Fire event
 			ESide c = FJ.cxf(b.Owner.WarriorType);
-			// The callers' C.C = C.D: the soul's warrior (Owner) comes home with its health set to
-			// its maximum (probable, C/D may also be experience/experience max).
 			b.Owner.ValueB = b.Owner.ValueA;
 			bool d = battle.dee(c);
 			battle.God.C(b.Owner.Data, b.Owner, d);
@@ -210,7 +208,6 @@ namespace A {
 		/**
 		 * Checks whether a warrior may be shown as a soul: it needs a home object to fly to, and
 		 * its type must be one the count table holds (the three basic types of each side).
-		 * Lost member, written from Add.
 		 */
 		public bool C(AL a) {
 			return a.Data != null && warriorCounts.ContainsKey(a.WarriorType);

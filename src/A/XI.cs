@@ -959,7 +959,7 @@ namespace A
 			ProcessDyingWarriors(deltaTime);
 			ProcessSpawns();
 		}
-		// The callers' names for the members above (accessor style of A/OD.cs).
+		// Letter names of the members above (accessor style of A/OD.cs).
 		public BC C(EWarrior type, AQ position) { return SpawnWarrior(type, position); }
 		public AL C(V levelObj, EWarrior type, bool toSpawnQueue) { return EnqueueWarrior(levelObj, type, toSpawnQueue); }
 		public void C(V levelObj, AL item, bool toSpawnQueue) { EnqueueItem(levelObj, item, toSpawnQueue); }

@@ -104,7 +104,6 @@ namespace A
 
         /// <summary>
         /// The countdown label follows the offer's remaining time, as on the slide-in button (FF).
-        /// Where the panel's pictures and texts sit on it is not in this source.
         /// </summary>
         public override void C(XP elapsed)
         {

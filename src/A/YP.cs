@@ -147,13 +147,13 @@ namespace A
 				UQ.C (7540));
 		}
 
-		// Equals above calls D for equality; this part of YP lacks it.
+		// Equals above calls D for equality.
 		public static bool D (YP lhs, YP rhs)
 		{
 			return XP.IsEqual (lhs.cmo, rhs.cmo) && XP.IsEqual (lhs.cmp, rhs.cmp) && XP.IsEqual (lhs.E, rhs.E) && XP.IsEqual (lhs.F, rhs.F);
 		}
 
-		// Shop's name, also lacking in this part: C(ZP) = Contains (as a rectangle: min edges
+		// Shop's name: C(ZP) = Contains (as a rectangle: min edges
 		// inside, max edges outside). Shop's get_C()/set_C(ZP) are the Center (BK reads get_C()
 		// as a number), so Shop calls Center.
 		public bool C (ZP point)

@@ -286,7 +286,7 @@ namespace A
 			return new ZP (XP.D (vector.x), XP.D (vector.y));
 		}
 
-		// Members the callers use that this part of ZP lacks. C and D on two ZPs compare: Equals
+		// C and D on two ZPs compare: Equals
 		// above calls D for equality, and callers test C for "is not".
 		public static bool C (ZP lhs, ZP rhs)
 		{

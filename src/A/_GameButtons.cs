@@ -53,8 +53,8 @@ namespace A
 		/// the screen, the gold, diamond and star bars side by side from the left with their icons
 		/// and counters, the plus buttons of gold and diamonds, the upgrades (shop) button and the
 		/// button to the store page. While the triple offer is open (offerContent) the plus buttons
-		/// show the offer picture and the sparkles run until ConsumeContent. The original layout
-		/// constants are not part of this source: the elements are placed from their own sizes.
+		/// show the offer picture and the sparkles run until ConsumeContent. The elements are placed
+		/// from their own sizes.
 		/// </summary>
 		public ME(Stage stage, CommonElements common, SharedPanelsElements elements, bool offerContent, int depth)
 		{

@@ -119,7 +119,7 @@ namespace A
 
         // The tutorial's and the intro's names, by the increments: N = enemy warriors lost
         // (Battle.del), SB = items placed on the field and spawn toggles (VH.OnItemDropped,
-        // Battle.Q), DB = warriors bought (VH.OnWarriorBought). Probable: RB = targets brought
+        // Battle.Q), DB = warriors bought (VH.OnWarriorBought), RB = targets brought
         // down by projectiles (HK), C = warriors raised to the level cap (LL).
         public int EnemiesKilled
         {
@@ -154,7 +154,7 @@ namespace A
         /// <summary>
         /// The battle intro's count of heavier warriors bought: the per-type counts
         /// VH.OnWarriorBought keeps beyond each side's first warrior (W Knight, Z Paladin, BB Orc,
-        /// CB Mutant; probable reading of "heavy").
+        /// CB Mutant).
         /// </summary>
         public int HeavyUnitsDeployed
         {

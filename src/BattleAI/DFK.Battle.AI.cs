@@ -231,7 +231,7 @@ namespace BattleAI
       m_delay = actionCooldown;
     }
 
-    // The callers' names (A.VC, A.WC, A.YC): D = Setup, lr = m_battle, lm = m_improve,
+    // Names A.VC, A.WC and A.YC use: D = Setup, lr = m_battle, lm = m_improve,
     // ls = m_target.
     public void D(Battle battle, XP delay, XP actionCooldown)
     {
@@ -427,7 +427,7 @@ namespace BattleAI
     /// Leaves itemToBuy unset when no side is known; otherwise resets it to the empty item and a
     /// null unit before picking.
     /// </summary>
-    // The callers' names (A.WC): C() = CanDoImprove, C(ref, ref) = AccordingToPlan.
+    // Names A.WC uses: C() = CanDoImprove, C(ref, ref) = AccordingToPlan.
     public bool C()
     {
       return CanDoImprove();
@@ -646,7 +646,7 @@ namespace BattleAI
     }
 
     /// <summary>
-    /// Lost member, written from the fields and helpers of this class (the AI driver OC steps it
+    /// One battle step (the AI driver OC steps it
     /// every battle step): after each order delay the side starts an attack (Acting) when the day
     /// time favours it or its army outweighs the enemy's, and while attacking it withdraws
     /// (EndTurn) when its home is low or its army keeps no more than m_withdrawBelow of the value

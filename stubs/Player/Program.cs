@@ -8,9 +8,8 @@
 //
 //   dotnet run --project stubs/Player -- FRAMES [FIRST_LEVEL_NAME]
 //
-// The game's types are found by name in the Game assembly, so the player builds while some of
-// them are still left out of it; a missing type is reported and its object built without it.
-// The scene files of the original project are not part of the source: every level is built
+// The game's types are found by name in the Game assembly; a type it lacks is reported and its
+// object built without it. Every level is built
 // from the objects the code looks up (GameObject.Find, GetComponent):
 //   __PlatformEvents  with SharedState (Game.InitShared renames it __Shared and keeps it)
 //   Game              with Game (the code finds it by a name held in the hidden string table)

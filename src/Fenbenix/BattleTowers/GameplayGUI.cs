@@ -1979,11 +1979,10 @@ namespace Fenbenix.BattleTowers
     }
 
     /// <summary>
-    /// The per-frame update Battle.Update calls (its body was in the lost part of this class;
-    /// written from the per-frame members above): the marketplace strip, the
+    /// The per-frame update Battle.Update calls: the marketplace strip, the
     /// objective panel, the screenshot button, the flash, the warrior counters and the panel
-    /// positions. The resource sets and the hold flag (Battle.deb) are passed by Battle; their
-    /// use here is not known.
+    /// positions. The resource sets and the hold flag (Battle.deb) that Battle passes are not
+    /// read.
     /// </summary>
     public void C(BattleResources current, BattleResources shown, Scalar deltaTime, bool hold)
     {

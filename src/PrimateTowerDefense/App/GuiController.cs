@@ -858,7 +858,7 @@ namespace PrimateTowerDefense.App
         public void C() { SetDefaultDOFTarget(); }
 
         /// <summary>
-        /// After the options panel closed (probable).
+        /// After the options panel closed (CampaignMap's Options_Closed).
         /// </summary>
         public void J() { ClearPassword(); }
 
