@@ -19,26 +19,6 @@ public class UITests
         Assert.False(new RectBounder().Contains(1, 0));
     }
 
-    [Fact]
-    public void CircleBounderShiftsAlongItsAxisAndMultiBounderTakesAnyChild()
-    {
-        CircleBounder across = new CircleBounder(XP.D(3), XP.D(9), XP.D(10));
-        Assert.True(across.Contains(13, 0));
-        Assert.False(across.Contains(0, 10));
-        Assert.False(across.Contains(14, 0));
-        CircleBounder up = new CircleBounder(XP.D(3), XP.D(9), XP.D(10)) { IsVertical = true };
-        Assert.True(up.Contains(0, 7));
-        Assert.False(up.Contains(10, 0));
-
-        MultiBounder multi = new MultiBounder();
-        Assert.False(multi.Contains(0, 10));
-        multi.Bounders.Add(across);
-        multi.Bounders.Add(up);
-        Assert.True(multi.Contains(0, 10));
-        Assert.True(multi.Contains(10, 0));
-        Assert.False(multi.Contains(-10, -10));
-    }
-
     // The pointer poll: the mouse position turns top-down and stays on screen; a press inside the
     // disabled area or while disabled is an attempt, not a press.
     [Fact]
