@@ -43,8 +43,11 @@ public class ActionServer
     // Fragmented messages being received, by number.
     private readonly Dictionary<int, ActionServerUDPMessage> fragmented = new Dictionary<int, ActionServerUDPMessage>();
 
-    // Numbers of the messages already handed on, so a resent copy is confirmed and dropped.
-    private readonly HashSet<int> delivered = new HashSet<int>();
+    // Whole messages that came before their turn, by number; the next number to hand on. A copy
+    // of a message already handed on (a lower number) is confirmed and dropped.
+    private readonly Dictionary<int, ActionServerUDPMessage> held = new Dictionary<int, ActionServerUDPMessage>();
+
+    private int nextNumber = Global.Consts.ActionServer.UDPDefaultConnectionNumber + 1;
 
     private bool numberingStarted;
 
@@ -194,7 +197,8 @@ public class ActionServer
         incoming.Length = 0;
         unconfirmed.Clear();
         fragmented.Clear();
-        delivered.Clear();
+        held.Clear();
+        nextNumber = Global.Consts.ActionServer.UDPDefaultConnectionNumber + 1;
         numberingStarted = false;
         instance++;
         IsHost = false;
@@ -203,10 +207,15 @@ public class ActionServer
     }
 
     /// <summary>
-    /// Queues a batch of actions for the server.
+    /// Queues a batch of actions for the server; batches queued before the next send are joined
+    /// with PO's separator.
     /// </summary>
     public void Send(string actions)
     {
+        if (outgoing.Length > 0 && actions.Length > 0)
+        {
+            outgoing.Append(A.PO.ccd);
+        }
         outgoing.Append(actions);
         Poll();
     }
@@ -424,7 +433,7 @@ public class ActionServer
             if (message.IsLarge())
             {
                 SendDatagram(new ActionServerUDPMessage(QueryString, number, message.minimumIndex, message.maximumIndex).PrintSelf());
-                if (delivered.Contains(number))
+                if (number < nextNumber || held.ContainsKey(number))
                 {
                     continue;
                 }
@@ -449,18 +458,24 @@ public class ActionServer
             {
                 SendDatagram(new ActionServerUDPMessage(QueryString, number).PrintSelf());
             }
-            if (!delivered.Add(number))
+            if (number >= nextNumber)
             {
-                continue;
+                held[number] = message;
             }
-            string text = message.message;
-            if (incoming.Length > 0 && text.Length > 0)
+            // Messages are handed on in number order; one is dropped from the held ones only once
+            // its text is in the incoming buffer.
+            while (held.TryGetValue(nextNumber, out message))
             {
-                incoming.Append(A.PO.ccd);
+                string text = message.message;
+                if (incoming.Length > 0 && text.Length > 0)
+                {
+                    incoming.Append(A.PO.ccd);
+                }
+                incoming.Append(text);
+                held.Remove(nextNumber++);
+                messages.Add(text);
+                controlBytes.Add(Global.Consts.Character.UDP_COMMAND_BASIC);
             }
-            incoming.Append(text);
-            messages.Add(text);
-            controlBytes.Add(Global.Consts.Character.UDP_COMMAND_BASIC);
         }
         if (messages.Count > 0)
         {

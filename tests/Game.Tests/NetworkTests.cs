@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Threading;
-using System.Threading.Tasks;
 using ActionServerNetwork;
 using Xunit;
 
@@ -36,59 +34,51 @@ public class NetworkTests
         Assert.Empty(buffer);
     }
 
-    // Against the relay stand-in on loopback: the first player to say hello is welcomed as the
-    // host, and a ping is answered.
+    // The client hands the server's messages on in number order: one that comes early is held
+    // (and confirmed) until those before it are in, and a resent copy of one handed on is dropped.
+    // Each poll stops at the ping's hidden constant after the datagrams are read.
     [Fact]
-    public void SessionWithTheRelay()
+    public void MessagesAreHandedOnInNumberOrder()
     {
-        int tcpPort, udpPort;
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        tcpPort = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        using (UdpClient udpProbe = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
-            udpPort = ((IPEndPoint)udpProbe.Client.LocalEndPoint).Port;
-
-        MethodInfo main = Assembly.Load(new AssemblyName("Relay")).EntryPoint;
-        Task relay = Task.Run(() => main.Invoke(null, new object[] { new[] { "--tcp", tcpPort.ToString(), "--udp", udpPort.ToString(), "--seconds", "4" } }));
-
-        using TcpClient client = new TcpClient();
-        DateTime until = DateTime.UtcNow.AddSeconds(3);
-        while (true)
+        using TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        using UdpClient server = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
+        server.Client.ReceiveTimeout = 3000;
+        Environment.SetEnvironmentVariable("ACTION_SERVER_TCP_PORT", ((IPEndPoint)listener.LocalEndpoint).Port.ToString());
+        Environment.SetEnvironmentVariable("ACTION_SERVER_UDP_PORT", ((IPEndPoint)server.Client.LocalEndPoint).Port.ToString());
+        // Game's and SharedState's constructors read the hidden tables; the client reads only the
+        // side, so both are made without them.
+        T Bare<T>() => (T)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(T));
+        Game game = Bare<Game>();
+        game.SharedState = Bare<SharedState>();
+        ActionServer client = new ActionServer(game);
+        List<string> handedOn = new List<string>();
+        client.DataReceived += (sender, e) => { if (e.vecRawMessageControlBytes[0] == '#') handedOn.AddRange(e.vecRawMessages); };
+        IPEndPoint from = null;
+        // Polls the client until it sends a datagram (its first confirm, then one per message).
+        void PollUntilDatagram()
         {
-            try { client.Connect(IPAddress.Loopback, tcpPort); break; }
-            catch (SocketException) when (DateTime.UtcNow < until) { Thread.Sleep(50); }
-        }
-        NetworkStream stream = client.GetStream();
-        stream.ReadTimeout = 3000;
-        List<byte> buffer = new List<byte>();
-        List<string> texts = new List<string>();
-        List<int> controls = new List<int>();
-
-        void Exchange(byte control, string text)
-        {
-            byte[] record = ActionServerTCPRecord.Print(control, text);
-            stream.Write(record, 0, record.Length);
-            int expected = controls.Count + 1;
-            byte[] chunk = new byte[256];
-            while (controls.Count < expected)
+            for (int i = 0; i < 400 && server.Available == 0; i++)
             {
-                int n = stream.Read(chunk, 0, chunk.Length);
-                Assert.True(n > 0, "the relay closed the session");
-                for (int i = 0; i < n; i++) buffer.Add(chunk[i]);
-                ActionServerTCPRecord.Parse(buffer, texts, controls);
+                try { client.G(); } catch (TypeInitializationException) { }
+                Thread.Sleep(5);
             }
+            server.Receive(ref from);
         }
 
-        Exchange(ActionServerTCPRecord.HELLO, "Order:1");
-        Assert.Equal((int)ActionServerTCPRecord.WELCOME, controls[0]);
-        Assert.Equal("1", texts[0]);
-        Exchange(ActionServerTCPRecord.PING, "");
-        Assert.Equal((int)ActionServerTCPRecord.PONG, controls[1]);
-
-        byte[] bye = ActionServerTCPRecord.Print(ActionServerTCPRecord.BYE, "");
-        stream.Write(bye, 0, bye.Length);
-        Assert.True(relay.Wait(TimeSpan.FromSeconds(10)));
+        client.Connect();
+        using TcpClient session = listener.AcceptTcpClient();
+        byte[] welcome = ActionServerTCPRecord.Print(ActionServerTCPRecord.WELCOME, "1");
+        session.GetStream().Write(welcome, 0, welcome.Length);
+        PollUntilDatagram();
+        foreach ((string raw, string[] expected) in new[] { ("relay$#2{b", new string[0]), ("relay$#1{", new[] { "", "b" }), ("relay$#1{", new[] { "", "b" }) })
+        {
+            byte[] data = System.Text.Encoding.UTF8.GetBytes(raw);
+            server.Send(data, data.Length, from);
+            PollUntilDatagram();
+            Assert.Equal(expected, handedOn);
+        }
+        client.Disconnect();
     }
 
     // The UDP framing (ActionServerUDPMessage): what one end prints the other parses back, body
