@@ -3233,7 +3233,7 @@ public partial class Battle : Stage
                                 }
 
                                 this.Game.ActionServer.set_E(A.VQ.C(66486) != 0);
-                                if (A.CN.IsOnline())
+                                if (Connectivity.IsOnline())
                                 {
                                     this.Game.ActionServer.Restart();
                                     m_lastReconnectTime = DateTime.Now;
@@ -3244,7 +3244,7 @@ public partial class Battle : Stage
                         break;
                 }
             }
-            else if ((int)m_battleGUI.Countdown.State == A.VQ.C(66490) && (int)m_gameState == A.VQ.C(66494) && A.CN.IsOnline())
+            else if ((int)m_battleGUI.Countdown.State == A.VQ.C(66490) && (int)m_gameState == A.VQ.C(66494) && Connectivity.IsOnline())
             {
                 this.H(A.VQ.C(66498) != 0);
             }

@@ -4,9 +4,8 @@ namespace A
 {
 	/// <summary>
 	/// The device's network state, read by the multiplayer waiting panel (LJ: searching time or
-	/// "no connection") and by Battle's reconnect logic. Written from those callers: get_C() gives
-	/// the reachability (VM, in Unity's order), IsOnline() whether any network can be reached
-	/// (Battle's bool use of get_C, LJ's F).
+	/// "no connection") and by Battle's reconnect logic. get_C() gives the reachability (VM, in
+	/// Unity's order), F() whether the device is online (ActionServerPingSystem.IsOnline).
 	/// </summary>
 	public static class CN
 	{
@@ -23,14 +22,9 @@ namespace A
 			return (VM)(int)Application.internetReachability;
 		}
 
-		public static bool IsOnline()
-		{
-			return Application.internetReachability != NetworkReachability.NotReachable;
-		}
-
 		public static bool F()
 		{
-			return IsOnline();
+			return ActionServerNetwork.ActionServerPingSystem.IsOnline();
 		}
 	}
 }
