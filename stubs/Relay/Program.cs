@@ -2,13 +2,14 @@
 // connects to in a multiplayer battle. It listens on 127.0.0.1 only, takes each player's TCP session
 // (ActionServerTCPRecord: hello, welcome, ping, pong, bye) and UDP datagrams in the framing of
 // src/ActionServerNetwork/AActionServer.cs (ActionServerUDPMessage), confirms every message and
-// fragment, and on every frame tick sends both players a frame marker followed by the action
-// batches that came in since the last tick (each batch goes to both sides, the sender included,
-// so both replay it on the same frame). Frames advance only while both players are connected.
+// fragment, and on every frame tick sends both players one message: the frame marker followed by
+// the action batches that came in since the last tick, joined by the separator (each batch goes
+// to both sides, the sender included, so both replay it on the same frame). Frames advance only
+// while both players are connected.
 // Only what the relay needs of the framing is written again here; nothing of the game is referenced.
 //
-// Usage: dotnet run --project stubs/Relay -- [--tcp PORT] [--udp PORT] [--frame-ms MS]
-//            [--marker TEXT] [--separator TEXT] [--wrapper-size N] [--seconds N]
+// Usage: dotnet run --project stubs/Relay -- --separator TEXT [--tcp PORT] [--udp PORT]
+//            [--frame-ms MS] [--marker TEXT] [--wrapper-size N] [--seconds N]
 // Each option may also come from the environment: ACTION_SERVER_TCP_PORT, ACTION_SERVER_UDP_PORT
 // (the ones the game reads), RELAY_FRAME_MS, RELAY_FRAME_MARKER, RELAY_SEPARATOR,
 // RELAY_WRAPPER_SIZE (the game's client splits its own messages by it too, with the same default:
@@ -16,8 +17,7 @@
 // ports are printed as the lines to export for the game. The frame marker's prefix and the batch
 // separator are the game's own texts (PO's frame prefix and PO.ccd, kept in its hidden string
 // table): the relay has no value of its own for them. Without --marker no frame marker is sent and
-// playback does not advance; without --separator the marker and each batch go as separate messages
-// in order (the client joins separate messages with the separator itself).
+// playback does not advance; without --separator the relay does not start.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -190,6 +190,11 @@ namespace Relay
             int frameMs = int.Parse(Option(args, "--frame-ms", "RELAY_FRAME_MS", "100"));
             marker = Option(args, "--marker", "RELAY_FRAME_MARKER", null);
             separator = Option(args, "--separator", "RELAY_SEPARATOR", null);
+            if (separator == null)
+            {
+                Console.Error.WriteLine("--separator TEXT (or RELAY_SEPARATOR) is required");
+                return 2;
+            }
             wrapperSize = int.Parse(Option(args, "--wrapper-size", "RELAY_WRAPPER_SIZE", "1000"));
             double seconds = double.Parse(Option(args, "--seconds", "RELAY_SECONDS", "0"), System.Globalization.CultureInfo.InvariantCulture);
 
@@ -490,7 +495,8 @@ namespace Relay
             }
         }
 
-        // One frame: both players get the marker and the batches waiting, in the same order.
+        // One frame: both players get the marker and the batches waiting in one message, in the same
+        // order.
         static void Tick()
         {
             if (players.Count < 2)
@@ -516,21 +522,9 @@ namespace Relay
             {
                 return;
             }
-            List<string> messages = new List<string>();
-            if (separator != null)
-            {
-                messages.Add(string.Join(separator, texts));
-            }
-            else
-            {
-                messages.AddRange(texts);
-            }
             foreach (Player player in players.Values)
             {
-                foreach (string text in messages)
-                {
-                    Queue(player, text);
-                }
+                Queue(player, string.Join(separator, texts));
             }
         }
 
