@@ -4385,7 +4385,7 @@ public partial class Battle : Stage
         return A.VQ.C(67286) != 0;
     }
 
-    protected int CountWarriors(EWarrior warriorType)
+    public int CountWarriors(EWarrior warriorType)
     {
         int count = this.Game.World.Rules.C(warriorType).Count;
         ESide side = A.FJ.cxf(warriorType);

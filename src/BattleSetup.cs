@@ -71,7 +71,8 @@ public partial class Battle
         m_projectilesManager = new A.HK(this);
         m_sceneRenderer = new A.HB(m_texProjectileTails);
         List<A.PJ> missionLists = side == ESide.Order ? state.OrderMissionLists : state.ChaosMissionLists;
-        m_missionStatus = new A.ZJ(missionLists[state.MapNumber]);
+        // Multiplayer, draft and survival map numbers lie past the lists: no missions (as XJ.cyi).
+        m_missionStatus = new A.ZJ(state.MapNumber < missionLists.Count ? missionLists[state.MapNumber] : new A.PJ());
         m_lights.C(m_battleTime, side);
         // The tutorial and the battle intro darken the battlefield with highlight backgrounds.
         HasBattleIntro = !this.G() && state.GameType == EGameType.Campaign && state.MapNumber <= 2;

@@ -1979,15 +1979,23 @@ namespace Fenbenix.BattleTowers
     }
 
     /// <summary>
-    /// The per-frame update Battle.Update calls (its body was in the lost part of this class;
-    /// written from the per-frame members above): the marketplace strip, the
-    /// objective panel, the screenshot button, the flash, the warrior counters and the panel
-    /// positions. The resource sets and the hold flag (Battle.deb) are passed by Battle; their
-    /// use here is not known.
+    /// The per-frame update Battle.Update calls: the marketplace strip, the menu panels (as
+    /// CampaignMap updates its own), the counters, the objective panel, the screenshot button,
+    /// the flash and the panel positions. The shown resource set takes the current counts the
+    /// resource counters show.
     /// </summary>
     public void C(BattleResources current, BattleResources shown, Scalar deltaTime, bool hold)
     {
       m_marketplace.C(deltaTime);
+      foreach (Panel panel in new Panel[] { m_pauseMenu, m_unlockPanel, m_quitConfirmPanel, m_screenshotPanel, m_goldPurchasePanel,
+        m_diamondPurchasePanel, m_noDiamondsPanel, m_noGoldPanel, m_rewardPanel, m_loginPanel, m_superchargedOfferPanel })
+      {
+        if (panel != null)
+        {
+          panel.Update(deltaTime);
+        }
+      }
+      UpdateCounters(current, shown, deltaTime);
       // The start/waiting panel (Setup builds it; Battle's set-up shows it for a multiplayer
       // battle and Battle.Update reads its state): its show, wait and hide steps.
       m_countdown.C(deltaTime);
@@ -2009,6 +2017,31 @@ namespace Fenbenix.BattleTowers
       else
       {
         UpdateInGameUIPositions();
+      }
+    }
+
+    /// <summary>
+    /// The resource counters show the side's two resources (the ones their icons picture), the
+    /// warrior counters the count of the side's three warriors (the ones UpdateWarriorPurchaseTexts
+    /// checks); each counter then flashes and zooms.
+    /// </summary>
+    private void UpdateCounters(BattleResources current, BattleResources shown, Scalar deltaTime)
+    {
+      int side = (int)m_game.SharedState.Side;
+      EBattleResource first = (EBattleResource)ConstantTable.Int(side == ConstantTable.Int(7660) ? 7664 : 7676);
+      EBattleResource second = (EBattleResource)ConstantTable.Int(side == ConstantTable.Int(7696) ? 7708 : 7712);
+      bool order = side == ConstantTable.Int(7540);
+      shown.D(first, current.C(first));
+      shown.D(second, current.C(second));
+      m_firstResourceText.Count = shown.C(first);
+      m_secondResourceText.Count = shown.C(second);
+      m_firstWarriorText.Count = m_battle.CountWarriors((EWarrior)ConstantTable.Int(order ? 7548 : 7572));
+      m_secondWarriorText.Count = m_battle.CountWarriors((EWarrior)ConstantTable.Int(order ? 7556 : 7580));
+      m_thirdWarriorText.Count = m_battle.CountWarriors((EWarrior)ConstantTable.Int(order ? 7564 : 7588));
+      foreach (CommonResourceCountText counter in new[] { m_firstResourceText, m_secondResourceText, m_firstWarriorText,
+        m_secondWarriorText, m_thirdWarriorText })
+      {
+        counter.G(deltaTime);
       }
     }
   }
