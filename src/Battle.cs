@@ -2357,7 +2357,7 @@ public partial class Battle : Stage
         }
 
         this.N(building);
-        if ((int)building.get_L() == A.VQ.C(66030) || (int)((A.W)building).get_L() == A.VQ.C(66034))
+        if ((int)building.LevelObj == A.VQ.C(66030) || (int)((A.W)building).get_L() == A.VQ.C(66034))
         {
             return;
         }

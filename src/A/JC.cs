@@ -132,7 +132,7 @@ namespace A
       obj.Height = battle.ItemManager.K(obj.LevelObj);
       // Kind zero gets an EL behaviour and every other kind a GL, so changing the enum order
       // changes which behaviour an object receives.
-      if (obj.get_L() == 0)
+      if (obj.LevelObj == 0)
       {
         obj.set_L(new CircleMapBounds(obj));
       }

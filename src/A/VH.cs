@@ -608,7 +608,7 @@ namespace A
                         position = new ZP(value.cmu, value.cmv);
                     }
                 }
-                this.battle.G(item.ItemName, item.TargetCost);
+                this.battle.G(item.ItemResource, XP.D(item.TargetCost));
                 item.D(position);
             }
             else
@@ -641,7 +641,7 @@ namespace A
             // cap. With no buildings on that side, the final value is returned.
             foreach (V building in this.battle.Game.World.Timers.C((ESide)VQ.C(27408)))
             {
-                if ((int)building.get_L() == 0 || building.Soul.Level < Global.Consts.Battle.LevelObjs.LevelUp.LevelCap)
+                if ((int)building.LevelObj == 0 || building.Soul.Level < Global.Consts.Battle.LevelObjs.LevelUp.LevelCap)
                 {
                     return VQ.C(27412) != 0;
                 }
