@@ -13,13 +13,6 @@ public partial class Battle
     protected A.IL cet;
     // The warrior soul the tutorial levels up (LeveledWarriorSoul).
     protected A.LL cfl;
-    // Drop-target markers and light dimming while a marketplace item is dragged.
-    protected A.MarketplaceInteraction m_marketplaceInteraction;
-
-    public A.MarketplaceInteraction MarketplaceInteraction
-    {
-        get { return m_marketplaceInteraction; }
-    }
 
     /// <summary>
     /// Set-up, first part (Init calls it before the GUI gets the world): loads the scene's element
@@ -107,7 +100,7 @@ public partial class Battle
     /// <summary>
     /// Set-up, second part (Init calls it after the base stage, which drops every update handler
     /// added before): registers the per-frame handlers and the fade and achievement handlers, and
-    /// creates what needs the GUI's marketplace: input, drag interaction, the multiplayer manager,
+    /// creates what needs the GUI's marketplace: input (with its drag interaction), the multiplayer manager,
     /// auto-spawn, the tutorial or the battle intro.
     /// </summary>
     protected void JoinBattle(A.DC world)
@@ -125,7 +118,6 @@ public partial class Battle
 
         A.EI marketplace = m_battleGUI.get_C();
         m_battleInput = new A.VH(this, world, m_relatedButtons, this.Game.Stylus, marketplace);
-        m_marketplaceInteraction = new A.MarketplaceInteraction(this, marketplace);
         if (!m_multiplayer)
         {
             this.UpdateMainBuildingLevelDisplay();
@@ -134,11 +126,12 @@ public partial class Battle
         {
             m_networkManager = new A.PO();
             m_networkManager.C(this, this.Game);
-            // The waiting panel Update consults while the players are not in step (the GUI's
-            // countdown, built by its Setup). Shown at once: once up, it waits for the connection
-            // and the players' step (Update).
-            m_battleGUI.Countdown.D();
         }
+
+        // The start panel (the GUI's countdown, built by its Setup), shown in every battle: in
+        // multiplayer it waits for the connection and the players' step (Update); otherwise its
+        // Play button resumes the battle, or the supercharged offer comes first (ddx).
+        m_battleGUI.Countdown.D();
 
         m_autoSpawn = new AutoSpawn();
         m_autoSpawn.C(this);
@@ -162,11 +155,12 @@ public partial class Battle
 
     /// <summary>
     /// The stage is left: as CampaignMap and EndGame drop their static Twitter handlers in Clear,
-    /// the GUI drops its own (GameplayGUI.Cleanup).
+    /// the GUI drops its own (GameplayGUI.Cleanup) and the battle its achievement handler.
     /// </summary>
     public override void Clear(A.DC world)
     {
         m_battleGUI.Cleanup(world);
+        this.Game.SharedState.Achievements.AchievementUnlocked -= new EventHandler(this.OnAchievementUnlocked);
         base.Clear(world);
     }
 

@@ -946,7 +946,7 @@ namespace A
                             this.draggedItem.set_C(true);
                             this.dragging = true;
                             this.touchState = VH.TH.H;
-                            this.battle.MarketplaceInteraction.StartPlacing();
+                            this.effects.StartPlacing();
                         }
                         else
                         {
@@ -957,7 +957,7 @@ namespace A
                     break;
                 case VH.TH.H:
                     this.DragMarketplace(pointer);
-                    this.battle.MarketplaceInteraction.Tick(a);
+                    this.effects.Tick(a);
                     if (!down)
                     {
                         this.Drop(camera, this.draggedItem);
@@ -1087,7 +1087,7 @@ namespace A
         /// </summary>
         protected void Drop(PB camera, TJ entry)
         {
-            this.battle.MarketplaceInteraction.StopPlacing();
+            this.effects.StopPlacing();
             this.dragging = false;
             Vector3? hit = camera == null ? null : camera.ctn(entry.Position);
             bool placed = hit.HasValue && this.Use(entry, AQ.C(hit.Value), false);
