@@ -361,7 +361,7 @@ public class SuperchargedOfferPanel : BG
 			UpdatePanels();
 			// set_F calls back into this method, but m_item_index already matches by then, so the
 			// rebuild branch does not run again.
-			set_F( m_upgrades.bcw );
+			set_F( m_upgrades.Item );
 		}
 
 		UpdateChaosButton();

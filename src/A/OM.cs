@@ -194,7 +194,8 @@ namespace A
 
         // Readable callers name this class Timer, ShowHide, Tween and Animator.
         // bwp is the start value and bwq the end value; the members below forward to the letter
-        // members above.
+        // members above. EndGame's Mode is held apart from the value (Default and Repeating are
+        // its modes); setting it starts the value over, so each reward step waits its full time.
         public static XP Min { get { return bwp; } }
         public static XP Max { get { return bwq; } }
         public static XP Start { get { return bwp; } }
@@ -204,7 +205,8 @@ namespace A
 
         public XP State { get { return Value; } set { Value = value; } }
         public XP Progress { get { return Value; } set { Value = value; } }
-        public XP Mode { get { return Value; } set { Value = value; } }
+        public XP Mode { get { return mode; } set { mode = value; Value = bwp; } }
+        private XP mode = bwp;
         public XP Remaining { get { return InvertedValue; } }
         /// <summary>EndCampaignScreen: the loading text and logo take the fade's value as alpha.</summary>
         public XP Alpha { get { return Value; } }
