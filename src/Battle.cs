@@ -2356,7 +2356,7 @@ public partial class Battle : Stage
         }
 
         this.N(building);
-        if ((int)building.get_L() == A.VQ.C(66030) || (int)((A.W)building).get_L() == A.VQ.C(66034))
+        if ((int)building.LevelObj == A.VQ.C(66030) || (int)((A.W)building).get_L() == A.VQ.C(66034))
         {
             return;
         }
@@ -4384,7 +4384,7 @@ public partial class Battle : Stage
         return A.VQ.C(67286) != 0;
     }
 
-    protected int CountWarriors(EWarrior warriorType)
+    public int CountWarriors(EWarrior warriorType)
     {
         int count = this.Game.World.Rules.C(warriorType).Count;
         ESide side = A.FJ.cxf(warriorType);

@@ -13,13 +13,6 @@ public partial class Battle
     protected A.IL cet;
     // The warrior soul the tutorial levels up (LeveledWarriorSoul).
     protected A.LL cfl;
-    // Drop-target markers and light dimming while a marketplace item is dragged.
-    protected A.MarketplaceInteraction m_marketplaceInteraction;
-
-    public A.MarketplaceInteraction MarketplaceInteraction
-    {
-        get { return m_marketplaceInteraction; }
-    }
 
     /// <summary>
     /// Set-up, first part (Init calls it before the GUI gets the world): loads the scene's element
@@ -65,7 +58,8 @@ public partial class Battle
         m_projectilesManager = new A.HK(this);
         m_sceneRenderer = new A.HB(m_texProjectileTails);
         List<A.PJ> missionLists = side == ESide.Order ? state.OrderMissionLists : state.ChaosMissionLists;
-        m_missionStatus = new A.ZJ(missionLists[state.MapNumber]);
+        // Multiplayer, draft and survival map numbers lie past the lists: no missions (as XJ.cyi).
+        m_missionStatus = new A.ZJ(state.MapNumber < missionLists.Count ? missionLists[state.MapNumber] : new A.PJ());
         m_lights.C(m_battleTime, side);
         // The tutorial and the battle intro darken the battlefield with highlight backgrounds.
         HasBattleIntro = !this.G() && state.GameType == EGameType.Campaign && state.MapNumber <= 2;
@@ -100,7 +94,7 @@ public partial class Battle
     /// <summary>
     /// Set-up, second part (Init calls it after the base stage, which drops every update handler
     /// added before): registers the per-frame handlers and the fade and achievement handlers, and
-    /// creates what needs the GUI's marketplace: input, drag interaction, the multiplayer manager,
+    /// creates what needs the GUI's marketplace: input (with its drag interaction), the multiplayer manager,
     /// auto-spawn, the tutorial or the battle intro.
     /// </summary>
     protected void JoinBattle(A.DC world)
@@ -118,7 +112,6 @@ public partial class Battle
 
         A.EI marketplace = m_battleGUI.get_C();
         m_battleInput = new A.VH(this, world, m_relatedButtons, this.Game.Stylus, marketplace);
-        m_marketplaceInteraction = new A.MarketplaceInteraction(this, marketplace);
         if (!m_multiplayer)
         {
             this.UpdateMainBuildingLevelDisplay();
@@ -127,11 +120,12 @@ public partial class Battle
         {
             m_networkManager = new A.PO();
             m_networkManager.C(this, this.Game);
-            // The waiting panel Update consults while the players are not in step (the GUI's
-            // countdown, built by its Setup). Shown at once: once up, it waits for the connection
-            // and the players' step (Update).
-            m_battleGUI.Countdown.D();
         }
+
+        // The start panel (the GUI's countdown, built by its Setup), shown in every battle: in
+        // multiplayer it waits for the connection and the players' step (Update); otherwise its
+        // Play button resumes the battle, or the supercharged offer comes first (ddx).
+        m_battleGUI.Countdown.D();
 
         m_autoSpawn = new AutoSpawn();
         m_autoSpawn.C(this);
@@ -155,11 +149,12 @@ public partial class Battle
 
     /// <summary>
     /// The stage is left: as CampaignMap and EndGame drop their static Twitter handlers in Clear,
-    /// the GUI drops its own (GameplayGUI.Cleanup).
+    /// the GUI drops its own (GameplayGUI.Cleanup) and the battle its achievement handler.
     /// </summary>
     public override void Clear(A.DC world)
     {
         m_battleGUI.Cleanup(world);
+        this.Game.SharedState.Achievements.AchievementUnlocked -= new EventHandler(this.OnAchievementUnlocked);
         base.Clear(world);
     }
 

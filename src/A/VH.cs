@@ -608,7 +608,7 @@ namespace A
                         position = new ZP(value.cmu, value.cmv);
                     }
                 }
-                this.battle.G(item.ItemName, item.TargetCost);
+                this.battle.G(item.ItemResource, XP.D(item.TargetCost));
                 item.D(position);
             }
             else
@@ -641,7 +641,7 @@ namespace A
             // cap. With no buildings on that side, the final value is returned.
             foreach (V building in this.battle.Game.World.Timers.C((ESide)VQ.C(27408)))
             {
-                if ((int)building.get_L() == 0 || building.Soul.Level < Global.Consts.Battle.LevelObjs.LevelUp.LevelCap)
+                if ((int)building.LevelObj == 0 || building.Soul.Level < Global.Consts.Battle.LevelObjs.LevelUp.LevelCap)
                 {
                     return VQ.C(27412) != 0;
                 }
@@ -946,7 +946,7 @@ namespace A
                             this.draggedItem.set_C(true);
                             this.dragging = true;
                             this.touchState = VH.TH.H;
-                            this.battle.MarketplaceInteraction.StartPlacing();
+                            this.effects.StartPlacing();
                         }
                         else
                         {
@@ -957,7 +957,7 @@ namespace A
                     break;
                 case VH.TH.H:
                     this.DragMarketplace(pointer);
-                    this.battle.MarketplaceInteraction.Tick(a);
+                    this.effects.Tick(a);
                     if (!down)
                     {
                         this.Drop(camera, this.draggedItem);
@@ -1087,7 +1087,7 @@ namespace A
         /// </summary>
         protected void Drop(PB camera, TJ entry)
         {
-            this.battle.MarketplaceInteraction.StopPlacing();
+            this.effects.StopPlacing();
             this.dragging = false;
             Vector3? hit = camera == null ? null : camera.ctn(entry.Position);
             bool placed = hit.HasValue && this.Use(entry, AQ.C(hit.Value), false);
