@@ -1996,8 +1996,8 @@ namespace Fenbenix.BattleTowers
         }
       }
       UpdateCounters(current, shown, deltaTime);
-      // The start/waiting panel (Setup builds it; Battle's set-up shows it for a multiplayer
-      // battle and Battle.Update reads its state): its show, wait and hide steps.
+      // The start/waiting panel (Setup builds it; Battle's set-up shows it and Battle.Update
+      // reads its state): its show, wait and hide steps.
       m_countdown.C(deltaTime);
       UpdateTimeOrderScreenPosition(deltaTime);
       UpdateScreenshotButton(deltaTime);
