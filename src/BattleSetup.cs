@@ -149,12 +149,17 @@ public partial class Battle
 
     /// <summary>
     /// The stage is left: as CampaignMap and EndGame drop their static Twitter handlers in Clear,
-    /// the GUI drops its own (GameplayGUI.Cleanup) and the battle its achievement handler.
+    /// the GUI drops its own (GameplayGUI.Cleanup) and the battle its achievement handler. A
+    /// multiplayer battle leaves its match on the action server.
     /// </summary>
     public override void Clear(A.DC world)
     {
         m_battleGUI.Cleanup(world);
         this.Game.SharedState.Achievements.AchievementUnlocked -= new EventHandler(this.OnAchievementUnlocked);
+        if (m_multiplayer)
+        {
+            this.Game.ActionServer.Disconnect();
+        }
         base.Clear(world);
     }
 

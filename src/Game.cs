@@ -1058,7 +1058,20 @@ public class Game : MonoBehaviour
 
     public void LoadSceneImmediately(string name) { LoadScene(name); }
 
-    public void C(AudioClip sound) { PlayAudiSound(sound); }
+    /// <summary>
+    /// The map's survival (CampaignMap.PlaySurvival, map number already set): the side's battle
+    /// stage as a campaign battle, loaded the way CampaignMap.PlayCampaign loads it.
+    /// </summary>
+    public void C(AudioClip sound)
+    {
+        MusicPlayer.clip = sound;
+        MusicPlayer.Play();
+        SharedState.TotalSecondsMainMenu = Fixed.Add(SharedState.TotalSecondsMainMenu, Fixed.FromDouble(Time.timeSinceLevelLoad));
+        SharedState.GameType = EGameType.Campaign;
+        SharedState.NextStageName = "Crusade" + SharedState.Side;
+        SaveSharedState();
+        LoadScene("GoTo " + SharedState.Side + " Crusade " + SharedState.MapNumber);
+    }
 
     /// <summary>The stores (GooglePlayIAP, NQ) grant a purchase: event letter and amount.</summary>
     public void C(char previousEvent, int currencyAmount) { AddPendingPurchaseNotification(previousEvent, currencyAmount); }

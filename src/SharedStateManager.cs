@@ -8,8 +8,9 @@ using UnityEngine;
 /// Keeps the game's SharedState across runs in PlayerPrefs: Update loads it, Save writes it. Each
 /// public field SharedState declares of a plain kind (number, flag, text, enumeration, date,
 /// fixed-point XP, the currencies BQ, and the fixed-size int and bool arrays as comma-joined
-/// text) is kept under "SharedState." and its name, and so are the rule set (FJ's own Serialize)
-/// and the queued server reports (one a line); fields of other kinds (other lists, tables) are
+/// text) is kept under "SharedState." and its name, and so are the rule set (FJ's own Serialize),
+/// the queued server reports (one a line) and the missions' completed flags (a '1' or '0' per
+/// mission, maps joined by commas); fields of other kinds (other lists, tables) are
 /// not kept, nor the flags a run sets for itself (RunFields). A field with no saved value keeps
 /// the value it has.
 /// </summary>
@@ -94,6 +95,20 @@ public class SharedStateManager
                     ((LinkedList<string>)field.GetValue(state)).AddLast(message);
                 }
             }
+            else if (type == typeof(List<PJ>))
+            {
+                // The lists keep their size (SharedState.Awake); saved flags fill them from the start.
+                List<PJ> lists = (List<PJ>)field.GetValue(state);
+                string[] maps = PlayerPrefs.GetString(key).Split(',');
+                for (int map = 0; map < maps.Length && map < lists.Count; map++)
+                {
+                    List<VJ> missions = lists[map].get_C();
+                    for (int i = 0; i < maps[map].Length && i < missions.Count; i++)
+                    {
+                        missions[i].Completed = maps[map][i] == '1';
+                    }
+                }
+            }
             else if (type == typeof(int[]) || type == typeof(bool[]))
             {
                 // The array keeps its size; saved entries fill it from the start.
@@ -166,6 +181,10 @@ public class SharedStateManager
             else if (type == typeof(LinkedList<string>))
             {
                 PlayerPrefs.SetString(key, string.Join("\n", (LinkedList<string>)value));
+            }
+            else if (type == typeof(List<PJ>))
+            {
+                PlayerPrefs.SetString(key, string.Join(",", ((List<PJ>)value).ConvertAll(missions => string.Concat(missions.get_C().ConvertAll(mission => mission.Completed ? "1" : "0")))));
             }
             else if (type == typeof(int[]))
             {

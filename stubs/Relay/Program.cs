@@ -4,8 +4,9 @@
 // src/ActionServerNetwork/AActionServer.cs (ActionServerUDPMessage), confirms every message and
 // fragment, and on every frame tick sends both players one message: the frame marker followed by
 // the action batches that came in since the last tick, joined by the separator (each batch goes
-// to both sides, the sender included, so both replay it on the same frame). Frames advance only
-// while both players are connected.
+// to both sides, the sender included, so both replay it on the same frame). Frames start once both
+// players' first batches (their rules) are in, so both get them on the same frame, and advance only
+// while both players are connected. Either player leaving ends the match.
 // Only what the relay needs of the framing is written again here; nothing of the game is referenced.
 //
 // Usage: dotnet run --project stubs/Relay -- --separator TEXT [--tcp PORT] [--udp PORT]
@@ -153,6 +154,7 @@ namespace Relay
         public readonly Dictionary<int, Dictionary<int, string>> Partial = new Dictionary<int, Dictionary<int, string>>();
         public readonly Dictionary<int, Outgoing> Unconfirmed = new Dictionary<int, Outgoing>();
         public int LastNumber;
+        public bool SentFirstBatch;
         public bool Connected { get { return Tcp != null && Udp != null; } }
     }
 
@@ -381,18 +383,27 @@ namespace Relay
             SendRecord(client, Framing.Welcome, hostSide == side ? "1" : "0");
         }
 
+        // The match ends: the other player's session is closed with a bye, and the next players
+        // start a new match.
         static void Leave(Player player)
         {
             Log(player.Side + " left");
-            player.Tcp.Close();
-            players.Remove(player.Side);
-            if (players.Count == 0)
+            foreach (Player other in players.Values)
             {
-                // Everyone has gone: the next players start a new match.
-                frame = 0;
-                batches.Clear();
-                hostSide = null;
+                if (other != player && other.Tcp != null)
+                {
+                    SendRecord(other.Tcp, Framing.Bye, string.Empty);
+                }
+                if (other.Tcp != null)
+                {
+                    other.Tcp.Close();
+                    other.Tcp = null;
+                }
             }
+            players.Clear();
+            frame = 0;
+            batches.Clear();
+            hostSide = null;
         }
 
         static void SendDatagram(Player player, string raw)
@@ -489,6 +500,7 @@ namespace Relay
                 player.Delivered.Add(d.Number);
                 if (text.Length > 0)
                 {
+                    player.SentFirstBatch = true;
                     batches.Add(text);
                     Log(player.Side + " sent " + text.Length + " characters");
                 }
@@ -505,7 +517,7 @@ namespace Relay
             }
             foreach (Player player in players.Values)
             {
-                if (!player.Connected)
+                if (!player.Connected || !player.SentFirstBatch)
                 {
                     return;
                 }

@@ -1224,6 +1224,11 @@ namespace Fenbenix.BattleTowers
 
     public void OpenUnlockPanel()
     {
+      // The tutorial has no pause button (m_btnPause) and offers no unlocks.
+      if (m_battle.IsTutorial())
+      {
+        return;
+      }
       m_panelManager.Show(m_unlockPanel);
       m_battle.Game.SoundPlayer.PlayOneShot(m_sndMenuClick);
       // The pointer is reset so a press that opened the panel does not carry over as a press on
