@@ -4284,9 +4284,12 @@ public partial class Battle : Stage
     {
         SharedState sharedState = this.Game.SharedState;
         int mapNumber = sharedState.MapNumber;
-        List<A.PJ> lists = (int)sharedState.Side != A.VQ.C(67214) ? sharedState.ChaosMissionLists : sharedState.OrderMissionLists;
         // Multiplayer, draft and survival map numbers lie past the lists: no missions (as BattleSetup).
-        A.PJ missions = mapNumber < lists.Count ? lists[mapNumber] : new A.PJ();
+        if (mapNumber >= sharedState.OrderMissionLists.Count)
+        {
+            return;
+        }
+        A.PJ missions = (int)sharedState.Side != A.VQ.C(67214) ? sharedState.ChaosMissionLists[mapNumber] : sharedState.OrderMissionLists[mapNumber];
         for (int count = this.MissionStatus.C(), i = A.VQ.C(67218); i < count; i += A.VQ.C(67230))
         {
             A.ZJ.YJ status = this.MissionStatus.cyj(i);
