@@ -271,8 +271,8 @@ namespace A
                 // The offset is scaled to screen units here, and CreateBackground then divides it
                 // by its reduction factor.
                 offset = (stretch == false) ?
-                    new ZP(XP.C(offset.cmr, Stage.FixX), XP.C(offset.cms, Stage.FixY)) :
-                    new ZP(XP.C(offset.cmr, Stage.FixX), XP.C(offset.cms, Stage.FixNoStretch));
+                    new ZP(XP.C(offset.cmr, Stage.FixX), XP.C(offset.cms, Stage.FixNoStretch)) :
+                    new ZP(XP.C(offset.cmr, Stage.FixX), XP.C(offset.cms, Stage.FixY));
 
                 backgrounds[x] = new FastTexture(CreateBackground(sources[x], offset, stretch, fill),
 				    VQ.cte(44760));
