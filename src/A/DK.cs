@@ -136,7 +136,7 @@ namespace A
 
             this.pricegold = world.Hud.C();
             this.pricegold.set_L(commel.FontSmall);
-            this.pricegold.set_L(cost.ToString());
+            this.pricegold.set_L(this.CostGold.ToString());
             this.pricegold.set_G(Global.Consts.Campaign.PowerupsPanel.GoldTextScale);
             this.pricegold.set_F(Global.Consts.UI.FontColour.OrderGoldCurrency);
             this.pricegold.Q();
@@ -314,9 +314,12 @@ namespace A
                 XP.C(XP.D(cost),
                     XP.D(XP.F(XP.D(gmult), CQ.D(tutdisp, XP.D(gmult))), XP.D(gmult)));
             this.CostGold = CQ.dfs(reqgold);
-            this.timer.set_C(XP.F(XP.D(VQ.cte(44924)), XP.F(reqgold, XP.D(cost))));
+            this.timer.set_C(XP.F(XP.D(VQ.cte(44924)), XP.F(reqgold, XP.D(this.CostGold))));
             this.lasttutorialtimedisp = (cost <= VQ.C(44928)) ? XP.cmm :
                 XP.D(XP.D(this.currentanimationstep), XP.D(cost));
+            this.pricegold.set_L(this.CostGold.ToString());
+            this.pricegold.Q();
+            this.RefreshPrice();
         }
 
         private void UpdatePowerupPanel()
@@ -439,7 +442,7 @@ namespace A
                 this.selection.set_C(XP.D(!this.diamondSkip ? VQ.cte(45196) : VQ.cte(45192)));
 
                 this.pricegold.set_F(Global.Consts.UI.FontColour.CampaignMapOrderText);
-                this.icongold.set_G(Global.Consts.Campaign.PowerupsPanel.GoldTextScale);
+                this.icongold.set_G(Global.Consts.Campaign.PowerupsPanel.GoldIconScale);
             }
             else
             {
@@ -530,18 +533,18 @@ namespace A
         }
 
         /// <summary>
-        /// icongold and starsicon are detached, repositioned, then re-attached, so their attachment
+        /// icongold and pricegold are detached, repositioned, then re-attached, so their attachment
         /// reflects the new price layout.
         /// </summary>
         private void RefreshPrice()
         {
             this.attachments.C(this.icongold);
-            this.attachments.C(this.starsicon);
+            this.attachments.C(this.pricegold);
 
             this.PositionPrice();
 
             this.attachments.C(this.icongold, this.powerup);
-            this.attachments.C(this.starsicon, this.powerup);
+            this.attachments.C(this.pricegold, this.powerup);
         }
 
         /// <summary>
