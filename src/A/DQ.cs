@@ -6,8 +6,8 @@ namespace A
 {
 	/// <summary>
 	/// Android bridge that forwards each call to a native helper object built around the current
-	/// Unity activity. Every method wraps its native call in attachToJava/detachFromJava so the
-	/// calling thread is attached to the JVM only for that call.
+	/// Unity activity. Every method wraps its native call in attachToJava/detachFromJava so a
+	/// calling thread other than the engine main thread is attached to the JVM only for that call.
 	/// </summary>
 	public sealed class DQ:FQ
 	{
@@ -19,11 +19,14 @@ namespace A
 		/// really happened, so detach runs only after a matching attach.
 		/// </summary>
 		private static bool jvmAttached;
+		private static int _mainThreadId = -1;
 		private int _dispatchTime = VQ.C(71886);
 		private string _defaultTrackerId = string.Empty;
 
 		public DQ()
 		{
+			// The platform factory builds the bridge on the engine main thread, at the game's start.
+			_mainThreadId = System.Threading.Thread.CurrentThread.ManagedThreadId;
 			// The native helper is created in the constructor, so the thread must be attached here
 			// as well as in each call.
 			attachToJava();
@@ -55,7 +58,7 @@ namespace A
 		/// </summary>
 		void attachToJava()
 		{
-			if(isAndroidOSAbove())
+			if(isAndroidOSAbove() && System.Threading.Thread.CurrentThread.ManagedThreadId != _mainThreadId)
 			{
 				AndroidJNI.AttachCurrentThread();
 				jvmAttached = true;
