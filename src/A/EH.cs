@@ -85,9 +85,8 @@ namespace A
 
 		private void UpdateKnobPosition()
 		{
-			// Value is divided by the range without taking min off first, so the knob only lines
-			// up with Value when min is zero.
-			XP fraction = XP.D(Value, ValueRange);
+			// Value less min is divided by the range, giving its fraction along the track.
+			XP fraction = XP.D(XP.F(Value, minValue), ValueRange);
 			knobY = XP.E(TrackBottom, XP.C(fraction, TrackLength));
 		}
 
