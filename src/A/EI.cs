@@ -367,9 +367,9 @@ namespace A
                 Marketplace.cxs(_itemsOrder[((Marketplace)this).get_C().Count - 1]);
             _vertPosSkilll = VQ.cte(29524);
 
-            // The counter steps by two, so only every other slot in the repeated order becomes an
+            // The counter steps by one, so every slot in the repeated order becomes an
             // item.
-            for (int i = 0; i < counter; i += 2)
+            for (int i = 0; i < counter; i++)
             {
                 var skillsIndex = i % ((Marketplace)this).get_C().Count;
                 var skill = _itemsOrder[skillsIndex];
