@@ -349,11 +349,11 @@ namespace A
                 return;
             var mousePos = AQ.C(hit.Value);
 
-            // The curve runs from 0 to targetZoom, and zoomTangent shifts the two inner control
+            // The curve runs from 1 to targetZoom, and zoomTangent shifts the two inner control
             // values.
-            var angle = Global.Math.GetSpline(0f, 1f + zoomTangent.x,
+            var angle = Global.Math.GetSpline(1f, 1f + zoomTangent.x,
                 targetZoom + zoomTangent.y, targetZoom, zoomTimer.get_C().dfh());
-            var deltaAng = angle / lastZoom;
+            var deltaAng = angle / (lastZoom == 0 ? 1f : lastZoom);
 
             camera.L(deltaAng, AQ.C(AQ.D(mousePos)));
             lastZoom = angle;
@@ -581,7 +581,7 @@ namespace A
                                .AngleAxis( //Horizontal rotation
                                     (horizontal + this.rotationDelta)
                                     .dfh(),
-                                    new UnityEngine.Vector3(1f, 1f, 1f))
+                                    new AQ(0f, 0f, 1f).C())
                     * UnityEngine.Quaternion.AngleAxis(
                         vertical.dfh(), galign.C());
 
