@@ -508,7 +508,7 @@ namespace A
             // out.
             DisableSelling();
 
-            if(this.enchantment == EEnchantment.None)
+            if(this.enchantment == EEnchantment.Armour)
             {
                 r = XP.C(r, this.Game.SharedState.ItemManager.C((EEnchantment)VQ.C(50132), Global.Consts.Battle.Enchantments.Effect.Armour));
             }
