@@ -115,9 +115,9 @@ namespace A
 			ZP textOrigin = ZP.L(offset, new ZP(XP.E(XP.C(XP.D(445), width), textLeft), XP.D(500)));
 
 			XP lineHeight = XP.D(17);
-			// Two positional values are combined into one name height; the task gets what is left
+			// The name takes one line height; the task gets what is left
 			// of the row height.
-			XP nameHeight = XP.C(lineHeight, height);
+			XP nameHeight = lineHeight;
 			XP taskHeight = XP.F(height, nameHeight);
 
 			this.nameText = world.Hud.C();
