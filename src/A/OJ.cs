@@ -29,7 +29,7 @@ namespace A
 			{
 				ZP	offset			= ZP		.K(source.get_D(), sourcePosition);
 				XP	scaleRatio			= XP		.D(source.get_G(), sourceScale);
-				XP	scaleDelta			= XP		.F(source.get_G(), sourceScale);
+				XP	scaleDelta			= XP		.D(XP.F(source.get_G(), sourceScale), sourceScale);
 				// The target moves by the source's offset, plus a term from the target's distance
 				// to the source scaled by the scale change. With scale unchanged, it simply moves
 				// by the offset.
