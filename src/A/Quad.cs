@@ -63,9 +63,9 @@ namespace A
                 (XP)VQ.C(2040) * Stage.FixNoStretch - (XP)(size.x / VQ.cte(2044)),
                 top - (XP)(size.y / VQ.cte(2048)));
 
-            // The text is split on single spaces only, so a run of spaces yields empty words and
-            // no space character is ever appended to a box.
-            string[] words = System.Text.RegularExpressions.Regex.Split(text, " ");
+            // The text is split on single spaces, each space kept as a word of its own, so its
+            // width is measured; a space that would open a line is dropped.
+            string[] words = System.Text.RegularExpressions.Regex.Split(text, "( )");
 
             cursor = (ZP)pos + offset;
             end = (ZP)(pos + size) + offset;
@@ -96,7 +96,7 @@ namespace A
 
                 // A word wider than the whole area never passes this check, so it is skipped on
                 // every line.
-                if (cursor.cmr + width <= end.cmr)
+                if (cursor.cmr + width <= end.cmr && (boxes[line].Txt.Length > 0 || words[i] != " "))
                 {
                     boxes[line].Pos = new ZP((XP)pos.x + offset.cmr, cursor.cms);
                     boxes[line].Txt += words[i];
@@ -109,7 +109,8 @@ namespace A
         }
 
         /// <summary>
-        /// Returns the boxes to the shared text pool, but the array itself is kept.
+        /// Returns the boxes to the shared text pool and empties the array, so a second Clear
+        /// returns none twice.
         /// </summary>
         public void Clear()
         {
@@ -119,6 +120,8 @@ namespace A
                 {
                     world.TextBoxes.C(box);
                 }
+
+                boxes = new WB[0];
             }
         }
 
@@ -168,7 +171,7 @@ namespace A
         /// </summary>
         public static int CountLines(string text, TO font, XP maxWidth)
         {
-            string[] words = System.Text.RegularExpressions.Regex.Split(text, " ");
+            string[] words = System.Text.RegularExpressions.Regex.Split(text, "( )");
             XP lineWidth = (XP)VQ.C(2124);
             int lines = VQ.C(2128);
 
@@ -184,6 +187,12 @@ namespace A
                 {
                     lineWidth = (XP)VQ.C(2140);
                     lines += VQ.C(2144);
+                }
+
+                // As in Set, a space that would open a line is dropped.
+                if (lineWidth == (XP)0f && words[i] == " ")
+                {
+                    continue;
                 }
 
                 lineWidth = lineWidth + width;
