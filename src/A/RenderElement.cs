@@ -205,7 +205,7 @@ namespace A {
 			if (Rotation != XP.D(VQ.cte(812))) {
 				// A rotated element uses a wider bound, since its corners can reach beyond the
 				// unrotated box.
-				XP e = CQ.C(scaledHalfWidth, halfScreenHeight);
+				XP e = CQ.C(scaledHalfWidth, scaledHalfHeight);
 				XP i = XP.C(e, XP.D(VQ.cte(824)));
 				if (CQ.I(XP.F(halfScreenWidth, position.cmr)) > XP.E(halfScreenWidth, i)) {
 					IsVisible = VQ.C(828) != 0;
