@@ -11,6 +11,7 @@ namespace A {
 		public L() {
 			gameObject = new UnityEngine.GameObject();
 			gameObject.name = StringPool.Get(3664);
+			transform = gameObject.transform;
 		}
 
 		public virtual UnityEngine.GameObject K {
