@@ -226,6 +226,10 @@ namespace A
 		/// </summary>
 		public void RemoveGlow (BC a_champion)
 			{
+			if (IsMissing ())
+				{
+				return;
+				}
 			GlowData glow = m_glows [a_champion];
 			if ((glow.ReferenceCount -= VQ.C(2744)) == 0)
 				{
