@@ -185,6 +185,8 @@ namespace A
                 {
                     world.TextBoxes.C(box);
                 }
+
+                boxes = new WB[0];
             }
         }
 
@@ -336,9 +338,9 @@ namespace A
 
             var lineWidth = (XP)0f;
 
-            var split = System.Text.RegularExpressions.Regex.Split(text, " ");
+            var split = System.Text.RegularExpressions.Regex.Split(text, "( )");
 
-            bool newLinePending = true;
+            bool newLinePending = false;
 
             for (int i = 0; i < split.Length; ++i) {
                 XP width;
