@@ -295,9 +295,9 @@ namespace A
 		{
 			AQ forward = AQ.T(_lookAtPos, get_L());
 			Quaternion q = Quaternion.LookRotation(forward.C(), _up.C());
-			Matrix4x4 view = Matrix4x4.TRS(get_L().C(), q, Vector3.one);
+			Matrix4x4 view = Matrix4x4.TRS(get_L().C(), q, Vector3.one).inverse;
 			Matrix4x4 projection = Camera.main.projectionMatrix;
-			Matrix4x4 ret = view * projection;
+			Matrix4x4 ret = projection * view;
 			return ret;
 		}
 		

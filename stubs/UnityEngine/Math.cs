@@ -491,6 +491,35 @@ namespace UnityEngine
             return r;
         }
 
+        /// <summary>The inverse by Gauss-Jordan elimination (zero for a singular matrix).</summary>
+        public Matrix4x4 inverse
+        {
+            get
+            {
+                Matrix4x4 a = this, r = identity;
+                for (int c = 0; c < 4; c++)
+                {
+                    int p = c;
+                    for (int i = c + 1; i < 4; i++) if (Math.Abs(a[i, c]) > Math.Abs(a[p, c])) p = i;
+                    if (a[p, c] == 0f) return new Matrix4x4();
+                    for (int j = 0; j < 4; j++)
+                    {
+                        float t = a[c, j]; a[c, j] = a[p, j]; a[p, j] = t;
+                        t = r[c, j]; r[c, j] = r[p, j]; r[p, j] = t;
+                    }
+                    float d = a[c, c];
+                    for (int j = 0; j < 4; j++) { a[c, j] /= d; r[c, j] /= d; }
+                    for (int i = 0; i < 4; i++)
+                    {
+                        if (i == c) continue;
+                        float f = a[i, c];
+                        for (int j = 0; j < 4; j++) { a[i, j] -= f * a[c, j]; r[i, j] -= f * r[c, j]; }
+                    }
+                }
+                return r;
+            }
+        }
+
         /// <summary>The point transformed, divided by its w.</summary>
         public Vector3 MultiplyPoint(Vector3 p)
         {
