@@ -8,7 +8,7 @@ namespace A {
             private XB(string pattern) { this.pattern = pattern; }
 
             public static readonly YB.XB HoursMinutesSeconds = new YB.XB("{0:00}:{1:00}:{2:00}");
-            public static readonly YB.XB HoursMinutes = new YB.XB("{0}:{1}");
+            public static readonly YB.XB HoursMinutes = new YB.XB("{0}:{1:00}");
 
             /// <summary>
             /// The shop's and the purchase panel's offer countdowns (hours, minutes and seconds).
