@@ -113,9 +113,13 @@ namespace ActionServerNetwork
 		    {
 		    case Consts.Character.UDP_COMMAND_BASIC:
 		    {
-			    // No check for a missing opening brace is made: if it is absent, IndexOf returns
-			    // -1 and Substring(1, -2) throws.
+			    // A message without an opening brace is rejected as NO.
 			    int nIndexOfBegin = messageBody.IndexOf(Consts.Character.CURLY_BRACE_BEGIN);
+			    if (nIndexOfBegin < 1)
+			    {
+				    this.eQueryStringTemplate = EQueryStringTemplate.NO;
+				    return;
+			    }
 			    string connectionNumberString = messageBody.Substring(1, nIndexOfBegin - 1);
 			    string rawMessageBody = messageBody.Substring(nIndexOfBegin + 1);
 			    int nIndexOfColon = connectionNumberString.IndexOf(Consts.Character.COLON);

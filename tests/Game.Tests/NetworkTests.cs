@@ -82,8 +82,8 @@ public class NetworkTests
     }
 
     // The UDP framing (ActionServerUDPMessage): what one end prints the other parses back, body
-    // text holding the framing characters included; a malformed datagram is not valid, and one
-    // with no brace throws (the client catches it).
+    // text holding the framing characters included; a malformed datagram, one with no brace
+    // included, is not valid.
     [Fact]
     public void DatagramsRoundTripAndMalformedOnesAreRejected()
     {
@@ -96,9 +96,8 @@ public class NetworkTests
         ActionServerUDPMessage fragmentConfirm = new ActionServerUDPMessage(new ActionServerUDPMessage("Chaos", 7, 2, 3).PrintSelf());
         Assert.Equal((ActionServerUDPMessage.EQueryStringTemplate.CONFIRM, 7, 2, 3), (fragmentConfirm.QueryStringTemplate, fragmentConfirm.connectionNumber, fragmentConfirm.minimumIndex, fragmentConfirm.maximumIndex));
 
-        foreach (string raw in new[] { "Order#7{x", "Order$#", "Order$?7{x", "Order$#x{y", "Order$#7:2{x", "Order$#7:a/3{x", "Order$[x", "Order$[7:2" })
+        foreach (string raw in new[] { "Order$#7", "Order#7{x", "Order$#", "Order$?7{x", "Order$#x{y", "Order$#7:2{x", "Order$#7:a/3{x", "Order$[x", "Order$[7:2" })
             Assert.False(new ActionServerUDPMessage(raw).IsValid(), raw);
-        Assert.Throws<ArgumentOutOfRangeException>(() => new ActionServerUDPMessage("Order$#7"));
     }
 
     // A text longer than the wrapper size (RELAY_WRAPPER_SIZE, 1000 by default, as the relay's)
