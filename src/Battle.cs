@@ -2324,6 +2324,11 @@ public partial class Battle : Stage
 
     public void G(bool delayFanfare)
     {
+        // Only the first victory or defeat call ends the battle; later ones are ignored.
+        if (m_endGameTexture != null)
+        {
+            return;
+        }
         this.G(this.m_texEndInVictory, this.m_texVictoryText, this.m_sndFanfareVictory);
         this.Game.SharedState.LastGame = (ELastGame)A.VQ.C(66018);
         if (delayFanfare)
@@ -2334,6 +2339,11 @@ public partial class Battle : Stage
 
     public void H(bool delayFanfare)
     {
+        // Only the first victory or defeat call ends the battle; later ones are ignored.
+        if (m_endGameTexture != null)
+        {
+            return;
+        }
         this.G(this.m_texEndInDefeat, this.m_texDefeatText, this.m_sndFanfareDefeat);
         this.Game.SharedState.LastGame = (ELastGame)A.VQ.C(66022);
         if (delayFanfare)
@@ -4410,9 +4420,9 @@ public partial class Battle : Stage
     /// </summary>
     public void G(FastTexture endTexture, FastTexture endText, AudioClip fanfare)
     {
-        this.Game.SharedState.CompletedMissionsList.Clear();
         if (m_endGameTexture == null)
         {
+            this.Game.SharedState.CompletedMissionsList.Clear();
             m_endGameFanfare = fanfare;
             m_endGameTexture = endTexture;
             m_endGameText = endText;
