@@ -36,8 +36,8 @@ namespace BattleAI
 
     public LD CurrentSoundFX()
     {
-      // Reads the slot after the last added cue, which is empty until something fills it.
-      return jukeboxAlbum[soundsAvail];
+      // Reads the last added cue, or null when nothing has been added.
+      return soundsAvail == 0 ? null : jukeboxAlbum[soundsAvail - 1];
     }
 
     public void StopJuking()
