@@ -38,7 +38,7 @@ public class ChooseSide : Stage
         CommonElements commonElements = SharedHelper.GetOrCreateShared<CommonElements>(Global.Consts.Shared.CommonElements, Game.SharedState.Side);
         SharedHelper.ExpectArgWithLogging(commonElements);
 
-        AudioClip sndMenuClick = new AudioClip();
+        AudioClip sndMenuClick = AudioClip.Create("sndMenuClick", 1, 1, AudioSettings.outputSampleRate, false);
 
         TextBG mBackground_Root = painter.Canvas.CreateSprite();
         mBackground_Root.Background = new FastTexture(Background, Global.Consts.Stage.ChooseSide.BackgroundTextureScale);

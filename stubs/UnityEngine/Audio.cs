@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's audio (AudioClip, AudioSource): keeps state, plays nothing.
+// Stand-in for the Unity engine's audio (AudioClip, AudioSettings, AudioSource): keeps state, plays nothing.
 // A clip lasts `length` seconds of game time (Time.time); a looping source plays until stopped.
 namespace UnityEngine
 {
@@ -6,6 +6,18 @@ namespace UnityEngine
     {
         /// <summary>Length in seconds (0 unless set: a silent clip ends as soon as it starts).</summary>
         public float length { get; set; }
+
+        /// <summary>A silent clip of lengthSamples samples at frequency samples a second.</summary>
+        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
+        {
+            return new AudioClip { name = name, length = (float)lengthSamples / frequency };
+        }
+    }
+
+    public static class AudioSettings
+    {
+        /// <summary>The mixer's output rate in samples a second.</summary>
+        public static int outputSampleRate => 44100;
     }
 
     public class AudioSource : Behaviour
