@@ -69,7 +69,7 @@ public class OSLogo : Stage {
     }
     else {
       sfBase.alpha = (XP)1.0f;
-      bSplashScreenOfSomethingSeen = false;
+      bSplashScreenOfSomethingSeen = true;
       // Seconds since the previous stage's fade ended, so time spent loading counts toward the
       // minimum screen time.
       xpSplashScreenTimer = (XP)Time.realtimeSinceStartup - GetSharedState().SecondsBeforeSplashScreen;
@@ -123,12 +123,13 @@ public class OSLogo : Stage {
           ? Global.Consts.Fade.FadeOutTime.FastSplashScreen
           : Global.Consts.Fade.FadeInTime.FastSplashScreen;
       siScreenFader.FadeTo(xpNextFadeTime);
+      bMouseDown = false;
     }
     else {
       bMouseDown = Game.Stylus.IsDown;
     }
-    // bSplashScreenOfSomethingSeen is never set to true in this class, so this block runs only if
-    // something else sets it.
+    // bSplashScreenOfSomethingSeen is set to true in Init for types other than D, so this block
+    // runs once for those types.
     if (bSplashScreenOfSomethingSeen) {
       if (xpSplashScreenTimer > xpMinimumScreenTime) {
         siScreenFader.Stop();
