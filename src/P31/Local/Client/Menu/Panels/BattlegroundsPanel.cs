@@ -214,7 +214,7 @@ namespace P31.Local.Client.Menu.Panels {
             // Offsets are measured from the panel Position, and the vertical one is -315 + 50 =
             // -265 before scaling.
             BtnPrivateStart.Entity.WorldPosition = Position + new Vector2((395.0f * Stage.FixNoStretch), (-315.0f + 50.0f) * Stage.FixNoStretch);
-            BtnPublicStart.Entity.WorldPosition = Position + new Vector2(395.0f, (-315.0f + 50.0f) * Stage.FixNoStretch);
+            BtnPublicStart.Entity.WorldPosition = Position + new Vector2((395.0f * Stage.FixNoStretch), (-315.0f + 50.0f) * Stage.FixNoStretch);
             BtnGlobalStart.Entity.WorldPosition = Position + new Vector2((395.0f * Stage.FixNoStretch), (-315.0f + 50.0f) * Stage.FixNoStretch);
 
             // SetPosition is passed the entity position that was just set, so the button follows
