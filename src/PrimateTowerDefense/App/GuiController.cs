@@ -440,7 +440,7 @@ namespace PrimateTowerDefense.App
         
         private void EnterOrLeaveBattle()
         {
-            SharedState.UsePrivatePassword = false;
+            SharedState.UsePrivatePassword = true;
             SharedState.BattleStartType = EBattleStartType.Normal;
             SharedState.MultiplayerGameType = EMultiplayerGameType.Casual;
 
@@ -652,7 +652,7 @@ namespace PrimateTowerDefense.App
                     p.GetEventName(), -p.CostDiamonds, UTF16EncryptedString.Diamonds);
 
                 p.SellForDiamonds();
-                p.Available = false;
+                p.Available = true;
 
                 Int32 iItemPrice = !pP.IsIncludedInStartBonus(p.EMarketItem) ? p.CostGold : 0;
 
