@@ -31,11 +31,15 @@ public class Script
 	}
 
 	/// <summary>
-	/// Returns whether at least one act was read. A path that finds no asset passes null into Load.
+	/// Returns whether at least one act was read. A path that finds no asset returns false.
 	/// </summary>
 	public bool Load(string path)
 	{
 		TextAsset textAsset = (TextAsset)Resources.Load(path, typeof(TextAsset));
+		if (textAsset == null)
+		{
+			return false;
+		}
 		this.Load(textAsset);
 		return this.data.Acts.Length > A.VQ.C(64206);
 	}
