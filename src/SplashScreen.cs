@@ -114,7 +114,7 @@ public class SplashScreen : Stage {
     }
     else {
       sfBase.alpha = (XP)1.0f;
-      bSplashScreenOfSomethingSeen = false;
+      bSplashScreenOfSomethingSeen = true;
       xpNextFadeTime = Global.Consts.Fade.FadeOutTime.SplashScreen;
       xpSplashScreenTimer = (XP)Time.realtimeSinceStartup - GetSharedState().SecondsBeforeSplashScreen;
     }
@@ -189,6 +189,7 @@ public class SplashScreen : Stage {
     xpSplashScreenTimer = xpSplashScreenTimer + deltaTime;
 
     if (bMouseDown && !Game.Stylus.IsDown) {
+      bMouseDown = false;
       xpSplashScreenTimer = xpSplashScreenTimer + xpMinimumScreenTime;
       xpNextFadeTime =
         m_type != RP.SplashScreen
