@@ -351,9 +351,9 @@ public class SuperchargedOfferPanel : BG
 			UpdateChaosButton();
 		}
 
-		// m_item_index starts at 0, so an item whose type value is 0 never triggers this first
-		// rebuild.
-		if ( itemType != this.m_item_index )
+		// m_item_index starts at 0, so the first rebuild is also run while m_upgrades is still
+		// unset, which covers an item whose type value is 0.
+		if ( this.m_upgrades == null || itemType != this.m_item_index )
 		{
 			ZK upgrades = (ZK)this.m_item_manager.C( this.m_item.MarketItem );
 			this.m_upgrades = upgrades.Upgrades;
