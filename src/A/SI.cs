@@ -2,7 +2,7 @@ namespace A
 {
 	/// <summary>
 	/// The logo and splash stages (OSLogo, SplashScreen) call the screen fader's members (in
-	/// Chrono5.Battle.cs) by these names.
+	/// ScreenFader.cs) by these names.
 	/// </summary>
 	public sealed partial class SI
 	{
