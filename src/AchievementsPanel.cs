@@ -46,8 +46,8 @@ public class AchievementsPanel : BG
     private void UpdateHeaderText(EAchievmentGroup group)
     {
         int groupIndex = Achievement.C(group);
-        string titleKey = string.Concat(((BG)this).SharedState.Side, UQ.C(9182), groupIndex + VQ.C(14112));
-        set_F(((BG)this).SharedState.Texts.C(titleKey));
+        string titleKey = string.Concat(SharedState.Side, UQ.C(9182), groupIndex + VQ.C(14112));
+        set_F(SharedState.Texts.C(titleKey));
     }
     /// <summary>
     /// Buttons are filled in row by row from the group's list. If the list runs out before the grid
@@ -60,7 +60,7 @@ public class AchievementsPanel : BG
         SelectedGroup = group;
         UpdateHeaderText(group);
         int achievementIndex = VQ.C(14116);
-        System.Collections.Generic.List<Achievement> achievements = ((BG)this).SharedState.Achievements.C(group);
+        System.Collections.Generic.List<Achievement> achievements = SharedState.Achievements.C(group);
         XP panelWidth = SpritePanelBackground.get_H();
         XP panelHeight = SpritePanelBackground.get_I();
         XP marginLeft = XP.D(VQ.cte(14120));
@@ -125,7 +125,7 @@ public class AchievementsPanel : BG
             set_F((BG.AG)VQ.C(14212));
             CustomPanelPos = ZP.L(m_customPanelAnchor.get_F(), m_customPanelOffset);
         }
-        else if (((BG)this).Visible)
+        else if (Visible)
         {
             m_achievementsPanelInputHandler.C(deltaTime);
         }
@@ -138,7 +138,7 @@ public class AchievementsPanel : BG
         }
         if (Navigation != null)
         {
-            Navigation.set_C(new ZP(XP.D(Stage.ScreenWidth / VQ.C(14216)), XP.E(((BG)this).get_F().cms, XP.C(XP.D(VQ.C(14220)), Stage.FixY))));
+            Navigation.set_C(new ZP(XP.D(Stage.ScreenWidth / VQ.C(14216)), XP.E(get_F().cms, XP.C(XP.D(VQ.C(14220)), Stage.FixY))));
         }
     }
 }

@@ -1706,7 +1706,7 @@ public partial class Battle : Stage
         EMarketplaceItemType itemType = Marketplace.cxs(item);
         if ((int)itemType == A.VQ.C(65630) || (int)itemType == A.VQ.C(65634))
         {
-            A.ZK itemData = (A.ZK)(object)this.Game.SharedState.ItemManager.C(item);
+            A.ZK itemData = (A.ZK)this.Game.SharedState.ItemManager.C(item);
             if (itemData.E() < A.VQ.C(65638))
             {
                 return A.VQ.C(65642) != 0;

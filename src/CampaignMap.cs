@@ -1525,7 +1525,7 @@ public partial class CampaignMap : Stage
          this.Game.SharedState.GameType = EGameType.Defense;
       }
 
-      UG.ButtonEventArgs args = (UG.ButtonEventArgs)(object)e;
+      UG.ButtonEventArgs args = (UG.ButtonEventArgs)e;
 
       ZD button = args.Button;
       int levelUpTimes = XP.C(button.FloatValue);

@@ -72,7 +72,7 @@ public partial class EndGame : Stage
 
 	private CampaignResultsPanel CampaignPanel
 	{
-		get { return (CampaignResultsPanel)(object)ResultsPanel; }
+		get { return (CampaignResultsPanel)ResultsPanel; }
 	}
 
 	public ContextHelp Helper { get; protected set; }
@@ -134,7 +134,7 @@ public partial class EndGame : Stage
 		{
 			// Spells picked for the battle are stamped as bought now, and the list is then cleared
 			// so the next end screen does not stamp them again.
-			PMarketplaceItem IMarketplaceItem = (PMarketplaceItem)(object)GameData.ItemManager.Get(MarketplaceItem);
+			PMarketplaceItem IMarketplaceItem = (PMarketplaceItem)GameData.ItemManager.Get(MarketplaceItem);
 			IMarketplaceItem.TimeBought = DateTime.Now;
 		}
 		GameData.SelectedSpellsWithCostsInGold.Clear();
@@ -191,7 +191,7 @@ public partial class EndGame : Stage
 		{
 			ResultsPanel = new CampaignResultsPanel(this, MissionsPanelElements, CommonElements, null, 0);
 		}
-		SetupResultsPanel((ButtonsPanel)(object)ResultsPanel);
+		SetupResultsPanel(ResultsPanel);
 		
 		if (GameData.GameType == EGameType.Multiplayer && GameData.MultiplayerGameType == EMultiplayerGameType.Online && GameData.LastGame == EGameResult.Victory)
 		{
@@ -549,7 +549,7 @@ public partial class EndGame : Stage
 
 	private void PlayButtonClicked(object sender, EventArgs e)
 	{
-		ButtonEventArgs ButtonArgs = (ButtonEventArgs)(object)e;
+		ButtonEventArgs ButtonArgs = (ButtonEventArgs)e;
 		Button ClickedButton = ButtonArgs.Button;
 		// The social login offer intercepts both exits; the clicked button is remembered so
 		// LoginPanelClosed can resume the intended action.
@@ -741,7 +741,7 @@ public partial class EndGame : Stage
 	private void LeaveResultsClicked(object sender, EventArgs e)
 	{
 		// Assumes e is ButtonEventArgs; every current caller passes a button click.
-		ButtonEventArgs ButtonArgs = (ButtonEventArgs)(object)e;
+		ButtonEventArgs ButtonArgs = (ButtonEventArgs)e;
 		Button ClickedButton = ButtonArgs.Button;
 		if (IsSocialLoginOfferPending())
 		{
@@ -1126,7 +1126,7 @@ public partial class EndGame : Stage
 		for (int i = 0; i < Global.Consts.Campaign.MaxPowerups; i += 1)
 		{
 			EMarketplaceItem MarketplaceItem = starsCheckOrder[i];
-			PMarketplaceItem IMarketplaceItem = (PMarketplaceItem)(object)GameData.ItemManager.Get(MarketplaceItem);
+			PMarketplaceItem IMarketplaceItem = (PMarketplaceItem)GameData.ItemManager.Get(MarketplaceItem);
 			int Cost = IMarketplaceItem.CostInStars;
 			if (GameData.PlayerStars.Get() >= Cost)
 			{
@@ -1137,7 +1137,7 @@ public partial class EndGame : Stage
 			// 0.
 			SharedPanels.PowerupsPanelForCampaign.Powerups[i].CostDiamonds = !GameData.ItemManager.Get(MarketplaceItem).Available? Cost : 0;
 			MarketplaceItem = useOrder[i];
-			IMarketplaceItem = (PMarketplaceItem)(object)GameData.ItemManager.Get(MarketplaceItem);
+			IMarketplaceItem = (PMarketplaceItem)GameData.ItemManager.Get(MarketplaceItem);
 			Cost = IMarketplaceItem.CostInStars;
 			if (GameData.PlayerStars.Get() >= Cost)
 			{

@@ -36,7 +36,7 @@ namespace A
             // Each side has its own item list. The loop below reads it by slot index, so each list
             // must hold at least Global.Consts.Campaign.MaxPowerups entries, or the read throws
             // IndexOutOfRangeException.
-            if ((int)((BG)this).SharedState.Side == VQ.C(17712))
+            if ((int)SharedState.Side == VQ.C(17712))
             {
                 array = new EMarketplaceItem[VQ.C(17716)];
                 array[VQ.C(17720)] = (EMarketplaceItem)VQ.C(17724);
@@ -64,7 +64,7 @@ namespace A
             for (int i = VQ.C(17852); i < Global.Consts.Campaign.MaxPowerups; i += VQ.C(17868))
             {
                 EMarketplaceItem eMarketplaceItem = array2[i];
-                PK powerup = (PK)(object)((BG)this).SharedState.ItemManager.C(eMarketplaceItem);
+                PK powerup = (PK)SharedState.ItemManager.C(eMarketplaceItem);
                 int f = powerup.get_F();
                 int num = (int)powerup.get_Price();
                 int num2 = powerup.get_G();
@@ -72,7 +72,7 @@ namespace A
                 // available.
                 int num3 = num2;
                 // An item that is already available gets fixed values instead of its own.
-                if (((BG)this).SharedState.ItemManager.C(eMarketplaceItem).Available)
+                if (SharedState.ItemManager.C(eMarketplaceItem).Available)
                 {
                     num2 = VQ.C(17856);
                     num3 = VQ.C(17860);
@@ -157,11 +157,11 @@ namespace A
         [System.Runtime.CompilerServices.SpecialName]
         protected bool get_F()
         {
-            return ((int)((BG)this).SharedState.Side != VQ.C(17612) || ((BG)this).SharedState.MapNumber != VQ.C(17616) ? VQ.C(17628) : (((int)((BG)this).SharedState.GameType == VQ.C(17620) ? 1 : 0) == VQ.C(17624) ? 1 : 0)) != 0;
+            return ((int)SharedState.Side != VQ.C(17612) || SharedState.MapNumber != VQ.C(17616) ? VQ.C(17628) : (((int)SharedState.GameType == VQ.C(17620) ? 1 : 0) == VQ.C(17624) ? 1 : 0)) != 0;
         }
         public void F()
         {
-            StartGameplayButtons.set_D(((BG)this).Visible);
+            StartGameplayButtons.set_D(Visible);
         }
         /// <summary>
         /// When get_F() is false, every item gets the same fixed result. Otherwise only one
@@ -222,7 +222,7 @@ namespace A
                 if (this.Powerups[i].StarsRequired == 0)
                 {
                     bool flag = this.F(this.Powerups[i].EMarketItem);
-                    PK sPowerup = (PK)(object)((BG)this).SharedState.ItemManager.C(this.Powerups[i].EMarketItem);
+                    PK sPowerup = (PK)SharedState.ItemManager.C(this.Powerups[i].EMarketItem);
                     // Items matched by F(EMarketplaceItem) get fixed values instead of the item's
                     // own.
                     int num = flag ? VQ.C(17668) : sPowerup.get_F();
@@ -261,12 +261,12 @@ namespace A
 
         protected bool Enabled
         {
-            get { return ((BG)this).Visible; }
+            get { return Visible; }
         }
 
         protected bool Locked
         {
-            get { return !((BG)this).Visible; }
+            get { return !Visible; }
         }
         private void F(object a, EventArgs b)
         {
@@ -278,7 +278,7 @@ namespace A
         /// </summary>
         protected override void E()
         {
-            this.PowerupButtons.set_D(((BG)this).Visible);
+            this.PowerupButtons.set_D(Visible);
             this.F();
             this.J();
         }
@@ -286,7 +286,7 @@ namespace A
         {
             foreach (DK current in this.Powerups)
             {
-                if (((BG)this).SharedState.ItemManager.C(current.EMarketItem).Available)
+                if (SharedState.ItemManager.C(current.EMarketItem).Available)
                 {
                     current.F();
                 }

@@ -61,8 +61,8 @@ namespace A
         {
             // When flag is true, the Order values are used (title colours, faith, OrderFood).
             // Otherwise the Chaos values are used (rage, ChaosFood).
-            bool flag = (int)((BG)this).SharedState.Side == VQ.C(17988);
-            this.normalStartButton = ((BG)this).World.LabelPool.C();
+            bool flag = (int)SharedState.Side == VQ.C(17988);
+            this.normalStartButton = World.LabelPool.C();
             // The button starts with the disabled texture when get_F() is true. C(XP) then enables
             // it only if cvf() allows it.
             this.normalStartButton.set_L(this.get_F() ? b.m_texBtnEmptyDisabled[VQ.C(17992)] : b.m_texBtnEmpty[VQ.C(17996)]);
@@ -75,7 +75,7 @@ namespace A
             this.BtnNormalStart = AE.C(this.normalStartButton);
             this.BtnNormalStart.set_C((this.get_F() ? 1 : 0) == VQ.C(18008));
             base.StartGameplayButtons.C(this.BtnNormalStart);
-            this.betterStartButton = ((BG)this).World.LabelPool.C();
+            this.betterStartButton = World.LabelPool.C();
             this.betterStartButton.set_L(this.get_F() ? b.m_texBtnEmptyDisabled[VQ.C(18012)] : b.m_texBtnEmpty[VQ.C(18016)]);
             this.betterStartButton.N();
             TB expr_14D = this.betterStartButton;
@@ -84,7 +84,7 @@ namespace A
             this.BtnBetterStart = AE.C(this.betterStartButton);
             this.BtnBetterStart.set_C((this.get_F() ? 1 : 0) == VQ.C(18028));
             base.StartGameplayButtons.C(this.BtnBetterStart);
-            this.bestStartButton = ((BG)this).World.LabelPool.C();
+            this.bestStartButton = World.LabelPool.C();
             this.bestStartButton.set_L(this.get_F() ? b.m_texBtnEmptyDisabled[VQ.C(18032)] : b.m_texBtnEmpty[VQ.C(18036)]);
             this.bestStartButton.N();
             TB expr_21E = this.bestStartButton;
@@ -93,39 +93,39 @@ namespace A
             this.BtnBestStart = AE.C(this.bestStartButton);
             this.BtnBestStart.set_C((this.get_F() ? 1 : 0) == VQ.C(18048));
             base.StartGameplayButtons.C(this.BtnBestStart);
-            this.betterStartCurrencyImage = ((BG)this).World.LabelPool.C();
+            this.betterStartCurrencyImage = World.LabelPool.C();
             // The currency icon texture follows the same get_F() state as the buttons.
             this.betterStartCurrencyImage.set_L(b.m_texCurrency[this.get_F() ? VQ.C(18052) : VQ.C(18056)]);
             this.betterStartCurrencyImage.N();
             this.betterStartCurrencyImage.set_G(XP.D(VQ.cte(18060)));
             this.betterStartCurrencyImage.set_E(r + VQ.C(18064));
-            this.bestStartCurrencyImage = ((BG)this).World.LabelPool.C();
+            this.bestStartCurrencyImage = World.LabelPool.C();
             this.bestStartCurrencyImage.set_L(b.m_texCurrency[this.get_F() ? VQ.C(18068) : VQ.C(18072)]);
             this.bestStartCurrencyImage.N();
             this.bestStartCurrencyImage.set_G(XP.D(VQ.cte(18076)));
             this.bestStartCurrencyImage.set_E(r + VQ.C(18080));
-            this.normalStartTitle = ((BG)this).World.Hud.C();
+            this.normalStartTitle = World.Hud.C();
             this.normalStartTitle.set_L(b.FontSmall);
-            this.normalStartTitle.set_L(((BG)this).SharedState.Texts.C(UQ.C(9547)));
+            this.normalStartTitle.set_L(SharedState.Texts.C(UQ.C(9547)));
             this.normalStartTitle.set_E(r + VQ.C(18084));
             this.normalStartTitle.set_F(flag ? Global.Consts.UI.FontColour.OrderPanelTitleTextColour : Global.Consts.UI.FontColour.ChaosPanelTitleTextColour);
             this.normalStartTitle.Q();
             this.normalStartTitle.set_G(XP.D(VQ.cte(18088)));
-            this.betterStartTitle = ((BG)this).World.Hud.C();
+            this.betterStartTitle = World.Hud.C();
             this.betterStartTitle.set_L(b.FontSmall);
-            this.betterStartTitle.set_L(((BG)this).SharedState.Texts.C(UQ.C(9547)));
+            this.betterStartTitle.set_L(SharedState.Texts.C(UQ.C(9547)));
             this.betterStartTitle.set_E(r + VQ.C(18092));
             this.betterStartTitle.set_F(flag ? Global.Consts.UI.FontColour.OrderPanelTitleTextColour : Global.Consts.UI.FontColour.ChaosPanelTitleTextColour);
             this.betterStartTitle.Q();
             this.betterStartTitle.set_G(XP.D(VQ.cte(18096)));
-            this.bestStartTitle = ((BG)this).World.Hud.C();
+            this.bestStartTitle = World.Hud.C();
             this.bestStartTitle.set_L(b.FontSmall);
-            this.bestStartTitle.set_L(((BG)this).SharedState.Texts.C(UQ.C(9547)));
+            this.bestStartTitle.set_L(SharedState.Texts.C(UQ.C(9547)));
             this.bestStartTitle.set_E(r + VQ.C(18100));
             this.bestStartTitle.set_F(flag ? Global.Consts.UI.FontColour.OrderPanelTitleTextColour : Global.Consts.UI.FontColour.ChaosPanelTitleTextColour);
             this.bestStartTitle.Q();
             this.bestStartTitle.set_G(XP.D(VQ.cte(18104)));
-            this.betterStartDiamondsText = ((BG)this).World.Hud.C();
+            this.betterStartDiamondsText = World.Hud.C();
             this.betterStartDiamondsText.set_L(b.FontSmall);
             // The price text comes directly from Global.Consts.Battle.StartBonuses, so it always
             // matches the configured diamond cost.
@@ -134,7 +134,7 @@ namespace A
             this.betterStartDiamondsText.Q();
             this.betterStartDiamondsText.set_F(Global.Consts.UI.FontColour.OrderDiamondsCurrency);
             this.betterStartDiamondsText.set_G(XP.D(VQ.cte(18112)));
-            this.bestStartDiamondsText = ((BG)this).World.Hud.C();
+            this.bestStartDiamondsText = World.Hud.C();
             this.bestStartDiamondsText.set_L(b.FontSmall);
             this.bestStartDiamondsText.set_L(Global.Consts.Battle.StartBonuses.Best.PriceDiamonds.ToString());
             this.bestStartDiamondsText.set_E(r + VQ.C(18116));
@@ -149,12 +149,12 @@ namespace A
             int num2 = flag ? Global.Consts.Battle.StartBonuses.Better.OrderFood : Global.Consts.Battle.StartBonuses.Better.ChaosFood;
             int num3 = flag ? Global.Consts.Battle.StartBonuses.Best.OrderFood : Global.Consts.Battle.StartBonuses.Best.ChaosFood;
             Color eInfoTextColour = flag ? Global.Consts.UI.FontColour.OrderMenuInfoTextColour : Global.Consts.UI.FontColour.ChaosMenuInfoTextColour;
-            this.betterStartExtraResource = new WD(((BG)this).World, resourceIcon, b.FontSmall, eInfoTextColour, num, r + VQ.C(18140));
-            this.betterStartExtraFood = new WD(((BG)this).World, foodIcon, b.FontSmall, eInfoTextColour, num2, r + VQ.C(18144));
-            this.bestStartExtraFood = new WD(((BG)this).World, foodIcon, b.FontSmall, eInfoTextColour, num3, r + VQ.C(18148));
-            this.extraResourcesText = ((BG)this).World.Hud.C();
+            this.betterStartExtraResource = new WD(World, resourceIcon, b.FontSmall, eInfoTextColour, num, r + VQ.C(18140));
+            this.betterStartExtraFood = new WD(World, foodIcon, b.FontSmall, eInfoTextColour, num2, r + VQ.C(18144));
+            this.bestStartExtraFood = new WD(World, foodIcon, b.FontSmall, eInfoTextColour, num3, r + VQ.C(18148));
+            this.extraResourcesText = World.Hud.C();
             this.extraResourcesText.set_L(b.FontSmall);
-            this.extraResourcesText.set_L(string.Concat(UQ.C(3722), (!flag) ? ((BG)this).SharedState.Texts.C(UQ.C(12390)) : ((BG)this).SharedState.Texts.C(UQ.C(12377))));
+            this.extraResourcesText.set_L(string.Concat(UQ.C(3722), (!flag) ? SharedState.Texts.C(UQ.C(12390)) : SharedState.Texts.C(UQ.C(12377))));
             this.extraResourcesText.Q();
             this.extraResourcesText.set_E(r + VQ.C(18152));
             this.extraResourcesText.set_G(XP.D(VQ.cte(18156)));

@@ -51,11 +51,11 @@ namespace A
 		{
 			base.C(deltaTime);
 			// Both bars follow the world zoom so they keep their screen size.
-			XP worldScale = ((DF)this).GetBattle().Game.World.Camera.GUIAlpha;
+			XP worldScale = GetBattle().Game.World.Camera.GUIAlpha;
 			HealthBar.set_F(worldScale);
 			ExperienceBar.set_F(worldScale);
 			HealthBar.D(deltaTime);
-			((DF)this).set_D(AQ.U(((DF)this).GetScreenPosition(), new AQ(XP.D(VQ.cte(23684)), XP.C(Global.Consts.UI.ExperienceBar.ScreenOffsetY, Stage.FixNoStretch), XP.D(VQ.cte(23688)))));
+			set_D(AQ.U(GetScreenPosition(), new AQ(XP.D(VQ.cte(23684)), XP.C(Global.Consts.UI.ExperienceBar.ScreenOffsetY, Stage.FixNoStretch), XP.D(VQ.cte(23688)))));
 			// The position is moved before the experience bar updates so it is drawn at the offset
 			// and not on top of the health bar.
 			ExperienceBar.D(deltaTime);

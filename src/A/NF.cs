@@ -17,40 +17,40 @@ namespace A {
         private ZD m_btnMultiplayer;
         private ZD m_btnLeave;
         public NF(Stage stage, CommonElements commonElements, int priority) : base(stage, commonElements, XP.C(XP.D(VQ.C(14324)), Stage.FixNoStretch), XP.C(XP.D(VQ.C(14328)), Stage.FixNoStretch), stage.Game.SharedState.Texts.C(UQ.C(7885)), commonElements.m_texBtnX, priority) {
-            m_infoText = ((BG)this).World.Hud.C();
+            m_infoText = World.Hud.C();
             m_infoText.set_L(commonElements.FontSmall);
             // The side picks between the Chaos and Order colour sets. The same test is repeated
             // for every button below.
             m_infoText.set_F((int)stage.Game.SharedState.Side != VQ.C(14332) ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMenuInfoTextColour);
             m_infoText.set_E(priority + VQ.C(14336));
-            m_infoText.set_L(((BG)this).SharedState.Texts.C(UQ.C(9310)));
+            m_infoText.set_L(SharedState.Texts.C(UQ.C(9310)));
             m_infoText.Q();
             // set_L is called twice on each entity: once with the caption text and once with a
             // scale value.
-            m_createPartyEntity = new UB(((BG)this).World, commonElements.m_texBtnEmpty[VQ.C(14340)], commonElements.FontMain);
-            m_createPartyEntity.set_L(((BG)this).SharedState.Texts.C(UQ.C(9321)));
+            m_createPartyEntity = new UB(World, commonElements.m_texBtnEmpty[VQ.C(14340)], commonElements.FontMain);
+            m_createPartyEntity.set_L(SharedState.Texts.C(UQ.C(9321)));
             m_createPartyEntity.set_L(XP.D(VQ.cte(14344)));
-            m_createPartyEntity.set_F((int)((BG)this).SharedState.Side != VQ.C(14348) ? Global.Consts.UI.FontColour.ChaosPanelTitleTextColour : Global.Consts.UI.FontColour.OrderPanelTitleTextColour);
+            m_createPartyEntity.set_F((int)SharedState.Side != VQ.C(14348) ? Global.Consts.UI.FontColour.ChaosPanelTitleTextColour : Global.Consts.UI.FontColour.OrderPanelTitleTextColour);
             m_createPartyEntity.set_E(priority + VQ.C(14352));
-            m_joinPartyEntity = new UB(((BG)this).World, commonElements.m_texBtnEmpty[VQ.C(14356)], commonElements.FontMain);
-            m_joinPartyEntity.set_L(((BG)this).SharedState.Texts.C(UQ.C(9344)));
+            m_joinPartyEntity = new UB(World, commonElements.m_texBtnEmpty[VQ.C(14356)], commonElements.FontMain);
+            m_joinPartyEntity.set_L(SharedState.Texts.C(UQ.C(9344)));
             m_joinPartyEntity.set_L(XP.D(VQ.cte(14360)));
-            m_joinPartyEntity.set_F((int)((BG)this).SharedState.Side != VQ.C(14364) ? Global.Consts.UI.FontColour.ChaosPanelTitleTextColour : Global.Consts.UI.FontColour.OrderPanelTitleTextColour);
+            m_joinPartyEntity.set_F((int)SharedState.Side != VQ.C(14364) ? Global.Consts.UI.FontColour.ChaosPanelTitleTextColour : Global.Consts.UI.FontColour.OrderPanelTitleTextColour);
             m_joinPartyEntity.set_E(priority + VQ.C(14368));
-            m_practiceEntity = new UB(((BG)this).World, commonElements.m_texBtnEmpty[VQ.C(14372)], commonElements.FontMain);
-            m_practiceEntity.set_L(((BG)this).SharedState.Texts.C(UQ.C(9363)));
+            m_practiceEntity = new UB(World, commonElements.m_texBtnEmpty[VQ.C(14372)], commonElements.FontMain);
+            m_practiceEntity.set_L(SharedState.Texts.C(UQ.C(9363)));
             m_practiceEntity.set_L(XP.D(VQ.cte(14376)));
-            m_practiceEntity.set_F((int)((BG)this).SharedState.Side != VQ.C(14380) ? Global.Consts.UI.FontColour.ChaosPanelTitleTextColour : Global.Consts.UI.FontColour.OrderPanelTitleTextColour);
+            m_practiceEntity.set_F((int)SharedState.Side != VQ.C(14380) ? Global.Consts.UI.FontColour.ChaosPanelTitleTextColour : Global.Consts.UI.FontColour.OrderPanelTitleTextColour);
             m_practiceEntity.set_E(priority + VQ.C(14384));
-            m_multiplayerEntity = new UB(((BG)this).World, commonElements.m_texBtnEmpty[VQ.C(14388)], commonElements.FontMain);
-            m_multiplayerEntity.set_L(((BG)this).SharedState.Texts.C(UQ.C(8124)));
+            m_multiplayerEntity = new UB(World, commonElements.m_texBtnEmpty[VQ.C(14388)], commonElements.FontMain);
+            m_multiplayerEntity.set_L(SharedState.Texts.C(UQ.C(8124)));
             m_multiplayerEntity.set_L(XP.D(VQ.cte(14392)));
-            m_multiplayerEntity.set_F((int)((BG)this).SharedState.Side != VQ.C(14396) ? Global.Consts.UI.FontColour.ChaosPanelTitleTextColour : Global.Consts.UI.FontColour.OrderPanelTitleTextColour);
+            m_multiplayerEntity.set_F((int)SharedState.Side != VQ.C(14396) ? Global.Consts.UI.FontColour.ChaosPanelTitleTextColour : Global.Consts.UI.FontColour.OrderPanelTitleTextColour);
             m_multiplayerEntity.set_E(priority + VQ.C(14400));
-            m_leaveEntity = new UB(((BG)this).World, commonElements.m_texBtnEmpty[VQ.C(14404)], commonElements.FontMain);
-            m_leaveEntity.set_L(((BG)this).SharedState.Texts.C(UQ.C(9380)));
+            m_leaveEntity = new UB(World, commonElements.m_texBtnEmpty[VQ.C(14404)], commonElements.FontMain);
+            m_leaveEntity.set_L(SharedState.Texts.C(UQ.C(9380)));
             m_leaveEntity.set_L(XP.D(VQ.cte(14408)));
-            m_leaveEntity.set_F((int)((BG)this).SharedState.Side != VQ.C(14412) ? Global.Consts.UI.FontColour.ChaosPanelTitleTextColour : Global.Consts.UI.FontColour.OrderPanelTitleTextColour);
+            m_leaveEntity.set_F((int)SharedState.Side != VQ.C(14412) ? Global.Consts.UI.FontColour.ChaosPanelTitleTextColour : Global.Consts.UI.FontColour.OrderPanelTitleTextColour);
             m_leaveEntity.set_E(priority + VQ.C(14416));
             // Rows are laid out in the order they are added here. Their stacking index comes from
             // their position in this list.
@@ -190,12 +190,12 @@ namespace A {
         /// </summary>
         public override void C(XP deltaTime) {
             base.C(deltaTime);
-            m_infoText.set_D(ZP.L(((BG)this).get_F(), new ZP(XP.D(VQ.C(14256)), XP.E(XP.D(XP.D(SpritePanelBackground.get_I()), XP.D(VQ.C(14260))), XP.C(XP.D(VQ.C(14264)), Stage.FixNoStretch)))));
-            m_createPartyEntity.set_D(ZP.L(((BG)this).get_F(), new ZP(XP.C(XP.D(VQ.C(14268)), Stage.FixNoStretch), XP.D(VQ.C(14272)))));
-            m_joinPartyEntity.set_D(ZP.L(((BG)this).get_F(), new ZP(XP.C(XP.D(VQ.C(14276)), Stage.FixNoStretch), XP.D(VQ.C(14280)))));
-            m_practiceEntity.set_D(ZP.L(((BG)this).get_F(), new ZP(XP.C(XP.D(VQ.C(14284)), Stage.FixNoStretch), XP.D(SpritePanelBackground.get_I(), XP.D(VQ.C(14288))))));
-            m_multiplayerEntity.set_D(ZP.L(((BG)this).get_F(), new ZP(XP.C(XP.D(VQ.C(14292)), Stage.FixNoStretch), XP.D(SpritePanelBackground.get_I(), XP.D(VQ.C(14296))))));
-            m_leaveEntity.set_D(ZP.L(((BG)this).get_F(), new ZP(XP.D(VQ.C(14300)), XP.D(SpritePanelBackground.get_I(), XP.D(VQ.C(14304))))));
+            m_infoText.set_D(ZP.L(get_F(), new ZP(XP.D(VQ.C(14256)), XP.E(XP.D(XP.D(SpritePanelBackground.get_I()), XP.D(VQ.C(14260))), XP.C(XP.D(VQ.C(14264)), Stage.FixNoStretch)))));
+            m_createPartyEntity.set_D(ZP.L(get_F(), new ZP(XP.C(XP.D(VQ.C(14268)), Stage.FixNoStretch), XP.D(VQ.C(14272)))));
+            m_joinPartyEntity.set_D(ZP.L(get_F(), new ZP(XP.C(XP.D(VQ.C(14276)), Stage.FixNoStretch), XP.D(VQ.C(14280)))));
+            m_practiceEntity.set_D(ZP.L(get_F(), new ZP(XP.C(XP.D(VQ.C(14284)), Stage.FixNoStretch), XP.D(SpritePanelBackground.get_I(), XP.D(VQ.C(14288))))));
+            m_multiplayerEntity.set_D(ZP.L(get_F(), new ZP(XP.C(XP.D(VQ.C(14292)), Stage.FixNoStretch), XP.D(SpritePanelBackground.get_I(), XP.D(VQ.C(14296))))));
+            m_leaveEntity.set_D(ZP.L(get_F(), new ZP(XP.D(VQ.C(14300)), XP.D(SpritePanelBackground.get_I(), XP.D(VQ.C(14304))))));
             // This must follow the info text placement, because the row layout reads that text's
             // position.
             LayoutInfoRows();
@@ -212,7 +212,7 @@ namespace A {
             ZP infoTextPos = m_infoText.get_D();
             firstRowY = XP.E(infoTextPos.cms, XP.C(XP.D(VQ.C(14312)), Stage.FixNoStretch));
             for (index = VQ.C(14316); index < m_infoRows.Count; index += VQ.C(14320)) {
-                rowPos = new ZP(((BG)this).get_F().cmr, XP.E(firstRowY, XP.C(XP.D(index), rowHeight)));
+                rowPos = new ZP(get_F().cmr, XP.E(firstRowY, XP.C(XP.D(index), rowHeight)));
                 m_infoRows[index].Layout(rowPos);
             }
         }

@@ -27,9 +27,9 @@ namespace A {
             screenArea.get_D().Add((JB)m_leftButtonArea);
             screenArea.get_D().Add((JB)m_barsArea);
             BtnLeft.Entity.ScreenArea = screenArea;
-            m_difficultyText = ((BG)this).World.Hud.C();
+            m_difficultyText = World.Hud.C();
             m_difficultyText.set_L(commonElements.FontSmall);
-            m_difficultyText.set_F((int)((BG)this).SharedState.Side != VQ.C(14548) ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMoney);
+            m_difficultyText.set_F((int)SharedState.Side != VQ.C(14548) ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMoney);
             m_difficultyText.set_G(XP.D(VQ.cte(14552)));
             m_difficultyText.set_E(priority + VQ.C(14556));
             // F reads m_texts and m_difficultyText, so it must run after both are set.
@@ -42,7 +42,7 @@ namespace A {
         /// difficulty changes.
         /// </summary>
         public void F() {
-            m_difficultyText.set_L(string.Concat(m_texts.C(UQ.C(9523)), UQ.C(3527), m_texts.C(((System.Enum)((BG)this).SharedState.LastDifficulty).ToString())));
+            m_difficultyText.set_L(string.Concat(m_texts.C(UQ.C(9523)), UQ.C(3527), m_texts.C(((System.Enum)SharedState.LastDifficulty).ToString())));
             m_difficultyText.Q();
         }
         private void UpdateScreenAreas() {
@@ -51,14 +51,14 @@ namespace A {
         }
         private void UpdateRightButton() {
             // The picture depends on the side and on whether MapNumber is zero.
-            EMissionsPanelPic pic = (EMissionsPanelPic)((int)((BG)this).SharedState.Side != VQ.C(14496) || ((BG)this).SharedState.MapNumber != 0 ? VQ.C(14504) : VQ.C(14500));
+            EMissionsPanelPic pic = (EMissionsPanelPic)((int)SharedState.Side != VQ.C(14496) || SharedState.MapNumber != 0 ? VQ.C(14504) : VQ.C(14500));
             // The last applied picture is remembered, so the texture and caption are only reset
             // when it changes.
             if (pic != m_rightButtonPic) {
                 m_rightButtonPic = pic;
-                I button = (I)(object)BtnRight.Entity;
+                I button = (I)BtnRight.Entity;
                 button.L(afy[(int)m_rightButtonPic]);
-                string caption = ((BG)this).SharedState.Texts.C((int)pic != VQ.C(14508) ? UQ.C(9547) : UQ.C(9538));
+                string caption = SharedState.Texts.C((int)pic != VQ.C(14508) ? UQ.C(9547) : UQ.C(9538));
                 button.set_L(caption);
             }
         }
@@ -66,7 +66,7 @@ namespace A {
             base.C(deltaTime);
             UpdateScreenAreas();
             UpdateRightButton();
-            m_difficultyText.set_D(ZP.L(((BG)this).get_F(), new ZP(XP.C(XP.D(VQ.C(14512)), Stage.FixNoStretch), XP.C(XP.D(VQ.C(14516)), Stage.FixNoStretch))));
+            m_difficultyText.set_D(ZP.L(get_F(), new ZP(XP.C(XP.D(VQ.C(14512)), Stage.FixNoStretch), XP.C(XP.D(VQ.C(14516)), Stage.FixNoStretch))));
         }
     }
 }

@@ -52,7 +52,7 @@ namespace A {
         /// value. Otherwise it is applied only if that map's flag matches.
         /// </summary>
         private BH CreateCheckBox(FastTexture[] textures, SharedState sharedState, BH.AH type, ZP position, int priority, bool[] orderFlags, bool[] chaosFlags, XP offset) {
-            BH checkBox = new BH(sharedState, ((BG)this).World, this, textures, type, position, priority);
+            BH checkBox = new BH(sharedState, World, this, textures, type, position, priority);
             bool[] flags = (int)sharedState.Side != VQ.C(14576) ? chaosFlags : orderFlags;
             bool flagMatches = (flags[sharedState.MapNumber] ? 1 : 0) == VQ.C(14580);
             bool apply = (int)sharedState.LastGame != VQ.C(14584) ? VQ.C(14588) != 0 : flagMatches;

@@ -84,7 +84,7 @@ namespace A {
         /// row numbers set the vertical order.
         /// </summary>
         private ZP GetRowPosition(int row) {
-            return ZP.L(((BG)this).get_F(), new ZP(XP.D(VQ.C(14680)), XP.E(XP.C(XP.D(VQ.C(14684)), Stage.FixNoStretch), XP.C(XP.D(row), EntryHeight))));
+            return ZP.L(get_F(), new ZP(XP.D(VQ.C(14680)), XP.E(XP.C(XP.D(VQ.C(14684)), Stage.FixNoStretch), XP.C(XP.D(row), EntryHeight))));
         }
         protected override XJ D(Game game, FastTexture[] textures, TO owner, XJ.WJ type, int priority) {
             return null;
