@@ -60,10 +60,9 @@ namespace A
                 array[VQ.C(17836)] = (EMarketplaceItem)VQ.C(17840);
                 array[VQ.C(17844)] = (EMarketplaceItem)VQ.C(17848);
             }
-            EMarketplaceItem[] array2 = array;
             for (int i = VQ.C(17852); i < Global.Consts.Campaign.MaxPowerups; i += VQ.C(17868))
             {
-                EMarketplaceItem eMarketplaceItem = array2[i];
+                EMarketplaceItem eMarketplaceItem = array[i];
                 PK powerup = (PK)SharedState.ItemManager.C(eMarketplaceItem);
                 int f = powerup.get_F();
                 int num = (int)powerup.get_Price();

@@ -67,8 +67,7 @@ namespace A
             // it only if cvf() allows it.
             this.normalStartButton.set_L(this.get_F() ? b.m_texBtnEmptyDisabled[VQ.C(17992)] : b.m_texBtnEmpty[VQ.C(17996)]);
             this.normalStartButton.N();
-            TB expr_7F = this.normalStartButton;
-            expr_7F.set_I(XP.C(expr_7F.get_I(), XP.D(VQ.cte(18000))));
+            this.normalStartButton.set_I(XP.C(this.normalStartButton.get_I(), XP.D(VQ.cte(18000))));
             this.normalStartButton.set_E(r + VQ.C(18004));
             // Registering the button in StartGameplayButtons puts it under the shared group
             // handler.
@@ -78,8 +77,7 @@ namespace A
             this.betterStartButton = World.LabelPool.C();
             this.betterStartButton.set_L(this.get_F() ? b.m_texBtnEmptyDisabled[VQ.C(18012)] : b.m_texBtnEmpty[VQ.C(18016)]);
             this.betterStartButton.N();
-            TB expr_14D = this.betterStartButton;
-            expr_14D.set_I(XP.C(expr_14D.get_I(), XP.D(VQ.cte(18020))));
+            this.betterStartButton.set_I(XP.C(this.betterStartButton.get_I(), XP.D(VQ.cte(18020))));
             this.betterStartButton.set_E(r + VQ.C(18024));
             this.BtnBetterStart = AE.C(this.betterStartButton);
             this.BtnBetterStart.set_C((this.get_F() ? 1 : 0) == VQ.C(18028));
@@ -87,8 +85,7 @@ namespace A
             this.bestStartButton = World.LabelPool.C();
             this.bestStartButton.set_L(this.get_F() ? b.m_texBtnEmptyDisabled[VQ.C(18032)] : b.m_texBtnEmpty[VQ.C(18036)]);
             this.bestStartButton.N();
-            TB expr_21E = this.bestStartButton;
-            expr_21E.set_I(XP.C(expr_21E.get_I(), XP.D(VQ.cte(18040))));
+            this.bestStartButton.set_I(XP.C(this.bestStartButton.get_I(), XP.D(VQ.cte(18040))));
             this.bestStartButton.set_E(r + VQ.C(18044));
             this.BtnBestStart = AE.C(this.bestStartButton);
             this.BtnBestStart.set_C((this.get_F() ? 1 : 0) == VQ.C(18048));

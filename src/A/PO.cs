@@ -529,10 +529,9 @@ namespace A
             };
             // Splits the received string on ccd; split options come from VQ.
             string[] array = received.Split(separator, (StringSplitOptions)VQ.C(63686));
-            string[] array2 = array;
-            for (int i = VQ.C(63690); i < array2.Length; i += VQ.C(63718))
+            for (int i = VQ.C(63690); i < array.Length; i += VQ.C(63718))
             {
-                string text = array2[i];
+                string text = array[i];
                 // A frame marker updates m_serverFrame; every action after it in the same batch is
                 // queued under that frame.
                 if (text.StartsWith(UQ.C(266341)) && text.Length > VQ.C(63694))
