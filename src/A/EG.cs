@@ -59,9 +59,9 @@ namespace A
         public EG(Stage a, CommonElements b, SharedPanelsElements g, int r)
             : base(a, b, g, r)
         {
-            // When flag is true, the Order values are used (title colours, faith, OrderFood).
+            // When isOrder is true, the Order values are used (title colours, faith, OrderFood).
             // Otherwise the Chaos values are used (rage, ChaosFood).
-            bool flag = (int)SharedState.Side == VQ.C(17988);
+            bool isOrder = (int)SharedState.Side == VQ.C(17988);
             this.normalStartButton = World.LabelPool.C();
             // The button starts with the disabled texture when get_F() is true. C(XP) then enables
             // it only if cvf() allows it.
@@ -105,21 +105,21 @@ namespace A
             this.normalStartTitle.set_L(b.FontSmall);
             this.normalStartTitle.set_L(SharedState.Texts.C(UQ.C(9547)));
             this.normalStartTitle.set_E(r + VQ.C(18084));
-            this.normalStartTitle.set_F(flag ? Global.Consts.UI.FontColour.OrderPanelTitleTextColour : Global.Consts.UI.FontColour.ChaosPanelTitleTextColour);
+            this.normalStartTitle.set_F(isOrder ? Global.Consts.UI.FontColour.OrderPanelTitleTextColour : Global.Consts.UI.FontColour.ChaosPanelTitleTextColour);
             this.normalStartTitle.Q();
             this.normalStartTitle.set_G(XP.D(VQ.cte(18088)));
             this.betterStartTitle = World.Hud.C();
             this.betterStartTitle.set_L(b.FontSmall);
             this.betterStartTitle.set_L(SharedState.Texts.C(UQ.C(9547)));
             this.betterStartTitle.set_E(r + VQ.C(18092));
-            this.betterStartTitle.set_F(flag ? Global.Consts.UI.FontColour.OrderPanelTitleTextColour : Global.Consts.UI.FontColour.ChaosPanelTitleTextColour);
+            this.betterStartTitle.set_F(isOrder ? Global.Consts.UI.FontColour.OrderPanelTitleTextColour : Global.Consts.UI.FontColour.ChaosPanelTitleTextColour);
             this.betterStartTitle.Q();
             this.betterStartTitle.set_G(XP.D(VQ.cte(18096)));
             this.bestStartTitle = World.Hud.C();
             this.bestStartTitle.set_L(b.FontSmall);
             this.bestStartTitle.set_L(SharedState.Texts.C(UQ.C(9547)));
             this.bestStartTitle.set_E(r + VQ.C(18100));
-            this.bestStartTitle.set_F(flag ? Global.Consts.UI.FontColour.OrderPanelTitleTextColour : Global.Consts.UI.FontColour.ChaosPanelTitleTextColour);
+            this.bestStartTitle.set_F(isOrder ? Global.Consts.UI.FontColour.OrderPanelTitleTextColour : Global.Consts.UI.FontColour.ChaosPanelTitleTextColour);
             this.bestStartTitle.Q();
             this.bestStartTitle.set_G(XP.D(VQ.cte(18104)));
             this.betterStartDiamondsText = World.Hud.C();
@@ -138,41 +138,41 @@ namespace A
             this.bestStartDiamondsText.Q();
             this.bestStartDiamondsText.set_F(Global.Consts.UI.FontColour.OrderDiamondsCurrency);
             this.bestStartDiamondsText.set_G(XP.D(VQ.cte(18120)));
-            FastTexture resourceIcon = flag ? g.m_texBattleResourcesPics[VQ.C(18124)] : g.m_texBattleResourcesPics[VQ.C(18128)];
-            FastTexture foodIcon = flag ? g.m_texBattleResourcesPics[VQ.C(18132)] : g.m_texBattleResourcesPics[VQ.C(18136)];
+            FastTexture resourceIcon = isOrder ? g.m_texBattleResourcesPics[VQ.C(18124)] : g.m_texBattleResourcesPics[VQ.C(18128)];
+            FastTexture foodIcon = isOrder ? g.m_texBattleResourcesPics[VQ.C(18132)] : g.m_texBattleResourcesPics[VQ.C(18136)];
             // Only the better start has an extra faith or rage label. The best start shows extra
             // food only.
-            int num = flag ? Global.Consts.Battle.StartBonuses.Better.Faith : Global.Consts.Battle.StartBonuses.Better.Rage;
-            int num2 = flag ? Global.Consts.Battle.StartBonuses.Better.OrderFood : Global.Consts.Battle.StartBonuses.Better.ChaosFood;
-            int num3 = flag ? Global.Consts.Battle.StartBonuses.Best.OrderFood : Global.Consts.Battle.StartBonuses.Best.ChaosFood;
-            Color eInfoTextColour = flag ? Global.Consts.UI.FontColour.OrderMenuInfoTextColour : Global.Consts.UI.FontColour.ChaosMenuInfoTextColour;
-            this.betterStartExtraResource = new WD(World, resourceIcon, b.FontSmall, eInfoTextColour, num, r + VQ.C(18140));
-            this.betterStartExtraFood = new WD(World, foodIcon, b.FontSmall, eInfoTextColour, num2, r + VQ.C(18144));
-            this.bestStartExtraFood = new WD(World, foodIcon, b.FontSmall, eInfoTextColour, num3, r + VQ.C(18148));
+            int betterExtraResource = isOrder ? Global.Consts.Battle.StartBonuses.Better.Faith : Global.Consts.Battle.StartBonuses.Better.Rage;
+            int betterExtraFood = isOrder ? Global.Consts.Battle.StartBonuses.Better.OrderFood : Global.Consts.Battle.StartBonuses.Better.ChaosFood;
+            int bestExtraFood = isOrder ? Global.Consts.Battle.StartBonuses.Best.OrderFood : Global.Consts.Battle.StartBonuses.Best.ChaosFood;
+            Color eInfoTextColour = isOrder ? Global.Consts.UI.FontColour.OrderMenuInfoTextColour : Global.Consts.UI.FontColour.ChaosMenuInfoTextColour;
+            this.betterStartExtraResource = new WD(World, resourceIcon, b.FontSmall, eInfoTextColour, betterExtraResource, r + VQ.C(18140));
+            this.betterStartExtraFood = new WD(World, foodIcon, b.FontSmall, eInfoTextColour, betterExtraFood, r + VQ.C(18144));
+            this.bestStartExtraFood = new WD(World, foodIcon, b.FontSmall, eInfoTextColour, bestExtraFood, r + VQ.C(18148));
             this.extraResourcesText = World.Hud.C();
             this.extraResourcesText.set_L(b.FontSmall);
-            this.extraResourcesText.set_L(string.Concat(UQ.C(3722), (!flag) ? SharedState.Texts.C(UQ.C(12390)) : SharedState.Texts.C(UQ.C(12377))));
+            this.extraResourcesText.set_L(string.Concat(UQ.C(3722), (!isOrder) ? SharedState.Texts.C(UQ.C(12390)) : SharedState.Texts.C(UQ.C(12377))));
             this.extraResourcesText.Q();
             this.extraResourcesText.set_E(r + VQ.C(18152));
             this.extraResourcesText.set_G(XP.D(VQ.cte(18156)));
-            this.extraResourcesText.set_F(flag ? Global.Consts.UI.FontColour.OrderMenuInfoTextColour : Global.Consts.UI.FontColour.ChaosMenuInfoTextColour);
+            this.extraResourcesText.set_F(isOrder ? Global.Consts.UI.FontColour.OrderMenuInfoTextColour : Global.Consts.UI.FontColour.ChaosMenuInfoTextColour);
             // This vertical offset is shared by all three titles and differs by side.
-            XP b2 = flag ? XP.C(XP.D(VQ.C(18160)), Stage.FixNoStretch) : XP.C(XP.D(VQ.C(18164)), Stage.FixNoStretch);
+            XP titleOffsetY = isOrder ? XP.C(XP.D(VQ.C(18160)), Stage.FixNoStretch) : XP.C(XP.D(VQ.C(18164)), Stage.FixNoStretch);
             // Titles and price items are placed relative to the button positions as they stand
             // here. Each one is then passed to ahq.C together with its button.
-            this.normalStartTitle.set_D(ZP.L(this.BtnNormalStart.Entity.get_D(), new ZP(XP.C(XP.D(VQ.C(18168)), Stage.FixNoStretch), b2)));
-            this.betterStartTitle.set_D(ZP.L(this.BtnBetterStart.Entity.get_D(), new ZP(XP.C(XP.D(VQ.C(18172)), Stage.FixNoStretch), b2)));
+            this.normalStartTitle.set_D(ZP.L(this.BtnNormalStart.Entity.get_D(), new ZP(XP.C(XP.D(VQ.C(18168)), Stage.FixNoStretch), titleOffsetY)));
+            this.betterStartTitle.set_D(ZP.L(this.BtnBetterStart.Entity.get_D(), new ZP(XP.C(XP.D(VQ.C(18172)), Stage.FixNoStretch), titleOffsetY)));
             // The offset reads the better title's get_H and get_G, so that title's text and scale
             // must be set before this line.
             this.betterStartCurrencyImage.set_D(ZP.L(this.BtnBetterStart.Entity.get_D(), new ZP(XP.E(XP.C(XP.D(VQ.C(18176)), Stage.FixNoStretch), XP.D(XP.C(this.betterStartTitle.get_H(), this.betterStartTitle.get_G()), XP.D(VQ.C(18180)))), XP.C(XP.D(VQ.C(18184)), Stage.FixNoStretch))));
             // Placed relative to the currency image, so the image must be positioned first. The
             // offset differs by side.
-            this.betterStartDiamondsText.set_D(ZP.L(this.betterStartCurrencyImage.get_D(), (!flag) ? new ZP(XP.C(XP.D(VQ.C(18196)), Stage.FixNoStretch), XP.C(XP.D(VQ.C(18200)), Stage.FixNoStretch)) : new ZP(XP.C(XP.D(VQ.C(18188)), Stage.FixNoStretch), XP.C(XP.D(VQ.C(18192)), Stage.FixNoStretch))));
-            this.bestStartTitle.set_D(ZP.L(this.BtnBestStart.Entity.get_D(), new ZP(XP.C(XP.D(VQ.C(18204)), Stage.FixNoStretch), b2)));
+            this.betterStartDiamondsText.set_D(ZP.L(this.betterStartCurrencyImage.get_D(), (!isOrder) ? new ZP(XP.C(XP.D(VQ.C(18196)), Stage.FixNoStretch), XP.C(XP.D(VQ.C(18200)), Stage.FixNoStretch)) : new ZP(XP.C(XP.D(VQ.C(18188)), Stage.FixNoStretch), XP.C(XP.D(VQ.C(18192)), Stage.FixNoStretch))));
+            this.bestStartTitle.set_D(ZP.L(this.BtnBestStart.Entity.get_D(), new ZP(XP.C(XP.D(VQ.C(18204)), Stage.FixNoStretch), titleOffsetY)));
             // Depends on the best title's get_H and get_G, for the same reason as the better start
             // above.
             this.bestStartCurrencyImage.set_D(ZP.L(this.BtnBestStart.Entity.get_D(), new ZP(XP.E(XP.C(XP.D(VQ.C(18208)), Stage.FixNoStretch), XP.D(XP.C(this.bestStartTitle.get_H(), this.bestStartTitle.get_G()), XP.D(VQ.C(18212)))), XP.C(XP.D(VQ.C(18216)), Stage.FixNoStretch))));
-            this.bestStartDiamondsText.set_D(ZP.L(this.bestStartCurrencyImage.get_D(), (!flag) ? new ZP(XP.C(XP.D(VQ.C(18228)), Stage.FixNoStretch), XP.C(XP.D(VQ.C(18232)), Stage.FixNoStretch)) : new ZP(XP.C(XP.D(VQ.C(18220)), Stage.FixNoStretch), XP.C(XP.D(VQ.C(18224)), Stage.FixNoStretch))));
+            this.bestStartDiamondsText.set_D(ZP.L(this.bestStartCurrencyImage.get_D(), (!isOrder) ? new ZP(XP.C(XP.D(VQ.C(18228)), Stage.FixNoStretch), XP.C(XP.D(VQ.C(18232)), Stage.FixNoStretch)) : new ZP(XP.C(XP.D(VQ.C(18220)), Stage.FixNoStretch), XP.C(XP.D(VQ.C(18224)), Stage.FixNoStretch))));
             ahq.C(this.normalStartTitle, this.normalStartButton);
             ahq.C(this.betterStartTitle, this.betterStartButton);
             ahq.C(this.betterStartCurrencyImage, this.betterStartButton);
