@@ -64,8 +64,8 @@ namespace A
             {
                 EMarketplaceItem eMarketplaceItem = array[i];
                 PK powerup = (PK)SharedState.ItemManager.C(eMarketplaceItem);
-                int f = powerup.get_F();
-                int num = (int)powerup.get_Price();
+                int basePrice = powerup.get_F();
+                int price = (int)powerup.get_Price();
                 int num2 = powerup.get_G();
                 // num3 is a copy of num2 and differs from it only when the item is already
                 // available.
@@ -79,8 +79,8 @@ namespace A
                 // Time since the item's timestamp is capped at XP.cmm. For example, if the cap
                 // were 60 seconds, an item stamped 90 seconds ago would pass 60.
                 TimeSpan timeSpan = DateTime.Now - powerup.get_E();
-                XP b2 = (timeSpan.TotalSeconds <= XP.cmm.dfi()) ? XP.D(timeSpan.TotalSeconds) : XP.cmm;
-                DK item = new DK(ahp, this.aib, this, eMarketplaceItem, i, num2, f, num3, num, b2, r + VQ.C(17864));
+                XP elapsed = (timeSpan.TotalSeconds <= XP.cmm.dfi()) ? XP.D(timeSpan.TotalSeconds) : XP.cmm;
+                DK item = new DK(ahp, this.aib, this, eMarketplaceItem, i, num2, basePrice, num3, price, elapsed, r + VQ.C(17864));
                 this.Powerups.Add(item);
             }
             // Both positions are derived from Stage.ScreenWidth, so the panel layout follows the
@@ -220,21 +220,21 @@ namespace A
             {
                 if (this.Powerups[i].StarsRequired == 0)
                 {
-                    bool flag = this.F(this.Powerups[i].EMarketItem);
+                    bool inStartBonus = this.F(this.Powerups[i].EMarketItem);
                     PK sPowerup = (PK)SharedState.ItemManager.C(this.Powerups[i].EMarketItem);
                     // Items matched by F(EMarketplaceItem) get fixed values instead of the item's
                     // own.
-                    int num = flag ? VQ.C(17668) : sPowerup.get_F();
-                    int num2 = flag ? VQ.C(17672) : ((int)sPowerup.get_Price());
+                    int basePrice = inStartBonus ? VQ.C(17668) : sPowerup.get_F();
+                    int price = inStartBonus ? VQ.C(17672) : ((int)sPowerup.get_Price());
                     // A selected, unsold entry whose values are not both zero has its selection
                     // flag overwritten.
-                    if (this.Powerups[i].get_C() && !this.Powerups[i].Sold && (num != 0 || num2 != 0))
+                    if (this.Powerups[i].get_C() && !this.Powerups[i].Sold && (basePrice != 0 || price != 0))
                     {
                         this.Powerups[i].set_C(VQ.C(17676) != 0);
                     }
                     TimeSpan timeSpan = DateTime.Now - sPowerup.get_E();
-                    XP a = (timeSpan.TotalSeconds <= XP.cmm.dfi()) ? XP.D(timeSpan.TotalSeconds) : XP.cmm;
-                    this.Powerups[i].C(num, num2, a);
+                    XP elapsed = (timeSpan.TotalSeconds <= XP.cmm.dfi()) ? XP.D(timeSpan.TotalSeconds) : XP.cmm;
+                    this.Powerups[i].C(basePrice, price, elapsed);
                 }
             }
         }
