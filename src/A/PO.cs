@@ -528,24 +528,24 @@ namespace A
                 PO.ccd
             };
             // Splits the received string on ccd; split options come from VQ.
-            string[] array = received.Split(separator, (StringSplitOptions)VQ.C(63686));
-            for (int i = VQ.C(63690); i < array.Length; i += VQ.C(63718))
+            string[] parts = received.Split(separator, (StringSplitOptions)VQ.C(63686));
+            for (int i = VQ.C(63690); i < parts.Length; i += VQ.C(63718))
             {
-                string text = array[i];
+                string part = parts[i];
                 // A frame marker updates m_serverFrame; every action after it in the same batch is
                 // queued under that frame.
-                if (text.StartsWith(UQ.C(266341)) && text.Length > VQ.C(63694))
+                if (part.StartsWith(UQ.C(266341)) && part.Length > VQ.C(63694))
                 {
-                    string frameText = text.Substring(VQ.C(63698));
+                    string frameText = part.Substring(VQ.C(63698));
                     int frame;
                     if (int.TryParse(frameText, out frame))
                     {
                         this.m_serverFrame = frame;
                     }
                 }
-                else if (text.EndsWith(UQ.C(266352)))
+                else if (part.EndsWith(UQ.C(266352)))
                 {
-                    if (PO.HasRange(text, VQ.C(63702), VQ.C(63706)) && text.Substring(VQ.C(63702), VQ.C(63706)).Equals(this.m_game.SharedState.Side.ToString()))
+                    if (PO.HasRange(part, VQ.C(63702), VQ.C(63706)) && part.Substring(VQ.C(63702), VQ.C(63706)).Equals(this.m_game.SharedState.Side.ToString()))
                     {
                         this.m_game.ActionServer.D = VQ.C(63710) != 0;
                         this.m_battle.H(VQ.C(63714) != 0);
@@ -559,7 +559,7 @@ namespace A
                     {
                         this.m_pendingActions.Add(this.m_serverFrame, new List<string>());
                     }
-                    this.m_pendingActions[this.m_serverFrame].Add(text);
+                    this.m_pendingActions[this.m_serverFrame].Add(part);
                 }
             }
         }
