@@ -1528,13 +1528,13 @@ public partial class CampaignMap : Stage
       UG.ButtonEventArgs args = (UG.ButtonEventArgs)e;
 
       ZD button = args.Button;
-      int levelUpTimes = XP.C(button.FloatValue);
+      int mapNumber = XP.C(button.FloatValue);
 
       // Chaos maps the marker value to at least 2 via half of it; Order subtracts 2 first and
       // floors at 0. Example: value 7 gives 3 on Chaos and 2 on Order; value 0 gives 2 on Chaos
       // and 0 on Order. This runs before the Order early return below, so it is set even when the
       // go-to-battle dialog opens instead.
-      FJ.PredictionCamp = Game.SharedState.Side == ESide.Chaos ? System.Math.Max(2, levelUpTimes / 2) : System.Math.Max(0, (levelUpTimes - 2) / 2);
+      FJ.PredictionCamp = Game.SharedState.Side == ESide.Chaos ? System.Math.Max(2, mapNumber / 2) : System.Math.Max(0, (mapNumber - 2) / 2);
 
       HideCampaignButtons(this, null);
 
@@ -1550,14 +1550,14 @@ public partial class CampaignMap : Stage
 
          // Order markers are offset by two, so marker value 2 becomes map 0. Marker 0 never
          // reaches here on Order because it opens the go-to-battle dialog and returns.
-         levelUpTimes -= 2;
+         mapNumber -= 2;
       }
 
-      _mapStartPanel.BtnRight.FloatValue = XP.D(levelUpTimes);
+      _mapStartPanel.BtnRight.FloatValue = XP.D(mapNumber);
 
-      _mapNumber = levelUpTimes;
+      _mapNumber = mapNumber;
 
-      this.Game.SharedState.MapNumber = levelUpTimes;
+      this.Game.SharedState.MapNumber = mapNumber;
 
       _mapStartPanel.cvc();
 
