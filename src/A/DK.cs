@@ -30,17 +30,17 @@ namespace A
         private ZP powerupcenterpos;
 
         private readonly OJ attachments;
-        private int currentanimationstep;
+        private int duration;
         private readonly ZD powerupbutton;
 
         private readonly OM timer;
-        private XP lasttutorialtimedisp;
+        private XP dropperiod;
         private bool diamondSkip;
         private bool diamondPurchase;
 
         public DK(Game game, CommonElements commel, DG menu,
             EMarketplaceItem ePowerup, int num, int stars,
-            int cost, int costdiamonds, int gmult, XP tutdisp, int depth)
+            int cost, int costdiamonds, int duration, XP elapsed, int depth)
         {
             this.attachments = new OJ();
             this.timer = new OM();
@@ -53,21 +53,21 @@ namespace A
             this.menu = menu;
             this.EMarketItem = ePowerup;
             this.PowerupNum = num;
-            this.currentanimationstep = gmult;
+            this.duration = duration;
             this.StarsRequired = stars;
             this.CostDiamonds = costdiamonds;
 
-            // gmult is a divisor here without a guard, unlike in Configure, which replaces the
-            // price when gmult is at or below its threshold.
-            XP micost = XP.C(XP.D(cost),
+            // duration is a divisor here without a guard, unlike in Configure, which replaces the
+            // price when duration is at or below its threshold.
+            XP exactcost = XP.C(XP.D(cost),
                 XP.F(XP.D(VQ.C(45228)),
-                    XP.D(CQ.D(tutdisp, XP.D(gmult)), XP.D(gmult))));
-            // The integer gold price is rounded from micost, and the timer start below is derived
+                    XP.D(CQ.D(elapsed, XP.D(duration)), XP.D(duration))));
+            // The integer gold price is rounded from exactcost, and the timer start below is derived
             // from both of them.
-            this.CostGold = CQ.dfs(micost);
-            this.timer.set_C(XP.F(XP.D(VQ.cte(45232)), XP.F(micost, XP.D(this.CostGold))));
+            this.CostGold = CQ.dfs(exactcost);
+            this.timer.set_C(XP.F(XP.D(VQ.cte(45232)), XP.F(exactcost, XP.D(this.CostGold))));
             // Passed to timer.dal in Update as the period between price drops.
-            this.lasttutorialtimedisp = XP.D(XP.D(gmult), XP.D(cost));
+            this.dropperiod = XP.D(XP.D(duration), XP.D(cost));
             // Set through the field rather than the property, because the property setter calls
             // ConfigureSpell and spell does not exist yet.
             this.diamondPurchase = stars == VQ.C(45236);
@@ -224,17 +224,17 @@ namespace A
         /// <summary>
         /// DG's name for Configure.
         /// </summary>
-        public void C(int cost, int gmult, XP tutdisp)
+        public void C(int cost, int duration, XP elapsed)
         {
-            Configure(cost, gmult, tutdisp);
+            Configure(cost, duration, elapsed);
         }
 
         /// <summary>
         /// DG's name for Update (the panel position and the elapsed time).
         /// </summary>
-        public void C(ZP buttonpanpos, XP piccs)
+        public void C(ZP buttonpanpos, XP elapsed)
         {
-            Update(buttonpanpos, piccs);
+            Update(buttonpanpos, elapsed);
         }
 
         /// <summary>
@@ -274,10 +274,10 @@ namespace A
         {
             EMarketplaceItemType itemtype = Marketplace.cxs(
                 this.EMarketItem);
-            string x = (int)itemtype != VQ.C(44912) ?
+            string name = (int)itemtype != VQ.C(44912) ?
                 Marketplace.cxw(this.EMarketItem).ToString() :
                 Marketplace.D(this.EMarketItem).ToString();
-            return x;
+            return name;
         }
 
         /// <summary>
@@ -303,20 +303,20 @@ namespace A
         }
 
         /// <summary>
-        /// Recomputes the price, timer start and drop period for new inputs. Small gmult and cost
+        /// Recomputes the price, timer start and drop period for new inputs. Small duration and cost
         /// values get fixed results instead of dividing.
         /// </summary>
-        public void Configure(int cost, int gmult, XP tutdisp)
+        public void Configure(int cost, int duration, XP elapsed)
         {
-            this.currentanimationstep = gmult;
+            this.duration = duration;
 
-            XP reqgold = (gmult <= VQ.C(44916)) ? XP.D(VQ.C(44920)) :
+            XP reqgold = (duration <= VQ.C(44916)) ? XP.D(VQ.C(44920)) :
                 XP.C(XP.D(cost),
-                    XP.D(XP.F(XP.D(gmult), CQ.D(tutdisp, XP.D(gmult))), XP.D(gmult)));
+                    XP.D(XP.F(XP.D(duration), CQ.D(elapsed, XP.D(duration))), XP.D(duration)));
             this.CostGold = CQ.dfs(reqgold);
             this.timer.set_C(XP.F(XP.D(VQ.cte(44924)), XP.F(reqgold, XP.D(this.CostGold))));
-            this.lasttutorialtimedisp = (cost <= VQ.C(44928)) ? XP.cmm :
-                XP.D(XP.D(this.currentanimationstep), XP.D(cost));
+            this.dropperiod = (cost <= VQ.C(44928)) ? XP.cmm :
+                XP.D(XP.D(this.duration), XP.D(cost));
             this.pricegold.set_L(this.CostGold.ToString());
             this.pricegold.Q();
             this.RefreshPrice();
@@ -324,25 +324,25 @@ namespace A
 
         private void UpdatePowerupPanel()
         {
-            XP num = XP.D(!this.DiamondPurchase ? VQ.C(44936) : VQ.C(44932));
-            XP num2 = XP.D(!this.DiamondPurchase ? VQ.C(44944) : VQ.C(44940));
+            XP starsalpha = XP.D(!this.DiamondPurchase ? VQ.C(44936) : VQ.C(44932));
+            XP pricealpha = XP.D(!this.DiamondPurchase ? VQ.C(44944) : VQ.C(44940));
 
-            this.starspanel.set_C(num);
-            this.starsicon.set_C(num);
-            this.reqstars.set_C(num);
+            this.starspanel.set_C(starsalpha);
+            this.starsicon.set_C(starsalpha);
+            this.reqstars.set_C(starsalpha);
 
-            this.pricepanelback.set_C(num2);
-            this.pricepanel.set_C(num2);
+            this.pricepanelback.set_C(pricealpha);
+            this.pricepanel.set_C(pricealpha);
 
-            this.icongold.set_C(!this.CanPurchase() ? XP.D(VQ.C(44948)) : num2);
-            this.pricegold.set_C(!this.CanPurchase() ? XP.D(VQ.C(44952)) : num2);
+            this.icongold.set_C(!this.CanPurchase() ? XP.D(VQ.C(44948)) : pricealpha);
+            this.pricegold.set_C(!this.CanPurchase() ? XP.D(VQ.C(44952)) : pricealpha);
             this.spell.set_C(!this.DiamondPurchase ?
-                num : !this.CanPurchase() ? num2 :
+                starsalpha : !this.CanPurchase() ? pricealpha :
                 XP.D(VQ.C(44956)));
 
-            this.timerring.set_C(!this.CanPurchase() ? XP.D(VQ.C(44960)) : num2);
-            this.timermarker.set_C(!this.CanPurchase() ? XP.D(VQ.C(44964)) : num2);
-            this.timermarkertop.set_C(!this.CanPurchase() ? XP.D(VQ.C(44968)) : num2);
+            this.timerring.set_C(!this.CanPurchase() ? XP.D(VQ.C(44960)) : pricealpha);
+            this.timermarker.set_C(!this.CanPurchase() ? XP.D(VQ.C(44964)) : pricealpha);
+            this.timermarkertop.set_C(!this.CanPurchase() ? XP.D(VQ.C(44968)) : pricealpha);
         }
 
         /// <summary>
@@ -420,7 +420,7 @@ namespace A
         /// powerup is moved first, because every other element, the button area and the timer are
         /// placed relative to it.
         /// </summary>
-        public void Update(ZP buttonpanpos, XP piccs)
+        public void Update(ZP buttonpanpos, XP elapsed)
         {
             ZP offset = new ZP
 			(
@@ -462,7 +462,7 @@ namespace A
             // The price drops only when the timer period has elapsed and the item can still be
             // bought. CostGold has no lower bound here beyond what CanPurchase checks.
             if (this.timer
-                .dal(piccs, lasttutorialtimedisp) && this.CanPurchase())
+                .dal(elapsed, dropperiod) && this.CanPurchase())
             {
                 this.CostGold -= VQ.C(45220);
                 this.pricegold.set_L(this.CostGold.ToString());
