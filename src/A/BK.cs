@@ -206,7 +206,7 @@ namespace A
         }
 
         /// <summary>
-        /// sources is indexed by the same x as backgrounds, so it must have an entry for every
+        /// sources is indexed by the same level as backgrounds, so it must have an entry for every
         /// level the loop visits.
         /// </summary>
         public void CreateBackgrounds(Texture2D[] sources)
@@ -215,9 +215,9 @@ namespace A
             Color32 fill = new Color32((byte)VQ.C(44608), (byte)VQ.C(44612),
                 (byte)VQ.C(44616), (byte)VQ.C(44620));
             bool stretch = VQ.C(44624) != 0;
-            for (int x = VQ.C(44628); x < VQ.C(44768); x += VQ.C(44764))
+            for (int level = VQ.C(44628); level < VQ.C(44768); level += VQ.C(44764))
             {
-                switch ((AK)x)
+                switch ((AK)level)
                 {
                     case AK.E:
                         offset = new ZP(XP.D(VQ.C(44632)), XP.D(VQ.C(44636)));
@@ -274,7 +274,7 @@ namespace A
                     new ZP(XP.C(offset.cmr, Stage.FixX), XP.C(offset.cms, Stage.FixNoStretch)) :
                     new ZP(XP.C(offset.cmr, Stage.FixX), XP.C(offset.cms, Stage.FixY));
 
-                backgrounds[x] = new FastTexture(CreateBackground(sources[x], offset, stretch, fill),
+                backgrounds[level] = new FastTexture(CreateBackground(sources[level], offset, stretch, fill),
 				    VQ.cte(44760));
             }
         }
@@ -315,11 +315,11 @@ namespace A
             int clevel = (int)level;
             // Negative levels such as C and D clear the background. Any other value indexes
             // backgrounds and must be inside the array.
-            FastTexture ttex = (clevel < VQ.C(44792)) ?
+            FastTexture texture = (clevel < VQ.C(44792)) ?
                null :
                backgrounds[clevel];
 
-            background.set_L(ttex);
+            background.set_L(texture);
             UpdateHighlight();
             cym();
         }
@@ -361,15 +361,15 @@ namespace A
         {
             XP slideShowPart = XP.F(XP.D(VQ.C(44800)),
                 CQ.E(slideShow.get_D(), XP.D(VQ.cte(44804))));
-            XP x = XP.C(XP.C(BaseOverlayAlpha(), slideShowPart), SlideShowFadeDuration);
-            return x;
+            XP alpha = XP.C(XP.C(BaseOverlayAlpha(), slideShowPart), SlideShowFadeDuration);
+            return alpha;
         }
 
         protected XP BaseOverlayAlpha()
         {
-            XP x = fader.get_C();
+            XP brightness = fader.get_C();
             return XP.D(
-                XP.E(Global.Consts.Tutorial.BasicOverlayAlpha, x),
+                XP.E(Global.Consts.Tutorial.BasicOverlayAlpha, brightness),
                 XP.D(VQ.cte(44808)));
         }
 
