@@ -57,22 +57,22 @@ namespace A
 
 			this.backgroundOffset = offset;
 
-			XP size = XP.D(30);
-			XP nameY = XP.D(80);
+			XP alpha = XP.D(30);
+			XP textScale = XP.D(80);
 
 			this.hasReward = false;
 
 			//icon
 			this.icon = world.LabelPool.C();
 
-			// Completed achievements show their group icon at size 40 and a reward; in-progress
+			// Completed achievements show their group icon at alpha 40 and a reward; in-progress
 			// ones show a percentage; the rest show the empty icon.
 			int groupIndex = achievement.C();
 
 			if (achievement.E())
 			{
 				this.icon.set_L(panel.AchievementsElements.m_texGroups[groupIndex]);
-				size = XP.D(40);
+				alpha = XP.D(40);
 
 				this.hasReward = true;
 			}
@@ -90,7 +90,7 @@ namespace A
 				this.progressText.Q();
 				this.progressText.set_E(layer + 6);
 				this.progressText.set_G(XP.D(75));
-				this.progressText.set_C(size);
+				this.progressText.set_C(alpha);
 			}
 			else
 			{
@@ -100,7 +100,7 @@ namespace A
 			this.icon.N();
 			this.icon.set_E(layer + 2);
 			this.icon.set_G(XP.D(2));
-			this.icon.set_C(size);
+			this.icon.set_C(alpha);
 
 			// Offsets are fixed here, after size is set; D only adds the panel position.
 			this.iconOffset = ZP.L(offset, new ZP(XP.C(XP.D(10), XP.F(XP.C(this.icon.get_H(), this.icon.get_G()), width)), XP.D(0)));
@@ -126,8 +126,8 @@ namespace A
 			this.nameText.set_L(achievement.Name);
 			this.nameText.Q();
 			this.nameText.set_E(layer + 6);
-			this.nameText.set_G(nameY);
-			this.nameText.set_C(size);
+			this.nameText.set_G(textScale);
+			this.nameText.set_C(alpha);
 
 			//reward
 			if (this.hasReward)
@@ -145,9 +145,9 @@ namespace A
 				this.rewardIcon = world.LabelPool.C();
 				this.rewardIcon.set_L(currencyTexture);
 				this.rewardIcon.N();
-				this.rewardIcon.set_G(XP.C(XP.D(4), nameY));
+				this.rewardIcon.set_G(XP.C(XP.D(4), textScale));
 				this.rewardIcon.set_E(layer + 4);
-				this.rewardIcon.set_C(size);
+				this.rewardIcon.set_C(alpha);
 
 				this.rewardText = world.Hud.C();
 				this.rewardText.set_L(panel.CommonElements.FontSmall);
@@ -155,8 +155,8 @@ namespace A
 				this.rewardText.set_L("...");
 				this.rewardText.Q();
 				this.rewardText.set_E(layer + 12);
-				this.rewardText.set_G(nameY);
-				this.rewardText.set_C(size);
+				this.rewardText.set_G(textScale);
+				this.rewardText.set_C(alpha);
 			}
 
 			//task
@@ -165,7 +165,7 @@ namespace A
 			this.taskText.I(ZP.get_G(), new ZP(textWidth, taskHeight), achievement.Task);
 			this.taskText.H(this.nameText.get_F());
 			this.taskText.set_J(XP.D(-10));
-			this.taskText.K(size);
+			this.taskText.K(alpha);
 
 			this.nameOffset = ZP.L(textOrigin, new ZP(XP.C(XP.C(this.nameText.get_H(), this.nameText.get_G()), XP.D(5)), XP.E(XP.C(XP.F(nameHeight, height), XP.D(10)), XP.C(XP.D(8), Stage.FixY))));
 
