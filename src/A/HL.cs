@@ -187,17 +187,16 @@ namespace A
         //Returns zero when that point is not found
         public AQ E(AQ position)
         {
-            var c = AQ.get_K();
-            var mousePosOnScreenCenter =
+            var offset = AQ.get_K();
+            var center =
                 new ZP(Stage.ScreenWidth / 2, Stage.ScreenHeight * 2f / 3f);
-            var mouseCoord = camera.ctn(mousePosOnScreenCenter);
-            if (mouseCoord != null)
+            var hit = camera.ctn(center);
+            if (hit != null)
             {
-                var mousePos = AQ.C(mouseCoord.Value);
-                var deltaPos = position;
-                c = AQ.T(deltaPos, mousePos);
+                var groundPoint = AQ.C(hit.Value);
+                offset = AQ.T(position, groundPoint);
             }
-            return c;
+            return offset;
         }
 
         public void E(AQ position, XP time, UnityEngine.Vector2 startTangent,
@@ -299,19 +298,19 @@ namespace A
 
         protected void E(XP deltaTime)
         {
-            // pos0 is taken before the timer advances and pos1 after. The camera therefore moves
+            // before is taken before the timer advances and after once it has. The camera therefore moves
             // only by this frame's share of moveTarget, and the shares add up along the eased
             // path.
             if (!moveTimer.D())
             {
-                var pos0 = E(moveTimer);
+                var before = E(moveTimer);
 
                 moveTimer.E(deltaTime, moveTime);
 
-                var pos1 = E(moveTimer);
-                var pos2 = AQ.T(pos1, pos0);
-                camera.N(pos2);
-                pivot = AQ.U(pivot, pos2);
+                var after = E(moveTimer);
+                var step = AQ.T(after, before);
+                camera.N(step);
+                pivot = AQ.U(pivot, step);
             }
         }
 
@@ -329,13 +328,13 @@ namespace A
             // Mathf.Lerp clamps its factor to 0..1, so the 1.01 offset is cut back to 1 whenever
             // the power term is below 0.01.
             var pyramidPower = 1.01f - UnityEngine.Mathf.Pow(zoomTimer.get_D().dfh(), zoomPower);
-            var angle = UnityEngine.Mathf.Lerp(0, targetZoom, pyramidPower);
+            var zoom = UnityEngine.Mathf.Lerp(0, targetZoom, pyramidPower);
             // camera.L takes a ratio to the previous frame's value rather than an absolute zoom,
             // so lastZoom must hold what was applied last frame.
-            var deltaAngle = angle / lastZoom;
+            var zoomStep = zoom / lastZoom;
 
-            camera.L(deltaAngle, AQ.C(AQ.D(mousePos)));
-            lastZoom = angle;
+            camera.L(zoomStep, AQ.C(AQ.D(mousePos)));
+            lastZoom = zoom;
         }
 
         protected void G(XP deltaTime)
@@ -351,12 +350,12 @@ namespace A
 
             // The curve runs from 1 to targetZoom, and zoomTangent shifts the two inner control
             // values.
-            var angle = Global.Math.GetSpline(1f, 1f + zoomTangent.x,
+            var zoom = Global.Math.GetSpline(1f, 1f + zoomTangent.x,
                 targetZoom + zoomTangent.y, targetZoom, zoomTimer.get_C().dfh());
-            var deltaAng = angle / (lastZoom == 0 ? 1f : lastZoom);
+            var zoomStep = zoom / (lastZoom == 0 ? 1f : lastZoom);
 
-            camera.L(deltaAng, AQ.C(AQ.D(mousePos)));
-            lastZoom = angle;
+            camera.L(zoomStep, AQ.C(AQ.D(mousePos)));
+            lastZoom = zoom;
         }
 
         protected void H(XP deltaTime)
@@ -365,10 +364,10 @@ namespace A
                 return;
             // rotationDelta becomes only this frame's increment: the interpolated angle after
             // advancing the timer minus the one before.
-            var r1 = CQ.F(0, rotationAngle, rotationTimer.get_C());
+            var previous = CQ.F(0, rotationAngle, rotationTimer.get_C());
             rotationTimer.E(deltaTime, rotationTime);
             rotationDelta = CQ.F(0, rotationAngle,
-                       rotationTimer.get_C()) - r1; //Rotation step of this frame
+                       rotationTimer.get_C()) - previous; //Rotation step of this frame
         }
 
         protected void I(XP deltaTime)
@@ -429,12 +428,12 @@ namespace A
             // This measures the eye-to-target distance and aims for the preset distance whose CQ.I
             // result is smaller. Ties go to ZoomDistance1 with the zoom-in time.
             var dist = AQ.T(((L)camera).Position, camera.get_M()).C().magnitude;
-            XP hysteresis = CQ.I(dist - Global.Consts.Battle.Camera.ZoomDistance1);
-            XP hysteresis2 = CQ.I(dist - Global.Consts.Battle.Camera.ZoomDistance2);
-            var targetDistance = hysteresis <= hysteresis2
+            XP gap1 = CQ.I(dist - Global.Consts.Battle.Camera.ZoomDistance1);
+            XP gap2 = CQ.I(dist - Global.Consts.Battle.Camera.ZoomDistance2);
+            var targetDistance = gap1 <= gap2
                         ? Global.Consts.Battle.Camera.ZoomDistance1
                         : Global.Consts.Battle.Camera.ZoomDistance2;
-            XP time = hysteresis <= hysteresis2
+            XP time = gap1 <= gap2
                 ? Global.Consts.Battle.Camera.SlowZoomInTime
                 : Global.Consts.Battle.Camera.SlowZoomOutTime;
             // The zoom factor is the current distance over the goal distance; for example, 30 over
@@ -453,17 +452,17 @@ namespace A
             if (moveTimer.D()) //Load camera rotation is over
                 isFlying = false;
             moveTimer.E(deltaTime, moveTime);
-            var res = AQ.get_K();
+            var position = AQ.get_K();
             // Only cmu and cmv follow the curves, with each tangent added to the start and end
             // values to form the inner control values. cmw stays as AQ.get_K() gives it.
-            var pos = Global.Math.GetSpline(flyStart.cmu,
+            var x = Global.Math.GetSpline(flyStart.cmu,
                 flyStart.cmu + flyStartTangent.x, flyEnd.cmu + flyEndTangent.x, flyEnd.cmu,
                 moveTimer.get_C());
-            var pos2 = Global.Math.GetSpline(flyStart.cmv, flyStart.cmv + flyStartTangent.y,
+            var y = Global.Math.GetSpline(flyStart.cmv, flyStart.cmv + flyStartTangent.y,
                 flyEnd.cmv + flyEndTangent.y, flyEnd.cmv, moveTimer.get_C());
-            res.cmu = pos;
-            res.cmv = pos2;
-            czc(res);
+            position.cmu = x;
+            position.cmv = y;
+            czc(position);
         }
 
         //Inputs to the controller
@@ -522,15 +521,15 @@ namespace A
 
             basis.dfo();
 
-            var galign = AQ.L(basis, camera.get_L());
+            var side = AQ.L(basis, camera.get_L());
 
             if (keyLeft)
             {
-                move = AQ.T(move, galign);
+                move = AQ.T(move, side);
             }
             if (keyRight)
             {
-                move = AQ.U(move, galign);
+                move = AQ.U(move, side);
             }
             if (keyUp)
             {
@@ -576,18 +575,18 @@ namespace A
                     mouseOffsetY = 0;
                 }
 
-                var q1 =
+                var rotation =
                     UnityEngine.Quaternion
                                .AngleAxis( //Horizontal rotation
                                     (horizontal + this.rotationDelta)
                                     .dfh(),
                                     new AQ(0f, 0f, 1f).C())
                     * UnityEngine.Quaternion.AngleAxis(
-                        vertical.dfh(), galign.C());
+                        vertical.dfh(), side.C());
 
                 var rotMatrix =
                     UnityEngine.Matrix4x4.TRS(UnityEngine.Vector3.zero,
-                                              q1, UnityEngine.Vector3.one);
+                                              rotation, UnityEngine.Vector3.one);
 
                 lookDir = AQ.C(rotMatrix.MultiplyVector(lookDir.C()));
 
@@ -621,37 +620,37 @@ namespace A
             // center, not the two-thirds spot used for moves.
             if (!lookMode && !this.isDragging)
             {
-                var mousePos = camera.ctn(
+                var hit = camera.ctn(
                     new ZP(Stage.ScreenWidth / 2, Stage.ScreenHeight / 2));
-                if (mousePos != null)
+                if (hit != null)
                 {
-                    var mCoord = AQ.C(mousePos.Value);
-                    var pB = AQ.T(((L)camera).Position, camera.get_M()).G();
-                    // mC places the eye-to-target distance between DistanceToLookAtMin and
+                    var centerPoint = AQ.C(hit.Value);
+                    var distance = AQ.T(((L)camera).Position, camera.get_M()).G();
+                    // zoomBlend places the eye-to-target distance between DistanceToLookAtMin and
                     // DistanceToLookAtMax. Each border is then blended between the low-zoom and
                     // high-zoom rectangles by that value.
-                    var mC = CQ.J(Global.Consts.Battle.Camera.DistanceToLookAtMin,
-                                  Global.Consts.Battle.Camera.DistanceToLookAtMax, pB);
-                    var xLX = CQ.F(
+                    var zoomBlend = CQ.J(Global.Consts.Battle.Camera.DistanceToLookAtMin,
+                                  Global.Consts.Battle.Camera.DistanceToLookAtMax, distance);
+                    var minX = CQ.F(
                         Global.Consts.Battle.Camera.CameraBordersLowZoom.xMin,
-                        Global.Consts.Battle.Camera.CameraBordersHighZoom.xMin, mC);
-                    var xRX = CQ.F(
+                        Global.Consts.Battle.Camera.CameraBordersHighZoom.xMin, zoomBlend);
+                    var maxX = CQ.F(
                         Global.Consts.Battle.Camera.CameraBordersLowZoom.xMax,
-                        Global.Consts.Battle.Camera.CameraBordersHighZoom.xMax, mC);
-                    var yLY = CQ.F(
+                        Global.Consts.Battle.Camera.CameraBordersHighZoom.xMax, zoomBlend);
+                    var minY = CQ.F(
                         Global.Consts.Battle.Camera.CameraBordersLowZoom.yMin,
-                        Global.Consts.Battle.Camera.CameraBordersHighZoom.yMin, mC);
-                    var yRY = CQ.F(
+                        Global.Consts.Battle.Camera.CameraBordersHighZoom.yMin, zoomBlend);
+                    var maxY = CQ.F(
                         Global.Consts.Battle.Camera.CameraBordersLowZoom.yMax,
-                        Global.Consts.Battle.Camera.CameraBordersHighZoom.yMax, mC);
+                        Global.Consts.Battle.Camera.CameraBordersHighZoom.yMax, zoomBlend);
 
-                    var rX = CQ.E(mCoord.cmu, xLX, xRX);
-                    var rY = CQ.E(mCoord.cmv, yLY, yRY);
-                    var res = new AQ(rX, rY, mCoord.cmw);
+                    var clampedX = CQ.E(centerPoint.cmu, minX, maxX);
+                    var clampedY = CQ.E(centerPoint.cmv, minY, maxY);
+                    var clamped = new AQ(clampedX, clampedY, centerPoint.cmw);
                     // Camera and pivot shift by the limited point minus the actual point, so the
                     // pivot stays on the same ground spot.
-                    camera.N(AQ.T(res, mCoord));
-                    pivot = AQ.U(pivot, AQ.T(res, mCoord));
+                    camera.N(AQ.T(clamped, centerPoint));
+                    pivot = AQ.U(pivot, AQ.T(clamped, centerPoint));
                 }
             }
         }
