@@ -173,13 +173,13 @@ namespace A {
 			}
 		}
 
-		public void Initialise(XP a, XP b) {
+		public void Initialise(XP screenWidth, XP screenHeight) {
 			// A second call is ignored; size, colour, scale and rotation are only reset once.
 			if (initialised) {
 				return;
 			}
-			halfScreenWidth = XP.C(a, XP.D(VQ.cte(760)));
-			halfScreenHeight = XP.C(b, XP.D(VQ.cte(764)));
+			halfScreenWidth = XP.C(screenWidth, XP.D(VQ.cte(760)));
+			halfScreenHeight = XP.C(screenHeight, XP.D(VQ.cte(764)));
 			rotation = XP.D(VQ.C(768));
 			colour = new UnityEngine.Color(VQ.cte(772), VQ.cte(776), VQ.cte(780), VQ.cte(784));
 			this.scale = XP.D(VQ.C(788));
@@ -205,13 +205,13 @@ namespace A {
 			if (Rotation != XP.D(VQ.cte(812))) {
 				// A rotated element uses a wider bound, since its corners can reach beyond the
 				// unrotated box.
-				XP e = CQ.C(scaledHalfWidth, scaledHalfHeight);
-				XP i = XP.C(e, XP.D(VQ.cte(824)));
-				if (CQ.I(XP.F(halfScreenWidth, position.cmr)) > XP.E(halfScreenWidth, i)) {
+				XP halfSize = CQ.C(scaledHalfWidth, scaledHalfHeight);
+				XP reach = XP.C(halfSize, XP.D(VQ.cte(824)));
+				if (CQ.I(XP.F(halfScreenWidth, position.cmr)) > XP.E(halfScreenWidth, reach)) {
 					IsVisible = VQ.C(828) != 0;
 					return;
 				}
-				if (CQ.I(XP.F(halfScreenHeight, position.cms)) > XP.E(halfScreenHeight, i)) {
+				if (CQ.I(XP.F(halfScreenHeight, position.cms)) > XP.E(halfScreenHeight, reach)) {
 					IsVisible = VQ.C(832) != 0;
 					return;
 				}
@@ -236,12 +236,12 @@ namespace A {
 			Rotation = DefaultRotation;
 		}
 
-		public void SetBounds(XP a, XP b, XP g, XP r) {
-			Width = XP.E(XP.F(g, a), XP.D(VQ.C(852)));
-			Height = XP.E(XP.F(r, b), XP.D(VQ.C(856)));
+		public void SetBounds(XP left, XP top, XP right, XP bottom) {
+			Width = XP.E(XP.F(right, left), XP.D(VQ.C(852)));
+			Height = XP.E(XP.F(bottom, top), XP.D(VQ.C(856)));
 			// Position is the centre, so the origin is shifted by a share of the width and height
 			// just set.
-			Position = new ZP(XP.E(a, XP.D(this.width, XP.D(VQ.cte(860)))), XP.E(b, XP.D(this.height, XP.D(VQ.cte(864)))));
+			Position = new ZP(XP.E(left, XP.D(this.width, XP.D(VQ.cte(860)))), XP.E(top, XP.D(this.height, XP.D(VQ.cte(864)))));
 			ResetScale();
 			ResetRotation();
 		}
@@ -251,33 +251,33 @@ namespace A {
 		}
 
 		public void FitScreen() {
-			XP a = XP.D(VQ.cte(884));
-			XP b = XP.D(XP.D(Stage.ScreenWidth), XP.D(Stage.ScreenHeight));
-			XP g = XP.D(VQ.C(888));
-			XP r = XP.D(VQ.C(892));
-			XP t = XP.D(Stage.ScreenWidth - VQ.C(896));
-			XP w = XP.D(Stage.ScreenHeight - VQ.C(900));
+			XP targetAspect = XP.D(VQ.cte(884));
+			XP screenAspect = XP.D(XP.D(Stage.ScreenWidth), XP.D(Stage.ScreenHeight));
+			XP left = XP.D(VQ.C(888));
+			XP top = XP.D(VQ.C(892));
+			XP right = XP.D(Stage.ScreenWidth - VQ.C(896));
+			XP bottom = XP.D(Stage.ScreenHeight - VQ.C(900));
 			// Narrower screens shrink the width; otherwise the height is adjusted about its centre
 			// to keep the aspect ratio.
-			if (b < a) {
-				t = XP.C(t, XP.D(a, b));
+			if (screenAspect < targetAspect) {
+				right = XP.C(right, XP.D(targetAspect, screenAspect));
 			} else {
-				XP x = XP.D(XP.C(XP.F(b, a), XP.D(VQ.cte(904))), a);
-				r = XP.F(r, x);
-				w = XP.E(w, x);
+				XP margin = XP.D(XP.C(XP.F(screenAspect, targetAspect), XP.D(VQ.cte(904))), targetAspect);
+				top = XP.F(top, margin);
+				bottom = XP.E(bottom, margin);
 			}
-			this.SetBounds(g, r, t, w);
+			this.SetBounds(left, top, right, bottom);
 		}
 
 		public UnityEngine.Matrix4x4 GetMatrix() {
-			UnityEngine.Quaternion a;
-			a = default(UnityEngine.Quaternion);
-			a.eulerAngles = new UnityEngine.Vector3(VQ.cte(956), VQ.cte(960), -rotation.dfh() * VQ.cte(964));
+			UnityEngine.Quaternion orientation;
+			orientation = default(UnityEngine.Quaternion);
+			orientation.eulerAngles = new UnityEngine.Vector3(VQ.cte(956), VQ.cte(960), -rotation.dfh() * VQ.cte(964));
 			// Screen y is flipped so positions count from the top.
-			UnityEngine.Vector3 b = new UnityEngine.Vector3(position.cmr.dfh(), Stage.ScreenHeight - position.cms.dfh(), VQ.cte(968));
-			UnityEngine.Vector3 g = new UnityEngine.Vector3(this.scale.dfh(), this.scale.dfh(), VQ.cte(972));
-			UnityEngine.Matrix4x4 r = UnityEngine.Matrix4x4.TRS(b, a, g);
-			return r;
+			UnityEngine.Vector3 translation = new UnityEngine.Vector3(position.cmr.dfh(), Stage.ScreenHeight - position.cms.dfh(), VQ.cte(968));
+			UnityEngine.Vector3 scaling = new UnityEngine.Vector3(this.scale.dfh(), this.scale.dfh(), VQ.cte(972));
+			UnityEngine.Matrix4x4 matrix = UnityEngine.Matrix4x4.TRS(translation, orientation, scaling);
+			return matrix;
 		}
 
 		public JB ScreenArea {
@@ -407,8 +407,8 @@ namespace A {
 			Layer = value;
 		}
 
-		public void Q(XP a, XP b, XP g, XP r) {
-			SetBounds(a, b, g, r);
+		public void Q(XP left, XP top, XP right, XP bottom) {
+			SetBounds(left, top, right, bottom);
 		}
 
 		public void R() {
