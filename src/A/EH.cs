@@ -37,7 +37,7 @@ namespace A
 			{
 				// Lowest knob centre: the bottom of the track plus half the knob height, so the
 				// knob stays on the track.
-				return XP.E(XP.F(((KE)this).get_D().cms, XP.D(((KE)this).get_E(), XP.D(VQ.C(23644)))), XP.D(knobSprite.get_I(), XP.D(VQ.C(23648))));
+				return XP.E(XP.F(get_D().cms, XP.D(get_E(), XP.D(VQ.C(23644)))), XP.D(knobSprite.get_I(), XP.D(VQ.C(23648))));
 			}
 		}
 
@@ -46,7 +46,7 @@ namespace A
 			get
 			{
 				// The knob travels the track height minus its own height.
-				return XP.F(((KE)this).get_E(), knobSprite.get_I());
+				return XP.F(get_E(), knobSprite.get_I());
 			}
 		}
 
@@ -66,8 +66,8 @@ namespace A
 			trackSprite.N();
 			trackSprite.set_E(layer);
 			trackSprite.set_G(XP.D(VQ.C(23676)));
-			((KE)this).set_D(trackSprite.get_H());
-			((KE)this).set_E(trackSprite.get_I());
+			set_D(trackSprite.get_H());
+			set_E(trackSprite.get_I());
 			knobSprite = game.World.LabelPool.C();
 			knobSprite.set_L(knobTexture);
 			knobSprite.N();
@@ -80,7 +80,7 @@ namespace A
 
 		protected override void C()
 		{
-			trackSprite.set_I(((KE)this).get_E());
+			trackSprite.set_I(get_E());
 		}
 
 		private void UpdateKnobPosition()
@@ -92,10 +92,10 @@ namespace A
 
 		public void D(ZP position)
 		{
-			((KE)this).set_D(position);
+			set_D(position);
 			((KE)this).D();
 			// Input is only read while the control reports active.
-			if (((KE)this).IsActive)
+			if (IsActive)
 			{
 				HandleInput();
 			}
@@ -129,8 +129,8 @@ namespace A
 
 		private void UpdateSprites()
 		{
-			trackSprite.set_D(((KE)this).get_D());
-			knobSprite.set_D(new ZP(((KE)this).get_D().cmr, knobY));
+			trackSprite.set_D(get_D());
+			knobSprite.set_D(new ZP(get_D().cmr, knobY));
 		}
 	}
 }
