@@ -82,11 +82,11 @@ namespace A
             }
         }
 
-        public void D(EMarketplaceItem a)
+        public void D(EMarketplaceItem marketItem)
         {
             foreach (TJ item in _marketplaceItems)
             {
-                if (item.get_C() == a)
+                if (item.get_C() == marketItem)
                 {
                     // The starting speed is the distance from the item to the panel's x anchor, in
                     // units of Stage.FixX, with its sign flipped, so scrolling moves the item
@@ -106,11 +106,11 @@ namespace A
         /// Call this every frame after D(EMarketplaceItem); once the brake scale completes, the
         /// input value is set to 1 and the item is committed as the drag item.
         /// </summary>
-        public void C(XP a, EMarketplaceItem b)
+        public void C(XP deltaTime, EMarketplaceItem marketItem)
         {
             if (!_actBrakeScale.D())
             {
-                _actBrakeScale.E(a, XP.D(VQ.C(29240)));
+                _actBrakeScale.E(deltaTime, XP.D(VQ.C(29240)));
 
                 _currentSpeed = Mathf.Lerp(VQ.cte(29244), _firstSpeed, _actBrakeScale.get_C().dfh());
                 // _secondSpeed holds the total already scrolled, so subtracting it leaves only
@@ -124,7 +124,7 @@ namespace A
             {
                 _battleGameMode.BattleInput.set_C(1.0f);
 
-                _dragItem = b;
+                _dragItem = marketItem;
             }
         }
 
@@ -132,19 +132,19 @@ namespace A
         /// An item is listed when it is passive, a resource skill or blocked; blocked items are
         /// also kept in the blocked set.
         /// </summary>
-        protected void E(EMarketplaceItem a)
+        protected void E(EMarketplaceItem marketItem)
         {
-            EMarketplaceItemType type = Marketplace.cxs(a);
+            EMarketplaceItemType type = Marketplace.cxs(marketItem);
             bool isPassive = type == EMarketplaceItemType.PassiveActive;
             bool isResource = type == EMarketplaceItemType.ResourceSkill;
-            bool isBlocked = _battleGameMode.ddw(a);
+            bool isBlocked = _battleGameMode.ddw(marketItem);
             if (isPassive || isResource || isBlocked)
             {
-                _itemsOrder.Add(a);
+                _itemsOrder.Add(marketItem);
             }
             if (isBlocked)
             {
-                _blockedItems.Add(a);
+                _blockedItems.Add(marketItem);
             }
         }
 
@@ -202,13 +202,13 @@ namespace A
         /// <summary>
         /// расчёт какую вкладку магазина выбрали
         /// </summary>
-        public EMarketplaceSelect C(int a, int b)
+        public EMarketplaceSelect C(int x, int y)
         {
             XP xLeftTabMenuInBattleInputWorldSpace = cwb();
             foreach (TJ item in _marketplaceItems)
             {
-                bool recalculateNew = item.D(xLeftTabMenuInBattleInputWorldSpace, a, b);
-                if (recalculateNew)
+                bool hit = item.D(xLeftTabMenuInBattleInputWorldSpace, x, y);
+                if (hit)
                 {
                     if (item.get_C() == EMarketplaceItem.Null || item.get_C() == EMarketplaceItem.Random)
                     {
@@ -221,11 +221,11 @@ namespace A
 
             // Taps below the tab roll edge, shifted by the scroll margin, open the panel; anything
             // else closes it.
-            XP tabsRollRadius = XP.E(TJ.C(XP.D(a), xLeftTabMenuInBattleInputWorldSpace,
+            XP tabsRollRadius = XP.E(TJ.C(XP.D(x), xLeftTabMenuInBattleInputWorldSpace,
                 _game.SharedState.Side == ESide.Order),
                 XP.C(Global.Consts.Battle.Marketplace.PanelScrollAddY, Stage.FixY));
 
-            if (XP.IsLessOrEqual(tabsRollRadius, XP.D(b)))
+            if (XP.IsLessOrEqual(tabsRollRadius, XP.D(y)))
             {
                 return EMarketplaceSelect.Open;
             }
@@ -236,22 +236,22 @@ namespace A
         /// <summary>
         /// определяем какая вкладка выбрана
         /// </summary>
-        public bool cwc(int a, int b)
+        public bool cwc(int x, int y)
         {
             // The drag target is cleared first, so a miss always leaves no item dragged.
             _marketplaceDrag = null;
 
             foreach (TJ item in _marketplaceItems)
             {
-                bool recalculateNew = item.D(cwb(), a, b);
-                if (recalculateNew)
+                bool hit = item.D(cwb(), x, y);
+                if (hit)
                 {
                     // A hit on an item that fails G() ends the search with no drag target, even if
                     // another item lies under the same point.
                     if (item.G())
                     {
                         _marketplaceDrag = item;
-                        _dragStartPos = ZP.D(new UnityEngine.Vector2(Convert.ToSingle(a), Convert.ToSingle(b)));
+                        _dragStartPos = ZP.D(new UnityEngine.Vector2(Convert.ToSingle(x), Convert.ToSingle(y)));
                         return true;
                     }
 
@@ -265,17 +265,17 @@ namespace A
         /// <summary>
         /// Unlike cwc, any item under the point becomes the drag target, without the G() check.
         /// </summary>
-        public bool D(int a, int b)
+        public bool D(int x, int y)
         {
             _marketplaceDrag = null;
 
             foreach (TJ item in _marketplaceItems)
             {
-                bool recalculateNew = item.D(cwb(), a, b);
-                if (recalculateNew)
+                bool hit = item.D(cwb(), x, y);
+                if (hit)
                 {
                     _marketplaceDrag = item;
-                    _dragStartPos = ZP.D(new UnityEngine.Vector2(Convert.ToSingle(a), Convert.ToSingle(b)));
+                    _dragStartPos = ZP.D(new UnityEngine.Vector2(Convert.ToSingle(x), Convert.ToSingle(y)));
                     return true;
                 }
             }
@@ -395,23 +395,23 @@ namespace A
             }
         }
 
-        public void C(XP a)
+        public void C(XP deltaTime)
         {
             bool showSkills = _showSkillsToggle ? true : false;
-            _reductionScroll.C(showSkills, a, Global.Consts.UI.Marketplace.HideTime, Global.Consts.UI.Marketplace.ShowTime);
+            _reductionScroll.C(showSkills, deltaTime, Global.Consts.UI.Marketplace.HideTime, Global.Consts.UI.Marketplace.ShowTime);
 
             marketBackground.set_D(cwa());
             XP delayStep = XP.D(0.4f);
             // The animation delay counts down by 0.4 of the elapsed time per frame and is clamped
             // at zero.
-            _animDelayMS = CQ.C(XP.D(0.0f), XP.F(_animDelayMS, XP.C(a, delayStep)));
+            _animDelayMS = CQ.C(XP.D(0.0f), XP.F(_animDelayMS, XP.C(deltaTime, delayStep)));
             XP leftOffset = cwb();
             foreach (TJ item in _marketplaceItems)
             {
-                item.J(a, leftOffset);
+                item.J(deltaTime, leftOffset);
             }
 
-            base.C(a);
+            base.C(deltaTime);
         }
             // Names the battle GUI, the intro and the tutorial use for the members above.
         public void Initialize()
