@@ -23,7 +23,7 @@ namespace A
 			/// The start positions and scales of both elements are captured here, and all later
 			/// movement is measured from this snapshot.
 			/// </summary>
-			public						MJ				(K a, K b) {target = a; source = b; targetPosition = a.get_D(); targetScale = a.get_G(); sourcePosition = b.get_D(); sourceScale = b.get_G();}
+			public						MJ				(K target, K source) {this.target = target; this.source = source; targetPosition = target.get_D(); targetScale = target.get_G(); sourcePosition = source.get_D(); sourceScale = source.get_G();}
 
 			public	void				C				()
 			{
@@ -44,17 +44,17 @@ namespace A
 
 		public				OJ() {}
 
-		public	void			C				(K a, K b)
+		public	void			C				(K target, K source)
 		{
-			MJ	link	= new MJ(a, b);
+			MJ	link	= new MJ(target, source);
 			links			.Add(link);
 		}
 		/// <summary>
 		/// This removes every link whose target is the given element, matched by reference.
 		/// </summary>
-		public	void			C				(K a)
+		public	void			C				(K target)
 		{
-			links			.RemoveAll(delegate(MJ link) {return (object) link	.get_C() == (object) a;});
+			links			.RemoveAll(delegate(MJ link) {return (object) link	.get_C() == (object) target;});
 		}
         public  void			D				()
         {
