@@ -289,14 +289,14 @@ namespace A
 
         public XP MaxDrawWidth()
         {
-            XP maxSize = (XP)0f;
+            XP maxWidth = (XP)0f;
 
             foreach (var box in boxes)
             {
-                maxSize = CQ.C(maxSize, box.Width * box.Size);
+                maxWidth = CQ.C(maxWidth, box.Width * box.Size);
             }
 
-            return maxSize;
+            return maxWidth;
         }
 
         /// <summary>
