@@ -86,12 +86,12 @@ namespace A {
 
 		public XP Scale {
 			get {
-				UnityEngine.Vector3 a = transform.localScale;
-				return XP.D((a.x + transform.localScale.y + transform.localScale.z) / VQ.cte(1004));
+				UnityEngine.Vector3 scale = transform.localScale;
+				return XP.D((scale.x + transform.localScale.y + transform.localScale.z) / VQ.cte(1004));
 			}
 			set {
-				float b = value.dfh();
-				transform.localScale = new UnityEngine.Vector3(b, b, b);
+				float scale = value.dfh();
+				transform.localScale = new UnityEngine.Vector3(scale, scale, scale);
 			}
 		}
 
@@ -106,12 +106,12 @@ namespace A {
 
 		public XP FlatScale {
 			get {
-				UnityEngine.Vector3 a = transform.localScale;
-				return XP.D((a.x + transform.localScale.y) / VQ.cte(1008));
+				UnityEngine.Vector3 scale = transform.localScale;
+				return XP.D((scale.x + transform.localScale.y) / VQ.cte(1008));
 			}
 			set {
-				float b = value.dfh();
-				transform.localScale = new UnityEngine.Vector3(b, b, transform.localScale.z);
+				float scale = value.dfh();
+				transform.localScale = new UnityEngine.Vector3(scale, scale, transform.localScale.z);
 			}
 		}
 
@@ -123,10 +123,10 @@ namespace A {
 				// Only the yaw is replaced; the other two angles are kept from the current
 				// rotation.
 				if (rotation != value) {
-					UnityEngine.Quaternion b = transform.localRotation;
-					UnityEngine.Vector3 g = b.eulerAngles;
-					b.eulerAngles = new UnityEngine.Vector3(g.x, value.dfh(), g.z);
-					transform.localRotation = b;
+					UnityEngine.Quaternion localRotation = transform.localRotation;
+					UnityEngine.Vector3 angles = localRotation.eulerAngles;
+					localRotation.eulerAngles = new UnityEngine.Vector3(angles.x, value.dfh(), angles.z);
+					transform.localRotation = localRotation;
 					rotation = value;
 				}
 			}
