@@ -153,10 +153,10 @@ namespace P31.Local.Client.Menu.Panels {
             int observerCount = playersCount / TotalObserver;
             playersCount -= observerCount * TotalObserver;
 
-            string str = this.SharedState.Texts.GetText("Menu_Battlegrounds_Words_PlayersOutOf");
+            string format = this.SharedState.Texts.GetText("Menu_Battlegrounds_Words_PlayersOutOf");
 
             // The localized format takes two arguments, in the order observerCount, playersCount.
-            TimeLeftText.Text = string.Format(str, observerCount, playersCount);
+            TimeLeftText.Text = string.Format(format, observerCount, playersCount);
             TimeLeftText.Update();
         }
 
@@ -182,20 +182,20 @@ namespace P31.Local.Client.Menu.Panels {
             // still repositioned below.
             if (Enabled)
             {
-                var menu = this.Stage.MainServerCommunications.GetObtainedSubModes();
+                var subModes = this.Stage.MainServerCommunications.GetObtainedSubModes();
 
                 // A null result means the server has not yet sent the available modes.
-                bool enableStart = menu != null;
+                bool enableStart = subModes != null;
                 this.SetStartButtons(enableStart);
 
-                bool enableNotify = menu != null;
+                bool enableNotify = subModes != null;
                 OnlinePlayersText.Visible = !enableNotify ? false : true;
 
                 // Without sub-modes the count falls back to TotalPlayers (29), which is inside the
                 // range checked below.
                 int playersCount = TotalPlayers;
-                if (menu != null)
-                    playersCount = (int)this.Stage.Side == 0 ? menu.NumberOfPlayerSide0 : menu.NumberOfPlayerSide1;
+                if (subModes != null)
+                    playersCount = (int)this.Stage.Side == 0 ? subModes.NumberOfPlayerSide0 : subModes.NumberOfPlayerSide1;
 
 
                 // The label shows only while a battle is filling, from 1 to 29 players; at 0 or at
