@@ -264,8 +264,8 @@ namespace A
 			Color32 color = a_isOrder ? Consts.Battle.Spells.Glow.OrderColour : Consts.Battle.Spells.Glow.ChaosColour;
 			// The alpha is scaled into the byte range before the cast, so it relies on a_alpha
 			// staying within the range that fits a byte.
-			byte a = (byte)XP.C (XP.C (XP.D (VQ.C(2752)), a_alpha));
-			a_particle.color = new Color32 (color.r, color.g, color.b, a);
+			byte alpha = (byte)XP.C (XP.C (XP.D (VQ.C(2752)), a_alpha));
+			a_particle.color = new Color32 (color.r, color.g, color.b, alpha);
 			a_particle.size = a_size.dfh();
 			a_particle.rotation = a_rotation.dfh();
 			}
