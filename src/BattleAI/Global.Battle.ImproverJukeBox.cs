@@ -22,7 +22,7 @@ namespace BattleAI
       jukeboxAlbum = new LD[size];
     }
 
-    public void PutInAlbum(LD a)
+    public void PutInAlbum(LD cue)
     {
       if (jukingIsStopped)
       {
@@ -30,7 +30,7 @@ namespace BattleAI
       }
 
       // No bounds check: adding past the array size throws.
-      jukeboxAlbum[soundsAvail] = a;
+      jukeboxAlbum[soundsAvail] = cue;
       soundsAvail += (uint)VQ.C(6552);
     }
 
