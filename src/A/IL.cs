@@ -493,7 +493,7 @@ namespace A
         {
             // Works on a copy of the incoming damage so the original value still sets the sound
             // volume further down.
-            var r = damage;
+            var taken = damage;
 
             var health = ((W)this.LevelObj).M;
 
@@ -510,22 +510,22 @@ namespace A
 
             if(this.enchantment == EEnchantment.Armour)
             {
-                r = XP.C(r, this.Game.SharedState.ItemManager.C((EEnchantment)VQ.C(50132), Global.Consts.Battle.Enchantments.Effect.Armour));
+                taken = XP.C(taken, this.Game.SharedState.ItemManager.C((EEnchantment)VQ.C(50132), Global.Consts.Battle.Enchantments.Effect.Armour));
             }
 
             // Stochastic rounding: the whole part is kept and the fraction becomes one extra point
             // only when it beats a network-synced random draw, so 3.25 damage gives 4 about a
             // quarter of the time and all clients agree.
-            r = XP.D(CQ.dfs(r) + (!XP.H(XP.F(r, XP.D(CQ.dfs(r))), Global.NetRandom.GetValue(UQ.C(35556))) ? VQ.cte(50140) : VQ.cte(50136)));
+            taken = XP.D(CQ.dfs(taken) + (!XP.H(XP.F(taken, XP.D(CQ.dfs(taken))), Global.NetRandom.GetValue(UQ.C(35556))) ? VQ.cte(50140) : VQ.cte(50136)));
 
             // Damage is capped at the remaining health, so the statistics and the damage counter
             // never count overkill.
-            r = CQ.D(r, health);
+            taken = CQ.D(taken, health);
             // Health is clamped so it never drops below the floor value.
-            health = CQ.C(XP.D(VQ.cte(50144)), XP.F(health, r));
+            health = CQ.C(XP.D(VQ.cte(50144)), XP.F(health, taken));
             ((W)this.LevelObj).M = health;
 
-            var dealt = CQ.E(r);
+            var dealt = CQ.E(taken);
 
             if(dealt > VQ.C(50148))
             {
@@ -535,14 +535,14 @@ namespace A
             if(((W)this.LevelObj).Side == this.Game.SharedState.Side)
             {
                 var statistics = this.Battle.BattleStatistics;
-                statistics.ays = XP.E(statistics.ays, r);
+                statistics.ays = XP.E(statistics.ays, taken);
             }
 
             damageShake = XP.D(VQ.cte(50152));
 
             // The penalty grows with the hit relative to maximum health, so the same hit delays a
             // large building less than a small one.
-            var penalty = XP.C(XP.D(XP.E(Global.Consts.Battle.LevelObjs.ProductivityPenaltyDamageAdd, r), ((W)this.LevelObj).N), Global.Consts.Battle.LevelObjs.ProductivityPenaltyMult);
+            var penalty = XP.C(XP.D(XP.E(Global.Consts.Battle.LevelObjs.ProductivityPenaltyDamageAdd, taken), ((W)this.LevelObj).N), Global.Consts.Battle.LevelObjs.ProductivityPenaltyMult);
 
             var reload = GetReloadTime();
 
@@ -568,11 +568,11 @@ namespace A
                 if(((W)this.LevelObj).Side != this.Game.SharedState.Side)
                 {
                     //  Add achievements
-                    var dfw = this.Battle.Game.SharedState.Achievements.C((EChaosAchievementType)VQ.C(50172));
-                    dfw.Progress = dfw.Progress + VQ.C(50176);
+                    var firstAchievement = this.Battle.Game.SharedState.Achievements.C((EChaosAchievementType)VQ.C(50172));
+                    firstAchievement.Progress = firstAchievement.Progress + VQ.C(50176);
 
-                    var dfx = this.Battle.Game.SharedState.Achievements.C((EChaosAchievementType)VQ.C(50180));
-                    dfx.Progress = dfx.Progress + VQ.C(50184);
+                    var secondAchievement = this.Battle.Game.SharedState.Achievements.C((EChaosAchievementType)VQ.C(50180));
+                    secondAchievement.Progress = secondAchievement.Progress + VQ.C(50184);
                 }
 
                 // Notify everybody else
@@ -1275,8 +1275,7 @@ namespace A
                         ((W)this.LevelObj).M = XP.C(maxHealth, Global.Consts.Battle.LevelObjs.SpawnHealthMult);
                     }
 
-                    V obj = this.LevelObj;
-                    ((W)obj).M = XP.E(((W)obj).M, XP.F(healthAfter, healthBefore));
+                    ((W)this.LevelObj).M = XP.E(((W)this.LevelObj).M, XP.F(healthAfter, healthBefore));
 
                     if(this.spawnTimer.D())
                     {
