@@ -5,15 +5,15 @@ namespace A
 {
     public sealed class LL : JL
     {
-        private LD bqp;
-        private LD bqq;
-        private XP bqr;
-        private XP bqs;
+        private LD currentWaypoint;
+        private LD legStart;
+        private XP legProgress;
+        private XP legLength;
         private XP bqt;
-        private Queue<LD> bqu;
-        private Queue<LD> bqv;
-        private W bqw;
-        private bool bqx;
+        private Queue<LD> route;
+        private Queue<LD> detours;
+        private W target;
+        private bool onDetour;
         private FH bqy;
         private OM bqz;
         private OM bra;
@@ -48,7 +48,7 @@ namespace A
         private BC bsd;
         private OM bse;
         private bool bsf;
-        private EWarriorState bsg;
+        private EWarriorState state;
         private bool bsh;
         private bool bsi;
         private AQ bsj;
@@ -65,11 +65,11 @@ namespace A
 
         public LL(Game game, Battle battle, BC model, XI god)
         {
-            bqr = XP.D(VQ.cte(52596));
-            bqs = XP.D(VQ.cte(52600));
+            legProgress = XP.D(VQ.cte(52596));
+            legLength = XP.D(VQ.cte(52600));
             bqt = XP.D(VQ.cte(52604));
-            bqu = new Queue<LD>();
-            bqv = new Queue<LD>();
+            route = new Queue<LD>();
+            detours = new Queue<LD>();
             bqz = new OM();
             bra = new OM();
             brb = new OM();
@@ -165,7 +165,7 @@ namespace A
             set
             {
                 bsd = value;
-                if (bsd != null && bsg == (EWarriorState)VQ.C(50980) && bqw != bsd) {
+                if (bsd != null && state == (EWarriorState)VQ.C(50980) && target != bsd) {
                     MoveToWarrior(bsd);
                 }
             }
@@ -182,23 +182,23 @@ namespace A
             }
         }
         public bool WasHurt { get { return bsf; } set { bsf = value; } }
-        public LD CurrentWaypoint { get { return bqp; } }
-        public EWarriorState State { get { return bsg; } set { bsg = value; } }
+        public LD CurrentWaypoint { get { return currentWaypoint; } }
+        public EWarriorState State { get { return state; } set { state = value; } }
 
         public W Target
         {
             get
             {
-                return bqw;
+                return target;
             }
             set
             {
-                if (bqw != null) {
-                    bqw.Batch -= VQ.C(50984);
+                if (target != null) {
+                    target.Batch -= VQ.C(50984);
                 }
-                bqw = value;
-                if (bqw != null) {
-                    bqw.Batch += VQ.C(50992);
+                target = value;
+                if (target != null) {
+                    target.Batch += VQ.C(50992);
                 }
             }
         }
@@ -284,26 +284,26 @@ namespace A
         /// </summary>
         private void ReplaceDetour(LD waypoint)
         {
-            bqv.Clear();
-            if (bqp != null) {
-                if (!bqx) {
+            detours.Clear();
+            if (currentWaypoint != null) {
+                if (!onDetour) {
                     // Rebuilds the queue with the current waypoint first, because Queue cannot
                     // insert at its head.
-                    List<LD> pending = new List<LD>(bqu.Count + VQ.C(51056));
-                    pending.Add(bqp);
-                    while (bqu.Count > VQ.C(51060)) {
-                        pending.Add(bqu.Dequeue());
+                    List<LD> pending = new List<LD>(route.Count + VQ.C(51056));
+                    pending.Add(currentWaypoint);
+                    while (route.Count > VQ.C(51060)) {
+                        pending.Add(route.Dequeue());
                     }
-                    bqu.Clear();
+                    route.Clear();
                     foreach (LD item in pending) {
-                        bqu.Enqueue(item);
+                        route.Enqueue(item);
                     }
 
-                    bqv.Enqueue(waypoint);
-                    bqp = null;
+                    detours.Enqueue(waypoint);
+                    currentWaypoint = null;
                     NextWaypoint();
                 } else {
-                    bqv.Enqueue(waypoint);
+                    detours.Enqueue(waypoint);
                 }
             }
         }
@@ -314,22 +314,22 @@ namespace A
         /// </summary>
         private void AddDetour(LD waypoint)
         {
-            if (bqp != null && !bqx) {
-                List<LD> pending = new List<LD>(bqu.Count + VQ.C(51064));
-                pending.Add(bqp);
-                while (bqu.Count > VQ.C(51068)) {
-                    pending.Add(bqu.Dequeue());
+            if (currentWaypoint != null && !onDetour) {
+                List<LD> pending = new List<LD>(route.Count + VQ.C(51064));
+                pending.Add(currentWaypoint);
+                while (route.Count > VQ.C(51068)) {
+                    pending.Add(route.Dequeue());
                 }
-                bqu.Clear();
+                route.Clear();
                 foreach (LD item in pending) {
-                    bqu.Enqueue(item);
+                    route.Enqueue(item);
                 }
 
-                bqv.Enqueue(waypoint);
-                bqp = null;
+                detours.Enqueue(waypoint);
+                currentWaypoint = null;
                 NextWaypoint();
-            } else if (bqp != null) {
-                bqv.Enqueue(waypoint);
+            } else if (currentWaypoint != null) {
+                detours.Enqueue(waypoint);
             }
         }
 
@@ -338,10 +338,10 @@ namespace A
         /// </summary>
         public void G(LD waypoint)
         {
-            if (bqp == null) {
+            if (currentWaypoint == null) {
                 H(waypoint);
             } else {
-                bqu.Enqueue(waypoint);
+                route.Enqueue(waypoint);
             }
         }
         private void MoveToBuilding(V building)
@@ -358,39 +358,39 @@ namespace A
 
         /// <summary>
         /// Drops every queued waypoint and detour and makes this waypoint current. The leg start
-        /// and length are recorded for the progress value bqr.
+        /// and length are recorded for the progress value legProgress.
         /// </summary>
         public void H(LD waypoint)
         {
-            bqu.Clear();
-            bqv.Clear();
-            switch (bsg)
+            route.Clear();
+            detours.Clear();
+            switch (state)
             {
                 case EWarriorState.Home:
                     // A waypoint at the unit's own position while at home only sets progress and
                     // does not leave home.
                     if (ZP.C(waypoint.Place, ZP.D(WarriorModel.Position))) {
-                        bsg = (EWarriorState)VQ.C(51072);
-                        bqr = XP.D(VQ.cte(51076));
-                        bqq = new LD(ZP.D(WarriorModel.Position), XP.D(VQ.cte(51080)));
-                        bqp = waypoint;
-                        ZP leaveOffset = ZP.K(bqq.Place, bqp.Place);
-                        // bqs is the leg length: the distance from the leg start to the waypoint
-                        // less its arrive radius, never below the floor given by the constant.
-                        bqs = CQ.C(XP.D(VQ.cte(51084)), XP.F(leaveOffset.G(), bqp.TimeAtPlace));
+                        state = (EWarriorState)VQ.C(51072);
+                        legProgress = XP.D(VQ.cte(51076));
+                        legStart = new LD(ZP.D(WarriorModel.Position), XP.D(VQ.cte(51080)));
+                        currentWaypoint = waypoint;
+                        ZP leaveOffset = ZP.K(legStart.Place, currentWaypoint.Place);
+                        // legLength is the distance from the leg start to the waypoint less its
+                        // arrive radius, never below the floor given by the constant.
+                        legLength = CQ.C(XP.D(VQ.cte(51084)), XP.F(leaveOffset.G(), currentWaypoint.TimeAtPlace));
                     } else {
-                        bqr = XP.D(VQ.cte(51088));
-                        bqp = waypoint;
+                        legProgress = XP.D(VQ.cte(51088));
+                        currentWaypoint = waypoint;
                     }
                     break;
                 case EWarriorState.Moving:
                 case EWarriorState.Attacking:
-                    bsg = (EWarriorState)VQ.C(51092);
-                    bqr = XP.D(VQ.cte(51096));
-                    bqq = new LD(ZP.D(WarriorModel.Position), XP.D(VQ.cte(51100)));
-                    bqp = waypoint;
-                    ZP offset = ZP.K(bqq.Place, bqp.Place);
-                    bqs = CQ.C(XP.D(VQ.cte(51104)), XP.F(offset.G(), bqp.TimeAtPlace));
+                    state = (EWarriorState)VQ.C(51092);
+                    legProgress = XP.D(VQ.cte(51096));
+                    legStart = new LD(ZP.D(WarriorModel.Position), XP.D(VQ.cte(51100)));
+                    currentWaypoint = waypoint;
+                    ZP offset = ZP.K(legStart.Place, currentWaypoint.Place);
+                    legLength = CQ.C(XP.D(VQ.cte(51104)), XP.F(offset.G(), currentWaypoint.TimeAtPlace));
                     break;
             }
             // Waypoints of the kind tested here are PC instances, and their model becomes the
@@ -533,8 +533,8 @@ namespace A
                 position = start;
                 ZP obstacleCenter = ZP.D(lastHit.Position);
                 XP obstacleRadius = lastHit.Radius;
-                // bqp must not be null here because the slide aims at the current waypoint.
-                SlideAround(ref position, desired, offset, bqp.Place, WarriorModel.Radius, obstacleCenter, obstacleRadius);
+                // currentWaypoint must not be null here because the slide aims at it.
+                SlideAround(ref position, desired, offset, currentWaypoint.Place, WarriorModel.Radius, obstacleCenter, obstacleRadius);
             }
             // Only the ground coordinates change and the height is kept.
             WarriorModel.Position = new AQ(position.cmr, position.cms, WarriorModel.Position.cmw);
@@ -579,11 +579,11 @@ namespace A
                 if (HasSoul) {
                     God.cwv(WarriorModel.WarriorType);
                 }
-                // When the current waypoint was the lost home, a new goal is picked. bqp is read
-                // without a null check.
-                ZP waypoint = bqp.Place;
+                // When the current waypoint was the lost home, a new goal is picked. currentWaypoint
+                // is read without a null check.
+                ZP waypoint = currentWaypoint.Place;
                 if (XP.IsEqual(waypoint.cmr, building.Position.cmu)) {
-                    if (XP.IsEqual(bqp.Place.cms, building.Position.cmv)) {
+                    if (XP.IsEqual(currentWaypoint.Place.cms, building.Position.cmv)) {
                         V();
                     }
                 }
@@ -629,7 +629,7 @@ namespace A
         /// </summary>
         public override void D(AQ position, XP damage)
         {
-            if (bsg == EWarriorState.Dying || bsg == EWarriorState.Dead || bsg == EWarriorState.Released) {
+            if (state == EWarriorState.Dying || state == EWarriorState.Dead || state == EWarriorState.Released) {
                 return;
             }
             XP timeLeft = Battle.deg(WarriorModel.Side, WarriorModel.IsMarked);
@@ -653,7 +653,7 @@ namespace A
             PushForce = ZP.L(PushForce, ZP.J(away, PushImpulse(killed, taken)));
 
             if (killed) {
-                bsg = EWarriorState.Dying;
+                state = EWarriorState.Dying;
                 bqz.Value = OM.bwp;
                 bra.Value = OM.bwp;
                 Target = null;
@@ -724,8 +724,8 @@ namespace A
         private XP GapToTarget()
         {
             XP gap = XP.D(XP.cmm, XP.D(VQ.C(51304)));
-            if (bqw != null) {
-                gap = XP.F(XP.F(XP.F(ZP.K(ZP.D(bqw.Position), ZP.D(WarriorModel.Position)).G(), WarriorModel.Radius), bqw.Radius), XP.D(VQ.cte(51308)));
+            if (target != null) {
+                gap = XP.F(XP.F(XP.F(ZP.K(ZP.D(target.Position), ZP.D(WarriorModel.Position)).G(), WarriorModel.Radius), target.Radius), XP.D(VQ.cte(51308)));
             }
             return gap;
         }
@@ -982,8 +982,8 @@ namespace A
 
         private string TargetToString()
         {
-            if (bqw != null) {
-                AQ position = bqw.Position;
+            if (target != null) {
+                AQ position = target.Position;
                 object[] parts = new object[VQ.C(51736)];
                 parts[VQ.C(51740)] = UQ.C(36152);
                 parts[VQ.C(51744)] = position.cmu;
@@ -1087,7 +1087,7 @@ namespace A
             WarriorModel.Position = AQ.C(bsj, bsk, bsp.Value);
             // Heading is not blended in the state compared here, so the model keeps whatever
             // heading that state sets.
-            if (bsg != (EWarriorState)VQ.C(51820)) {
+            if (state != (EWarriorState)VQ.C(51820)) {
                 WarriorModel.J = CQ.K(bsl, bsm, bsp.Value);
             }
             // Visuals were already refreshed inside Step, so this call only happens when at least
@@ -1112,15 +1112,15 @@ namespace A
         /// </summary>
         private void Hit()
         {
-            if (IsInHitRange(bqw)) {
-                V building = bqw as V;
+            if (IsInHitRange(target)) {
+                V building = target as V;
                 if (building != null) {
                     IL buildingSoul = building.Soul;
                     if (buildingSoul != null) {
                         HitBuilding(buildingSoul);
                     }
                 }
-                BC warrior = bqw as BC;
+                BC warrior = target as BC;
                 if (warrior != null) {
                     LL warriorSoul = warrior.Info;
                     if (warriorSoul != null) {
@@ -1149,24 +1149,24 @@ namespace A
                 bsf = VQ.C(51828) != 0;
                 D(WarriorModel.Position, duplicateLoss);
             }
-            switch (bsg)
+            switch (state)
             {
                 case EWarriorState.Home:
                     break;
                 case EWarriorState.Moving:
                     // The leg is done, so the next waypoint is taken and stuck detection starts
                     // over.
-                    if (XP.IsGreaterOrEqual(bqr, XP.D(VQ.cte(51832)))) {
+                    if (XP.IsGreaterOrEqual(legProgress, XP.D(VQ.cte(51832)))) {
                         NextWaypoint();
                         bsa.Value = OM.bwp;
                         brz = WarriorModel.Position;
                         bsc = null;
                     } else {
-                        if (XP.IsLessOrEqual(bqs, XP.D(VQ.C(51836)))) {
-                            bqr = XP.D(VQ.cte(51840));
+                        if (XP.IsLessOrEqual(legLength, XP.D(VQ.C(51836)))) {
+                            legProgress = XP.D(VQ.cte(51840));
                             break;
                         }
-                        if ((int)bqp.State == VQ.C(51844) && ShouldRetreat()) {
+                        if ((int)currentWaypoint.State == VQ.C(51844) && ShouldRetreat()) {
                             T();
                             ResetInterpolation();
                             ResetStuckCheck();
@@ -1185,7 +1185,7 @@ namespace A
                                 // are retreating.
                                 int stuckLimit = !ShouldRetreat() ? VQ.C(51856) : VQ.C(51852);
                                 if (bsb >= stuckLimit) {
-                                    PC stuckWaypoint = bqp as PC;
+                                    PC stuckWaypoint = currentWaypoint as PC;
                                     if (stuckWaypoint != null && stuckWaypoint.C != null) {
                                         IL stuckSoul = stuckWaypoint.C as IL;
                                         bsc = stuckSoul != null ? stuckSoul.LevelObj : null;
@@ -1197,8 +1197,8 @@ namespace A
                                 bsb = VQ.C(51860);
                             }
                         }
-                        ZP goal = bqp.Place;
-                        PC targetWaypoint = bqp as PC;
+                        ZP goal = currentWaypoint.Place;
+                        PC targetWaypoint = currentWaypoint as PC;
                         if (targetWaypoint != null) {
                             XP lookDelay = targetWaypoint.C is IL ? Global.Consts.Battle.Warriors.LookForEnemyWarriors.WhenTargetingBuilding : Global.Consts.Battle.Warriors.LookForEnemyWarriors.WhenTargetingWarrior;
                             if (brb.dal(deltaTime, lookDelay)) {
@@ -1251,10 +1251,10 @@ namespace A
                         MoveBy(movement, VQ.C(51892) != 0, VQ.C(51896) != 0);
                         AQ actualMovement = AQ.T(WarriorModel.Position, previousPosition);
                         ZP remainingOffset = ZP.K(goal, ZP.D(WarriorModel.Position));
-                        XP remainingDistance = CQ.C(XP.D(VQ.cte(51900)), XP.F(remainingOffset.G(), bqp.TimeAtPlace));
-                        // bqr is the fraction of the leg done: one minus remaining over the leg
-                        // length.
-                        bqr = XP.H(bqs, XP.D(VQ.C(51904))) ? XP.F(XP.D(VQ.cte(51908)), XP.D(remainingDistance, bqs)) : XP.D(VQ.cte(51912));
+                        XP remainingDistance = CQ.C(XP.D(VQ.cte(51900)), XP.F(remainingOffset.G(), currentWaypoint.TimeAtPlace));
+                        // legProgress is the fraction of the leg done: one minus remaining over
+                        // legLength.
+                        legProgress = XP.H(legLength, XP.D(VQ.C(51904))) ? XP.F(XP.D(VQ.cte(51908)), XP.D(remainingDistance, legLength)) : XP.D(VQ.cte(51912));
                         if (XP.IsLessOrEqual(remainingDistance, Global.Consts.Battle.Warriors.Souls.CloseToTargetDist)) {
                             RequestUpdateDelay(Global.Consts.Battle.Warriors.Souls.UpdateDelay.Attack);
                         }
@@ -1292,15 +1292,15 @@ namespace A
                     // At the end of a cycle the unit decides whether to retreat, chase, pick a new
                     // target, or keep hitting and scan for nearby attackers.
                     if (bre.D()) {
-                        IL targetBuilding = (bqw as V) != null ? (bqw as V).Soul : null;
-                        LL targetWarrior = bqw is BC ? (bqw as BC).Info : null;
+                        IL targetBuilding = (target as V) != null ? (target as V).Soul : null;
+                        LL targetWarrior = target is BC ? (target as BC).Info : null;
                         if (ShouldRetreat()) {
                             T();
                             ResetInterpolation();
                             ResetStuckCheck();
                         } else if (ChaseTarget != null) {
                             MoveToWarrior(ChaseTarget);
-                        } else if (bqw == null || (XP.IsEqual(Spells.C((ESpell)VQ.C(51948)), XP.D(VQ.C(51952))) && Battle.TargetingManager.cyy(FJ.C(WarriorModel.Side)) && !bqw.IsTargeted)) {
+                        } else if (target == null || (XP.IsEqual(Spells.C((ESpell)VQ.C(51948)), XP.D(VQ.C(51952))) && Battle.TargetingManager.cyy(FJ.C(WarriorModel.Side)) && !target.IsTargeted)) {
                             V();
                         } else if (targetBuilding != null) {
                             XP escapeChance = (int)targetBuilding.ObjState != VQ.C(51956) ? Battle.ItemManager.K(WarriorModel.WarriorType) : XP.D(VQ.C(51960));
@@ -1311,7 +1311,7 @@ namespace A
                             } else {
                                 bre.Value = OM.bwp;
                                 XP buildingReach = XP.E(XP.C(WarriorModel.Radius, Global.Consts.Battle.Warriors.CloseToTargetDistanceMult), ((W)targetBuilding.LevelObj).Radius);
-                                bool buildingInReach = DistanceTo(bqw) < buildingReach;
+                                bool buildingInReach = DistanceTo(target) < buildingReach;
                                 if (!buildingInReach) {
                                     I(targetBuilding.LevelObj);
                                     U();
@@ -1321,7 +1321,7 @@ namespace A
                         } else if (targetWarrior != null) {
                             bre.Value = OM.bwp;
                             XP warriorReach = XP.E(XP.C(WarriorModel.Radius, Global.Consts.Battle.Warriors.CloseToTargetDistanceMult), targetWarrior.WarriorModel.Radius);
-                            bool warriorInReach = DistanceTo(bqw) < warriorReach;
+                            bool warriorInReach = DistanceTo(target) < warriorReach;
                             if (!warriorInReach) {
                                 MoveToWarrior(targetWarrior.WarriorModel);
                                 U();
@@ -1343,7 +1343,7 @@ namespace A
                     // pushed back so the body stays until the soul's lifetime is over.
                     bqz.E(deltaTime, Global.Consts.Battle.Warriors.DyingDuration);
                     if (bqz.D()) {
-                        bsg = (EWarriorState)VQ.C(51976);
+                        state = (EWarriorState)VQ.C(51976);
                         God.E(WarriorModel);
                     }
                     XP dyingTime = XP.C(bqz.InvertedValue, Global.Consts.Battle.Warriors.DyingDuration);
@@ -1397,7 +1397,7 @@ namespace A
             }
             // Poison ticks every ApplyPoisonDamageDelay, and each tick deals a share of max
             // health. The dose then decays, and speed is recomputed once it wears off.
-            if (XP.H(bru, XP.D(VQ.C(52024))) && bsg != (EWarriorState)VQ.C(52028) && bsg != (EWarriorState)VQ.C(52032)) {
+            if (XP.H(bru, XP.D(VQ.C(52024))) && state != (EWarriorState)VQ.C(52028) && state != (EWarriorState)VQ.C(52032)) {
                 brw = XP.E(brw, deltaTime);
                 if (XP.IsGreaterOrEqual(brw, Global.Consts.Battle.Warriors.ApplyPoisonDamageDelay)) {
                     XP poisonDamage = XP.C(bru, WarriorModel.N);
@@ -1434,7 +1434,7 @@ namespace A
             if (((int)WarriorModel.WarriorType == VQ.C(52052) || (int)WarriorModel.WarriorType == VQ.C(52056)) && ((int)building.LevelObj.LevelObj == VQ.C(52060) || (int)building.LevelObj.LevelObj == VQ.C(52064))) {
                 damage = XP.C(damage, Global.Consts.Battle.Warriors.Specials.SuperWarriorsAttackMainBuildingDamageMult);
             }
-            ((PC)bqp).C.D(WarriorModel.Position, damage);
+            ((PC)currentWaypoint).C.D(WarriorModel.Position, damage);
             XP dealt = damage;
             EEnchantment enchantment = building.Enchantment;
             if ((int)enchantment == 0) {
@@ -1442,7 +1442,7 @@ namespace A
             } else if ((int)enchantment == VQ.C(52068)) {
                 XP reflected = XP.C(dealt, Game.SharedState.ItemManager.C((EEnchantment)VQ.C(52076), Global.Consts.Battle.Enchantments.Effect.SpikesDamageToWarriorsMult));
                 bsf = VQ.C(52080) != 0;
-                D(bqw.Position, reflected);
+                D(target.Position, reflected);
                 if (XP.IsLessOrEqual(WarriorModel.M, XP.D(VQ.C(52084)))) {
                     Achievement spikesKills = Battle.Game.SharedState.Achievements.C((EChaosAchievementType)VQ.C(52088));
                     spikesKills.Progress = spikesKills.Progress + VQ.C(52092);
@@ -1463,7 +1463,7 @@ namespace A
             ExpireHitSpell();
             // When the condition checked here holds, the attacker enters the caged slave and
             // leaves the field, carrying its health fraction with it.
-            if ((int)building.LevelObj.LevelObj == VQ.C(52108) && building.Prisoners.Warriors.Count == 0 && (int)building.ObjState == VQ.C(52112) && XP.H(bqw.M, XP.D(VQ.C(52116))) && XP.H(WarriorModel.M, XP.D(VQ.C(52120)))) {
+            if ((int)building.LevelObj.LevelObj == VQ.C(52108) && building.Prisoners.Warriors.Count == 0 && (int)building.ObjState == VQ.C(52112) && XP.H(target.M, XP.D(VQ.C(52116))) && XP.H(WarriorModel.M, XP.D(VQ.C(52120)))) {
                 building.Widgets.SlaveInCage.cxn();
                 building.Widgets.SlaveInCage.set_C(XP.D(WarriorModel.M, WarriorModel.N));
                 Target = null;
@@ -1475,7 +1475,7 @@ namespace A
                         freedSlaves.Progress = freedSlaves.Progress + VQ.C(52140);
                     }
                 }
-                bsg = (EWarriorState)VQ.C(52144);
+                state = (EWarriorState)VQ.C(52144);
                 bst.D();
                 God.E(WarriorModel);
             }
@@ -1528,7 +1528,7 @@ namespace A
                 brv.dal(deltaTime, Global.Consts.Battle.Warriors.PoisonedBlinkingDuration);
                 WarriorModel.PoisonBlend = CQ.G(XP.C(brv.Value, CQ.cnb));
             }
-            switch ((int)bsg - VQ.C(52180))
+            switch ((int)state - VQ.C(52180))
             {
                 case 0:
                     TurnToTarget(deltaTime);
@@ -1545,12 +1545,12 @@ namespace A
 
         private void TurnToTarget(XP deltaTime)
         {
-            if (bqw == null) {
+            if (target == null) {
                 return;
             }
             for (int steps = brc.C(deltaTime, Global.Consts.Battle.Physics.WarriorLookAtTargetUpdateDelay); steps > VQ.C(52196); steps -= VQ.C(52192))
             {
-                E(bqw.Position, XP.D(VQ.cte(52188)));
+                E(target.Position, XP.D(VQ.cte(52188)));
             }
         }
 
@@ -1572,17 +1572,17 @@ namespace A
         {
             ZP position = ZP.D(WarriorModel.Position);
             ESide enemySide = FJ.C(WarriorModel.Side);
-            XP sightRange = CQ.D(XP.E(DistanceTo(bqw), Global.Consts.Battle.Warriors.EnemyWarriorSightRangeAdd), Global.Consts.Battle.Warriors.EnemyWarriorSightRangeNormal);
+            XP sightRange = CQ.D(XP.E(DistanceTo(target), Global.Consts.Battle.Warriors.EnemyWarriorSightRangeAdd), Global.Consts.Battle.Warriors.EnemyWarriorSightRangeNormal);
             bool hasSpell = XP.H(Spells.C((ESpell)VQ.C(52200)), XP.D(VQ.cte(52204)));
-            if (bqw != null) {
+            if (target != null) {
                 // A locked target or the chase target is only re-checked after being stuck enough
                 // times. The search range then shrinks to the current target's distance.
-                if ((!hasSpell && bqw.IsTargeted) || bqw == ChaseTarget) {
+                if ((!hasSpell && target.IsTargeted) || target == ChaseTarget) {
                     if (bsb < (!ShouldRetreat() ? VQ.C(52212) : VQ.C(52208))) {
                         return;
                     }
                     bsb = VQ.C(52216);
-                    sightRange = XP.E(XP.E(bqw.Radius, WarriorModel.Radius), AQ.T(bqw.Position, WarriorModel.Position).G());
+                    sightRange = XP.E(XP.E(target.Radius, WarriorModel.Radius), AQ.T(target.Position, WarriorModel.Position).G());
                 }
             }
             XP sqrSightRange = XP.C(sightRange, sightRange);
@@ -1641,42 +1641,42 @@ namespace A
         /// </summary>
         private void NextWaypoint()
         {
-            if (bqp != null && (int)bqp.State == VQ.C(52252) && bsg != (EWarriorState)VQ.C(52256)) {
+            if (currentWaypoint != null && (int)currentWaypoint.State == VQ.C(52252) && state != (EWarriorState)VQ.C(52256)) {
                 bre.Value = OM.bwp;
-                bsg = (EWarriorState)VQ.C(52260);
+                state = (EWarriorState)VQ.C(52260);
                 RequestUpdateDelay(Global.Consts.Battle.Warriors.Souls.UpdateDelay.Attack);
-            } else if (bqv.Count > VQ.C(52264)) {
-                bqx = VQ.C(52268) != 0;
-                bsg = (EWarriorState)VQ.C(52272);
-                bqr = XP.D(VQ.cte(52276));
-                if (bqp != null) {
-                    bqq = bqp;
+            } else if (detours.Count > VQ.C(52264)) {
+                onDetour = VQ.C(52268) != 0;
+                state = (EWarriorState)VQ.C(52272);
+                legProgress = XP.D(VQ.cte(52276));
+                if (currentWaypoint != null) {
+                    legStart = currentWaypoint;
                 } else {
-                    bqq = new LD(ZP.D(WarriorModel.Position), XP.D(VQ.cte(52280)));
+                    legStart = new LD(ZP.D(WarriorModel.Position), XP.D(VQ.cte(52280)));
                 }
-                bqp = bqv.Dequeue();
-                ZP detourOffset = ZP.K(bqq.Place, bqp.Place);
-                bqs = XP.F(detourOffset.G(), bqp.TimeAtPlace);
-            } else if (bqu.Count > VQ.C(52284)) {
-                bqx = VQ.C(52288) != 0;
-                bsg = (EWarriorState)VQ.C(52292);
-                bqr = XP.D(VQ.cte(52296));
-                if (bqp != null) {
-                    bqq = bqp;
+                currentWaypoint = detours.Dequeue();
+                ZP detourOffset = ZP.K(legStart.Place, currentWaypoint.Place);
+                legLength = XP.F(detourOffset.G(), currentWaypoint.TimeAtPlace);
+            } else if (route.Count > VQ.C(52284)) {
+                onDetour = VQ.C(52288) != 0;
+                state = (EWarriorState)VQ.C(52292);
+                legProgress = XP.D(VQ.cte(52296));
+                if (currentWaypoint != null) {
+                    legStart = currentWaypoint;
                 } else {
-                    bqq = new LD(ZP.D(WarriorModel.Position), XP.D(VQ.cte(52300)));
+                    legStart = new LD(ZP.D(WarriorModel.Position), XP.D(VQ.cte(52300)));
                 }
-                bqp = bqu.Dequeue();
-                ZP routeOffset = ZP.K(bqq.Place, bqp.Place);
-                bqs = XP.F(routeOffset.G(), bqp.TimeAtPlace);
+                currentWaypoint = route.Dequeue();
+                ZP routeOffset = ZP.K(legStart.Place, currentWaypoint.Place);
+                legLength = XP.F(routeOffset.G(), currentWaypoint.TimeAtPlace);
             } else {
-                bqx = VQ.C(52304) != 0;
-                bqq = CurrentWaypoint;
-                bqp = null;
+                onDetour = VQ.C(52304) != 0;
+                legStart = CurrentWaypoint;
+                currentWaypoint = null;
                 // Arriving within reach of home switches the state, clears spells and notifies
                 // God.
                 if (HomeBuilding != null && AQ.T(HomeBuilding.Position, WarriorModel.Position).G() < XP.E(HomeBuilding.Radius, XP.C(WarriorModel.Radius, Global.Consts.Battle.Warriors.CloseToTargetDistanceMult))) {
-                    bsg = (EWarriorState)VQ.C(52308);
+                    state = (EWarriorState)VQ.C(52308);
                     bst.D();
                     God.E(WarriorModel);
                 } else {
@@ -1751,7 +1751,7 @@ namespace A
 
         public bool czq()
         {
-            return (!XP.IsLessOrEqual(WarriorModel.M, XP.D(VQ.cte(52328))) || WarriorModel.IsMarked || bsh) ? VQ.C(52340) != 0 : (bsg == (EWarriorState)VQ.C(52332) ? 1 : 0) == VQ.C(52336);
+            return (!XP.IsLessOrEqual(WarriorModel.M, XP.D(VQ.cte(52328))) || WarriorModel.IsMarked || bsh) ? VQ.C(52340) != 0 : (state == (EWarriorState)VQ.C(52332) ? 1 : 0) == VQ.C(52336);
         }
 
         /// <summary>
