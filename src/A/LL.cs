@@ -50,15 +50,15 @@ namespace A
         private bool bsf;
         private EWarriorState state;
         private bool bsh;
-        private bool bsi;
-        private AQ bsj;
-        private AQ bsk;
-        private XP bsl;
-        private XP bsm;
-        private XP bsn;
-        private XP bso;
-        private OM bsp;
-        private OM bsq;
+        private bool snapPending;
+        private AQ previousStepPosition;
+        private AQ lastStepPosition;
+        private XP previousStepHeading;
+        private XP lastStepHeading;
+        private XP stepDelay;
+        private XP updateDelay;
+        private OM stepTimer;
+        private OM shortDelayTimer;
         private Color bsr;
         private V bss;
         private RK bst;
@@ -92,13 +92,13 @@ namespace A
             bsa = new OM();
             bse = new OM();
             bsf = VQ.C(52648) != 0;
-            bsi = VQ.C(52652) != 0;
-            bsj = AQ.C(Vector3.zero);
-            bsk = AQ.C(Vector3.zero);
-            bsn = Global.Consts.Battle.Warriors.Souls.UpdateDelay.Default;
-            bso = Global.Consts.Battle.Warriors.Souls.UpdateDelay.Default;
-            bsp = new OM(OM.bwq);
-            bsq = new OM(OM.bwp);
+            snapPending = VQ.C(52652) != 0;
+            previousStepPosition = AQ.C(Vector3.zero);
+            lastStepPosition = AQ.C(Vector3.zero);
+            stepDelay = Global.Consts.Battle.Warriors.Souls.UpdateDelay.Default;
+            updateDelay = Global.Consts.Battle.Warriors.Souls.UpdateDelay.Default;
+            stepTimer = new OM(OM.bwq);
+            shortDelayTimer = new OM(OM.bwp);
             bsr = Color.white;
             bst = new RK(this);
 
@@ -212,8 +212,8 @@ namespace A
         /// </summary>
         private void RequestUpdateDelay(XP delay)
         {
-            bso = CQ.D(bso, delay);
-            bsp.Value = OM.bwp;
+            updateDelay = CQ.D(updateDelay, delay);
+            stepTimer.Value = OM.bwp;
         }
 
         /// <summary>
@@ -222,9 +222,9 @@ namespace A
         /// </summary>
         private void ResetInterpolation()
         {
-            bsk = WarriorModel.Position;
-            bsm = WarriorModel.J;
-            bsp.Value = OM.bwq;
+            lastStepPosition = WarriorModel.Position;
+            lastStepHeading = WarriorModel.J;
+            stepTimer.Value = OM.bwq;
         }
 
         /// <summary>
@@ -272,7 +272,7 @@ namespace A
             bsh = VQ.C(51040) != 0;
             brf = XP.D(VQ.cte(51044));
             ChaseTarget = null;
-            bsi = VQ.C(51048) != 0;
+            snapPending = VQ.C(51048) != 0;
 
             brh = XP.D(VQ.cte(51052));
         }
@@ -1031,64 +1031,64 @@ namespace A
         public void E(UnityEngine.Vector3 position)
         {
             WarriorModel.Position = AQ.C(position);
-            bsj = AQ.C(position);
-            bsk = AQ.C(position);
+            previousStepPosition = AQ.C(position);
+            lastStepPosition = AQ.C(position);
         }
 
         /// <summary>
-        /// Runs the soldier's logic in fixed steps of length bsn and blends the drawn position and
-        /// heading between the last two step results by the step timer's fraction, so movement
+        /// Runs the soldier's logic in fixed steps of length stepDelay and blends the drawn position
+        /// and heading between the last two step results by the step timer's fraction, so movement
         /// looks smooth whatever the frame rate.
         /// </summary>
         public override void C(XP deltaTime)
         {
             // The first update after a placement snaps both ends of the blend to the current
             // position, so the unit does not slide in from an old location.
-            if (bsi) {
-                bsj = WarriorModel.Position;
-                bsk = WarriorModel.Position;
-                bsl = CQ.F(WarriorModel.J, XP.D(VQ.C(51796)));
-                bsm = bsl;
-                bsp.Value = OM.bwq;
-                bsi = VQ.C(51800) != 0;
+            if (snapPending) {
+                previousStepPosition = WarriorModel.Position;
+                lastStepPosition = WarriorModel.Position;
+                previousStepHeading = CQ.F(WarriorModel.J, XP.D(VQ.C(51796)));
+                lastStepHeading = previousStepHeading;
+                stepTimer.Value = OM.bwq;
+                snapPending = VQ.C(51800) != 0;
             }
-            XP untilStep = XP.C(bsp.InvertedValue, bsn);
+            XP untilStep = XP.C(stepTimer.InvertedValue, stepDelay);
             bool stepped = VQ.C(51804) != 0;
             XP remaining = deltaTime;
             // Several logic steps may run in one frame when deltaTime is long. Each step uses up
             // untilStep of the frame time and the rest is carried over.
             while (XP.IsLessOrEqual(untilStep, remaining)) {
-                bsp.Value = OM.bwp;
-                bsj = bsk;
-                bsl = bsm;
+                stepTimer.Value = OM.bwp;
+                previousStepPosition = lastStepPosition;
+                previousStepHeading = lastStepHeading;
                 // A new delay requested during a step only takes effect from the next step, so
                 // every step runs with a known length.
-                bsn = bso;
-                Step(bsn);
-                bsk = WarriorModel.Position;
+                stepDelay = updateDelay;
+                Step(stepDelay);
+                lastStepPosition = WarriorModel.Position;
                 remaining = XP.F(remaining, untilStep);
-                bsm = CQ.F(WarriorModel.J, XP.D(VQ.C(51808)));
-                untilStep = XP.C(bsp.InvertedValue, bsn);
+                lastStepHeading = CQ.F(WarriorModel.J, XP.D(VQ.C(51808)));
+                untilStep = XP.C(stepTimer.InvertedValue, stepDelay);
                 // After each step the model is briefly placed at a point derived from the two
                 // latest step positions before the spatial index is updated.
-                WarriorModel.Position = AQ.J(AQ.U(bsk, bsj), XP.D(VQ.cte(51812)));
+                WarriorModel.Position = AQ.J(AQ.U(lastStepPosition, previousStepPosition), XP.D(VQ.cte(51812)));
                 Game.World.Rules.get_Tracker().C(WarriorModel);
                 stepped = VQ.C(51816) != 0;
             }
-            bsp.E(remaining, bsn);
-            // A shortened update delay lasts only until bsq runs out, and then the delay goes back
-            // to the default.
-            if (XP.G(bso, Global.Consts.Battle.Warriors.Souls.UpdateDelay.Default) && bsq.dal(deltaTime, Global.Consts.Battle.Warriors.Souls.UpdateDelay.BackToDefault)) {
-                bso = Global.Consts.Battle.Warriors.Souls.UpdateDelay.Default;
-                bsq.Value = OM.bwp;
+            stepTimer.E(remaining, stepDelay);
+            // A shortened update delay lasts only until shortDelayTimer runs out, and then the delay
+            // goes back to the default.
+            if (XP.G(updateDelay, Global.Consts.Battle.Warriors.Souls.UpdateDelay.Default) && shortDelayTimer.dal(deltaTime, Global.Consts.Battle.Warriors.Souls.UpdateDelay.BackToDefault)) {
+                updateDelay = Global.Consts.Battle.Warriors.Souls.UpdateDelay.Default;
+                shortDelayTimer.Value = OM.bwp;
             }
             // The drawn position is the step timer's fraction of the way from the previous step
             // position to the latest one.
-            WarriorModel.Position = AQ.C(bsj, bsk, bsp.Value);
+            WarriorModel.Position = AQ.C(previousStepPosition, lastStepPosition, stepTimer.Value);
             // Heading is not blended in the state compared here, so the model keeps whatever
             // heading that state sets.
             if (state != (EWarriorState)VQ.C(51820)) {
-                WarriorModel.J = CQ.K(bsl, bsm, bsp.Value);
+                WarriorModel.J = CQ.K(previousStepHeading, lastStepHeading, stepTimer.Value);
             }
             // Visuals were already refreshed inside Step, so this call only happens when at least
             // one step ran this frame.
