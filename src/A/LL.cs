@@ -30,11 +30,11 @@ namespace A
         private XP brl;
         private XP brm;
         private XP brn;
-        private int bro;
+        private int hitCount;
         private EAttackType brp;
         private int brq;
         private bool brr;
-        private int brs;
+        private int deathType;
         private bool brt;
         private XP bru;
         private OM brv;
@@ -83,7 +83,7 @@ namespace A
             brj = XP.D(VQ.cte(52624));
             brk = XP.D(Global.Consts.Battle.Warriors.AllWarriorsHealHP);
             brq = VQ.C(52628);
-            brs = VQ.C(52632);
+            deathType = VQ.C(52632);
             bru = XP.D(VQ.C(52636));
             brv = new OM();
             brw = XP.D(VQ.cte(52640));
@@ -149,7 +149,7 @@ namespace A
         public void set_E(bool value) { Homeless = value; }
         [System.Runtime.CompilerServices.SpecialName]
         public void set_K(XP value) { LifeValue = value; }
-        public int HitCount { get { return bro; } set { bro = value; } }
+        public int HitCount { get { return hitCount; } set { hitCount = value; } }
         public bool Homeless { get { return brr; } set { brr = value; } }
         public XP Poison { get { return bru; } set { bru = value; } }
         public XP PoisonTimer { get { return brw; } set { brw = value; } }
@@ -625,7 +625,8 @@ namespace A
         /// damage-received multipliers of the active spells (picked as L picks the dealt ones),
         /// taken from health (never below zero), and pushes the unit away from position
         /// (PushImpulse). At zero health the unit starts dying: DeathType2Chance picks the death
-        /// animation (brs) that the Dying state plays, and the side's death sound is played.
+        /// animation (deathType) that the Dying state plays, and the side's death sound is
+        /// played.
         /// </summary>
         public override void D(AQ position, XP damage)
         {
@@ -657,11 +658,11 @@ namespace A
                 bqz.Value = OM.bwp;
                 bra.Value = OM.bwp;
                 Target = null;
-                brs = Global.NetRandom.GetValue("LL.D death type") < Global.Consts.Battle.Warriors.DeathType2Chance ? 2 : 1;
+                deathType = Global.NetRandom.GetValue("LL.D death type") < Global.Consts.Battle.Warriors.DeathType2Chance ? 2 : 1;
                 bool isOrder = WarriorModel.Side == ESide.Order;
                 UnityEngine.AudioClip deathSound = isOrder
-                    ? (brs == 2 ? Battle.m_sndOrderDeath2 : Battle.m_sndOrderDeath1)
-                    : (brs == 2 ? Battle.m_sndChaosDeath2 : Battle.m_sndChaosDeath1);
+                    ? (deathType == 2 ? Battle.m_sndOrderDeath2 : Battle.m_sndOrderDeath1)
+                    : (deathType == 2 ? Battle.m_sndChaosDeath2 : Battle.m_sndChaosDeath1);
                 Game.SoundPlayer.PlayOneShot(deathSound);
             }
         }
@@ -673,7 +674,7 @@ namespace A
         /// </summary>
         private void StartAttack()
         {
-            bro = VQ.C(51268);
+            hitCount = VQ.C(51268);
             // The spell checked here forces a rare attack and skips the random roll.
             if (XP.H(Spells.C((ESpell)VQ.C(51272)), XP.D(VQ.C(51276))) || XP.IsLessOrEqual(Global.NetRandom.GetValue(UQ.C(35921)), Global.Consts.Battle.Warriors.Weapons.RareHitProbability)) {
                 brt = VQ.C(51280) != 0;
@@ -1107,8 +1108,8 @@ namespace A
         }
 
         /// <summary>
-        /// Hits the target when it is in reach. Otherwise hits the nearest enemy in reach. bro
-        /// counts hits in the current swing either way.
+        /// Hits the target when it is in reach. Otherwise hits the nearest enemy in reach.
+        /// hitCount counts hits in the current swing either way.
         /// </summary>
         private void Hit()
         {
@@ -1134,7 +1135,7 @@ namespace A
                     HitWarrior(nearest.Info);
                 }
             }
-            bro += VQ.C(51824);
+            hitCount += VQ.C(51824);
         }
 
         /// <summary>
@@ -1283,10 +1284,10 @@ namespace A
                         StartAttack();
                     }
                     bre.E(deltaTime, brl);
-                    if (bro == 0 && XP.IsGreaterOrEqual(bre.Value, brm)) {
+                    if (hitCount == 0 && XP.IsGreaterOrEqual(bre.Value, brm)) {
                         Hit();
                     }
-                    if (bro == VQ.C(51944) && XP.IsGreaterOrEqual(bre.Value, brn)) {
+                    if (hitCount == VQ.C(51944) && XP.IsGreaterOrEqual(bre.Value, brn)) {
                         Hit();
                     }
                     // At the end of a cycle the unit decides whether to retreat, chase, pick a new
@@ -1348,7 +1349,7 @@ namespace A
                     }
                     XP dyingTime = XP.C(bqz.InvertedValue, Global.Consts.Battle.Warriors.DyingDuration);
                     if (HasSoul && XP.G(dyingTime, XP.F(Global.Consts.Battle.Warriors.DyingDuration, Global.Consts.Battle.Warriors.ReleaseSoulDelay))) {
-                        string dyingAnimation = UQ.C(36247) + brs;
+                        string dyingAnimation = UQ.C(36247) + deathType;
                         AL soulItem = Battle.ItemManager.C(WarriorModel);
                         soulItem.ValueC = XP.D(VQ.C(51980));
                         AQ soulPosition = WarriorModel.Position;
