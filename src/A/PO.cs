@@ -72,8 +72,8 @@ namespace A
         /// </summary>
         public XP C()
         {
-            int num = this.m_serverFrame - this.m_currentFrame;
-            XP result = XP.C(XP.D(num), Global.Consts.Battle.Physics.FixedUpdateStep.MultiplayerMovieFrames);
+            int frameLag = this.m_serverFrame - this.m_currentFrame;
+            XP result = XP.C(XP.D(frameLag), Global.Consts.Battle.Physics.FixedUpdateStep.MultiplayerMovieFrames);
             return result;
         }
 
@@ -110,32 +110,32 @@ namespace A
         /// </summary>
         public void C(EWarrior warrior, AQ position)
         {
-            string text = Global.Math.GetEncodedPositionTo16bitInt(position);
-            this.C(UQ.C(266132) + warrior.ToString() + UQ.C(266141) + text);
+            string encodedPosition = Global.Math.GetEncodedPositionTo16bitInt(position);
+            this.C(UQ.C(266132) + warrior.ToString() + UQ.C(266141) + encodedPosition);
         }
 
         public void C(ELevelObj levelObj, AQ position)
         {
-            string text = Global.Math.GetEncodedPositionTo16bitInt(position);
-            this.C(UQ.C(10750) + levelObj + UQ.C(266141) + text);
+            string encodedPosition = Global.Math.GetEncodedPositionTo16bitInt(position);
+            this.C(UQ.C(10750) + levelObj + UQ.C(266141) + encodedPosition);
         }
 
         public void C(EEnchantment enchantment, AQ position)
         {
-            string text = Global.Math.GetEncodedPositionTo16bitInt(position);
-            this.C(UQ.C(266144) + enchantment + UQ.C(266141) + text);
+            string encodedPosition = Global.Math.GetEncodedPositionTo16bitInt(position);
+            this.C(UQ.C(266144) + enchantment + UQ.C(266141) + encodedPosition);
         }
 
         public void C(ESpell spell, AQ position)
         {
-            string text = Global.Math.GetEncodedPositionTo16bitInt(position);
-            this.C(UQ.C(13206) + spell + UQ.C(266141) + text);
+            string encodedPosition = Global.Math.GetEncodedPositionTo16bitInt(position);
+            this.C(UQ.C(13206) + spell + UQ.C(266141) + encodedPosition);
         }
 
         public void C(AQ position)
         {
-            string text = Global.Math.GetEncodedPositionTo16bitInt(position);
-            this.C(UQ.C(266159) + this.m_game.SharedState.Side + UQ.C(266141) + text);
+            string encodedPosition = Global.Math.GetEncodedPositionTo16bitInt(position);
+            this.C(UQ.C(266159) + this.m_game.SharedState.Side + UQ.C(266141) + encodedPosition);
         }
 
         /// <summary>
@@ -188,13 +188,13 @@ namespace A
             {
                 // The separator index marks where the name ends; the encoded position is
                 // everything after it.
-                int length = action.IndexOf((char)VQ.C(63366));
-                if (length < 0 || !PO.HasRange(action, VQ.C(63370), length - VQ.C(63374)) || length + VQ.C(63378) > action.Length)
+                int separatorIndex = action.IndexOf((char)VQ.C(63366));
+                if (separatorIndex < 0 || !PO.HasRange(action, VQ.C(63370), separatorIndex - VQ.C(63374)) || separatorIndex + VQ.C(63378) > action.Length)
                 {
                     return;
                 }
-                string left = action.Substring(VQ.C(63370), length - VQ.C(63374));
-                string encoded = action.Substring(length + VQ.C(63378));
+                string warriorName = action.Substring(VQ.C(63370), separatorIndex - VQ.C(63374));
+                string encoded = action.Substring(separatorIndex + VQ.C(63378));
                 ZP decodedPositionFrom16bitInt = Global.Math.GetDecodedPositionFrom16bitInt(encoded);
                 AQ spawnPosition = new AQ(decodedPositionFrom16bitInt.cmr, decodedPositionFrom16bitInt.cms, XP.D(VQ.cte(63382)));
                 // Matches the name against each enum value's ToString, so renaming an enum member
@@ -202,16 +202,16 @@ namespace A
                 for (int i = VQ.C(63386); i < VQ.C(63406); i += VQ.C(63402))
                 {
                     EWarrior eWarrior = (EWarrior)i;
-                    if (left.Equals(eWarrior.ToString()))
+                    if (warriorName.Equals(eWarrior.ToString()))
                     {
                         ESide eSide = FJ.cxf(eWarrior);
                         // The warrior's side picks which level object it spawns from; if that
                         // object is missing, nothing is spawned.
                         ELevelObj eLevelObj = (ELevelObj)(((int)eSide != VQ.C(63390)) ? VQ.C(63398) : VQ.C(63394));
-                        V v = this.m_battle.Game.World.Timers.ctt(eLevelObj);
-                        if (v != null)
+                        V building = this.m_battle.Game.World.Timers.ctt(eLevelObj);
+                        if (building != null)
                         {
-                            this.m_battle.G(eWarrior, spawnPosition, v);
+                            this.m_battle.G(eWarrior, spawnPosition, building);
                         }
                         break;
                     }
@@ -220,13 +220,13 @@ namespace A
             }
             if (action.StartsWith(UQ.C(10750)) && action.Length > VQ.C(63410))
             {
-                int num = action.IndexOf((char)VQ.C(63414));
-                if (num < 0 || !PO.HasRange(action, VQ.C(63418), num - VQ.C(63422)) || num + VQ.C(63426) > action.Length)
+                int separatorIndex = action.IndexOf((char)VQ.C(63414));
+                if (separatorIndex < 0 || !PO.HasRange(action, VQ.C(63418), separatorIndex - VQ.C(63422)) || separatorIndex + VQ.C(63426) > action.Length)
                 {
                     return;
                 }
-                string levelObjName = action.Substring(VQ.C(63418), num - VQ.C(63422));
-                string encoded2 = action.Substring(num + VQ.C(63426));
+                string levelObjName = action.Substring(VQ.C(63418), separatorIndex - VQ.C(63422));
+                string encoded2 = action.Substring(separatorIndex + VQ.C(63426));
                 for (int j = VQ.C(63430); j < VQ.C(63446); j += VQ.C(63442))
                 {
                     ELevelObj eLevelObj2 = (ELevelObj)j;
@@ -247,17 +247,17 @@ namespace A
                         }
                         if (v2 != null)
                         {
-                            XP right = ZP.K(decodedPositionFrom16bitInt2, ZP.D(((L)v2).get_L())).H();
-                            XP right2 = XP.E(((W)v2).Radius, Global.Consts.Battle.LevelObjs.LevelUp.IconDropDistance);
+                            XP distanceSquared = ZP.K(decodedPositionFrom16bitInt2, ZP.D(((L)v2).get_L())).H();
+                            XP reach = XP.E(((W)v2).Radius, Global.Consts.Battle.LevelObjs.LevelUp.IconDropDistance);
                             // Squared lengths are compared, avoiding a square root; only taps
                             // within the drop distance of the object count.
-                            if (XP.IsLessOrEqual(right, XP.C(right2, right2)))
+                            if (XP.IsLessOrEqual(distanceSquared, XP.C(reach, reach)))
                             {
                                 GameObject prfbLevelUpIcon = this.m_battle.G(eLevelObj2);
-                                bool flag = this.m_battle.G(prfbLevelUpIcon, v2);
+                                bool levelledUp = this.m_battle.G(prfbLevelUpIcon, v2);
                                 // When the level-up is refused, the resources for the matching
                                 // shop item go through cwd.
-                                if (!flag)
+                                if (!levelledUp)
                                 {
                                     EMarketplaceItem marketplaceItemFrom_LevelObj = Marketplace.C(eLevelObj2);
                                     List<TJ> items = ((Marketplace)this.m_battle.BattleGUI.get_C()).Items;
@@ -283,13 +283,13 @@ namespace A
             }
             if (action.StartsWith(UQ.C(266144)) && action.Length > VQ.C(63450))
             {
-                int num2 = action.IndexOf((char)VQ.C(63454));
-                if (num2 < 0 || !PO.HasRange(action, VQ.C(63458), num2 - VQ.C(63462)) || num2 + VQ.C(63466) > action.Length)
+                int separatorIndex = action.IndexOf((char)VQ.C(63454));
+                if (separatorIndex < 0 || !PO.HasRange(action, VQ.C(63458), separatorIndex - VQ.C(63462)) || separatorIndex + VQ.C(63466) > action.Length)
                 {
                     return;
                 }
-                string enchantmentName = action.Substring(VQ.C(63458), num2 - VQ.C(63462));
-                string encoded3 = action.Substring(num2 + VQ.C(63466));
+                string enchantmentName = action.Substring(VQ.C(63458), separatorIndex - VQ.C(63462));
+                string encoded3 = action.Substring(separatorIndex + VQ.C(63466));
                 for (int k = VQ.C(63470); k < VQ.C(63478); k += VQ.C(63474))
                 {
                     EEnchantment eEnchantment = (EEnchantment)k;
@@ -304,13 +304,13 @@ namespace A
             }
             if (action.StartsWith(UQ.C(13206)) && action.Length > VQ.C(63482))
             {
-                int num3 = action.IndexOf((char)VQ.C(63486));
-                if (num3 < 0 || !PO.HasRange(action, VQ.C(63490), num3 - VQ.C(63494)) || num3 + VQ.C(63498) > action.Length)
+                int separatorIndex = action.IndexOf((char)VQ.C(63486));
+                if (separatorIndex < 0 || !PO.HasRange(action, VQ.C(63490), separatorIndex - VQ.C(63494)) || separatorIndex + VQ.C(63498) > action.Length)
                 {
                     return;
                 }
-                string spellName = action.Substring(VQ.C(63490), num3 - VQ.C(63494));
-                string encoded4 = action.Substring(num3 + VQ.C(63498));
+                string spellName = action.Substring(VQ.C(63490), separatorIndex - VQ.C(63494));
+                string encoded4 = action.Substring(separatorIndex + VQ.C(63498));
                 for (int l = VQ.C(63502); l < VQ.C(63510); l += VQ.C(63506))
                 {
                     ESpell eSpell = (ESpell)l;
@@ -350,28 +350,28 @@ namespace A
             }
             if (action.StartsWith(UQ.C(266168)) || action.StartsWith(UQ.C(266181)))
             {
-                bool flag3 = action.StartsWith(UQ.C(266168));
+                bool select = action.StartsWith(UQ.C(266168));
                 // Select and deselect prefixes differ in length, so each uses its own minimum
                 // length and offset.
-                if (action.Length < ((!flag3) ? VQ.C(63558) : VQ.C(63554)))
+                if (action.Length < ((!select) ? VQ.C(63558) : VQ.C(63554)))
                 {
                     return;
                 }
-                string text = (!flag3) ? action.Substring(VQ.C(63558)) : action.Substring(VQ.C(63554));
-                if (!PO.HasRange(text, VQ.C(63562), VQ.C(63566)) || text.Length < VQ.C(63578))
+                string rest = (!select) ? action.Substring(VQ.C(63558)) : action.Substring(VQ.C(63554));
+                if (!PO.HasRange(rest, VQ.C(63562), VQ.C(63566)) || rest.Length < VQ.C(63578))
                 {
                     return;
                 }
-                bool flag4 = text.Substring(VQ.C(63562), VQ.C(63566)).Equals(UQ.C(8113));
-                ESide eSide2 = (ESide)((!flag4) ? VQ.C(63574) : VQ.C(63570));
-                string idText = text.Substring(VQ.C(63578));
+                bool flag4 = rest.Substring(VQ.C(63562), VQ.C(63566)).Equals(UQ.C(8113));
+                ESide flaggedSide = (ESide)((!flag4) ? VQ.C(63574) : VQ.C(63570));
+                string idText = rest.Substring(VQ.C(63578));
                 int uniqueId;
                 if (!int.TryParse(idText, out uniqueId))
                 {
                     return;
                 }
                 W w = null;
-                LinkedList<V> linkedList = this.m_game.World.Timers.C(eSide2);
+                LinkedList<V> linkedList = this.m_game.World.Timers.C(flaggedSide);
                 using (LinkedList<V>.Enumerator enumerator2 = linkedList.GetEnumerator())
                 {
                     while (enumerator2.MoveNext())
@@ -404,7 +404,7 @@ namespace A
                 }
                 if (w == null)
                 {
-                    LinkedList<BC> linkedList2 = this.m_game.World.Rules.C(eSide2);
+                    LinkedList<BC> linkedList2 = this.m_game.World.Rules.C(flaggedSide);
                     using (LinkedList<BC>.Enumerator enumerator4 = linkedList2.GetEnumerator())
                     {
                         while (enumerator4.MoveNext())
@@ -436,8 +436,8 @@ namespace A
                 }
                 if (w != null)
                 {
-                    this.m_battle.TargetingManager.C(w, eSide2, flag3);
-                    if (flag3)
+                    this.m_battle.TargetingManager.C(w, flaggedSide, select);
+                    if (select)
                     {
                         this.m_battle.H(w);
                     }
@@ -481,12 +481,12 @@ namespace A
                 {
                     return;
                 }
-                ESide eSide3 = (ESide)((!action.Substring(VQ.C(63610), VQ.C(63614)).Equals(UQ.C(8113))) ? VQ.C(63622) : VQ.C(63618));
+                ESide senderSide = (ESide)((!action.Substring(VQ.C(63610), VQ.C(63614)).Equals(UQ.C(8113))) ? VQ.C(63622) : VQ.C(63618));
                 // Chat sent by this player is skipped here, since the sender is excluded.
-                if (eSide3 != this.m_game.SharedState.Side)
+                if (senderSide != this.m_game.SharedState.Side)
                 {
-                    string text2 = Global.Helper.ConvertHexToString(action.Substring(VQ.C(63626)));
-                    this.m_battle.G(text2);
+                    string itemData = Global.Helper.ConvertHexToString(action.Substring(VQ.C(63626)));
+                    this.m_battle.G(itemData);
                 }
                 return;
             }
@@ -573,13 +573,13 @@ namespace A
             this.m_currentFrame += VQ.C(63722);
             if (this.m_pendingActions.ContainsKey(this.m_currentFrame))
             {
-                List<string> list = this.m_pendingActions[this.m_currentFrame];
-                using (List<string>.Enumerator enumerator = list.GetEnumerator())
+                List<string> frameActions = this.m_pendingActions[this.m_currentFrame];
+                using (List<string>.Enumerator enumerator = frameActions.GetEnumerator())
                 {
                     while (enumerator.MoveNext())
                     {
-                        string current = enumerator.Current;
-                        this.ExecuteAction(current);
+                        string queuedAction = enumerator.Current;
+                        this.ExecuteAction(queuedAction);
                     }
                 }
                 this.m_pendingActions.Remove(this.m_currentFrame);
@@ -593,10 +593,10 @@ namespace A
         public void C(XP deltaTime)
         {
             this.SendSetup();
-            string text = this.m_game.ActionServer.daw();
-            if (text.Length > VQ.C(63726))
+            string received = this.m_game.ActionServer.daw();
+            if (received.Length > VQ.C(63726))
             {
-                this.ReceiveActions(text);
+                this.ReceiveActions(received);
             }
             if (this.m_outgoingActions.Length > VQ.C(63730))
             {
