@@ -34,9 +34,9 @@ public class Marketplace
 		/// </summary>
 		protected float EaseInOut(float value, float inputEnd, float inputStart, float outputEnd, float outputStart)
 		{
-			float num = (value - inputStart) / (inputEnd - inputStart);
-			num = A.VQ.cte(42136) - (A.VQ.cte(42140) - num) * (A.VQ.cte(42144) - num);
-			float result = outputStart + (outputEnd - outputStart) * num;
+			float t = (value - inputStart) / (inputEnd - inputStart);
+			t = A.VQ.cte(42136) - (A.VQ.cte(42140) - t) * (A.VQ.cte(42144) - t);
+			float result = outputStart + (outputEnd - outputStart) * t;
 			return result;
 		}
 		/// <summary>
@@ -45,9 +45,9 @@ public class Marketplace
 		/// </summary>
 		protected float EaseIn(float value, float inputEnd, float inputStart, float outputEnd, float outputStart)
 		{
-			float num = (value - inputStart) / (inputEnd - inputStart);
-			num *= num;
-			float result = outputStart + (outputEnd - outputStart) * num;
+			float t = (value - inputStart) / (inputEnd - inputStart);
+			t *= t;
+			float result = outputStart + (outputEnd - outputStart) * t;
 			return result;
 		}
 		/// <summary>
@@ -55,8 +55,8 @@ public class Marketplace
 		/// </summary>
 		protected float Lerp(float value, float inputEnd, float inputStart, float outputEnd, float outputStart)
 		{
-			float num = (value - inputStart) / (inputEnd - inputStart);
-			float result = outputStart + (outputEnd - outputStart) * num;
+			float t = (value - inputStart) / (inputEnd - inputStart);
+			float result = outputStart + (outputEnd - outputStart) * t;
 			return result;
 		}
 		/// <summary>
@@ -115,29 +115,29 @@ public class Marketplace
 		/// </summary>
 		public void Update(Marketplace marketplace, A.XP deltaTime)
 		{
-			float num = this.width;
-			bool flag = marketplace.Game.SharedState.Side == ESide.Order;
-			A.XP animationTime = (!flag) ? Global.Consts.UI.Marketplace.Contraction.AnimationTime.Chaos : Global.Consts.UI.Marketplace.Contraction.AnimationTime.Order;
+			float previousWidth = this.width;
+			bool isOrder = marketplace.Game.SharedState.Side == ESide.Order;
+			A.XP animationTime = (!isOrder) ? Global.Consts.UI.Marketplace.Contraction.AnimationTime.Chaos : Global.Consts.UI.Marketplace.Contraction.AnimationTime.Order;
 			this.animation.E(deltaTime, animationTime);
-			float num3 = Global.Consts.UI.Marketplace.ItemSpacing;
+			float itemSpacing = Global.Consts.UI.Marketplace.ItemSpacing;
 			this.width = A.VQ.cte(42212);
-			if (flag)
+			if (isOrder)
 			{
 				this.width = this.animation.get_D().dfh() * A.VQ.cte(42216) - A.VQ.cte(42220);
-				float num4 = Mathf.Sign(this.width);
+				float sign = Mathf.Sign(this.width);
 				this.width = Mathf.Abs(this.width);
 				this.width = A.VQ.cte(42224) - (A.VQ.cte(42228) - this.width) * (A.VQ.cte(42232) - this.width);
-				this.width *= num4;
+				this.width *= sign;
 				this.width = (this.width + A.VQ.cte(42236)) / A.VQ.cte(42240);
-				this.width = num3 * this.width;
+				this.width = itemSpacing * this.width;
 			}
 			else
 			{
-				this.width = num3 * (A.VQ.cte(42244) - this.ComputeFactor());
+				this.width = itemSpacing * (A.VQ.cte(42244) - this.ComputeFactor());
 			}
 			// The velocity is the signed amount the gap changed this frame. ApplyContraction moves
 			// items by it, so a shrinking width pulls the neighbours together.
-			this.velocity = (this.width - num) / A.VQ.cte(42248);
+			this.velocity = (this.width - previousWidth) / A.VQ.cte(42248);
 		}
 	}
 	protected Game game;
@@ -228,12 +228,12 @@ public class Marketplace
 	public A.TJ GetLeftMostItem()
 	{
 		A.TJ result = null;
-		A.XP a = A.XP.cmn;
+		A.XP leftMostPlacement = A.XP.cmn;
 		foreach (A.TJ current in this.items)
 		{
-			if (A.XP.H(A.XP.D(current.Placement), a))
+			if (A.XP.H(A.XP.D(current.Placement), leftMostPlacement))
 			{
-				a = A.XP.D(current.Placement);
+				leftMostPlacement = A.XP.D(current.Placement);
 				result = current;
 			}
 		}
@@ -242,12 +242,12 @@ public class Marketplace
 	public A.TJ GetRightMostItem()
 	{
 		A.TJ result = null;
-		A.XP a = A.XP.cmm;
+		A.XP rightMostPlacement = A.XP.cmm;
 		foreach (A.TJ current in this.items)
 		{
-			if (A.XP.G(A.XP.D(current.Placement), a))
+			if (A.XP.G(A.XP.D(current.Placement), rightMostPlacement))
 			{
-				a = A.XP.D(current.Placement);
+				rightMostPlacement = A.XP.D(current.Placement);
 				result = current;
 			}
 		}
@@ -285,12 +285,12 @@ public class Marketplace
 	/// </summary>
 	public float GetCurrentDisplayPositionDelta()
 	{
-		float num = A.VQ.cte(41620);
+		float total = A.VQ.cte(41620);
 		foreach (Marketplace.Contraction current in this.contractions)
 		{
-			num += current.Width;
+			total += current.Width;
 		}
-		return num;
+		return total;
 	}
 	/// <summary>
 	/// Items on one side of position K move by +shift and items on the other side by -shift, so
@@ -298,11 +298,11 @@ public class Marketplace
 	/// </summary>
 	protected void ApplyContraction(A.XP K, float L, Marketplace.Contraction M)
 	{
-		float num = Global.Consts.UI.Marketplace.ItemPosToX - Global.Consts.UI.Marketplace.ItemPosFromX;
-		float num2 = L * num;
+		float slotWidth = Global.Consts.UI.Marketplace.ItemPosToX - Global.Consts.UI.Marketplace.ItemPosFromX;
+		float pixelShift = L * slotWidth;
 		foreach (A.TJ current in this.items)
 		{
-			float shift = (!A.XP.G(A.XP.D(current.Placement), K)) ? num2 : (-num2);
+			float shift = (!A.XP.G(A.XP.D(current.Placement), K)) ? pixelShift : (-pixelShift);
 			current.D(shift);
 		}
 		foreach (Marketplace.Contraction current2 in this.contractions)
@@ -654,15 +654,15 @@ public class Marketplace
 	/// </summary>
 	protected A.XP EaseInOut(A.XP K, A.XP L, A.XP M, A.XP N, A.XP O)
 	{
-		A.XP a = A.XP.D(A.XP.F(K, M), A.XP.F(L, M));
-		a = A.XP.F(A.XP.D(A.VQ.cte(42068)), A.XP.C(A.XP.F(A.XP.D(A.VQ.cte(42072)), a), A.XP.F(A.XP.D(A.VQ.cte(42076)), a)));
-		A.XP result = A.XP.E(O, A.XP.C(A.XP.F(N, O), a));
+		A.XP t = A.XP.D(A.XP.F(K, M), A.XP.F(L, M));
+		t = A.XP.F(A.XP.D(A.VQ.cte(42068)), A.XP.C(A.XP.F(A.XP.D(A.VQ.cte(42072)), t), A.XP.F(A.XP.D(A.VQ.cte(42076)), t)));
+		A.XP result = A.XP.E(O, A.XP.C(A.XP.F(N, O), t));
 		return result;
 	}
 	protected A.XP Lerp(A.XP K, A.XP L, A.XP M, A.XP N, A.XP O)
 	{
-		A.XP a = A.XP.D(A.XP.F(K, M), A.XP.F(L, M));
-		A.XP result = A.XP.E(O, A.XP.C(A.XP.F(N, O), a));
+		A.XP t = A.XP.D(A.XP.F(K, M), A.XP.F(L, M));
+		A.XP result = A.XP.E(O, A.XP.C(A.XP.F(N, O), t));
 		return result;
 	}
 	public void SetActive(bool c)
@@ -679,18 +679,18 @@ public class Marketplace
 		{
 			current.D(K);
 		}
-		float num = Global.Consts.UI.Marketplace.ItemPosToX - Global.Consts.UI.Marketplace.ItemPosFromX;
-		float num2 = K / num;
+		float slotWidth = Global.Consts.UI.Marketplace.ItemPosToX - Global.Consts.UI.Marketplace.ItemPosFromX;
+		float indexShift = K / slotWidth;
 		// Wrap length: the logical bar length plus the gaps still open.
-		float num3 = this.Length + this.GetCurrentDisplayPositionDelta();
+		float wrapLength = this.Length + this.GetCurrentDisplayPositionDelta();
 		foreach (Marketplace.Contraction current2 in this.contractions)
 		{
-			current2.Position = current2.Position + num2;
+			current2.Position = current2.Position + indexShift;
 			// A contraction that scrolls past either end is wrapped back into range and restarted
 			// with zero width, so its gap does not jump in at full size.
-			if (current2.Position < A.VQ.cte(42080) || current2.Position > num3)
+			if (current2.Position < A.VQ.cte(42080) || current2.Position > wrapLength)
 			{
-				current2.Position = Mathf.Repeat(current2.Position, num3);
+				current2.Position = Mathf.Repeat(current2.Position, wrapLength);
 				current2.Animation.set_C(A.OM.bwq);
 				current2.Width = A.VQ.cte(42084);
 			}
@@ -782,15 +782,15 @@ public class Marketplace
 	/// </summary>
 	protected void Update(A.XP K)
 	{
-		float num;
+		float slotWidth;
 		foreach (Marketplace.Contraction current in this.contractions)
 		{
 			current.Update(this, K);
 			this.ApplyContraction(A.XP.D(current.Position), current.Velocity, current);
-			num = Global.Consts.UI.Marketplace.ItemPosToX - Global.Consts.UI.Marketplace.ItemPosFromX;
+			slotWidth = Global.Consts.UI.Marketplace.ItemPosToX - Global.Consts.UI.Marketplace.ItemPosFromX;
 			// Each contraction also scrolls the bar by its own velocity, converted from item-index
 			// units back to pixels.
-			this.Scroll(current.Velocity * num * A.VQ.cte(42100));
+			this.Scroll(current.Velocity * slotWidth * A.VQ.cte(42100));
 		}
 		while (this.contractions.Count > A.VQ.C(42104))
 		{
