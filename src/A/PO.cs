@@ -370,7 +370,7 @@ namespace A
                 {
                     return;
                 }
-                W w = null;
+                W target = null;
                 LinkedList<V> linkedList = this.m_game.World.Timers.C(flaggedSide);
                 using (LinkedList<V>.Enumerator enumerator2 = linkedList.GetEnumerator())
                 {
@@ -379,14 +379,14 @@ namespace A
                         V current2 = enumerator2.Current;
                         if (current2.UniqueID == uniqueId)
                         {
-                            w = current2;
+                            target = current2;
                             break;
                         }
                     }
                 }
                 // When not found, the search widens: units of the flagged side, then a fixed side,
                 // then BC objects of each side in the same order. The first id match wins.
-                if (w == null)
+                if (target == null)
                 {
                     linkedList = this.m_game.World.Timers.C((ESide)VQ.C(63582));
                     using (LinkedList<V>.Enumerator enumerator3 = linkedList.GetEnumerator())
@@ -396,13 +396,13 @@ namespace A
                             V current3 = enumerator3.Current;
                             if (current3.UniqueID == uniqueId)
                             {
-                                w = current3;
+                                target = current3;
                                 break;
                             }
                         }
                     }
                 }
-                if (w == null)
+                if (target == null)
                 {
                     LinkedList<BC> linkedList2 = this.m_game.World.Rules.C(flaggedSide);
                     using (LinkedList<BC>.Enumerator enumerator4 = linkedList2.GetEnumerator())
@@ -412,13 +412,13 @@ namespace A
                             BC current4 = enumerator4.Current;
                             if (current4.UniqueID == uniqueId)
                             {
-                                w = current4;
+                                target = current4;
                                 break;
                             }
                         }
                     }
                 }
-                if (w == null)
+                if (target == null)
                 {
                     LinkedList<BC> linkedList3 = this.m_game.World.Rules.C((ESide)VQ.C(63586));
                     using (LinkedList<BC>.Enumerator enumerator5 = linkedList3.GetEnumerator())
@@ -428,22 +428,22 @@ namespace A
                             BC current5 = enumerator5.Current;
                             if (current5.UniqueID == uniqueId)
                             {
-                                w = current5;
+                                target = current5;
                                 break;
                             }
                         }
                     }
                 }
-                if (w != null)
+                if (target != null)
                 {
-                    this.m_battle.TargetingManager.C(w, flaggedSide, select);
+                    this.m_battle.TargetingManager.C(target, flaggedSide, select);
                     if (select)
                     {
-                        this.m_battle.H(w);
+                        this.m_battle.H(target);
                     }
                     else
                     {
-                        this.m_battle.I(w);
+                        this.m_battle.I(target);
                     }
                 }
                 return;
