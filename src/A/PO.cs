@@ -482,7 +482,7 @@ namespace A
                     return;
                 }
                 ESide senderSide = (ESide)((!action.Substring(VQ.C(63610), VQ.C(63614)).Equals(UQ.C(8113))) ? VQ.C(63622) : VQ.C(63618));
-                // Chat sent by this player is skipped here, since the sender is excluded.
+                // The rules this player sent are skipped; the other player's are installed.
                 if (senderSide != this.m_game.SharedState.Side)
                 {
                     string itemData = Global.Helper.ConvertHexToString(action.Substring(VQ.C(63626)));
