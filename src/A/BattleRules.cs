@@ -1917,22 +1917,22 @@ namespace A
 			return bc;
 		}
 		/// <summary>
-		/// The source must be a W, or the casts throw. When source.L is null, the last four fields
-		/// take the same start values as a new warrior.
+		/// The source must be a W, or the casts throw. When source.L is null, the level, experience,
+		/// home and life are zero and the last four fields take the same start values as a new warrior.
 		/// </summary>
 		public AL CreateWarriorData(BC source)
 		{
 			AL bc = new AL();
 			
 			bc.WarriorType = source.WarriorType;
-			bc.CountA = source.Info.Level;
-			bc.CountB = source.Info.ExperienceNow;
-			bc.CountC = source.Info.ExperienceMax;
+			bc.CountA = source.Info?.Level ?? 0;
+			bc.CountB = source.Info?.ExperienceNow ?? 0;
+			bc.CountC = source.Info?.ExperienceMax ?? 0;
 			bc.ValueA = ((W)source).N;
 			bc.ValueB = ((W)source).M;
 			
-			bc.Data = source.Info.HomeBuilding;
-			bc.ValueC = source.Info.LifeValue;
+			bc.Data = source.Info?.HomeBuilding;
+			bc.ValueC = source.Info?.LifeValue ?? XP.D(0);
 			
 			bc.IsFlagged = source.IsFlagged;
 			
