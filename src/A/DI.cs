@@ -91,9 +91,6 @@ namespace A
                 capElement.N();
                 capElement.set_E(zOrderLeftAndBot + VQ.C(29016));
                 capElement.set_D(ZP.L(origin, new ZP(XP.D(VQ.C(29020)), XP.C(XP.D(VQ.C(29024)), Stage.FixNoStretch))));
-                // The cap element is registered with the animator twice, so it gets two animation
-                // entries and the tint and alpha loop in C(XP, XP, Color) is applied to it twice.
-                _animator.C(capElement, mainElement);
                 _animator.C(capElement, mainElement);
             }
             else if (isGetStars)
