@@ -81,12 +81,12 @@ namespace A
         }
 
         /// <summary>
-        /// The bar is placed using the clip rectangle from before the update, and then the lines
-        /// are repositioned and their alpha recomputed so the edge fade follows.
+        /// The bar is placed beside the new clip rectangle, and then the lines are repositioned
+        /// and their alpha recomputed so the edge fade follows.
         /// </summary>
         public void SetClip(ZP clipRect)
         {
-            scrollBar.D(ClipRect + new ZP((Pos.cmr - scrollBar.Width) / (XP)VQ.C(1892), (XP)VQ.C(1896)));
+            scrollBar.D(clipRect + new ZP((Pos.cmr - scrollBar.Width) / (XP)VQ.C(1892), (XP)VQ.C(1896)));
             ClipRect = clipRect;
             RecalcDrawPos();
             RefreshAlpha();
