@@ -951,7 +951,7 @@ namespace A
 					XP iAlpha = XP.C(m_alphaCounter.Value, m_alphaCounter.Value);
 					UpdateVisuals(pXPosPCorrection, iAlpha, XP.D(VQ.C(43516)));
 					cye();
-					if(m_alphaCounter.D()) m_state = EState.Respawning; 
+					if(m_alphaCounter.D()) m_state = EState.Idle; 
 					break; 
 				case EState.Inactive: break;
 			}
