@@ -921,15 +921,14 @@ namespace A
 				ZP deltaVector = new ZP (XP.D (VQ.C(2912)), XP.C (XP.D (m_lineCount * VQ.C(2916)), Stage.FixNoStretch));
 				m_textBoxPosition = ZP.L (m_textBoxPosition, deltaVector);
 
-				// With empty text no text box is created, so the code after this block that scales
-				// m_textBox needs a text box left over from an earlier call.
+				// The text box is taken before the text is checked, so the code after this block
+				// can scale it even when the first text is empty; only a non-empty text lays it out.
+				if (m_textBox == null)
+					{
+					m_textBox = m_tutorialState.LabelPool.C ();
+					}
 				if (m_text != string.Empty)
 					{
-					if (m_textBox == null)
-						{
-						m_textBox = m_tutorialState.LabelPool.C ();
-						}
-
 					// Picks a box texture by line count, with every count past the listed cases
 					// using the last texture, which is then stretched further below.
 					switch (m_lineCount - VQ.C(2920))
