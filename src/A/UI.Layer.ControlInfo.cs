@@ -372,7 +372,7 @@ namespace A
 
             // Rows are flipped because texture pixel data starts at the bottom row while y is
             // measured from the top.
-            int index = (image.Texture.Height - y) * image.Texture.Width + x;
+            int index = (image.Texture.Height - 1 - y) * image.Texture.Width + x;
             // Points outside the pixel array are answered without reading a pixel, so out-of-image
             // coordinates cannot throw.
             if (index >= mColor32s.Length || index < VQ.C(9892))
