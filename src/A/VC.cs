@@ -81,13 +81,6 @@ namespace A
             JC world = this.lr.Game.World.Timers;
             foreach (V building in world.C(this.side))
             {
-                // Only state A buildings pass this check, so state lists asking for B or C never
-                // match and those branches return nothing.
-                if (building.Soul.ObjState != ELevelObjState.A)
-                {
-                    continue;
-                }
-
                 switch (group)
                 {
                     case TargetGroup.Fortified:
