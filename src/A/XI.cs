@@ -658,9 +658,8 @@ namespace A
 			ESide side = FJ.cxf(type);
 			ELevelObj castleType = side != ESide.Order ? ELevelObj.ChaosRightLevelObj : ELevelObj.OrderLevelObj;
 			V castle = game.World.Timers.ctt(castleType);
-			// The castle is used only while its value M is above zero and it is Built. A missing
-			// castle is not checked here and would throw.
-			if (XP.H(((W)castle).M, XP.D(0)) && castle.Soul.ObjState == ELevelObjState.Built)
+			// The castle is used only while it exists, its value M is above zero and it is Built.
+			if (castle != null && XP.H(((W)castle).M, XP.D(0)) && castle.Soul.ObjState == ELevelObjState.Built)
 			{
 				return SummonWarrior(castle, type);
 			}
@@ -801,9 +800,10 @@ namespace A
 			ELevelObj castleType = side != ESide.Order ? ELevelObj.OrderLevelObj3 : ELevelObj.OrderLevelObj2;
 			V castle = game.World.Timers.ctt(castleType);
 			// Spawning waits while the faction's castle is missing, has M at or below zero, or is
-			// not Built. The item has already been dequeued, so it is lost in that case.
+			// not Built: the dequeued item goes back to the spawn queue, still counted.
 			if (castle == null || XP.IsLessOrEqual(((W)castle).M, XP.D(0)) || castle.Soul.ObjState != ELevelObjState.Built)
 			{
+				levelObj.Soul.FreedPrisoners.C(item);
 				return;
 			}
 			W waypoint = battle.G(((L)levelObj).Position, side, (V)null, item.Data == null);
