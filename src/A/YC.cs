@@ -21,10 +21,9 @@ namespace A
         protected List<WeightedItem> items = new List<WeightedItem>();
 
         /// <summary>
-        /// The total starts at 1, not 0, so the roll can exceed the sum of weights; then the loop
-        /// ends on the last item.
+        /// The sum of the weights added, which the roll ranges over.
         /// </summary>
-        protected XP totalWeight = XP.D(1.0);
+        protected XP totalWeight = XP.D(0.0);
 
         public void D(Battle battle, XP difficulty)
         {
