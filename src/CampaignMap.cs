@@ -734,6 +734,7 @@ public partial class CampaignMap : Stage
    {
       TwitterManager.loginSucceededEvent -= twitterLoginSucceeded;
       TwitterManager.loginFailedEvent -= twitterLoginFailed;
+      this.Game.DeviceLocationRefresher.G -= RefreshLocation_Action;
 
       base.Clear(dc);
    }
